@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to BattleController.
+/// </summary>
+public class BattleWithBuffBubbleController : BattleController
+{
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using FennoDex.Delegate;
+using FennoDex.Application;
+using FennoDex.Util;
+using FennoDex.Network.Http.Request;
+using FennoDex.Network.Http;
+using FennoDex.Event;
+using FennoDex.UI;
+using com.message.thrift.city;
+using com.model.thrift.game;
+
+using Debug = FennoDex.Util.DebugUtil;
+using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
+
+/// <summary>
+/// Removes one hero or fragment from the shared melt list and rebuilds the soul return preview.
+/// </summary>
+public class CancelSmeltHeroListDelegate : UIDelegate
+{
+    public UIHeroSmeltItemController rootCtrl;
+
+    public void onClick(GameObject obj)
+    {
+        if (FennoDexApplication.Instance.Variables.ContainsKey("smeltHeroList"))
+        {
+            List<string> heroList = FennoDexApplication.Instance.Variables["smeltHeroList"] as List<string>;
+
+            rootCtrl.setNoneState();
+
+            foreach (string heroId in heroList)
+            {
+                // Fragment entries carry a "c-" prefix; a substring match removes only the first
+                // entry found.
+                if (rootCtrl.isChip && heroId.Contains("c-" + rootCtrl.refId))
+                {
+                    heroList.Remove(heroId);
+                    // The break is needed: removing from a list while iterating over it throws on
+                    // the next step.
+                    break;
+                }
+                if (!rootCtrl.isChip && heroId.Contains(rootCtrl.refId))
+                {
+                    heroList.Remove(heroId);
+                    break;
+                }
+            }
+
+            // The same list object stays in the application variables, so the change is seen there
+            // too.
+            rootCtrl.rootCtrl.smeltHeroList = heroList;
+
+            rootCtrl.rootCtrl.initWillBackHeroSoul();
+        }
+    }
+}

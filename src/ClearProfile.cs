@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ClearProfile : MonoBehaviour 
+{    
+    public void onClick()
+    {
+        PlayerPrefs.DeleteAll();
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using FennoDex.Tools;
+using FennoDex.Application;
+
+/// <summary>
+/// A drop that only adds a coin type; all motion comes from DropObjectController.
+/// </summary>
+public class CoinController : DropObjectController
+{
+	public int coinType {get;set;}
+}

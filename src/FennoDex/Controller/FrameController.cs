@@ -1,0 +1,8 @@
+namespace FennoDex.Controller{
+	/*
+	 * 窗口
+	 */
+	public class FrameController : AbstractController{
+		
+	}
+}

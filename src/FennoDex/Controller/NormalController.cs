@@ -1,0 +1,13 @@
+using FennoDex.Model;
+using FennoDex.Resource;
+using FennoDex.Application;
+using FennoDex.Loader;
+using FennoDex.Cache;
+namespace FennoDex.Controller{
+	/**
+	 * Common controller
+	 */
+	public class NormalController : AbstractController{
+		
+	}
+}

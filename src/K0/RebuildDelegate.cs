@@ -1,0 +1,40 @@
+using FennoDex.Application;
+using FennoDex.Delegate;
+using FennoDex.Event;
+using FennoDex.Now7;
+using FennoDex.Native;
+using UnityEngine;
+using FennoDex.Network.Http.Request;
+using FennoDex.Network.Http;
+using FennoDex.Util;
+using FennoDex.Schema;
+using com.message.thrift.Schema;
+using com.model.thrift.schema;
+using com.model.thrift.game;
+
+using K0.Native;
+namespace K0{
+/// <summary>
+/// 建造
+/// </summary>
+public class RebuildDelegate:UIDelegate
+{
+	public void onClick(GameObject obj) {
+
+
+		GameObject root = FennoDexApplication.Instance.Variables ["HomeRoot"] as GameObject;
+		GameEvent rebuildEvent= LuaUtil.createGameEvent ("Game.PopUI");
+		rebuildEvent.Param.Add("uiName","UICreateBuilding");
+		rebuildEvent.Param.Add("bundleName","Home");
+		EventManager.Instance.pushEvent(rebuildEvent,root);
+								
+
+		
+	
+		
+		
+	}
+
+
+}
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+using FennoDex.Application;
+using FennoDex.Util;
+using FennoDex.UI;
+using FennoDex.Delegate;
+using FennoDex.Event;
+using FennoDex.Consts;
+using FennoDex.Network;
+using FennoDex.Network.Http;
+using com.model.thrift.game;
+using com.lemon.model;
+using com.message.thrift.city;
+using NHttp = FennoDex.Network.Http;
+
+public class ShowGuildMembersDelegate : UIDelegate{
+	
+	public UIGuildCreatedController uiRootCtrl;
+	
+	public void onClick(GameObject obj){
+		// Passes the current guild as "param" with an empty ui name to the home bundle.
+		GameEvent ge = LuaUtil.createGameEvent("Game.PopUI");
+		ge.Param.Add("uiName", string.Empty);
+		ge.Param.Add("bundleName", "Home");
+		ge.Param.Add("param", uiRootCtrl.guild);
+		EventManager.Instance.pushEvent(ge, FennoDexApplication.Instance.gameObject);
+	}
+}

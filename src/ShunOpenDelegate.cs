@@ -1,0 +1,29 @@
+using FennoDex.Application;
+using FennoDex.Delegate;
+using FennoDex.Event;
+using FennoDex.Network.Socket.Model;
+using FennoDex.UI;
+using FennoDex.Util;
+using UnityEngine;
+
+public class ShunOpenDelegate : UIDelegate {
+	public GameObject uiRoot = null;
+	
+	private HomeController homeCtrl = null;
+	
+	/// <summary>
+	/// Builds a dungeon state event with the diamond flag set, but never pushes it to the event
+	/// manager.
+	/// </summary>
+	public void onClick(GameObject obj) {
+		GameObject homeRoot = FennoDexApplication.Instance.Variables["HomeRoot"] as GameObject;
+        DungeonController ctrl = uiRoot.GetComponent<DungeonController>();
+		homeCtrl = homeRoot.GetComponent<HomeController>();
+		
+		
+		GameEvent dungeonEvent = LuaUtil.createGameEvent("Game.DungeonState");
+        dungeonEvent.Param.Add("cityCtrl", homeCtrl);
+        dungeonEvent.Param.Add("dungeonCtrl", ctrl);
+        dungeonEvent.Param.Add("useDiamond", true);
+	}
+}

@@ -1,0 +1,31 @@
+using FennoDex.Application;
+using FennoDex.Component;
+using FennoDex.UI;
+using FennoDex.Util;
+using com.model.bean.game.spec;
+using UnityEngine;
+
+/// <summary>
+/// Bubble effect that attaches its buff to buffTarget when the effect finishes.
+/// </summary>
+public class SkillEffectBubbleController : SkillEffectController
+{
+    bool finished;
+
+    public IBuff buffSpec { get; set; }
+    public int skillLv { get; set; }
+    public RoleController buffTarget { get; set; }
+
+    protected override void handleEffectFinished()
+    {
+        // The flag makes sure the buff is attached only once, even if the finish callback fires
+        // again.
+        if (finished)
+        {
+            return;
+        }
+        finished = true;
+        buffTarget.attachBuff(buffSpec, skillLv, null, true, 1);
+    }
+
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+
+[AddComponentMenu("NGUI/UI/Viewport Camera")]
+[RequireComponent(typeof(Camera))]
+[ExecuteInEditMode]
+public class UIViewport : MonoBehaviour
+{
+	public Camera sourceCamera;
+	public Transform topLeft;
+	public Transform bottomRight;
+    public float fullSize = 1.0f;
+
+    private Camera mCam;
+
+    void Start()
+    {
+        mCam = camera;
+        if (sourceCamera == null)
+        {
+            sourceCamera = Camera.main;
+        }
+    }
+
+    void LateUpdate()
+	{
+        if (topLeft != null && bottomRight != null)
+        {
+            Vector3 tl = sourceCamera.WorldToScreenPoint(topLeft.position);
+            Vector3 br = sourceCamera.WorldToScreenPoint(bottomRight.position);
+
+            Rect rect = new Rect(tl.x / Screen.width, br.y / Screen.height,
+            (br.x - tl.x) / Screen.width, (tl.y - br.y) / Screen.height);
+
+            float sizeH = fullSize * rect.height;
+            if (rect != mCam.rect)
+            {
+                mCam.rect = rect;
+            }
+
+            if (mCam.orthographicSize != sizeH)
+            {
+                mCam.orthographicSize = sizeH;
+            }
+        }
+    }
+}
