@@ -12,7 +12,6 @@ using com.message.thrift.city;
 using com.model.thrift.game;
 using com.model.bean.game.spec;
 using FennoDex.Application;
-using FennoDex.Effect;
 
 /// <summary>
 /// 召唤英雄界面的按钮响应类

@@ -9,7 +9,6 @@ using com.message.thrift.city;
 using FennoDex.Event;
 using FennoDex.Util;
 using FennoDex.Action;
-using FennoDex.Achieve;
 
 public class BackHomeDelegate : UIDelegate {
 

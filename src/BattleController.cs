@@ -10,7 +10,6 @@ using FennoDex.UI;
 using FennoDex.Resource;
 using com.model.bean.game.spec;
 using com.model.thrift.game;
-using com.model.logic.manager.spec;
 using FennoDex.Util;
 using FennoDex.Event;
 

@@ -10,7 +10,6 @@ using FennoDex.Util;
 using LitJson;
 using K0.Native;
 using com.message.thrift.city;
-using com.model.thrift.EnumConstants;
 using com.model.thrift.game;
 
 /// <summary>

@@ -2,13 +2,9 @@ using System;
 using UnityEngine;
 using FennoDex.Util;
 using FennoDex.Action;
-using FennoDex.Data.Manager;
 using FennoDex.Cache;
-using cambrian.data;
-using cambrian.action;
 using com.model.bean.game.spec;
 using FennoDex.Application;
-using AssemblyCSharp.com.model.bean.user;
 
 
 /// <summary>

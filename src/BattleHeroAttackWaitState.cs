@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using FennoDex.StateMachine;
 using FennoDex.Application;
 using FennoDex.Event;
-using FennoDex.Manager;
 using com.model.bean.game.spec;
 
 /////////////////////////////////////////////////////////////////////////////

@@ -1,6 +1,5 @@
 using UnityEngine;
 using FennoDex;
-using FennoDex.DataProxy;
 using FennoDex.StateMachine;
 using FennoDex.Util;
 using com.model.bean.game.spec;

@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using com.model.redis;
 using com.model.bean.game.spec;
 using com.model.thrift.game;
 using FennoDex.Application;
-using FennoDex.Audio;
 using FennoDex.Util;
-using FennoDex.ViewController;
 using FennoDex.Resource;
-using pomelo.protobuf;
 
 public class BattleKingPVPController : BattlePVEController
 {	

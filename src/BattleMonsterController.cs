@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using com.model.bean.game.spec;
-using FennoDex.Audio;
 using FennoDex.Resource;
-using FennoDex.ViewController;
-using pomelo.protobuf;
 using FennoDex.Cache;
 using FennoDex.Util;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using FennoDex.StateMachine;
 using com.model.bean.game.spec;
-using Viper.Skill;
 using System.Collections.Generic;
 using FennoDex.Util;
 using FennoDex.Application;

@@ -2,11 +2,9 @@ using UnityEngine;
 using com.model.thrift.game;
 using com.model.bean.game.spec;
 using FennoDex.Application;
-using Viper.Skill;
 using FennoDex.Resource;
 using System.Collections.Generic;
 using FennoDex.Util;
-using BRITERO;
 
 public class BattlePVENewbController : BattlePVEController
 {

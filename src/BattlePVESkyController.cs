@@ -1,12 +1,10 @@
 using UnityEngine;
 using com.model.thrift.game;
 using com.model.bean.game.spec;
-using Viper.Skill;
 using FennoDex.Application;
 using System.Collections.Generic;
 using FennoDex.Resource;
 using FennoDex.Util;
-using com.model.thrift.util;
 
 public class BattlePVESkyController : BattlePVEController
 {

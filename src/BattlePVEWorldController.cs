@@ -7,7 +7,6 @@ using LitJson;
 using FennoDex.Util;
 using FennoDex.Application;
 using FennoDex.StateMachine;
-using FennoDex.Tween;
 using FennoDex.Controller;
 using FennoDex.Resource;
 using FennoDex.Cache;

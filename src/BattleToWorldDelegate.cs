@@ -4,7 +4,6 @@ using FennoDex.UI;
 using FennoDex.Event;
 using FennoDex.Util;
 using FennoDex.Application;
-using com.message.data.game;
 using com.message.thrift.city;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;

@@ -9,8 +9,6 @@ using FennoDex.Network.Http;
 using FennoDex.Application;
 using System.Collections.Generic;
 using FennoDex.UI;
-using FennoDex.Sound;
-using com.model.thrift.other;
 
 /// <summary>
 /// Starts devouring a hero chip into a hero when the player can pay; otherwise opens the shop.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using FennoDex.Tools;
 using FennoDex.Application;
 
 public class BubbleController : DropObjectController

@@ -3,7 +3,6 @@ using com.model.bean.game.spec;
 using FennoDex.Application;
 using FennoDex.Resource;
 using FennoDex.Util;
-using FennoDex.Tools;
 using FennoDex.Cache;
 
 public class BuffController : FennoDex.Controller.FrameController {

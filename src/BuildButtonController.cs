@@ -4,7 +4,6 @@ using FennoDex.Util;
 using FennoDex.Event;
 using FennoDex.UI;
 using FennoDex.Log;
-using FennoDex.Model;
 using FennoDex.Network.Http.Request;
 using FennoDex.Network.Http;
 using FennoDex.Application;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using FennoDex.Action;
 using UnityEngine;
 using FennoDex.Resource;
-using FennoDex.System;
 using FennoDex.Event;
 using FennoDex.Application;
 using FennoDex.Util;
@@ -12,7 +11,6 @@ using FennoDex.UI;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using com.message.thrift.city;
-using FennoDex.Action.Command;
 
 public class BuildingController : ReloadableController, IInteractional
 {  

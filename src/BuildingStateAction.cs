@@ -5,13 +5,9 @@ using FennoDex.UI;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using FennoDex.Application;
-using FennoDex.ResourceManagement;
 using FennoDex.Util;
-using FennoDex.Loading;
 using LitJson;
-using FennoDex.LevelManagement;
 using com.message.thrift.city;
-using com.model.thrift.EnumConstants;
 using com.model.thrift.game;
 
 /// <summary>

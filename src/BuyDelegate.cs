@@ -11,7 +11,6 @@ using com.model.thrift.game;
 using com.model.bean.game.spec;
 
 using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
-using Debug = FennoDex.Util.DebugUtil;
 /// <summary>
 /// Handles a tap on a build-slot purchase button: checks premium currency against the slot price,
 /// then asks the server to unlock the slot.

@@ -15,7 +15,6 @@ using com.model.thrift.game;
 using com.model.bean.game.spec;
 using K0.Native;
 
-using Debug = FennoDex.Util.DebugUtil;
 using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 /// <summary>
 /// Handles a tap on a premium-currency pack: either a direct server order or a payment kit

@@ -11,7 +11,6 @@ using FennoDex.UI;
 using com.message.thrift.city;
 
 
-using Debug = FennoDex.Util.DebugUtil;
 using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 
 /// <summary>

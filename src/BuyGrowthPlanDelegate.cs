@@ -12,7 +12,6 @@ using com.model.thrift.game;
 using com.model.bean.game.spec;
 
 
-using Debug = FennoDex.Util.DebugUtil;
 using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 using Object = System.Object;
 /// <summary>

@@ -11,7 +11,6 @@ using FennoDex.Network.Http.Request;
 using com.model.thrift.game;
 using com.model.bean.game.spec;
 using com.message.thrift.city;
-using FennoDex.Core;
 using FennoDex.Resource;
 
 public class BuyShopEquipDelegate : UIDelegate

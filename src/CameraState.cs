@@ -3,7 +3,6 @@ using com.model.thrift.game;
 using FennoDex;
 using FennoDex.StateMachine;
 using FennoDex.Application;
-using FennoDex.Core;
 using FennoDex.Util;
 
 /// <summary>

@@ -11,7 +11,6 @@ using FennoDex.UI;
 using com.message.thrift.city;
 using com.model.thrift.game;
 
-using Debug = FennoDex.Util.DebugUtil;
 using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 
 /// <summary>

@@ -8,7 +8,6 @@ using FennoDex.Event;
 using FennoDex.UI;
 using com.message.thrift.city;
 
-using Debug = FennoDex.Util.DebugUtil;
 using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 
 /// <summary>

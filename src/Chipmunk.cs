@@ -2,10 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using FennoDex.Controller;
-using FennoDex.Entry;
 using FennoDex.Util;
 using FennoDex.UI;
-using FennoDex.Command;
 using FennoDex.Animation;
 
 /// <summary>

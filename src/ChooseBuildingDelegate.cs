@@ -10,7 +10,6 @@ using com.message.thrift.city;
 using com.model.thrift.game;
 using com.model.bean.game.spec;
 
-using Debug = FennoDex.Util.DebugUtil;
 using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 
 /// <summary>

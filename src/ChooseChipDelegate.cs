@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.model.thrift.game;
-using com.model.constants;
 using com.model.bean.game.spec;
 using FennoDex.Delegate;
 using FennoDex.Util;
@@ -10,7 +9,6 @@ using FennoDex.Event;
 using FennoDex.UI;
 using FennoDex.Application;
  
-using Debug = FennoDex.Util.DebugUtil;
 using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 /// <summary>
 /// Opens the fragment synthesis popup for the tapped fragment.

@@ -1,9 +1,7 @@
 using UnityEngine;
 using FennoDex.Resource;
-using FennoDex.Flow;
 using FennoDex.Application;
 using FennoDex.Log;
-using com.model.game;
 /// <summary>
 /// Gives child meshes using a BlendVertexColor shader a shared copy of their material with the
 /// matching Hidden/ clipping shader, and feeds it the clip rectangle each frame.

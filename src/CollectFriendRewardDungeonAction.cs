@@ -3,17 +3,14 @@ using FennoDex.Event;
 using FennoDex.Action;
 using FennoDex.Application;
 using FennoDex.Network.Http;
-using FennoDex.Network.Socket.Push;
 using FennoDex.UI;
 using FennoDex.Util;
 using com.message.thrift.city;
 using com.model.thrift.game;
 using FennoDex.Network.Http.Request;
 using LitJson;
-using FennoDex.Asset;
 using K0;
 using UnityEngine;
-using HighchartsCS;
 
 // 打开副本箱子
 public class CollectFriendRewardDungeonAction : NormalAction

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using FennoDex.Action;
 using FennoDex.Event;
-using FennoDex.Asset;
 using FennoDex.Application;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;

@@ -9,7 +9,6 @@ using FennoDex.Event;
 using FennoDex.Util;
 using FennoDex.Application;
 using FennoDex.UI;
-using FennoDex.Component.DataBinding;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 

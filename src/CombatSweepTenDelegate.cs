@@ -8,7 +8,6 @@ using FennoDex.Event;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using FennoDex.UI;
-using FennoDex.UI.Widget;
 using FennoDex.Util;
 using UnityEngine;
 

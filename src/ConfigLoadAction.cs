@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using FennoDex.Action;
 using FennoDex.Event;
-using FennoDex.Config;
 using FennoDex.Util;
 using FennoDex.Log;
 using FennoDex.UI;

@@ -9,13 +9,10 @@ using FennoDex.Util;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using FennoDex.UI;
-using FennoDex.Io;
 
 using LitJson;
 using com.message.thrift.city;
 using com.model.thrift.game;
-using com.model.thrift.map;
-using com.message.thrift.map;
 using com.model.bean.game.spec;
 
 /// <summary>

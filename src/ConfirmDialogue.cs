@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using FennoDex.Resource;
-using FennoDex.Flow;
 
 /// <summary>
 /// Dialog that forwards confirm and cancel to assigned callbacks; a null callback makes the button

@@ -4,12 +4,9 @@ using FennoDex.Util;
 using FennoDex.UI;
 using FennoDex.Delegate;
 using FennoDex.Event;
-using FennoDex.Consts;
 using FennoDex.Network;
 using FennoDex.Network.Http;
 using com.model.thrift.game;
-using com.lemon.model;
-using com.message.thrift.game;
 using com.message.thrift.city;
 using NHttp = FennoDex.Network.Http;
 

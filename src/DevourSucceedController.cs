@@ -4,7 +4,6 @@ using FennoDex.Util;
 using FennoDex.Event;
 using FennoDex.Application;
 using FennoDex.UI;
-using SimpleFramework.ImageLoader;
 
 using com.model.thrift.game;
 using com.model.bean.game.spec;

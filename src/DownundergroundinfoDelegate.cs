@@ -1,7 +1,6 @@
 using UnityEngine;
 using FennoDex.Delegate;
 using System.Collections.Generic;
-using com.message.thrift.game;
 using FennoDex.Network.Http.Request;
 using FennoDex.Util;
 using com.model.thrift.game;

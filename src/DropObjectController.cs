@@ -2,7 +2,6 @@ using UnityEngine;
 using com.model.bean.game.spec;
 using FennoDex.Cache;
 using FennoDex.Application;
-using NewbFSM;
 
 public class DropObjectController : FennoDex.Controller.FrameController
 {

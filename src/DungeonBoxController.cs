@@ -7,8 +7,6 @@ using FennoDex.UI;
 using FennoDex.Application;
 
 using com.model.thrift.game;
-using com.model.thrift.resource;
-using com.model.bean.game.event1;
 using com.model.bean.game.spec;
 
 public class DungeonBoxController : MonoBehaviour, IInteractional

@@ -6,11 +6,9 @@ using FennoDex.Network;
 
 using com.model.bean.game.spec;
 using com.model.thrift.game;
-using com.model.thrift.resource;
 using FennoDex.UI;
 using FennoDex.Application;
 
-using SimpleFramework.ImageLoader;
 
 //用在地块上的挑战控件 id 由地块传过来 并且挑战状态 （未开启 开启 困难象征难度的兽标）
 

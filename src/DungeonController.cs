@@ -11,7 +11,6 @@ using FennoDex.Resource;
 using FennoDex.Network;
 using FennoDex.Animation;
 using FennoDex.StateMachine;
-using FennoDex.Task;
 using FennoDex.UI;
 using FennoDex.Cache;
 using FennoDex.Network.Http;

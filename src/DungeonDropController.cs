@@ -2,7 +2,6 @@ using UnityEngine;
 using FennoDex.Util;
 using FennoDex.Application;
 using com.model.bean.game.spec;
-using com.model.bean.game.consts;
 using LitJson;
 
 public class DungeonDropController : FennoDex.Controller.FrameController {

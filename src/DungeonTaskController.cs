@@ -7,7 +7,6 @@ using FennoDex.Network.Http.Request;
 using FennoDex.Application;
 using com.message.thrift.global;
 using com.model.thrift.game;
-using Com.Melvotix.Sango.Thrift.Transport;
 
 using LitJson;
 

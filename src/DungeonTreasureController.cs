@@ -9,7 +9,6 @@ using FennoDex.Network.Http.Request;
 using FennoDex.Application;
 using com.model.thrift.game;
 using com.model.bean.game.spec;
-using Com.Melvotix.Sango.Thrift.Transport;
 
 using LitJson;
 

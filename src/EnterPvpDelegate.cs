@@ -3,7 +3,6 @@ using FennoDex.Delegate;
 using FennoDex.Event;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
-using FennoDex.Res;
 using FennoDex.UI;
 using FennoDex.Util;
 using UnityEngine;

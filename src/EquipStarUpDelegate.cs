@@ -3,14 +3,12 @@ using FennoDex.Delegate;
 using FennoDex.Application;
 using com.model.thrift.game;
 using com.message.thrift.city;
-using com.message.thrift.game;
 using FennoDex.Network.Http.Request;
 using FennoDex.Util;
 using FennoDex.Event;
 using FennoDex.UI;
 using com.model.bean.game.spec;
 using com.model.bean.game;
-using FennoDex.Rang.Data;
 using K0;
 
 /// <summary>

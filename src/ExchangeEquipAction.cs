@@ -9,7 +9,6 @@ using FennoDex.Network.Http;
 using FennoDex.Application;
 using FennoDex.UI;
 using FennoDex.Util;
-using FennoDex.Network.Http.Response;
 
 /// <summary>
 /// Asks for confirmation, then has the server put the equip on the hero and refreshes hero, bag and

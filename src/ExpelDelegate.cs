@@ -3,7 +3,6 @@ using FennoDex.Delegate;
 using FennoDex.UI;
 using com.model.thrift.game;
 using com.message.thrift.city;
-using com.message.thrift.game;
 using FennoDex.Network.Http.Request;
 using FennoDex.Util;
 using System.Collections.Generic;

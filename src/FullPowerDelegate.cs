@@ -2,7 +2,6 @@ using UnityEngine;
 using FennoDex.Delegate;
 using com.message.thrift.city;
 using com.model.thrift.game;
-using com.message.thrift.game;
 using FennoDex.Network.Http.Request;
 using FennoDex.Util;
 using FennoDex.UI;

@@ -3,7 +3,6 @@ using FennoDex.Application;
 using FennoDex.Delegate;
 using com.message.thrift.city;
 using com.model.thrift.game;
-using com.message.thrift.game;
 using FennoDex.Network.Http.Request;
 using FennoDex.Util;
 using FennoDex.UI;

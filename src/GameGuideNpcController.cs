@@ -13,7 +13,6 @@ using com.model.thrift.@global;
 
 using com.model.bean.game.spec;
 
-using com.thrift.transport;
 
 using FennoDex.UI;
 using FennoDex.Event;
@@ -22,9 +21,6 @@ using FennoDex.Network;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using FennoDex.Application;
-using FennoDex.Utils;
-using FennoDex.Manager;
-using FennoDex.Language;
 
 /// <summary>
 /// Home-screen guide character whose icon or speech bubble points to a waiting hero, daily tasks or

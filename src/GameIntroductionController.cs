@@ -1,24 +1,18 @@
 using UnityEngine;
 using FennoDex.Controller;
 using FennoDex.Event;
-using FennoDex.Sound;
-using FennoDex.Utils;
 using FennoDex.Util;
 
 using com.model.thrift.game;
 using com.message.thrift.city;
 using com.message.thrift.global;
-using com.message.thrift.dungeon;
 
 using FennoDex.UI;
 using FennoDex.Application;
 using FennoDex.Scene;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
-using FennoDex.Manager;
 
-using Com.Melvotix.Sango.Thrift.Transport;
-using K0.Plot;
 using LitJson;
 
 /// <summary>

@@ -5,14 +5,10 @@ using FennoDex.Util;
 using FennoDex.StateMachine;
 using c = com.model.thrift.game;
 using NHttp = FennoDex.Network.Http;
-using com.message.thrift.game;
-using com.lemon.model;
 
 using System;
-using FennoDex.Assertion;
 using System.Collections.Generic;
 using FennoDex.Cache;
-using FennoDex.Logging;
 using UnityEngine;
 
 /// <summary>

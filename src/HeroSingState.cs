@@ -1,20 +1,14 @@
 using UnityEngine;
 using FennoDex.StateMachine;
 using FennoDex.Action;
-using FennoDex.State;
 using FennoDex.Event;
 using FennoDex.Application;
 using FennoDex.Resource;
 using FennoDex.Cache;
 using FennoDex.Util;
 using FennoDex.Log;
-using FennoDex.GD;
 using com.model.thrift.game;
 using com.model.bean.game.spec;
-using FennoDex.Platform.ThinkingAnalyticsSdk.Example;
-using FennoDex.Platform.Client;
-using FennoDex.Database;
-using Clue;
 
 /// <summary>
 /// Charging state: faces the target, plays one of two charge clips and asks the event system for a

@@ -1,13 +1,7 @@
 using FennoDex.Application;
 using FennoDex.Cache;
-using FennoDex.Core;
-using FennoDex.Database;
-using FennoDex.GD;
-using FennoDex.gd.reader;
-using FennoDex.item;
 using FennoDex.Log;
 using FennoDex.Resource;
-using U3D_Render.Common;
 using UnityEngine;
 using com.model.bean.game.spec;
 using FennoDex.StateMachine;

@@ -1,7 +1,6 @@
 using FennoDex.StateMachine;
 using FennoDex.Event;
 using FennoDex.Util;
-using FennoDex.Sound;
 using FennoDex.Application;
 using FennoDex.Action;
 using FennoDex.Log;

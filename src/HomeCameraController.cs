@@ -1,7 +1,6 @@
 using FennoDex.Util;
 using FennoDex.Application;
 using FennoDex.Scene;
-using FennoDex.Data;
 using UnityEngine;
 using System;
 using LitJson;

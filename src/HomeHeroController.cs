@@ -5,17 +5,14 @@ using FennoDex.Controller;
 using FennoDex.Network.Http.Request;
 using FennoDex.Network.Http;
 using com.message.thrift.city;
-using com.message.thrift.dun;
 using com.model.bean.game.spec;
 using com.model.thrift.game;
 using FennoDex.Application;
-using com.message.thrift.home;
 using FennoDex.StateMachine;
 using FennoDex.Action;
 using FennoDex.Util;
 using FennoDex.Cache;
 using FennoDex.Event;
-using com.message.thrift.troop;
 		
 		/// <summary>
 		/// Home-screen hero. It walks between buildings, can be tapped to receive a waiting hero,

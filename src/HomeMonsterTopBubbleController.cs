@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using com.message.thrift.city;
-using com.message.thrift.dun;
 using com.model.thrift.game;
 using FennoDex.StateMachine;
 using FennoDex.Util;

@@ -10,6 +10,8 @@ using FennoDex.Util;
 using ICSharpCode.SharpZipLib.GZip;
 
 
+namespace FennoDex.Network.Http
+{
 /// <summary>
 /// Http utils.
 /// </summary>
@@ -114,4 +116,5 @@ public class HttpUtils
 				httpWebRequest.Abort();
 				httpResponse.Close();
 		}
+}
 }

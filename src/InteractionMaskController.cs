@@ -1,9 +1,7 @@
 using UnityEngine;
 using FennoDex.Util;
 using FennoDex.UI;
-using FennoDex.Events;
 using FennoDex.Controller;
-using NewbFSM;
 
 /// <summary>
 /// Reference-counted input mask: each show must be matched by one hide, and the object stays active

@@ -10,15 +10,11 @@ using FennoDex.Util;
 using FennoDex.Application;
 using FennoDex.Event;
 using FennoDex.Resource;
-using FennoDex.Transfer;
 using FennoDex.UI;
 
 using com.model.thrift.global;
 using com.model.thrift.game;
-using com.model.thrift.meta;
-using com.model.thrift.custom;
 using com.model.bean.game.spec;
-using com.model.thrift.login;
 
 
 

@@ -6,15 +6,9 @@ using FennoDex.UI;
 using FennoDex.Delegate;
 using FennoDex.Util;
 using FennoDex.Event;
-using FennoDex.Manager;
-using FennoDex.UI.Item;
-using FennoDex.Model;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using com.message.thrift.city;
-using FennoDex.Network.Http.Response;
-using FennoDex.Network.Http.MessageHandler;
-using FennoDex.Network.Http.ErrorHandler;
 using FennoDex.Application;
 
 public class KingAutoAllocateDelegate : UIDelegate {

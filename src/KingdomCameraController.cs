@@ -2,7 +2,6 @@ using UnityEngine;
 using FennoDex.Scene;
 using FennoDex.Util;
 using FennoDex.UI;
-using FennoDex.Effect;
 
 /// <summary>
 /// Scene camera for the king scene; the background instance is set up through initBK.

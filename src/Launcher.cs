@@ -1,11 +1,9 @@
 using UnityEngine;
 
 using FennoDex.Application;
-using FennoDex.Debug;
 using FennoDex.Resource;
 using FennoDex.Loader;
 using FennoDex.Util;
-using FennoDex.Transfer;
 
 /// <summary>
 /// Startup chain: the gateway URL, then the root config, then string.json, then the Launch bundle,

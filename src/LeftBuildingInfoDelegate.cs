@@ -3,18 +3,12 @@ using System.Collections.Generic;
 using com.message.thrift.city;
 using com.model.bean.game.spec;
 using com.model.thrift.game;
-using com.message.thrift.city.consts;
 using FennoDex.UI;
 using FennoDex.Delegate;
 using FennoDex.Util;
 using FennoDex.Event;
-using FennoDex.Manager;
-using FennoDex.Model;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
-using FennoDex.Network.Http.Response;
-using FennoDex.Network.Http.MessageHandler;
-using FennoDex.Network.Http.ErrorHandler;
 using FennoDex.Application;
 
 public class LeftBuildingInfoDelegate : UIDelegate {

@@ -1,4 +1,3 @@
-using FennoDex.Component;
 using FennoDex.Controller;
 using FennoDex.Util;
 using FennoDex.Cache;

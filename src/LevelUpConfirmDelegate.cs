@@ -6,13 +6,8 @@ using FennoDex.UI;
 using FennoDex.Delegate;
 using FennoDex.Util;
 using FennoDex.Event;
-using FennoDex.Manager;
-using FennoDex.Model;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
-using FennoDex.Network.Http.Response;
-using FennoDex.Network.Http.MessageHandler;
-using FennoDex.Network.Http.ErrorHandler;
 using FennoDex.Application;
 
 public class LevelUpConfirmDelegate : UIDelegate {

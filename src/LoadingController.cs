@@ -3,7 +3,6 @@ using FennoDex.UI;
 using FennoDex.Application;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
-using FennoDex.Network.Http.Response;
 using com.message.thrift.login;
 using com.message.thrift.city;
 using com.model.thrift.game;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Loader;
 using FennoDex.Resource;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
@@ -17,7 +16,6 @@ using UnityEngine;
 using com.model.thrift.game;
 using com.message.thrift.login;
 using com.model.thrift.global;
-using com.message.thrift.game;
 
 using FennoDex.Controller;
 

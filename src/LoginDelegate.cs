@@ -1,8 +1,6 @@
 using System;
 using System.Security;
 using System.Runtime.Serialization.Json;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Channels;
 using UnityEngine;
 using com.model.bean.game.spec;
 using com.model.thrift.game;
@@ -11,15 +9,9 @@ using FennoDex.UI;
 using FennoDex.Delegate;
 using FennoDex.Util;
 using FennoDex.Event;
-using FennoDex.Manager;
-using FennoDex.Model;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
-using FennoDex.Network.Http.Response;
-using FennoDex.Network.Http.MessageHandler;
-using FennoDex.Network.Http.ErrorHandler;
 using FennoDex.Application;
-using TELROLIX.Native;
 
 public class LoginDelegate : UIDelegate {
 

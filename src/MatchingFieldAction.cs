@@ -2,11 +2,9 @@ using FennoDex.Action;
 using FennoDex.Application;
 using FennoDex.Event;
 using FennoDex.UI;
-using FennoDex.Event.Source;
 
 using FennoDex.Util;
 using UnityEngine;
-using FennoDex.Res;
 
 
 /// <summary>

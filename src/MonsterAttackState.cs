@@ -2,12 +2,9 @@ using System;
 using UnityEngine;
 using FennoDex.Action;
 using FennoDex.StateMachine;
-using FennoDex.State;
 using FennoDex.Event;
 using FennoDex.Application;
 using FennoDex.Resource;
-using FennoDex.Database;
-using FennoDex.GD;
 using FennoDex.Util;
 
 

@@ -1,7 +1,5 @@
 using FennoDex.StateMachine;
-using FennoDex.State;
 using UnityEngine;
-using FennoDex.GD;
 using FennoDex.Resource;
 using FennoDex.Event;
 

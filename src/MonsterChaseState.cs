@@ -1,10 +1,8 @@
 using System;
 using FennoDex.StateMachine;
-using FennoDex.State;
 using FennoDex.Action;
 using UnityEngine;
 using FennoDex.Event;
-using FennoDex.GD;
 using FennoDex.Resource;
 using FennoDex.Util;
 

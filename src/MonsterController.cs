@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using com.message.thrift.game;
 using com.model.bean.game.spec;
 using com.model.thrift.game;
 using com.model.thrift.global;
@@ -9,8 +8,6 @@ using FennoDex.Cache;
 using FennoDex.Resource;
 using FennoDex.Util;
 using FennoDex.StateMachine;
-using K0.Code;
-using FennoDex.Audio;
 using UnityEngine;
 
 

@@ -8,7 +8,6 @@ using FennoDex.Util;
 using LitJson;
 using FennoDex.Network.Http.Request;
 using com.message.thrift.city;
-using FennoDex.Performance;
 using FennoDex.Network.Http;
 
 public class MonsterMoveRepeatAction : MoveRepeatAction

@@ -7,9 +7,7 @@ using FennoDex.Network.Http.Request;
 using FennoDex.UI;
 using FennoDex;
 using FennoDex.Application;
-using FennoDex.ResourceManagement;
 using com.message.thrift.city;
-using com.model.thrift.EnumConstants;
 using com.model.thrift.game;
 
 /// <summary>

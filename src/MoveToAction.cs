@@ -8,7 +8,6 @@ using FennoDex.UI;
 using FennoDex;
 using FennoDex.Application;
 using com.message.thrift.city;
-using com.model.thrift.EnumConstants;
 using com.model.thrift.game;
 
 /// <summary>

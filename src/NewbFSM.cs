@@ -6,7 +6,6 @@ using FennoDex.StateMachine;
 using FennoDex.Application;
 using com.model.thrift.game;
 using com.message.thrift.city;
-using com.model.config.item;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using FennoDex.Util;

@@ -3,11 +3,9 @@ using com.model.bean.game.spec;
 using FennoDex.Application;
 using FennoDex.Event;
 using FennoDex.StateMachine;
-using FennoDex.UI.system;
 using FennoDex.Util;
 using UnityEngine;
 using FennoDex.UI;
-using com.model.config.item;
 using com.model.thrift.game;
 
 /// <summary>

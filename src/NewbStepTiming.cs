@@ -7,7 +7,6 @@ using FennoDex.Log;
 using FennoDex.Event;
 using FennoDex.Resource;
 using FennoDex.Controller;
-using FennoDex.Scene.Processor;
 using FennoDex.Application;
 using FennoDex.UI;
 using FennoDex.Util;

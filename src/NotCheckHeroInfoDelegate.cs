@@ -3,20 +3,13 @@ using System.Collections.Generic;
 using com.message.thrift.city;
 using com.model.bean.game.spec;
 using com.model.thrift.game;
-using com.message.thrift.city.consts;
 using FennoDex.Util;
 using FennoDex.Delegate;
 using FennoDex.Event;
 using FennoDex.UI;
-using FennoDex.UI.Item;
-using FennoDex.Model;
-using FennoDex.Manager;
 using FennoDex.Application;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
-using FennoDex.Network.Http.Response;
-using FennoDex.Network.Http.MessageHandler;
-using FennoDex.Network.Http.ErrorHandler;
 
 public class NotCheckHeroInfoDelegate : UIDelegate {
 	public GameObject uiRoot;

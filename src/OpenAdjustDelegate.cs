@@ -4,7 +4,6 @@ using FennoDex.Application;
 using UnityEngine;
 
 using FennoDex.Util;
-using FennoDex.Res;
 
 /// <summary>
 /// Removes the hero models in every slot before opening the lineup adjust UI.

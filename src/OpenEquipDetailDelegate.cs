@@ -3,16 +3,12 @@ using FennoDex.Delegate;
 using com.model.thrift.game;
 using com.model.bean.game.spec;
 
-using FennoDex.Application.Spec;
 using FennoDex.Application;
-using FennoDex.Ability.Spec;
 using FennoDex.Util;
-using FennoDex.Local;
 using FennoDex.Event;
 using System.Collections.Generic;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
-using FennoDex.Network.Socket;
 using com.message.thrift.city;
 using FennoDex.UI;
 

@@ -7,7 +7,6 @@ using com.model.thrift.game;
 using com.message.thrift.global;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
-using FennoDex.Network.Socket;
 using com.message.thrift.city;
 using FennoDex.UI;
 

@@ -7,12 +7,8 @@ using com.model.thrift.game;
 using FennoDex.Delegate;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
-using FennoDex.Network.Socket;
 using FennoDex.Application;
-using FennoDex.Ability;
-using FennoDex.Ability.Spec;
 using FennoDex.Util;
-using FennoDex.Local;
 using FennoDex.Event;
 using FennoDex.UI;
 

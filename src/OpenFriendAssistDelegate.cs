@@ -2,38 +2,20 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using EasyMobile;
 
-using cn.sharesdk.unity3d;
-using LuaInterface;
-using FennoDex.Space;
-using FennoDex.Space.Talk;
-using FennoDex.Space.Message;
-using FennoDex.Space.Http.Handler;
-using FennoDex.Space.Http;
-using FennoDex.Room;
 
 
 using FennoDex.Scene;
 using FennoDex.UI;
 using FennoDex.Application;
-using FennoDex.Application.UI.Loading;
-using FennoDex.Audio;
 using FennoDex.Resource;
 using FennoDex.Network;
 using FennoDex.Network.Http.Request;
-using FennoDex.Network.Http.Lua;
 using FennoDex.Network.Http;
-using FennoDex.Network.Http.Responser;
-using FennoDex.Network.Socket;
-using FennoDex.Network.Socket.Responser;
 using FennoDex.Delegate;
 using FennoDex.Util;
 using FennoDex.Event;
-using FennoDex.Crypto;
-using FennoDex.Local;
 
-using com.solsano.projectK.Logic.UI.Misc;
 
 
 using com.message.thrift.global;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using com.solsano.projectK.Logic.UI.Misc;
 
 using FennoDex.Delegate;
 using FennoDex.Application;

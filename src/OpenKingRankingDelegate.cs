@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.model.thrift.game;
-using FennoDex.Http;
 using FennoDex.Delegate;
 using FennoDex.UI;
 using FennoDex.Event;

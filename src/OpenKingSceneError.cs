@@ -5,7 +5,6 @@ using FennoDex.UI;
 
 using FennoDex.Util;
 using UnityEngine;
-using FennoDex.Res;
 
 /// <summary>
 /// Confirm dialog shown when the rivalry scene cannot open. Confirm and cancel both close one UI

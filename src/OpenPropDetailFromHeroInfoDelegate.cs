@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using com.model.thrift.game;
 
-using FennoDex.Http;
 using FennoDex.Delegate;
 using FennoDex.UI;
 using FennoDex.Event;

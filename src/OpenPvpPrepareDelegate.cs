@@ -3,7 +3,6 @@ using FennoDex.Delegate;
 using FennoDex.Util;
 using UnityEngine;
 using FennoDex.Application;
-using FennoDex.Res;
 public class OpenPvpPrepareDelegate : UIDelegate
 {
     public GameObject root;

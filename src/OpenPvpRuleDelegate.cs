@@ -1,7 +1,6 @@
 using FennoDex.Application;
 using FennoDex.Delegate;
 using FennoDex.Event;
-using FennoDex.Res;
 using FennoDex.UI;
 using UnityEngine;
 using FennoDex.Util;

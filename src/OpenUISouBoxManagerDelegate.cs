@@ -3,7 +3,6 @@ using FennoDex.Event;
 using FennoDex.Network.Http;
 using FennoDex.Delegate;
 using FennoDex.Network.Http.Request;
-using FennoDex.Proxy;
 using FennoDex.Application;
 using FennoDex.Util;
 using FennoDex.UI;

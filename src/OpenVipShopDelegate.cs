@@ -3,15 +3,11 @@ using UnityEngine;
 using FennoDex.Delegate;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
-using FennoDex.Network.Http.Response;
 using FennoDex.Application;
 using FennoDex.UI;
 using FennoDex.Event;
 using FennoDex.Util;
-using FennoDex.Language;
 using com.model.bean.game.spec;
-using com.message.thrift.msg;
-using com.message.thrift.store;
 using com.message.thrift.city;
 using com.model.thrift.game;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using com.model.thrift.game;
-using FennoDex.Http;
 using FennoDex.Delegate;
 using FennoDex.UI;
 using FennoDex.Application;

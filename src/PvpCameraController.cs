@@ -9,7 +9,6 @@ using FennoDex.Util;
 using FennoDex.Application;
 using FennoDex.UI;
 using FennoDex.Scene;
-using FennoDex.Scene.Processor;
 
 /// <summary>
 /// Camera for the PvP scene that scrolls vertically by drag, glides with deceleration after

@@ -4,18 +4,12 @@ using FennoDex.Cache;
 using FennoDex.Event;
 using FennoDex.UI;
 using FennoDex.Scene;
-using FennoDex.Audio;
 using FennoDex.Application;
 using FennoDex.Controller;
-using FennoDex.Component;
-using FennoDex.Database;
-using FennoDex.Input;
-using FennoDex.Sound;
 using LitJson;
 using System.Collections.Generic;
 using com.model.thrift.game;
 using com.model.bean.game.spec;
-using com.model.thrift.struct_;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using FennoDex.Controller;
 using FennoDex.Cache;
-using FennoDex.Component;
 using FennoDex.Util;
 using FennoDex.Application;
 using UnityEngine;

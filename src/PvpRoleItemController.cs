@@ -2,7 +2,6 @@ using System;
 using FennoDex.Event;
 using FennoDex.Application;
 using FennoDex.Controller;
-using FennoDex.Component;
 using FennoDex.UI;
 using FennoDex.Util;
 using LitJson;

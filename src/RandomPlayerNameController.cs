@@ -1,4 +1,3 @@
-using FennoDex.Component;
 using FennoDex.Controller;
 using FennoDex.StateMachine;
 using FennoDex.UI;

@@ -9,10 +9,8 @@ using FennoDex.Util;
 using UnityEngine;
 using com.message.thrift.battle;
 using com.model.thrift.game;
-using com.model.thrift.args;
 using com.model.bean.game.spec;
 using FennoDex.Loader;
-using com.model.thrift.battle;
 using K0.Native;
 
 public class RestartBattleDelegate : UIDelegate

@@ -9,6 +9,7 @@ using com.message.thrift.login;
 using com.model.thrift.global;
 using Thrift.Protocol;
 using Thrift.Transport;
+using FennoDex.Network.Http;
 
 /// <summary>
 /// Test robot.

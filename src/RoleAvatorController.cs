@@ -2,7 +2,6 @@ using UnityEngine;
 using FennoDex.Controller;
 using System.Collections.Generic;
 using FennoDex.Animation;
-using FennoDex.Command;
 using FennoDex.Util;
 using FennoDex.Cache;
 

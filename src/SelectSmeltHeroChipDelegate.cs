@@ -1,7 +1,6 @@
 using FennoDex.Application;
 using FennoDex.Delegate;
 using FennoDex.Event;
-using FennoDex.Network.Socket.Model;
 using FennoDex.UI;
 using FennoDex.Util;
 using UnityEngine;

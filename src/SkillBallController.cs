@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using FennoDex.Cache;
-using FennoDex.Database;
 using FennoDex.Application;
 using FennoDex.Util;
 using com.model.thrift.game;
-using com.model.thrift.struct_;
 using com.model.bean.game.spec;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using FennoDex.Application;
-using FennoDex.Component;
 using FennoDex.UI;
 using FennoDex.Util;
 using com.model.bean.game.spec;

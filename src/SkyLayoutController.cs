@@ -1,9 +1,7 @@
 using FennoDex.Cache;
-using FennoDex.Component;
 using FennoDex.Controller;
 using FennoDex.UI;
 using FennoDex.Application;
-using FennoDex.Database;
 using FennoDex.Event;
 using FennoDex.Util;
 using FennoDex.StateMachine;

@@ -1,5 +1,4 @@
 using System;
-using FennoDex.Component;
 using FennoDex.Controller;
 using FennoDex.Util;
 using FennoDex.UI;

@@ -7,7 +7,6 @@ using FennoDex.Network.Http.Request;
 using FennoDex.Application;
 using FennoDex.Util;
 using LitJson;
-using com.model.thrift.EnumConstants;
 using com.model.thrift.game;
 
 /// <summary>

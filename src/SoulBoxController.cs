@@ -3,7 +3,6 @@ using FennoDex.Controller;
 using FennoDex.Application;
 using FennoDex.Util;
 using LitJson;
-using FennoDex.UI.UImageGroupEffect;
 using com.model.thrift.game;
 using FennoDex.Animation;
 using FennoDex.Network.Http;

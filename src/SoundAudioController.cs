@@ -1,7 +1,6 @@
 using UnityEngine;
 using FennoDex.Util;
 using FennoDex.UI;
-using FennoDex.Ani;
 using FennoDex.Cache;
 using FennoDex.Application;
 

@@ -2,7 +2,6 @@ using System;
 using FennoDex.Application;
 using FennoDex.Delegate;
 using FennoDex.Event;
-using FennoDex.Network.Socket.Model;
 using FennoDex.UI;
 using FennoDex.Util;
 using UnityEngine;

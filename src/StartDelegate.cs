@@ -3,7 +3,6 @@ using FennoDex.UI;
 using UnityEngine;
 using FennoDex.Network.Http;
 using com.model.thrift.game;
-using com.message.thrift.pay;
 using FennoDex.Application;
 using FennoDex.Network.Http.Request;
 using K0;

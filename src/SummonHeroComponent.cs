@@ -4,6 +4,7 @@ using com.model.thrift.game;
 using FennoDex.Log;
 using FennoDex.Application;
 using com.model.bean.game.spec;
+using FennoDex.Network.Http;
 
 /// <summary>
 /// Summon hero component.

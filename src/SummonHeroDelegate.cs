@@ -1,8 +1,6 @@
 using com.message.thrift.city;
 using com.model.bean.game.spec;
 using com.model.thrift.game;
-using com.model.thrift.message;
-using TELROLIX.Native;
 using FennoDex.Application;
 using FennoDex.Delegate;
 using FennoDex.Event;

@@ -1,6 +1,5 @@
 using com.message.thrift.city;
 using com.model.thrift.game;
-using com.model.thrift.message;
 using FennoDex.Application;
 using FennoDex.Delegate;
 using FennoDex.Event;

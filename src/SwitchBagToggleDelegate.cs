@@ -1,7 +1,6 @@
 using com.model.thrift.game;
 using System.Collections.Generic;
 using UnityEngine;
-using com.model.thrift.message;
 using com.message.thrift.city;
 using FennoDex.Application;
 using FennoDex.Delegate;

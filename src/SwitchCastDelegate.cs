@@ -7,7 +7,6 @@ using FennoDex.Util;
 using FennoDex.UI;
 using com.message.thrift.city;
 using FennoDex.Event;
-using FennoDex.Global;
 /// <summary>
 /// Pages the adjust screen's hero roster five at a time; buttons named "you" step forward, any
 /// other name steps back.

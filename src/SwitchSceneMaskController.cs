@@ -3,7 +3,6 @@ using UnityEngine;
 using LitJson;
 using FennoDex.Util;
 using FennoDex.UI;
-using FennoDex.Ani;
 using FennoDex.Controller;
 using FennoDex.Application;
 using com.model.bean.game.spec;

@@ -1,9 +1,5 @@
-using com.cfg.objs;
-using com.message.thrift.game;
 using com.model.bean.game.spec;
 using com.model.thrift.game;
-using com.message.thrift.map;
-using com.model.thrift.message;
 using FennoDex.Application;
 using FennoDex.Delegate;
 using FennoDex.Event;

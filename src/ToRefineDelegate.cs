@@ -6,15 +6,11 @@ using FennoDex.Application;
 using FennoDex.Network.Http.Request;
 using com.model.thrift.game;
 using com.message.thrift.city;
-using com.model.thrift.player;
 using FennoDex.Network.Http;
-using com.model.thrift.ffa;
-using com.message.thrift.ffa;
 using FennoDex.UI;
 using com.message.thrift.global;
 using com.model.thrift.@global;
 using FennoDex.Util;
-using FennoDex.SpecItem;
 using com.model.bean.game.spec;
 /// <summary>
 /// Sends an equipment quality-up request after checking prop and gold locally, then refreshes the

@@ -7,7 +7,6 @@ using com.message.thrift.global;
 using com.message.thrift.login;
 using FennoDex.Application;
 using FennoDex.Util;
-using com.model.thrift.player;
 using com.model.thrift.game;
 using com.model.thrift.@global;
 

@@ -7,8 +7,6 @@ using com.model.bean.game.spec;
 using FennoDex.Util;
 using com.model.thrift.game;
 using com.message.thrift.city;
-using FennoDex.Pay;
-using com.message.thrift.game;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using LitJson;

@@ -2,13 +2,10 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using LitJson;
-using FennoDex.Manager;
 using FennoDex.Application;
 using FennoDex.Util;
-using FennoDex.View;
 using com.model.bean.game.spec;
 using com.model.thrift.game;
-using FennoDex.Application.Cache;
 
 public class UIActivityController : UIController
 {

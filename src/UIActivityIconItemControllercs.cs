@@ -1,14 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 using FennoDex.Application;
-using FennoDex.Tools;
 using FennoDex.Util;
-using com.model.bean.game.spec.skill;
 using LitJson;
 using com.model.thrift.game;
-using com.model.battle.engine;
-using com.model.bean.game.consts;
-using FennoDex.Message;
 
 public class UIActivityIconItemControllercs : UIController {
 	

@@ -5,16 +5,13 @@ using FennoDex.Application;
 using FennoDex.Network.Http.Request;
 using com.message.thrift.global;
 using com.model.thrift.game;
-using com.message.thrift.dungeon;
 using FennoDex.Network.Http;
 using System.Collections.Generic;
 using com.message.thrift.city;
-using com.model.thrift.player;
 using FennoDex.Util;
 using FennoDex.UI;
 using FennoDex.Event;
 using com.model.thrift.@global;
-using com.message.thrift.player;
 using LitJson;
 
 /// <summary>

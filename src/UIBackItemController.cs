@@ -12,7 +12,6 @@ using Thrift;
 using Thrift.Protocol;
 using Thrift.Transport;
 
-using com.message.thrift.game;
 using com.message.thrift.city;
 using com.model.bean.game.spec;
 using com.model.thrift.game;

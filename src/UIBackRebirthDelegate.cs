@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using FennoDex.Networking;
 using FennoDex.Util;
 using FennoDex.UI;
-using FennoDex.Ani;
 using FennoDex.Delegate;
 using com.model.thrift.game;
 using FennoDex.Application;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using com.model.bean.game.spec;
-using com.model.util;
-using com.model.thrift.exception;
 using com.model.thrift.game;
 
 /// <summary>

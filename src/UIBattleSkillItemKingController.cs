@@ -1,7 +1,5 @@
 using System;
 using com.model.bean.game.spec;
-using com.model.util;
-using com.model.thrift.exception;
 using com.model.thrift.game;
 using UnityEngine;
 

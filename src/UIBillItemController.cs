@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using com.model.bean.game.spec;
 using com.model.thrift.game;
 using com.model.thrift.global;
-using com.model.util;
 using FennoDex.Loader;
 using FennoDex.Resource;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using FennoDex.Util;
 using com.model.bean.game.spec;
-using com.model.thrift.exception;
 using com.model.thrift.global;
 using com.model.thrift.game;
 using FennoDex.Application;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using FennoDex.Util;
 using FennoDex.Application;
 using com.model.bean.game.spec;
-using com.model.thrift.exception;
 using com.model.thrift.global;
 using com.model.thrift.game;
 using UnityEngine;

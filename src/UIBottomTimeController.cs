@@ -1,6 +1,5 @@
 using System;
 using FennoDex.Util;
-using com.model.thrift.exception;
 using com.model.thrift.global;
 using com.model.thrift.game;
 

@@ -1,5 +1,4 @@
 using com.message.thrift.battle;
-using com.model.thrift.city;
 using FennoDex.Application;
 using FennoDex.Event;
 using FennoDex.UI;

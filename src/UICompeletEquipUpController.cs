@@ -1,6 +1,5 @@
 using UnityEngine;
 using FennoDex.Util;
-using FennoDex.Audio;
 using FennoDex.UI;
 using FennoDex.Application;
 using com.model.bean.game.spec;

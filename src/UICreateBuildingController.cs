@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using FennoDex.Util;
-using FennoDex.Audio;
 using FennoDex.UI;
 using FennoDex.Application;
 using com.model.bean.game.spec;

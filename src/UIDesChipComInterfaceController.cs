@@ -1,6 +1,5 @@
 using UnityEngine;
 using FennoDex.Application;
-using FennoDex.Audio;
 using FennoDex.UI;
 using FennoDex.Util;
 using com.model.thrift.game;

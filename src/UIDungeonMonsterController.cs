@@ -1,13 +1,9 @@
 using UnityEngine;
-using FennoDex.Client;
-using FennoDex.Entity;
 using LitJson;
-using FennoDex.Protocol;
 using FennoDex.Application;
 using FennoDex.UI;
 using FennoDex.Util;
 using FennoDex.Cache;
-using FennoDex.Tween;
 
 public class UIDungeonMonsterController : UIMonsterController
 {

@@ -6,13 +6,10 @@ using FennoDex.Event;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using FennoDex.Util;
-using FennoDex.Script.Api;
-using FennoDex.View2;
 using com.model.bean.game.spec;
 using com.model.thrift.game;
 using com.model.thrift.global;
 using com.message.thrift.city;
-using com.model.thrift.administrator;
 using LitJson;
 
 public class UIEquipDetailController : UIController {

@@ -3,11 +3,9 @@ using FennoDex.UI;
 using System;
 using System.Collections.Generic;
 using com.model.thrift.game;
-using com.model.bean.game.base_1;
 using com.model.bean.game.spec;
 using FennoDex.Application;
 using FennoDex.Util;
-using com.model.json;
 using LitJson;
 
 /// <summary>

@@ -6,8 +6,6 @@ using FennoDex.Application;
 using FennoDex.UI;
 using FennoDex.Util;
 using FennoDex.Network.Http;
-using FennoDex.Scenes.MonoUtil;
-using com.message.thrift.game;
 using FennoDex.Network.Http.Request;
 using LitJson;
 

@@ -5,7 +5,6 @@ using FennoDex.Application;
 using FennoDex.UI;
 using com.model.bean.game.spec;
 using com.model.thrift.game;
-using FennoDex.Scenes.MonoUtil;
 using FennoDex.Util;
 
 /// <summary>

@@ -2,7 +2,6 @@ using LitJson;
 using UnityEngine;
 using com.model.thrift.game;
 using com.model.bean.game.spec;
-using FennoDex.Scenes.MonoUtil;
 using FennoDex.Util;
 using FennoDex.Application;
 using FennoDex.UI;

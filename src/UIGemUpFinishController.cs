@@ -1,23 +1,16 @@
-using Amib.Threading;
 using com.message.thrift.city;
 using com.model.bean;
 using com.model.bean.game.spec;
 using com.model.thrift.game;
 using FennoDex;
 using FennoDex.Application;
-using FennoDex.Downloader;
 using FennoDex.Event;
-using FennoDex.Gui;
-using FennoDex.Gui.DataMediator;
-using FennoDex.Gui.MessageMediator;
-using FennoDex.Gui.Module;
 using FennoDex.Lua;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using FennoDex.UI;
 using FennoDex.Util;
 using LitJson;
-using Mono.CSharp;
 using System.Collections.Generic;
 using UnityEngine;
 

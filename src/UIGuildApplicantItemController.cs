@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using FennoDex.Controller;
 using FennoDex.Event;
-using FennoDex.Language;
 using FennoDex.Network.Http.Request;
 using FennoDex.UI;
 using LitJson;
@@ -12,7 +11,6 @@ using FennoDex.Util;
 using com.message.thrift.city;
 using com.message.thrift.@global;
 using com.model.thrift.game;
-using com.thrift.transport;
 
 /// <summary>
 /// List row for a guild applicant, showing name and level.

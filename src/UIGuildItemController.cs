@@ -3,7 +3,6 @@ using UnityEngine;
 using FennoDex.Application;
 using FennoDex.Controller;
 using FennoDex.Event;
-using FennoDex.Language;
 using FennoDex.UI;
 using LitJson;
 using FennoDex.Util;

@@ -3,7 +3,6 @@ using UnityEngine;
 using FennoDex.Application;
 using FennoDex.Controller;
 using FennoDex.Event;
-using FennoDex.Language;
 using FennoDex.Network.Http.Request;
 using FennoDex.UI;
 using LitJson;
@@ -12,7 +11,6 @@ using FennoDex.Util;
 
 using com.message.thrift.city;
 using com.model.thrift.game;
-using com.thrift.transport;
 using com.message.thrift.@global;
 
 /// <summary>

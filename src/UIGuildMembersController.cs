@@ -4,7 +4,6 @@ using UnityEngine;
 using FennoDex.Application;
 using FennoDex.Controller;
 using FennoDex.Event;
-using FennoDex.Language;
 using FennoDex.Network.Http.Request;
 using FennoDex.UI;
 using LitJson;
@@ -14,7 +13,6 @@ using FennoDex.Util;
 using com.message.thrift.city;
 using com.message.thrift.@global;
 using com.model.thrift.game;
-using com.thrift.transport;
 
 public class UIGuildMembersController : UIController
 {

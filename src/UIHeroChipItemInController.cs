@@ -3,16 +3,13 @@ using FennoDex.Application;
 using FennoDex.UI;
 using FennoDex.Util;
 using UnityEngine;
-using LuaInterface;
 
 using Thrift;
 using Thrift.Transport;
 using Thrift.Protocol;
 
-using com.message.thrift.game;
 using com.model.bean.game.spec;
 
-using NUI;
 
 /// <summary>
 /// Devour panel: the left side is the hero being fed (from transData), the right side is the hero

@@ -7,7 +7,6 @@ using com.model.thrift.game;
 using com.model.bean.game.spec;
 using FennoDex.Application;
 using FennoDex.Event;
-using FennoDex.Audio;
 using LitJson;
 
 public class UIHeroInfoController : UIController

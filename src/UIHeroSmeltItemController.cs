@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Timers;
 using UnityEngine;
 using com.model.thrift.game;
-using Assets.Script.UIEffect;
 
 /// <summary>
 /// Smelt slot that shows either a hero or a hero shard, or an empty resource state.

@@ -4,10 +4,7 @@ using com.model.thrift.game;
 using FennoDex.UI;
 using FennoDex.Application;
 using com.model.bean.game.spec;
-using FennoDex.Net;
-using com.net.thrift.game;
 using FennoDex.Util;
-using com.model.util;
 using LitJson;
 
 /// <summary>

@@ -5,9 +5,6 @@ using com.model.bean.game.spec;
 using FennoDex.Application;
 using FennoDex.Util;
 using LitJson;
-using FennoDex.Net;
-using com.net.thrift.game;
-using com.model.util;
 
 /// <summary>
 /// Success screen after a star-up: it shows the old star count, then plays an effect, lights the

@@ -6,10 +6,7 @@ using com.model.bean.game.spec;
 using FennoDex.Application;
 using FennoDex.Util;
 using LitJson;
-using FennoDex.Net;
-using com.net.thrift.game;
 using UnityEngine;
-using com.model.util;
 
 /// <summary>
 /// Breakthrough screen: shows the current and next breakthrough level with the stat gains of one

@@ -7,7 +7,6 @@ using com.model.bean.game.spec;
 using com.model.thrift.game;
 using Thrift.Protocol;
 using FennoDex.Util;
-using DG.Tweening;
 
 /// <summary>
 /// Base for UI item views; subclasses receive their display data through InitItem.

@@ -1,11 +1,8 @@
 using UnityEngine;
 using FennoDex.Application;
 using FennoDex.UI;
-using FennoDex.Util.Animation;
 using FennoDex.Util;
 using LitJson;
-using FennoDex.Core;
-using FennoDex.Util.Camera;
 using com.model.thrift.game;
 using System.Collections.Generic;
 using com.model.bean.game.spec;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using LitJson;
-using Renvoro.Crypto;
 using FennoDex.Resource;
 using System.Globalization;
 

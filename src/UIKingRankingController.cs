@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using LitJson;
-using Renvoro.Crypto;
 using FennoDex.Resource;
 using FennoDex.Application;
 using FennoDex.Util;

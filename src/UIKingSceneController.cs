@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using com.model.thrift.game;
 using com.message.thrift.city;
 using UnityEngine;
-using FennoDex.Res;
 
 /// <summary>
 /// Rivalry screen with three rival slots, the attempts count, the resource label and a star or wait

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using LitJson;
-using Renvoro.Crypto;
 using FennoDex.Resource;
 using com.model.bean.game.spec;
 using com.model.thrift.game;
 using FennoDex.Application;
-using com.model.common;
 
 public class UIKingSkillChoiceController : UIController
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using LitJson;
-using Renvoro.Crypto;
 using FennoDex.Resource;
 using com.model.bean.game.spec;
 

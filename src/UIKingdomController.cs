@@ -6,9 +6,7 @@ using com.model.thrift.game;
 using FennoDex.Cache;
 using FennoDex.Util;
 using Debug = UnityEngine.Debug;
-using com.model.common;
 using FennoDex.Application;
-using FennoDex.Logger;
 using FennoDex.Resource;
 
 

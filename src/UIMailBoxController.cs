@@ -4,7 +4,6 @@ using UnityEngine;
 using FennoDex.Application;
 using FennoDex.Util;
 using FennoDex.UI;
-using FennoDex.Ani;
 using com.message.thrift.city;
 using com.model.thrift.game;
 using FennoDex.Network.Http.Request;

@@ -1,13 +1,10 @@
 using UnityEngine;
 using FennoDex.Util;
 using FennoDex.UI;
-using FennoDex.Events;
-using FennoDex.Ani;
 using FennoDex.Application;
 using com.message.thrift.city;
 using com.model.thrift.game;
 using com.model.bean.game.spec;
-using com.model.bean.game.vo;
 using LitJson;
 
 /// <summary>

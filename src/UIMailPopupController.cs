@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using FennoDex.Util;
 using FennoDex.UI;
-using FennoDex.Ani;
 using FennoDex.Application;
 using com.message.thrift.city;
 using com.model.thrift.game;

@@ -8,8 +8,6 @@ using FennoDex.Network.Http.Request;
 using FennoDex.UI;
 using FennoDex.Event;
 using com.model.thrift.game;
-using com.message.thrift.guide;
-using com.model.bean.game.dirty;
 using com.model.bean.game.spec;
 /**
  * 新手引导气泡对话

@@ -1,6 +1,5 @@
 using UnityEngine;
 using FennoDex.Application;
-using FennoDex.Service;
 using com.model.bean.game.spec;
 using com.model.thrift.game;
 using FennoDex.Util;

@@ -1,5 +1,4 @@
 using FennoDex.Application;
-using FennoDex.Model;
 using FennoDex.Util;
 using System;
 using System.Collections.Generic;

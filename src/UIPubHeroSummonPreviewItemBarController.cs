@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using FennoDex.Application;
-using FennoDex.Model;
 using FennoDex.Util;
 using com.model.bean.game.spec;
 using com.model.thrift.game;
 using LitJson;
-using FennoDex.CoreEx.Data;
-using com.model.enums;
 
 /// <summary>
 /// One quality row: a title and one preview cell for each list entry, with null entries shown as

@@ -7,13 +7,11 @@ using FennoDex.Controller;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using FennoDex.Application;
-using FennoDex.MessageCenter;
 using FennoDex.Resource;
 using FennoDex.Network;
 using LitJson;
 using System.Collections.Generic;
 using com.message.thrift.city;
-using com.model.thrift.store;
 using com.model.bean.game.spec;
 
 

@@ -2,20 +2,15 @@ using UnityEngine;
 using FennoDex.Util;
 using FennoDex.UI;
 using FennoDex.Resource;
-using FennoDex.Global;
 using FennoDex.Network.Http;
 using FennoDex.Network;
 using FennoDex.Application;
 using FennoDex.Event;
-using FennoDex.JunZhuGuide;
 using com.model.thrift.game;
 using com.message.thrift.city;
 using com.model.bean.game.spec;
 using LitJson;
 using System.Collections.Generic;
-using LuaInterface;
-using FennoDex.MessageCenter.Dispatcher;
-using FennoDex.MessageCenter;
 
 /// <summary>
 /// Shows the player's own saved arena lineup, level, head icon and fighting capacity.

@@ -6,7 +6,6 @@ using com.model.thrift.game;
 using FennoDex.Application;
 using FennoDex.Util;
 using FennoDex.Controller;
-using FennoDex.Fps;
 
 public abstract class UIRoleController : ReloadableController
 {

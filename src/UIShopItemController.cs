@@ -10,10 +10,6 @@ using FennoDex.Util;
 using FennoDex.Application;
 using FennoDex.UI;
 using FennoDex.Controller;
-using FennoDex.Configure;
-using FennoDex.UI.Notification;
-using FennoDex.CachedData;
-using FennoDex.Service;
 
 
 

@@ -1,17 +1,12 @@
 using com.model.bean.game.spec;
 using com.model.thrift.game;
 using FennoDex.Application;
-using FennoDex.Configure;
 using FennoDex.Controller;
 using FennoDex.UI;
-using FennoDex.UI.Notification;
 using FennoDex.Util;
 using LitJson;
 using UnityEngine;
-using FennoDex.Network.Http.Protocol.Game;
-using FennoDex.Service.Game;
 using FennoDex.Network.Http;
-using FennoDex.CachedData;
 
 public class UISkillController :UIController 
 {

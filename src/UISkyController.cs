@@ -4,23 +4,13 @@ using com.model.thrift.game;
 
 using FennoDex.Util;
 using FennoDex.Controller;
-using FennoDex.Configure;
 using FennoDex.Application;
 
-using FennoDex.Service;
-using FennoDex.Service.ProtocolData;
 
-using LaboratoryIO.Api;
-using LaboratoryIO.Protocol;
 
 using FennoDex.UI;
-using FennoDex.UI.Notification;
 
-using FennoDex.CachedData;
-using FennoDex.Service.Game;
 using FennoDex.Network.Http;
-using FennoDex.Network.Http.Protocol.Game;
-using ThriftSharp;
 using UnityEngine;
 
 public class UISkyController:UIController

@@ -1,12 +1,10 @@
 using UnityEngine;
 using FennoDex.Util;
 using FennoDex.UI;
-using FennoDex.Ani;
 using FennoDex.Application;
 using com.message.thrift.city;
 using com.model.thrift.game;
 using com.model.bean.game.spec;
-using com.model.bean.game.vo;
 
 /// <summary>
 /// One chat line; only the icon values "1" and "2" map to a kingdom head, anything else shows the

@@ -1,7 +1,6 @@
 using UnityEngine;
 using FennoDex.Controller;
 using FennoDex.UI;
-using FennoDex.Path;
 using System.Collections.Generic;
 using FennoDex.Util;
 using FennoDex.Application;

@@ -1,11 +1,9 @@
 using UnityEngine;
 using FennoDex.Util;
-using FennoDex.Asset;
 using FennoDex.Controller;
 
 using FennoDex.Application;
 using FennoDex.UI;
-using FennoDex.Action.Game;
 
 /// <summary>
 /// Resolves the camera from the home controller on the first Start, unless it is already set.

@@ -6,11 +6,9 @@ using FennoDex.Application;
 using FennoDex.Controller;
 using FennoDex.Cache;
 using FennoDex.Resource;
-using FennoDex.Core;
 using FennoDex.UI;
 using FennoDex.Util;
 using FennoDex.Event;
-using FennoDex.Utility;
 using com.model.thrift.game;
 using com.model.bean.game.spec;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using FennoDex.Cache;
-using FennoDex.Sound;
-using FennoDex.Utility;
 using FennoDex.Util;
 using FennoDex.Event;
 using FennoDex.Resource;

@@ -3,6 +3,7 @@ using com.message.thrift.battle;
 using com.model.thrift.game;
 using FennoDex.Log;
 using FennoDex.Application;
+using FennoDex.Network.Http;
 
 /// <summary>
 /// Finish battle component.

@@ -4,6 +4,7 @@ using com.model.thrift.game;
 using FennoDex.Log;
 using FennoDex.Application;
 using FennoDex.Util;
+using FennoDex.Network.Http;
 
 
 /// <summary>

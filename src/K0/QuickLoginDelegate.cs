@@ -1,23 +1,16 @@
 using System;
 using UnityEngine;
-using FennoDex.Now7;
 using FennoDex.Application;
 using FennoDex.Delegate;
 using FennoDex.Event;
-using FennoDex.Native;
-using FennoDex.Notification;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using FennoDex.Util;
-using FennoDex.News;
 using FennoDex.UI;
 using com.message.thrift.city;
 using com.model.thrift.game;
-using com.model.thrift.news;
-using com.message.thrift.@base;
 using com.model.bean.game.spec;
 using com.message.thrift.login;
-using com.model.thrift.checkin;
 
 using K0.Native;
 namespace K0{

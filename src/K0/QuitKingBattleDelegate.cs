@@ -1,20 +1,14 @@
 using UnityEngine;
-using FennoDex.Now7;
 using FennoDex.Application;
 using FennoDex.Delegate;
 using FennoDex.Event;
-using FennoDex.Native;
-using FennoDex.Notification;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using FennoDex.Util;
 using FennoDex.UI;
 using com.message.thrift.city;
 using com.model.thrift.game;
-using com.model.thrift.guild;
-using com.message.thrift.guild;
 using com.model.bean.game.spec;
-using com.message.thrift.@base;
 
 
 using K0.Native;

@@ -1,10 +1,7 @@
 using UnityEngine;
-using FennoDex.Now7;
 using FennoDex.Application;
 using FennoDex.Delegate;
 using FennoDex.Event;
-using FennoDex.Native;
-using FennoDex.Notification;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using FennoDex.Util;

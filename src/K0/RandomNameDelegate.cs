@@ -5,17 +5,12 @@ using FennoDex.Application;
 using FennoDex.Network;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
-using FennoDex.Now7;
 using FennoDex.Event;
-using FennoDex.Native;
 using FennoDex.Util;
 using FennoDex.UI;
 using com.message.thrift.city;
-using com.schema.thrift.game;
 using com.model.thrift.game;
-using com.model.thrift.user;
 using com.model.bean.game.spec;
-using com.message.thrift.@base;
 
 using LitJson;
 using K0.Native;

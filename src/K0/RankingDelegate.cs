@@ -1,17 +1,13 @@
 using FennoDex.Application;
-using FennoDex.Combat;
 using FennoDex.Delegate;
 using FennoDex.Event;
-using FennoDex.Now7;
 using FennoDex.Network.Http.Request;
 using FennoDex.Network.Http;
 using FennoDex.Util;
 using FennoDex.UI;
 using UnityEngine;
 using com.message.thrift.city;
-using com.message.thrift.@base;
 using com.model.thrift.game;
-using com.model.thrift.news;
 
 
 using K0.Native;

@@ -1,10 +1,7 @@
 using UnityEngine;
-using FennoDex.Now7;
 using FennoDex.Application;
 using FennoDex.Delegate;
 using FennoDex.Event;
-using FennoDex.Native;
-using FennoDex.Notification;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using FennoDex.Util;
@@ -12,7 +9,6 @@ using FennoDex.UI;
 using com.message.thrift.city;
 using com.model.thrift.game;
 using com.model.bean.game.spec;
-using com.message.thrift.@base;
 
 
 using K0.Native;

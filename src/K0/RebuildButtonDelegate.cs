@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using FennoDex.Now7;
 using FennoDex.Application;
 using FennoDex.Delegate;
 using FennoDex.Event;
-using FennoDex.Native;
-using FennoDex.Notification;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using FennoDex.Util;
@@ -15,7 +12,6 @@ using com.message.thrift.city;
 using com.model.thrift.game;
 using com.model.thrift.@global;
 using com.model.bean.game.spec;
-using com.message.thrift.@base;
 
 
 using K0.Native;

@@ -1,15 +1,10 @@
 using FennoDex.Application;
 using FennoDex.Delegate;
 using FennoDex.Event;
-using FennoDex.Now7;
-using FennoDex.Native;
 using UnityEngine;
 using FennoDex.Network.Http.Request;
 using FennoDex.Network.Http;
 using FennoDex.Util;
-using FennoDex.Schema;
-using com.message.thrift.Schema;
-using com.model.thrift.schema;
 using com.model.thrift.game;
 
 using K0.Native;

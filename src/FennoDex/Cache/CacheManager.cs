@@ -6,7 +6,6 @@ using FennoDex.Resource;
 using FennoDex.Loader;
 using FennoDex.Util;
 using FennoDex.Application;
-using FennoDex.ActionOld;
 namespace FennoDex.Cache{
 	/// <summary>
 	/// Pools spawned objects per bundle and asset name. In each list, free entries are kept at the

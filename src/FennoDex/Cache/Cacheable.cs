@@ -1,5 +1,4 @@
 using UnityEngine;
-using FennoDex.Model;
 using FennoDex.Lua;
 namespace FennoDex.Cache{
 	//所有具备cache能力的类的基类

@@ -1,4 +1,3 @@
-using FennoDex.Model;
 using FennoDex.Resource;
 using FennoDex.Application;
 using FennoDex.Loader;

@@ -2,22 +2,13 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using FennoDex.Log;
-using FennoDex.LogicConfig; 
-using FennoDex.Configuration;
 using FennoDex.Util; 
-using FennoDex.Interface;
 using FennoDex.Delegate;
-using FennoDex.Player; 
-using FennoDex.Global; 
 using FennoDex.Lua;
-using FennoDex.Flow; 
 using FennoDex.Event; 
 using FennoDex.Resource; 
 using FennoDex.Application; 
-using FennoDex.Sound;
-using FennoDex.Core.Coroutine;
 
-using com.model.game;
 using com.model.thrift.game;
 
 namespace FennoDex.Delegate

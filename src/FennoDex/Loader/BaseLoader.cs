@@ -5,7 +5,6 @@ using UnityEngine;
 using FennoDex.Log;
 using FennoDex.Util;
 using FennoDex.Network.Http;
-using FennoDex.Async;
 using System.IO;
 namespace FennoDex.Loader{
 	/*

@@ -5,7 +5,6 @@ using FennoDex.Util;
 
 using DEquip = com.model.thrift.game.DEquip;
 
-using com.model.game.spec;
 
 namespace FennoDex.UI
 {

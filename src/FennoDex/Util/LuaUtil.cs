@@ -11,7 +11,6 @@ using FennoDex.Log;
 using FennoDex.UI;
 using FennoDex.Application;
 using com.model.bean.game.spec;
-using com.model.game.msg;
 using com.model.thrift.game;
 using com.model.bean;
 using com.model.bean.game;

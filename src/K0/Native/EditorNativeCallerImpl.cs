@@ -8,7 +8,6 @@ using com.model.thrift.game;
 using FennoDex.Event;
 using FennoDex.Util;
 using com.model.thrift.global;
-using FennoDex.Native;
 
 namespace K0.Native
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using FennoDex.Application;
 using FennoDex.Event;
 using FennoDex.Log;
-using FennoDex.Management;
-using FennoDex.Native;
 using FennoDex.UI;
 using UnityEngine;
 using com.model.thrift.game;
