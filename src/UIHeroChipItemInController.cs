@@ -9,6 +9,7 @@ using Thrift.Transport;
 using Thrift.Protocol;
 
 using com.model.bean.game.spec;
+using com.model.thrift.game;
 
 
 /// <summary>

@@ -29,7 +29,7 @@ namespace FennoDex.Delegate
 
         }
 
-        public void onClick(GameObject obj)
+        public virtual void onClick(GameObject obj)
         {
 
         }

@@ -26,7 +26,7 @@ namespace FennoDex.Lua
             }
 		}
 
-        protected void OnDestroy()
+        protected virtual void OnDestroy()
         {
             CancelInvoke();
         }

@@ -768,7 +768,7 @@ namespace FennoDex.Util
             return PlayerPrefs.GetString(key);
         }
 
-        public static void changeAnimationRate(Animation a, string name, float rate)
+        public static void changeAnimationRate(UnityEngine.Animation a, string name, float rate)
         {
             a[name].speed = rate;
         }
