@@ -28,6 +28,8 @@ public abstract class BattleController : SceneController
 
     // 队员分组列表
     public Dictionary<int, List<BattleHeroController>> teamTable { get; protected set; }
+    // teamTable keys (hero Job) by place: job 2 carries the skill balls, job 3 not (see PauseGameDelegate)
+    public enum BirthPos { DOWNLEFT = 2, DOWNMIDDLE = 3 }
 
     // 怪物分组列表
     public Dictionary<int, List<BattleHeroController>> enemyTable { get; protected set; }

@@ -48,7 +48,7 @@ public class BuffHpValueController : BuffController
         float hurt = param[0];
         // Flags the hit as coming from a buff before beHit, so it is handled as buff damage.
         targetCtrl.isBuff = true;
-        targetCtrl.beHit(origCtrl, hurt, false, FennoDex.StateMachine.AttackType.SKILL_ATTACK);
+        targetCtrl.beHit(origCtrl, hurt, false, AttackType.SKILL_ATTACK);
     }
 
     //炎魔队长特殊效果

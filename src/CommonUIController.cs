@@ -14,6 +14,7 @@ using FennoDex.Network.Http.Request;
 using FennoDex.Network.Http;
 using com.message.thrift.city;
 using LitJson;
+using com.jalledex.kings.ui;
 
 /// <summary>
 /// Closes the equipment upgrade result by destroying its root immediately.

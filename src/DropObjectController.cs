@@ -2,6 +2,7 @@ using UnityEngine;
 using com.model.bean.game.spec;
 using FennoDex.Cache;
 using FennoDex.Application;
+using static NewbFSM;
 
 public class DropObjectController : FennoDex.Controller.FrameController
 {
@@ -147,7 +148,7 @@ public class DropObjectController : FennoDex.Controller.FrameController
 				NewbEvent ne = new NewbEvent();
 				ne.type = NewbEventType.NET_BUBBLE_GROUND;
 				ne.param.Add(this.gameObject);
-				NewbFSM.NewbFSM.instance.processEvent(ne);
+				NewbFSM.instance.processEvent(ne);
 				hasTouchGround = true;
 				//落地
 				jumpPos = myTrans.localPosition;

@@ -10,6 +10,7 @@ using FennoDex.UI;
 using com.model.bean.game.spec;
 using com.model.bean.game;
 using K0;
+using FennoDex.Network.Http;
 
 /// <summary>
 /// Sends a star-up request for the equipment shown, then confirms the result four seconds after the

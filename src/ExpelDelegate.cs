@@ -7,6 +7,7 @@ using FennoDex.Network.Http.Request;
 using FennoDex.Util;
 using System.Collections.Generic;
 using FennoDex.Application;
+using FennoDex.Network.Http;
 
 /// <summary>
 /// Dismisses a hero and, when the hero lives in a building, updates that building and the home

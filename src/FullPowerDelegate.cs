@@ -7,6 +7,7 @@ using FennoDex.Util;
 using FennoDex.UI;
 using com.model.bean.game.spec;
 using FennoDex.Application;
+using FennoDex.Network.Http;
 
 /// <summary>
 /// Buys energy or gold with diamonds, depending on the name of the clicked button.

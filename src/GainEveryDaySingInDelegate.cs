@@ -8,6 +8,7 @@ using FennoDex.Util;
 using FennoDex.UI;
 using com.model.bean.game.spec;
 using com.model.bean.game;
+using FennoDex.Network.Http;
 
 /// <summary>
 /// Claims one daily sign-in reward and applies the award it returns.

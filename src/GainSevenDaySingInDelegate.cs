@@ -9,6 +9,7 @@ using com.model.bean.game.spec;
 using com.model.bean.game;
 using FennoDex.Application;
 using System.Collections.Generic;
+using FennoDex.Network.Http;
 
 /// <summary>
 /// Claims a seven-day sign-in reward; the day number is the parent object's name.

@@ -248,13 +248,13 @@ public class HeroController : RoleController
 		// Worn equipment decides the look when present; otherwise the equipment listed in the hero
 		// spec is used.
 		if (data != null && data.Equip.Count != 0) {
-			List<DEquip> equipList = data.Equip;
+			List<c.DEquip> equipList = data.Equip;
 			
 			if(equipList != null){
 				
 				for(int i = 0 ; i < equipList.Count ; i++){
 					
-					DEquip eachEquip = equipList[i];
+					c.DEquip eachEquip = equipList[i];
 					
 					string equipID = eachEquip.RefId;
 					

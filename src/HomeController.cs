@@ -157,7 +157,7 @@ public class HomeController : SceneController
 		}
 	}
 
-	public static DPlayerProfile getPlayerProfile(bool isFriend)
+	public static DPlayerProfile getPlayerProfile(bool isFriend = false)
 	{
 		if (isFriend)
 		{
@@ -169,7 +169,7 @@ public class HomeController : SceneController
 		}
 	}
 
-	public static DCity getCity(bool isFriend)
+	public static DCity getCity(bool isFriend = false)
 	{
 		if (isFriend)
 		{
@@ -237,7 +237,7 @@ public class HomeController : SceneController
 
 		cameraInst.top = cameraInst.unityCamera.ScreenToWorldPoint(new Vector3(0, cameraSizeY * 1.3f + cameraSizeY / 2, 0));
 
-		cityLocation.localPosition = new Vector3(global.CityPos, cityLocation.localPosition.y, cityLocation.localPosition.z);
+		cityLocation.localPosition = new Vector3((float)global.CityPos, cityLocation.localPosition.y, cityLocation.localPosition.z);
 
 		string activityName = global.ActivityName;
 

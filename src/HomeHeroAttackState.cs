@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using FennoDex.Action;
 using FennoDex.Application;
 using FennoDex.Cache;
 using FennoDex.Log;

@@ -59,7 +59,7 @@ using FennoDex.Event;
 				/// attacks when the run finishes. Both param maps must hold "position",
 				/// "attack_position" and "target".
 				/// </summary>
-				public override void pushState (string name, Dictionary<string, object> param, Boolean immediate)
+				public override void pushState (string name, Dictionary<string, object> param = null, Boolean immediate = true)
 				{
 
 						if (name.Equals ("MOVE_ATTACK")) {

@@ -2,6 +2,7 @@ using UnityEngine;
 using FennoDex.Util;
 using FennoDex.UI;
 using FennoDex.Controller;
+using static NewbFSM;
 
 /// <summary>
 /// Reference-counted input mask: each show must be matched by one hide, and the object stays active

@@ -76,10 +76,10 @@ public class KingAutoAllocateDelegate : UIDelegate {
 						param[j].selectedHero = param[j].heroList[0];
 						param[j].isUpdate = true;
 						if(j == 0 && isNeedTank) {
-							param[j].battleProperty = param[j].selectedHero.BattleBuff[1] + battleAttr[1];
+							param[j].battleProperty = (float)param[j].selectedHero.BattleBuff[1] + battleAttr[1];
 						}
 						else {
-							param[j].battleProperty = param[j].selectedHero.BattleBuff[0] + battleAttr[0];
+							param[j].battleProperty = (float)param[j].selectedHero.BattleBuff[0] + battleAttr[0];
 							tankNum++;
 						}
 						if(j == 0 && tankNum == 0) {
@@ -104,10 +104,10 @@ public class KingAutoAllocateDelegate : UIDelegate {
 								battleAttr = LuaUtil.getBattleAttribute(param[m].heroList[n],string.Empty);
 								float property = 0;
 								if(m == 0 && isNeedTank) {
-									property = param[m].heroList[n].BattleBuff[1] + battleAttr[1];
+									property = (float)param[m].heroList[n].BattleBuff[1] + battleAttr[1];
 								}
 								else {
-									property = param[m].heroList[n].BattleBuff[0] + battleAttr[0];
+									property = (float)param[m].heroList[n].BattleBuff[0] + battleAttr[0];
 								}
 								
 								if (property > param[m].battleProperty) {
@@ -184,8 +184,8 @@ public class KingAutoAllocateDelegate : UIDelegate {
 		float[] rightBattleAttr = new float[rightSpec.BattleProperty.Length];
 		rightBattleAttr = LuaUtil.getBattleAttribute(right,string.Empty);
 		
-		float leftValue = left.BattleBuff[0] + leftBattleAttr[0];
-		float rightValue = right.BattleBuff[0] + rightBattleAttr[0];
+		float leftValue = (float)left.BattleBuff[0] + leftBattleAttr[0];
+		float rightValue = (float)right.BattleBuff[0] + rightBattleAttr[0];
 		if(leftValue == rightValue) {
 			return 0;
 		} else if(leftValue < rightValue) {
@@ -203,8 +203,8 @@ public class KingAutoAllocateDelegate : UIDelegate {
 		float[] rightBattleAttr = new float[rightSpec.BattleProperty.Length];
 		rightBattleAttr = LuaUtil.getBattleAttribute(right,string.Empty);
 
-		float leftValue = left.BattleBuff [1] + leftBattleAttr [1];
-		float rightValue = right.BattleBuff [1] + rightBattleAttr [1];
+		float leftValue = (float)left.BattleBuff [1] + leftBattleAttr [1];
+		float rightValue = (float)right.BattleBuff [1] + rightBattleAttr [1];
 		if (leftValue == rightValue) {
 			return 0;
 		} else if (leftValue < rightValue) {

@@ -12,6 +12,7 @@ using FennoDex.Event;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using FennoDex.Application;
+using K0.Native;
 
 public class LoginDelegate : UIDelegate {
 

@@ -89,7 +89,7 @@ public class MonsterController : RoleController {
 		}
 	}
 
-	public override void pushState(string name, Dictionary<string, object> param, bool immediate) {
+	public override void pushState(string name, Dictionary<string, object> param = null, bool immediate = true) {
 		MonsterState state = null;
 		// States are stacked in reverse, so with only the last push immediate the move runs first,
 		// then the attack wait, then the attack.

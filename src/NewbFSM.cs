@@ -9,6 +9,7 @@ using com.message.thrift.city;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using FennoDex.Util;
+using FennoDex.UI;
 
 /// <summary>
 /// Singleton state machine that turns INewb spec rows into NewbStep states keyed by Idx and runs

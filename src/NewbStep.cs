@@ -20,6 +20,7 @@ public class NewbStep : State
 	private static float movingTime = 1f;
 	// 开始/需要触屏类型
 	protected int triggerType;
+	protected const int TRIGGER_TYPE_0_AFTER_RUN = 0, TRIGGER_TYPE_3_CUSTOM = 3;
 	//移动摄像机
 	private bool movingCamera;
 	private float timer;

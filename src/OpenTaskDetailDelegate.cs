@@ -5,6 +5,7 @@ using FennoDex.UI;
 using FennoDex.Event;
 using FennoDex.Util;
 using com.model.thrift.game;
+using com.jalledex.kings.ui;
 
 
 /// <summary>

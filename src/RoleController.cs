@@ -23,6 +23,9 @@ public class RoleController : ReloadableController, IPropertyObject {
     /// to avatar anchor names.
     /// </summary>
     public static Dictionary<string, string> AttackAnchorTable=null;
+    // State names as the controllers' pushState takes them and getCurStateName returns them.
+    public const string STATE_NORMAL = "NORMAL", STATE_ATTACK = "ATTACK", STATE_RUN = "RUN", STATE_SKILL = "SKILL", STATE_DIE = "DIE",
+        STATE_VICTORY = "Victory", STATE_BEGIN = "Begin", STATE_CHASE_ATTACK = "CHASE_ATTACK", STATE_MOVE_ATTACK = "MOVE_ATTACK";
 
 
 
@@ -145,7 +148,7 @@ public class RoleController : ReloadableController, IPropertyObject {
     }
 
     //设置基础模型动画和播放速度
-    public void setBaseAnimation(string name, float rate)
+    public void setBaseAnimation(string name, float rate = 1f)
     {
         if (isRight)
         {
@@ -169,7 +172,7 @@ public class RoleController : ReloadableController, IPropertyObject {
         }
     }
 
-    public virtual void attachBuff(com.model.bean.game.spec.IBuff buffSpec, int lv, RoleController origCtrl, bool isActive, int consumeBubbleNum)
+    public virtual void attachBuff(com.model.bean.game.spec.IBuff buffSpec, int lv, RoleController origCtrl, bool isActive = true, int consumeBubbleNum = 1)
     {    }
     public virtual void removeAllBuff()
     {    }
@@ -244,7 +247,7 @@ public class RoleController : ReloadableController, IPropertyObject {
 
     //-------------------------fsm----------------
 
-    public virtual void pushState(string state, Dictionary<string, System.Object> param, bool immediate)
+    public virtual void pushState(string state, Dictionary<string, System.Object> param = null, bool immediate = true)
     { }
 
     public virtual void run()

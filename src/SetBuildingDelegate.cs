@@ -29,8 +29,8 @@ public class SetBuildingDelegate : UIDelegate {
 		for(int i = 0; i < buildingList.Count; i++)
 		{
 			DBuilding building = buildingList[i];
-			int pos = building.Position;
-			cityController.buildingTable[pos].selectHeroData = ctrl.HeroData;
+			int position = building.Position;
+			cityController.buildingTable[position].selectHeroData = ctrl.HeroData;
 		}
 		
 		cityController.isClick(true);

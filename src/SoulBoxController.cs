@@ -85,7 +85,7 @@ public class SoulBoxController : FrameController
             playEffec((int)curBoxType);
             // The chosen hero is stored globally under "selectSoulhero"; the manager and summon
             // screens read it to enable buying and to open the box.
-            FennoDexApplication.Instance.Variables.setValueWithStringKeyToDictionary("selectSoulhero",heroRefId);
+            LuaUtil.setValueWithStringKeyToDictionary(FennoDexApplication.Instance.Variables, "selectSoulhero",heroRefId);
         }
     }
 

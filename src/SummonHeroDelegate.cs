@@ -11,6 +11,7 @@ using FennoDex.Util;
 using LitJson;
 using System.Collections.Generic;
 using UnityEngine;
+using K0.Native;
 
 /// <summary>
 /// 武将招募Delegate

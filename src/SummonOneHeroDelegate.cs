@@ -3,6 +3,7 @@ using FennoDex.Delegate;
 using FennoDex.Event;
 using FennoDex.Util;
 using UnityEngine;
+using FennoDex.UI;
 
 public class SummonOneHeroDelegate : UIDelegate
 {

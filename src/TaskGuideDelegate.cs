@@ -4,6 +4,7 @@ using FennoDex.Application;
 using FennoDex.Event;
 using FennoDex.Util;
 using FennoDex.UI;
+using com.jalledex.kings.ui;
 
 /// <summary>
 /// 微任务栏 任务战斗功能代理

@@ -22,9 +22,9 @@ public class ToKingCombatPrepareDelegate : UIDelegate {
 		// With zero or fewer challenges left, only the Game.ChallentNum event fires and no
 		// preparation UI opens.
 		if (kingdomData.KingCompetitionNum <= 0) {
-			GameEvent evt = LuaUtil.createGameEvent ("Game.ChallentNum");
+			GameEvent numEvt = LuaUtil.createGameEvent ("Game.ChallentNum");
 			GameObject kingSceneRoot = FennoDexApplication.Instance.Variables ["KingSceneRoot"] as GameObject;
-			EventManager.Instance.pushEventAndExcute (evt, kingSceneRoot);
+			EventManager.Instance.pushEventAndExcute (numEvt, kingSceneRoot);
 			return;
 
 		}

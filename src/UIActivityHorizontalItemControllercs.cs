@@ -56,12 +56,12 @@ public class UIActivityHorizontalItemControllercs : UIController
 	{
 		// COMPLETE enables the claim button; AWARDED hides it and shows completeClick; any other
 		// state leaves it visible but disabled.
-		if(taskData.State == com.model.bean.game.consts.TaskState.COMPLETE)//已经完成·
+		if(taskData.State == (int)TaskState.COMPELETED)//已经完成·
 		{
 			complete.isEnabled = true;
 			completeClick.SetActive(false);
 		}
-		else if(taskData.State == com.model.bean.game.consts.TaskState.AWARDED)
+		else if(taskData.State == (int)TaskState.AWARDED)
 		{
 			complete.gameObject.SetActive(false);
 			completeClick.SetActive(true);

@@ -47,7 +47,7 @@ public class UIActivityIconItemControllercs : UIController {
 		bool hasMark = false;
 		foreach(DTask task in taskList)
 		{
-			if(task.State == com.model.bean.game.consts.TaskState.COMPLETE)
+			if(task.State == (int)TaskState.COMPELETED)
 			{
 				hasMark = true;
 				break;

@@ -27,7 +27,7 @@ public class UIActivityItemControllercs : UIController {
 		foreach(DTask task in taskList)
 		{
 			ITask taskSpec = (ITask)FennoDexApplication.getSpecItem<ITask>(task.RefId);
-			if(taskSpec.Type == com.model.bean.game.consts.TaskType.GUIDE)//引导
+			if(taskSpec.Type == (int)TaskType.GUIDE)//引导
 			{
 				switch(int.Parse(taskSpec.ConditionParam[0]))
 				{
@@ -43,7 +43,7 @@ public class UIActivityItemControllercs : UIController {
 					break;
 				}
 			}
-			else if(taskSpec.Type == com.model.bean.game.consts.TaskType.GUIDE_MENU)//引导菜单
+			else if(taskSpec.Type == (int)TaskType.GUIDE_MENU)//引导菜单
 			{
 				switch(int.Parse(taskSpec.ConditionParam[0]))
 				{

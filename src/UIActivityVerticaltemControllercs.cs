@@ -48,7 +48,7 @@ public class UIActivityVerticaltemControllercs : UIController
 			}
 		}
 		// GUIDE_MENU tasks whose first condition parameter is "3" show no progress.
-		if(taskSpec.Type == com.model.bean.game.consts.TaskType.GUIDE_MENU && taskSpec.ConditionParam[0].Equals("3"))
+		if(taskSpec.Type == (int)TaskType.GUIDE_MENU && taskSpec.ConditionParam[0].Equals("3"))
 		{
 			progressView.SetActive(false);
 		}
@@ -79,12 +79,12 @@ public class UIActivityVerticaltemControllercs : UIController
 	/// </summary>
 	public void setReceived()
 	{
-		if(taskData.State == com.model.bean.game.consts.TaskState.COMPLETE)//已经完成·
+		if(taskData.State == (int)TaskState.COMPELETED)//已经完成·
 		{
 			complete.isEnabled = true;
 			completeClick.SetActive(false);
 		}
-		else if(taskData.State == com.model.bean.game.consts.TaskState.AWARDED)
+		else if(taskData.State == (int)TaskState.AWARDED)
 		{
 			complete.gameObject.SetActive(false);
 			completeClick.SetActive(true);

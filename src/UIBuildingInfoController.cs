@@ -104,7 +104,7 @@ public class UIBuildingInfoController : UIController
         {
             buffL.transform.parent.gameObject.SetActive(true);
         }
-        buffL.text = JsonUtil.getString(curConfig, "ui.building.extraproperty", new String[] { buildingSpec.Bonuses });
+        buffL.text = JsonUtil.getString(curConfig, "ui.building.extraproperty", new String[] { buildingSpec.Bonuses.ToString() });
         buffS.spriteName = ("ui-icon-buff-" + spec.BuildAttribute);
         avator = new GameObject[1, 5];
         for (int i = 0; i < 5; i++)

@@ -3,6 +3,7 @@ using FennoDex.UI;
 using System;
 using System.Collections.Generic;
 using com.model.thrift.game;
+using com.model.bean.game.base_1;
 using com.model.bean.game.spec;
 using FennoDex.Application;
 using FennoDex.Util;

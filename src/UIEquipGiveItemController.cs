@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using FennoDex.Application;
 using com.model.thrift.game;
+using com.model.bean.game.base_1;
 using com.model.bean.game.spec;
 using LitJson;
 using FennoDex.UI;

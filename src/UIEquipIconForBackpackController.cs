@@ -4,6 +4,7 @@ using UnityEngine;
 using FennoDex.UI;
 using FennoDex.Application;
 using com.model.thrift.game;
+using com.model.bean.game.base_1;
 using com.model.bean.game.spec;
 using LitJson;
 

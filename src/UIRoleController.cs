@@ -69,7 +69,7 @@ public abstract class UIRoleController : ReloadableController
     /// <summary>
     /// Facing right appends "_L" to the animation name; a negative rate falls back to 1.
     /// </summary>
-    public void setBaseAnimation(string name, float rate) {
+    public void setBaseAnimation(string name, float rate = 1f) {
         if (isRight) {
             name += "_L";
         }

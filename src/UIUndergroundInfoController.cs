@@ -5,6 +5,7 @@ using FennoDex.Application;
 using FennoDex.Util;
 using LitJson;
 using UnityEngine;
+using com.jalledex.kings.ui;
 
 /// <summary>
 /// Shows one dungeon: up to five hero slots, the matching bonus, the guard monster and the

@@ -41,7 +41,7 @@ public class PubHeroSummonInDelegate:UIDelegate
 			operation.AcType =1;
 			HttpTransport.Instance.post (RQ);
 		}else{
-			FennoDexApplication.Instance.Variables.setValueWithStringKeyToDictionary ("isTime", false);
+			LuaUtil.setValueWithStringKeyToDictionary (FennoDexApplication.Instance.Variables, "isTime", false);
 			GameObject homeRoot = FennoDexApplication.Instance.Variables ["HomeRoot"] as GameObject;
 			GameEvent popEvent = LuaUtil.createGameEvent ("Game.PopUI");
 			popEvent.Param.Add("uiName","UIPubHeroExtraction");
@@ -56,7 +56,7 @@ public class PubHeroSummonInDelegate:UIDelegate
 	{
 		MTimeRecruitOperation resp = MessageUtil.getResponseData(req) as MTimeRecruitOperation;
 		if(resp.TimeRecruit.State==1){
-			FennoDexApplication.Instance.Variables.setValueWithStringKeyToDictionary ("isTime", true);
+			LuaUtil.setValueWithStringKeyToDictionary (FennoDexApplication.Instance.Variables, "isTime", true);
 			GameObject homeRoot = FennoDexApplication.Instance.Variables ["HomeRoot"] as GameObject;
 			GameEvent popEvent = LuaUtil.createGameEvent ("Game.PopUI");
 			popEvent.Param.Add("uiName","UIPubHeroExtraction");

@@ -93,8 +93,8 @@ public class QuickLoginDelegate:UIDelegate
 		}else{
 			
 			var resp = MessageUtil.getResponseData(req) as MLogin;
-			FennoDexApplication.Instance.Variables.setValueWithStringKeyToDictionary ("Token", resp.Token);
-			FennoDexApplication.Instance.Variables.setValueWithStringKeyToDictionary ("AccountId", resp.AccountId);
+			LuaUtil.setValueWithStringKeyToDictionary (FennoDexApplication.Instance.Variables, "Token", resp.Token);
+			LuaUtil.setValueWithStringKeyToDictionary (FennoDexApplication.Instance.Variables, "AccountId", resp.AccountId);
 
 			GameDataStatistics.setAccountId( resp.AccountId );
 			GameDataStatistics.setAccountName( PlayerPrefs.GetString ("DeviceId") );
@@ -150,7 +150,7 @@ public class QuickLoginDelegate:UIDelegate
 		//领取金币单列出来
 		foreach(DProp prop in resp.PropList){
 			if(prop.RefId=="prop-1"){
-				FennoDexApplication.Instance.Variables.setValueWithStringKeyToDictionary("PropGift",prop);
+				LuaUtil.setValueWithStringKeyToDictionary(FennoDexApplication.Instance.Variables, "PropGift",prop);
 				break;
 			}
 		}
@@ -158,8 +158,8 @@ public class QuickLoginDelegate:UIDelegate
 		
 		K0Util.instance.updatePlayerData(resp.Kingdom);
 		
-		FennoDexApplication.Instance.Variables.setValueWithStringKeyToDictionary ("PlayerId", resp.PlayerProfile.Id_I);
-		FennoDexApplication.Instance.Variables.setValueWithStringKeyToDictionary ("NickName", resp.PlayerProfile.NickName_K);
+		LuaUtil.setValueWithStringKeyToDictionary (FennoDexApplication.Instance.Variables, "PlayerId", resp.PlayerProfile.Id_I);
+		LuaUtil.setValueWithStringKeyToDictionary (FennoDexApplication.Instance.Variables, "NickName", resp.PlayerProfile.NickName_K);
 	
 
 		

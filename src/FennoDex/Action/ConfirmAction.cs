@@ -40,7 +40,7 @@ namespace FennoDex.Action
         /// all pops the whole UI stack, not only this dialog; in both cases dlg is cleared so the
         /// next show pushes it again.
         /// </summary>
-        public void hide(bool all)
+        public void hide(bool all = false)
         {
             if (dlg != null)
             {

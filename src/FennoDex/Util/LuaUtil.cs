@@ -687,7 +687,7 @@ namespace FennoDex.Util
      }
      );
 
-        public static void initGameObject(GameObject obj, Transform parent, string name)
+        public static void initGameObject(GameObject obj, Transform parent, string name = null)
         {
             if (parent != null)
             {

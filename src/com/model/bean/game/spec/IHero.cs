@@ -15,6 +15,16 @@ namespace com.model.bean.game.spec
 		public IHero()
 		{
 		}
+
+		/// <summary>
+		/// Values of Job.
+		/// </summary>
+		public enum HeroJob
+		{
+			IHERO_JOB_WARRIOR = 1,
+			IHERO_JOB_MAGIC = 2,
+			IHERO_JOB_PRIEST = 3
+		}
 		
 		public string Id
 		{

@@ -1,0 +1,7 @@
+/// <summary>
+/// DDungeon.State: 4 is an open dungeon holding its fight (DungeonController).
+/// </summary>
+public enum DungeonState
+{
+    DS_FIGHTING = 4
+}

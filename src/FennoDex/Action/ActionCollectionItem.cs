@@ -1,0 +1,10 @@
+using System;
+
+namespace FennoDex.Action
+{
+    [Serializable]
+    public class ActionCollectionItem
+    {
+        public AbstractAction Action;
+    }
+}

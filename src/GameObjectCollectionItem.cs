@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class GameObjectCollectionItem
+{
+    public string key;
+    public GameObject obj;
+}
