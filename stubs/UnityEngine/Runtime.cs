@@ -89,6 +89,7 @@ namespace UnityEngine
         {
             string text = message == null ? "Null" : message.ToString();
             Console.WriteLine((type == LogType.Log ? text : type + ": " + text) + (type == LogType.Exception ? "\n" + stackTrace : ""));
+            if (type == LogType.Exception) Player.Exceptions.Add(text + "\n" + stackTrace);
             if (logCallback == null || inCallback) return;
             inCallback = true;
             try { logCallback(text, stackTrace ?? Environment.StackTrace, type); }

@@ -13,6 +13,8 @@ namespace UnityEngine.StandIn
         public static string PersistentDataPath = Path.Combine(Path.GetTempPath(), "unity-standin");
         public static string StreamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         public static bool QuitRequested;
+        // Every exception a message or coroutine threw (Unity logs them and goes on).
+        public static readonly List<string> Exceptions = new List<string>();
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -76,6 +78,7 @@ namespace UnityEngine.StandIn
             Time.timeScale = 1;
             Random.seed = 0;
             QuitRequested = false;
+            Exceptions.Clear();
             PlayerPrefs.Reset();
             Application.Reset();
         }

@@ -1,0 +1,76 @@
+// The host's part: the objects that the Launch scene holds, made as Unity makes a scene's objects
+// (fields set while inactive, then Awake), with the actions that their events need.
+using FennoDex.Action;
+using FennoDex.Application;
+using FennoDex.Event;
+using FennoDex.UI;
+using UnityEngine;
+using UnityEngine.StandIn;
+
+public static class LaunchScene
+{
+    /// <summary>Builds the scene and returns its root, "Scene", which holds StartLauncher.</summary>
+    public static GameObject Build()
+    {
+        GameObject app = new GameObject("Application");
+        app.SetActive(false);
+        app.AddComponent<FennoDexApplication>();
+        app.AddComponent<AudioManager>();
+        app.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+        GameObject actions = Child(app, "Actions");
+        AddAction<ReplaceSceneAction>(app, actions, "Game.SwitchScene");
+        AddAction<PopErrorAction>(app, actions, FrameworkEventType.COMMON_ERROR);
+        app.SetActive(true);
+
+        GameObject ui = new GameObject("UI");
+        ui.SetActive(false);
+        UIManager manager = ui.AddComponent<UIManager>();
+        manager.MainUICamera = Child(ui, "Camera").AddComponent<Camera>();
+        manager.uiAttach = Child(ui, "Attach").transform;
+        LoadingController loading = Child(ui, "Loading").AddComponent<LoadingController>();
+        loading.bar = Child(loading.gameObject, "Bar").AddComponent<UISlider>();
+        loading.progressText = Child(loading.gameObject, "Progress").AddComponent<UILabel>();
+        Child(ui, "Waiting").AddComponent<WaitingController>();
+        Child(ui, "NewbMask").AddComponent<NewbMaskController>();
+        SwitchSceneMaskController mask = Child(ui, "SwitchSceneMask").AddComponent<SwitchSceneMaskController>();
+        mask.m1 = mask.transform;
+        mask.tipText = Child(mask.gameObject, "Tip").AddComponent<UILabel>();
+        mask.tipTexture = Child(mask.gameObject, "TipTexture").AddComponent<UITexture>();
+        mask.tipTextureArray = new Texture[] { new Texture2D(1, 1) };
+        UINoticeController notice = Child(ui, "Notice").AddComponent<UINoticeController>();
+        notice.noticeObj = Child(notice.gameObject, "Ticker");
+        notice.noticeText = notice.noticeObj.AddComponent<UILabel>();
+        notice.tween = notice.noticeObj.AddComponent<TweenPosition>();
+        ui.SetActive(true);
+
+        // The Launch prefab: Launcher with its fields, and Frame/Camera/Panel for the Login window.
+        GameObject launch = Player.Asset("Launch");
+        launch.AddComponent<Launcher>().currentScene = launch;
+        Child(Child(Child(Child(launch, "Frame"), "Camera"), "Panel"), "Texture");
+
+        GameObject scene = new GameObject("Scene");
+        scene.SetActive(false);
+        scene.AddComponent<StartLauncher>().currentScene = launch;
+        scene.SetActive(true);
+        return scene;
+    }
+
+    /// <summary>An action on holder's processor, as the inspector wires it; repeating, as the scene's are.</summary>
+    public static T AddAction<T>(GameObject holder, GameObject on, string fireKey) where T : AbstractAction
+    {
+        T action = on.AddComponent<T>();
+        action.fireKey = fireKey;
+        action.actionType = ActionType.AT_REPEAT;
+        ActionCollectionItem item = new ActionCollectionItem();
+        item.Action = action;
+        holder.GetComponent<ActionProcessor>().actionList.Param.Add(item);
+        return action;
+    }
+
+    public static GameObject Child(GameObject parent, string name)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        return child;
+    }
+}
