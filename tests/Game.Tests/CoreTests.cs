@@ -215,6 +215,46 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PushUIHidesTheCoveredPanelUntilItIsOnTopAgain()
+        {
+            using (Host h = new Host(false))
+            {
+                UIManager ui = UIRoot("PanelB");
+                GameObject a = ui.pushUI("UI", "PlainPanel");
+                GameObject b = ui.pushUI("UI", "PanelB");
+                ui.pushUI("UI", "PanelB");
+
+                Assert.False(a.activeSelf);
+                Assert.False(b.activeInHierarchy);
+                ui.popUI(1, false);
+                Assert.True(b.activeInHierarchy);
+                Assert.False(a.activeSelf);
+                ui.popUI(1, false);
+                Assert.True(a.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void TheEnemyKingFightsWithItsKingdomsStatsAndSkills()
+        {
+            using (Host h = new Host(false))
+            {
+                LoadXml(@"<Spec><Group name=""IKingdom""><ItemSpec type=""com.model.bean.game.spec.IKingdom"" id=""kingdom-2"" skillIdList=""skill-1,skill-2,null,null"" extendProperty=""0.1,0.2"" timeStartAI=""10""/></Group></Spec>");
+                FennoDexApplication.Instance.Variables["current_scene"] = "Battle-King";
+                FennoDexApplication.Instance.Variables["DCity"] = new DCity();
+                BattleKingController king = new GameObject("king").AddComponent<BattleKingController>();
+                king.dKingdom = new DKingdom { KingdomImage = 2, SkillList = new List<string> { "skill-9" }, KingBattleProperty = new List<double> { 120, 30, 900, 50, 4, 0 } };
+
+                king.setData(null);
+                Assert.Equal(new float[] { 120, 30, 900, 50, 4, 0 }, king.curBattle);
+                Assert.Equal(900, king.getBattleProperty(3));
+                Assert.Equal(0.2f, king.getExtendProperty(2));
+                Assert.Equal(new[] { "skill-1", "skill-2", "skill-9", "null" }, king.spec.SkillList);
+                Assert.Equal(10, king.spec.TimeStartAI);
+            }
+        }
+
+        [Fact]
         public void PopAllUIClosesEveryPanel()
         {
             using (Host h = new Host(false))

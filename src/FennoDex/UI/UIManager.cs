@@ -50,8 +50,8 @@ namespace FennoDex.UI
         }
 
         /// <summary>
-        /// Instantiates bundle/uiName under uiAttach, puts it on top of the stack and shows it under its
-        /// background; null when the bundle has no such prefab.
+        /// Instantiates bundle/uiName under uiAttach, puts it on top of the stack (hiding the one it covers)
+        /// and shows it under its background; null when the bundle has no such prefab.
         /// </summary>
         public GameObject pushUI(string bundle, string uiName)
         {
@@ -62,6 +62,7 @@ namespace FennoDex.UI
             }
             GameObject ui = Instantiate(prefab) as GameObject;
             LuaUtil.initGameObject(ui, uiAttach, uiName);
+            setShown(getCurUI(), false);
             uiStack.Add(ui);
             UIController ctrl = ui.GetComponent<UIController>();
             if (ctrl != null)
@@ -94,6 +95,18 @@ namespace FennoDex.UI
                 {
                     DestroyImmediate(ui);
                 }
+            }
+            setShown(getCurUI(), true);
+        }
+
+        // The covered panel is hidden with its background until it is on top again; its OnEnable then
+        // refreshes it with what the panels above changed (UIKingDetailController, UIPvpPrepareController).
+        private void setShown(GameObject ui, bool shown)
+        {
+            if (ui != null)
+            {
+                Transform bk = ui.transform.parent;
+                (bk != uiAttach ? bk.gameObject : ui).SetActive(shown);
             }
         }
 
