@@ -3,10 +3,15 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using com.message.thrift.login;
+using com.model.thrift.game;
+using com.model.thrift.global;
 using FennoDex.Action;
 using FennoDex.Application;
+using Thrift.Protocol;
 using UnityEngine;
 using UnityEngine.StandIn;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -72,6 +77,98 @@ namespace Game.Tests
                 else if (!f.IsInitOnly && (value is UnityEngine.Object || f.FieldType == f.DeclaringType)) f.SetValue(null, null);
                 else if (value != null && !(value is Array) && value.GetType().GetMethod("Clear", Type.EmptyTypes) != null) value.GetType().GetMethod("Clear", Type.EmptyTypes).Invoke(value, null);
             }
+        }
+
+        /// <summary>The player in the game as the program puts them there: boots, logs in through LoginDelegate,
+        /// the enter-game reply (the defaults of LoginReply, then what state sets) goes through the game's own
+        /// handler and K0Util, and the Home scene is placed. home adds to the Home scene's prefab what the
+        /// job's scene holds. The messages of the login are then forgotten.</summary>
+        public static Host InGame(Action<MEnterGame> state = null, Action<GameObject> home = null)
+        {
+            Host h = new Host(true, true);
+            h.Server.Responder = m => h.LoginReply(m, state);
+            RoleAvatorController avator = Player.Asset("RA").AddComponent<RoleAvatorController>();
+            avator.avatorObj = LaunchScene.Child(avator.gameObject, "Avator");
+            avator.avatorObj.AddComponent<Animator>();
+            avator.avatorObj.AddComponent<AnimationEventListener>();
+            LoginDelegate login = h.BootToLogin("hero1", home);
+            login.onClick(login.gameObject);
+            Assert.True(h.RunUntil(() => "Home".Equals(FennoDexApplication.Instance.Variables["current_scene"]) && !ReplaceSceneAction.isSwitching), string.Join("\n", Player.Exceptions));
+            h.RunUntil(() => false, 3);
+            h.Server.Responder = m => m;
+            lock (h.Server.Received) h.Server.Received.Clear();
+            return h;
+        }
+
+        /// <summary>The server's side of the login: the world list, the account and the player's state.</summary>
+        public TBase LoginReply(TBase m, Action<MEnterGame> state)
+        {
+            if (m is MGetSeverList)
+            {
+                DWorld world = new DWorld { Id_I = "w1", Name = "World 1", Status = 1, Url = Server.Url };
+                ((MGetSeverList)m).WorldList = new List<DWorld> { world };
+            }
+            else if (m is MLogin)
+            {
+                ((MLogin)m).AccountId = "acc-1";
+                ((MLogin)m).Token = "token-1";
+            }
+            else if (m is MEnterGame)
+            {
+                MEnterGame e = (MEnterGame)m;
+                e.PlayerProfile = new DPlayerProfile { Id_I = "p1", NickName_K = "Hero", Level = 3, CurRes = new List<long> { 100, 20 } };
+                e.CityProfile = new DCity { Id_I = "c1" };
+                e.HeroList = new List<DHero> { new DHero { Id_I = "h1", RefId = "hero-1" } };
+                e.PropList = new List<DProp>();
+                if (state != null) state(e);
+            }
+            return m;
+        }
+
+        /// <summary>Registers the Login prefab that the Launch bundle holds (and the Home scene's, with what home
+        /// adds), boots, waits for the world list and types the account.</summary>
+        public LoginDelegate BootToLogin(string account, Action<GameObject> home = null)
+        {
+            GameObject background = Player.Asset("LaunchBackground");
+            LaunchScene.Child(LaunchScene.Child(background, "DLJM-2"), "tk2dCamera").AddComponent<tk2dCamera>();
+            LaunchScene.Child(LaunchScene.Child(LaunchScene.Child(background, "DLJM-3"), "DLJM-1a"), "DLJM-3a");
+            GameObject loading = Player.Asset("Loading");
+            loading.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            ResourceLoadAction resources = LaunchScene.AddAction<ResourceLoadAction>(loading, loading, "Game.StartScene");
+            resources.resultAction = LaunchScene.AddAction<ConfigLoadAction>(loading, loading, "Game.ConfigLoad");
+            GameObject homePrefab = Player.Asset("Home");
+            homePrefab.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            if (home != null) home(homePrefab);
+            ConfirmDialogue dialog = Player.Asset("CommonConfirm").AddComponent<ConfirmDialogue>();
+            dialog.backgroundName = "";
+            dialog.text = dialog.gameObject.AddComponent<UILabel>();
+
+            GameObject prefab = Player.Asset("Login");
+            prefab.AddComponent<AudioSource>();
+            LoginController ctrl = prefab.AddComponent<LoginController>();
+            ctrl.launchBackground = background;
+            ctrl.loadingPrefab = loading;
+            ctrl.ver = prefab.AddComponent<UILabel>();
+            ctrl.startView = LaunchScene.Child(prefab, "Start");
+            ctrl.serverView = LaunchScene.Child(prefab, "Server");
+            ctrl.inputView = LaunchScene.Child(prefab, "Input");
+            ctrl.registerView = LaunchScene.Child(prefab, "Register");
+            ctrl.severName = LaunchScene.Child(ctrl.startView, "Name").AddComponent<UILabel>();
+            ctrl.severStates = LaunchScene.Child(ctrl.startView, "States").transform;
+            for (int i = 0; i < 3; i++) LaunchScene.Child(ctrl.severStates.gameObject, i.ToString());
+            ctrl.account = LaunchScene.Child(ctrl.inputView, "Account").AddComponent<UIInput>();
+            ctrl.password = LaunchScene.Child(ctrl.inputView, "Password").AddComponent<UIInput>();
+            LoginDelegate button = LaunchScene.Child(ctrl.startView, "Login").AddComponent<LoginDelegate>();
+            button.accountUIInput = ctrl.account.gameObject;
+            button.passwordUIInput = ctrl.password.gameObject;
+            button.loginCtrl = ctrl;
+
+            Assert.True(RunUntil(() => ctrl != null && Server.Received.Exists(m => m is MGetSeverList) && FennoDexApplication.Instance.Variables.ContainsKey("WorldId")));
+            LoginController live = Scene.GetComponentInChildren<LoginController>();
+            Assert.Equal("World 1", live.severName.text);
+            live.account.value = account;
+            live.password.value = "secret";
+            return live.GetComponentInChildren<LoginDelegate>();
         }
 
         /// <summary>The repository's data/ folder.</summary>
