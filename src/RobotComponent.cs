@@ -27,8 +27,8 @@ public class RobotComponent
 		{
 				if(!isSendMsg)
 				{
-						sendMessage();
 						isSendMsg = true;
+						sendMessage();
 				}
 		}
 		public virtual void sendMessage()
