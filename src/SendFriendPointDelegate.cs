@@ -61,7 +61,6 @@ public class SendFriendPointDelegate : FennoDex.Delegate.UIDelegate {
 	{
 		
 		MSocialOperation rev = MessageUtil.getResponseData(req) as MSocialOperation;
-        DFriend friend = rev.Friend;
         // On reply every open UI is closed before the waiting indicator is hidden.
         UIManager.Instance.popAllUI();
         UIManager.waiting.hide();
