@@ -25,6 +25,7 @@ public static class LaunchScene
         GameObject ui = new GameObject("UI");
         ui.SetActive(false);
         UIManager manager = ui.AddComponent<UIManager>();
+        ui.AddComponent<PopConfirmDlgAction>();
         manager.MainUICamera = Child(ui, "Camera").AddComponent<Camera>();
         manager.uiAttach = Child(ui, "Attach").transform;
         LoadingController loading = Child(ui, "Loading").AddComponent<LoadingController>();

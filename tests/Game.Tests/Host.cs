@@ -87,10 +87,7 @@ namespace Game.Tests
         {
             Host h = new Host(true, true);
             h.Server.Responder = m => h.LoginReply(m, state);
-            RoleAvatorController avator = Player.Asset("RA").AddComponent<RoleAvatorController>();
-            avator.avatorObj = LaunchScene.Child(avator.gameObject, "Avator");
-            avator.avatorObj.AddComponent<Animator>();
-            avator.avatorObj.AddComponent<AnimationEventListener>();
+            RoleAvatorPrefab();
             LoginDelegate login = h.BootToLogin("hero1", home);
             login.onClick(login.gameObject);
             Assert.True(h.RunUntil(() => "Home".Equals(FennoDexApplication.Instance.Variables["current_scene"]) && !ReplaceSceneAction.isSwitching), string.Join("\n", Player.Exceptions));
@@ -98,6 +95,15 @@ namespace Game.Tests
             h.Server.Responder = m => m;
             lock (h.Server.Received) h.Server.Received.Clear();
             return h;
+        }
+
+        /// <summary>The role avatar prefab "RA" that entering a scene preloads.</summary>
+        public static void RoleAvatorPrefab()
+        {
+            RoleAvatorController avator = Player.Asset("RA").AddComponent<RoleAvatorController>();
+            avator.avatorObj = LaunchScene.Child(avator.gameObject, "Avator");
+            avator.avatorObj.AddComponent<Animator>();
+            avator.avatorObj.AddComponent<AnimationEventListener>();
         }
 
         /// <summary>The server's side of the login: the world list, the account and the player's state.</summary>
@@ -125,9 +131,21 @@ namespace Game.Tests
             return m;
         }
 
-        /// <summary>Registers the Login prefab that the Launch bundle holds (and the Home scene's, with what home
-        /// adds), boots, waits for the world list and types the account.</summary>
+        /// <summary>Registers the Login prefab (LoginPrefab), boots, waits for the world list and types the account.</summary>
         public LoginDelegate BootToLogin(string account, Action<GameObject> home = null)
+        {
+            LoginController ctrl = LoginPrefab(home);
+            Assert.True(RunUntil(() => ctrl != null && Server.Received.Exists(m => m is MGetSeverList) && FennoDexApplication.Instance.Variables.ContainsKey("WorldId")));
+            LoginController live = Scene.GetComponentInChildren<LoginController>();
+            Assert.Equal("World 1", live.severName.text);
+            live.account.value = account;
+            live.password.value = "secret";
+            return live.GetComponentInChildren<LoginDelegate>();
+        }
+
+        /// <summary>Registers the prefabs that the Launch bundle holds (Login, its background, loading and
+        /// dialog) and the Home scene's, with what home adds.</summary>
+        public static LoginController LoginPrefab(Action<GameObject> home = null)
         {
             GameObject background = Player.Asset("LaunchBackground");
             LaunchScene.Child(LaunchScene.Child(background, "DLJM-2"), "tk2dCamera").AddComponent<tk2dCamera>();
@@ -162,13 +180,7 @@ namespace Game.Tests
             button.accountUIInput = ctrl.account.gameObject;
             button.passwordUIInput = ctrl.password.gameObject;
             button.loginCtrl = ctrl;
-
-            Assert.True(RunUntil(() => ctrl != null && Server.Received.Exists(m => m is MGetSeverList) && FennoDexApplication.Instance.Variables.ContainsKey("WorldId")));
-            LoginController live = Scene.GetComponentInChildren<LoginController>();
-            Assert.Equal("World 1", live.severName.text);
-            live.account.value = account;
-            live.password.value = "secret";
-            return live.GetComponentInChildren<LoginDelegate>();
+            return ctrl;
         }
 
         /// <summary>The repository's data/ folder.</summary>

@@ -1,0 +1,241 @@
+using System.Collections.Generic;
+using System.Linq;
+using com.message.thrift.login;
+using com.model.thrift.game;
+using com.model.thrift.global;
+using FennoDex.Application;
+using FennoDex.UI;
+using Thrift.Protocol;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The login screen's other jobs, the account, naming, settings, HUD, tutorial and tasks.</summary>
+    public class NewbieTests
+    {
+        static Dictionary<string, object> Variables { get { return FennoDexApplication.Instance.Variables; } }
+
+        static string CurrentText()
+        {
+            GameObject ui = UIManager.Instance.getCurUI();
+            return ui == null || ui.GetComponent<ConfirmDialogue>() == null ? null : ui.GetComponent<ConfirmDialogue>().text.text;
+        }
+
+        static DWorld World(string id, string name, int idx, int priority, int status)
+        {
+            return new DWorld { Id_I = id, Name = name, Idx = idx, Priority = priority, Status = status };
+        }
+
+        /// <summary>The login's replies with three worlds; the one the test expects chosen is "World 1".</summary>
+        static Host WithWorlds(string savedWorld, params DWorld[] worlds)
+        {
+            Host h = new Host(true, true);
+            if (savedWorld != null) PlayerPrefs.SetString("WorldId", savedWorld);
+            h.Server.Responder = m =>
+            {
+                if (m is MGetSeverList) ((MGetSeverList)m).WorldList = new List<DWorld>(worlds);
+                else h.LoginReply(m, null);
+                foreach (DWorld w in worlds) w.Url = h.Server.Url;
+                return m;
+            };
+            return h;
+        }
+
+        [Fact]
+        public void LoginScreenChoosesTheBestWorldSavesItAndShowsItsStatus()
+        {
+            using (Host h = WithWorlds(null, World("w2", "World 2", 9, 1, 0), World("w1", "World 1", 3, 2, 1), World("w3", "World 3", 8, 2, 2)))
+            {
+                LoginController login = h.BootToLogin("hero1").loginCtrl;
+                Assert.Equal("w1", PlayerPrefs.GetString("WorldId"));
+                Assert.Equal("w1", Variables["WorldId"]);
+                Assert.True(login.severStates.Find("1").gameObject.activeSelf);
+                Assert.False(login.severStates.Find("0").gameObject.activeSelf);
+                Assert.Equal("v1.0.0", login.ver.text);
+                Assert.True(login.startView.activeSelf);
+            }
+            using (Host h = WithWorlds("w1", World("w3", "World 3", 8, 5, 0), World("w1", "World 1", 3, 2, 2)))
+            {
+                LoginController login = h.BootToLogin("hero1").loginCtrl;
+                Assert.Equal("w1", Variables["WorldId"]);
+                Assert.True(login.severStates.Find("2").gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void ClientOlderThanTheRootConfigGetsTheQuitDialogAndNoWorldList()
+        {
+            using (Host h = new Host(true, true))
+            {
+                Host.LoginPrefab();
+                Assert.True(h.RunUntil(() => FennoDexApplication.Instance.Config.ContainsKey("DRootConfig")));
+                ((DRootConfig)FennoDexApplication.Instance.Config["DRootConfig"]).VersionHead = 2;
+                Assert.True(h.RunUntil(() => CurrentText() != null), string.Join("\n", Player.Exceptions));
+                Assert.Equal("ui.confirmDlg.error.version is too low", CurrentText());
+                h.RunUntil(() => false, 10);
+                Assert.DoesNotContain(h.Server.Received, m => m is MGetSeverList);
+            }
+        }
+
+        [Fact]
+        public void ServerListIsBuiltOnceAndPickingAWorldSavesItAndGoesBackToStart()
+        {
+            using (Host h = WithWorlds(null, World("w2", "World 2", 9, 1, 0), World("w1", "World 1", 3, 2, 1), World("w3", "World 3", 8, 2, 2)))
+            {
+                LoginController login = h.BootToLogin("hero1").loginCtrl;
+                login.serverGrid = LaunchScene.Child(login.serverView, "Grid");
+                login.serverGrid.AddComponent<UIGrid>();
+                GameObject item = new GameObject("Item");
+                UISeverItemController prefab = item.AddComponent<UISeverItemController>();
+                prefab.nameLabel = item.AddComponent<UILabel>();
+                prefab.states = LaunchScene.Child(item, "States").transform;
+                for (int i = 0; i < 3; i++) LaunchScene.Child(prefab.states.gameObject, i.ToString());
+                prefab.toggle = LaunchScene.Child(item, "Toggle");
+                login.serverItem = item;
+                ToServerDelegate toServer = LaunchScene.Child(login.startView, "ToServer").AddComponent<ToServerDelegate>();
+                toServer.loginRoot = login.gameObject;
+
+                toServer.gameObject.SendMessage("onClick", toServer.gameObject);
+                Transform grid = login.serverGrid.transform;
+                Assert.True(login.serverView.activeSelf);
+                Assert.False(login.startView.activeSelf);
+                Assert.Equal(new[] { "8-World 3", "3-World 1", "9-World 2" }, new[] { 0, 1, 2 }.Select(i => grid.GetChild(i).GetComponent<UILabel>().text));
+                Assert.False(grid.GetChild(0).GetComponent<UISeverItemController>().toggle.activeSelf);
+                Assert.True(grid.GetChild(1).GetComponent<UISeverItemController>().toggle.activeSelf);
+
+                GameObject first = grid.GetChild(0).gameObject;
+                first.SendMessage("OnClick");
+                Assert.Equal("w3", PlayerPrefs.GetString("WorldId"));
+                Assert.Equal("w3", Variables["WorldId"]);
+                Assert.Equal("World 3", login.severName.text);
+                Assert.True(login.startView.activeSelf);
+                Assert.True(login.severStates.Find("2").gameObject.activeSelf);
+
+                toServer.gameObject.SendMessage("onClick", toServer.gameObject);
+                h.RunUntil(() => false, 2);
+                Assert.Equal(3, grid.childCount);
+                Assert.Same(first, grid.GetChild(0).gameObject);
+            }
+        }
+
+        static T Button<T>(GameObject parent) where T : Component
+        {
+            return LaunchScene.Child(parent, typeof(T).Name).AddComponent<T>();
+        }
+
+        static GameObject Input(GameObject parent, string name, string value)
+        {
+            UIInput input = LaunchScene.Child(parent, name).AddComponent<UIInput>();
+            input.value = value;
+            return input.gameObject;
+        }
+
+        static bool AtHome(Host h)
+        {
+            return "Home".Equals(Variables["current_scene"]) && !ReplaceSceneAction.isSwitching;
+        }
+
+        [Fact]
+        public void RegisterSendsTheAccountThenLogsInAndEntersTheGame()
+        {
+            using (Host h = new Host(true, true))
+            {
+                h.Server.Responder = m => h.LoginReply(m, null);
+                Host.RoleAvatorPrefab();
+                LoginController login = h.BootToLogin("").loginCtrl;
+                ToRegisterDelegate toRegister = Button<ToRegisterDelegate>(login.startView);
+                toRegister.loginRoot = login.gameObject;
+                toRegister.gameObject.SendMessage("onClick", toRegister.gameObject);
+                Assert.True(login.registerView.activeSelf);
+                RegisterDelegate register = Button<RegisterDelegate>(login.registerView);
+                register.loginCtrl = login;
+                register.accountLabel = Input(login.registerView, "Account", "newking1");
+                register.passwordLabel = Input(login.registerView, "Password", "pass@123");
+                register.confirmLabel = Input(login.registerView, "Confirm", "pass@123");
+                lock (h.Server.Received) h.Server.Received.Clear();
+
+                register.gameObject.SendMessage("onClick", register.gameObject);
+                Assert.True(h.RunUntil(() => AtHome(h)), string.Join("\n", Player.Exceptions));
+                MRegister sent = (MRegister)h.Server.Received[0];
+                Assert.Equal("newking1", sent.Account);
+                Assert.Equal("pass@123", sent.Password);
+                MLogin login2 = (MLogin)h.Server.Received[1];
+                Assert.Equal(MLoginConstants.LOGIN, login2.OpType);
+                Assert.Equal("newking1", login2.Account);
+                Assert.Equal("w1", login2.WorldId);
+                Assert.Equal("acc-1", ((MEnterGame)h.Server.Received[2]).AccountId);
+                Assert.Equal("newking1", PlayerPrefs.GetString("account"));
+                Assert.Equal("p1", Variables["PlayerId"]);
+                Assert.Equal(h.Server.Url, Variables["url"]);
+            }
+        }
+
+        [Fact]
+        public void RegisterWithDifferentPasswordsOrABadNameOrPasswordSendsNothing()
+        {
+            using (Host h = new Host(true, true))
+            {
+                h.Server.Responder = m => h.LoginReply(m, null);
+                LoginController login = h.BootToLogin("").loginCtrl;
+                RegisterDelegate register = Button<RegisterDelegate>(login.registerView);
+                register.loginCtrl = login;
+                register.accountLabel = Input(login.registerView, "Account", "newking1");
+                register.passwordLabel = Input(login.registerView, "Password", "pass@123");
+                register.confirmLabel = Input(login.registerView, "Confirm", "pass@124");
+                int sent = h.Server.Received.Count;
+                string[][] cases = {
+                    new[] { "newking1", "pass@123", "pass@124", "ui.error.pwdNotSame" },
+                    new[] { "king", "pass@123", "pass@123", "ui.error.usernameError" },
+                    new[] { "newking1", "pass 123", "pass 123", "ui.error.pwdError" } };
+                foreach (string[] c in cases)
+                {
+                    register.accountLabel.GetComponent<UIInput>().value = c[0];
+                    register.passwordLabel.GetComponent<UIInput>().value = c[1];
+                    register.confirmLabel.GetComponent<UIInput>().value = c[2];
+                    register.gameObject.SendMessage("onClick", register.gameObject);
+                    h.RunUntil(() => false, 3);
+                    Assert.Equal(c[3], CurrentText());
+                    UIManager.Instance.getCurUI().GetComponent<ConfirmDialogue>().onConfirm();
+                }
+                Assert.Equal(sent, h.Server.Received.Count);
+            }
+        }
+
+        [Fact]
+        public void QuickLoginRegistersTheDeviceOnceThenLogsInWithTheSavedAccount()
+        {
+            foreach (string saved in new[] { "", "king1" })
+                using (Host h = new Host(true, true))
+                {
+                    h.Server.Responder = m => h.LoginReply(m, null);
+                    PlayerPrefs.SetString("DeviceId", "device-1");
+                    Host.RoleAvatorPrefab();
+                    LoginController login = h.BootToLogin("").loginCtrl;
+                    PlayerPrefs.SetString("account", saved);
+                    PlayerPrefs.SetString("password", "secret");
+                    K0.QuickLoginDelegate quick = Button<K0.QuickLoginDelegate>(login.startView);
+                    quick.loginCtrl = login;
+                    lock (h.Server.Received) h.Server.Received.Clear();
+
+                    quick.gameObject.SendMessage("onClick", quick.gameObject);
+                    Assert.True(h.RunUntil(() => AtHome(h)), string.Join("\n", Player.Exceptions));
+                    List<TBase> received = h.Server.Received;
+                    if (saved == "")
+                    {
+                        MRegister device = (MRegister)received[0];
+                        Assert.Equal(new[] { "device-1", "device-1", "w1" }, new[] { device.Account, device.Password, device.WorldId });
+                        received = received.GetRange(1, received.Count - 1);
+                    }
+                    MLogin sent = (MLogin)received[0];
+                    Assert.Equal(MLoginConstants.LOGIN, sent.OpType);
+                    Assert.Equal(saved == "" ? "device-1" : "king1", sent.Account);
+                    Assert.Equal(saved == "" ? "device-1" : "secret", sent.Password);
+                    Assert.Equal("acc-1", ((MEnterGame)received[1]).AccountId);
+                    Assert.Equal("p1", Variables["PlayerId"]);
+                    Assert.Equal("token-1", Variables["Token"]);
+                }
+        }
+    }
+}
