@@ -16,10 +16,12 @@ public static class LaunchScene
         app.SetActive(false);
         app.AddComponent<FennoDexApplication>();
         app.AddComponent<AudioManager>();
+        app.AddComponent<K0.Native.NativeCallback>();
         app.AddComponent<ActionProcessor>().actionList = new ActionCollection();
         GameObject actions = Child(app, "Actions");
         AddAction<ReplaceSceneAction>(app, actions, "Game.SwitchScene");
         AddAction<PopErrorAction>(app, actions, FrameworkEventType.COMMON_ERROR);
+        AddAction<BackLoginAction>(app, actions, "Game.backLogin");
         app.SetActive(true);
 
         GameObject ui = new GameObject("UI");
@@ -33,6 +35,7 @@ public static class LaunchScene
         loading.progressText = Child(loading.gameObject, "Progress").AddComponent<UILabel>();
         Child(ui, "Waiting").AddComponent<WaitingController>();
         Child(ui, "NewbMask").AddComponent<NewbMaskController>();
+        Child(ui, "MaskRoot").AddComponent<MaskRootController>();
         SwitchSceneMaskController mask = Child(ui, "SwitchSceneMask").AddComponent<SwitchSceneMaskController>();
         mask.m1 = mask.transform;
         mask.tipText = Child(mask.gameObject, "Tip").AddComponent<UILabel>();
@@ -46,7 +49,9 @@ public static class LaunchScene
 
         // The Launch prefab: Launcher with its fields, and Frame/Camera/Panel for the Login window.
         GameObject launch = Player.Asset("Launch");
-        launch.AddComponent<Launcher>().currentScene = launch;
+        Launcher launcher = launch.AddComponent<Launcher>();
+        launcher.currentScene = launch;
+        launcher.remoteObj = Child(launch, "Remote");
         Child(Child(Child(Child(launch, "Frame"), "Camera"), "Panel"), "Texture");
 
         GameObject scene = new GameObject("Scene");

@@ -1,5 +1,5 @@
 // Stand-in for Unity's AndroidJavaClass/AndroidJavaObject, with the device SDK behind K0.Native: it answers a
-// sign-in with no account and a payment as unpaid (a frame later, as UnitySendMessage would) and does nothing else.
+// sign-in with no account, a log-out as done and a payment as unpaid (a frame later, as UnitySendMessage would) and does nothing else.
 using System;
 using UnityEngine.StandIn;
 
@@ -11,6 +11,7 @@ namespace UnityEngine
         {
             if (methodName == "login") SdkAnswer.Send("onLoginSuccessed", "none:null");
             else if (methodName == "pay") SdkAnswer.Send("onPayFailed", "unpaid");
+            else if (methodName == "logout") SdkAnswer.Send("onLogoutSuccessed", string.Empty);
         }
 
         public void Dispose() { }

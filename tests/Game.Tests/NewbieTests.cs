@@ -237,5 +237,49 @@ namespace Game.Tests
                     Assert.Equal("token-1", Variables["Token"]);
                 }
         }
+
+        [Fact]
+        public void LogOutTearsTheGameDownAndReturnsToTheLoginWithTheSavedWorldAndAccount()
+        {
+            using (Host h = Host.InGame())
+            {
+                h.Server.Responder = m => h.LoginReply(m, null);
+                GameObject home = h.Scene.transform.Find("Home").gameObject;
+                BackLoginDelegate back = new GameObject("Back").AddComponent<BackLoginDelegate>();
+                back.gameObject.SendMessage("onClick", back.gameObject);
+                Assert.True(h.RunUntil(() => h.Scene.GetComponentInChildren<LoginController>() != null), string.Join("\n", Player.Exceptions));
+                Assert.True(home == null);
+                Assert.Equal("true", Variables["backLogin"]);
+                Assert.False(FennoDexApplication.Instance.Config.ContainsKey("spec"));
+                Assert.False(Variables.ContainsKey("PlayerId"));
+                Assert.True(h.RunUntil(() => h.Server.Received.Exists(m => m is MGetSeverList) && Variables.ContainsKey("WorldId")));
+                LoginController login = h.Scene.GetComponentInChildren<LoginController>();
+                Assert.Equal("hero1", login.account.value);
+                Assert.Equal("secret", login.password.value);
+                Assert.Equal("w1", PlayerPrefs.GetString("WorldId"));
+                Assert.Equal("World 1", login.severName.text);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void DebugHelpersClearTheSavedSettingsAndSwitchTheTutorial()
+        {
+            using (Host h = new Host(true, true))
+            {
+                h.Server.Responder = m => h.LoginReply(m, null);
+                LoginController login = h.BootToLogin("hero1").loginCtrl;
+                UIToggle toggle = new GameObject("Newb").AddComponent<UIToggle>();
+                toggle.value = true;
+                login.excuteNewb(toggle);
+                Assert.Equal(true, FennoDexApplication.Instance.Constant["execute_newb"]);
+                toggle.value = false;
+                login.excuteNewb(toggle);
+                Assert.Equal(false, FennoDexApplication.Instance.Constant["execute_newb"]);
+                new GameObject("Clear").AddComponent<ClearProfile>().SendMessage("onClick");
+                Assert.Equal("", PlayerPrefs.GetString("WorldId"));
+                Assert.Equal("", PlayerPrefs.GetString("GateIp"));
+            }
+        }
     }
 }

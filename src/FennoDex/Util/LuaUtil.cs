@@ -1188,7 +1188,7 @@ namespace FennoDex.Util
             List<DHero> heroAllList = new List<DHero>();
             List<DHero> heroFightList = new List<DHero>();
             List<DChip> heroChipList = new List<DChip>();
-            List<DHero> dHero1 = FennoDexApplication.Instance.Variables["HeroList"] as List<DHero>;
+            List<DHero> dHero1 = FennoDexApplication.Instance.Variables.GetValueOrDefault("HeroList") as List<DHero>;
             // Each missing source sets the flag so the table can be rebuilt later, and stops
             // before any list is changed.
             if (null == dHero1)
