@@ -22,11 +22,13 @@ public static class LaunchScene
         AddAction<PopErrorAction>(app, actions, FrameworkEventType.COMMON_ERROR);
         app.SetActive(true);
 
-        GameObject ui = new GameObject("UI");
+        GameObject ui = new GameObject("UIRoot");
         ui.SetActive(false);
         UIManager manager = ui.AddComponent<UIManager>();
         manager.MainUICamera = Child(ui, "Camera").AddComponent<Camera>();
         manager.uiAttach = Child(ui, "Attach").transform;
+        manager.uiMainAttach = Child(ui, "MainAttach").transform;
+        ui.AddComponent<PopConfirmDlgAction>();
         LoadingController loading = Child(ui, "Loading").AddComponent<LoadingController>();
         loading.bar = Child(loading.gameObject, "Bar").AddComponent<UISlider>();
         loading.progressText = Child(loading.gameObject, "Progress").AddComponent<UILabel>();
