@@ -61,9 +61,6 @@ namespace Game.Tests
                 e.BagProfile = new DBag { Id_I = "bag" };
                 e.VipData = new DVip();
                 e.BuildingList = new List<DBuilding> { Building("b1", 0, "building-1", "h1") };
-                e.HeroBagList = new List<DHero>();
-                e.HeroChipList = new List<DChip>();
-                e.DungeonList = new List<DDungeon>();
                 if (state != null) state(e);
             }, prefab =>
             {

@@ -126,6 +126,9 @@ namespace Game.Tests
                 e.CityProfile = new DCity { Id_I = "c1" };
                 e.HeroList = new List<DHero> { new DHero { Id_I = "h1", RefId = "hero-1" } };
                 e.PropList = new List<DProp>();
+                e.HeroBagList = new List<DHero>();
+                e.HeroChipList = new List<DChip>();
+                e.DungeonList = new List<DDungeon>();
                 if (state != null) state(e);
             }
             return m;
