@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using com.message.thrift.city;
+using com.fennodex.framework.message.common;
 using com.message.thrift.login;
 using com.model.thrift.game;
 using FennoDex.Application;
@@ -318,6 +319,154 @@ namespace Game.Tests
                 Assert.True(h.RunUntil(() => panel.friendNum.text == "0"));
                 Assert.Equal("f2", Sent<MSocialOperation>(h).FriendPlayerId);
                 Assert.Equal(0, panel.gridTrans1.childCount);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+    
+        static DMail Mail(string id, int type, bool read, string time)
+        {
+            return new DMail { Id_I = id, Type = type, HaveRead = read, Time = time, NickName_K = "from-" + id, OwnerId_K = "o-" + id, MailContent = "text-" + id, Materials = new List<string>() };
+        }
+
+        /// <summary>The Home scene's mailbox, and the UIMail and UIMailPopup-1 panels with their rows and buttons.</summary>
+        static void MailBox(GameObject home)
+        {
+            Wire(LaunchScene.Child(home, "MailBox").AddComponent<MailBoxController>());
+            UIMailItemController row = Prefab<UIMailItemController>("MailRow");
+            row.system.gameObject.SetActive(false);
+            LaunchScene.Child(row.gameObject, "Open").AddComponent<OpenMailDelegate>().uiRootCtrl = row;
+            UIMailBoxController box = Prefab<UIMailBoxController>("UIMail");
+            box.mailItem = row.gameObject;
+            box.gridTrans1.gameObject.AddComponent<UIGrid>();
+            box.gridTrans2.gameObject.AddComponent<UIGrid>();
+            LaunchScene.Child(box.gameObject, "All").AddComponent<GainAllMailResDelegate>().uiRootCtrl = box;
+            UIAwardItemController award = Prefab<UIAwardItemController>("MailAward");
+            award.textureNames = new StringCollection { keys = { "diamond" }, values = { "ui-icon-daibi-2" } };
+            UIMailPopupController popup = Prefab<UIMailPopupController>("UIMailPopup-1");
+            popup.awardItem = award.gameObject;
+            LaunchScene.Child(popup.gameObject, "Accept").AddComponent<MailAcceptDelegate>().uiRootCtrl = popup;
+        }
+
+        static void Bag(MEnterGame e)
+        {
+            e.BagProfile = new DBag { Id_I = "b1" };
+            e.CityProfile.BagId = "b1";
+        }
+
+        /// <summary>Opens the mailbox from the Home scene: two system mails (one read), a friend request and a read gift.</summary>
+        static UIMailBoxController OpenMailBox(Host h)
+        {
+            Answer(h, m =>
+            {
+                ((MMail)m).MailList = new List<DMail> { Mail("s1", 2, true, "2015-03-01 10:00:00"), Mail("s2", 2, false, "2015-03-02 10:00:00"), Mail("g1", 0, true, "2015-03-01 09:00:00"), Mail("q1", 1, false, "2015-03-03 10:00:00"), Mail("b1", 3, false, "2015-03-02 12:00:00") };
+                ((MMail)m).MailList[1].Materials.Add("r1X50");
+                return m;
+            });
+            h.Scene.GetComponentInChildren<MailBoxController>().onClick();
+            Assert.True(h.RunUntil(() => Top<UIMailBoxController>() != null && Top<UIMailBoxController>().gameObject.activeSelf), string.Join("\n", Player.Exceptions));
+            return Top<UIMailBoxController>();
+        }
+
+        static string Row(Transform grid, int i)
+        {
+            return grid.GetChild(i).GetComponent<UIMailItemController>().mailData.Id_I;
+        }
+
+        [Fact]
+        public void MailboxListsSystemAndOtherMailUnreadFirst()
+        {
+            using (Host h = Home(null, MailBox))
+            {
+                UIMailBoxController box = OpenMailBox(h);
+                MMail sent = Sent<MMail>(h);
+                Assert.Equal(MMailConstants.GET_MAIL_LIST, sent.OpType);
+                Assert.Equal("p1", sent.PlayerId);
+                Assert.Equal("s2", Row(box.gridTrans2, 0));
+                Assert.Equal("s1", Row(box.gridTrans2, 1));
+                Assert.Equal("b1", Row(box.gridTrans1, 0));
+                Assert.Equal("q1", Row(box.gridTrans1, 1));
+                Assert.Equal("g1", Row(box.gridTrans1, 2));
+                UIMailItemController first = box.gridTrans2.GetChild(0).GetComponent<UIMailItemController>();
+                Assert.Equal("from-s2", first.senderName.text);
+                Assert.Equal("text-s2", first.mailDiscription.text);
+                Assert.Equal("gmyoujian", first.system.spriteName);
+                Assert.True(first.newFlag.activeSelf);
+                Assert.False(box.gridTrans2.GetChild(1).GetComponent<UIMailItemController>().newFlag.activeSelf);
+                Assert.True(box.redPoint.activeSelf);
+                Assert.False(box.emptyLabel1.activeSelf || box.emptyLabel2.activeSelf);
+
+                // Closing it leaves the mailbox marked: unread mail is waiting.
+                MailBoxController mailBox = h.Scene.GetComponentInChildren<MailBoxController>();
+                Assert.False(mailBox.mark.activeSelf);
+                UIManager.Instance.popUI();
+                Assert.True(mailBox.mark.activeSelf);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void ReadingAndClaimingMailsMergesTheAwardsAndDropsTheMail()
+        {
+            using (Host h = Home(Bag, MailBox))
+            {
+                UIMailBoxController box = OpenMailBox(h);
+                Answer(h, m => m);
+                UIMailItemController s2 = box.gridTrans2.GetChild(0).GetComponent<UIMailItemController>();
+                In<OpenMailDelegate>(s2).onClick(s2.gameObject);
+                Assert.True(h.RunUntil(() => Top<UIMailPopupController>() != null));
+                Assert.Equal(MMailConstants.CHANGE_MAIL_STATE, Sent<MMail>(h).OpType);
+                Assert.Equal("s2", Sent<MMail>(h).MailId);
+                UIMailPopupController popup = Top<UIMailPopupController>();
+                Assert.Equal("from-s2", popup.senderName.text);
+                Assert.Equal("ui.mail.message.bysystem", popup.mailTitle.text);
+                Assert.Equal("text-s2", popup.mailContent.text);
+                Assert.Equal("2015-03-02 10:00:00", popup.sendTime.text);
+                UIAwardItemController award = popup.gridTrans.GetChild(0).GetComponent<UIAwardItemController>();
+                Assert.Equal("ui-icon-daibi-2", award.resIconSprite.spriteName);
+                Assert.Equal("X50", award.resItemNum.text);
+
+                Answer(h, m =>
+                {
+                    AwardWrapper award1 = new AwardWrapper { PropList = new List<DProp> { new DProp { Id_I = "pr1", RefId = "prop-1", PropNum = 2 } }, PlayerProfile = new DPlayerProfile { Id_I = "p1", Mark = 3, Level = 3, CurRes = new List<long> { 100, 70 } } };
+                    ((MMail)m).Award = new List<AwardWrapper> { award1 };
+                    return m;
+                });
+                In<MailAcceptDelegate>(popup).onClick(popup.gameObject);
+                Assert.True(h.RunUntil(() => Top<UIMailBoxController>() != null));
+                MMail sent = Sent<MMail>(h);
+                Assert.Equal(MMailConstants.GAIN_MAIL_RES, sent.OpType);
+                Assert.Equal("s2", sent.MailId);
+                Assert.Equal("p1", sent.PlayerId);
+                Assert.Equal("b1", sent.BagId);
+                Assert.Equal(70L, (Vars["DPlayerProfile"] as DPlayerProfile).CurRes[1]);
+                Assert.Equal("prop-1", (Vars["PropList"] as List<DProp>)[0].RefId);
+                Assert.Equal(1, box.gridTrans2.childCount);
+                Assert.Equal("s1", Row(box.gridTrans2, 0));
+
+                // A bed mail opens the bed, a friend request is accepted, both for their sender.
+                foreach (string id in new[] { "b1", "q1" })
+                {
+                    UIMailItemController row = box.gridTrans1.GetChild(0).GetComponent<UIMailItemController>();
+                    Answer(h, m => m);
+                    In<OpenMailDelegate>(row).onClick(row.gameObject);
+                    Assert.True(h.RunUntil(() => Top<UIMailPopupController>() != null));
+                    In<MailAcceptDelegate>(Top<UIMailPopupController>()).onClick(null);
+                    Assert.True(h.RunUntil(() => Top<UIMailBoxController>() != null));
+                    sent = Sent<MMail>(h);
+                    Assert.Equal(id == "q1" ? MMailConstants.ACCEPT_FRIEND : MMailConstants.OPEN_BED, sent.OpType);
+                    Assert.Equal("o-" + id, sent.PlayerId);
+                    Assert.Equal(id, sent.MailId);
+                }
+                Assert.Equal("g1", Row(box.gridTrans1, 0));
+
+                // Claim all: the server's list replaces the mailbox's.
+                Answer(h, m => { ((MMail)m).MailList = new List<DMail>(); return m; });
+                In<GainAllMailResDelegate>(box).onClick(box.gameObject);
+                Assert.True(h.RunUntil(() => box.emptyLabel1.activeSelf));
+                sent = Sent<MMail>(h);
+                Assert.Equal(MMailConstants.GAIN_All_RES, sent.OpType);
+                Assert.Equal("b1", sent.BagId);
+                Assert.Equal(0, box.gridTrans1.childCount + box.gridTrans2.childCount);
                 Assert.Empty(Player.Exceptions);
             }
         }
