@@ -24,12 +24,13 @@ public static class LaunchScene
         AddAction<BackLoginAction>(app, actions, "Game.backLogin");
         app.SetActive(true);
 
-        GameObject ui = new GameObject("UI");
+        GameObject ui = new GameObject("UIRoot");
         ui.SetActive(false);
         UIManager manager = ui.AddComponent<UIManager>();
         ui.AddComponent<PopConfirmDlgAction>();
         manager.MainUICamera = Child(ui, "Camera").AddComponent<Camera>();
         manager.uiAttach = Child(ui, "Attach").transform;
+        manager.uiMainAttach = Child(ui, "MainAttach").transform;
         LoadingController loading = Child(ui, "Loading").AddComponent<LoadingController>();
         loading.bar = Child(loading.gameObject, "Bar").AddComponent<UISlider>();
         loading.progressText = Child(loading.gameObject, "Progress").AddComponent<UILabel>();
