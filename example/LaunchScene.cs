@@ -20,6 +20,8 @@ public static class LaunchScene
         GameObject actions = Child(app, "Actions");
         AddAction<ReplaceSceneAction>(app, actions, "Game.SwitchScene");
         AddAction<PopErrorAction>(app, actions, FrameworkEventType.COMMON_ERROR);
+        AddAction<PopUIAction>(app, actions, "Game.PopUI");
+        AddAction<ErrorInfoAction>(app, actions, "Game.playerInfo.error");
         app.SetActive(true);
 
         GameObject ui = new GameObject("UI");
@@ -27,6 +29,7 @@ public static class LaunchScene
         UIManager manager = ui.AddComponent<UIManager>();
         manager.MainUICamera = Child(ui, "Camera").AddComponent<Camera>();
         manager.uiAttach = Child(ui, "Attach").transform;
+        ui.AddComponent<PopConfirmDlgAction>();
         LoadingController loading = Child(ui, "Loading").AddComponent<LoadingController>();
         loading.bar = Child(loading.gameObject, "Bar").AddComponent<UISlider>();
         loading.progressText = Child(loading.gameObject, "Progress").AddComponent<UILabel>();
