@@ -27,9 +27,9 @@ public static class LaunchScene
         GameObject ui = new GameObject("UI");
         ui.SetActive(false);
         UIManager manager = ui.AddComponent<UIManager>();
+        ui.AddComponent<PopConfirmDlgAction>();
         manager.MainUICamera = Child(ui, "Camera").AddComponent<Camera>();
         manager.uiAttach = Child(ui, "Attach").transform;
-        ui.AddComponent<PopConfirmDlgAction>();
         LoadingController loading = Child(ui, "Loading").AddComponent<LoadingController>();
         loading.bar = Child(loading.gameObject, "Bar").AddComponent<UISlider>();
         loading.progressText = Child(loading.gameObject, "Progress").AddComponent<UILabel>();
