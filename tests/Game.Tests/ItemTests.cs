@@ -1,0 +1,346 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using com.message.thrift.city;
+using com.message.thrift.login;
+using com.model.thrift.game;
+using FennoDex.Action;
+using FennoDex.Application;
+using FennoDex.UI;
+using Thrift.Protocol;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The items and equipment jobs: the bag, item details, potions, equipment upgrades, gems, the equipment shop.</summary>
+    public class ItemTests
+    {
+        [Fact]
+        public void BackpackFillsItsThreeGridsAndMarksTheBagSeen()
+        {
+            using (Host h = InGame())
+            {
+                UIBackpackController bag = OpenBackpack();
+                Transform props = bag.propGridTransform;
+                Assert.Equal(new[] { 4, 4, 4 }, new[] { bag.chipGridTransform.childCount, props.childCount, bag.equipGridTransform.childCount });
+                Assert.Equal(new[] { "X5", "X2", "X3" }, new[] { Cell(props, 1).ItemNum.text, Cell(props, 2).ItemNum.text, Cell(props, 3).ItemNum.text });
+                Assert.Equal(new[] { "g1", "p8", "m1" }, new[] { Cell(props, 1).IconSprite.spriteName, Cell(props, 2).IconSprite.spriteName, Cell(props, 3).IconSprite.spriteName });
+                Assert.False(props.Find("4/diban/property").gameObject.activeSelf);
+                Assert.Equal("e2", Cell(bag.equipGridTransform, 2).IconSprite.spriteName);
+                Assert.Equal("ui.common.bag.label.2", bag.gameObjectParam.getValue("label2").GetComponent<UILabel>().text);
+                Assert.Equal("0", Count(bag));
+                Assert.Equal(2, PlayerPrefs.GetInt("ui-bag-mark"));
+                Assert.False(UIMainController.Instance.bagNewIcon.activeSelf);
+
+                bag.gameObject.AddComponent<SwitchEquipToggleDelegate>().uiRoot = bag;
+                bag.GetComponent<SwitchEquipToggleDelegate>().onClick(bag.gameObject);
+                Assert.Equal("2", Count(bag));
+
+                // A used-up potion leaves its slot when the bag is shown again.
+                ((List<DMedica>)V["MedicaList"])[0].MedicaNum = 0;
+                bag.gameObject.SetActive(false);
+                bag.gameObject.SetActive(true);
+                Assert.Null(Cell(props, 3).ItemData);
+                Assert.False(props.Find("3/diban/property").gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void BackpackOpenedToChangeKingEquipmentShowsOnlyThatSlotsEquipmentWithTabsLocked()
+        {
+            using (Host h = InGame())
+            {
+                BackpackPrefab();
+                UIKingEquipDetailInfoController king = new GameObject("king").AddComponent<UIKingEquipDetailInfoController>();
+                king.equipInfo = FennoDexApplication.getSpecItem<com.model.bean.game.spec.IEquip>("equip-2");
+                OpenKingEquipChangeDelegate change = king.gameObject.AddComponent<OpenKingEquipChangeDelegate>();
+                change.ctrl = king;
+                change.onClick(change.gameObject);
+                UIBackpackController bag = null;
+                Assert.True(h.RunUntil(() => (bag = Top<UIBackpackController>()) != null), string.Join("\n", Player.Exceptions));
+
+                Assert.Equal("e2", Cell(bag.equipGridTransform, 1).IconSprite.spriteName);
+                Assert.False(bag.equipGridTransform.Find("2/diban/property").gameObject.activeSelf);
+                Assert.Equal(new[] { true, false, false }, bag.bagToggles.ConvertAll(t => t.value).ToArray());
+                Assert.False(bag.bagToggles[0].GetComponent<BoxCollider>().enabled);
+            }
+        }
+
+        [Fact]
+        public void BagCellsOpenTheDetailsOfTheirItems()
+        {
+            using (Host h = InGame())
+            {
+                UIBackpackController bag = OpenBackpack();
+                Cell(bag.propGridTransform, 1).GetComponent<OpenGemDetailDelegate>().onClick(null);
+                UIGemDetailController gem = Open<UIGemDetailController>(h);
+                Assert.Equal(new[] { "g1", "ui.gem.name.gem-1", "5", "30" }, new[] { gem.gemIcon.spriteName, gem.gemName.text, gem.gemNum.text, gem.gemPrice.text });
+                Assert.True(gem.slot.activeSelf && !gem.buy.activeSelf && !gem.sure.activeSelf);
+                gem.close();
+
+                Cell(bag.propGridTransform, 2).GetComponent<OpenPropDetailDelegate>().onClick(null);
+                UIPropDetailController prop = Open<UIPropDetailController>(h);
+                Assert.Equal(new[] { "p8", "2", "10" }, new[] { prop.propIcon.spriteName, prop.propNum.text, prop.propPrice.text });
+                Assert.True(prop.slot.activeSelf && prop.use.activeSelf);
+                prop.confirm();
+
+                Cell(bag.propGridTransform, 3).GetComponent<OpenMedicaDetailDelegate>().onClick(null);
+                UIMedicaDetailController medica = Open<UIMedicaDetailController>(h);
+                Assert.Equal(new[] { "m1", "3", "20" }, new[] { medica.medicaIcon.spriteName, medica.medicaNum.text, medica.medicaPrice.text });
+                Assert.True(medica.slot.activeSelf);
+                medica.confirm();
+
+                Cell(bag.equipGridTransform, 1).GetComponent<OpenEquipDetailDelegate>().onClick(null);
+                UIKingEquipDetailInfoController equip = Open<UIKingEquipDetailInfoController>(h);
+                Assert.Equal("bag", equip.openType);
+                Assert.Equal(new[] { "e1", "ui.common.buwei.odd", "ui.equip.name.equip-1" }, new[] { equip.equipIconSprite.spriteName, equip.buwei.text, equip.equipName.text });
+                Assert.Equal(new[] { "ui.commom.attribute.1", "12" }, new[] { equip.battlePropertyName.text, equip.battlePropertyLabel.text });
+                Assert.True(equip.type[2].activeSelf && !equip.type[1].activeSelf);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void SellingABagItemSendsSlotAndTakesItFromTheBag()
+        {
+            using (Host h = InGame())
+            {
+                UIBackpackController bag = OpenBackpack();
+                h.Server.Responder = m =>
+                {
+                    MBagOperation op = (MBagOperation)m;
+                    if (op.BagRefId == "gem-1") op.Gem = new DGem { Id_I = "g1", RefId = "gem-1", GemNum = 4, Mark = 1 };
+                    return op;
+                };
+                Cell(bag.propGridTransform, 1).GetComponent<OpenGemDetailDelegate>().onClick(null);
+                Open<UIGemDetailController>(h).slotGem();
+                Assert.True(h.RunUntil(() => Top<UIBackpackController>() != null));
+                MBagOperation sent = (MBagOperation)h.Server.Received[0];
+                Assert.Equal(MBagOperationConstants.SLOT, sent.OpType);
+                Assert.Equal(new[] { "b1", "gem-1", "g1" }, new[] { sent.BagId, sent.BagRefId, sent.SlotAwardId });
+                Assert.Equal(4, ((List<DGem>)V["GemList"])[0].GemNum);
+
+                Cell(bag.propGridTransform, 3).GetComponent<OpenMedicaDetailDelegate>().onClick(null);
+                Open<UIMedicaDetailController>(h).slotMedica();
+                Assert.True(h.RunUntil(() => Top<UIBackpackController>() != null));
+                Assert.Empty((List<DMedica>)V["MedicaList"]);
+                Assert.Null(Cell(bag.propGridTransform, 3).ItemData);
+
+                Cell(bag.propGridTransform, 2).GetComponent<OpenPropDetailDelegate>().onClick(null);
+                Open<UIPropDetailController>(h).slotProp();
+                Assert.True(h.RunUntil(() => Top<UIBackpackController>() != null));
+                Assert.Empty((List<DProp>)V["PropList"]);
+                Assert.Equal(3, h.Server.Received.Count);
+                Assert.False(UIManager.waiting.isShow);
+            }
+        }
+
+        [Fact]
+        public void HeroBagListOpensOnHomeAndMarksTheNewHeroesSeen()
+        {
+            using (Host h = InGame())
+            {
+                UIBagHeroListController list = Wire(Player.Asset("UIBagHeroList").AddComponent<UIBagHeroListController>());
+                list.gridTrans.gameObject.AddComponent<UIGrid>();
+                list.heroBagToggles.Add(Add<UIToggle>(list.gameObject, "bagTab"));
+                UIMainController.Instance.heroNewIcon.SetActive(true);
+
+                new GameObject("heroes").AddComponent<OpenHeroBagListDelegate>().onClick(null);
+                list = Open<UIBagHeroListController>(h);
+                Assert.Equal("MainBagHero", V["heroList_click_type"]);
+                Assert.Equal("0", list.heroNum.text);
+                Assert.Equal(4, PlayerPrefs.GetInt("ui-hero-mark"));
+                Assert.False(UIMainController.Instance.heroNewIcon.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void HeroBagFullPromptClosesOnEitherButton()
+        {
+            using (Host h = InGame())
+            {
+                HeroBagFullConfirmAction full = LaunchScene.AddAction<HeroBagFullConfirmAction>(h.App, h.App, "Game.HeroBagFull");
+                foreach (bool confirm in new[] { true, false })
+                {
+                    FennoDex.Event.EventManager.Instance.pushEvent(FennoDex.Util.LuaUtil.createGameEvent("Game.HeroBagFull"), h.App);
+                    ConfirmDialogue dialog = Open<ConfirmDialogue>(h);
+                    Assert.Equal("ui.confirm.name.HeroBagFull", dialog.text.text);
+                    if (confirm) dialog.onConfirm(); else dialog.onCancel();
+                    Assert.Null(UIManager.Instance.getCurUI());
+                }
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void ChestShowsItsRewardOnlyOnTheAnimationsEvent()
+        {
+            using (Host h = InGame())
+            {
+                UIChestController chest = Wire(new GameObject("chest").AddComponent<UIChestController>());
+                chest.awardItemPrefab = CellPrefab("AwardCell");
+                chest.animEvent = chest.chest.AddComponent<AnimationEventListener>();
+                chest.InitItem(new Dictionary<string, object> { { "itemData", new DGem { Id_I = "g2", RefId = "gem-1", GemNum = 2 } } });
+                UIBackItemController award = chest.itemAchor.GetChild(0).GetComponent<UIBackItemController>();
+                Assert.Equal("X2", award.ItemNum.text);
+                Assert.False(award.gameObject.activeSelf);
+
+                chest.animEvent.handleAnimationEvent("open");
+                Assert.True(award.gameObject.activeSelf);
+                Assert.False(chest.chest.activeSelf);
+            }
+        }
+
+        // ---- the host's part: the enter-game state, the HUD and the panels' prefabs ----
+
+        static Dictionary<string, object> V { get { return FennoDexApplication.Instance.Variables; } }
+
+        /// <summary>The player's bag at enter-game: a gem, a stamina fruit, a potion, a weapon and a helmet.</summary>
+        static void Bag(MEnterGame e)
+        {
+            e.PlayerProfile.TaskList = new List<DTask>();
+            e.DungeonList = new List<DDungeon>();
+            e.BagProfile = new DBag { Id_I = "b1", NewBag = 2, NewHero = 4 };
+            e.HeroBagList = new List<DHero>();
+            e.VipData = new DVip();
+            e.GemList = new List<DGem> { new DGem { Id_I = "g1", RefId = "gem-1", GemNum = 5 } };
+            e.PropList = new List<DProp> { new DProp { Id_I = "p1", RefId = "prop-8", PropNum = 2 } };
+            e.MedicaList = new List<DMedica> { new DMedica { Id_I = "m1", RefId = "medica-1", MedicaNum = 3 } };
+            e.EquipList = new List<DEquip> { new DEquip { Id_I = "e1", RefId = "equip-1", Level = 1 }, new DEquip { Id_I = "e2", RefId = "equip-2", Level = 1 } };
+            e.HeroChipList = new List<DChip>();
+            e.EquipChipList = new List<DChip>();
+        }
+
+        /// <summary>In the game with the bag, the HUD, and the Home scene's PopUIAction.</summary>
+        static Host InGame(Action<MEnterGame> state = null)
+        {
+            Host h = Host.InGame(e => { Bag(e); if (state != null) state(e); }, home => LaunchScene.AddAction<PopUIAction>(home, home, "Game.PopUI"));
+            Hud();
+            return h;
+        }
+
+        /// <summary>The HUD as HomeController.Start makes it (createMainUI, then init), from a MainUI prefab
+        /// holding the widgets that its fields name.</summary>
+        static UIMainController Hud()
+        {
+            GameObject prefab = Player.Asset("MainUI");
+            prefab.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            UIMainController hud = Wire(prefab.AddComponent<UIMainController>());
+            Add<UILabel>(hud.powerRoot.gameObject, "zuida");
+            Add<UILabel>(hud.powerRoot.gameObject, "xianyou");
+            Add<UISlider>(hud.powerRoot.gameObject, "Progress Bar");
+            for (int i = 0; i <= 15; i++) LaunchScene.Child(hud.vipLevelParent.gameObject, i.ToString());
+            hud.icon.AddComponent<BoxCollider>();
+            UIMainController.createMainUI();
+            UIMainController.Instance.init();
+            return UIMainController.Instance;
+        }
+
+        /// <summary>What the inspector sets on c: a child named after each unset field that holds a GameObject,
+        /// a Transform or an NGUI widget.</summary>
+        static T Wire<T>(T c) where T : MonoBehaviour
+        {
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (f.GetValue(c) != null) continue;
+                if (f.FieldType == typeof(GameObject)) f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name));
+                else if (f.FieldType == typeof(Transform)) f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name).transform);
+                else if (f.FieldType.Assembly == typeof(UILabel).Assembly) f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name).AddComponent(f.FieldType));
+            }
+            if (c is UIController) (c as UIController).backgroundName = "";
+            return c;
+        }
+
+        static T Add<T>(GameObject parent, string name) where T : Component
+        {
+            return LaunchScene.Child(parent, name).AddComponent<T>();
+        }
+
+        /// <summary>Named objects of a gameObjectParam, each with a label.</summary>
+        static GameObjectCollection Labels(GameObject parent, params string[] names)
+        {
+            GameObjectCollection c = new GameObjectCollection();
+            foreach (string n in names) c.param.Add(new GameObjectCollectionItem { key = n, obj = Add<UILabel>(parent, n).gameObject });
+            return c;
+        }
+
+        /// <summary>Runs frames until the panel holding T is on top and started.</summary>
+        static T Open<T>(Host h) where T : Component
+        {
+            Assert.True(h.RunUntil(() => Top<T>() != null), string.Join("\n", Player.Exceptions));
+            h.RunUntil(() => false, 1);
+            return Top<T>();
+        }
+
+        /// <summary>The open panel on top, if it holds T.</summary>
+        static T Top<T>() where T : Component
+        {
+            GameObject ui = UIManager.Instance.getCurUI();
+            return ui == null ? null : ui.GetComponent<T>();
+        }
+
+        /// <summary>A bag cell prefab: icon, count, name, the equipment mark and diban/property.</summary>
+        static GameObject CellPrefab(string name)
+        {
+            GameObject cell = Player.Asset(name);
+            Wire(cell.AddComponent<UIBackItemController>());
+            LaunchScene.Child(LaunchScene.Child(cell, "diban"), "property");
+            return cell;
+        }
+
+        static UIBackItemController Cell(Transform grid, int i)
+        {
+            return grid.Find(i.ToString()).GetComponent<UIBackItemController>();
+        }
+
+        static UIBackpackController BackpackPrefab()
+        {
+            GameObject prefab = Player.Asset("UIBackpack");
+            UIBackpackController bag = Wire(prefab.AddComponent<UIBackpackController>());
+            foreach (Transform grid in new[] { bag.chipGridTransform, bag.propGridTransform, bag.equipGridTransform }) grid.gameObject.AddComponent<UIGrid>();
+            bag.chipItemPrefab = CellPrefab("ChipCell");
+            GameObject gem = CellPrefab("GemCell"), medica = CellPrefab("MedicaCell"), prop = CellPrefab("PropCell"), equip = CellPrefab("EquipCell");
+            gem.AddComponent<OpenGemDetailDelegate>().uiRoot = gem;
+            bag.gemItemPrefab = gem;
+            medica.AddComponent<OpenMedicaDetailDelegate>().uiRoot = medica;
+            bag.medicaItemPrefab = medica;
+            prop.AddComponent<OpenPropDetailDelegate>().uiRoot = prop;
+            bag.propItemPrefab = prop;
+            equip.AddComponent<OpenEquipDetailDelegate>().uiRoot = equip;
+            bag.equipItemPrefab = equip;
+            Wire(Player.Asset("UIBackpackDetail-1").AddComponent<UIGemDetailController>());
+            Wire(Player.Asset("UIBackpackDetail-2").AddComponent<UIPropDetailController>());
+            Wire(Player.Asset("UIBackpackDetail-medica").AddComponent<UIMedicaDetailController>());
+            UIKingEquipDetailInfoController king = Wire(Player.Asset("UIKingDetailInfo-1").AddComponent<UIKingEquipDetailInfoController>());
+            king.type = Array.ConvertAll(new[] { "king", "equip", "bag", "buy" }, n => LaunchScene.Child(king.gameObject, n));
+            Array.ForEach(king.type, panel => panel.SetActive(false));
+            bag.gameObjectParam = Labels(prefab, "shijigeshu", "label1", "label2", "label3");
+            for (int i = 0; i < 3; i++)
+            {
+                UIToggle tab = Add<UIToggle>(prefab, "tab" + i);
+                tab.gameObject.AddComponent<BoxCollider>();
+                bag.bagToggles.Add(tab);
+            }
+            return bag;
+        }
+
+        /// <summary>The bag opened from the HUD's bag button, a PopUIDelegate with no param.</summary>
+        static UIBackpackController OpenBackpack()
+        {
+            BackpackPrefab();
+            PopUIDelegate button = UIMainController.Instance.gameObject.AddComponent<PopUIDelegate>();
+            button.uiName = "UIBackpack";
+            button.bundleName = "Global";
+            button.transData = "";
+            button.onClick(button.gameObject);
+            return Top<UIBackpackController>();
+        }
+
+        static string Count(UIBackpackController bag)
+        {
+            return bag.gameObjectParam.getValue("shijigeshu").GetComponent<UILabel>().text;
+        }
+    }
+}
