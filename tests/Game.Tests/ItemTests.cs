@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using com.message.thrift.city;
 using com.message.thrift.login;
 using com.model.thrift.game;
@@ -200,11 +199,8 @@ namespace Game.Tests
         /// <summary>The player's bag at enter-game: a gem, a stamina fruit, a potion, a weapon and a helmet.</summary>
         static void Bag(MEnterGame e)
         {
-            e.PlayerProfile.TaskList = new List<DTask>();
-            e.DungeonList = new List<DDungeon>();
             e.BagProfile = new DBag { Id_I = "b1", NewBag = 2, NewHero = 4 };
             e.HeroBagList = new List<DHero>();
-            e.VipData = new DVip();
             e.GemList = new List<DGem> { new DGem { Id_I = "g1", RefId = "gem-1", GemNum = 5 } };
             e.PropList = new List<DProp> { new DProp { Id_I = "p1", RefId = "prop-8", PropNum = 2 } };
             e.MedicaList = new List<DMedica> { new DMedica { Id_I = "m1", RefId = "medica-1", MedicaNum = 3 } };
@@ -213,42 +209,16 @@ namespace Game.Tests
             e.EquipChipList = new List<DChip>();
         }
 
-        /// <summary>In the game with the bag, the HUD, and the Home scene's PopUIAction.</summary>
+        /// <summary>At home (HomeTests.AtHome: the Home scene, its HUD and PopUIAction) with the bag.</summary>
         static Host InGame(Action<MEnterGame> state = null)
         {
-            Host h = Host.InGame(e => { Bag(e); if (state != null) state(e); }, home => LaunchScene.AddAction<PopUIAction>(home, home, "Game.PopUI"));
-            Hud();
-            return h;
+            return HomeTests.AtHome(e => { Bag(e); if (state != null) state(e); });
         }
 
-        /// <summary>The HUD as HomeController.Start makes it (createMainUI, then init), from a MainUI prefab
-        /// holding the widgets that its fields name.</summary>
-        static UIMainController Hud()
-        {
-            GameObject prefab = Player.Asset("MainUI");
-            prefab.AddComponent<ActionProcessor>().actionList = new ActionCollection();
-            UIMainController hud = Wire(prefab.AddComponent<UIMainController>());
-            Add<UILabel>(hud.powerRoot.gameObject, "zuida");
-            Add<UILabel>(hud.powerRoot.gameObject, "xianyou");
-            Add<UISlider>(hud.powerRoot.gameObject, "Progress Bar");
-            for (int i = 0; i <= 15; i++) LaunchScene.Child(hud.vipLevelParent.gameObject, i.ToString());
-            hud.icon.AddComponent<BoxCollider>();
-            UIMainController.createMainUI();
-            UIMainController.Instance.init();
-            return UIMainController.Instance;
-        }
-
-        /// <summary>What the inspector sets on c: a child named after each unset field that holds a GameObject,
-        /// a Transform or an NGUI widget.</summary>
+        /// <summary>What the inspector sets on c (HomeTests.Widgets); a panel has no background.</summary>
         static T Wire<T>(T c) where T : MonoBehaviour
         {
-            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-            {
-                if (f.GetValue(c) != null) continue;
-                if (f.FieldType == typeof(GameObject)) f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name));
-                else if (f.FieldType == typeof(Transform)) f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name).transform);
-                else if (f.FieldType.Assembly == typeof(UILabel).Assembly) f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name).AddComponent(f.FieldType));
-            }
+            HomeTests.Widgets(c);
             if (c is UIController) (c as UIController).backgroundName = "";
             return c;
         }
