@@ -186,6 +186,48 @@ namespace Game.Tests
             return ctrl;
         }
 
+        /// <summary>What a prefab's inspector holds for c: each empty public field of an object, a transform or an
+        /// engine or plug-in component gets a child of the field's name holding it; a panel's background is none.</summary>
+        public static T Wire<T>(T c) where T : Component
+        {
+            if (c is UIController) (c as UIController).backgroundName = "";
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                Type t = f.FieldType;
+                bool widget = typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t.Assembly != typeof(FennoDexApplication).Assembly;
+                if (f.GetValue(c) as UnityEngine.Object != null || !(widget || t == typeof(GameObject))) continue;
+                GameObject child = LaunchScene.Child(c.gameObject, f.Name);
+                f.SetValue(c, t == typeof(GameObject) ? child : t == typeof(Transform) ? child.transform : (object)child.AddComponent(t));
+            }
+            return c;
+        }
+
+        /// <summary>A panel's prefab (Player.Asset) holding T, wired as Wire does.</summary>
+        public static T Prefab<T>(string name) where T : Component
+        {
+            return Wire(Player.Asset(name).AddComponent<T>());
+        }
+
+        /// <summary>T on the panel on top of the UI stack, or null.</summary>
+        public static T Top<T>() where T : Component
+        {
+            GameObject ui = FennoDex.UI.UIManager.Instance.getCurUI();
+            return ui == null ? null : ui.GetComponent<T>();
+        }
+
+        /// <summary>The text of the dialog on top, or null.</summary>
+        public static string Dialog()
+        {
+            ConfirmDialogue d = Top<ConfirmDialogue>();
+            return d == null ? null : d.text.text;
+        }
+
+        /// <summary>The last message of type T the server got, or null.</summary>
+        public T Sent<T>() where T : TBase
+        {
+            lock (Server.Received) return (T)Server.Received.FindLast(m => m is T);
+        }
+
         /// <summary>The repository's data/ folder.</summary>
         public static string DataDir
         {
