@@ -57,6 +57,9 @@ public static class LaunchScene
         launcher.remoteObj = Child(launch, "Remote");
         Child(Child(Child(Child(launch, "Frame"), "Camera"), "Panel"), "Texture");
 
+        // Where CacheManager keeps unused objects and head textures are rendered.
+        new GameObject("Cache");
+
         GameObject scene = new GameObject("Scene");
         scene.SetActive(false);
         scene.AddComponent<StartLauncher>().currentScene = launch;

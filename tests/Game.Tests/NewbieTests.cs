@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using com.message.thrift.city;
 using com.message.thrift.login;
 using com.model.thrift.game;
 using com.model.thrift.global;
@@ -279,6 +280,133 @@ namespace Game.Tests
                 new GameObject("Clear").AddComponent<ClearProfile>().SendMessage("onClick");
                 Assert.Equal("", PlayerPrefs.GetString("WorldId"));
                 Assert.Equal("", PlayerPrefs.GetString("GateIp"));
+            }
+        }
+
+        /// <summary>The naming panel opened over the king selection (chooseNum 2) through its delegate; the
+        /// server answers a random name "3-7" and saves a name as sent, unless it is "Taken".</summary>
+        static UIKingNameController OpenNaming(Host h)
+        {
+            h.Server.Responder = m =>
+            {
+                MPlayerNamedOperation op = m as MPlayerNamedOperation;
+                if (op != null && op.OpType == MPlayerNamedOperationConstants.RANDOM_NAME) op.ResName = "3-7";
+                else if (op != null && op.ResName != "Taken")
+                {
+                    op.PlayerProfile = new DPlayerProfile { Id_I = "p1", NickName_K = op.ResName, Mark = 1, CurRes = new List<long> { 100, 20 }, TaskList = new List<DTask>() };
+                    op.PlayerKingdom = new DKingdom { Id_I = "k1", Name = op.ResName, KingdomImage = 2 };
+                }
+                else if (op != null) op.ResName = "";
+                return m;
+            };
+            Player.Asset("UIKingSelect").AddComponent<UIController>().backgroundName = "";
+            UIManager.Instance.pushUI("Home", "UIKingSelect");
+            HomeTests.Widgets(Player.Asset("UIKingName").AddComponent<UIKingNameController>()).backgroundName = "";
+            GameObject select = new GameObject("UIKingSelectController");
+            select.SetActive(false);
+            select.AddComponent<UIKingSelectController>().chooseNum = 2;
+            OpenKingdomNameDelegate open = Button<OpenKingdomNameDelegate>(select);
+            open.uiRoot = select;
+            open.onClick(open.gameObject);
+            Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null && UIManager.Instance.getCurUI().name == "UIKingName"));
+            h.RunUntil(() => false, 2);
+            return UIManager.Instance.getCurUI().GetComponent<UIKingNameController>();
+        }
+
+        static SaveNameDelegate SaveButton(UIKingNameController panel)
+        {
+            SaveNameDelegate save = Button<SaveNameDelegate>(panel.gameObject);
+            save.uiRoot = panel.gameObject;
+            save.playerName = Input(panel.gameObject, "Name", "").GetComponent<UIInput>();
+            return save;
+        }
+
+        [Fact]
+        public void NamingTheKingOpensThePanelFillsARandomNameAndSavesIt()
+        {
+            using (Host h = HomeTests.AtHome())
+            {
+                LaunchScene.Child(Player.Asset("UIKingdomRoot").AddComponent<UIKingdomController>().gameObject, "cameraAnchor");
+                UIKingNameController panel = OpenNaming(h);
+                Assert.Equal(2, panel.chooseSex);
+                Assert.Equal("ui.chooseSex.name.2", panel.contentLabel.text);
+
+                SaveNameDelegate save = SaveButton(panel);
+                K0.RandomNameDelegate random = Button<K0.RandomNameDelegate>(panel.gameObject);
+                random.playerName = save.playerName;
+                random.onClick(random.gameObject);
+                Assert.True(h.RunUntil(() => save.playerName.value != ""));
+                Assert.Equal("ui.playername1.name.3ui.playername2.name.7", save.playerName.value);
+                MPlayerNamedOperation asked = (MPlayerNamedOperation)h.Server.Received[0];
+                Assert.Equal(MPlayerNamedOperationConstants.RANDOM_NAME, asked.OpType);
+                Assert.Equal("p1", asked.PlayerId);
+
+                save.playerName.value = "Arthur";
+                save.onClick(save.gameObject);
+                Assert.True(h.RunUntil(() => "Arthur".Equals(Variables["NickName"])), string.Join("\n", Player.Exceptions));
+                MPlayerNamedOperation sent = (MPlayerNamedOperation)h.Server.Received[1];
+                Assert.Equal(new object[] { MPlayerNamedOperationConstants.SAVE_PLAYER_NAME, "p1", "Arthur", 2 }, new object[] { sent.OpType, sent.PlayerId, sent.ResName, sent.PlayerSex });
+                Assert.Equal("Arthur", UIMainController.Instance.playerName.text);
+                Assert.Equal("Arthur", ((DKingdom)Variables["DKingdom"]).Name);
+                Assert.NotNull(UIMainController.Instance.kingHeadTex.mainTexture);
+                Assert.Null(UIManager.Instance.getCurUI());
+                Assert.False(UIManager.waiting.isShow);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void EmptyBlankLongForbiddenOrTakenKingNamesAreRefused()
+        {
+            using (Host h = HomeTests.AtHome())
+            {
+                SaveNameDelegate save = SaveButton(OpenNaming(h));
+                string[][] cases = {
+                    new[] { "", "ui.confirm.error.emptyName" },
+                    new[] { "King Arthur", "ui.word.invalid" },
+                    new[] { "Arthurpendragon17", "ui.confirm.error.too.longer" },
+                    new[] { "theadmin", "ui.word.invalid" } };
+                foreach (string[] c in cases)
+                {
+                    save.playerName.value = c[0];
+                    save.onClick(save.gameObject);
+                    Assert.True(h.RunUntil(() => CurrentText() != null));
+                    Assert.Equal(c[1], CurrentText());
+                    UIManager.Instance.getCurUI().GetComponent<ConfirmDialogue>().onConfirm();
+                }
+                Assert.Empty(h.Server.Received);
+                save.playerName.value = "Taken";
+                save.onClick(save.gameObject);
+                Assert.True(h.RunUntil(() => CurrentText() != null));
+                Assert.Equal("ui.confirm.error.duplicatedName", CurrentText());
+                Assert.Equal("Hero", Variables["NickName"]);
+            }
+        }
+
+        [Fact]
+        public void SoundSettingsLoadTheSavedVolumesAndSaveAChangeToTheAudioManager()
+        {
+            using (Host h = HomeTests.AtHome())
+            {
+                PlayerPrefs.SetFloat("SoundVolume", 0.3f);
+                PlayerPrefs.SetFloat("MusicVolume", 0.6f);
+                HomeTests.Widgets(Player.Asset("UIOption").AddComponent<UISettingController>()).backgroundName = "";
+                OpenSettingDelegate open = new GameObject("Setting").AddComponent<OpenSettingDelegate>();
+                open.onClick(open.gameObject);
+                Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null));
+                UISettingController panel = UIManager.Instance.getCurUI().GetComponent<UISettingController>();
+                Assert.Equal(0.3f, panel.soundEffectSlider.value);
+                Assert.Equal(0.6f, panel.musicSlider.value);
+
+                panel.musicSlider.value = 0.2f;
+                panel.soundEffectSlider.value = 0.9f;
+                h.RunUntil(() => false, 2);
+                Assert.Equal(0.2f, PlayerPrefs.GetFloat("MusicVolume"));
+                Assert.Equal(0.9f, PlayerPrefs.GetFloat("SoundVolume"));
+                Assert.Equal(0.2f, AudioManager.instance.MusicVolume);
+                Assert.Equal(0.9f, AudioManager.instance.SoundVolume);
+                Assert.Equal(0.2f, AudioManager.instance.GetComponent<AudioSource>().volume);
+                Assert.Empty(Player.Exceptions);
             }
         }
     }
