@@ -27,6 +27,7 @@ public static class LaunchScene
         UIManager manager = ui.AddComponent<UIManager>();
         manager.MainUICamera = Child(ui, "Camera").AddComponent<Camera>();
         manager.uiAttach = Child(ui, "Attach").transform;
+        manager.uiPsRootAttach = Child(ui, "PsRoot").transform;
         LoadingController loading = Child(ui, "Loading").AddComponent<LoadingController>();
         loading.bar = Child(loading.gameObject, "Bar").AddComponent<UISlider>();
         loading.progressText = Child(loading.gameObject, "Progress").AddComponent<UILabel>();

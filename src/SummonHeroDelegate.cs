@@ -142,10 +142,9 @@ public class SummonHeroDelegate : UIDelegate
         }
         else
         {
-            // Ten-draw uses the same Game.SummonOneHero event; confirmSummon tells the two apart
-            // by type, so any button name other than "1chouqu" or "10chouqu" falls through to
-            // Game.BuyField.
-            if (playerData.CurRes[1] >= int.Parse(rootCtrl.drawTenPrice.text) && this.type == "10chouqu")
+            // Ten-draw and the voucher draw use the same Game.SummonOneHero event; confirmSummon
+            // tells them apart by type.
+            if (playerData.CurRes[1] >= int.Parse(rootCtrl.drawTenPrice.text) && this.type == "10chouqu" || this.type == "lijuan" && FennoDexApplication.Instance.Variables.ContainsKey("PropGift") && (FennoDexApplication.Instance.Variables["PropGift"] as DProp).PropNum >= int.Parse(rootCtrl.lijuan.text))
             {
                 GameEvent gameEvent = LuaUtil.createGameEvent("Game.SummonOneHero");
                 gameEvent.Param.Add("delegate", this);

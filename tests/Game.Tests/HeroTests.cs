@@ -1,0 +1,333 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using com.message.thrift.city;
+using com.message.thrift.login;
+using com.model.thrift.game;
+using FennoDex.Action;
+using FennoDex.Application;
+using FennoDex.UI;
+using Thrift.Protocol;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The hero jobs: summon, details, skills, star-up, break-through, devour, chips, smelt, rebirth, placement.</summary>
+    public class HeroTests
+    {
+        [Fact]
+        public void TavernOpensTheTimedDrawsAndAChosenDrawAsksTheServer()
+        {
+            using (Host h = Home())
+            {
+                UIPubHeroExtractionController extraction = Extraction();
+                UIPubHeroSummonController summon = Tavern(h, true);
+                Assert.Equal("20", summon.diamond.text);
+                Assert.Equal("2", summon.liQuan1.text);
+                Assert.Equal(new[] { "3", "1", "2" }, Names(summon.gridAnchor));
+                Assert.Equal("jiuguan2", summon.gridAnchor.Find("1").GetComponent<UIPubHeroSummonItemController>().texture.mainTexture.name);
+
+                h.Server.Responder = m => { ((MTimeRecruitOperation)m).TimeRecruit = new DTimeRecruit { State = 1 }; return m; };
+                summon.gridAnchor.Find("1").GetComponentInChildren<K0.PubHeroSummonInDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Top<UIPubHeroExtractionController>() != null), Errors());
+                MTimeRecruitOperation sent = Sent<MTimeRecruitOperation>(h);
+                Assert.Equal(MTimeRecruitOperationConstants.ADJUST_STATE, sent.OpType);
+                Assert.Equal("activity-1", sent.TimeRecruitName);
+                Assert.Equal(1, sent.AcType);
+                extraction = Top<UIPubHeroExtractionController>();
+                Assert.Equal("1", extraction.itemCtrl.name);
+                Assert.Equal("50", extraction.drawOncePrice.text);
+                Assert.Equal("450", extraction.drawTenPrice.text);
+                Assert.Equal("1", extraction.lijuan.text);
+                Assert.Equal("idle", extraction.baseAnimation);
+                Assert.True(extraction.soulBox.activeSelf);
+
+                new GameObject().AddComponent<SummonOneHeroDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Top<UIPubHeroExtractionController>() != extraction && Top<UIPubHeroExtractionController>() != null));
+                Assert.True(extraction == null && summon == null);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void SummonOneConfirmsAsksTheServerStoresTheHeroAndRevealsIt()
+        {
+            using (Host h = Home(e => e.PlayerProfile.CurRes = new List<long> { 100, 60 }))
+            {
+                Extraction();
+                new GameObject().AddComponent<SummonOneHeroDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Top<UIPubHeroExtractionController>() != null), Errors());
+                UIPubHeroExtractionController panel = Top<UIPubHeroExtractionController>();
+                SummonHeroDelegate one = panel.GetComponentInChildren<SummonHeroDelegate>();
+
+                h.Server.Responder = m =>
+                {
+                    MHotelOperation o = (MHotelOperation)m;
+                    o.ResHero = new DHero { Id_I = "h2", RefId = "hero-2" };
+                    o.ResPlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, Mark = 1, CurRes = new List<long> { 100, 10 } };
+                    return m;
+                };
+                one.onClick(one.summonOneButton.gameObject);
+                Assert.True(h.RunUntil(() => Top<ConfirmDialogue>() != null));
+                Assert.Equal("ui.confirm.name.summonOneHero", Top<ConfirmDialogue>().text.text);
+                Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => one.summonHero != null), Errors());
+                MHotelOperation sent = Sent<MHotelOperation>(h);
+                Assert.Equal(MHotelOperationConstants.SUMMON_HERO, sent.OpType);
+                Assert.Equal("c1", sent.CityId);
+                Assert.False(one.summonOneButton.isEnabled);
+                Assert.Equal(10, Profile().CurRes[1]);
+                Assert.Contains(Vars["HeroBagList"] as List<DHero>, x => x.Id_I == "h2");
+                Assert.Equal("10", UIMainController.Instance.diamondLabel.text);
+
+                h.RunUntil(() => false, 3);
+                Assert.Equal("chouqu", panel.baseAnimation);
+                panel.avatorObj.GetComponent<AnimationEventListener>().handleAnimationEvent("heroAppear");
+                Assert.Equal(1, one.roleAnchor.childCount);
+                panel.avatorObj.GetComponent<AnimationEventListener>().handleAnimationEvent("kuang");
+                h.RunUntil(() => false, 2);
+                Assert.True(one.summonOne.activeSelf);
+                Assert.Equal("ui.hero.name.hero-2", one.summonOne.GetComponentInChildren<UIPubHeroExtractionItemController>().name.text);
+
+                panel.transform.Find("Gain").GetComponent<GainHeroDelegate>().onClick(null);
+                h.RunUntil(() => false, 2);
+                Assert.False(one.summonOne.activeSelf);
+                Assert.True(one.summonOneButton.isEnabled);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void SummonTenRevealsTenCardsAndWithTooFewDiamondsRaisesBuyField()
+        {
+            using (Host h = Home(e => e.PlayerProfile.CurRes = new List<long> { 100, 300 }))
+            {
+                Extraction();
+                new GameObject().AddComponent<SummonOneHeroDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Top<UIPubHeroExtractionController>() != null));
+                UIPubHeroExtractionController panel = Top<UIPubHeroExtractionController>();
+                SummonHeroDelegate summon = panel.GetComponentInChildren<SummonHeroDelegate>();
+                summon.onClick(summon.summonTenButton.gameObject);
+                Assert.Equal("ui.buy.equip.no.enough.money", Top<ConfirmDialogue>().text.text);
+                Assert.Empty(h.Server.Received);
+                Top<ConfirmDialogue>().onConfirm();
+
+                Profile().CurRes[1] = 500;
+                List<DHero> ten = new List<DHero>();
+                for (int i = 0; i < 10; i++) ten.Add(new DHero { Id_I = "t" + i, RefId = "hero-" + (1 + i % 2) });
+                h.Server.Responder = m => { ((MHotelOperation)m).ResTenHeroList = ten; ((MHotelOperation)m).TrueHeroList = ten.GetRange(0, 3); return m; };
+                summon.onClick(summon.summonTenButton.gameObject);
+                Confirm(h);
+                Assert.True(h.RunUntil(() => summon.summonHeroList != null), Errors());
+                Assert.Equal(MHotelOperationConstants.SUMMON_TEN_HERO, Sent<MHotelOperation>(h).OpType);
+                Assert.Equal(3, (Vars["HeroBagList"] as List<DHero>).Count);
+                panel.avatorObj.GetComponent<AnimationEventListener>().handleAnimationEvent("kuang");
+                Assert.True(h.RunUntil(() => summon.queding.gameObject.activeSelf));
+                Assert.True(summon.summonTen.activeSelf);
+                Assert.Equal(1, summon.summonTen.transform.Find("10").childCount);
+
+                panel.transform.Find("GainTen").GetComponent<GainHeroListDelegate>().onClick(null);
+                h.RunUntil(() => false, 2);
+                Assert.Equal(0, summon.summonTen.transform.Find("10").childCount);
+                Assert.False(summon.summonTen.activeSelf);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void VoucherDrawOfAnOwnedHeroGivesChips()
+        {
+            using (Host h = Home())
+            {
+                Extraction();
+                UIPubHeroSummonController tavern = Tavern(h, false);
+                tavern.gridAnchor.Find("5").GetComponentInChildren<K0.PubHeroSummonInDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Top<UIPubHeroExtractionController>() != null), Errors());
+                Assert.Empty(h.Server.Received);
+                UIPubHeroExtractionController panel = Top<UIPubHeroExtractionController>();
+                SummonHeroDelegate summon = panel.GetComponentInChildren<SummonHeroDelegate>();
+                h.Server.Responder = m =>
+                {
+                    ((MHotelOperation)m).ResHero = new DHero { Id_I = "h9", RefId = "hero-1" };
+                    ((MHotelOperation)m).HeroChipList = new List<DChip> { new DChip { Id_I = "c1", RefId = "hero-1", ChipNum = 10 } };
+                    return m;
+                };
+                summon.onClick(summon.summonSpecButton.gameObject);
+                Confirm(h);
+                Assert.True(h.RunUntil(() => summon.isChip), Errors());
+                MHotelOperation sent = Sent<MHotelOperation>(h);
+                Assert.Equal(MHotelOperationConstants.GIFT_CERTIFICATE, sent.OpType);
+                Assert.Equal(5, sent.Job);
+                Assert.Equal("pr1", sent.PropId);
+                Assert.Equal(10, (Vars["HeroChipList"] as List<DChip>)[0].ChipNum);
+                Assert.Empty(Vars["HeroBagList"] as List<DHero>);
+
+                panel.transform.Find("Gain").GetComponent<GainHeroDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Top<ConfirmDialogue>() != null));
+                Assert.Equal("ui.confirm.name.HeroToChips", Top<ConfirmDialogue>().text.text);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        // ---- the Home scene and its panels, as the game's prefabs hold them ----
+
+        static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
+
+        /// <summary>The player at Home with a VIP record, a voucher and the hero state; the Home prefab opens panels.</summary>
+        static Host Home(Action<MEnterGame> state = null, Action<GameObject> home = null)
+        {
+            Host h = Host.InGame(e =>
+            {
+                e.VipData = new DVip { VipLevel = 0 };
+                e.BagProfile = new DBag { Id_I = "b1" };
+                e.PlayerProfile.TaskList = new List<DTask>();
+                e.DungeonList = new List<DDungeon>();
+                e.BuildingList = new List<DBuilding>();
+                e.HeroBagList = new List<DHero>();
+                e.HeroChipList = new List<DChip>();
+                e.PropList = new List<DProp> { new DProp { Id_I = "pr1", RefId = "prop-1", PropNum = 2 } };
+                if (state != null) state(e);
+            }, p =>
+            {
+                LaunchScene.AddAction<PopUIAction>(p, p, "Game.PopUI");
+                p.AddComponent<HomeController>().enabled = false;
+                RoleAvatorController ra = ((GameObject)Resources.Load("RA")).GetComponent<RoleAvatorController>();
+                ra.doNotRatate = new List<GameObject>();
+                ra.gameObjectParam = new GameObjectCollection();
+                ra.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = LaunchScene.Child(ra.avatorObj, "A-MO-1") });
+                if (home != null) home(p);
+            });
+            MainUI();
+            HomeController city = (Vars["HomeRoot"] as GameObject).GetComponent<HomeController>();
+            city.setData(Vars["DCity"] as DCity);
+            city.mainUIObject = UIMainController.Instance.gameObject;
+            return h;
+        }
+
+        /// <summary>What HomeController.Start does for the hero jobs: the main overlay made and filled, the city set.</summary>
+        static void MainUI()
+        {
+            UIMainController main = Prefab<UIMainController>("MainUI");
+            main.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            LaunchScene.Child(main.powerRoot.gameObject, "zuida").AddComponent<UILabel>();
+            LaunchScene.Child(main.powerRoot.gameObject, "xianyou").AddComponent<UILabel>();
+            LaunchScene.Child(main.powerRoot.gameObject, "Progress Bar").AddComponent<UISlider>();
+            for (int i = 0; i <= 15; i++) LaunchScene.Child(main.vipLevelParent.gameObject, i.ToString());
+            main.icon.AddComponent<BoxCollider>();
+            UIMainController.createMainUI();
+            UIMainController.Instance.init();
+        }
+
+        /// <summary>The tavern's draw options (UIPubHeroSummon) opened from the Home scene, timed or not.</summary>
+        static UIPubHeroSummonController Tavern(Host h, bool isTime)
+        {
+            UIPubHeroSummonController summon = Panel<UIPubHeroSummonController>("UIPubHeroSummon");
+            summon.gridAnchor.gameObject.AddComponent<UIGrid>();
+            UIPubHeroSummonItemController item = Prefab<UIPubHeroSummonItemController>("SummonItem");
+            foreach (string name in new[] { "jiuguan1", "jiuguan2", "jiuguan3", "jiuguan4", "jiuguan5" })
+                item.textureList.Add(new Texture2D(1, 1) { name = name });
+            LaunchScene.Child(item.gameObject, "In").AddComponent<K0.PubHeroSummonInDelegate>().root = item;
+            summon.pubHeroSummonItem = item.gameObject;
+            Vars["isTime"] = isTime;
+            new GameObject().AddComponent<HotelSummonHeroDelegate>().onClick(null);
+            Assert.True(h.RunUntil(() => Top<UIPubHeroSummonController>() != null));
+            return Top<UIPubHeroSummonController>();
+        }
+
+        /// <summary>Confirms the dialog that the job raises.</summary>
+        static void Confirm(Host h)
+        {
+            Assert.True(h.RunUntil(() => Top<ConfirmDialogue>() != null), Errors());
+            Top<ConfirmDialogue>().onConfirm();
+        }
+
+        static DPlayerProfile Profile() { return Vars["DPlayerProfile"] as DPlayerProfile; }
+
+        /// <summary>The draw panel: its avatar, the three draw buttons and what their reveal shows, its confirm actions.</summary>
+        static UIPubHeroExtractionController Extraction()
+        {
+            UIPubHeroExtractionController c = Panel<UIPubHeroExtractionController>("UIPubHeroExtraction");
+            c.avatorObj.AddComponent<Animator>();
+            c.avatorObj.AddComponent<AnimationEventListener>();
+            c.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            LaunchScene.AddAction<SummonOneHeroConfirmAction>(c.gameObject, c.gameObject, "Game.SummonOneHero");
+            LaunchScene.AddAction<BuyFieldAction>(c.gameObject, c.gameObject, "Game.BuyField");
+            LaunchScene.AddAction<SummonHeroToChipsConfirmAction>(c.gameObject, c.gameObject, "Game.HeroToChips");
+            SummonHeroDelegate d = LaunchScene.Child(c.gameObject, "Summon").AddComponent<SummonHeroDelegate>();
+            d.uiRoot = c.gameObject;
+            Wire(d);
+            d.summonOneButton.name = "1chouqu";
+            d.summonTenButton.name = "10chouqu";
+            d.summonSpecButton.name = "lijuan";
+            for (int i = 1; i <= 10; i++) LaunchScene.Child(d.summonTen, i.ToString());
+            LaunchScene.Child(d.summonOne, "1");
+            foreach (UIButton b in new[] { d.payButton, d.summonOneButton, d.summonTenButton, d.summonSpecButton, d.heroPreview }) b.gameObject.AddComponent<BoxCollider>();
+            d.heroPrefab = Prefab<UIHeroController>("SummonedHero").gameObject;
+            d.heroPrefab.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            LaunchScene.AddAction<UIMoveToAction>(d.heroPrefab, d.heroPrefab, "Game.MoveTo").roleObject = d.heroPrefab;
+            UIPubHeroExtractionItemController card = Prefab<UIPubHeroExtractionItemController>("SummonedCard");
+            for (int i = 0; i < 5; i++) LaunchScene.Child(card.starRoot.gameObject, i.ToString());
+            card.heroObj = d.heroPrefab;
+            d.heroInfoPrefab = card.gameObject;
+            Player.Asset("firework").AddComponent<fireworkEffectController>();
+            LaunchScene.Child(c.gameObject, "Gain").AddComponent<GainHeroDelegate>().summonHero = d;
+            LaunchScene.Child(c.gameObject, "GainTen").AddComponent<GainHeroListDelegate>().summonHero = d;
+            return c;
+        }
+
+        /// <summary>A panel's prefab: its controller, with no background, and the widgets its fields name.</summary>
+        static T Panel<T>(string name) where T : UIController
+        {
+            T c = Prefab<T>(name);
+            c.backgroundName = "";
+            return c;
+        }
+
+        /// <summary>A prefab holding T, its unset widget and object fields wired to children named after them.</summary>
+        static T Prefab<T>(string name) where T : Component
+        {
+            T c = Player.Asset(name).AddComponent<T>();
+            Wire(c);
+            return c;
+        }
+
+        static void Wire(Component c)
+        {
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                Type t = f.FieldType;
+                if (f.GetValue(c) != null) continue;
+                if (t == typeof(GameObject)) f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name));
+                else if (t == typeof(Transform)) f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name).transform);
+                else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t.Assembly != typeof(UIController).Assembly)
+                    f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name).AddComponent(t));
+            }
+        }
+
+        static T Top<T>() where T : Component
+        {
+            GameObject ui = UIManager.Instance.getCurUI();
+            return ui == null ? null : ui.GetComponent<T>();
+        }
+
+        static T Sent<T>(Host h) where T : TBase
+        {
+            lock (h.Server.Received) return (T)h.Server.Received.FindLast(m => m is T);
+        }
+
+        static string[] Names(Transform parent)
+        {
+            List<string> names = new List<string>();
+            foreach (Transform t in parent) names.Add(t.name);
+            return names.ToArray();
+        }
+
+        static string Errors()
+        {
+            return string.Join("\n", Player.Exceptions);
+        }
+    }
+}
