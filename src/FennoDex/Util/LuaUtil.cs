@@ -1201,13 +1201,13 @@ namespace FennoDex.Util
                 needUpdateSortTable = true;
                 return;
             }
-            List<DHero> dHero2 = FennoDexApplication.Instance.Variables["HeroBagList"] as List<DHero>;
+            List<DHero> dHero2 = FennoDexApplication.Instance.Variables.ContainsKey("HeroBagList") ? FennoDexApplication.Instance.Variables["HeroBagList"] as List<DHero> : null;
             if (null == dHero2)
             {
                 needUpdateSortTable = true;
                 return;
             }
-            heroChipList = FennoDexApplication.Instance.Variables["HeroChipList"] as List<DChip>;
+            heroChipList = FennoDexApplication.Instance.Variables.ContainsKey("HeroChipList") ? FennoDexApplication.Instance.Variables["HeroChipList"] as List<DChip> : null;
             if (null == heroChipList)
             {
                 needUpdateSortTable = true;
