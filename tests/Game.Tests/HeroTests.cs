@@ -176,49 +176,21 @@ namespace Game.Tests
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
 
-        /// <summary>The player at Home with a VIP record, a voucher and the hero state; the Home prefab opens panels.</summary>
+        /// <summary>The player at Home (HomeTests.AtHome) with a voucher; the role avatar has its slots.</summary>
         static Host Home(Action<MEnterGame> state = null, Action<GameObject> home = null)
         {
-            Host h = Host.InGame(e =>
+            return HomeTests.AtHome(e =>
             {
-                e.VipData = new DVip { VipLevel = 0 };
-                e.BagProfile = new DBag { Id_I = "b1" };
-                e.PlayerProfile.TaskList = new List<DTask>();
-                e.DungeonList = new List<DDungeon>();
-                e.BuildingList = new List<DBuilding>();
-                e.HeroBagList = new List<DHero>();
-                e.HeroChipList = new List<DChip>();
                 e.PropList = new List<DProp> { new DProp { Id_I = "pr1", RefId = "prop-1", PropNum = 2 } };
                 if (state != null) state(e);
             }, p =>
             {
-                LaunchScene.AddAction<PopUIAction>(p, p, "Game.PopUI");
-                p.AddComponent<HomeController>().enabled = false;
                 RoleAvatorController ra = ((GameObject)Resources.Load("RA")).GetComponent<RoleAvatorController>();
                 ra.doNotRatate = new List<GameObject>();
                 ra.gameObjectParam = new GameObjectCollection();
                 ra.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = LaunchScene.Child(ra.avatorObj, "A-MO-1") });
                 if (home != null) home(p);
             });
-            MainUI();
-            HomeController city = (Vars["HomeRoot"] as GameObject).GetComponent<HomeController>();
-            city.setData(Vars["DCity"] as DCity);
-            city.mainUIObject = UIMainController.Instance.gameObject;
-            return h;
-        }
-
-        /// <summary>What HomeController.Start does for the hero jobs: the main overlay made and filled, the city set.</summary>
-        static void MainUI()
-        {
-            UIMainController main = Prefab<UIMainController>("MainUI");
-            main.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
-            LaunchScene.Child(main.powerRoot.gameObject, "zuida").AddComponent<UILabel>();
-            LaunchScene.Child(main.powerRoot.gameObject, "xianyou").AddComponent<UILabel>();
-            LaunchScene.Child(main.powerRoot.gameObject, "Progress Bar").AddComponent<UISlider>();
-            for (int i = 0; i <= 15; i++) LaunchScene.Child(main.vipLevelParent.gameObject, i.ToString());
-            main.icon.AddComponent<BoxCollider>();
-            UIMainController.createMainUI();
-            UIMainController.Instance.init();
         }
 
         /// <summary>The tavern's draw options (UIPubHeroSummon) opened from the Home scene, timed or not.</summary>
@@ -258,7 +230,7 @@ namespace Game.Tests
             LaunchScene.AddAction<SummonHeroToChipsConfirmAction>(c.gameObject, c.gameObject, "Game.HeroToChips");
             SummonHeroDelegate d = LaunchScene.Child(c.gameObject, "Summon").AddComponent<SummonHeroDelegate>();
             d.uiRoot = c.gameObject;
-            Wire(d);
+            HomeTests.Widgets(d);
             d.summonOneButton.name = "1chouqu";
             d.summonTenButton.name = "10chouqu";
             d.summonSpecButton.name = "lijuan";
@@ -286,25 +258,10 @@ namespace Game.Tests
             return c;
         }
 
-        /// <summary>A prefab holding T, its unset widget and object fields wired to children named after them.</summary>
+        /// <summary>A prefab holding T with its widgets (HomeTests.Widgets).</summary>
         static T Prefab<T>(string name) where T : Component
         {
-            T c = Player.Asset(name).AddComponent<T>();
-            Wire(c);
-            return c;
-        }
-
-        static void Wire(Component c)
-        {
-            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-            {
-                Type t = f.FieldType;
-                if (f.GetValue(c) != null) continue;
-                if (t == typeof(GameObject)) f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name));
-                else if (t == typeof(Transform)) f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name).transform);
-                else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t.Assembly != typeof(UIController).Assembly)
-                    f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name).AddComponent(t));
-            }
+            return HomeTests.Widgets(Player.Asset(name).AddComponent<T>());
         }
 
         static T Top<T>() where T : Component
