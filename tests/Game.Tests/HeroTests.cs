@@ -40,7 +40,7 @@ namespace Game.Tests
                 extraction = Top<UIPubHeroExtractionController>();
                 Assert.Equal("1", extraction.itemCtrl.name);
                 Assert.Equal("50", extraction.drawOncePrice.text);
-                Assert.Equal("450", extraction.drawTenPrice.text);
+                Assert.Equal("300", extraction.drawTenPrice.text);
                 Assert.Equal("1", extraction.lijuan.text);
                 Assert.Equal("idle", extraction.baseAnimation);
                 Assert.True(extraction.soulBox.activeSelf);
@@ -103,7 +103,7 @@ namespace Game.Tests
         [Fact]
         public void SummonTenRevealsTenCardsAndWithTooFewDiamondsRaisesBuyField()
         {
-            using (Host h = Home(e => e.PlayerProfile.CurRes = new List<long> { 100, 300 }))
+            using (Host h = Home(e => e.PlayerProfile.CurRes = new List<long> { 100, 200 }))
             {
                 Extraction();
                 new GameObject().AddComponent<SummonOneHeroDelegate>().onClick(null);
