@@ -1201,13 +1201,13 @@ namespace FennoDex.Util
                 needUpdateSortTable = true;
                 return;
             }
-            List<DHero> dHero2 = FennoDexApplication.Instance.Variables["HeroBagList"] as List<DHero>;
+            List<DHero> dHero2 = FennoDexApplication.Instance.Variables.GetValueOrDefault("HeroBagList") as List<DHero>;
             if (null == dHero2)
             {
                 needUpdateSortTable = true;
                 return;
             }
-            heroChipList = FennoDexApplication.Instance.Variables["HeroChipList"] as List<DChip>;
+            heroChipList = FennoDexApplication.Instance.Variables.GetValueOrDefault("HeroChipList") as List<DChip>;
             if (null == heroChipList)
             {
                 needUpdateSortTable = true;
