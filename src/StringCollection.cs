@@ -11,11 +11,11 @@ public class StringCollection
     public List<string> values = new List<string>();
 
     /// <summary>
-    /// The value of key, or null.
+    /// The value of key, or an empty string (its callers compare the name found with string.Empty).
     /// </summary>
     public string getValue(string key)
     {
         int i = keys.IndexOf(key);
-        return i < 0 ? null : values[i];
+        return i < 0 ? string.Empty : values[i];
     }
 }

@@ -129,6 +129,7 @@ namespace Game.Tests
                 e.HeroBagList = new List<DHero>();
                 e.HeroChipList = new List<DChip>();
                 e.DungeonList = new List<DDungeon>();
+                e.GlobalProfile = new DGlobalProfile();
                 if (state != null) state(e);
             }
             return m;
