@@ -409,5 +409,41 @@ namespace Game.Tests
                 Assert.Empty(Player.Exceptions);
             }
         }
+
+        [Fact]
+        public void HomeHudShowsTheProfileAndOpensTheLevelUpScreen()
+        {
+            PlayerPrefs.DeleteAll();
+            using (Host h = HomeTests.AtHome(e =>
+            {
+                DPlayerProfile p = e.PlayerProfile;
+                p.CurRes = new List<long> { 123456789, 20 };
+                p.CurExp = 150;
+                p.CurPower = 30;
+                p.FirstCharge = true;
+                p.HaveSignIn = 1;
+                p.TaskList = new List<DTask> { new DTask { Id_I = "t1", RefId = "task-1", State = 3 } };
+                e.VipData = new DVip { VipLevel = 4 };
+                e.BagProfile = new DBag { Id_I = "bag", NewBag = 2, NewHero = 0 };
+            }))
+            {
+                UIMainController main = UIMainController.Instance;
+                Assert.Equal(new[] { "99999999", "20", "3", "50/200" }, new[] { main.goldLabel.text, main.diamondLabel.text, main.dengji.text, main.experienceLabel.text });
+                Assert.Equal(0.25f, main.expBar.value);
+                Assert.Equal("60", main.powerRoot.Find("zuida").GetComponent<UILabel>().text);
+                Assert.Equal("30", main.powerRoot.Find("xianyou").GetComponent<UILabel>().text);
+                Assert.Equal(0.5f, main.powerRoot.Find("Progress Bar").GetComponent<UISlider>().value);
+                Assert.Equal(new[] { "4" }, Enumerable.Range(0, 16).Where(i => main.vipLevelParent.Find(i.ToString()).gameObject.activeSelf).Select(i => i.ToString()));
+                Assert.Equal(new[] { true, true, false }, new[] { main.taskNumIcon.activeSelf, main.bagNewIcon.activeSelf, main.heroNewIcon.activeSelf });
+                Assert.Equal(new[] { false, false, false }, new[] { main.firstCharge.activeSelf, main.signIn.activeSelf, main.kingName.activeSelf });
+
+                HomeTests.Widgets(Player.Asset("UICombatLevelUp").AddComponent<UICombatLevelUpController>()).backgroundName = "";
+                main.setUIKingdomLevelUp(2);
+                Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null));
+                UICombatLevelUpController levelUp = UIManager.Instance.getCurUI().GetComponent<UICombatLevelUpController>();
+                Assert.Equal(new[] { "2", "3", "60" }, new[] { levelUp.preKingLevel.text, levelUp.curKingLevel.text, levelUp.curPowerLimit.text });
+                Assert.Empty(Player.Exceptions);
+            }
+        }
     }
 }
