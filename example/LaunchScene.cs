@@ -33,6 +33,7 @@ public static class LaunchScene
         manager.MainUICamera = Child(ui, "Camera").AddComponent<Camera>();
         manager.uiAttach = Child(ui, "Attach").transform;
         manager.uiMainAttach = Child(ui, "MainAttach").transform;
+        manager.uiPsRootAttach = Child(ui, "PsRoot").transform;
         LoadingController loading = Child(ui, "Loading").AddComponent<LoadingController>();
         loading.bar = Child(loading.gameObject, "Bar").AddComponent<UISlider>();
         loading.progressText = Child(loading.gameObject, "Progress").AddComponent<UILabel>();

@@ -1,6 +1,10 @@
 using System.Collections.Generic;
 using com.message.thrift.login;
+using com.fennodex.framework.message.common;
+using com.jalledex.kings.ui;
+using com.message.thrift.global;
 using com.model.thrift.game;
+using com.model.thrift.global;
 using FennoDex.Action;
 using FennoDex.Application;
 using FennoDex.Event;
@@ -21,7 +25,7 @@ namespace Game.Tests
         [Fact]
         public void SwitchSceneGoesToWorldAndBackHomeAndIntoABattle()
         {
-            using (Host h = InGame(e =>
+            using (Host h = Host.InGame(e =>
             {
                 e.DungeonList.Add(new DDungeon { Id_I = "d1", RefId = "dungeon-fw" });
                 e.HeroList.Add(new DHero { Id_I = "h2", RefId = "hero-fw" });
@@ -77,7 +81,7 @@ namespace Game.Tests
         [Fact]
         public void PanelsOpenAndCloseThroughTheirActionAndDelegates()
         {
-            using (Host h = InGame(null))
+            using (Host h = Host.InGame(null))
             {
                 Panel("UIFw");
                 Panel("UIFw-2");
@@ -131,7 +135,7 @@ namespace Game.Tests
         [Fact]
         public void RebirthPanelOpensAboveLevelFiveOnly()
         {
-            using (Host h = InGame(e => e.GlobalProfile = new com.model.thrift.global.DGlobalProfile()))
+            using (Host h = Host.InGame(e => e.GlobalProfile = new com.model.thrift.global.DGlobalProfile()))
             {
                 RebirthPanel();
                 PopUIHeroBagDelegate rebirth = new GameObject("Rebirth").AddComponent<PopUIHeroBagDelegate>();
@@ -157,7 +161,7 @@ namespace Game.Tests
         [Fact]
         public void DialogsShowTheirTextsAndAnswerTheirButtons()
         {
-            using (Host h = InGame(null))
+            using (Host h = Host.InGame(null))
             {
                 AudioClip clip = new AudioClip();
                 AudioManager.instance.audioMap = new ObjectCollection { keys = { "error-1" }, values = { clip } };
@@ -186,6 +190,16 @@ namespace Game.Tests
                 Assert.Equal("ui.confirm.name.founctionNotOpen", Dialog().text.text);
                 Dialog().onConfirm();
                 Assert.Null(Dialog());
+
+                UITaskIconController icon = TaskIcon(new DTask { Id_I = "t1", RefId = "task-fw", State = 2 }, AwardItem());
+                icon.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+                Host.AddAction<NotSatisfiedAction>(icon.gameObject, "Game.NotSatisfied");
+                TaskGuideDelegate guide = LaunchScene.Child(icon.gameObject, "Go").AddComponent<TaskGuideDelegate>();
+                guide.uiRoot = icon.gameObject;
+                guide.onClick(guide.gameObject);
+                Assert.Equal("ui.task.Not.Satisfied", Dialog().text.text);
+                Dialog().onCancel();
+                Assert.Null(Dialog());
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
@@ -208,16 +222,170 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>The player in the game with the state the framework's jobs start from.</summary>
-        static Host InGame(System.Action<MEnterGame> state, System.Action<GameObject> home = null)
+        [Fact]
+        public void AnnouncementBoardShowsOncePerProcessSortedByPriority()
         {
-            return Host.InGame(e =>
+            using (Host h = HomeTests.AtHome(null, home => LaunchScene.AddAction<ShowBillBoardAction>(home, home, "Game.ShowBill")))
             {
-                e.HeroBagList = new List<DHero>();
-                e.HeroChipList = new List<DChip>();
-                e.DungeonList = new List<DDungeon>();
-                if (state != null) state(e);
-            }, home);
+                HomeTests.Widgets(Player.Asset("UIBillBoard").AddComponent<UIBillBoardController>()).backgroundName = "";
+                HomeTests.Widgets(Player.Asset("BillItem-1").AddComponent<UIBillItemController>());
+                h.Server.Responder = m =>
+                {
+                    ((MAnnouncementList)m).AnnouncementList = new List<DAnnouncement> { Bill("a1", 1), Bill("a2", 5) };
+                    return m;
+                };
+                Assert.True(h.RunUntil(() => Top<UIBillBoardController>() != null));
+                Transform rows = Top<UIBillBoardController>().billAnchor;
+                Assert.Equal(new[] { "bill.a2", "bill.a1", "bill.spec" }, new[] { Title(rows, 0), Title(rows, 1), Title(rows, 2) });
+                Assert.Equal("bill.a2.content", rows.GetChild(0).GetComponent<UIBillItemController>().content1.text);
+                Assert.False(UIManager.waiting.isShow);
+
+                GameEvent again = LuaUtil.createGameEvent("Game.ShowBill");
+                again.Param.Add("delay", "0");
+                EventManager.Instance.pushEvent(again, (GameObject)Variables["HomeRoot"]);
+                h.RunUntil(() => false, 10);
+                Assert.Single(h.Server.Received, m => m is MAnnouncementList);
+            }
+        }
+
+        [Fact]
+        public void AnnouncementBoardStaysAwayDuringTheTutorial()
+        {
+            using (Host h = HomeTests.AtHome(null, home => LaunchScene.AddAction<ShowBillBoardAction>(home, home, "Game.ShowBill")))
+            {
+                FennoDexApplication.Instance.Constant["execute_newb"] = true;
+                NewbFSM.instance.init(9);
+                Assert.True(NewbFSM.instance.isRunning);
+                h.RunUntil(() => false, 40);
+                Assert.DoesNotContain(h.Server.Received, m => m is MAnnouncementList);
+            }
+        }
+
+        static DAnnouncement Bill(string id, int priority)
+        {
+            return new DAnnouncement { Id_I = id, Title = "bill." + id, Content = "bill." + id + ".content", Priority = priority };
+        }
+
+        static string Title(Transform rows, int i)
+        {
+            return rows.GetChild(i).GetComponent<UIBillItemController>().title.text;
+        }
+
+        [Fact]
+        public void CollectingATaskMergesTheAwardRaisesTheLevelAndShowsTheRewards()
+        {
+            DTask task = new DTask { Id_I = "t1", RefId = "task-fw", State = 3 };
+            using (Host h = HomeTests.AtHome(e => e.PlayerProfile.TaskList.Add(task)))
+            {
+                UIAwardItemController award = AwardItem();
+                RewardPopup<UICommonHuoDe1Controller>("UICommonHuoDe", award);
+                HomeTests.Widgets(Player.Asset("UICombatLevelUp").AddComponent<UICombatLevelUpController>()).backgroundName = "";
+                UITaskIconController icon = TaskIcon(task, award);
+                Assert.Equal(2, icon.awardTrans.childCount);
+                CompleteTask button = LaunchScene.Child(icon.gameObject, "Complete").AddComponent<CompleteTask>();
+                button.uiRoot = icon.gameObject;
+                h.Server.Responder = m =>
+                {
+                    ((MTaskOperation)m).Award = new AwardWrapper
+                    {
+                        PropList = new List<DProp> { new DProp { Id_I = "pr1", RefId = "prop-fw", PropNum = 2 } },
+                        PlayerProfile = new DPlayerProfile { Id_I = "p1", Mark = 1, Level = 4, CurRes = new List<long> { 600, 20 }, TaskList = new List<DTask>() }
+                    };
+                    return m;
+                };
+                button.onClick(button.gameObject);
+                Assert.True(UIManager.waiting.isShow);
+                Assert.True(h.RunUntil(() => Top<UICommonHuoDe1Controller>() != null), string.Join("\n", Player.Exceptions));
+
+                MTaskOperation sent = (MTaskOperation)h.Server.Received[0];
+                Assert.Equal(MTaskOperationConstants.COLLECT, sent.OpType);
+                Assert.Equal(new[] { "c1", "t1", "bag" }, new[] { sent.CityId, sent.TaskId, sent.BagId });
+                Assert.Equal("prop-fw", (Variables["PropList"] as List<DProp>)[0].RefId);
+                Assert.Equal(4, (Variables["DPlayerProfile"] as DPlayerProfile).Level);
+                Assert.Equal("600", UIMainController.Instance.goldLabel.text);
+                Assert.False(UIMainController.Instance.taskNumIcon.activeSelf);
+                UICombatLevelUpController levelUp = UIManager.Instance.uiAttach.Find("UICombatLevelUp").GetComponent<UICombatLevelUpController>();
+                Assert.Equal(new[] { "3", "4", "7" }, new[] { levelUp.preKingLevel.text, levelUp.curKingLevel.text, levelUp.powerUpValue.text });
+                UICommonHuoDe1Controller popup = Top<UICommonHuoDe1Controller>();
+                Assert.Equal(2, popup.itemAhcor.childCount);
+                Assert.Equal("X500", popup.itemAhcor.GetChild(0).GetComponent<UIAwardItemController>().resItemNum.text);
+                Assert.False(UIManager.waiting.isShow);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void SecondRewardPopupShowsTheFirstApartAndCapsGold()
+        {
+            using (Host h = HomeTests.AtHome())
+            {
+                RewardPopup<UICommonHuoDe2Controller>("UICommonHuoDe-2", AwardItem());
+                LuaUtil.collectAward(new[] { "r0X200000000", "r1X50", "kexpX0", "null" }, 2);
+                Assert.True(h.RunUntil(() => Top<UICommonHuoDe2Controller>() != null));
+                UICommonHuoDe2Controller popup = Top<UICommonHuoDe2Controller>();
+                UIAwardItemController first = popup.oneTrans.GetChild(0).GetComponent<UIAwardItemController>();
+                Assert.Equal(new[] { "icon-gold", "X99999999" }, new[] { first.resIconSprite.spriteName, first.resItemNum.text });
+                Assert.Equal(1, popup.itemAhcor.childCount);
+                Assert.Equal("X50", popup.itemAhcor.GetChild(0).GetComponent<UIAwardItemController>().resItemNum.text);
+                Assert.Equal(1, UIManager.Instance.uiPsRootAttach.childCount);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void PressingAnItemShowsItsTipWithTheEquipmentStats()
+        {
+            using (Host h = HomeTests.AtHome())
+            {
+                UITipsController tips = HomeTests.Widgets(Player.Asset("UITips").AddComponent<UITipsController>());
+                UIAwardItemController item = (UIAwardItemController)UnityEngine.Object.Instantiate(AwardItem());
+                item.InitItem(new Dictionary<string, object> { { "itemName", "equip-fwX1" } });
+                h.RunUntil(() => false, 1);
+                UIEventListener.Get(item.tipTarget).onPress(item.tipTarget, true);
+                UITipsController tip = UIManager.Instance.uiAttach.GetComponentInChildren<UITipsController>();
+                Assert.True(tip.RTTip.activeSelf);
+                Assert.False(tip.LTTip.activeSelf);
+                Assert.Equal("ui.equip.name.equip-fw", tip.RTItemNameLabel.text);
+                Assert.Equal("Attack 120, defence 30, life 0, speed 5", tip.RTItemDescription.text);
+
+                UIEventListener.Get(item.tipTarget).onPress(item.tipTarget, false);
+                Assert.False(tip.gameObject.activeSelf);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        /// <summary>A task row as the task list fills it.</summary>
+        static UITaskIconController TaskIcon(DTask task, UIAwardItemController award)
+        {
+            UITaskIconController icon = HomeTests.Widgets(new GameObject("TaskIcon").AddComponent<UITaskIconController>());
+            icon.awardItem = award.gameObject;
+            icon.init(new Dictionary<string, object> { { "taskData", task } });
+            return icon;
+        }
+
+        /// <summary>A reward row's prefab: UIAwardItemController with its widgets and the icons of the resources.</summary>
+        static UIAwardItemController AwardItem()
+        {
+            UIAwardItemController award = HomeTests.Widgets(Player.Asset("AwardItem").AddComponent<UIAwardItemController>());
+            award.textureNames = new StringCollection { keys = { "gold", "diamond", "exp" }, values = { "icon-gold", "icon-diamond", "icon-exp" } };
+            for (int i = 1; i <= 5; i++) LaunchScene.Child(award.starsTrans.gameObject, i.ToString());
+            return award;
+        }
+
+        /// <summary>A reward popup's prefab of the Global bundle, its rows made from award.</summary>
+        static T RewardPopup<T>(string name, UIAwardItemController award) where T : UICommonHuoDeController
+        {
+            T popup = HomeTests.Widgets(Player.Asset(name).AddComponent<T>());
+            popup.backgroundName = "";
+            popup.itemObj = award.gameObject;
+            Player.Asset("firework").AddComponent<fireworkEffectController>();
+            return popup;
+        }
+
+        static T Top<T>() where T : Component
+        {
+            GameObject ui = UIManager.Instance.getCurUI();
+            return ui == null ? null : ui.GetComponent<T>();
         }
 
         /// <summary>A panel prefab of the Global bundle whose controller keeps what init was given.</summary>
