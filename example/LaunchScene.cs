@@ -32,8 +32,8 @@ public static class LaunchScene
         ui.AddComponent<PopConfirmDlgAction>();
         manager.MainUICamera = Child(ui, "Camera").AddComponent<Camera>();
         manager.uiAttach = Child(ui, "Attach").transform;
-        manager.uiMainAttach = Child(ui, "MainAttach").transform;
         manager.uiPsRootAttach = Child(ui, "PsRoot").transform;
+        manager.uiMainAttach = Child(ui, "MainAttach").transform;
         LoadingController loading = Child(ui, "Loading").AddComponent<LoadingController>();
         loading.bar = Child(loading.gameObject, "Bar").AddComponent<UISlider>();
         loading.progressText = Child(loading.gameObject, "Progress").AddComponent<UILabel>();
@@ -57,6 +57,9 @@ public static class LaunchScene
         launcher.currentScene = launch;
         launcher.remoteObj = Child(launch, "Remote");
         Child(Child(Child(Child(launch, "Frame"), "Camera"), "Panel"), "Texture");
+
+        // Where CacheManager keeps unused objects and head textures are rendered.
+        new GameObject("Cache");
 
         GameObject scene = new GameObject("Scene");
         scene.SetActive(false);
