@@ -161,9 +161,12 @@ namespace Game.Tests
             GameObject homePrefab = Player.Asset("Home");
             homePrefab.AddComponent<ActionProcessor>().actionList = new ActionCollection();
             if (home != null) home(homePrefab);
-            ConfirmDialogue dialog = Player.Asset("CommonConfirm").AddComponent<ConfirmDialogue>();
-            dialog.backgroundName = "";
-            dialog.text = dialog.gameObject.AddComponent<UILabel>();
+            foreach (string name in new[] { "CommonConfirm", "CommonConfirm-2" })
+            {
+                ConfirmDialogue dialog = Player.Asset(name).AddComponent<ConfirmDialogue>();
+                dialog.backgroundName = "";
+                dialog.text = dialog.gameObject.AddComponent<UILabel>();
+            }
 
             GameObject prefab = Player.Asset("Login");
             prefab.AddComponent<AudioSource>();

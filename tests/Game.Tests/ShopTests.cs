@@ -17,29 +17,35 @@ namespace Game.Tests
     {
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
 
-        /// <summary>In the game at Home (whose prefab opens panels on "Game.PopUI"), with a shop and VIP record.</summary>
+        /// <summary>At home (HomeTests' Home scene), with 5000 gold, 300 diamonds, a shop and VIP level 2.</summary>
         static Host Home(Action<MEnterGame> state = null, Action<GameObject> home = null)
         {
-            return Host.InGame(e =>
+            return HomeTests.AtHome(e =>
             {
                 e.PlayerProfile.CurRes = new List<long> { 5000, 300 };
                 e.PlayerProfile.HeroRes = 40;
-                e.PlayerProfile.PvpRes = 7;
                 e.ResShop = new DShop
                 {
-                    GeneralAwardIdList = new List<string> { "s1", "null", "s-unknown" },
+                    GeneralAwardIdList = new List<string> { "s1", "null", "s-unknown", "s2" },
                     PvpAwardIdList = new List<string>(), GuildAwardIdList = new List<string>(), ActivityAwardIdList = new List<string>(), KingAwardIdList = new List<string>(),
                     HeroSoulAwardIdList = new List<string> { "hs1" },
                     PerShopButTotalTimes = new Dictionary<string, int> { { "normal", 9 } },
                     NextRefreshTime = 201612132530L,
                 };
                 e.VipData = new DVip { VipLevel = 2, FreeRefreshTimes = 0, PerShopFreeRefreshTimes = new Dictionary<string, int> { { "heroSoul", 3 } } };
+                e.GemList = new List<DGem>();
+                e.EquipList = new List<DEquip>();
                 if (state != null) state(e);
-            }, h =>
-            {
-                LaunchScene.AddAction<PopUIAction>(h, h, "Game.PopUI");
-                if (home != null) home(h);
-            });
+            }, home);
+        }
+
+        /// <summary>Taps the shop building of the city: the shop opens on the normal shop.</summary>
+        static UIShopController OpenShop(Host h)
+        {
+            ShopPanel();
+            HomeTests.City().shop.GetComponent<BuildingController>().onClick();
+            Assert.True(h.RunUntil(() => Host.Top<UIShopController>() != null), string.Join("\n", Player.Exceptions));
+            return Host.Top<UIShopController>();
         }
 
         /// <summary>The UIShop-2 prefab: UIShopController with its widgets, six toggles, the numbered slots and the
@@ -55,7 +61,7 @@ namespace Game.Tests
             shop.shopIcon = item.gameObject;
             shop.toggle = new UIToggle[6];
             for (int i = 0; i < 6; i++) shop.toggle[i] = LaunchScene.Child(shop.gameObject, "Toggle" + i).AddComponent<UIToggle>();
-            for (int i = 1; i <= 3; i++) LaunchScene.Child(shop.itemTrans.gameObject, i.ToString());
+            for (int i = 1; i <= 4; i++) LaunchScene.Child(shop.itemTrans.gameObject, i.ToString());
             shop.chooseS.atlas = shop.gameObject.AddComponent<UIAtlas>();
             foreach (string icon in new[] { "ui-icon-daibi-2", "ui-icon-daibi-4", "ui-icon-daibi-5", "ui-icon-daibi-6", "ui-icon-daibi-3", "ui-icon-daibi-1" })
                 shop.chooseS.atlas.spriteList.Add(new UISpriteData { name = icon, width = 20, height = 10 });
@@ -67,19 +73,37 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheShopOpensFromTheSmelterOnTheHeroSoulShopAndEachShopShowsItsItemsPricesAndBalance()
+        public void TheShopBuildingAndTheSmelterOpenTheShopsWithTheirItemsPricesAndBalance()
         {
             using (Host h = Home())
             {
-                ShopPanel();
+                // The shop building: the normal shop, its prices with the VIP discount floored, a sold-out and an
+                // unknown slot, the price of the ninth refresh (the last of the table), gold short of a diamond summon.
+                UIShopController shop = OpenShop(h);
+                Assert.Equal("normal", Vars["shopType"]);
+                Assert.True(shop.toggle[0].value);
+                Assert.Equal("127", Slot(shop, 1).price.text);
+                Assert.Equal("X500", Slot(shop, 1).resItemNum.text);
+                Assert.True(Slot(shop, 2).slotOut.activeSelf);
+                Assert.True(Slot(shop, 3).slotOut.activeSelf);
+                Assert.False(Slot(shop, 1).slotOut.activeSelf);
+                Assert.Equal("5000", shop.cornNum.text);
+                Assert.Equal("ui-icon-daibi-1", shop.cornS.spriteName);
+                Assert.Equal("40", shop.refreshPrice.text);
+                Assert.True(shop.refreshButton.isEnabled);
+                Assert.True(shop.refreshGameobj.activeSelf);
+                Assert.False(shop.summonDiamondButton.isEnabled);
+                Assert.True(shop.summonGoldButton.isEnabled);
+                Assert.Equal("ui.shop.nexttime01:30", shop.weekDate.text);
+                UIManager.Instance.popUI(1, true);
+
+                // The smelter's shop button: the hero-soul shop, paid in hero soul, with free refreshes left.
                 UIRebrithHeroController smelter = new GameObject("UIRebirth").AddComponent<UIRebrithHeroController>();
                 OpenShopFromSmeltDelegate open = LaunchScene.Child(smelter.gameObject, "Shop").AddComponent<OpenShopFromSmeltDelegate>();
                 open.rootCtrl = smelter;
                 open.onClick(open.gameObject);
-                Assert.True(h.RunUntil(() => Host.Top<UIShopController>() != null), string.Join("\n", Player.Exceptions));
-
-                UIShopController shop = Host.Top<UIShopController>();
-                Assert.Equal("heroSoul", shop.type);
+                Assert.True(h.RunUntil(() => Host.Top<UIShopController>() != null && Host.Top<UIShopController>().type == "heroSoul"));
+                shop = Host.Top<UIShopController>();
                 Assert.Equal("heroSoul", Vars["shopType"]);
                 Assert.True(shop.toggle[5].value);
                 Assert.Equal("40", shop.cornNum.text);
@@ -88,25 +112,116 @@ namespace Game.Tests
                 Assert.False(shop.summonGoldButton.gameObject.activeSelf);
                 Assert.Equal("12", Slot(shop, 1).price.text);
                 Assert.Equal("hs1", Slot(shop, 1).shopItemId);
-                // Free refreshes left in this shop hide the paid refresh.
                 Assert.True(shop.freeTimes.activeSelf);
                 Assert.False(shop.refreshGameobj.activeSelf);
-                Assert.Equal("ui.shop.nexttime01:30", shop.weekDate.text);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
 
-                // The normal shop: the VIP discount floored, a sold-out and an unknown slot, the refresh price of the ninth refresh.
-                shop.refreshShop("normal");
-                Assert.Equal("normal", Vars["shopType"]);
-                Assert.Equal("127", Slot(shop, 1).price.text);
-                Assert.Equal("X500", Slot(shop, 1).resItemNum.text);
-                Assert.True(Slot(shop, 2).slotOut.activeSelf);
-                Assert.True(Slot(shop, 3).slotOut.activeSelf);
-                Assert.False(Slot(shop, 1).slotOut.activeSelf);
-                Assert.Equal("5000", shop.cornNum.text);
-                Assert.Equal("40", shop.refreshPrice.text);
-                Assert.True(shop.refreshButton.isEnabled);
-                Assert.True(shop.refreshGameobj.activeSelf);
-                Assert.False(shop.summonDiamondButton.isEnabled);
-                Assert.True(shop.summonGoldButton.isEnabled);
+        /// <summary>The gem detail (UIBackpackDetail-1) with its buttons, and its actions as the prefab wires them.</summary>
+        static void GemDetail()
+        {
+            UIGemDetailController detail = Host.Prefab<UIGemDetailController>("UIBackpackDetail-1");
+            detail.buy.AddComponent<UIButton>();
+            detail.buy.AddComponent<BuyShopEquipDelegate>();
+            BuyShopAwardDelegate award = LaunchScene.Child(detail.gameObject, "Award").AddComponent<BuyShopAwardDelegate>();
+            award.uiRoot = detail.gameObject;
+            detail.gameObject.AddComponent<FennoDex.Action.ActionProcessor>().actionList = new FennoDex.Action.ActionCollection();
+            LaunchScene.AddAction<BuyShopAwardAction>(detail.gameObject, detail.gameObject, "Game.BuyEquip");
+            LaunchScene.AddAction<BuyFieldAction>(detail.gameObject, detail.gameObject, "Game.BuyField");
+        }
+
+        [Fact]
+        public void AShopItemOpensItsDetailAndIsBoughtAfterTheConfirmWithTheRewardMerged()
+        {
+            using (Host h = Home())
+            {
+                GemDetail();
+                UIShopController shop = OpenShop(h);
+                OpenShopEquipDetailDelegate open = LaunchScene.Child(Slot(shop, 4).gameObject, "Open").AddComponent<OpenShopEquipDetailDelegate>();
+                open.shopCtrl = Slot(shop, 4);
+                open.onClick(open.gameObject);
+                Assert.True(h.RunUntil(() => Host.Top<UIGemDetailController>() != null));
+                UIGemDetailController detail = Host.Top<UIGemDetailController>();
+                h.RunUntil(() => false, 2);
+                Assert.Equal("s2", Vars["selectShopItem"]);
+                Assert.Equal("3", detail.gemNum.text);
+                Assert.True(detail.buy.GetComponent<UIButton>().isEnabled);
+
+                h.Server.Responder = m =>
+                {
+                    MShopOperation s = (MShopOperation)m;
+                    s.ResPlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, CurRes = new List<long> { 4915, 300 }, Mark = 5 };
+                    s.ResShop = new DShop { GeneralAwardIdList = new List<string> { "s1", "null", "s-unknown", "null" }, NextRefreshTime = 201612132530L, Mark = 5 };
+                    s.Award = new com.fennodex.framework.message.common.AwardWrapper { GemList = new List<DGem> { new DGem { Id_I = "g1", RefId = "gem-7", GemNum = 3 } } };
+                    return s;
+                };
+                detail.buy.GetComponent<BuyShopEquipDelegate>().onClick(detail.buy);
+                Assert.Equal("ui.buy.equip.confirm", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => h.Sent<MShopOperation>() != null && !UIManager.waiting.isShow));
+
+                MShopOperation sent = h.Sent<MShopOperation>();
+                Assert.Equal(MShopOperationConstants.BUY_EQUIP, sent.OpType);
+                Assert.Equal("s2", sent.EquipId);
+                Assert.Equal("normal", sent.ShopType);
+                Assert.Equal("c1", sent.CityId);
+                Assert.Equal(3, (Vars["GemList"] as List<DGem>)[0].GemNum);
+                // The detail closed; the shop shows again, drawn from the reply's shop: the item is sold out.
+                Assert.Same(shop, Host.Top<UIShopController>());
+                Assert.True(Slot(shop, 4).slotOut.activeSelf);
+                Assert.Equal("4915", HomeTests.City().mainUIObject.GetComponent<UIMainController>().goldLabel.text);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void AnAwardPaidInDiamondsIsBoughtAfterItsConfirmAndTooFewDiamondsGiveTheWarning()
+        {
+            using (Host h = Home())
+            {
+                GemDetail();
+                UIShopController shop = OpenShop(h);
+                OpenShopEquipDetailDelegate open = LaunchScene.Child(Slot(shop, 4).gameObject, "Open").AddComponent<OpenShopEquipDetailDelegate>();
+                open.shopCtrl = Slot(shop, 4);
+                open.onClick(open.gameObject);
+                Assert.True(h.RunUntil(() => Host.Top<UIGemDetailController>() != null && Host.Top<UIGemDetailController>().gemSpec != null));
+                UIGemDetailController detail = Host.Top<UIGemDetailController>();
+                BuyShopAwardDelegate award = detail.GetComponentInChildren<BuyShopAwardDelegate>();
+
+                // 300 diamonds cover gem-7's 50: "Game.BuyEquip" asks to confirm; cancel sends nothing.
+                award.onClick(award.gameObject);
+                Assert.True(h.RunUntil(() => Host.Dialog() == "ui.buy.equip.confirm"));
+                Host.Top<ConfirmDialogue>().onCancel();
+                Assert.Same(detail, Host.Top<UIGemDetailController>());
+                award.onClick(award.gameObject);
+                Assert.True(h.RunUntil(() => Host.Dialog() == "ui.buy.equip.confirm"));
+                h.Server.Responder = m =>
+                {
+                    ((MShopOperation)m).Award = new com.fennodex.framework.message.common.AwardWrapper { GemList = new List<DGem> { new DGem { Id_I = "g1", RefId = "gem-7", GemNum = 3 } } };
+                    ((MShopOperation)m).ResPlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, CurRes = new List<long> { 5000, 250 }, Mark = 5 };
+                    return m;
+                };
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => Vars.ContainsKey("GemList") && (Vars["GemList"] as List<DGem>).Count == 1 && !UIManager.waiting.isShow));
+                MShopOperation sent = h.Sent<MShopOperation>();
+                Assert.Equal(MShopOperationConstants.BUY_EQUIP, sent.OpType);
+                Assert.Equal("s2", sent.EquipId);
+                Assert.Equal("normal", sent.ShopType);
+                Assert.Equal("250", HomeTests.City().mainUIObject.GetComponent<UIMainController>().diamondLabel.text);
+                Assert.Same(shop, Host.Top<UIShopController>());
+
+                // With 49 diamonds: the warning, and nothing sent.
+                (Vars["DPlayerProfile"] as DPlayerProfile).CurRes[1] = 49;
+                int count = h.Server.Received.Count;
+                open.onClick(open.gameObject);
+                Assert.True(h.RunUntil(() => Host.Top<UIGemDetailController>() != null && Host.Top<UIGemDetailController>().gemSpec != null));
+                award = Host.Top<UIGemDetailController>().GetComponentInChildren<BuyShopAwardDelegate>();
+                award.onClick(award.gameObject);
+                Assert.Equal("ui.buy.equip.no.enough.money", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                h.RunUntil(() => false, 3);
+                Assert.Equal(count, h.Server.Received.Count);
                 Assert.Empty(Player.Exceptions);
             }
         }
