@@ -24,6 +24,7 @@ public static class LaunchScene
         AddAction<PopUIAction>(app, actions, "Game.PopUI");
         AddAction<ErrorInfoAction>(app, actions, "Game.playerInfo.error");
         AddAction<BackLoginAction>(app, actions, "Game.backLogin");
+        AddAction<TaskGuideAction>(app, actions, "Game.TaskGuide");
         app.SetActive(true);
 
         GameObject ui = new GameObject("UIRoot");

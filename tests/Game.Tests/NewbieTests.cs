@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using com.message.thrift.city;
 using com.message.thrift.login;
+using com.jalledex.kings.ui;
 using com.model.thrift.game;
 using com.model.thrift.global;
 using FennoDex.Application;
@@ -442,6 +443,98 @@ namespace Game.Tests
                 Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null));
                 UICombatLevelUpController levelUp = UIManager.Instance.getCurUI().GetComponent<UICombatLevelUpController>();
                 Assert.Equal(new[] { "2", "3", "60" }, new[] { levelUp.preKingLevel.text, levelUp.curKingLevel.text, levelUp.curPowerLimit.text });
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        /// <summary>The player at home with a main task (task-1, going, 3 of 5), a finished daily one (task-2) and a
+        /// side one without a target (task-3); the task list, row, detail and reward prefabs registered.</summary>
+        static Host WithTasks()
+        {
+            Host h = HomeTests.AtHome(e => e.PlayerProfile.TaskList = new List<DTask> {
+                new DTask { Id_I = "t1", RefId = "task-1", State = 2, Progress = "3" },
+                new DTask { Id_I = "t2", RefId = "task-2", State = 3 },
+                new DTask { Id_I = "t3", RefId = "task-3", State = 2, Progress = "0" } });
+            UIUnderHaveCollectItemController award = HomeTests.Widgets(Player.Asset("TaskAward").AddComponent<UIUnderHaveCollectItemController>());
+            award.textureNames = new StringCollection { keys = { "gold", "diamond", "exp" }, values = { "icon-gold", "icon-diamond", "icon-exp" } };
+            UITaskController list = HomeTests.Widgets(Player.Asset("UITask").AddComponent<UITaskController>());
+            list.backgroundName = "";
+            list.gridTrans1.gameObject.AddComponent<UIGrid>();
+            list.gridTrans2.gameObject.AddComponent<UIGrid>();
+            list.itemPrefab1 = HomeTests.Widgets(Player.Asset("TaskRow").AddComponent<UITaskIconController>()).gameObject;
+            list.itemPrefab1.GetComponent<UITaskIconController>().awardItem = award.gameObject;
+            list.itemPrefab2 = list.itemPrefab1;
+            UITaskDetailController detail = HomeTests.Widgets(Player.Asset("UITaskDetail").AddComponent<UITaskDetailController>());
+            detail.backgroundName = "";
+            detail.awardItem = award.gameObject;
+            return h;
+        }
+
+        [Fact]
+        public void TaskListShowsTheRowsByKindAndRankingAndTheDetailOfARow()
+        {
+            using (Host h = WithTasks())
+            {
+                PopUIDelegate open = new GameObject("Task").AddComponent<PopUIDelegate>();
+                open.uiName = "UITask";
+                open.bundleName = "Global";
+                open.onClick(open.gameObject);
+                UITaskController list = UIManager.Instance.getCurUI().GetComponent<UITaskController>();
+                Assert.Equal(new[] { "task-3", "task-1" }, new[] { 0, 1 }.Select(i => list.gridTrans1.GetChild(i).name));
+                Assert.Equal("task-2", list.gridTrans2.GetChild(0).name);
+                Assert.False(list.mainTaskRedIcon.activeSelf);
+                Assert.True(list.dailyTaskRedIcon.activeSelf);
+
+                UITaskIconController main = list.gridTrans1.GetChild(1).GetComponent<UITaskIconController>();
+                Assert.Equal(new[] { "ui.task.name.task-1", "5", "3" }, new[] { main.taskName.text, main.taskZShu.text, main.taskWCshu.text });
+                Assert.Equal(new[] { true, false }, new[] { main.buttonGo.activeSelf, main.buttonComplete.activeSelf });
+                Assert.Equal(3, main.awardTrans.childCount);
+                UIUnderHaveCollectItemController gold = main.awardTrans.GetChild(0).GetComponent<UIUnderHaveCollectItemController>();
+                Assert.Equal(new[] { "icon-gold", "X500" }, new[] { gold.IconSprite.spriteName, gold.ItemNum.text });
+                UITaskIconController daily = list.gridTrans2.GetChild(0).GetComponent<UITaskIconController>();
+                Assert.Equal(new[] { false, false, true }, new[] { daily.taskTarget.activeSelf, daily.buttonGo.activeSelf, daily.buttonComplete.activeSelf });
+                UITaskIconController side = list.gridTrans1.GetChild(0).GetComponent<UITaskIconController>();
+                Assert.Equal(new[] { false, false }, new[] { side.buttonGo.activeSelf, side.buttonComplete.activeSelf });
+
+                OpenTaskDetailDelegate openDetail = LaunchScene.Child(main.gameObject, "Detail").AddComponent<OpenTaskDetailDelegate>();
+                openDetail.onClick(main.gameObject);
+                Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI().name == "UITaskDetail"));
+                h.RunUntil(() => false, 2);
+                UITaskDetailController detail = UIManager.Instance.getCurUI().GetComponent<UITaskDetailController>();
+                Assert.Equal("t1", detail.taskData.Id_I);
+                Assert.Equal(new[] { "ui.task.name.task-1", "ui.task.description.task-1", "ui.task.requirement.task-1" }, new[] { detail.taskName.text, detail.taskDescription.text, detail.wenziMidLabel.text });
+                Assert.Equal(new[] { true, true, false }, new[] { detail.confirmMission.gameObject.activeSelf, detail.qianwangButton.gameObject.activeSelf, detail.submitMission.gameObject.activeSelf });
+                Assert.Equal(4, detail.gridTrans.childCount);
+                UIUnderHaveCollectItemController prop = detail.gridTrans.GetChild(3).GetComponent<UIUnderHaveCollectItemController>();
+                Assert.Equal(new[] { "p8", "X2" }, new[] { prop.IconSprite.spriteName, prop.ItemNum.text });
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void GoingToATaskTargetOpensItsPanelOrTellsTheConditionIsUnmet()
+        {
+            using (Host h = WithTasks())
+            {
+                Player.Asset("UICreateBuilding").AddComponent<UIController>().backgroundName = "";
+                UIManager.Instance.pushUI("Global", "UITask");
+                UITaskController list = UIManager.Instance.getCurUI().GetComponent<UITaskController>();
+                foreach (int row in new[] { 1, 0 })
+                {
+                    Transform grid = row == 1 ? list.gridTrans1 : list.gridTrans2;
+                    TaskGuideDelegate go = LaunchScene.Child(grid.GetChild(row).gameObject, "Go").AddComponent<TaskGuideDelegate>();
+                    go.uiRoot = grid.GetChild(row).gameObject;
+                    go.onClick(go.gameObject);
+                    Assert.Null(UIManager.Instance.getCurUI());
+                    Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null));
+                    if (row == 1)
+                    {
+                        Assert.Equal("UICreateBuilding", UIManager.Instance.getCurUI().name);
+                        UIManager.Instance.pushUI("Global", "UITask");
+                        list = UIManager.Instance.getCurUI().GetComponent<UITaskController>();
+                    }
+                }
+                Assert.Equal("task.error.condition", CurrentText());
                 Assert.Empty(Player.Exceptions);
             }
         }
