@@ -32,6 +32,7 @@ public static class LaunchScene
         ui.AddComponent<PopConfirmDlgAction>();
         manager.MainUICamera = Child(ui, "Camera").AddComponent<Camera>();
         manager.uiAttach = Child(ui, "Attach").transform;
+        manager.uiPsRootAttach = Child(ui, "PsRoot").transform;
         manager.uiMainAttach = Child(ui, "MainAttach").transform;
         LoadingController loading = Child(ui, "Loading").AddComponent<LoadingController>();
         loading.bar = Child(loading.gameObject, "Bar").AddComponent<UISlider>();
