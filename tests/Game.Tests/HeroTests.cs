@@ -172,6 +172,40 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void PreviewShowsThePoolInBarsByQuality()
+        {
+            using (Host h = Home(e => { e.BagProfile.DheroList = new Dictionary<string, string> { { "hero-1", "h1" } }; e.BagProfile.HeroList = new Dictionary<string, string>(); }))
+            {
+                UIPubHeroSummonPreviewController preview = Panel<UIPubHeroSummonPreviewController>("UIPubHeroSummonPreview");
+                UIPubHeroSummonPreviewItemBarController bar = Prefab<UIPubHeroSummonPreviewItemBarController>("PreviewBar");
+                UIPubHeroSummonPreviewItemController cell = Prefab<UIPubHeroSummonPreviewItemController>("PreviewCell");
+                LaunchScene.Child(cell.gameObject, "NullWidget");
+                LaunchScene.Child(cell.gameObject, "pinzhikuang");
+                bar.itemPrefab = cell.gameObject;
+                preview.hengTiaoObj = bar.gameObject;
+                HeroSummonPreviewDelegate click = new GameObject("UIPubHeroExtraction").AddComponent<HeroSummonPreviewDelegate>();
+                click.uiRoot = click.gameObject;
+                h.Server.Responder = m => { ((MHotelOperation)m).PreviewHeroList = new List<string> { "hero-1", "hero-2" }; return m; };
+
+                click.onClick(click.gameObject);
+                Assert.True(h.RunUntil(() => Top<UIPubHeroSummonPreviewController>() != null), Errors());
+                Assert.Equal(MHotelOperationConstants.PREVIEW_HEROLIST, Sent<MHotelOperation>(h).OpType);
+                preview = Top<UIPubHeroSummonPreviewController>();
+                Transform purple = preview.anchor1.Find("1/grid");
+                Assert.Equal("ui.preview.quality.3", preview.anchor1.GetComponentInChildren<UIPubHeroSummonPreviewItemBarController>().text.text);
+                Assert.Equal(5, purple.childCount);
+                Assert.Equal("pinzhik3", purple.Find("0").GetComponent<UIPubHeroSummonPreviewItemController>().quilatyKuang.spriteName);
+                Assert.True(purple.Find("0/pinzhikuang").gameObject.activeSelf);
+                Assert.True(purple.Find("1/NullWidget").gameObject.activeSelf);
+                Assert.Equal("zhanshi1", preview.anchor2.Find("2/grid/0").GetComponent<UIPubHeroSummonPreviewItemController>().quilatyJiao.spriteName);
+                Assert.Equal(preview.anchor.localPosition.y - 240, preview.anchor1.localPosition.y);
+                Assert.Equal(5, (Vars["HeroSpecGreenList"] as List<com.model.bean.game.spec.IHero>).Count);
+                h.RunUntil(() => false, 3);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
         // ---- the Home scene and its panels, as the game's prefabs hold them ----
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
