@@ -32,12 +32,12 @@ namespace Game.Tests
 
                 h.Server.Responder = m => { ((MTimeRecruitOperation)m).TimeRecruit = new DTimeRecruit { State = 1 }; return m; };
                 summon.gridAnchor.Find("1").GetComponentInChildren<K0.PubHeroSummonInDelegate>().onClick(null);
-                Assert.True(h.RunUntil(() => Top<UIPubHeroExtractionController>() != null), Errors());
-                MTimeRecruitOperation sent = Sent<MTimeRecruitOperation>(h);
+                Assert.True(h.RunUntil(() => Host.Top<UIPubHeroExtractionController>() != null), Errors());
+                MTimeRecruitOperation sent = h.Sent<MTimeRecruitOperation>();
                 Assert.Equal(MTimeRecruitOperationConstants.ADJUST_STATE, sent.OpType);
                 Assert.Equal("activity-1", sent.TimeRecruitName);
                 Assert.Equal(1, sent.AcType);
-                extraction = Top<UIPubHeroExtractionController>();
+                extraction = Host.Top<UIPubHeroExtractionController>();
                 Assert.Equal("1", extraction.itemCtrl.name);
                 Assert.Equal("50", extraction.drawOncePrice.text);
                 Assert.Equal("300", extraction.drawTenPrice.text);
@@ -46,7 +46,7 @@ namespace Game.Tests
                 Assert.True(extraction.soulBox.activeSelf);
 
                 new GameObject().AddComponent<SummonOneHeroDelegate>().onClick(null);
-                Assert.True(h.RunUntil(() => Top<UIPubHeroExtractionController>() != extraction && Top<UIPubHeroExtractionController>() != null));
+                Assert.True(h.RunUntil(() => Host.Top<UIPubHeroExtractionController>() != extraction && Host.Top<UIPubHeroExtractionController>() != null));
                 Assert.True(extraction == null && summon == null);
                 Assert.True(Player.Exceptions.Count == 0, Errors());
             }
@@ -59,8 +59,8 @@ namespace Game.Tests
             {
                 Extraction();
                 new GameObject().AddComponent<SummonOneHeroDelegate>().onClick(null);
-                Assert.True(h.RunUntil(() => Top<UIPubHeroExtractionController>() != null), Errors());
-                UIPubHeroExtractionController panel = Top<UIPubHeroExtractionController>();
+                Assert.True(h.RunUntil(() => Host.Top<UIPubHeroExtractionController>() != null), Errors());
+                UIPubHeroExtractionController panel = Host.Top<UIPubHeroExtractionController>();
                 SummonHeroDelegate one = panel.GetComponentInChildren<SummonHeroDelegate>();
 
                 h.Server.Responder = m =>
@@ -71,11 +71,11 @@ namespace Game.Tests
                     return m;
                 };
                 one.onClick(one.summonOneButton.gameObject);
-                Assert.True(h.RunUntil(() => Top<ConfirmDialogue>() != null));
-                Assert.Equal("ui.confirm.name.summonOneHero", Top<ConfirmDialogue>().text.text);
-                Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => Host.Top<ConfirmDialogue>() != null));
+                Assert.Equal("ui.confirm.name.summonOneHero", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
                 Assert.True(h.RunUntil(() => one.summonHero != null), Errors());
-                MHotelOperation sent = Sent<MHotelOperation>(h);
+                MHotelOperation sent = h.Sent<MHotelOperation>();
                 Assert.Equal(MHotelOperationConstants.SUMMON_HERO, sent.OpType);
                 Assert.Equal("c1", sent.CityId);
                 Assert.False(one.summonOneButton.isEnabled);
@@ -107,13 +107,13 @@ namespace Game.Tests
             {
                 Extraction();
                 new GameObject().AddComponent<SummonOneHeroDelegate>().onClick(null);
-                Assert.True(h.RunUntil(() => Top<UIPubHeroExtractionController>() != null));
-                UIPubHeroExtractionController panel = Top<UIPubHeroExtractionController>();
+                Assert.True(h.RunUntil(() => Host.Top<UIPubHeroExtractionController>() != null));
+                UIPubHeroExtractionController panel = Host.Top<UIPubHeroExtractionController>();
                 SummonHeroDelegate summon = panel.GetComponentInChildren<SummonHeroDelegate>();
                 summon.onClick(summon.summonTenButton.gameObject);
-                Assert.Equal("ui.buy.equip.no.enough.money", Top<ConfirmDialogue>().text.text);
+                Assert.Equal("ui.buy.equip.no.enough.money", Host.Dialog());
                 Assert.Empty(h.Server.Received);
-                Top<ConfirmDialogue>().onConfirm();
+                Host.Top<ConfirmDialogue>().onConfirm();
 
                 Profile().CurRes[1] = 500;
                 List<DHero> ten = new List<DHero>();
@@ -122,7 +122,7 @@ namespace Game.Tests
                 summon.onClick(summon.summonTenButton.gameObject);
                 Confirm(h);
                 Assert.True(h.RunUntil(() => summon.summonHeroList != null), Errors());
-                Assert.Equal(MHotelOperationConstants.SUMMON_TEN_HERO, Sent<MHotelOperation>(h).OpType);
+                Assert.Equal(MHotelOperationConstants.SUMMON_TEN_HERO, h.Sent<MHotelOperation>().OpType);
                 Assert.Equal(3, (Vars["HeroBagList"] as List<DHero>).Count);
                 panel.avatorObj.GetComponent<AnimationEventListener>().handleAnimationEvent("kuang");
                 Assert.True(h.RunUntil(() => summon.queding.gameObject.activeSelf));
@@ -145,9 +145,9 @@ namespace Game.Tests
                 Extraction();
                 UIPubHeroSummonController tavern = Tavern(h, false);
                 tavern.gridAnchor.Find("5").GetComponentInChildren<K0.PubHeroSummonInDelegate>().onClick(null);
-                Assert.True(h.RunUntil(() => Top<UIPubHeroExtractionController>() != null), Errors());
+                Assert.True(h.RunUntil(() => Host.Top<UIPubHeroExtractionController>() != null), Errors());
                 Assert.Empty(h.Server.Received);
-                UIPubHeroExtractionController panel = Top<UIPubHeroExtractionController>();
+                UIPubHeroExtractionController panel = Host.Top<UIPubHeroExtractionController>();
                 SummonHeroDelegate summon = panel.GetComponentInChildren<SummonHeroDelegate>();
                 h.Server.Responder = m =>
                 {
@@ -158,7 +158,7 @@ namespace Game.Tests
                 summon.onClick(summon.summonSpecButton.gameObject);
                 Confirm(h);
                 Assert.True(h.RunUntil(() => summon.isChip), Errors());
-                MHotelOperation sent = Sent<MHotelOperation>(h);
+                MHotelOperation sent = h.Sent<MHotelOperation>();
                 Assert.Equal(MHotelOperationConstants.GIFT_CERTIFICATE, sent.OpType);
                 Assert.Equal(5, sent.Job);
                 Assert.Equal("pr1", sent.PropId);
@@ -166,8 +166,8 @@ namespace Game.Tests
                 Assert.Empty(Vars["HeroBagList"] as List<DHero>);
 
                 panel.transform.Find("Gain").GetComponent<GainHeroDelegate>().onClick(null);
-                Assert.True(h.RunUntil(() => Top<ConfirmDialogue>() != null));
-                Assert.Equal("ui.confirm.name.HeroToChips", Top<ConfirmDialogue>().text.text);
+                Assert.True(h.RunUntil(() => Host.Top<ConfirmDialogue>() != null));
+                Assert.Equal("ui.confirm.name.HeroToChips", Host.Dialog());
                 Assert.True(Player.Exceptions.Count == 0, Errors());
             }
         }
@@ -177,9 +177,9 @@ namespace Game.Tests
         {
             using (Host h = Home(e => { e.BagProfile.DheroList = new Dictionary<string, string> { { "hero-1", "h1" } }; e.BagProfile.HeroList = new Dictionary<string, string>(); }))
             {
-                UIPubHeroSummonPreviewController preview = Panel<UIPubHeroSummonPreviewController>("UIPubHeroSummonPreview");
-                UIPubHeroSummonPreviewItemBarController bar = Prefab<UIPubHeroSummonPreviewItemBarController>("PreviewBar");
-                UIPubHeroSummonPreviewItemController cell = Prefab<UIPubHeroSummonPreviewItemController>("PreviewCell");
+                UIPubHeroSummonPreviewController preview = Host.Prefab<UIPubHeroSummonPreviewController>("UIPubHeroSummonPreview");
+                UIPubHeroSummonPreviewItemBarController bar = Host.Prefab<UIPubHeroSummonPreviewItemBarController>("PreviewBar");
+                UIPubHeroSummonPreviewItemController cell = Host.Prefab<UIPubHeroSummonPreviewItemController>("PreviewCell");
                 LaunchScene.Child(cell.gameObject, "NullWidget");
                 LaunchScene.Child(cell.gameObject, "pinzhikuang");
                 bar.itemPrefab = cell.gameObject;
@@ -189,9 +189,9 @@ namespace Game.Tests
                 h.Server.Responder = m => { ((MHotelOperation)m).PreviewHeroList = new List<string> { "hero-1", "hero-2" }; return m; };
 
                 click.onClick(click.gameObject);
-                Assert.True(h.RunUntil(() => Top<UIPubHeroSummonPreviewController>() != null), Errors());
-                Assert.Equal(MHotelOperationConstants.PREVIEW_HEROLIST, Sent<MHotelOperation>(h).OpType);
-                preview = Top<UIPubHeroSummonPreviewController>();
+                Assert.True(h.RunUntil(() => Host.Top<UIPubHeroSummonPreviewController>() != null), Errors());
+                Assert.Equal(MHotelOperationConstants.PREVIEW_HEROLIST, h.Sent<MHotelOperation>().OpType);
+                preview = Host.Top<UIPubHeroSummonPreviewController>();
                 Transform purple = preview.anchor1.Find("1/grid");
                 Assert.Equal("ui.preview.quality.3", preview.anchor1.GetComponentInChildren<UIPubHeroSummonPreviewItemBarController>().text.text);
                 Assert.Equal(5, purple.childCount);
@@ -202,6 +202,68 @@ namespace Game.Tests
                 Assert.Equal(preview.anchor.localPosition.y - 240, preview.anchor1.localPosition.y);
                 Assert.Equal(5, (Vars["HeroSpecGreenList"] as List<com.model.bean.game.spec.IHero>).Count);
                 h.RunUntil(() => false, 3);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void SoulBoxAsksForVipThenOpensTheChosenBoxAndMergesTheAward()
+        {
+            using (Host h = Home(e => e.PlayerProfile.SoulBoxHeroList = new List<DHero> { new DHero { RefId = "hero-1" }, new DHero { RefId = "hero-2" }, new DHero { RefId = "hero-1" } }))
+            {
+                UISoulBoxManagerController manager = Host.Prefab<UISoulBoxManagerController>("UIPubHeroHunXia");
+                SoulBoxController box = Host.Prefab<SoulBoxController>("SoulBox");
+                box.animator = box.gameObject.AddComponent<Animator>();
+                box.gameObject.AddComponent<AnimationEventListener>();
+                manager.boxItem = box.gameObject;
+                manager.headItem = Host.Prefab<UISoulBoxHeadItemController>("SoulBoxHead").gameObject;
+                for (int i = 1; i <= 3; i++)
+                {
+                    LaunchScene.Child(manager.boxtrans.gameObject, i.ToString());
+                    LaunchScene.Child(manager.headtrans.gameObject, i.ToString());
+                    LaunchScene.Child(manager.gameObject, "Select").AddComponent<SelectSoulBoxDelegate>().uiRoot = manager.gameObject;
+                }
+                LaunchScene.Child(Host.Prefab<UIHeroController>("UIRoleRoot").gameObject, "cameraAnchor");
+                Host.Prefab<UISummonSoulBoxController>("UIPubHeroHunXia-1").boxItem = box.gameObject;
+                UICommonHuoDe2Controller award = Host.Prefab<UICommonHuoDe2Controller>("UICommonHuoDe-2");
+                UIAwardItemController item = Host.Prefab<UIAwardItemController>("AwardItem");
+                item.textureNames = new StringCollection { keys = { "gold" }, values = { "icon-gold" } };
+                award.itemObj = item.gameObject;
+
+                new GameObject().AddComponent<OpenUISouBoxManagerDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("Seen from VIP 1, opened from VIP 2.", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+
+                (Vars["DVip"] as DVip).VipLevel = 2;
+                Profile().CurRes[1] = 40;
+                new GameObject().AddComponent<OpenUISouBoxManagerDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UISoulBoxManagerController>() != null), Errors());
+                manager = Host.Top<UISoulBoxManagerController>();
+                Assert.Equal("30", manager.price.text);
+                Assert.False(manager.priceButton.isEnabled);
+                Assert.Equal("ui.hero.name.hero-2", manager.headtrans.Find("2").GetComponentInChildren<UISoulBoxHeadItemController>().heroName.text);
+                manager.GetComponentInChildren<SelectSoulBoxDelegate>().onClick(new GameObject("2"));
+                Assert.Equal("hero-2", Vars["selectSoulhero"]);
+                Assert.True(manager.priceButton.isEnabled);
+
+                h.Server.Responder = m =>
+                {
+                    MHotelOperation o = (MHotelOperation)m;
+                    o.Award = new com.fennodex.framework.message.common.AwardWrapper { HeroChipList = new List<DChip> { new DChip { Id_I = "c2", RefId = "hero-2", ChipNum = 5 } } };
+                    o.AwardIdList = new List<string> { "r0X100" };
+                    return m;
+                };
+                new GameObject().AddComponent<OpenUISummonSouBoxDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UISummonSoulBoxController>() != null), Errors());
+                Host.Top<UISummonSoulBoxController>().GetComponentInChildren<AnimationEventListener>().handleAnimationEvent("over");
+                Assert.True(h.RunUntil(() => Host.Top<UICommonHuoDe2Controller>() != null), Errors());
+                MHotelOperation sent = h.Sent<MHotelOperation>();
+                Assert.Equal(MHotelOperationConstants.SOUL_BOX, sent.OpType);
+                Assert.Equal("hero-2", sent.SoulBoxSelectHero);
+                Assert.Equal("c1", sent.CityId);
+                Assert.Equal(5, (Vars["HeroChipList"] as List<DChip>)[0].ChipNum);
+                Assert.Equal("X100", Host.Top<UICommonHuoDe2Controller>().oneTrans.GetComponentInChildren<UIAwardItemController>().resItemNum.text);
                 Assert.True(Player.Exceptions.Count == 0, Errors());
             }
         }
@@ -230,24 +292,24 @@ namespace Game.Tests
         /// <summary>The tavern's draw options (UIPubHeroSummon) opened from the Home scene, timed or not.</summary>
         static UIPubHeroSummonController Tavern(Host h, bool isTime)
         {
-            UIPubHeroSummonController summon = Panel<UIPubHeroSummonController>("UIPubHeroSummon");
+            UIPubHeroSummonController summon = Host.Prefab<UIPubHeroSummonController>("UIPubHeroSummon");
             summon.gridAnchor.gameObject.AddComponent<UIGrid>();
-            UIPubHeroSummonItemController item = Prefab<UIPubHeroSummonItemController>("SummonItem");
+            UIPubHeroSummonItemController item = Host.Prefab<UIPubHeroSummonItemController>("SummonItem");
             foreach (string name in new[] { "jiuguan1", "jiuguan2", "jiuguan3", "jiuguan4", "jiuguan5" })
                 item.textureList.Add(new Texture2D(1, 1) { name = name });
             LaunchScene.Child(item.gameObject, "In").AddComponent<K0.PubHeroSummonInDelegate>().root = item;
             summon.pubHeroSummonItem = item.gameObject;
             Vars["isTime"] = isTime;
             new GameObject().AddComponent<HotelSummonHeroDelegate>().onClick(null);
-            Assert.True(h.RunUntil(() => Top<UIPubHeroSummonController>() != null));
-            return Top<UIPubHeroSummonController>();
+            Assert.True(h.RunUntil(() => Host.Top<UIPubHeroSummonController>() != null));
+            return Host.Top<UIPubHeroSummonController>();
         }
 
         /// <summary>Confirms the dialog that the job raises.</summary>
         static void Confirm(Host h)
         {
-            Assert.True(h.RunUntil(() => Top<ConfirmDialogue>() != null), Errors());
-            Top<ConfirmDialogue>().onConfirm();
+            Assert.True(h.RunUntil(() => Host.Top<ConfirmDialogue>() != null), Errors());
+            Host.Top<ConfirmDialogue>().onConfirm();
         }
 
         static DPlayerProfile Profile() { return Vars["DPlayerProfile"] as DPlayerProfile; }
@@ -255,7 +317,7 @@ namespace Game.Tests
         /// <summary>The draw panel: its avatar, the three draw buttons and what their reveal shows, its confirm actions.</summary>
         static UIPubHeroExtractionController Extraction()
         {
-            UIPubHeroExtractionController c = Panel<UIPubHeroExtractionController>("UIPubHeroExtraction");
+            UIPubHeroExtractionController c = Host.Prefab<UIPubHeroExtractionController>("UIPubHeroExtraction");
             c.avatorObj.AddComponent<Animator>();
             c.avatorObj.AddComponent<AnimationEventListener>();
             c.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
@@ -264,17 +326,17 @@ namespace Game.Tests
             LaunchScene.AddAction<SummonHeroToChipsConfirmAction>(c.gameObject, c.gameObject, "Game.HeroToChips");
             SummonHeroDelegate d = LaunchScene.Child(c.gameObject, "Summon").AddComponent<SummonHeroDelegate>();
             d.uiRoot = c.gameObject;
-            HomeTests.Widgets(d);
+            Host.Wire(d);
             d.summonOneButton.name = "1chouqu";
             d.summonTenButton.name = "10chouqu";
             d.summonSpecButton.name = "lijuan";
             for (int i = 1; i <= 10; i++) LaunchScene.Child(d.summonTen, i.ToString());
             LaunchScene.Child(d.summonOne, "1");
             foreach (UIButton b in new[] { d.payButton, d.summonOneButton, d.summonTenButton, d.summonSpecButton, d.heroPreview }) b.gameObject.AddComponent<BoxCollider>();
-            d.heroPrefab = Prefab<UIHeroController>("SummonedHero").gameObject;
+            d.heroPrefab = Host.Prefab<UIHeroController>("SummonedHero").gameObject;
             d.heroPrefab.AddComponent<ActionProcessor>().actionList = new ActionCollection();
             LaunchScene.AddAction<UIMoveToAction>(d.heroPrefab, d.heroPrefab, "Game.MoveTo").roleObject = d.heroPrefab;
-            UIPubHeroExtractionItemController card = Prefab<UIPubHeroExtractionItemController>("SummonedCard");
+            UIPubHeroExtractionItemController card = Host.Prefab<UIPubHeroExtractionItemController>("SummonedCard");
             for (int i = 0; i < 5; i++) LaunchScene.Child(card.starRoot.gameObject, i.ToString());
             card.heroObj = d.heroPrefab;
             d.heroInfoPrefab = card.gameObject;
@@ -282,31 +344,6 @@ namespace Game.Tests
             LaunchScene.Child(c.gameObject, "Gain").AddComponent<GainHeroDelegate>().summonHero = d;
             LaunchScene.Child(c.gameObject, "GainTen").AddComponent<GainHeroListDelegate>().summonHero = d;
             return c;
-        }
-
-        /// <summary>A panel's prefab: its controller, with no background, and the widgets its fields name.</summary>
-        static T Panel<T>(string name) where T : UIController
-        {
-            T c = Prefab<T>(name);
-            c.backgroundName = "";
-            return c;
-        }
-
-        /// <summary>A prefab holding T with its widgets (HomeTests.Widgets).</summary>
-        static T Prefab<T>(string name) where T : Component
-        {
-            return HomeTests.Widgets(Player.Asset(name).AddComponent<T>());
-        }
-
-        static T Top<T>() where T : Component
-        {
-            GameObject ui = UIManager.Instance.getCurUI();
-            return ui == null ? null : ui.GetComponent<T>();
-        }
-
-        static T Sent<T>(Host h) where T : TBase
-        {
-            lock (h.Server.Received) return (T)h.Server.Received.FindLast(m => m is T);
         }
 
         static string[] Names(Transform parent)
