@@ -5,6 +5,7 @@ using com.message.thrift.city;
 using com.fennodex.framework.message.common;
 using com.message.thrift.login;
 using com.model.thrift.game;
+using com.model.thrift.global;
 using FennoDex.Application;
 using FennoDex.UI;
 using Thrift.Protocol;
@@ -468,6 +469,59 @@ namespace Game.Tests
                 Assert.Equal("b1", sent.BagId);
                 Assert.Equal(0, box.gridTrans1.childCount + box.gridTrans2.childCount);
                 Assert.Empty(Player.Exceptions);
+            }
+        }
+    
+        [Fact]
+        public void NoticesArePolledAndTickOneAfterAnother()
+        {
+            using (Host h = Home(null, home => Player.Asset("TimingCallBackAction").AddComponent<FennoDex.Action.TimingCallBackAction>()))
+            {
+                List<DNotice> notices = new List<DNotice> { new DNotice { Id_I = "n2", Content = "Second", TimeStamp = 20 }, new DNotice { Id_I = "n1", Content = "First", TimeStamp = 10 } };
+                Answer(h, m => { if (m is MNotice) { ((MNotice)m).ResNoticeList = notices; notices = null; } return m; });
+                UINoticeController notice = UINoticeController.instance;
+                Assert.True(h.RunUntil(() => notice.noticeObj.activeSelf, 200));
+                Assert.True(h.Server.Received[0] is MNotice);
+                Assert.Equal("First", notice.noticeText.text);
+
+                // The ticker's tween ends and calls onFinish, as its prefab wires it: the next notice, then none.
+                Assert.True(h.RunUntil(() => !notice.tween.enabled));
+                notice.onFinish();
+                Assert.Equal("Second", notice.noticeText.text);
+                notice.onFinish();
+                Assert.False(notice.noticeObj.activeSelf);
+
+                // It goes on polling every 5 s.
+                int polls = h.Server.Received.Count;
+                h.RunUntil(() => false, 130);
+                Assert.Equal(polls + 1, h.Server.Received.FindAll(m => m is MNotice).Count);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void AnnouncementsShowTheServersByPriorityThenTheConfigured()
+        {
+            using (Host h = Home())
+            {
+                UIBillItemController item = Prefab<UIBillItemController>("BillItem-1");
+                Prefab<UIBillBoardController>("UIBillBoard");
+                Answer(h, m =>
+                {
+                    ((MAnnouncementList)m).AnnouncementList = new List<DAnnouncement> { new DAnnouncement { Id_I = "a1", Title = "low", Content = "c-low", Priority = 1 }, new DAnnouncement { Id_I = "a2", Title = "high", Content = "c-high", Priority = 5 } };
+                    return m;
+                });
+                OpenAnnouncementDelegate open = new GameObject("Bill").AddComponent<OpenAnnouncementDelegate>();
+                open.onClick(open.gameObject);
+                Assert.True(h.RunUntil(() => Top<UIBillBoardController>() != null));
+                Assert.NotNull(Sent<MAnnouncementList>(h));
+                Transform bills = Top<UIBillBoardController>().billAnchor;
+                Assert.Equal(3, bills.childCount);
+                Assert.Equal("high", bills.GetChild(0).GetComponent<UIBillItemController>().title.text);
+                Assert.Equal("c-high", bills.GetChild(0).GetComponent<UIBillItemController>().content1.text);
+                Assert.Equal("low", bills.GetChild(1).name);
+                Assert.Equal("ui.announce.title.1", bills.GetChild(2).GetComponent<UIBillItemController>().title.text);
+                Assert.False(UIManager.waiting.isShow);
             }
         }
     }
