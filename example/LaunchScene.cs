@@ -45,6 +45,8 @@ public static class LaunchScene
         notice.tween = notice.noticeObj.AddComponent<TweenPosition>();
         ui.SetActive(true);
 
+        new GameObject("Cache").AddComponent<FennoDex.Cache.CacheManager>();
+
         // The Launch prefab: Launcher with its fields, and Frame/Camera/Panel for the Login window.
         GameObject launch = Player.Asset("Launch");
         launch.AddComponent<Launcher>().currentScene = launch;

@@ -20,37 +20,23 @@ namespace Game.Tests
     {
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
 
-        /// <summary>In the game at Home, whose prefab opens panels on "Game.PopUI" as the scene's is wired.</summary>
+        /// <summary>In the game at Home, as the home city's tests place it (with the main UI).</summary>
         static Host Home(Action<MEnterGame> state = null, Action<GameObject> home = null)
         {
-            return Host.InGame(state, h =>
-            {
-                LaunchScene.AddAction<PopUIAction>(h, h, "Game.PopUI");
-                if (home != null) home(h);
-            });
+            return HomeTests.AtHome(state, home);
         }
 
-        /// <summary>A prefab holding T, its widgets made by Wire.</summary>
+        /// <summary>A prefab holding T, with its widgets.</summary>
         static T Prefab<T>(string name) where T : Component
         {
-            return Wire(Player.Asset(name).AddComponent<T>());
+            return Widgets(Player.Asset(name).AddComponent<T>());
         }
 
-        /// <summary>The widgets the inspector points at: each unset public field of a widget, object or
-        /// transform gets a child of its name holding it.</summary>
-        static T Wire<T>(T c) where T : Component
+        /// <summary>The widgets, and for a panel no background.</summary>
+        static T Widgets<T>(T c) where T : Component
         {
             if (c is UIController) (c as UIController).backgroundName = "";
-            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-            {
-                if (f.GetValue(c) != null) continue;
-                Type t = f.FieldType;
-                if (t == typeof(GameObject)) f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name));
-                else if (t == typeof(Transform)) f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name).transform);
-                else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t.Assembly != typeof(FennoDexApplication).Assembly)
-                    f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name).AddComponent(t));
-            }
-            return c;
+            return HomeTests.Widgets(c);
         }
 
         static T Top<T>() where T : Component
@@ -75,6 +61,12 @@ namespace Game.Tests
             e.Friend = new DFriend { Id_I = "p1", GiveDiamondList = new List<string> { "f2" }, GetDiamondList = new List<string> { "f1" }, JudgeFriendBox = new Dictionary<string, int> { { "f1", 1 }, { "f2", 0 } } };
         }
 
+        /// <summary>The Global bundle's king head prefab, which the main UI draws the player's kingdom with.</summary>
+        static void KingHead(GameObject home)
+        {
+            LaunchScene.Child(Player.Asset("UIKingdomRoot"), "cameraAnchor").transform.parent.gameObject.AddComponent<UIKingdomController>();
+        }
+
         /// <summary>The UIFriend panel (and the panels it opens) as their prefabs hold them, with the buttons' delegates.</summary>
         static void FriendPanels()
         {
@@ -95,7 +87,7 @@ namespace Game.Tests
             UIFriendListController panel = Player.Asset("UIFriend").AddComponent<UIFriendListController>();
             panel.itemPrefab1 = own.gameObject;
             panel.itemPrefab2 = other.gameObject;
-            Wire(panel).gridTrans1.gameObject.AddComponent<UIGrid>();
+            Widgets(panel).gridTrans1.gameObject.AddComponent<UIGrid>();
             FriendFindDelegate find = LaunchScene.Child(panel.gameObject, "Find").AddComponent<FriendFindDelegate>();
             find.friendListCtrl = find.uiRootCtrl = panel;
             LaunchScene.Child(panel.gameObject, "Quick").AddComponent<QuickGetAndGiveDiamondDelegate>().uiRootCtrl = panel;
@@ -151,7 +143,7 @@ namespace Game.Tests
             {
                 UIFriendListController panel = OpenFriends(h);
                 Assert.Equal(MSocialOperationConstants.RANDOMFRIEND, Sent<MSocialOperation>(h).OpType);
-                Assert.Equal("2", panel.friendNum.text);
+                Assert.True(panel.friendNum.text == "2", string.Join("\n", Player.Exceptions));
                 Assert.Equal("30", panel.maxFriendNum.text);
                 UIMyFriendListItemController first = panel.gridTrans1.GetChild(0).GetComponent<UIMyFriendListItemController>();
                 Assert.Equal("n-f1", first.name.text);
@@ -171,7 +163,7 @@ namespace Game.Tests
         [Fact]
         public void FindPlayerShowsTheFoundPlayerAndSendsTheRequestMail()
         {
-            using (Host h = Home(e => { Friends(e); e.Kingdom = new DKingdom { Id_I = "k1", KingdomImage = 2 }; }))
+            using (Host h = Home(e => { Friends(e); e.Kingdom = new DKingdom { Id_I = "k1", KingdomImage = 2 }; }, KingHead))
             {
                 UIFriendListController panel = OpenFriends(h);
                 DFriend found = Friend("x1", 7, 0);
@@ -233,7 +225,7 @@ namespace Game.Tests
         [Fact]
         public void FriendRequestAndGiftMailsAreSent()
         {
-            using (Host h = Home(e => { Friends(e); e.Kingdom = new DKingdom { Id_I = "k1", KingdomImage = 2 }; }))
+            using (Host h = Home(e => { Friends(e); e.Kingdom = new DKingdom { Id_I = "k1", KingdomImage = 2 }; }, KingHead))
             {
                 UIFriendListController panel = OpenFriends(h, s =>
                 {
@@ -273,7 +265,7 @@ namespace Game.Tests
 
                 // From a rival kingdom's panel.
                 Answer(h, m => m);
-                UIKingEnemyInfo rival = Wire(new GameObject("UIKingEnemyInfo").AddComponent<UIKingEnemyInfo>());
+                UIKingEnemyInfo rival = Widgets(new GameObject("UIKingEnemyInfo").AddComponent<UIKingEnemyInfo>());
                 rival.enemy = new DKingdom { Id_I = "k9" };
                 SendKingFriendRequestDelegate king = LaunchScene.Child(rival.gameObject, "Add").AddComponent<SendKingFriendRequestDelegate>();
                 king.RecCtrl = rival;
@@ -283,7 +275,7 @@ namespace Game.Tests
                 Assert.Equal("k9", mail.PlayerId);
                 Assert.Equal(1, mail.SendMail.Type);
                 Assert.Equal("kingdom-2", mail.SendMail.Face);
-                Assert.Empty(Player.Exceptions);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
     
@@ -332,7 +324,7 @@ namespace Game.Tests
         /// <summary>The Home scene's mailbox, and the UIMail and UIMailPopup-1 panels with their rows and buttons.</summary>
         static void MailBox(GameObject home)
         {
-            Wire(LaunchScene.Child(home, "MailBox").AddComponent<MailBoxController>());
+            Widgets(LaunchScene.Child(home, "MailBox").AddComponent<MailBoxController>());
             UIMailItemController row = Prefab<UIMailItemController>("MailRow");
             row.system.gameObject.SetActive(false);
             LaunchScene.Child(row.gameObject, "Open").AddComponent<OpenMailDelegate>().uiRootCtrl = row;
