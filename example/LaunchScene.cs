@@ -16,10 +16,14 @@ public static class LaunchScene
         app.SetActive(false);
         app.AddComponent<FennoDexApplication>();
         app.AddComponent<AudioManager>();
+        app.AddComponent<K0.Native.NativeCallback>();
         app.AddComponent<ActionProcessor>().actionList = new ActionCollection();
         GameObject actions = Child(app, "Actions");
         AddAction<ReplaceSceneAction>(app, actions, "Game.SwitchScene");
         AddAction<PopErrorAction>(app, actions, FrameworkEventType.COMMON_ERROR);
+        AddAction<PopUIAction>(app, actions, "Game.PopUI");
+        AddAction<ErrorInfoAction>(app, actions, "Game.playerInfo.error");
+        AddAction<BackLoginAction>(app, actions, "Game.backLogin");
         app.SetActive(true);
 
         GameObject ui = new GameObject("UIRoot");
@@ -28,12 +32,14 @@ public static class LaunchScene
         ui.AddComponent<PopConfirmDlgAction>();
         manager.MainUICamera = Child(ui, "Camera").AddComponent<Camera>();
         manager.uiAttach = Child(ui, "Attach").transform;
+        manager.uiPsRootAttach = Child(ui, "PsRoot").transform;
         manager.uiMainAttach = Child(ui, "MainAttach").transform;
         LoadingController loading = Child(ui, "Loading").AddComponent<LoadingController>();
         loading.bar = Child(loading.gameObject, "Bar").AddComponent<UISlider>();
         loading.progressText = Child(loading.gameObject, "Progress").AddComponent<UILabel>();
         Child(ui, "Waiting").AddComponent<WaitingController>();
         Child(ui, "NewbMask").AddComponent<NewbMaskController>();
+        Child(ui, "MaskRoot").AddComponent<MaskRootController>();
         SwitchSceneMaskController mask = Child(ui, "SwitchSceneMask").AddComponent<SwitchSceneMaskController>();
         mask.m1 = mask.transform;
         mask.tipText = Child(mask.gameObject, "Tip").AddComponent<UILabel>();
@@ -49,8 +55,13 @@ public static class LaunchScene
 
         // The Launch prefab: Launcher with its fields, and Frame/Camera/Panel for the Login window.
         GameObject launch = Player.Asset("Launch");
-        launch.AddComponent<Launcher>().currentScene = launch;
+        Launcher launcher = launch.AddComponent<Launcher>();
+        launcher.currentScene = launch;
+        launcher.remoteObj = Child(launch, "Remote");
         Child(Child(Child(Child(launch, "Frame"), "Camera"), "Panel"), "Texture");
+
+        // Where CacheManager keeps unused objects and head textures are rendered.
+        new GameObject("Cache");
 
         GameObject scene = new GameObject("Scene");
         scene.SetActive(false);
