@@ -512,7 +512,7 @@ namespace Game.Tests
                 Assert.Equal("high", bills.GetChild(0).GetComponent<UIBillItemController>().title.text);
                 Assert.Equal("c-high", bills.GetChild(0).GetComponent<UIBillItemController>().content1.text);
                 Assert.Equal("low", bills.GetChild(1).name);
-                Assert.Equal("ui.announce.title.1", bills.GetChild(2).GetComponent<UIBillItemController>().title.text);
+                Assert.Equal("bill.spec", bills.GetChild(2).GetComponent<UIBillItemController>().title.text);
                 Assert.False(UIManager.waiting.isShow);
             }
         }
