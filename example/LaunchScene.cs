@@ -20,6 +20,7 @@ public static class LaunchScene
         GameObject actions = Child(app, "Actions");
         AddAction<ReplaceSceneAction>(app, actions, "Game.SwitchScene");
         AddAction<PopErrorAction>(app, actions, FrameworkEventType.COMMON_ERROR);
+        AddAction<PopUIAction>(app, actions, "Game.PopUI");
         app.SetActive(true);
 
         GameObject ui = new GameObject("UI");

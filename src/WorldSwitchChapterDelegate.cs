@@ -4,6 +4,8 @@ using FennoDex.Event;
 using FennoDex.UI;
 using FennoDex.Util;
 using UnityEngine;
+using com.model.bean.game.spec;
+using com.model.thrift.game;
 
 //世界地图-》切换章节。 地图场景，切换章节按钮
 public class WorldSwitchChapterDelegate : UIDelegate
@@ -29,6 +31,10 @@ public class WorldSwitchChapterDelegate : UIDelegate
             // and closes every open UI.
             if (uiRootCtrl.chapter != ctrl.curLayer)
             {
+                // The World scene shows the layer of the dungeon named by CurDungeonId.
+                foreach (DDungeon dungeon in FennoDexApplication.Instance.Variables["DungeonList"] as System.Collections.IList)
+                    if (FennoDexApplication.getSpecItem<IDungeon>(dungeon.RefId).Layer == uiRootCtrl.chapter)
+                        LuaUtil.setValueWithStringKeyToDictionary(FennoDexApplication.Instance.Variables, "CurDungeonId", dungeon.Id_I);
                 GameEvent worldSceneEvent = LuaUtil.createGameEvent("Game.SwitchScene");
                 worldSceneEvent.Param.Add("sceneName", "World");
                 EventManager.Instance.pushEvent(worldSceneEvent, FennoDexApplication.Instance.gameObject);

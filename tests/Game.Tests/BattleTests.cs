@@ -1,0 +1,334 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using com.message.thrift.login;
+using com.model.thrift.game;
+using FennoDex.Action;
+using FennoDex.Application;
+using FennoDex.Event;
+using FennoDex.Resource;
+using FennoDex.UI;
+using FennoDex.Util;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Battle, world map, sky-land, sweeps and buffs: each job from its entry.</summary>
+    public class BattleTests
+    {
+        [Fact]
+        public void WorldMapBuildsTheChapterAndATapOpensTheLevel()
+        {
+            using (Host h = InWorld(null, () => FennoDexApplication.Instance.Variables["NextUnlockedLevel"] = "lv-1-2"))
+            {
+                WorldController world = Scene<WorldController>();
+                Transform king = world.kingAnchor.GetChild(0);
+                Assert.True(h.RunUntil(() => king.position.x == 350));
+                Assert.False(FennoDexApplication.Instance.Variables.ContainsKey("NextUnlockedLevel"));
+                UIWorldController hud = world.uiWorldController;
+                Assert.Equal(1, world.curDifficulty);
+                Assert.Equal("Chapter 1", hud.whichChapter.text);
+                Assert.Equal("30", hud.curPower.text);
+                Assert.Equal("60", hud.maxPower.text);
+                Assert.Equal(0.5f, hud.powerBar.value);
+                Assert.True(hud.difficulityTitles[0].activeSelf);
+                Assert.False(hud.difficulityTitles[1].activeSelf);
+
+                WorldLevelItemController boss = LevelItem(world, 2);
+                Assert.Equal("1-2", boss.levelName.text);
+                Assert.True(boss.bigLevelUnlockedState.activeSelf);
+                Assert.Equal("2000/5000", boss.monsterHpBarAnchor.GetComponentInChildren<TextMesh>().text);
+                Assert.True(LevelItem(world, 3).bigLevelLockedState.activeSelf);
+                Assert.True(LevelItem(world, 1).smallLevelUnlockedState.activeSelf);
+                hud.toggles[0].value = false;
+                hud.toggles[2].value = true;
+                hud.switchDifficulty();
+                Assert.Equal(3, world.curDifficulty);
+
+                LevelItem(world, 3).onClick();
+                h.RunUntil(() => false, 2);
+                Assert.Null(UIManager.Instance.getCurUI());
+
+                boss.onClick();
+                Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null));
+                NoExceptions();
+                UICombatLevelsController levels = UIManager.Instance.getCurUI().GetComponent<UICombatLevelsController>();
+                Assert.Equal("lv-1-2", (FennoDexApplication.Instance.Variables["current_level"] as DLevel).RefId);
+                Assert.Equal("6", levels.taozhan.text);
+                Assert.Equal("1", levels.curChallenageTimes.text);
+                Assert.Equal("3", levels.totalChallenageTimes.text);
+                Assert.Equal("800", levels.attackForce.text);
+                Assert.Equal("5000", levels.lifeForce.text);
+                Assert.Equal("skill-icon-1", levels.monsterSkillIcon[0].spriteName);
+                Assert.NotNull(levels.awardAnchor.Find("prop-2"));
+                Assert.False(levels.sweepOneButton.isEnabled);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void ChapterListSwitchesToAnOpenChapterAndRefusesALockedOne()
+        {
+            using (Host h = InWorld())
+            {
+                Scene<WorldController>().uiWorldController.GetComponentInChildren<SwitchChapterDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => GameObject.Find("Scene/World/Chapter2") != null && !ReplaceSceneAction.isSwitching));
+                h.RunUntil(() => false, 3);
+                WorldController world = Scene<WorldController>();
+                world.uiWorldController.GetComponentInChildren<WorldOpenChapterListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null));
+                UIWorldChapterController list = UIManager.Instance.getCurUI().GetComponent<UIWorldChapterController>();
+                UIWorldChapterItemController[] chapters = list.gridTrans.GetComponentsInChildren<UIWorldChapterItemController>(true);
+                Assert.Equal(3, chapters.Length);
+                Assert.Equal("Chapter 2", chapters[1].chapterName.text);
+                Assert.True(chapters[2].isLocked);
+                Assert.Equal("Pass chapter 2 first", chapters[2].lockedText.text);
+
+                chapters[2].GetComponentInChildren<WorldSwitchChapterDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Dialog() != null));
+                Assert.Equal("ui.error.chapter is locked", Dialog().text.text);
+                UIManager.Instance.popUI();
+
+                chapters[1].GetComponentInChildren<WorldSwitchChapterDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Scene<WorldController>() != world && Scene<WorldController>() != null && !ReplaceSceneAction.isSwitching));
+                h.RunUntil(() => false, 3);
+                Assert.Equal(2, Scene<WorldController>().curLayer);
+                Assert.Equal("Chapter 2", Scene<WorldController>().uiWorldController.whichChapter.text);
+                Assert.Null(UIManager.Instance.getCurUI());
+                NoExceptions();
+            }
+        }
+
+        // ---- The world: the player's chapter, its levels, and the World scene as its prefab holds it.
+
+        /// <summary>The player in the World scene of chapter 1 (dungeon d1, difficulty 1): level lv-1-1 (small)
+        /// and lv-1-2 (the boss, 40% HP left) unlocked, lv-1-3 locked; chapter 2 open (dungeon d2, level lv-2-1), chapter 3 locked; before runs just before the switch.</summary>
+        internal static Host InWorld(Action<MEnterGame> state = null, Action before = null)
+        {
+            Host h = Host.InGame(e =>
+            {
+                e.PlayerProfile.CurPower = 30;
+                e.CityProfile.MonsterHpMap = new Dictionary<string, double> { { "m-boss", 0.4 } };
+                e.DungeonList = new List<DDungeon>
+                {
+                    new DDungeon { Id_I = "d1", RefId = "dungeon-1", ChallenageState = 0 },
+                    new DDungeon { Id_I = "d2", RefId = "dungeon-2", ChallenageState = 0 },
+                };
+                e.VipData = new DVip { VipLevel = 1 };
+                e.BagProfile = new DBag { Id_I = "b1" };
+                e.Kingdom = new DKingdom { Id_I = "k1", KingdomImage = 1, EquipList = new List<DEquip>() };
+                e.WorldLevelList = new List<DLevel>
+                {
+                    new DLevel { Id_I = "l1", RefId = "lv-1-1", LockState = 1, FinishTimes = 0 },
+                    new DLevel { Id_I = "l2", RefId = "lv-1-2", LockState = 1, ChallengeTimes = 1 },
+                    new DLevel { Id_I = "l3", RefId = "lv-1-3", LockState = 0 },
+                    new DLevel { Id_I = "l4", RefId = "lv-2-1", LockState = 1 },
+                };
+                if (state != null) state(e);
+            });
+            WorldScene();
+            UIMainController.createMainUI();
+            // The monsters' art bundle, which the client reads and never loads itself (the player's build had it).
+            ResourceManager.Instance.loadBundle("MA-1", delegate { });
+            FennoDexApplication.Instance.Variables["CurDungeonId"] = "d1";
+            if (before != null) before();
+            SwitchScene(h, "World");
+            return h;
+        }
+
+        static void WorldScene()
+        {
+            MainUI();
+            WorldLevelItemController item = Player.Asset("WorldLevelItem").AddComponent<WorldLevelItemController>();
+            item.monsterPrefab = Player.Asset("UIMonster");
+            item.monsterPrefab.AddComponent<UIMonsterController>();
+            Avator("m-1");
+            Player.Asset("MA-1-1").AddComponent<tk2dSpriteCollectionData>();
+            item.monsterHpBar = Player.Asset("MonsterHpBar");
+            item.monsterHpBar.AddComponent<tk2dUIProgressBar>();
+            item.monsterHpBar.AddComponent<TextMesh>();
+            Fill(item);
+            GameObject king = Player.Asset("King");
+            foreach (ReloadableController r in new ReloadableController[] { item, item.monsterPrefab.GetComponent<UIMonsterController>(), king.AddComponent<UIKingdomController>() })
+                r.distanceX = r.distanceY = r.cacheX = r.cacheY = 100000;
+            foreach (string name in new[] { "World", "World-Chapter2" })
+            {
+                GameObject root = ScenePrefab(name);
+                WorldController world = root.AddComponent<WorldController>();
+                world.cameraInst = SceneCamera<WorldCameraController>(root, "Camera");
+                world.cameraObject = world.cameraInst.gameObject;
+                world.cameraTrans = world.cameraInst.transform;
+                world.bkCameraObject = SceneCamera<WorldCameraController>(root, "BKCamera").gameObject;
+                world.levelAnchor = LaunchScene.Child(root, "Levels").transform;
+                for (int i = 1; i <= 3; i++)
+                    LaunchScene.Child(world.levelAnchor.gameObject, i.ToString()).transform.position = new Vector3(300 * i, 0, 0);
+                world.kingAnchor = LaunchScene.Child(root, "King").transform;
+                world.kingPrefab = king;
+                world.shadowPrefab = Player.Asset("Shadow");
+                world.levelItemPrefab = item.gameObject;
+                LaunchScene.Child(root, name.Replace("World-", ""));
+            }
+
+            UIWorldController hud = Panel<UIWorldController>("UIWorld");
+            hud.whichChapter.text = "Chapter {0}";
+            hud.levelNumText.text = "{0}";
+            LaunchScene.Child(hud.gameObject, "Chapter").AddComponent<SwitchChapterDelegate>().uiRootCtrl = hud;
+            LaunchScene.Child(hud.gameObject, "Chapters").AddComponent<WorldOpenChapterListDelegate>();
+
+            UICombatLevelsController levels = Panel<UICombatLevelsController>("UICombatLevels", p =>
+            {
+                p.monsterPrefab = item.monsterPrefab;
+                p.awardItemPrefab = Panel<UIAwardItemController>("AwardItem").gameObject;
+            });
+            LaunchScene.Child(LaunchScene.Child(levels.avatorAnchor.gameObject, "0"), "anchor1");
+
+            Panel<UIWorldChapterController>("UIWorldChapter", p =>
+            {
+                p.gridTrans = LaunchScene.Child(p.gameObject, "Grid").AddComponent<UIGrid>().transform;
+                UIWorldChapterItemController chapter = Panel<UIWorldChapterItemController>("WorldChapterItem", c => c.textures = new Texture[3]);
+                chapter.chapterName.text = "Chapter #";
+                chapter.lockedText.text = "Pass chapter # first";
+                LaunchScene.Child(chapter.gameObject, "Button").AddComponent<WorldSwitchChapterDelegate>().uiRootCtrl = chapter;
+                p.worldChapterItem = chapter.gameObject;
+            });
+        }
+
+        // ---- Scenes and panels as Unity and their prefabs hold them: reused by the other battle areas.
+
+        /// <summary>The component of type T in the current scene.</summary>
+        internal static T Scene<T>() where T : Component
+        {
+            return GameObject.Find("Scene").GetComponentInChildren<T>();
+        }
+
+        /// <summary>Switches scene through "Game.SwitchScene" as the game does, and runs frames until it stands.</summary>
+        internal static void SwitchScene(Host h, string sceneName)
+        {
+            GameEvent e = LuaUtil.createGameEvent("Game.SwitchScene");
+            e.Param.Add("sceneName", sceneName);
+            EventManager.Instance.pushEvent(e, FennoDexApplication.Instance.gameObject);
+            string bundle = sceneName.Split('-')[0];
+            Assert.True(h.RunUntil(() => bundle.Equals(FennoDexApplication.Instance.Variables["current_scene"]) && !ReplaceSceneAction.isSwitching), string.Join("\n", Player.Exceptions));
+            h.RunUntil(() => false, 3);
+            NoExceptions();
+        }
+
+        internal static void NoExceptions()
+        {
+            Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+        }
+
+        /// <summary>A scene prefab (bundle name before the '-') with its action processor, and the UI root camera
+        /// that scene controllers look up.</summary>
+        internal static GameObject ScenePrefab(string name)
+        {
+            GameObject root = Player.Asset(name);
+            root.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            if (GameObject.Find("UIRoot/Camera") == null)
+                LaunchScene.Child(new GameObject("UIRoot"), "Camera").AddComponent<Camera>();
+            return root;
+        }
+
+        /// <summary>A scene camera: Unity's camera, tk2d's, and the game's controller of type T.</summary>
+        internal static T SceneCamera<T>(GameObject root, string name) where T : Component
+        {
+            GameObject camera = LaunchScene.Child(root, name);
+            camera.AddComponent<Camera>();
+            camera.AddComponent<tk2dCamera>();
+            return camera.AddComponent<T>();
+        }
+
+        /// <summary>The Global bundle's MainUI, which the Home scene places and the world and sky scenes hide.</summary>
+        internal static UIMainController MainUI()
+        {
+            UIMainController main = Panel<UIMainController>("MainUI");
+            foreach (string name in new[] { "zuida", "xianyou" })
+                LaunchScene.Child(main.powerRoot.gameObject, name).AddComponent<UILabel>();
+            LaunchScene.Child(main.powerRoot.gameObject, "Progress Bar").AddComponent<UISlider>();
+            LaunchScene.Child(main.friendRightBottom, "Background").AddComponent<UISprite>();
+            main.friendRightBottom.AddComponent<UIButton>();
+            main.icon.AddComponent<BoxCollider>();
+            for (int i = 0; i <= 15; i++)
+                LaunchScene.Child(main.vipLevelParent.gameObject, i.ToString());
+            Player.Asset("UIKingdomRoot").AddComponent<UIKingdomController>();
+            Avator("KINGMan");
+            if (GameObject.Find("Cache") == null) new GameObject("Cache");
+            return main;
+        }
+
+        /// <summary>A panel's prefab: its controller, with what set gives it, filled, and the action processor its events go to.</summary>
+        internal static T Panel<T>(string name, Action<T> set = null) where T : Component
+        {
+            GameObject prefab = Player.Asset(name);
+            prefab.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            T panel = prefab.AddComponent<T>();
+            if (set != null) set(panel);
+            Fill(panel);
+            if (panel is UIController) (panel as UIController).backgroundName = "";
+            return panel;
+        }
+
+        /// <summary>A role's avator prefab (a king's, a monster type's), as the RA prefab that Host.InGame registers.</summary>
+        internal static RoleAvatorController Avator(string name)
+        {
+            RoleAvatorController avator = Player.Asset(name).AddComponent<RoleAvatorController>();
+            avator.avatorObj = LaunchScene.Child(avator.gameObject, "Avator");
+            avator.avatorObj.AddComponent<Animator>();
+            avator.avatorObj.AddComponent<AnimationEventListener>();
+            avator.gameObjectParam = new GameObjectCollection();
+            avator.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = LaunchScene.Child(avator.avatorObj, "A-MO-1") });
+            avator.gameObjectParam.getValue("A-MO-1").AddComponent<tk2dSprite>();
+            avator.doNotRatate = new List<GameObject>();
+            return avator;
+        }
+
+        /// <summary>The dialog on top, or null.</summary>
+        internal static ConfirmDialogue Dialog()
+        {
+            GameObject ui = UIManager.Instance.getCurUI();
+            return ui == null ? null : ui.GetComponent<ConfirmDialogue>();
+        }
+
+        /// <summary>The level item at the anchor of level index idx.</summary>
+        static WorldLevelItemController LevelItem(WorldController world, int idx)
+        {
+            return world.levelAnchor.Find(idx.ToString()).GetComponentInChildren<WorldLevelItemController>();
+        }
+
+        /// <summary>As a prefab's inspector does: each public field of an engine or plug-in type (GameObject,
+        /// Transform, NGUI and tk2d widgets, arrays of three) that is still empty gets a child named after it
+        /// holding that widget. The game's own components and prefabs are set by the caller.</summary>
+        internal static T Fill<T>(T c) where T : Component
+        {
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                object value = f.GetValue(c);
+                if (!typeof(UnityEngine.Object).IsAssignableFrom(t) || t.IsAbstract || t.Assembly == typeof(WorldController).Assembly
+                    || (value is UnityEngine.Object && (UnityEngine.Object)value != null) || (value is Array && ((Array)value).Length > 0))
+                    continue;
+                if (!f.FieldType.IsArray)
+                {
+                    f.SetValue(c, Widget(c.gameObject, f.Name, t));
+                    continue;
+                }
+                Array items = Array.CreateInstance(t, 3);
+                for (int i = 0; i < 3; i++)
+                    items.SetValue(Widget(c.gameObject, f.Name + i, t), i);
+                f.SetValue(c, items);
+            }
+            return c;
+        }
+
+        static object Widget(GameObject parent, string name, Type t)
+        {
+            if (t == typeof(Texture) || t == typeof(Material) || t == typeof(Texture2D)) return null;
+            GameObject child = LaunchScene.Child(parent, name);
+            if (t == typeof(GameObject)) return child;
+            if (t == typeof(Transform)) return child.transform;
+            return child.AddComponent(t);
+        }
+    }
+}
