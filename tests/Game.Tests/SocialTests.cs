@@ -1,0 +1,474 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using com.message.thrift.city;
+using com.fennodex.framework.message.common;
+using com.message.thrift.login;
+using com.model.thrift.game;
+using FennoDex.Application;
+using FennoDex.UI;
+using Thrift.Protocol;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The social jobs: friends, mail, chat, notices and guild, each from its entry in the Home scene.</summary>
+    public class SocialTests
+    {
+        static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
+
+        /// <summary>In the game at Home, whose prefab opens panels on "Game.PopUI" as the scene's is wired.</summary>
+        static Host Home(Action<MEnterGame> state = null, Action<GameObject> home = null)
+        {
+            return Host.InGame(state, h =>
+            {
+                LaunchScene.AddAction<PopUIAction>(h, h, "Game.PopUI");
+                if (home != null) home(h);
+            });
+        }
+
+        /// <summary>A prefab holding T, its widgets made by Wire.</summary>
+        static T Prefab<T>(string name) where T : Component
+        {
+            return Wire(Player.Asset(name).AddComponent<T>());
+        }
+
+        /// <summary>The widgets the inspector points at: each unset public field of a widget, object or
+        /// transform gets a child of its name holding it.</summary>
+        static T Wire<T>(T c) where T : Component
+        {
+            if (c is UIController) (c as UIController).backgroundName = "";
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (f.GetValue(c) != null) continue;
+                Type t = f.FieldType;
+                if (t == typeof(GameObject)) f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name));
+                else if (t == typeof(Transform)) f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name).transform);
+                else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t.Assembly != typeof(FennoDexApplication).Assembly)
+                    f.SetValue(c, LaunchScene.Child(c.gameObject, f.Name).AddComponent(t));
+            }
+            return c;
+        }
+
+        static T Top<T>() where T : Component
+        {
+            GameObject ui = UIManager.Instance.getCurUI();
+            return ui == null ? null : ui.GetComponent<T>();
+        }
+
+        static T Sent<T>(Host h) where T : TBase
+        {
+            lock (h.Server.Received) return (T)h.Server.Received.FindLast(m => m is T);
+        }
+
+        static DFriend Friend(string id, int level, long login)
+        {
+            return new DFriend { Id_I = id, NickName_K = "n-" + id, Level = level, VipLv = 12, LastLoginTime = login, Kingdom = new DKingdom { KingdomImage = 1 }, RequestFriendList = new List<string>(), PlayerList = new List<string>() };
+        }
+
+        /// <summary>The player's own friend record: gifts already given to f2, one to collect from f1, a chest at f1.</summary>
+        static void Friends(MEnterGame e)
+        {
+            e.Friend = new DFriend { Id_I = "p1", GiveDiamondList = new List<string> { "f2" }, GetDiamondList = new List<string> { "f1" }, JudgeFriendBox = new Dictionary<string, int> { { "f1", 1 }, { "f2", 0 } } };
+        }
+
+        /// <summary>The UIFriend panel (and the panels it opens) as their prefabs hold them, with the buttons' delegates.</summary>
+        static void FriendPanels()
+        {
+            UIMyFriendListItemController own = Prefab<UIMyFriendListItemController>("MyFriendRow");
+            UIFriendListItemController other = Prefab<UIFriendListItemController>("FriendRow");
+            GameObject king = Player.Asset("FriendKing");
+            king.AddComponent<UIKingdomController>();
+            own.uiKingRoot = other.uiKingRoot = king;
+            LaunchScene.Child(own.gameObject, "Give").AddComponent<GiveDiamondToFriendDelegate>().itemCtrl = own;
+            LaunchScene.Child(own.gameObject, "Get").AddComponent<GetDiamondFromFriendDelegate>().itemCtrl = own;
+            LaunchScene.Child(own.gameObject, "Delete").AddComponent<DeleteFriendFromFriendListDelegate>().itemCtrl = own;
+            LaunchScene.Child(own.gameObject, "Info").AddComponent<ShowFriendInfoDelegate>().uiRootCtrl = own;
+            LaunchScene.Child(own.gameObject, "Point").AddComponent<SendFriendPointDelegate>().friendItemCtrl = own;
+            LaunchScene.Child(other.gameObject, "Request").AddComponent<SendFriendRequestDelegate>().RecCtrl = other;
+            other.gameObject.AddComponent<FennoDex.Action.ActionProcessor>().actionList = new FennoDex.Action.ActionCollection();
+            LaunchScene.AddAction<RequestFriendFieldAction>(other.gameObject, other.gameObject, "Game.requestFriend.field");
+
+            UIFriendListController panel = Player.Asset("UIFriend").AddComponent<UIFriendListController>();
+            panel.itemPrefab1 = own.gameObject;
+            panel.itemPrefab2 = other.gameObject;
+            Wire(panel).gridTrans1.gameObject.AddComponent<UIGrid>();
+            FriendFindDelegate find = LaunchScene.Child(panel.gameObject, "Find").AddComponent<FriendFindDelegate>();
+            find.friendListCtrl = find.uiRootCtrl = panel;
+            LaunchScene.Child(panel.gameObject, "Quick").AddComponent<QuickGetAndGiveDiamondDelegate>().uiRootCtrl = panel;
+
+            UIFriendFindController found = Prefab<UIFriendFindController>("UIFriendFind");
+            found.uiKingRoot = king;
+            found.timeLabel.text = "#ago";
+            LaunchScene.Child(found.gameObject, "Send").AddComponent<ConfirmSendMailDelegate>().friendFindCtrl = found;
+            UIFriendInfoController info = Prefab<UIFriendInfoController>("UIFriendMessage");
+            info.uiKingRoot = king;
+            LaunchScene.Child(info.gameObject, "Delete").AddComponent<DeleteFriendDelegate>().rootCtrl = info;
+        }
+
+        /// <summary>Opens the friend list through OpenFriendListDelegate: own friends f2 and f1 (level 5), recommended r1.</summary>
+        static UIFriendListController OpenFriends(Host h, Action<MSocialOperation> more = null)
+        {
+            FriendPanels();
+            h.Server.Responder = m =>
+            {
+                MSocialOperation s = (MSocialOperation)m;
+                s.FriendList = new List<DFriend> { Friend("f2", 5, 10), Friend("f1", 5, 20) };
+                s.RandFriendList = new List<DFriend> { Friend("r1", 2, 0) };
+                if (more != null) more(s);
+                return s;
+            };
+            OpenFriendListDelegate open = new GameObject("OpenFriend").AddComponent<OpenFriendListDelegate>();
+            open.onClick(open.gameObject);
+            Assert.True(h.RunUntil(() => Top<UIFriendListController>() != null), string.Join("\n", Player.Exceptions));
+            return Top<UIFriendListController>();
+        }
+
+        static T In<T>(Component panel) where T : Component
+        {
+            return panel.GetComponentInChildren<T>();
+        }
+
+        static string Dialog()
+        {
+            ConfirmDialogue d = Top<ConfirmDialogue>();
+            return d == null ? null : d.text.text;
+        }
+
+        static void Answer(Host h, Func<TBase, TBase> responder)
+        {
+            lock (h.Server.Received) h.Server.Received.Clear();
+            h.Server.Responder = responder;
+        }
+
+        [Fact]
+        public void FriendListShowsOwnAndRecommendedFriends()
+        {
+            using (Host h = Home(Friends))
+            {
+                UIFriendListController panel = OpenFriends(h);
+                Assert.Equal(MSocialOperationConstants.RANDOMFRIEND, Sent<MSocialOperation>(h).OpType);
+                Assert.Equal("2", panel.friendNum.text);
+                Assert.Equal("30", panel.maxFriendNum.text);
+                UIMyFriendListItemController first = panel.gridTrans1.GetChild(0).GetComponent<UIMyFriendListItemController>();
+                Assert.Equal("n-f1", first.name.text);
+                Assert.Equal("vipshuzi-1", first.vip1.spriteName);
+                Assert.Equal("vipshuzi-2", first.vip2.spriteName);
+                Assert.True(first.getButton.isEnabled && first.giveButton.isEnabled && first.baoxiang.activeSelf);
+                UIMyFriendListItemController second = panel.myfriendListItme["f2"];
+                Assert.False(second.getButton.isEnabled || second.giveButton.isEnabled || second.baoxiang.activeSelf);
+                Assert.True(panel.giveandgetButton.isEnabled);
+                UIFriendListItemController recommended = panel.gridTrans2.GetChild(0).GetComponent<UIFriendListItemController>();
+                Assert.Equal("n-r1", recommended.name.text);
+                Assert.True(recommended.friendRequest.isEnabled);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+    
+        [Fact]
+        public void FindPlayerShowsTheFoundPlayerAndSendsTheRequestMail()
+        {
+            using (Host h = Home(e => { Friends(e); e.Kingdom = new DKingdom { Id_I = "k1", KingdomImage = 2 }; }))
+            {
+                UIFriendListController panel = OpenFriends(h);
+                DFriend found = Friend("x1", 7, 0);
+                found.LastLoginTime = FennoDexApplication.Instance.getGlobalTime() - (26 * 60 + 5) * 60000L;
+                found.PlayerList = new List<string>();
+                Answer(h, m => { ((MSocialOperation)m).Friend = found; return m; });
+                panel.friendId.value = "Hero";
+                In<FriendFindDelegate>(panel).onClick(panel.gameObject);
+                h.RunUntil(() => false, 5);
+                Assert.Empty(h.Server.Received);
+
+                panel.friendId.value = "n-x1";
+                In<FriendFindDelegate>(panel).onClick(panel.gameObject);
+                Assert.True(h.RunUntil(() => Top<UIFriendFindController>() != null));
+                MSocialOperation sent = Sent<MSocialOperation>(h);
+                Assert.Equal(MSocialOperationConstants.FINDFRIEND, sent.OpType);
+                Assert.Equal("n-x1", sent.NickName);
+                UIFriendFindController view = Top<UIFriendFindController>();
+                Assert.Equal("n-x1", view.name.text);
+                Assert.Equal("7", view.level.text);
+                Assert.Equal("1D2H5Mago", view.timeLabel.text);
+
+                Answer(h, m => m);
+                In<ConfirmSendMailDelegate>(view).onClick(view.gameObject);
+                Assert.True(h.RunUntil(() => Dialog() != null));
+                MMail mail = Sent<MMail>(h);
+                Assert.Equal(MMailConstants.SEND_MAIL, mail.OpType);
+                Assert.Equal("x1", mail.PlayerId);
+                Assert.Equal(1, mail.SendMail.Type);
+                Assert.Equal("p1", mail.SendMail.OwnerId_K);
+                Assert.Equal("kingdom-2", mail.SendMail.Face);
+                Assert.Equal("error.have send this request", Dialog());
+                Assert.Null(UIManager.Instance.uiAttach.Find("UIFriendFind"));
+            }
+        }
+
+        [Fact]
+        public void FindPlayerRefusesARequestSentOrAFriendAlready()
+        {
+            using (Host h = Home(Friends))
+            {
+                UIFriendListController panel = OpenFriends(h);
+                panel.friendId.value = "n-x1";
+                foreach (string error in new[] { "error.have send this request", "ui.mail.message.byfreind" })
+                {
+                    DFriend found = Friend("x1", 7, 0);
+                    found.PlayerList = new List<string>();
+                    (error.StartsWith("error") ? found.RequestFriendList : found.PlayerList).Add("p1");
+                    Answer(h, m => { ((MSocialOperation)m).Friend = found; return m; });
+                    In<FriendFindDelegate>(panel).onClick(panel.gameObject);
+                    Assert.True(h.RunUntil(() => Dialog() != null));
+                    Assert.Equal(error, Dialog());
+                    Assert.False(UIManager.waiting.isShow);
+                    Top<ConfirmDialogue>().onConfirm();
+                }
+            }
+        }
+    
+        [Fact]
+        public void FriendRequestAndGiftMailsAreSent()
+        {
+            using (Host h = Home(e => { Friends(e); e.Kingdom = new DKingdom { Id_I = "k1", KingdomImage = 2 }; }))
+            {
+                UIFriendListController panel = OpenFriends(h, s =>
+                {
+                    s.RandFriendList.Add(Friend("r2", 1, 0));
+                    for (int i = 0; i < 30; i++) s.RandFriendList[1].PlayerList.Add("x" + i);
+                });
+                Answer(h, m => m);
+                UIFriendListItemController r1 = panel.gridTrans2.GetChild(0).GetComponent<UIFriendListItemController>();
+                In<SendFriendRequestDelegate>(r1).onClick(r1.gameObject);
+                Assert.True(h.RunUntil(() => !r1.friendRequest.isEnabled));
+                MMail mail = Sent<MMail>(h);
+                Assert.Equal(MMailConstants.SEND_MAIL, mail.OpType);
+                Assert.Equal("r1", mail.PlayerId);
+                Assert.Equal("r1", mail.SendMail.GetMailPlayerId);
+                Assert.Equal(1, mail.SendMail.Type);
+                Assert.Equal("Hero" + "ui.mail.IsAddFriend", mail.SendMail.MailContent);
+                Assert.Equal("kingdom-2", mail.SendMail.Face);
+
+                // A player whose friend list is full gets no request: the confirm dialog says so.
+                Answer(h, m => m);
+                UIFriendListItemController r2 = panel.gridTrans2.GetChild(1).GetComponent<UIFriendListItemController>();
+                In<SendFriendRequestDelegate>(r2).onClick(r2.gameObject);
+                Assert.Equal("ui.buy.equip.no.enough.money", Dialog());
+                h.RunUntil(() => false, 5);
+                Assert.Empty(h.Server.Received);
+                Top<ConfirmDialogue>().onConfirm();
+                Assert.Same(panel, Top<UIFriendListController>());
+
+                // The gift mail to a friend: all panels close.
+                Answer(h, m => m);
+                UIMyFriendListItemController f1 = panel.myfriendListItme["f1"];
+                In<SendFriendPointDelegate>(f1).onClick(f1.gameObject);
+                Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() == null), string.Join("\n", Player.Exceptions));
+                mail = Sent<MMail>(h);
+                Assert.Equal(0, mail.SendMail.Type);
+                Assert.Equal("f1", mail.PlayerId);
+
+                // From a rival kingdom's panel.
+                Answer(h, m => m);
+                UIKingEnemyInfo rival = Wire(new GameObject("UIKingEnemyInfo").AddComponent<UIKingEnemyInfo>());
+                rival.enemy = new DKingdom { Id_I = "k9" };
+                SendKingFriendRequestDelegate king = LaunchScene.Child(rival.gameObject, "Add").AddComponent<SendKingFriendRequestDelegate>();
+                king.RecCtrl = rival;
+                king.onClick(king.gameObject);
+                Assert.True(h.RunUntil(() => !rival.addFriendButon.isEnabled));
+                mail = Sent<MMail>(h);
+                Assert.Equal("k9", mail.PlayerId);
+                Assert.Equal(1, mail.SendMail.Type);
+                Assert.Equal("kingdom-2", mail.SendMail.Face);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+    
+        [Fact]
+        public void FriendProfileShowsTheFriendAndDeletesLikeTheRow()
+        {
+            using (Host h = Home(Friends))
+            {
+                UIFriendListController panel = OpenFriends(h, s => { s.FriendList[1].HeroNum = 8; s.FriendList[1].ExpansionNum = 4; s.FriendList[1].BuildingNum = 6; });
+                UIMyFriendListItemController f1 = panel.myfriendListItme["f1"];
+                In<ShowFriendInfoDelegate>(f1).onClick(f1.gameObject);
+                Assert.True(h.RunUntil(() => Top<UIFriendInfoController>() != null));
+                UIFriendInfoController info = Top<UIFriendInfoController>();
+                Assert.Equal("5", info.level.text);
+                Assert.Equal("8", info.heroNum.text);
+                Assert.Equal("4", info.dungeonNum.text);
+                Assert.Equal("6", info.buildingNum.text);
+                Assert.False(panel.gameObject.activeInHierarchy);
+
+                Answer(h, m => { ((MSocialOperation)m).PlayerProfile = new DPlayerProfile { Id_I = "p1", Mark = 2, Level = 3, NickName_K = "Hero", CurRes = new List<long> { 100, 20 } }; return m; });
+                In<DeleteFriendDelegate>(info).onClick(info.gameObject);
+                Assert.True(h.RunUntil(() => Top<UIFriendListController>() != null));
+                MSocialOperation sent = Sent<MSocialOperation>(h);
+                Assert.Equal(MSocialOperationConstants.DELETEFRIEND, sent.OpType);
+                Assert.Equal("f1", sent.FriendPlayerId);
+                Assert.Equal(2L, (Vars["DPlayerProfile"] as DPlayerProfile).Mark);
+                Assert.Equal("1", panel.friendNum.text);
+                Assert.False(panel.myfriendListItme.ContainsKey("f1"));
+                Assert.False(Vars.ContainsKey("deleteFriendId"));
+
+                // Deleted from its row in the list.
+                UIMyFriendListItemController f2 = panel.myfriendListItme["f2"];
+                In<DeleteFriendFromFriendListDelegate>(f2).onClick(f2.gameObject);
+                Assert.True(h.RunUntil(() => panel.friendNum.text == "0"));
+                Assert.Equal("f2", Sent<MSocialOperation>(h).FriendPlayerId);
+                Assert.Equal(0, panel.gridTrans1.childCount);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+    
+        static DMail Mail(string id, int type, bool read, string time)
+        {
+            return new DMail { Id_I = id, Type = type, HaveRead = read, Time = time, NickName_K = "from-" + id, OwnerId_K = "o-" + id, MailContent = "text-" + id, Materials = new List<string>() };
+        }
+
+        /// <summary>The Home scene's mailbox, and the UIMail and UIMailPopup-1 panels with their rows and buttons.</summary>
+        static void MailBox(GameObject home)
+        {
+            Wire(LaunchScene.Child(home, "MailBox").AddComponent<MailBoxController>());
+            UIMailItemController row = Prefab<UIMailItemController>("MailRow");
+            row.system.gameObject.SetActive(false);
+            LaunchScene.Child(row.gameObject, "Open").AddComponent<OpenMailDelegate>().uiRootCtrl = row;
+            UIMailBoxController box = Prefab<UIMailBoxController>("UIMail");
+            box.mailItem = row.gameObject;
+            box.gridTrans1.gameObject.AddComponent<UIGrid>();
+            box.gridTrans2.gameObject.AddComponent<UIGrid>();
+            LaunchScene.Child(box.gameObject, "All").AddComponent<GainAllMailResDelegate>().uiRootCtrl = box;
+            UIAwardItemController award = Prefab<UIAwardItemController>("MailAward");
+            award.textureNames = new StringCollection { keys = { "diamond" }, values = { "ui-icon-daibi-2" } };
+            UIMailPopupController popup = Prefab<UIMailPopupController>("UIMailPopup-1");
+            popup.awardItem = award.gameObject;
+            LaunchScene.Child(popup.gameObject, "Accept").AddComponent<MailAcceptDelegate>().uiRootCtrl = popup;
+        }
+
+        static void Bag(MEnterGame e)
+        {
+            e.BagProfile = new DBag { Id_I = "b1" };
+            e.CityProfile.BagId = "b1";
+        }
+
+        /// <summary>Opens the mailbox from the Home scene: two system mails (one read), a friend request and a read gift.</summary>
+        static UIMailBoxController OpenMailBox(Host h)
+        {
+            Answer(h, m =>
+            {
+                ((MMail)m).MailList = new List<DMail> { Mail("s1", 2, true, "2015-03-01 10:00:00"), Mail("s2", 2, false, "2015-03-02 10:00:00"), Mail("g1", 0, true, "2015-03-01 09:00:00"), Mail("q1", 1, false, "2015-03-03 10:00:00"), Mail("b1", 3, false, "2015-03-02 12:00:00") };
+                ((MMail)m).MailList[1].Materials.Add("r1X50");
+                return m;
+            });
+            h.Scene.GetComponentInChildren<MailBoxController>().onClick();
+            Assert.True(h.RunUntil(() => Top<UIMailBoxController>() != null && Top<UIMailBoxController>().gameObject.activeSelf), string.Join("\n", Player.Exceptions));
+            return Top<UIMailBoxController>();
+        }
+
+        static string Row(Transform grid, int i)
+        {
+            return grid.GetChild(i).GetComponent<UIMailItemController>().mailData.Id_I;
+        }
+
+        [Fact]
+        public void MailboxListsSystemAndOtherMailUnreadFirst()
+        {
+            using (Host h = Home(null, MailBox))
+            {
+                UIMailBoxController box = OpenMailBox(h);
+                MMail sent = Sent<MMail>(h);
+                Assert.Equal(MMailConstants.GET_MAIL_LIST, sent.OpType);
+                Assert.Equal("p1", sent.PlayerId);
+                Assert.Equal("s2", Row(box.gridTrans2, 0));
+                Assert.Equal("s1", Row(box.gridTrans2, 1));
+                Assert.Equal("b1", Row(box.gridTrans1, 0));
+                Assert.Equal("q1", Row(box.gridTrans1, 1));
+                Assert.Equal("g1", Row(box.gridTrans1, 2));
+                UIMailItemController first = box.gridTrans2.GetChild(0).GetComponent<UIMailItemController>();
+                Assert.Equal("from-s2", first.senderName.text);
+                Assert.Equal("text-s2", first.mailDiscription.text);
+                Assert.Equal("gmyoujian", first.system.spriteName);
+                Assert.True(first.newFlag.activeSelf);
+                Assert.False(box.gridTrans2.GetChild(1).GetComponent<UIMailItemController>().newFlag.activeSelf);
+                Assert.True(box.redPoint.activeSelf);
+                Assert.False(box.emptyLabel1.activeSelf || box.emptyLabel2.activeSelf);
+
+                // Closing it leaves the mailbox marked: unread mail is waiting.
+                MailBoxController mailBox = h.Scene.GetComponentInChildren<MailBoxController>();
+                Assert.False(mailBox.mark.activeSelf);
+                UIManager.Instance.popUI();
+                Assert.True(mailBox.mark.activeSelf);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void ReadingAndClaimingMailsMergesTheAwardsAndDropsTheMail()
+        {
+            using (Host h = Home(Bag, MailBox))
+            {
+                UIMailBoxController box = OpenMailBox(h);
+                Answer(h, m => m);
+                UIMailItemController s2 = box.gridTrans2.GetChild(0).GetComponent<UIMailItemController>();
+                In<OpenMailDelegate>(s2).onClick(s2.gameObject);
+                Assert.True(h.RunUntil(() => Top<UIMailPopupController>() != null));
+                Assert.Equal(MMailConstants.CHANGE_MAIL_STATE, Sent<MMail>(h).OpType);
+                Assert.Equal("s2", Sent<MMail>(h).MailId);
+                UIMailPopupController popup = Top<UIMailPopupController>();
+                Assert.Equal("from-s2", popup.senderName.text);
+                Assert.Equal("ui.mail.message.bysystem", popup.mailTitle.text);
+                Assert.Equal("text-s2", popup.mailContent.text);
+                Assert.Equal("2015-03-02 10:00:00", popup.sendTime.text);
+                UIAwardItemController award = popup.gridTrans.GetChild(0).GetComponent<UIAwardItemController>();
+                Assert.Equal("ui-icon-daibi-2", award.resIconSprite.spriteName);
+                Assert.Equal("X50", award.resItemNum.text);
+
+                Answer(h, m =>
+                {
+                    AwardWrapper award1 = new AwardWrapper { PropList = new List<DProp> { new DProp { Id_I = "pr1", RefId = "prop-1", PropNum = 2 } }, PlayerProfile = new DPlayerProfile { Id_I = "p1", Mark = 3, Level = 3, CurRes = new List<long> { 100, 70 } } };
+                    ((MMail)m).Award = new List<AwardWrapper> { award1 };
+                    return m;
+                });
+                In<MailAcceptDelegate>(popup).onClick(popup.gameObject);
+                Assert.True(h.RunUntil(() => Top<UIMailBoxController>() != null));
+                MMail sent = Sent<MMail>(h);
+                Assert.Equal(MMailConstants.GAIN_MAIL_RES, sent.OpType);
+                Assert.Equal("s2", sent.MailId);
+                Assert.Equal("p1", sent.PlayerId);
+                Assert.Equal("b1", sent.BagId);
+                Assert.Equal(70L, (Vars["DPlayerProfile"] as DPlayerProfile).CurRes[1]);
+                Assert.Equal("prop-1", (Vars["PropList"] as List<DProp>)[0].RefId);
+                Assert.Equal(1, box.gridTrans2.childCount);
+                Assert.Equal("s1", Row(box.gridTrans2, 0));
+
+                // A bed mail opens the bed, a friend request is accepted, both for their sender.
+                foreach (string id in new[] { "b1", "q1" })
+                {
+                    UIMailItemController row = box.gridTrans1.GetChild(0).GetComponent<UIMailItemController>();
+                    Answer(h, m => m);
+                    In<OpenMailDelegate>(row).onClick(row.gameObject);
+                    Assert.True(h.RunUntil(() => Top<UIMailPopupController>() != null));
+                    In<MailAcceptDelegate>(Top<UIMailPopupController>()).onClick(null);
+                    Assert.True(h.RunUntil(() => Top<UIMailBoxController>() != null));
+                    sent = Sent<MMail>(h);
+                    Assert.Equal(id == "q1" ? MMailConstants.ACCEPT_FRIEND : MMailConstants.OPEN_BED, sent.OpType);
+                    Assert.Equal("o-" + id, sent.PlayerId);
+                    Assert.Equal(id, sent.MailId);
+                }
+                Assert.Equal("g1", Row(box.gridTrans1, 0));
+
+                // Claim all: the server's list replaces the mailbox's.
+                Answer(h, m => { ((MMail)m).MailList = new List<DMail>(); return m; });
+                In<GainAllMailResDelegate>(box).onClick(box.gameObject);
+                Assert.True(h.RunUntil(() => box.emptyLabel1.activeSelf));
+                sent = Sent<MMail>(h);
+                Assert.Equal(MMailConstants.GAIN_All_RES, sent.OpType);
+                Assert.Equal("b1", sent.BagId);
+                Assert.Equal(0, box.gridTrans1.childCount + box.gridTrans2.childCount);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+    }
+}
