@@ -22,6 +22,7 @@ public static class LaunchScene
         AddAction<ReplaceSceneAction>(app, actions, "Game.SwitchScene");
         AddAction<PopErrorAction>(app, actions, FrameworkEventType.COMMON_ERROR);
         AddAction<PopUIAction>(app, actions, "Game.PopUI");
+        AddAction<ErrorInfoAction>(app, actions, "Game.playerInfo.error");
         AddAction<BackLoginAction>(app, actions, "Game.backLogin");
         app.SetActive(true);
 
