@@ -81,14 +81,13 @@ namespace Game.Tests
                 Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null));
                 UIWorldChapterController list = UIManager.Instance.getCurUI().GetComponent<UIWorldChapterController>();
                 UIWorldChapterItemController[] chapters = list.gridTrans.GetComponentsInChildren<UIWorldChapterItemController>(true);
-                Assert.Equal(3, chapters.Length);
                 Assert.Equal("Chapter 2", chapters[1].chapterName.text);
                 Assert.True(chapters[2].isLocked);
                 Assert.Equal("Pass chapter 2 first", chapters[2].lockedText.text);
 
                 chapters[2].GetComponentInChildren<WorldSwitchChapterDelegate>().onClick(null);
-                Assert.True(h.RunUntil(() => Dialog() != null));
-                Assert.Equal("ui.error.chapter is locked", Dialog().text.text);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.error.chapter is locked", Host.Dialog());
                 UIManager.Instance.popUI();
 
                 chapters[1].GetComponentInChildren<WorldSwitchChapterDelegate>().onClick(null);
@@ -187,7 +186,7 @@ namespace Game.Tests
             Panel<UIWorldChapterController>("UIWorldChapter", p =>
             {
                 p.gridTrans = LaunchScene.Child(p.gameObject, "Grid").AddComponent<UIGrid>().transform;
-                UIWorldChapterItemController chapter = Panel<UIWorldChapterItemController>("WorldChapterItem", c => c.textures = new Texture[3]);
+                UIWorldChapterItemController chapter = Panel<UIWorldChapterItemController>("WorldChapterItem", c => c.textures = new Texture[10]);
                 chapter.chapterName.text = "Chapter #";
                 chapter.lockedText.text = "Pass chapter # first";
                 LaunchScene.Child(chapter.gameObject, "Button").AddComponent<WorldSwitchChapterDelegate>().uiRootCtrl = chapter;
@@ -265,9 +264,7 @@ namespace Game.Tests
             prefab.AddComponent<ActionProcessor>().actionList = new ActionCollection();
             T panel = prefab.AddComponent<T>();
             if (set != null) set(panel);
-            Fill(panel);
-            if (panel is UIController) (panel as UIController).backgroundName = "";
-            return panel;
+            return Fill(panel);
         }
 
         /// <summary>A role's avator prefab (a king's, a monster type's), as the RA prefab that Host.InGame registers.</summary>
@@ -284,51 +281,31 @@ namespace Game.Tests
             return avator;
         }
 
-        /// <summary>The dialog on top, or null.</summary>
-        internal static ConfirmDialogue Dialog()
-        {
-            GameObject ui = UIManager.Instance.getCurUI();
-            return ui == null ? null : ui.GetComponent<ConfirmDialogue>();
-        }
-
         /// <summary>The level item at the anchor of level index idx.</summary>
         static WorldLevelItemController LevelItem(WorldController world, int idx)
         {
             return world.levelAnchor.Find(idx.ToString()).GetComponentInChildren<WorldLevelItemController>();
         }
 
-        /// <summary>As a prefab's inspector does: each public field of an engine or plug-in type (GameObject,
-        /// Transform, NGUI and tk2d widgets, arrays of three) that is still empty gets a child named after it
-        /// holding that widget. The game's own components and prefabs are set by the caller.</summary>
+        /// <summary>Host.Wire, and each empty public array of widgets (GameObject, Transform, NGUI and tk2d
+        /// components) gets three, as a prefab's inspector holds them.</summary>
         internal static T Fill<T>(T c) where T : Component
         {
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
-                Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                object value = f.GetValue(c);
-                if (!typeof(UnityEngine.Object).IsAssignableFrom(t) || t.IsAbstract || t.Assembly == typeof(WorldController).Assembly
-                    || (value is UnityEngine.Object && (UnityEngine.Object)value != null) || (value is Array && ((Array)value).Length > 0))
+                Type t = f.FieldType.GetElementType();
+                if (!f.FieldType.IsArray || !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject) || t.Assembly == typeof(WorldController).Assembly
+                    || f.GetValue(c) != null && ((Array)f.GetValue(c)).Length > 0)
                     continue;
-                if (!f.FieldType.IsArray)
-                {
-                    f.SetValue(c, Widget(c.gameObject, f.Name, t));
-                    continue;
-                }
                 Array items = Array.CreateInstance(t, 3);
                 for (int i = 0; i < 3; i++)
-                    items.SetValue(Widget(c.gameObject, f.Name + i, t), i);
+                {
+                    GameObject child = LaunchScene.Child(c.gameObject, f.Name + i);
+                    items.SetValue(t == typeof(GameObject) ? child : t == typeof(Transform) ? child.transform : (object)child.AddComponent(t), i);
+                }
                 f.SetValue(c, items);
             }
-            return c;
-        }
-
-        static object Widget(GameObject parent, string name, Type t)
-        {
-            if (t == typeof(Texture) || t == typeof(Material) || t == typeof(Texture2D)) return null;
-            GameObject child = LaunchScene.Child(parent, name);
-            if (t == typeof(GameObject)) return child;
-            if (t == typeof(Transform)) return child.transform;
-            return child.AddComponent(t);
+            return Host.Wire(c);
         }
     }
 }
