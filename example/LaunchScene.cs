@@ -24,6 +24,7 @@ public static class LaunchScene
         AddAction<PopUIAction>(app, actions, "Game.PopUI");
         AddAction<ErrorInfoAction>(app, actions, "Game.playerInfo.error");
         AddAction<BackLoginAction>(app, actions, "Game.backLogin");
+        AddAction<TaskGuideAction>(app, actions, "Game.TaskGuide");
         app.SetActive(true);
 
         GameObject ui = new GameObject("UIRoot");
@@ -50,6 +51,8 @@ public static class LaunchScene
         notice.noticeText = notice.noticeObj.AddComponent<UILabel>();
         notice.tween = notice.noticeObj.AddComponent<TweenPosition>();
         ui.SetActive(true);
+
+        new GameObject("Cache").AddComponent<FennoDex.Cache.CacheManager>();
 
         // The Launch prefab: Launcher with its fields, and Frame/Camera/Panel for the Login window.
         GameObject launch = Player.Asset("Launch");
