@@ -225,5 +225,162 @@ namespace Game.Tests
                 Assert.Empty(Player.Exceptions);
             }
         }
+
+        /// <summary>The UIVipLevel-1 prefab: UIVipController with its level rows and labels (their texts the templates),
+        /// the pack prefab (UIShopDiamondItemController and its BuyDiamondDelegate) and the award item prefab.</summary>
+        static void VipPanel()
+        {
+            UIShopDiamondItemController pack = Host.Prefab<UIShopDiamondItemController>("DiamondPack");
+            pack.diamondIcon.atlas = pack.gameObject.AddComponent<UIAtlas>();
+            pack.diamondIcon.atlas.spriteList.Add(new UISpriteData { name = "d1", width = 8, height = 8 });
+            pack.diamondIcon.atlas.spriteList.Add(new UISpriteData { name = "d2", width = 9, height = 9 });
+            LaunchScene.Child(pack.gameObject, "Buy").AddComponent<BuyDiamondDelegate>().uiRootCtrl = pack;
+            UIVipController vip = Host.Prefab<UIVipController>("UIVipLevel-1");
+            vip.diamondShopItem = pack.gameObject;
+            vip.awardItemPrefab = Host.Prefab<UIShopItemController>("VipAward").gameObject;
+            vip.vipAwardItemAnchor.gameObject.AddComponent<UIGrid>();
+            for (int i = 0; i <= 15; i++)
+            {
+                LaunchScene.Child(vip.vipProgressLevelParent.gameObject, i.ToString());
+                LaunchScene.Child(vip.vipLevelParent.gameObject, i.ToString());
+                LaunchScene.Child(vip.vipLogoParent.gameObject, i.ToString());
+            }
+            vip.needDiamond.text = "{0} more";
+            vip.needAllDiamond.text = "{0} in all";
+            vip.vipLevel.text = "VIP {0}";
+        }
+
+        static UIShopDiamondItemController Pack(UIVipController vip, string price)
+        {
+            return vip.grid.Find(price).GetComponent<UIShopDiamondItemController>();
+        }
+
+        /// <summary>VIP level 1 with 150 exp, diamond_2 bought before.</summary>
+        static void Vip(MEnterGame e)
+        {
+            e.VipData = new DVip { VipLevel = 1, VipExp = 150, PurchasedProducts = new List<string> { "diamond_2" } };
+        }
+
+        [Fact]
+        public void TheVipPanelShowsProgressPacksAndPrivilegesAndADiamondPackIsBoughtFromTheGameServer()
+        {
+            using (Host h = Home(Vip))
+            {
+                VipPanel();
+                OpenVipShopDelegate open = new GameObject("chongzhi").AddComponent<OpenVipShopDelegate>();
+                open.onClick(open.gameObject);
+                Assert.True(h.RunUntil(() => Host.Top<UIVipController>() != null), string.Join("\n", Player.Exceptions));
+                UIVipController vip = Host.Top<UIVipController>();
+                // The shop view: a quarter of the way from level 1 (100) to 2 (300), 150 exp short, ten diamonds an exp.
+                Assert.True(vip.vipShop.activeSelf);
+                Assert.False(vip.vipPrivilege.activeSelf);
+                Assert.Equal(0.25f, vip.vipProgress.value);
+                Assert.Equal("1500 more", vip.needDiamond.text);
+                Assert.Equal("300", vip.curDiamondNum1.text);
+                Assert.True(vip.vipProgressLevelParent.Find("1").gameObject.activeSelf);
+                Assert.False(vip.vipProgressLevelParent.Find("0").gameObject.activeSelf);
+                // The packs by type, then price; prices in yuan from hundredths.
+                Assert.Equal(new[] { "600", "3000" }, new[] { vip.grid.GetChild(0).name, vip.grid.GetChild(1).name });
+                Assert.Equal("￥6", Pack(vip, "600").price.text);
+                Assert.Equal("￥30", Pack(vip, "3000").price.text);
+                Assert.True(Pack(vip, "3000").extraInfo.gameObject.activeSelf);
+                UIManager.Instance.popUI(1, true);
+
+                // Any other button opens it on the privileges of the player's level, browsed with the arrows.
+                GameObject privileges = new GameObject("vip");
+                privileges.AddComponent<OpenVipShopDelegate>().onClick(privileges);
+                Assert.True(h.RunUntil(() => Host.Top<UIVipController>() != null));
+                vip = Host.Top<UIVipController>();
+                Assert.True(vip.vipPrivilege.activeSelf);
+                Assert.Equal("VIP 1", vip.vipLevel.text);
+                Assert.Equal("ui.vip.privilege.soulbox1\n", vip.vipPrivilegeDiscription.text);
+                vip.onRightClick();
+                Assert.Equal("VIP 2", vip.vipLevel.text);
+                Assert.Equal("3000 in all", vip.needAllDiamond.text);
+                Assert.Equal("ui.vip.privilege.discount%\nui.vip.privilege.recruit\nui.vip.privilege.canResetSkill\nui.vip.privilege.soulbox1\nui.vip.privilege.soulbox2\n", vip.vipPrivilegeDiscription.text);
+                Assert.True(vip.vipLevelParent.Find("2").gameObject.activeSelf);
+
+                // Buy the 6-yuan pack: after the confirm the order goes to the game server; its VIP data and profile are applied.
+                h.Server.Responder = m =>
+                {
+                    MVipOperation v = (MVipOperation)m;
+                    v.ResVipData = new DVip { VipLevel = 2, VipExp = 350, Mark = 5 };
+                    v.ResPlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, CurRes = new List<long> { 5000, 360 }, Mark = 5 };
+                    return v;
+                };
+                BuyDiamondDelegate buy = Pack(vip, "600").GetComponentInChildren<BuyDiamondDelegate>();
+                buy.onClick(buy.gameObject);
+                Assert.Equal("ui.confirmDlg.confirm.context.confrim buy diamond", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => h.Sent<MVipOperation>() != null && !UIManager.waiting.isShow));
+                MVipOperation sent = h.Sent<MVipOperation>();
+                Assert.Equal(MVipOperationConstants.BUY_DIAMOND, sent.OpType);
+                Assert.Equal("diamond_1", sent.DiamondId);
+                Assert.Equal("c1", sent.CityId);
+                Assert.Equal(2, (Vars["DVip"] as DVip).VipLevel);
+                Assert.Equal("360", vip.curDiamondNum1.text);
+                Assert.Equal(0.5f / 3, vip.vipProgress.value, 3);
+                UIMainController main = HomeTests.City().mainUIObject.GetComponent<UIMainController>();
+                Assert.Equal("360", main.diamondLabel.text);
+                Assert.True(main.vipLevelParent.Find("2").gameObject.activeSelf);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void AClosedChannelRefusesThePurchaseAndThePaymentSdkAnswersUnpaidSoNothingIsGranted()
+        {
+            using (Host h = Home(Vip))
+            {
+                VipPanel();
+                OpenVipShopDelegate open = new GameObject("chongzhi").AddComponent<OpenVipShopDelegate>();
+                open.onClick(open.gameObject);
+                Assert.True(h.RunUntil(() => Host.Top<UIVipController>() != null));
+                BuyDiamondDelegate buy = Pack(Host.Top<UIVipController>(), "600").GetComponentInChildren<BuyDiamondDelegate>();
+
+                // A channel whose PayFlag is 0: its error, nothing asked.
+                Vars["ChannelId"] = "800002";
+                buy.onClick(buy.gameObject);
+                Assert.True(h.RunUntil(() => Host.Dialog() == "ui.confirm.error.charge function is not open"));
+                UIManager.Instance.popUI(1, true);
+
+                // With the payment SDK: the order goes to the SDK, whose stand-in answers unpaid; the mask hides and
+                // the game server is asked nothing.
+                Vars["ChannelId"] = "none";
+                PlayerPrefs.SetString("WithSDK", "1");
+                buy.onClick(buy.gameObject);
+                Assert.Equal("ui.confirmDlg.confirm.context.confrim buy diamond", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(UIManager.waiting.isShow);
+                Assert.True(Vars.ContainsKey("OrderId"));
+                Assert.True(h.RunUntil(() => !UIManager.waiting.isShow));
+                Assert.Empty(h.Server.Received);
+                Assert.Equal(300, (Vars["DPlayerProfile"] as DPlayerProfile).CurRes[1]);
+                Assert.Equal(1, (Vars["DVip"] as DVip).VipLevel);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void TheFirstChargePanelListsItsAwards()
+        {
+            using (Host h = Home())
+            {
+                UIFirstChargeController panel = Host.Prefab<UIFirstChargeController>("UIFirstCharge");
+                UIShopItemController award = Host.Prefab<UIShopItemController>("FirstChargeAward");
+                award.textureNames = new StringCollection { keys = { "gold", "diamond" }, values = { "ui-icon-jinbi", "ui-icon-zuanshi" } };
+                panel.awardItem = award.gameObject;
+                PopUIDelegate open = new GameObject("FirstCharge").AddComponent<PopUIDelegate>();
+                open.uiName = "UIFirstCharge";
+                open.bundleName = "Home";
+                open.onClick(open.gameObject);
+                h.RunUntil(() => false, 2);
+                panel = Host.Top<UIFirstChargeController>();
+                Assert.Equal(2, panel.gridTrans.childCount);
+                Assert.Equal(new[] { "X100", "X5000" }, new[] { panel.gridTrans.GetChild(0).GetComponent<UIShopItemController>().resItemNum.text, panel.gridTrans.GetChild(1).GetComponent<UIShopItemController>().resItemNum.text });
+                Assert.Equal("ui-icon-jinbi", panel.gridTrans.GetChild(1).GetComponent<UIShopItemController>().resIconSprite.spriteName);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
     }
 }
