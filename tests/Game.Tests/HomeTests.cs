@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using com.message.thrift.city;
 using com.message.thrift.login;
 using com.model.thrift.game;
 using com.model.thrift.global;
@@ -46,6 +47,142 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TappingABuildingOpensThePanelOfItsKind()
+        {
+            using (Host h = AtHome(e => e.CityProfile.SlotType = 4))
+            {
+                foreach (string ui in new[] { "UIBuildingInfo-1", "UIPubHeroExtraction", "UIShop-2" }) Panel<UIController>(ui);
+                HomeController city = City();
+                BuildingController b = city.buildingTable[0];
+                b.onClick();
+                Assert.True(b.buildedButtonCtrl.GetComponent<Animator>().GetBool("showButton"));
+                Assert.Same(b, BuildingController.curShowButtonBuilding);
+                b.buildedButtonCtrl.seclectButtonName = "anniu1";
+                b.buildedButtonCtrl.onClick();
+                Assert.Equal("UIBuildingInfo-1", Opened(h).name);
+                Assert.Same(b, Top().transData);
+                Assert.Same(b.data, Var("SelectedBuilding"));
+                city.hotel.GetComponent<BuildingController>().onClick();
+                Assert.Equal("UIPubHeroExtraction", Opened(h).name);
+                Assert.Equal(false, Var("isTime"));
+                city.shop.GetComponent<BuildingController>().onClick();
+                Assert.Equal("UIShop-2", Opened(h).name);
+                Assert.Equal("Home", Top().transData);
+
+                // The closed ones raise their error; the slot waits while a building is going up (SlotType 4).
+                city.airShip.GetComponent<BuildingController>().onClick();
+                Assert.Equal("ui.confirm.name.founctionNotOpen", Confirm(h));
+                city.guild.GetComponent<BuildingController>().onClick();
+                Assert.Equal("ui.function.wait.for.open", Confirm(h));
+                city.buildMark.onClick();
+                Assert.Equal("ui.have.building.is.building", Confirm(h));
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void CreatingABuildingPlacesItUnderConstruction()
+        {
+            using (Host h = AtHome(e => e.PlayerProfile.CurRes = new List<long> { 5000, 20 }))
+            {
+                CreateBuildingPanel();
+                h.Server.Responder = m => Built((MBuildingOperation)m, "b2", 1, 2);
+                LaunchScene.Child(UIMainController.Instance.gameObject, "Build").AddComponent<K0.RebuildDelegate>().onClick(null);
+                UICreateBuildingController ui = (UICreateBuildingController)Opened(h);
+                Assert.True(h.RunUntil(() => ui.tableObject.transform.childCount == 3));
+                Assert.Equal("1000", ui.priceLabelB.text);
+                GameObject item = ui.tableObject.transform.GetChild(2).gameObject;
+                Assert.Equal("building-2", item.name);
+                item.GetComponent<ChooseBuildingDelegate>().onClick(item);
+                Assert.Equal("800", ui.priceLabelB.text);
+                Assert.True(item.transform.Find("kuang").gameObject.activeSelf);
+                ui.buildButton.GetComponent<K0.RebuildButtonDelegate>().onClick(ui.buildButton.gameObject);
+
+                HomeController city = City();
+                Assert.True(h.RunUntil(() => city.buildingTable.ContainsKey(1) && Top() == null), string.Join("\n", Player.Exceptions));
+                MBuildingOperation sent = Sent<MBuildingOperation>(h);
+                Assert.Equal(MBuildingOperationConstants.CREATE, sent.OpType);
+                Assert.Equal("building-2", sent.BuildingRefId);
+                Assert.Equal("c1", sent.CityId);
+                BuildingController built = city.buildingTable[1];
+                Assert.Equal("1", built.name);
+                Assert.True(built.textObject.activeSelf);
+                Assert.True(h.RunUntil(() => built.overKillDiamond.text == "2"));
+                Assert.Equal(new Vector3(750, 0, 0), city.buildMark.transform.localPosition);
+                Assert.Equal(2, (Var("BuildingList") as List<DBuilding>).Count);
+                Assert.Equal("4200", UIMainController.Instance.goldLabel.text);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void RebuildingABuildingTakesItsMaterialsAndTheChosenBuff()
+        {
+            using (Host h = AtHome(e =>
+            {
+                e.PlayerProfile.CurRes = new List<long> { 5000, 20 };
+                e.PropList = new List<DProp> { new DProp { Id_I = "pr1", RefId = "prop-5", PropNum = 1 } };
+            }))
+            {
+                CreateBuildingPanel();
+                UIChooseBuffController buffs = Panel<UIChooseBuffController>("UIChooseBuff");
+                CreateBuildingDelegate choose = LaunchScene.Child(LaunchScene.Child(buffs.gameObject, "2"), "Button").AddComponent<CreateBuildingDelegate>();
+                choose.myRoot = buffs.gameObject;
+                h.Server.Responder = m => Built((MBuildingOperation)m, "b1", 0, 1);
+                BuildingController b = City().buildingTable[0];
+                b.buildedButtonCtrl.seclectButtonName = "anniu3";
+                b.buildedButtonCtrl.onClick();
+                UICreateBuildingController ui = (UICreateBuildingController)Opened(h);
+                Assert.True(h.RunUntil(() => ui.tableObject.transform.childCount == 3));
+                Assert.True(ui.materialBack.activeSelf);
+                Assert.Equal("[32CD32]1/1", ui.gridAnchor.Find("0").GetComponent<UIBuildingUPItemController>().label.text);
+                Assert.True(ui.reBuildButton.GetComponent<UIButton>().isEnabled);
+                GameObject item = ui.tableObject.transform.GetChild(2).gameObject;
+                item.GetComponent<ChooseBuildingDelegate>().onClick(item);
+                Assert.Equal("[FF3030]1/2", ui.gridAnchor.Find("0").GetComponent<UIBuildingUPItemController>().label.text);
+                Assert.False(ui.reBuildButton.GetComponent<UIButton>().isEnabled);
+
+                FennoDex.Event.GameEvent pop = FennoDex.Util.LuaUtil.createGameEvent("Game.PopUI");
+                pop.Param.Add("uiName", "UIChooseBuff");
+                pop.Param.Add("bundleName", "Home");
+                pop.Param.Add("param", ui);
+                FennoDex.Event.EventManager.Instance.pushEvent(pop, City().gameObject);
+                UIChooseBuffController live = (UIChooseBuffController)Opened(h);
+                Assert.True(h.RunUntil(() => live.iceL.text == "+ 4"));
+                live.transform.Find("2/Button").GetComponent<CreateBuildingDelegate>().onClick(live.transform.Find("2/Button").gameObject);
+
+                Assert.True(h.RunUntil(() => b.data.RefId == "building-2" && Top() == null), string.Join("\n", Player.Exceptions));
+                MBuildingOperation sent = Sent<MBuildingOperation>(h);
+                Assert.Equal(MBuildingOperationConstants.REBUILD, sent.OpType);
+                Assert.Equal(new object[] { "building-2", "b1", 1 }, new object[] { sent.BuildingRefId, sent.BuildingId, sent.Choice });
+                Assert.Same(b, City().buildingTable[0]);
+                Assert.True(h.RunUntil(() => b.transform.Find("avator") != null));
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void BuildingNeedsTheGoldAndAFreeSlot()
+        {
+            using (Host h = AtHome(e => e.GlobalProfile.BuildingLimit = 1))
+            {
+                CreateBuildingPanel();
+                LaunchScene.Child(UIMainController.Instance.gameObject, "Build").AddComponent<K0.RebuildDelegate>().onClick(null);
+                UICreateBuildingController ui = (UICreateBuildingController)Opened(h);
+                Assert.True(h.RunUntil(() => ui.tableObject.transform.childCount == 3));
+                GameObject item = ui.tableObject.transform.GetChild(0).gameObject;
+                item.GetComponent<ChooseBuildingDelegate>().onClick(item);
+                K0.RebuildButtonDelegate build = ui.buildButton.GetComponent<K0.RebuildButtonDelegate>();
+                build.onClick(build.gameObject);
+                Assert.Equal("ui.buy.equip.no.enough.money", Confirm(h));
+                (Var("DPlayerProfile") as DPlayerProfile).CurRes[0] = 5000;
+                build.onClick(build.gameObject);
+                Assert.Equal("ui.building.ismax", Confirm(h));
+                Assert.Empty(h.Server.Received);
+            }
+        }
+
         // ---- The Home scene's setup, shared with the home dungeon jobs ----
 
         /// <summary>The player at home: one finished building b1 at position 0 (slots 0 and 1 open, h1 stationed
@@ -78,9 +215,74 @@ namespace Game.Tests
             return b;
         }
 
+        /// <summary>The server's answer to a building operation: the building id at pos, of the sent template (or
+        /// the one it had), in state (2: going up for ten minutes), the city, and the profile 800 gold poorer.</summary>
+        public static MBuildingOperation Built(MBuildingOperation op, string id, int pos, int state)
+        {
+            DBuilding b = Building(id, pos, op.BuildingRefId ?? "building-1");
+            b.Mark = 1;
+            b.State = state;
+            b.UpgradeTime = FennoDexApplication.Instance.getGlobalTime() + 600000 + 5000;
+            op.ResBuilding = b;
+            op.ResCity = new DCity { Id_I = "c1", Mark = 1, SlotType = 3 };
+            op.ResPlayerProfile = Profile(4200, 20);
+            return op;
+        }
+
+        /// <summary>The player's profile as the server sends it back, with a newer mark.</summary>
+        public static DPlayerProfile Profile(long gold, long diamonds)
+        {
+            return new DPlayerProfile { Id_I = "p1", Mark = 1, NickName_K = "Hero", Level = 3, CurRes = new List<long> { gold, diamonds }, TaskList = new List<DTask>() };
+        }
+
+        /// <summary>The one message the job sent.</summary>
+        public static T Sent<T>(Host h) where T : Thrift.Protocol.TBase
+        {
+            lock (h.Server.Received) return (T)Assert.Single(h.Server.Received);
+        }
+
         public static HomeController City()
         {
             return (FennoDexApplication.Instance.Variables["HomeRoot"] as GameObject).GetComponent<HomeController>();
+        }
+
+        public static object Var(string key)
+        {
+            object value;
+            FennoDexApplication.Instance.Variables.TryGetValue(key, out value);
+            return value;
+        }
+
+        public static UIController Top()
+        {
+            GameObject ui = UIManager.Instance.getCurUI();
+            return ui == null ? null : ui.GetComponent<UIController>();
+        }
+
+        /// <summary>A panel's prefab with its controller and the widgets of its fields, shown without a background.</summary>
+        public static T Panel<T>(string name) where T : UIController
+        {
+            T ui = Widgets(Player.Asset(name).AddComponent<T>());
+            ui.backgroundName = "";
+            return ui;
+        }
+
+        /// <summary>Runs frames until a panel is pushed over the one on top, and returns it.</summary>
+        public static UIController Opened(Host h)
+        {
+            UIController before = Top();
+            Assert.True(h.RunUntil(() => Top() != before), string.Join("\n", Player.Exceptions));
+            return Top();
+        }
+
+        /// <summary>The text of the dialog that comes up, which is then confirmed.</summary>
+        public static string Confirm(Host h)
+        {
+            Assert.True(h.RunUntil(() => Top() is ConfirmDialogue), string.Join("\n", Player.Exceptions));
+            ConfirmDialogue dialog = (ConfirmDialogue)Top();
+            string text = dialog.text.text;
+            dialog.onConfirm();
+            return text;
         }
 
         /// <summary>The Home prefab as its inspector wires it: HomeController with its camera, anchors and fixed
@@ -110,6 +312,7 @@ namespace Game.Tests
             LaunchScene.AddAction<PopUIAction>(home, home, "Game.PopUI");
             LaunchScene.AddAction<SlotStateAction>(home, home, "Game.SlotState").cityObject = home;
             LaunchScene.AddAction<BuildingAIAction>(home, home, "Game.BuildingAI");
+            LaunchScene.AddAction<BuyFieldAction>(home, home, "Game.isHaveBuilding");
             return city;
         }
 
@@ -164,6 +367,40 @@ namespace Game.Tests
             }
             LaunchScene.Child(Player.Asset("BottomItem-0"), "Background");
             return prefab;
+        }
+
+        /// <summary>UICreateBuilding (bundle Home): the template table in its scroll view, five levels down, whose
+        /// items (UICreateBuildingItemController with ChooseBuildingDelegate) find the panel six levels up; the
+        /// material rows; the build and rebuild buttons with RebuildButtonDelegate; BuyFieldAction on
+        /// "Game.BuyField". The templates' models are 100 wide.</summary>
+        public static UICreateBuildingController CreateBuildingPanel()
+        {
+            UICreateBuildingController ui = Panel<UICreateBuildingController>("UICreateBuilding");
+            Transform clip = ui.transform;
+            foreach (string level in new[] { "Bg", "Panel", "Scroll View", "Clip" }) clip = LaunchScene.Child(clip.gameObject, level).transform;
+            ui.tableObject.transform.parent = clip;
+            ui.tableObject.AddComponent<UIGrid>();
+            ui.gridAnchor.gameObject.AddComponent<UIGrid>();
+            foreach (Transform button in new[] { ui.buildButton, ui.reBuildButton })
+            {
+                button.gameObject.AddComponent<UIButton>();
+                button.gameObject.AddComponent<K0.RebuildButtonDelegate>().rootCtrl = ui.gameObject;
+            }
+            ui.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            LaunchScene.AddAction<BuyFieldAction>(ui.gameObject, ui.gameObject, "Game.BuyField");
+
+            UICreateBuildingItemController item = Widgets(Player.Asset("UICreateBuildingItem").AddComponent<UICreateBuildingItemController>());
+            item.giftIcon.transform.parent = LaunchScene.Child(item.gameObject, "Gift").transform;
+            item.gameObject.AddComponent<BoxCollider>().size = new Vector3(133, 133, 1);
+            ChooseBuildingDelegate choose = item.gameObject.AddComponent<ChooseBuildingDelegate>();
+            choose.rootCtrl = item.gameObject;
+            choose.selectFrame = LaunchScene.Child(item.gameObject, "kuang");
+            ui.itemPrefab = item.gameObject;
+            UIBuildingUPItemController material = Widgets(Player.Asset("BuildingMaterial").AddComponent<UIBuildingUPItemController>());
+            material.label.text = "[{0}]{1}/{2}";
+            ui.material = material.gameObject;
+            foreach (string model in new[] { "building-1", "building-2" }) Player.Asset(model).AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+            return ui;
         }
 
         /// <summary>The MainUI prefab (bundle Global) with UIMainController and its widgets.</summary>
