@@ -1188,7 +1188,7 @@ namespace FennoDex.Util
             List<DHero> heroAllList = new List<DHero>();
             List<DHero> heroFightList = new List<DHero>();
             List<DChip> heroChipList = new List<DChip>();
-            List<DHero> dHero1 = FennoDexApplication.Instance.Variables["HeroList"] as List<DHero>;
+            List<DHero> dHero1 = FennoDexApplication.Instance.Variables.GetValueOrDefault("HeroList") as List<DHero>;
             // Each missing source sets the flag so the table can be rebuilt later, and stops
             // before any list is changed.
             if (null == dHero1)
@@ -1201,13 +1201,13 @@ namespace FennoDex.Util
                 needUpdateSortTable = true;
                 return;
             }
-            List<DHero> dHero2 = FennoDexApplication.Instance.Variables["HeroBagList"] as List<DHero>;
+            List<DHero> dHero2 = FennoDexApplication.Instance.Variables.GetValueOrDefault("HeroBagList") as List<DHero>;
             if (null == dHero2)
             {
                 needUpdateSortTable = true;
                 return;
             }
-            heroChipList = FennoDexApplication.Instance.Variables["HeroChipList"] as List<DChip>;
+            heroChipList = FennoDexApplication.Instance.Variables.GetValueOrDefault("HeroChipList") as List<DChip>;
             if (null == heroChipList)
             {
                 needUpdateSortTable = true;
