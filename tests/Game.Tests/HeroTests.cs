@@ -230,7 +230,7 @@ namespace Game.Tests
             LaunchScene.AddAction<SummonHeroToChipsConfirmAction>(c.gameObject, c.gameObject, "Game.HeroToChips");
             SummonHeroDelegate d = LaunchScene.Child(c.gameObject, "Summon").AddComponent<SummonHeroDelegate>();
             d.uiRoot = c.gameObject;
-            HomeTests.Widgets(d);
+            Host.Wire(d);
             d.summonOneButton.name = "1chouqu";
             d.summonTenButton.name = "10chouqu";
             d.summonSpecButton.name = "lijuan";
@@ -258,10 +258,10 @@ namespace Game.Tests
             return c;
         }
 
-        /// <summary>A prefab holding T with its widgets (HomeTests.Widgets).</summary>
+        /// <summary>A prefab holding T with its widgets (Host.Wire).</summary>
         static T Prefab<T>(string name) where T : Component
         {
-            return HomeTests.Widgets(Player.Asset(name).AddComponent<T>());
+            return Host.Wire(Player.Asset(name).AddComponent<T>());
         }
 
         static T Top<T>() where T : Component

@@ -52,7 +52,7 @@ namespace Game.Tests
         {
             using (Host h = AtHome(e => e.CityProfile.SlotType = 4))
             {
-                foreach (string ui in new[] { "UIBuildingInfo-1", "UIPubHeroExtraction", "UIShop-2" }) Panel<UIController>(ui);
+                foreach (string ui in new[] { "UIBuildingInfo-1", "UIPubHeroExtraction", "UIShop-2" }) Host.Prefab<UIController>(ui);
                 HomeController city = City();
                 BuildingController b = city.buildingTable[0];
                 b.onClick();
@@ -61,14 +61,14 @@ namespace Game.Tests
                 b.buildedButtonCtrl.seclectButtonName = "anniu1";
                 b.buildedButtonCtrl.onClick();
                 Assert.Equal("UIBuildingInfo-1", Opened(h).name);
-                Assert.Same(b, Top().transData);
+                Assert.Same(b, Host.Top<UIController>().transData);
                 Assert.Same(b.data, Var("SelectedBuilding"));
                 city.hotel.GetComponent<BuildingController>().onClick();
                 Assert.Equal("UIPubHeroExtraction", Opened(h).name);
                 Assert.Equal(false, Var("isTime"));
                 city.shop.GetComponent<BuildingController>().onClick();
                 Assert.Equal("UIShop-2", Opened(h).name);
-                Assert.Equal("Home", Top().transData);
+                Assert.Equal("Home", Host.Top<UIController>().transData);
 
                 // The closed ones raise their error; the slot waits while a building is going up (SlotType 4).
                 city.airShip.GetComponent<BuildingController>().onClick();
@@ -100,8 +100,8 @@ namespace Game.Tests
                 ui.buildButton.GetComponent<K0.RebuildButtonDelegate>().onClick(ui.buildButton.gameObject);
 
                 HomeController city = City();
-                Assert.True(h.RunUntil(() => city.buildingTable.ContainsKey(1) && Top() == null), string.Join("\n", Player.Exceptions));
-                MBuildingOperation sent = Sent<MBuildingOperation>(h);
+                Assert.True(h.RunUntil(() => city.buildingTable.ContainsKey(1) && Host.Top<UIController>() == null), string.Join("\n", Player.Exceptions));
+                MBuildingOperation sent = h.Sent<MBuildingOperation>();
                 Assert.Equal(MBuildingOperationConstants.CREATE, sent.OpType);
                 Assert.Equal("building-2", sent.BuildingRefId);
                 Assert.Equal("c1", sent.CityId);
@@ -126,7 +126,7 @@ namespace Game.Tests
             }))
             {
                 CreateBuildingPanel();
-                UIChooseBuffController buffs = Panel<UIChooseBuffController>("UIChooseBuff");
+                UIChooseBuffController buffs = Host.Prefab<UIChooseBuffController>("UIChooseBuff");
                 CreateBuildingDelegate choose = LaunchScene.Child(LaunchScene.Child(buffs.gameObject, "2"), "Button").AddComponent<CreateBuildingDelegate>();
                 choose.myRoot = buffs.gameObject;
                 h.Server.Responder = m => Built((MBuildingOperation)m, "b1", 0, 1);
@@ -152,8 +152,8 @@ namespace Game.Tests
                 Assert.True(h.RunUntil(() => live.iceL.text == "+ 4"));
                 live.transform.Find("2/Button").GetComponent<CreateBuildingDelegate>().onClick(live.transform.Find("2/Button").gameObject);
 
-                Assert.True(h.RunUntil(() => b.data.RefId == "building-2" && Top() == null), string.Join("\n", Player.Exceptions));
-                MBuildingOperation sent = Sent<MBuildingOperation>(h);
+                Assert.True(h.RunUntil(() => b.data.RefId == "building-2" && Host.Top<UIController>() == null), string.Join("\n", Player.Exceptions));
+                MBuildingOperation sent = h.Sent<MBuildingOperation>();
                 Assert.Equal(MBuildingOperationConstants.REBUILD, sent.OpType);
                 Assert.Equal(new object[] { "building-2", "b1", 1 }, new object[] { sent.BuildingRefId, sent.BuildingId, sent.Choice });
                 Assert.Same(b, City().buildingTable[0]);
@@ -235,12 +235,6 @@ namespace Game.Tests
             return new DPlayerProfile { Id_I = "p1", Mark = 1, NickName_K = "Hero", Level = 3, CurRes = new List<long> { gold, diamonds }, TaskList = new List<DTask>() };
         }
 
-        /// <summary>The one message the job sent.</summary>
-        public static T Sent<T>(Host h) where T : Thrift.Protocol.TBase
-        {
-            lock (h.Server.Received) return (T)Assert.Single(h.Server.Received);
-        }
-
         public static HomeController City()
         {
             return (FennoDexApplication.Instance.Variables["HomeRoot"] as GameObject).GetComponent<HomeController>();
@@ -253,35 +247,20 @@ namespace Game.Tests
             return value;
         }
 
-        public static UIController Top()
-        {
-            GameObject ui = UIManager.Instance.getCurUI();
-            return ui == null ? null : ui.GetComponent<UIController>();
-        }
-
-        /// <summary>A panel's prefab with its controller and the widgets of its fields, shown without a background.</summary>
-        public static T Panel<T>(string name) where T : UIController
-        {
-            T ui = Widgets(Player.Asset(name).AddComponent<T>());
-            ui.backgroundName = "";
-            return ui;
-        }
-
         /// <summary>Runs frames until a panel is pushed over the one on top, and returns it.</summary>
         public static UIController Opened(Host h)
         {
-            UIController before = Top();
-            Assert.True(h.RunUntil(() => Top() != before), string.Join("\n", Player.Exceptions));
-            return Top();
+            UIController before = Host.Top<UIController>();
+            Assert.True(h.RunUntil(() => Host.Top<UIController>() != before), string.Join("\n", Player.Exceptions));
+            return Host.Top<UIController>();
         }
 
         /// <summary>The text of the dialog that comes up, which is then confirmed.</summary>
         public static string Confirm(Host h)
         {
-            Assert.True(h.RunUntil(() => Top() is ConfirmDialogue), string.Join("\n", Player.Exceptions));
-            ConfirmDialogue dialog = (ConfirmDialogue)Top();
-            string text = dialog.text.text;
-            dialog.onConfirm();
+            Assert.True(h.RunUntil(() => Host.Top<ConfirmDialogue>() != null), string.Join("\n", Player.Exceptions));
+            string text = Host.Dialog();
+            Host.Top<ConfirmDialogue>().onConfirm();
             return text;
         }
 
@@ -300,14 +279,14 @@ namespace Game.Tests
             city.bottomRoot = DungeonPrefab();
             city.roleRoot = Player.Asset("HomeHero");
             city.roleRoot.AddComponent<ActionProcessor>().actionList = new ActionCollection();
-            Widgets(city.roleRoot.AddComponent<HomeHeroController>());
-            Widgets(city);
+            Host.Wire(city.roleRoot.AddComponent<HomeHeroController>());
+            Host.Wire(city);
             city.undergroundRoot.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
             foreach (string name in new[] { "door", "hotel", "shop", "airShip", "airShipPlatform", "pvp", "carriage", "guild" })
             {
                 GameObject fixedBuilding = (GameObject)typeof(HomeController).GetField(name).GetValue(city);
                 fixedBuilding.tag = name;
-                Widgets(fixedBuilding.AddComponent<BuildingController>());
+                Host.Wire(fixedBuilding.AddComponent<BuildingController>());
             }
             LaunchScene.AddAction<PopUIAction>(home, home, "Game.PopUI");
             LaunchScene.AddAction<SlotStateAction>(home, home, "Game.SlotState").cityObject = home;
@@ -323,7 +302,7 @@ namespace Game.Tests
             GameObject prefab = Player.Asset("BuildingRoot");
             prefab.tag = "building";
             prefab.AddComponent<ActionProcessor>().actionList = new ActionCollection();
-            BuildingController b = Widgets(prefab.AddComponent<BuildingController>());
+            BuildingController b = Host.Wire(prefab.AddComponent<BuildingController>());
             b.distanceX = b.distanceY = b.cacheX = b.cacheY = 100000;
             b.textObject.AddComponent<TextMesh>();
             for (int i = 1; i <= 5; i++) LaunchScene.Child(b.overlayObject, i.ToString());
@@ -345,7 +324,7 @@ namespace Game.Tests
 
         static T Ring<T>(BuildingController b) where T : BuildButtonController
         {
-            T ring = Widgets(LaunchScene.Child(b.gameObject, typeof(T).Name).AddComponent<T>());
+            T ring = Host.Wire(LaunchScene.Child(b.gameObject, typeof(T).Name).AddComponent<T>());
             ring.gameObject.AddComponent<Animator>();
             ring.buildCtrl = b;
             return ring;
@@ -357,7 +336,7 @@ namespace Game.Tests
         {
             GameObject prefab = Player.Asset("BottomRoot");
             prefab.AddComponent<ActionProcessor>().actionList = new ActionCollection();
-            DungeonController d = Widgets(prefab.AddComponent<DungeonController>());
+            DungeonController d = Host.Wire(prefab.AddComponent<DungeonController>());
             d.doorMark.AddComponent<TextMesh>();
             for (int j = 1; j < 6; j++)
             {
@@ -375,7 +354,7 @@ namespace Game.Tests
         /// "Game.BuyField". The templates' models are 100 wide.</summary>
         public static UICreateBuildingController CreateBuildingPanel()
         {
-            UICreateBuildingController ui = Panel<UICreateBuildingController>("UICreateBuilding");
+            UICreateBuildingController ui = Host.Prefab<UICreateBuildingController>("UICreateBuilding");
             Transform clip = ui.transform;
             foreach (string level in new[] { "Bg", "Panel", "Scroll View", "Clip" }) clip = LaunchScene.Child(clip.gameObject, level).transform;
             ui.tableObject.transform.parent = clip;
@@ -389,14 +368,14 @@ namespace Game.Tests
             ui.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
             LaunchScene.AddAction<BuyFieldAction>(ui.gameObject, ui.gameObject, "Game.BuyField");
 
-            UICreateBuildingItemController item = Widgets(Player.Asset("UICreateBuildingItem").AddComponent<UICreateBuildingItemController>());
+            UICreateBuildingItemController item = Host.Wire(Player.Asset("UICreateBuildingItem").AddComponent<UICreateBuildingItemController>());
             item.giftIcon.transform.parent = LaunchScene.Child(item.gameObject, "Gift").transform;
             item.gameObject.AddComponent<BoxCollider>().size = new Vector3(133, 133, 1);
             ChooseBuildingDelegate choose = item.gameObject.AddComponent<ChooseBuildingDelegate>();
             choose.rootCtrl = item.gameObject;
             choose.selectFrame = LaunchScene.Child(item.gameObject, "kuang");
             ui.itemPrefab = item.gameObject;
-            UIBuildingUPItemController material = Widgets(Player.Asset("BuildingMaterial").AddComponent<UIBuildingUPItemController>());
+            UIBuildingUPItemController material = Host.Wire(Player.Asset("BuildingMaterial").AddComponent<UIBuildingUPItemController>());
             material.label.text = "[{0}]{1}/{2}";
             ui.material = material.gameObject;
             foreach (string model in new[] { "building-1", "building-2" }) Player.Asset(model).AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
@@ -408,7 +387,7 @@ namespace Game.Tests
         {
             GameObject prefab = Player.Asset("MainUI");
             prefab.AddComponent<ActionProcessor>().actionList = new ActionCollection();
-            UIMainController ui = Widgets(prefab.AddComponent<UIMainController>());
+            UIMainController ui = Host.Wire(prefab.AddComponent<UIMainController>());
             LaunchScene.Child(ui.powerRoot.gameObject, "zuida").AddComponent<UILabel>();
             LaunchScene.Child(ui.powerRoot.gameObject, "xianyou").AddComponent<UILabel>();
             LaunchScene.Child(ui.powerRoot.gameObject, "Progress Bar").AddComponent<UISlider>();
@@ -417,21 +396,6 @@ namespace Game.Tests
             LaunchScene.Child(ui.friendRightBottom, "Background").AddComponent<UISprite>();
             for (int i = 0; i <= 15; i++) LaunchScene.Child(ui.vipLevelParent.gameObject, i.ToString());
             return ui;
-        }
-
-        /// <summary>What a prefab's inspector holds for c: each empty public field of an object, a transform or
-        /// an engine or plug-in component gets a child of the field's name (holding that component).</summary>
-        public static T Widgets<T>(T c) where T : Component
-        {
-            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-            {
-                Type t = f.FieldType;
-                bool widget = typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t.Assembly != typeof(HomeController).Assembly;
-                if (f.GetValue(c) as UnityEngine.Object != null || !(widget || t == typeof(GameObject))) continue;
-                GameObject child = LaunchScene.Child(c.gameObject, f.Name);
-                f.SetValue(c, t == typeof(GameObject) ? child : t == typeof(Transform) ? child.transform : (object)child.AddComponent(t));
-            }
-            return c;
         }
     }
 }

@@ -215,10 +215,10 @@ namespace Game.Tests
             return HomeTests.AtHome(e => { Bag(e); if (state != null) state(e); });
         }
 
-        /// <summary>What the inspector sets on c (HomeTests.Widgets); a panel has no background.</summary>
+        /// <summary>What the inspector sets on c (Host.Wire); a panel has no background.</summary>
         static T Wire<T>(T c) where T : MonoBehaviour
         {
-            HomeTests.Widgets(c);
+            Host.Wire(c);
             if (c is UIController) (c as UIController).backgroundName = "";
             return c;
         }

@@ -301,7 +301,7 @@ namespace Game.Tests
             };
             Player.Asset("UIKingSelect").AddComponent<UIController>().backgroundName = "";
             UIManager.Instance.pushUI("Home", "UIKingSelect");
-            HomeTests.Widgets(Player.Asset("UIKingName").AddComponent<UIKingNameController>()).backgroundName = "";
+            Host.Wire(Player.Asset("UIKingName").AddComponent<UIKingNameController>()).backgroundName = "";
             GameObject select = new GameObject("UIKingSelectController");
             select.SetActive(false);
             select.AddComponent<UIKingSelectController>().chooseNum = 2;
@@ -390,7 +390,7 @@ namespace Game.Tests
             {
                 PlayerPrefs.SetFloat("SoundVolume", 0.3f);
                 PlayerPrefs.SetFloat("MusicVolume", 0.6f);
-                HomeTests.Widgets(Player.Asset("UIOption").AddComponent<UISettingController>()).backgroundName = "";
+                Host.Wire(Player.Asset("UIOption").AddComponent<UISettingController>()).backgroundName = "";
                 OpenSettingDelegate open = new GameObject("Setting").AddComponent<OpenSettingDelegate>();
                 open.onClick(open.gameObject);
                 Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null));
