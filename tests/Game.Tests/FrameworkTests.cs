@@ -227,8 +227,8 @@ namespace Game.Tests
         {
             using (Host h = HomeTests.AtHome(null, home => LaunchScene.AddAction<ShowBillBoardAction>(home, home, "Game.ShowBill")))
             {
-                HomeTests.Widgets(Player.Asset("UIBillBoard").AddComponent<UIBillBoardController>()).backgroundName = "";
-                HomeTests.Widgets(Player.Asset("BillItem-1").AddComponent<UIBillItemController>());
+                Host.Wire(Player.Asset("UIBillBoard").AddComponent<UIBillBoardController>()).backgroundName = "";
+                Host.Wire(Player.Asset("BillItem-1").AddComponent<UIBillItemController>());
                 h.Server.Responder = m =>
                 {
                     ((MAnnouncementList)m).AnnouncementList = new List<DAnnouncement> { Bill("a1", 1), Bill("a2", 5) };
@@ -279,7 +279,7 @@ namespace Game.Tests
             {
                 UIAwardItemController award = AwardItem();
                 RewardPopup<UICommonHuoDe1Controller>("UICommonHuoDe", award);
-                HomeTests.Widgets(Player.Asset("UICombatLevelUp").AddComponent<UICombatLevelUpController>()).backgroundName = "";
+                Host.Wire(Player.Asset("UICombatLevelUp").AddComponent<UICombatLevelUpController>()).backgroundName = "";
                 UITaskIconController icon = TaskIcon(task, award);
                 Assert.Equal(2, icon.awardTrans.childCount);
                 CompleteTask button = LaunchScene.Child(icon.gameObject, "Complete").AddComponent<CompleteTask>();
@@ -337,7 +337,7 @@ namespace Game.Tests
         {
             using (Host h = HomeTests.AtHome())
             {
-                UITipsController tips = HomeTests.Widgets(Player.Asset("UITips").AddComponent<UITipsController>());
+                UITipsController tips = Host.Wire(Player.Asset("UITips").AddComponent<UITipsController>());
                 UIAwardItemController item = (UIAwardItemController)UnityEngine.Object.Instantiate(AwardItem());
                 item.InitItem(new Dictionary<string, object> { { "itemName", "equip-fwX1" } });
                 h.RunUntil(() => false, 1);
@@ -357,7 +357,7 @@ namespace Game.Tests
         /// <summary>A task row as the task list fills it.</summary>
         static UITaskIconController TaskIcon(DTask task, UIAwardItemController award)
         {
-            UITaskIconController icon = HomeTests.Widgets(new GameObject("TaskIcon").AddComponent<UITaskIconController>());
+            UITaskIconController icon = Host.Wire(new GameObject("TaskIcon").AddComponent<UITaskIconController>());
             icon.awardItem = award.gameObject;
             icon.init(new Dictionary<string, object> { { "taskData", task } });
             return icon;
@@ -366,7 +366,7 @@ namespace Game.Tests
         /// <summary>A reward row's prefab: UIAwardItemController with its widgets and the icons of the resources.</summary>
         static UIAwardItemController AwardItem()
         {
-            UIAwardItemController award = HomeTests.Widgets(Player.Asset("AwardItem").AddComponent<UIAwardItemController>());
+            UIAwardItemController award = Host.Wire(Player.Asset("AwardItem").AddComponent<UIAwardItemController>());
             award.textureNames = new StringCollection { keys = { "gold", "diamond", "exp" }, values = { "icon-gold", "icon-diamond", "icon-exp" } };
             for (int i = 1; i <= 5; i++) LaunchScene.Child(award.starsTrans.gameObject, i.ToString());
             return award;
@@ -375,7 +375,7 @@ namespace Game.Tests
         /// <summary>A reward popup's prefab of the Global bundle, its rows made from award.</summary>
         static T RewardPopup<T>(string name, UIAwardItemController award) where T : UICommonHuoDeController
         {
-            T popup = HomeTests.Widgets(Player.Asset(name).AddComponent<T>());
+            T popup = Host.Wire(Player.Asset(name).AddComponent<T>());
             popup.backgroundName = "";
             popup.itemObj = award.gameObject;
             Player.Asset("firework").AddComponent<fireworkEffectController>();

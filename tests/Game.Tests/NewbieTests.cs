@@ -437,7 +437,7 @@ namespace Game.Tests
                 Assert.Equal(new[] { true, true, false }, new[] { main.taskNumIcon.activeSelf, main.bagNewIcon.activeSelf, main.heroNewIcon.activeSelf });
                 Assert.Equal(new[] { false, false, false }, new[] { main.firstCharge.activeSelf, main.signIn.activeSelf, main.kingName.activeSelf });
 
-                HomeTests.Widgets(Player.Asset("UICombatLevelUp").AddComponent<UICombatLevelUpController>()).backgroundName = "";
+                Host.Wire(Player.Asset("UICombatLevelUp").AddComponent<UICombatLevelUpController>()).backgroundName = "";
                 main.setUIKingdomLevelUp(2);
                 Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null));
                 UICombatLevelUpController levelUp = UIManager.Instance.getCurUI().GetComponent<UICombatLevelUpController>();
