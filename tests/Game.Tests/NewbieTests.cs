@@ -455,16 +455,16 @@ namespace Game.Tests
                 new DTask { Id_I = "t1", RefId = "task-1", State = 2, Progress = "3" },
                 new DTask { Id_I = "t2", RefId = "task-2", State = 3 },
                 new DTask { Id_I = "t3", RefId = "task-3", State = 2, Progress = "0" } });
-            UIUnderHaveCollectItemController award = HomeTests.Widgets(Player.Asset("TaskAward").AddComponent<UIUnderHaveCollectItemController>());
+            UIUnderHaveCollectItemController award = Host.Wire(Player.Asset("TaskAward").AddComponent<UIUnderHaveCollectItemController>());
             award.textureNames = new StringCollection { keys = { "gold", "diamond", "exp" }, values = { "icon-gold", "icon-diamond", "icon-exp" } };
-            UITaskController list = HomeTests.Widgets(Player.Asset("UITask").AddComponent<UITaskController>());
+            UITaskController list = Host.Wire(Player.Asset("UITask").AddComponent<UITaskController>());
             list.backgroundName = "";
             list.gridTrans1.gameObject.AddComponent<UIGrid>();
             list.gridTrans2.gameObject.AddComponent<UIGrid>();
-            list.itemPrefab1 = HomeTests.Widgets(Player.Asset("TaskRow").AddComponent<UITaskIconController>()).gameObject;
+            list.itemPrefab1 = Host.Wire(Player.Asset("TaskRow").AddComponent<UITaskIconController>()).gameObject;
             list.itemPrefab1.GetComponent<UITaskIconController>().awardItem = award.gameObject;
             list.itemPrefab2 = list.itemPrefab1;
-            UITaskDetailController detail = HomeTests.Widgets(Player.Asset("UITaskDetail").AddComponent<UITaskDetailController>());
+            UITaskDetailController detail = Host.Wire(Player.Asset("UITaskDetail").AddComponent<UITaskDetailController>());
             detail.backgroundName = "";
             detail.awardItem = award.gameObject;
             return h;

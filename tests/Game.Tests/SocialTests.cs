@@ -36,7 +36,7 @@ namespace Game.Tests
         static T Widgets<T>(T c) where T : Component
         {
             if (c is UIController) (c as UIController).backgroundName = "";
-            return HomeTests.Widgets(c);
+            return Host.Wire(c);
         }
 
         static T Top<T>() where T : Component
