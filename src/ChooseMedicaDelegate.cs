@@ -53,7 +53,7 @@ public class ChooseMedicaDelegate : FennoDex.Delegate.UIDelegate {
 		if(msg.ResMedica!=null) {
 			K0Util.instance.updatePlayerData("MedicaList",msg.ResMedica);
 		} else {
-			K0Util.instance.removePlayerData("MedicaList",msg.ResMedica);
+			K0Util.instance.removePlayerData("MedicaList",uiRootCtrl.ItemData);
 		}
 		UIManager.waiting.hide();
 		K0Util.instance.checkMessageExtension(msg);

@@ -100,7 +100,7 @@ public class OpenMedicaDetailDelegate : UIDelegate
 				if (mRespond.ResMedica != null) {
 						K0Util.instance.updatePlayerData ("MedicaList", mRespond.ResMedica);
 				} else {
-						K0Util.instance.removePlayerData ("MedicaList",mRespond.ResMedica);
+						K0Util.instance.removePlayerData ("MedicaList",uiRoot.GetComponent<UIBackItemController> ().ItemData);
 				}
 
 				UIManager.waiting.hide ();

@@ -58,7 +58,7 @@ namespace Game.Tests
                 change.ctrl = king;
                 change.onClick(change.gameObject);
                 UIBackpackController bag = null;
-                Assert.True(h.RunUntil(() => (bag = Top<UIBackpackController>()) != null), string.Join("\n", Player.Exceptions));
+                Assert.True(h.RunUntil(() => (bag = Host.Top<UIBackpackController>()) != null), string.Join("\n", Player.Exceptions));
 
                 Assert.Equal("e2", Cell(bag.equipGridTransform, 1).IconSprite.spriteName);
                 Assert.False(bag.equipGridTransform.Find("2/diban/property").gameObject.activeSelf);
@@ -115,21 +115,21 @@ namespace Game.Tests
                 };
                 Cell(bag.propGridTransform, 1).GetComponent<OpenGemDetailDelegate>().onClick(null);
                 Open<UIGemDetailController>(h).slotGem();
-                Assert.True(h.RunUntil(() => Top<UIBackpackController>() != null));
-                MBagOperation sent = (MBagOperation)h.Server.Received[0];
+                Assert.True(h.RunUntil(() => Host.Top<UIBackpackController>() != null));
+                MBagOperation sent = h.Sent<MBagOperation>();
                 Assert.Equal(MBagOperationConstants.SLOT, sent.OpType);
                 Assert.Equal(new[] { "b1", "gem-1", "g1" }, new[] { sent.BagId, sent.BagRefId, sent.SlotAwardId });
                 Assert.Equal(4, ((List<DGem>)V["GemList"])[0].GemNum);
 
                 Cell(bag.propGridTransform, 3).GetComponent<OpenMedicaDetailDelegate>().onClick(null);
                 Open<UIMedicaDetailController>(h).slotMedica();
-                Assert.True(h.RunUntil(() => Top<UIBackpackController>() != null));
+                Assert.True(h.RunUntil(() => Host.Top<UIBackpackController>() != null));
                 Assert.Empty((List<DMedica>)V["MedicaList"]);
                 Assert.Null(Cell(bag.propGridTransform, 3).ItemData);
 
                 Cell(bag.propGridTransform, 2).GetComponent<OpenPropDetailDelegate>().onClick(null);
                 Open<UIPropDetailController>(h).slotProp();
-                Assert.True(h.RunUntil(() => Top<UIBackpackController>() != null));
+                Assert.True(h.RunUntil(() => Host.Top<UIBackpackController>() != null));
                 Assert.Empty((List<DProp>)V["PropList"]);
                 Assert.Equal(3, h.Server.Received.Count);
                 Assert.False(UIManager.waiting.isShow);
@@ -141,7 +141,7 @@ namespace Game.Tests
         {
             using (Host h = InGame())
             {
-                UIBagHeroListController list = Wire(Player.Asset("UIBagHeroList").AddComponent<UIBagHeroListController>());
+                UIBagHeroListController list = Host.Prefab<UIBagHeroListController>("UIBagHeroList");
                 list.gridTrans.gameObject.AddComponent<UIGrid>();
                 list.heroBagToggles.Add(Add<UIToggle>(list.gameObject, "bagTab"));
                 UIMainController.Instance.heroNewIcon.SetActive(true);
@@ -178,7 +178,7 @@ namespace Game.Tests
         {
             using (Host h = InGame())
             {
-                UIChestController chest = Wire(new GameObject("chest").AddComponent<UIChestController>());
+                UIChestController chest = Host.Wire(new GameObject("chest").AddComponent<UIChestController>());
                 chest.awardItemPrefab = CellPrefab("AwardCell");
                 chest.animEvent = chest.chest.AddComponent<AnimationEventListener>();
                 chest.InitItem(new Dictionary<string, object> { { "itemData", new DGem { Id_I = "g2", RefId = "gem-1", GemNum = 2 } } });
@@ -189,6 +189,82 @@ namespace Game.Tests
                 chest.animEvent.handleAnimationEvent("open");
                 Assert.True(award.gameObject.activeSelf);
                 Assert.False(chest.chest.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void PotionOfTypeSevenIsUsedFromTheBagAndBattlePotionsArePickedInTheWorld()
+        {
+            using (Host h = InGame(e => e.MedicaList.Add(new DMedica { Id_I = "m7", RefId = "medica-7", MedicaNum = 2 })))
+            {
+                int uses = 0;
+                h.Server.Responder = m =>
+                {
+                    MMedicaOperation op = m as MMedicaOperation;
+                    if (op == null) return m;
+                    op.ResPlayer = Profile(++uses + 1, 0);
+                    if (uses == 1) op.ResMedica = new DMedica { Id_I = "m7", RefId = "medica-7", MedicaNum = 1, Mark = 1 };
+                    return op;
+                };
+                UIBackpackController bag = OpenBackpack();
+                ChooseMedicaDelegate use = new GameObject("use").AddComponent<ChooseMedicaDelegate>();
+                use.uiRootCtrl = Cell(bag.propGridTransform, 3);
+                use.onClick(use.gameObject);
+                use.uiRootCtrl = Cell(bag.propGridTransform, 4);
+                use.onClick(use.gameObject);
+                Assert.True(h.RunUntil(() => !UIManager.waiting.isShow));
+                MMedicaOperation sent = h.Sent<MMedicaOperation>();
+                Assert.Equal(MMedicaOperationConstants.USE_MEDICA, sent.OpType);
+                Assert.Equal(new[] { "m7", "b1" }, new[] { sent.MedicaId, sent.BagId });
+                Assert.Equal(2, ((DPlayerProfile)V["DPlayerProfile"]).Mark);
+                Assert.Equal(1, ((List<DMedica>)V["MedicaList"])[1].MedicaNum);
+
+                // Away from home a bag cell uses the potion too; the last one leaves the bag.
+                ToWorld(h);
+                bag = OpenBackpack();
+                Cell(bag.propGridTransform, 4).GetComponent<OpenMedicaDetailDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => uses == 2 && !UIManager.waiting.isShow));
+                Assert.Equal(new[] { "m1" }, ((List<DMedica>)V["MedicaList"]).ConvertAll(x => x.Id_I).ToArray());
+
+                // Potions of a lower type are picked for the battle from the World bundle's picker.
+                UIBattleMedicaController picker = Host.Prefab<UIBattleMedicaController>("UIBattleMedica");
+                GameObject cell = CellPrefab("PickCell");
+                cell.AddComponent<ChooseMedicaDelegate>().uiRootCtrl = cell.GetComponent<UIBackItemController>();
+                picker.medicaItemPrefab = cell;
+                new GameObject("yaoshui1").AddComponent<OpenMedicaDelegate>().onClick(GameObject.Find("yaoshui1"));
+                picker = Open<UIBattleMedicaController>(h);
+                Assert.Equal(4, picker.medicaGridTransform.childCount);
+                Assert.False(picker.medicaGridTransform.Find("2/diban/property").gameObject.activeSelf);
+                picker.medicaGridTransform.Find("1").GetComponent<ChooseMedicaDelegate>().onClick(null);
+                Assert.Equal("m1", ((DMedica)V["medica1"]).Id_I);
+                Assert.Same(bag, Host.Top<UIBackpackController>());
+                Assert.Equal(2, uses);
+            }
+        }
+
+        [Fact]
+        public void StaminaFruitGivesPowerFromTheBagAndFromItsDetail()
+        {
+            using (Host h = InGame())
+            {
+                int power = 30;
+                h.Server.Responder = m => { ((MPlayerProfileOperation)m).PlayerProfile = Profile(power / 10, power += 10); return m; };
+                UIBackpackController bag = OpenBackpack();
+                UseDropDelegate use = new GameObject("use").AddComponent<UseDropDelegate>();
+                use.uiRoot = Cell(bag.propGridTransform, 2).gameObject;
+                use.onClick(use.gameObject);
+                Assert.True(h.RunUntil(() => !UIManager.waiting.isShow));
+                MPlayerProfileOperation sent = h.Sent<MPlayerProfileOperation>();
+                Assert.Equal(MPlayerProfileOperationConstants.GIVE_POWER, sent.OpType);
+                Assert.Equal("p1", sent.PlayerId);
+                Assert.Equal("40", UIMainController.Instance.powerRoot.Find("xianyou").GetComponent<UILabel>().text);
+
+                // From the fruit's detail every panel closes.
+                Cell(bag.propGridTransform, 2).GetComponent<OpenPropDetailDelegate>().onClick(null);
+                Open<UIPropDetailController>(h).useProp();
+                Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() == null));
+                Assert.Equal("50", UIMainController.Instance.powerRoot.Find("xianyou").GetComponent<UILabel>().text);
+                Assert.Equal(2, h.Server.Received.Count);
             }
         }
 
@@ -209,18 +285,30 @@ namespace Game.Tests
             e.EquipChipList = new List<DChip>();
         }
 
+        /// <summary>Off to the World scene of a dungeon d1, as Game.SwitchScene takes the player there.</summary>
+        static void ToWorld(Host h)
+        {
+            GameObject world = Player.Asset("World");
+            world.AddComponent<SceneController>();
+            world.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            K0Util.instance.updatePlayerData("DungeonList", new DDungeon { Id_I = "d1", RefId = "dungeon-fw" });
+            V["CurDungeonId"] = "d1";
+            FennoDex.Event.GameEvent e = FennoDex.Util.LuaUtil.createGameEvent("Game.SwitchScene");
+            e.Param.Add("sceneName", "World");
+            FennoDex.Event.EventManager.Instance.pushEvent(e, h.App);
+            Assert.True(h.RunUntil(() => "World".Equals(V["current_scene"]) && !ReplaceSceneAction.isSwitching));
+        }
+
+        /// <summary>The player's profile as a reply brings it back, newer by mark.</summary>
+        static DPlayerProfile Profile(long mark, int power)
+        {
+            return new DPlayerProfile { Id_I = "p1", Mark = mark, NickName_K = "Hero", Level = 3, CurPower = power, CurRes = new List<long> { 100, 20 }, TaskList = new List<DTask>() };
+        }
+
         /// <summary>At home (HomeTests.AtHome: the Home scene, its HUD and PopUIAction) with the bag.</summary>
         static Host InGame(Action<MEnterGame> state = null)
         {
             return HomeTests.AtHome(e => { Bag(e); if (state != null) state(e); });
-        }
-
-        /// <summary>What the inspector sets on c (HomeTests.Widgets); a panel has no background.</summary>
-        static T Wire<T>(T c) where T : MonoBehaviour
-        {
-            HomeTests.Widgets(c);
-            if (c is UIController) (c as UIController).backgroundName = "";
-            return c;
         }
 
         static T Add<T>(GameObject parent, string name) where T : Component
@@ -239,23 +327,17 @@ namespace Game.Tests
         /// <summary>Runs frames until the panel holding T is on top and started.</summary>
         static T Open<T>(Host h) where T : Component
         {
-            Assert.True(h.RunUntil(() => Top<T>() != null), string.Join("\n", Player.Exceptions));
+            Assert.True(h.RunUntil(() => Host.Top<T>() != null), string.Join("\n", Player.Exceptions));
             h.RunUntil(() => false, 1);
-            return Top<T>();
+            return Host.Top<T>();
         }
 
-        /// <summary>The open panel on top, if it holds T.</summary>
-        static T Top<T>() where T : Component
-        {
-            GameObject ui = UIManager.Instance.getCurUI();
-            return ui == null ? null : ui.GetComponent<T>();
-        }
 
         /// <summary>A bag cell prefab: icon, count, name, the equipment mark and diban/property.</summary>
         static GameObject CellPrefab(string name)
         {
             GameObject cell = Player.Asset(name);
-            Wire(cell.AddComponent<UIBackItemController>());
+            Host.Wire(cell.AddComponent<UIBackItemController>());
             LaunchScene.Child(LaunchScene.Child(cell, "diban"), "property");
             return cell;
         }
@@ -268,7 +350,7 @@ namespace Game.Tests
         static UIBackpackController BackpackPrefab()
         {
             GameObject prefab = Player.Asset("UIBackpack");
-            UIBackpackController bag = Wire(prefab.AddComponent<UIBackpackController>());
+            UIBackpackController bag = Host.Wire(prefab.AddComponent<UIBackpackController>());
             foreach (Transform grid in new[] { bag.chipGridTransform, bag.propGridTransform, bag.equipGridTransform }) grid.gameObject.AddComponent<UIGrid>();
             bag.chipItemPrefab = CellPrefab("ChipCell");
             GameObject gem = CellPrefab("GemCell"), medica = CellPrefab("MedicaCell"), prop = CellPrefab("PropCell"), equip = CellPrefab("EquipCell");
@@ -280,10 +362,10 @@ namespace Game.Tests
             bag.propItemPrefab = prop;
             equip.AddComponent<OpenEquipDetailDelegate>().uiRoot = equip;
             bag.equipItemPrefab = equip;
-            Wire(Player.Asset("UIBackpackDetail-1").AddComponent<UIGemDetailController>());
-            Wire(Player.Asset("UIBackpackDetail-2").AddComponent<UIPropDetailController>());
-            Wire(Player.Asset("UIBackpackDetail-medica").AddComponent<UIMedicaDetailController>());
-            UIKingEquipDetailInfoController king = Wire(Player.Asset("UIKingDetailInfo-1").AddComponent<UIKingEquipDetailInfoController>());
+            Host.Prefab<UIGemDetailController>("UIBackpackDetail-1");
+            Host.Prefab<UIPropDetailController>("UIBackpackDetail-2");
+            Host.Prefab<UIMedicaDetailController>("UIBackpackDetail-medica");
+            UIKingEquipDetailInfoController king = Host.Prefab<UIKingEquipDetailInfoController>("UIKingDetailInfo-1");
             king.type = Array.ConvertAll(new[] { "king", "equip", "bag", "buy" }, n => LaunchScene.Child(king.gameObject, n));
             Array.ForEach(king.type, panel => panel.SetActive(false));
             bag.gameObjectParam = Labels(prefab, "shijigeshu", "label1", "label2", "label3");
@@ -305,7 +387,7 @@ namespace Game.Tests
             button.bundleName = "Global";
             button.transData = "";
             button.onClick(button.gameObject);
-            return Top<UIBackpackController>();
+            return Host.Top<UIBackpackController>();
         }
 
         static string Count(UIBackpackController bag)
