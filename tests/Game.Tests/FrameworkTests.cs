@@ -143,8 +143,8 @@ namespace Game.Tests
                 rebirth.uiName = "UIRebrithHero";
                 rebirth.onClick(rebirth.gameObject);
                 h.RunUntil(() => false, 2);
-                Assert.Equal("ui.rebirth.overlv5", Dialog().text.text);
-                Dialog().onConfirm();
+                Assert.Equal("ui.rebirth.overlv5", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
 
                 (Variables["DPlayerProfile"] as DPlayerProfile).Level = 6;
                 rebirth.onClick(rebirth.gameObject);
@@ -168,28 +168,28 @@ namespace Game.Tests
                 SoundAudioController sound = Player.Asset("SoundAudioSource").AddComponent<SoundAudioController>();
                 sound.audioSource = sound.gameObject.AddComponent<AudioSource>();
                 UIManager.Instance.popErrorDlg("ui.box.vip", 2, 5);
-                h.RunUntil(() => Dialog() != null);
-                Assert.Equal("Seen from VIP 2, opened from VIP 5.", Dialog().text.text);
+                h.RunUntil(() => Host.Dialog() != null);
+                Assert.Equal("Seen from VIP 2, opened from VIP 5.", Host.Dialog());
                 Assert.Same(clip, h.App.GetComponentInChildren<SoundAudioController>().audioSource.clip);
-                Dialog().onCancel();
-                Assert.Null(Dialog());
+                Host.Top<ConfirmDialogue>().onCancel();
+                Assert.Null(Host.Dialog());
 
                 List<string> answers = new List<string>();
                 UIManager.Instance.popConfirmDlg("ui.building.isMove", () => answers.Add("yes"), () => answers.Add("no"));
-                Assert.Equal("ui.building.isMove", Dialog().text.text);
-                Dialog().onConfirm();
+                Assert.Equal("ui.building.isMove", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
                 UIManager.Instance.popConfirmDlg("ui.building.isMove", () => answers.Add("yes"), () => answers.Add("no"));
-                Dialog().onCancel();
+                Host.Top<ConfirmDialogue>().onCancel();
                 Assert.Equal(new[] { "yes", "no" }, answers);
-                Assert.Null(Dialog());
+                Assert.Null(Host.Dialog());
 
                 GameObject home = (GameObject)Variables["HomeRoot"];
                 Host.AddAction<FounctionNotOpenAction>(home, "Game.FounctionNotOpen");
                 EventManager.Instance.pushEvent(LuaUtil.createGameEvent("Game.FounctionNotOpen"), home);
-                h.RunUntil(() => Dialog() != null);
-                Assert.Equal("ui.confirm.name.founctionNotOpen", Dialog().text.text);
-                Dialog().onConfirm();
-                Assert.Null(Dialog());
+                h.RunUntil(() => Host.Dialog() != null);
+                Assert.Equal("ui.confirm.name.founctionNotOpen", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.Null(Host.Dialog());
 
                 UITaskIconController icon = TaskIcon(new DTask { Id_I = "t1", RefId = "task-fw", State = 2 }, AwardItem());
                 icon.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
@@ -197,9 +197,9 @@ namespace Game.Tests
                 TaskGuideDelegate guide = LaunchScene.Child(icon.gameObject, "Go").AddComponent<TaskGuideDelegate>();
                 guide.uiRoot = icon.gameObject;
                 guide.onClick(guide.gameObject);
-                Assert.Equal("ui.task.Not.Satisfied", Dialog().text.text);
-                Dialog().onCancel();
-                Assert.Null(Dialog());
+                Assert.Equal("ui.task.Not.Satisfied", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onCancel();
+                Assert.Null(Host.Dialog());
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
@@ -212,11 +212,11 @@ namespace Game.Tests
                 h.Server.Responder = m => m is MLogin ? m : h.LoginReply(m, null);
                 LoginDelegate login = h.BootToLogin("hero1");
                 login.onClick(login.gameObject);
-                Assert.True(h.RunUntil(() => Dialog() != null));
-                Assert.Equal("ui.playerInfo.error", Dialog().text.text);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.playerInfo.error", Host.Dialog());
                 Assert.False(UIManager.waiting.isShow);
-                Dialog().onConfirm();
-                Assert.Null(Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.Null(Host.Dialog());
                 Assert.True(login.loginCtrl.registerView.activeSelf);
                 Assert.False(login.loginCtrl.startView.activeSelf);
             }
@@ -227,15 +227,15 @@ namespace Game.Tests
         {
             using (Host h = HomeTests.AtHome(null, home => LaunchScene.AddAction<ShowBillBoardAction>(home, home, "Game.ShowBill")))
             {
-                HomeTests.Widgets(Player.Asset("UIBillBoard").AddComponent<UIBillBoardController>()).backgroundName = "";
-                HomeTests.Widgets(Player.Asset("BillItem-1").AddComponent<UIBillItemController>());
+                Host.Prefab<UIBillBoardController>("UIBillBoard");
+                Host.Prefab<UIBillItemController>("BillItem-1");
                 h.Server.Responder = m =>
                 {
                     ((MAnnouncementList)m).AnnouncementList = new List<DAnnouncement> { Bill("a1", 1), Bill("a2", 5) };
                     return m;
                 };
-                Assert.True(h.RunUntil(() => Top<UIBillBoardController>() != null));
-                Transform rows = Top<UIBillBoardController>().billAnchor;
+                Assert.True(h.RunUntil(() => Host.Top<UIBillBoardController>() != null));
+                Transform rows = Host.Top<UIBillBoardController>().billAnchor;
                 Assert.Equal(new[] { "bill.a2", "bill.a1", "bill.spec" }, new[] { Title(rows, 0), Title(rows, 1), Title(rows, 2) });
                 Assert.Equal("bill.a2.content", rows.GetChild(0).GetComponent<UIBillItemController>().content1.text);
                 Assert.False(UIManager.waiting.isShow);
@@ -279,7 +279,7 @@ namespace Game.Tests
             {
                 UIAwardItemController award = AwardItem();
                 RewardPopup<UICommonHuoDe1Controller>("UICommonHuoDe", award);
-                HomeTests.Widgets(Player.Asset("UICombatLevelUp").AddComponent<UICombatLevelUpController>()).backgroundName = "";
+                Host.Prefab<UICombatLevelUpController>("UICombatLevelUp");
                 UITaskIconController icon = TaskIcon(task, award);
                 Assert.Equal(2, icon.awardTrans.childCount);
                 CompleteTask button = LaunchScene.Child(icon.gameObject, "Complete").AddComponent<CompleteTask>();
@@ -295,9 +295,9 @@ namespace Game.Tests
                 };
                 button.onClick(button.gameObject);
                 Assert.True(UIManager.waiting.isShow);
-                Assert.True(h.RunUntil(() => Top<UICommonHuoDe1Controller>() != null), string.Join("\n", Player.Exceptions));
+                Assert.True(h.RunUntil(() => Host.Top<UICommonHuoDe1Controller>() != null), string.Join("\n", Player.Exceptions));
 
-                MTaskOperation sent = (MTaskOperation)h.Server.Received[0];
+                MTaskOperation sent = h.Sent<MTaskOperation>();
                 Assert.Equal(MTaskOperationConstants.COLLECT, sent.OpType);
                 Assert.Equal(new[] { "c1", "t1", "bag" }, new[] { sent.CityId, sent.TaskId, sent.BagId });
                 Assert.Equal("prop-fw", (Variables["PropList"] as List<DProp>)[0].RefId);
@@ -306,7 +306,7 @@ namespace Game.Tests
                 Assert.False(UIMainController.Instance.taskNumIcon.activeSelf);
                 UICombatLevelUpController levelUp = UIManager.Instance.uiAttach.Find("UICombatLevelUp").GetComponent<UICombatLevelUpController>();
                 Assert.Equal(new[] { "3", "4", "7" }, new[] { levelUp.preKingLevel.text, levelUp.curKingLevel.text, levelUp.powerUpValue.text });
-                UICommonHuoDe1Controller popup = Top<UICommonHuoDe1Controller>();
+                UICommonHuoDe1Controller popup = Host.Top<UICommonHuoDe1Controller>();
                 Assert.Equal(2, popup.itemAhcor.childCount);
                 Assert.Equal("X500", popup.itemAhcor.GetChild(0).GetComponent<UIAwardItemController>().resItemNum.text);
                 Assert.False(UIManager.waiting.isShow);
@@ -321,8 +321,8 @@ namespace Game.Tests
             {
                 RewardPopup<UICommonHuoDe2Controller>("UICommonHuoDe-2", AwardItem());
                 LuaUtil.collectAward(new[] { "r0X200000000", "r1X50", "kexpX0", "null" }, 2);
-                Assert.True(h.RunUntil(() => Top<UICommonHuoDe2Controller>() != null));
-                UICommonHuoDe2Controller popup = Top<UICommonHuoDe2Controller>();
+                Assert.True(h.RunUntil(() => Host.Top<UICommonHuoDe2Controller>() != null));
+                UICommonHuoDe2Controller popup = Host.Top<UICommonHuoDe2Controller>();
                 UIAwardItemController first = popup.oneTrans.GetChild(0).GetComponent<UIAwardItemController>();
                 Assert.Equal(new[] { "icon-gold", "X99999999" }, new[] { first.resIconSprite.spriteName, first.resItemNum.text });
                 Assert.Equal(1, popup.itemAhcor.childCount);
@@ -337,7 +337,7 @@ namespace Game.Tests
         {
             using (Host h = HomeTests.AtHome())
             {
-                UITipsController tips = HomeTests.Widgets(Player.Asset("UITips").AddComponent<UITipsController>());
+                UITipsController tips = Host.Prefab<UITipsController>("UITips");
                 UIAwardItemController item = (UIAwardItemController)UnityEngine.Object.Instantiate(AwardItem());
                 item.InitItem(new Dictionary<string, object> { { "itemName", "equip-fwX1" } });
                 h.RunUntil(() => false, 1);
@@ -357,7 +357,7 @@ namespace Game.Tests
         /// <summary>A task row as the task list fills it.</summary>
         static UITaskIconController TaskIcon(DTask task, UIAwardItemController award)
         {
-            UITaskIconController icon = HomeTests.Widgets(new GameObject("TaskIcon").AddComponent<UITaskIconController>());
+            UITaskIconController icon = Host.Wire(new GameObject("TaskIcon").AddComponent<UITaskIconController>());
             icon.awardItem = award.gameObject;
             icon.init(new Dictionary<string, object> { { "taskData", task } });
             return icon;
@@ -366,7 +366,7 @@ namespace Game.Tests
         /// <summary>A reward row's prefab: UIAwardItemController with its widgets and the icons of the resources.</summary>
         static UIAwardItemController AwardItem()
         {
-            UIAwardItemController award = HomeTests.Widgets(Player.Asset("AwardItem").AddComponent<UIAwardItemController>());
+            UIAwardItemController award = Host.Prefab<UIAwardItemController>("AwardItem");
             award.textureNames = new StringCollection { keys = { "gold", "diamond", "exp" }, values = { "icon-gold", "icon-diamond", "icon-exp" } };
             for (int i = 1; i <= 5; i++) LaunchScene.Child(award.starsTrans.gameObject, i.ToString());
             return award;
@@ -375,17 +375,10 @@ namespace Game.Tests
         /// <summary>A reward popup's prefab of the Global bundle, its rows made from award.</summary>
         static T RewardPopup<T>(string name, UIAwardItemController award) where T : UICommonHuoDeController
         {
-            T popup = HomeTests.Widgets(Player.Asset(name).AddComponent<T>());
-            popup.backgroundName = "";
+            T popup = Host.Prefab<T>(name);
             popup.itemObj = award.gameObject;
             Player.Asset("firework").AddComponent<fireworkEffectController>();
             return popup;
-        }
-
-        static T Top<T>() where T : Component
-        {
-            GameObject ui = UIManager.Instance.getCurUI();
-            return ui == null ? null : ui.GetComponent<T>();
         }
 
         /// <summary>A panel prefab of the Global bundle whose controller keeps what init was given.</summary>
@@ -399,32 +392,10 @@ namespace Game.Tests
         /// <summary>The rebirth panel's prefab with the widgets that opening it fills.</summary>
         static void RebirthPanel()
         {
-            UIRebrithHeroController panel = Player.Asset("UIRebrithHero").AddComponent<UIRebrithHeroController>();
-            panel.backgroundName = "";
-            GameObject g = panel.gameObject;
-            panel.empty = LaunchScene.Child(g, "Empty");
-            panel.have = LaunchScene.Child(g, "Have");
-            panel.back = LaunchScene.Child(g, "Back");
-            panel.rebirthButton = LaunchScene.Child(g, "RebirthButton").AddComponent<UIButton>();
-            panel.rebirthDiamond = LaunchScene.Child(g, "Diamond").AddComponent<UILabel>();
-            panel.gold = LaunchScene.Child(g, "Gold").AddComponent<UILabel>();
-            panel.girdTrans = LaunchScene.Child(g, "Grid").transform;
-            panel.avatorAnchor = LaunchScene.Child(g, "Avator").transform;
-            panel.rebirthToggle = LaunchScene.Child(g, "RebirthToggle").AddComponent<UIToggle>();
+            UIRebrithHeroController panel = Host.Prefab<UIRebrithHeroController>("UIRebrithHero");
             panel.smeltHeroTrans = new Transform[4];
-            for (int i = 0; i < 4; i++) panel.smeltHeroTrans[i] = LaunchScene.Child(g, "Slot" + i).transform;
-            UIHeroSmeltItemController item = Player.Asset("SmeltItem").AddComponent<UIHeroSmeltItemController>();
-            item.headTex = LaunchScene.Child(item.gameObject, "Head").AddComponent<UITexture>();
-            item.heroItem = LaunchScene.Child(item.gameObject, "Hero");
-            item.heroChipItem = LaunchScene.Child(item.gameObject, "Chip");
-            item.resItem = LaunchScene.Child(item.gameObject, "Res");
-            panel.smeltItemObj = item.gameObject;
-        }
-
-        static ConfirmDialogue Dialog()
-        {
-            GameObject ui = UIManager.Instance.getCurUI();
-            return ui == null ? null : ui.GetComponent<ConfirmDialogue>();
+            for (int i = 0; i < 4; i++) panel.smeltHeroTrans[i] = LaunchScene.Child(panel.gameObject, "Slot" + i).transform;
+            panel.smeltItemObj = Host.Prefab<UIHeroSmeltItemController>("SmeltItem").gameObject;
         }
 
         public class RecordingPanel : UIController
