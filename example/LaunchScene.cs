@@ -39,7 +39,7 @@ public static class LaunchScene
         loading.progressText = Child(loading.gameObject, "Progress").AddComponent<UILabel>();
         Child(ui, "Waiting").AddComponent<WaitingController>();
         Child(ui, "NewbMask").AddComponent<NewbMaskController>();
-        Child(ui, "MaskRoot").AddComponent<MaskRootController>();
+        manager.uiMaskRootAttach = Child(ui, "MaskRoot").AddComponent<MaskRootController>().transform;
         SwitchSceneMaskController mask = Child(ui, "SwitchSceneMask").AddComponent<SwitchSceneMaskController>();
         mask.m1 = mask.transform;
         mask.tipText = Child(mask.gameObject, "Tip").AddComponent<UILabel>();

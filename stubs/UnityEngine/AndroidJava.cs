@@ -1,5 +1,5 @@
 // Stand-in for Unity's AndroidJavaClass/AndroidJavaObject, with the device SDK behind K0.Native: it answers a
-// sign-in with no account, a log-out as done and a payment as unpaid (a frame later, as UnitySendMessage would) and does nothing else.
+// sign-in with no account, a log-out as done, a quit by asking the game (onQuit) and a payment as unpaid (a frame later, as UnitySendMessage would) and does nothing else.
 using System;
 using UnityEngine.StandIn;
 
@@ -12,6 +12,7 @@ namespace UnityEngine
             if (methodName == "login") SdkAnswer.Send("onLoginSuccessed", "none:null");
             else if (methodName == "pay") SdkAnswer.Send("onPayFailed", "unpaid");
             else if (methodName == "logout") SdkAnswer.Send("onLogoutSuccessed", string.Empty);
+            else if (methodName == "quit") SdkAnswer.Send("onQuit", string.Empty);
         }
 
         public void Dispose() { }

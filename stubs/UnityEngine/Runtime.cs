@@ -117,7 +117,7 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }
-        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static bool GetKeyDown(KeyCode key) { return StandIn.Player.KeysDown.Contains(key); }
         public static float GetAxis(string axisName) { return 0; }
     }
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using com.message.thrift.login;
 using com.fennodex.framework.message.common;
 using com.jalledex.kings.ui;
+using com.message.thrift.city;
 using com.message.thrift.global;
 using com.model.thrift.game;
 using com.model.thrift.global;
@@ -306,6 +307,127 @@ namespace Game.Tests
                 Assert.Equal("pvpshop-fw", Variables["selectShopItem"]);
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
+        }
+
+        [Fact]
+        public void PaymentIsUnpaidFromTheGameAndAppliedWhenReportedAsMade()
+        {
+            using (Host h = HomeTests.AtHome(e => e.VipData = new DVip { VipExp = 50 }))
+            {
+                UIVipController vip = VipPanel();
+                PlayerPrefs.SetString("WithSDK", "1");
+                GameEvent open = LuaUtil.createGameEvent("Game.PopUI");
+                open.Param.Add("uiName", "UIVip");
+                open.Param.Add("bundleName", "Global");
+                open.Param.Add("param", 0);
+                EventManager.Instance.pushEvent(open, h.App);
+                Assert.True(h.RunUntil(() => Host.Top<UIVipController>() != null));
+                vip = Host.Top<UIVipController>();
+                Assert.Equal("20", vip.curDiamondNum1.text);
+                BuyDiamondDelegate buy = vip.grid.GetChild(0).GetComponentInChildren<BuyDiamondDelegate>();
+                buy.onClick(buy.gameObject);
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(UIManager.waiting.isShow);
+                Assert.True(h.RunUntil(() => !UIManager.waiting.isShow));
+                Assert.Empty(h.Server.Received);
+
+                h.Server.Responder = m =>
+                {
+                    MVipOperation op = (MVipOperation)m;
+                    op.ResVipData = new DVip { Mark = 1, VipLevel = 1, VipExp = 110 };
+                    op.ResPlayerProfile = new DPlayerProfile { Id_I = "p1", Mark = 1, Level = 3, CurRes = new List<long> { 100, 80 }, TaskList = new List<DTask>() };
+                    return op;
+                };
+                h.App.GetComponent<K0.Native.NativeCallback>().onPaySuccessed("order-7");
+                Assert.True(h.RunUntil(() => vip.curDiamondNum1.text == "80"), string.Join("\n", Player.Exceptions));
+                MVipOperation sent = h.Sent<MVipOperation>();
+                Assert.Equal(MVipOperationConstants.PAY_SUCCESS, sent.OpType);
+                Assert.Equal(new[] { "order-7", "c1" }, new[] { sent.AppOrderId, sent.CityId });
+                Assert.Equal(1, (Variables["DVip"] as DVip).VipLevel);
+                Assert.True(UIMainController.Instance.vipLevelParent.Find("1").gameObject.activeSelf);
+                Assert.Equal("80", UIMainController.Instance.diamondLabel.text);
+                Assert.True(vip.vipProgressLevelParent.Find("1").gameObject.activeSelf);
+                Assert.False(UIManager.waiting.isShow);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void SdkSignInSetsTheChannelAndAccountAndTellsAFailure()
+        {
+            using (Host h = new Host(true, true))
+            {
+                h.Server.Responder = m => h.LoginReply(m, null);
+                PlayerPrefs.SetString("WithSDK", "1");
+                h.BootToLogin("hero1");
+                Assert.True(h.RunUntil(() => "none_null".Equals(Variables.ContainsKey("account") ? Variables["account"] : null)));
+                Assert.Equal("none", Variables["ChannelId"]);
+
+                h.App.SendMessage("onLoginSuccessed", "800004:u7");
+                Assert.Equal(new[] { "800004", "160101_u7" }, new[] { Variables["ChannelId"], Variables["account"] });
+                h.App.SendMessage("onLoginSuccessed", "800100:u8");
+                Assert.Equal("800100_u8", Variables["account"]);
+
+                h.App.SendMessage("onLoginFailed", "timeout");
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.confirm.error.timeout", Host.Dialog());
+
+                h.App.SendMessage("onLogoutSuccessed", "switch");
+                Assert.False(Variables.ContainsKey("account"));
+                h.RunUntil(() => false, 3);
+                Assert.NotNull(h.Scene.GetComponentInChildren<LoginController>());
+            }
+        }
+
+        [Fact]
+        public void EscapeAsksToQuitConfirmQuitsAndASecondEscapeClosesTheDialog()
+        {
+            using (Host h = Host.InGame())
+            {
+                ConfirmDialog("CommonConfirm-2");
+                Player.KeysDown.Add(KeyCode.Escape);
+                Assert.True(h.RunUntil(() => UIManager.Instance.uiMaskRootAttach.childCount == 1));
+                ConfirmDialogue quit = UIManager.Instance.uiMaskRootAttach.GetComponentInChildren<ConfirmDialogue>();
+                Assert.Equal("ui.confirm.context.quit game or not", quit.text.text);
+                quit.onCancel();
+                h.RunUntil(() => false, 1);
+                Assert.True(quit == null);
+
+                Player.KeysDown.Add(KeyCode.Escape);
+                Assert.True(h.RunUntil(() => UIManager.Instance.uiMaskRootAttach.childCount == 1));
+                Player.KeysDown.Add(KeyCode.Escape);
+                h.RunUntil(() => false, 3);
+                Assert.Equal(0, UIManager.Instance.uiMaskRootAttach.childCount);
+                Assert.False(Player.QuitRequested);
+
+                Player.KeysDown.Add(KeyCode.Escape);
+                Assert.True(h.RunUntil(() => UIManager.Instance.uiMaskRootAttach.childCount == 1));
+                UIManager.Instance.uiMaskRootAttach.GetComponentInChildren<ConfirmDialogue>().onConfirm();
+                Assert.True(Player.QuitRequested);
+            }
+        }
+
+        /// <summary>A confirm dialog's prefab of the Global bundle.</summary>
+        static void ConfirmDialog(string name)
+        {
+            ConfirmDialogue dialog = Host.Prefab<ConfirmDialogue>(name);
+            dialog.text = dialog.gameObject.AddComponent<UILabel>();
+        }
+
+        /// <summary>The VIP panel's prefab: its level rows and a diamond pack with its buy button.</summary>
+        static UIVipController VipPanel()
+        {
+            UIVipController vip = Host.Prefab<UIVipController>("UIVip");
+            for (int i = 0; i <= 15; i++)
+                foreach (Transform row in new[] { vip.vipLevelParent, vip.vipLogoParent, vip.vipProgressLevelParent })
+                    LaunchScene.Child(row.gameObject, i.ToString());
+            UIShopDiamondItemController item = Host.Prefab<UIShopDiamondItemController>("DiamondItem");
+            item.diamondIcon.atlas = item.gameObject.AddComponent<UIAtlas>();
+            item.diamondIcon.atlas.spriteList.Add(new UISpriteData { name = "d-60", width = 40, height = 40 });
+            LaunchScene.Child(item.gameObject, "Buy").AddComponent<BuyDiamondDelegate>().uiRootCtrl = item;
+            vip.diamondShopItem = item.gameObject;
+            ConfirmDialog("CommonConfirm-2");
+            return vip;
         }
 
         static DAnnouncement Bill(string id, int priority)

@@ -15,6 +15,8 @@ namespace UnityEngine.StandIn
         public static bool QuitRequested;
         // Every exception a message or coroutine threw (Unity logs them and goes on).
         public static readonly List<string> Exceptions = new List<string>();
+        // The keys pressed down in the next frame (Input.GetKeyDown), as a device would report them.
+        public static readonly List<KeyCode> KeysDown = new List<KeyCode>();
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -55,6 +57,7 @@ namespace UnityEngine.StandIn
                 if (!c.done && c.lastFrame != frame) c.Step();
             coroutines.RemoveAll(c => c.done);
             Each("LateUpdate");
+            KeysDown.Clear();
             while (destroyQueue.Count > 0)
             {
                 Object o = destroyQueue[0];
@@ -79,6 +82,7 @@ namespace UnityEngine.StandIn
             Random.seed = 0;
             QuitRequested = false;
             Exceptions.Clear();
+            KeysDown.Clear();
             PlayerPrefs.Reset();
             Application.Reset();
         }
