@@ -24,6 +24,7 @@ public static class LaunchScene
         AddAction<PopUIAction>(app, actions, "Game.PopUI");
         AddAction<ErrorInfoAction>(app, actions, "Game.playerInfo.error");
         AddAction<BackLoginAction>(app, actions, "Game.backLogin");
+        AddAction<TaskGuideAction>(app, actions, "Game.TaskGuide");
         app.SetActive(true);
 
         GameObject ui = new GameObject("UIRoot");
@@ -39,7 +40,7 @@ public static class LaunchScene
         loading.progressText = Child(loading.gameObject, "Progress").AddComponent<UILabel>();
         Child(ui, "Waiting").AddComponent<WaitingController>();
         Child(ui, "NewbMask").AddComponent<NewbMaskController>();
-        Child(ui, "MaskRoot").AddComponent<MaskRootController>();
+        manager.uiMaskRootAttach = Child(ui, "MaskRoot").AddComponent<MaskRootController>().transform;
         SwitchSceneMaskController mask = Child(ui, "SwitchSceneMask").AddComponent<SwitchSceneMaskController>();
         mask.m1 = mask.transform;
         mask.tipText = Child(mask.gameObject, "Tip").AddComponent<UILabel>();
@@ -50,6 +51,8 @@ public static class LaunchScene
         notice.noticeText = notice.noticeObj.AddComponent<UILabel>();
         notice.tween = notice.noticeObj.AddComponent<TweenPosition>();
         ui.SetActive(true);
+
+        new GameObject("Cache").AddComponent<FennoDex.Cache.CacheManager>();
 
         // The Launch prefab: Launcher with its fields, and Frame/Camera/Panel for the Login window.
         GameObject launch = Player.Asset("Launch");
