@@ -99,6 +99,7 @@ namespace Game.Tests
             UIFriendInfoController info = Prefab<UIFriendInfoController>("UIFriendMessage");
             info.uiKingRoot = king;
             LaunchScene.Child(info.gameObject, "Delete").AddComponent<DeleteFriendDelegate>().rootCtrl = info;
+            LaunchScene.Child(info.gameObject, "Visit").AddComponent<VisitFriendDelegate>().friendInfoCtrl = info;
         }
 
         /// <summary>Opens the friend list through OpenFriendListDelegate: own friends f2 and f1 (level 5), recommended r1.</summary>
@@ -513,6 +514,101 @@ namespace Game.Tests
                 Assert.Equal("c-high", bills.GetChild(0).GetComponent<UIBillItemController>().content1.text);
                 Assert.Equal("low", bills.GetChild(1).name);
                 Assert.Equal("bill.spec", bills.GetChild(2).GetComponent<UIBillItemController>().title.text);
+                Assert.False(UIManager.waiting.isShow);
+            }
+        }
+    
+        static DPlayerProfile Profile(long mark, long diamonds)
+        {
+            return new DPlayerProfile { Id_I = "p1", Mark = mark, NickName_K = "Hero", Level = 3, CurRes = new List<long> { 100, diamonds } };
+        }
+
+        [Fact]
+        public void DiamondsAreGivenAndCollectedOneByOneOrAllAtOnce()
+        {
+            using (Host h = Home(Friends))
+            {
+                UIFriendListController panel = OpenFriends(h, s => s.FriendList.Add(Friend("f3", 1, 0)));
+                DFriend mine = Vars["DFriend"] as DFriend;
+                UIMyFriendListItemController f1 = panel.myfriendListItme["f1"];
+                Answer(h, m => { ((MSocialOperation)m).Friend = new DFriend { Id_I = "f1", Mark = 1 }; return m; });
+                In<GiveDiamondToFriendDelegate>(f1).onClick(f1.gameObject);
+                Assert.True(h.RunUntil(() => !f1.giveButton.isEnabled));
+                Assert.Equal(MSocialOperationConstants.GIVE_DIAMOND, Sent<MSocialOperation>(h).OpType);
+                Assert.Equal(new List<string> { "f1" }, Sent<MSocialOperation>(h).FriendIdList);
+                Assert.Equal(1L, (Vars["DFriend"] as DFriend).Mark);
+
+                Answer(h, m => { MSocialOperation s = (MSocialOperation)m; s.Friend = new DFriend { Id_I = "f1", Mark = 2 }; s.PlayerProfile = Profile(2, 25); return s; });
+                In<GetDiamondFromFriendDelegate>(f1).onClick(f1.gameObject);
+                Assert.True(h.RunUntil(() => Dialog() != null));
+                Assert.Equal(MSocialOperationConstants.GET_DIAMOND, Sent<MSocialOperation>(h).OpType);
+                Assert.False(f1.getButton.isEnabled);
+                Assert.Equal("25", UIMainController.Instance.diamondLabel.text);
+                Assert.Equal("ui.friend.getGiftNum", Dialog());
+                Assert.Empty(panel.getDiamondFriendIdList);
+                Assert.True(panel.giveandgetButton.isEnabled);
+                Top<ConfirmDialogue>().onConfirm();
+
+                // All at once: the server hands back the friends given to.
+                Answer(h, m => { MSocialOperation s = (MSocialOperation)m; s.FriendList = new List<DFriend> { Friend("f3", 1, 0) }; s.PlayerProfile = Profile(3, 25); return s; });
+                In<QuickGetAndGiveDiamondDelegate>(panel).onClick(panel.gameObject);
+                Assert.True(h.RunUntil(() => Dialog() != null));
+                Assert.Equal(MSocialOperationConstants.GET_GIVE_DIAMOND, Sent<MSocialOperation>(h).OpType);
+                Assert.Equal("ui.friend.getGifts", Dialog());
+                Assert.False(panel.myfriendListItme["f3"].giveButton.isEnabled);
+                Assert.False(panel.giveandgetButton.isEnabled);
+                Top<ConfirmDialogue>().onConfirm();
+
+                // With nothing to give or collect nothing is sent.
+                Answer(h, m => m);
+                In<QuickGetAndGiveDiamondDelegate>(panel).onClick(panel.gameObject);
+                h.RunUntil(() => false, 5);
+                Assert.Empty(h.Server.Received);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+    
+        /// <summary>The Home scene's guide, which a friend's home switches off.</summary>
+        static void Guide(GameObject home)
+        {
+            home.GetComponent<HomeController>().gameGuider = Widgets(LaunchScene.Child(home, "Guider").AddComponent<GameGuideNpcController>());
+        }
+
+        [Fact]
+        public void VisitingAFriendOpensTheFriendsCity()
+        {
+            using (Host h = Home(Friends, Guide))
+            {
+                UIFriendListController panel = OpenFriends(h);
+                UIMyFriendListItemController f1 = panel.myfriendListItme["f1"];
+                In<ShowFriendInfoDelegate>(f1).onClick(f1.gameObject);
+                Assert.True(h.RunUntil(() => Top<UIFriendInfoController>() != null));
+                Answer(h, m =>
+                {
+                    MCityOperation c = (MCityOperation)m;
+                    c.ResCity = new DCity { Id_I = "fc1", SlotType = 3 };
+                    c.ResPlayerProfile = new DPlayerProfile { Id_I = "f1", NickName_K = "n-f1", Level = 3, CurRes = new List<long> { 7, 8 }, TaskList = new List<DTask>() };
+                    c.ResKingdom = new DKingdom { Id_I = "fk1", KingdomImage = 1 };
+                    c.ResBuildingList = new List<DBuilding> { HomeTests.Building("fb1", 0, "building-1"), HomeTests.Building("fb2", 1, "building-1") };
+                    c.ResDungeonList = new List<DDungeon>();
+                    c.ResHeroList = new List<DHero>();
+                    c.HaveBoxDungeonLayer = new List<int> { 2 };
+                    return c;
+                });
+                In<VisitFriendDelegate>(Top<UIFriendInfoController>()).onClick(null);
+                Assert.True(h.RunUntil(() => (bool)Vars["isFriendHome"] && !ReplaceSceneAction.isSwitching && HomeTests.City() != null && HomeTests.City().buildingTable.Count == 2), string.Join("\n", Player.Exceptions));
+                MCityOperation sent = Sent<MCityOperation>(h);
+                Assert.Equal(MCityOperationConstants.GET_INFO, sent.OpType);
+                Assert.Equal("f1", sent.Id);
+                Assert.Null(UIManager.Instance.getCurUI());
+                Assert.Equal("fc1", (Vars["F-DCity"] as DCity).Id_I);
+                Assert.Equal(new List<int> { 2 }, Vars["haveBoxDungeonLayer"]);
+                Assert.Equal(1, Vars["DungeonTaskLayer"]);
+                UIMainController main = UIMainController.Instance;
+                Assert.True(main.isFriend && main.back.activeSelf && !main.leftBottom.activeSelf);
+                Assert.Equal("8", main.diamondLabel.text);
+                Assert.Equal("n-f1", main.playerName.text);
+                Assert.Equal("c1", (Vars["DCity"] as DCity).Id_I);
                 Assert.False(UIManager.waiting.isShow);
             }
         }
