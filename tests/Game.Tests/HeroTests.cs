@@ -268,6 +268,45 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void HeroListSortsByQualityAndFiltersByJobAndBag()
+        {
+            using (Host h = Home(e =>
+            {
+                e.HeroList = new List<DHero> { Hero("h1", "hero-1", 5), Hero("h2", "hero-2", 3), Hero("h3", "hero-1", 9) };
+                e.HeroBagList = new List<DHero> { Hero("b1", "hero-2", 1) };
+                e.BagProfile.NewHero = 4;
+            }))
+            {
+                HeroListPanel();
+                new GameObject().AddComponent<OpenRebirthHeroListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), Errors());
+                UIHeroListController list = Host.Top<UIHeroListController>();
+                Assert.Equal("RebirthHeroList", Vars["heroList_click_type"]);
+                Assert.Equal(4, PlayerPrefs.GetInt("ui-hero-mark"));
+                Assert.Equal(new[] { "h2", "h3", "h1" }, list.showList.ConvertAll(x => x.Id_I).ToArray());
+                Assert.Equal("3", list.heroNum.text);
+                UIHeroCommonListItemController row = list.gridTrans.Find("1").GetComponent<UIHeroCommonListItemController>();
+                Assert.Equal(new[] { "9", "zhanshi1", "pinzhik2" }, new[] { row.level.text, row.jobSprite.spriteName, row.quality.spriteName });
+                Assert.Equal("188", row.battlePropretyLabels[0].text);
+
+                list.jobToggles[0].value = false;
+                list.jobToggles[1].value = true;
+                list.GetComponentInChildren<HeroListToggleDelegate>().onClick(null);
+                Assert.Equal(new[] { "h3", "h1" }, list.showList.ConvertAll(x => x.Id_I).ToArray());
+                Assert.Equal(2, list.gridTrans.childCount);
+
+                list.heroBagToggles[0].value = false;
+                list.jobToggles[1].value = false;
+                list.jobToggles[0].value = true;
+                list.GetComponentInChildren<HeroListToggleDelegate>().onClick(null);
+                Assert.Equal("1", list.heroNum.text);
+                Assert.Equal("b1", list.showList[0].Id_I);
+                h.RunUntil(() => false, 3);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
         // ---- the Home scene and its panels, as the game's prefabs hold them ----
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
@@ -310,6 +349,29 @@ namespace Game.Tests
         {
             Assert.True(h.RunUntil(() => Host.Top<ConfirmDialogue>() != null), Errors());
             Host.Top<ConfirmDialogue>().onConfirm();
+        }
+
+        static DHero Hero(string id, string refId, int level)
+        {
+            return new DHero { Id_I = id, RefId = refId, Level = level, Star = 1, BattleBuff = new List<double> { 0, 0, 0, 0 }, DungeonId = "" };
+        }
+
+        /// <summary>The hero list panel (UIBagHeroList): bag and job toggles, the grid and its rows.</summary>
+        static UIHeroListController HeroListPanel()
+        {
+            UIHeroListController list = Host.Prefab<UIHeroListController>("UIBagHeroList");
+            list.gridTrans.gameObject.AddComponent<UIGrid>();
+            for (int i = 0; i < 2; i++) list.heroBagToggles.Add(LaunchScene.Child(list.gameObject, "bag" + i).AddComponent<UIToggle>());
+            for (int i = 0; i < 4; i++) list.jobToggles.Add(LaunchScene.Child(list.gameObject, "job" + i).AddComponent<UIToggle>());
+            list.heroBagToggles[0].value = list.jobToggles[0].value = true;
+            LaunchScene.Child(list.gameObject, "Filter").AddComponent<HeroListToggleDelegate>().uiRootCtrl = list;
+            UIHeroCommonListItemController row = Host.Prefab<UIHeroCommonListItemController>("HeroRow");
+            for (int i = 0; i < 4; i++) row.battlePropretyLabels[i] = LaunchScene.Child(row.gameObject, "bp" + i).AddComponent<UILabel>();
+            for (int i = 1; i <= 5; i++) LaunchScene.Child(row.starRoot.gameObject, "xing-" + i);
+            row.roleRoot = Host.Prefab<UIHeroController>("HeroRowRole").gameObject;
+            LaunchScene.Child(row.gameObject, "Click").AddComponent<UIHeroCommonListDelegate>().rootCtrl = row;
+            list.itemPrefab = row.gameObject;
+            return list;
         }
 
         static DPlayerProfile Profile() { return Vars["DPlayerProfile"] as DPlayerProfile; }
