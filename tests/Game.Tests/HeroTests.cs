@@ -307,6 +307,50 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void HeroDetailsShowTheRowsHeroAndStepToTheNext()
+        {
+            using (Host h = Home(e =>
+            {
+                e.HeroList = new List<DHero> { Hero("h1", "hero-1", 5), Hero("h2", "hero-2", 3), Hero("h3", "hero-1", 9) };
+                e.HeroList[2].CurExp = 3800;
+                e.HeroList[2].QhLevel = 1;
+            }))
+            {
+                HeroListPanel();
+                UIHeroInfoController info = Details();
+                new GameObject().AddComponent<OpenHeroBagListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), Errors());
+                Host.Top<UIHeroListController>().gridTrans.Find("1").GetComponentInChildren<UIHeroCommonListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != null), Errors());
+                info = Host.Top<UIHeroInfoController>();
+                Assert.Equal("h3", info.heroData.Id_I);
+                Assert.Equal("backpack", info.reason);
+                Assert.Equal(new[] { "ui.hero.name.hero-1", "pinzhik2", "zhanshi1", "+1", "9", "200", "900" },
+                    new[] { info.nameLabel.text, info.qualityFrame.spriteName, info.jobS.spriteName, info.jiaji.text, info.curLvUp.text, info.curExp.text, info.curNeedExp.text });
+                Assert.Equal("1", info.addressContentL.text);
+                Assert.True(info.starRoot.Find("1").gameObject.activeSelf);
+                Assert.False(info.starRoot.Find("2").gameObject.activeSelf);
+                Assert.Equal(0.15f.ToString("P1"), info.LevelTwoAttribute[0].text);
+                UISkillController active = info.girdTrans.Find("0").GetComponent<UISkillController>();
+                Assert.Equal(new[] { "s1", "1", "100" }, new[] { active.skillIcon.spriteName, active.skillLevel.text, active.goldL.text });
+                Assert.True(info.normalRoot.Find("shengxing").gameObject.activeSelf);
+
+                active.GetComponentInChildren<SkillTipsDelegate>().onPress(null, true);
+                Assert.True(info.uiTips.activeSelf);
+                HeroInfoRightDelegate right = info.GetComponentInChildren<HeroInfoRightDelegate>();
+                h.RunUntil(() => false, 2);
+                right.onClick(null);
+                Assert.Equal("h1", info.heroData.Id_I);
+                Assert.Equal("5", info.curLvUp.text);
+                Assert.False(right.rightButton.activeSelf);
+                info.GetComponentInChildren<HeroInfoLeftDelegate>().onClick(null);
+                Assert.Equal("h3", info.heroData.Id_I);
+                h.RunUntil(() => false, 3);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
         // ---- the Home scene and its panels, as the game's prefabs hold them ----
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
@@ -353,7 +397,8 @@ namespace Game.Tests
 
         static DHero Hero(string id, string refId, int level)
         {
-            return new DHero { Id_I = id, RefId = refId, Level = level, Star = 1, BattleBuff = new List<double> { 0, 0, 0, 0 }, DungeonId = "" };
+            return new DHero { Id_I = id, RefId = refId, Level = level, Star = 1, BattleBuff = new List<double> { 0, 0, 0, 0, 0, 0 }, ElementBuff = new List<int> { 0, 0, 0, 0, 0 }, ExtendBuff = new List<double> { 0, 0, 0, 0, 0, 0, 0 },
+                DungeonId = "", HomeId = "b1", Equip = new List<DEquip>(), ActiveSkillLv = 1, PassiveSkillLv = 1 };
         }
 
         /// <summary>The hero list panel (UIBagHeroList): bag and job toggles, the grid and its rows.</summary>
@@ -372,6 +417,40 @@ namespace Game.Tests
             LaunchScene.Child(row.gameObject, "Click").AddComponent<UIHeroCommonListDelegate>().rootCtrl = row;
             list.itemPrefab = row.gameObject;
             return list;
+        }
+
+        /// <summary>The hero details panel (UIHeroInfo_now): labels, stars, elements, attributes, action groups, skills.</summary>
+        static UIHeroInfoController Details()
+        {
+            UIHeroInfoController info = Host.Prefab<UIHeroInfoController>("UIHeroInfo_now");
+            info.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            info.girdTrans.gameObject.AddComponent<UIGrid>();
+            foreach (Transform anchor in new[] { info.weaponAnchorR, info.shieldAnchor, info.headAnchor, info.upperAnchor, info.lowerAnchor }) LaunchScene.Child(anchor.gameObject, "anchor");
+            for (int i = 1; i <= 5; i++)
+            {
+                LaunchScene.Child(info.starRoot.gameObject, i.ToString());
+                GameObject element = LaunchScene.Child(info.elementRoot, i.ToString());
+                LaunchScene.Child(element, "wenzi").AddComponent<UILabel>();
+                LaunchScene.Child(LaunchScene.Child(element, "shuzidi"), "shuzi").AddComponent<UILabel>();
+            }
+            for (int i = 1; i <= 6; i++) LaunchScene.Child(info.attributeRoot, "ShuZhi" + i).AddComponent<UILabel>();
+            info.LevelTwoAttribute = new UILabel[7];
+            for (int i = 0; i < 7; i++) info.LevelTwoAttribute[i] = LaunchScene.Child(info.gameObject, "two" + i).AddComponent<UILabel>();
+            foreach (string name in new[] { "tupo", "shengxing" }) LaunchScene.Child(info.normalRoot.gameObject, name).AddComponent<UIButton>();
+            LaunchScene.Child(info.backpackRoot.gameObject, "QuZhu").AddComponent<UIButton>();
+            info.quzhuRoot.gameObject.AddComponent<UIButton>();
+            LaunchScene.Child(info.bulidingRoot.gameObject, "SetTeam").AddComponent<UIButton>();
+            info.eatExpButton.AddComponent<BoxCollider>();
+            info.avatorPrefab = Host.Prefab<UIHeroController>("InfoRole").gameObject;
+            UISkillController skill = Host.Prefab<UISkillController>("SkillItem");
+            LaunchScene.Child(skill.gameObject, "Tips").AddComponent<SkillTipsDelegate>().ctrl = skill;
+            info.skillItemObj = skill.gameObject;
+            HeroInfoRightDelegate right = LaunchScene.Child(info.gameObject, "Right").AddComponent<HeroInfoRightDelegate>();
+            HeroInfoLeftDelegate left = LaunchScene.Child(info.gameObject, "Left").AddComponent<HeroInfoLeftDelegate>();
+            right.uiRoot = left.uiRoot = info.gameObject;
+            right.rightButton = left.rightButton = info.you;
+            right.leftButton = left.leftButton = info.zuo;
+            return info;
         }
 
         static DPlayerProfile Profile() { return Vars["DPlayerProfile"] as DPlayerProfile; }
