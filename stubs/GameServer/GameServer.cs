@@ -1,5 +1,6 @@
 // Stand-in for the game's server (not a rebuilt server): serves the root config and the files of
-// data/, and answers each posted CommonThriftContainer through a responder, on 127.0.0.1.
+// data/, and answers each posted CommonThriftContainer through a responder, on 127.0.0.1; its TCP
+// listener answers the containers framed as AsyncConnector frames them (a 4-byte big-endian length first).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,6 +8,7 @@ using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
+using System.Threading;
 using com.fennodex.framework.message.common;
 using com.model.thrift.global;
 using FennoDex.Util;
@@ -22,10 +24,14 @@ namespace GameServer
         public const string MessagePath = "/message/service/entry";
 
         private readonly HttpListener listener = new HttpListener();
+        private readonly TcpListener tcp = new TcpListener(IPAddress.Loopback, 0);
         private readonly string dataDir;
 
         /// <summary>Base URL, e.g. http://127.0.0.1:5123 (what the client gets as GateIp).</summary>
         public string Url { get; private set; }
+
+        /// <summary>The port of the TCP listener on 127.0.0.1.</summary>
+        public int TcpPort { get; private set; }
 
         /// <summary>The reply to one message; the default hands the message back as it came.</summary>
         public Func<TBase, TBase> Responder = m => m;
@@ -51,6 +57,62 @@ namespace GameServer
             listener.Prefixes.Add(Url + "/");
             listener.Start();
             listener.BeginGetContext(onContext, null);
+            tcp.Start();
+            TcpPort = ((IPEndPoint)tcp.LocalEndpoint).Port;
+            tcp.BeginAcceptTcpClient(onAccept, null);
+        }
+
+        private void onAccept(IAsyncResult ar)
+        {
+            TcpClient client;
+            try
+            {
+                client = tcp.EndAcceptTcpClient(ar);
+                tcp.BeginAcceptTcpClient(onAccept, null);
+            }
+            catch (Exception)
+            {
+                return;
+            }
+            new Thread(() => serveTcp(client)) { IsBackground = true }.Start();
+        }
+
+        /// <summary>Reads framed containers until the client goes, answering each with one framed container.</summary>
+        private void serveTcp(TcpClient client)
+        {
+            try
+            {
+                using (client)
+                using (NetworkStream stream = client.GetStream())
+                {
+                    byte[] length;
+                    while ((length = readFully(stream, 4)) != null)
+                    {
+                        Array.Reverse(length);
+                        byte[] body = readFully(stream, BitConverter.ToInt32(length, 0));
+                        if (body == null) return;
+                        byte[] reply = answer(body);
+                        byte[] frame = BitConverter.GetBytes(reply.Length);
+                        Array.Reverse(frame);
+                        stream.Write(frame, 0, 4);
+                        stream.Write(reply, 0, reply.Length);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private static byte[] readFully(Stream stream, int count)
+        {
+            byte[] data = new byte[count];
+            for (int read = 0, n; read < count; read += n)
+            {
+                n = stream.Read(data, read, count - read);
+                if (n == 0) return null;
+            }
+            return data;
         }
 
         private void onContext(IAsyncResult ar)
@@ -198,6 +260,7 @@ namespace GameServer
 
         public void Dispose()
         {
+            tcp.Stop();
             listener.Close();
         }
     }

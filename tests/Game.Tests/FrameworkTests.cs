@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.Threading;
 using com.message.thrift.login;
 using com.fennodex.framework.message.common;
 using com.jalledex.kings.ui;
+using com.message.thrift;
 using com.message.thrift.city;
 using com.message.thrift.global;
 using com.model.thrift.game;
@@ -9,6 +11,10 @@ using com.model.thrift.global;
 using FennoDex.Action;
 using FennoDex.Application;
 using FennoDex.Event;
+using FennoDex.Network.Http;
+using FennoDex.Network.Http.Request;
+using FennoDex.Network.Tcp;
+using FennoDex.Network.Tcp.Handler;
 using FennoDex.Resource;
 using FennoDex.UI;
 using FennoDex.Util;
@@ -404,6 +410,79 @@ namespace Game.Tests
                 Assert.True(h.RunUntil(() => UIManager.Instance.uiMaskRootAttach.childCount == 1));
                 UIManager.Instance.uiMaskRootAttach.GetComponentInChildren<ConfirmDialogue>().onConfirm();
                 Assert.True(Player.QuitRequested);
+            }
+        }
+
+        [Fact]
+        public void HttpTransportSendsAFramesRequestsInOneContainerAndHandsEachReplyToItsRequest()
+        {
+            using (Host h = Host.InGame())
+            {
+                List<object> handled = new List<object>();
+                HttpRequest notice = HttpRequest.createInstance(typeof(MNotice));
+                notice.HandleMessage = r => handled.Add(r.ResponseData);
+                HttpRequest bills = HttpRequest.createInstance(typeof(MAnnouncementList));
+                bills.HandleMessage = r => handled.Add(MessageUtil.getResponseData(r));
+                // No reply for MNotice: sent alone, its container would come back empty and its handler
+                // would get a null reply; sent with MAnnouncementList, it gets nothing.
+                h.Server.Responder = m =>
+                {
+                    if (m is MNotice) return null;
+                    ((MAnnouncementList)m).AnnouncementList = new List<DAnnouncement> { Bill("a1", 1) };
+                    return m;
+                };
+                HttpTransport.Instance.post(notice);
+                HttpTransport.Instance.post(bills);
+                h.RunUntil(() => false, 3);
+                Assert.Equal(2, h.Server.Received.Count);
+                Assert.Equal("a1", Assert.IsType<MAnnouncementList>(Assert.Single(handled)).AnnouncementList[0].Id_I);
+
+                h.Server.Responder = m => new CommonThriftContainer { Parameters = new Dictionary<string, string> { { "code", "300" }, { "message", "error.fw.busy" } } };
+                UIManager.waiting.show();
+                HttpTransport.Instance.post(notice);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("error.fw.busy", Host.Dialog());
+                Assert.False(UIManager.waiting.isShow);
+                Assert.Single(handled);
+            }
+        }
+
+        [Fact]
+        public void TcpTransportSendsAMessageHandsTheReplyToItsHandlerAndPingsEveryFiveSeconds()
+        {
+            using (Host h = new Host())
+            {
+                h.Server.Responder = m =>
+                {
+                    if (m is MNotice) ((MNotice)m).ResNoticeList = new List<DNotice> { new DNotice() };
+                    return m;
+                };
+                MessageHandler handler = new GameObject("Notices").AddComponent<MessageHandler>();
+                handler.luaName = "onNotice";
+                NoticeReceiver receiver = handler.gameObject.AddComponent<NoticeReceiver>();
+                TcpTransport.Instance.registerHandler(typeof(MNotice).FullName, handler);
+                Assert.True(TcpTransport.Instance.connectToServer("127.0.0.1", h.Server.TcpPort));
+                Assert.True(TcpTransport.Instance.IsRunning);
+
+                TcpTransport.Instance.sendMessage(new MNotice());
+                Assert.True(h.RunUntil(() => { Thread.Sleep(10); return receiver.got.Count == 1; }));
+                Assert.Single(receiver.got[0].ResNoticeList);
+                Assert.DoesNotContain(h.Server.Received, m => m is MPing);
+
+                h.RunUntil(() => false, 120);
+                Assert.True(h.RunUntil(() => { Thread.Sleep(10); return h.Server.Received.Exists(m => m is MPing); }, 10));
+                Assert.Single(receiver.got);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        public class NoticeReceiver : MonoBehaviour
+        {
+            public List<MNotice> got = new List<MNotice>();
+
+            void onNotice(MNotice notice)
+            {
+                got.Add(notice);
             }
         }
 

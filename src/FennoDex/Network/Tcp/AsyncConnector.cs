@@ -96,8 +96,8 @@ namespace FennoDex.Network.Tcp
 
                 // 设置nodelay、dontlinger
                 socket.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.NoDelay, true);
-                // DontLinger makes Close return without waiting for unsent data to drain.
-                socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.DontLinger, true);
+                // Linger off (DontLinger) makes Close return without waiting for unsent data to drain.
+                socket.LingerState = new LingerOption(false, 0);
                 try {
                     // Blocking connect: the calling thread waits here until it succeeds or fails.
                     socket.Connect(ipe);
@@ -415,7 +415,7 @@ namespace FennoDex.Network.Tcp
                 socket.BeginReceive(byteBuffer, 0, byteBuffer.Length, 0, recvData, null);
             }
             catch (Exception) {				
-                socket.BeginReceive(byteBuffer, 0, byteBuffer.Length, 0, recvData, null);
+                lock (sendLocker) { if (IsRunning) socket.BeginReceive(byteBuffer, 0, byteBuffer.Length, 0, recvData, null); }
             }
         }
 

@@ -20,10 +20,11 @@ namespace FennoDex.Network.Tcp.Handler
 
         /// <summary>
         /// TcpTransport.Update calls this on the main thread for each decoded message registered
-        /// under its type name.
+        /// under its type name; the message goes to the function luaName names on this object.
         /// </summary>
         public void processMessage(Thrift.Protocol.TBase msg)
         {
+            SendMessage(luaName, msg, SendMessageOptions.DontRequireReceiver);
         }
 
         void OnDestroy ()
