@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using com.message.thrift.city;
 using com.fennodex.framework.message.common;
 using com.message.thrift.login;
@@ -26,30 +25,6 @@ namespace Game.Tests
             return HomeTests.AtHome(state, home);
         }
 
-        /// <summary>A prefab holding T, with its widgets.</summary>
-        static T Prefab<T>(string name) where T : Component
-        {
-            return Widgets(Player.Asset(name).AddComponent<T>());
-        }
-
-        /// <summary>The widgets, and for a panel no background.</summary>
-        static T Widgets<T>(T c) where T : Component
-        {
-            if (c is UIController) (c as UIController).backgroundName = "";
-            return Host.Wire(c);
-        }
-
-        static T Top<T>() where T : Component
-        {
-            GameObject ui = UIManager.Instance.getCurUI();
-            return ui == null ? null : ui.GetComponent<T>();
-        }
-
-        static T Sent<T>(Host h) where T : TBase
-        {
-            lock (h.Server.Received) return (T)h.Server.Received.FindLast(m => m is T);
-        }
-
         static DFriend Friend(string id, int level, long login)
         {
             return new DFriend { Id_I = id, NickName_K = "n-" + id, Level = level, VipLv = 12, LastLoginTime = login, Kingdom = new DKingdom { KingdomImage = 1 }, RequestFriendList = new List<string>(), PlayerList = new List<string>() };
@@ -70,8 +45,8 @@ namespace Game.Tests
         /// <summary>The UIFriend panel (and the panels it opens) as their prefabs hold them, with the buttons' delegates.</summary>
         static void FriendPanels()
         {
-            UIMyFriendListItemController own = Prefab<UIMyFriendListItemController>("MyFriendRow");
-            UIFriendListItemController other = Prefab<UIFriendListItemController>("FriendRow");
+            UIMyFriendListItemController own = Host.Prefab<UIMyFriendListItemController>("MyFriendRow");
+            UIFriendListItemController other = Host.Prefab<UIFriendListItemController>("FriendRow");
             GameObject king = Player.Asset("FriendKing");
             king.AddComponent<UIKingdomController>();
             own.uiKingRoot = other.uiKingRoot = king;
@@ -87,16 +62,16 @@ namespace Game.Tests
             UIFriendListController panel = Player.Asset("UIFriend").AddComponent<UIFriendListController>();
             panel.itemPrefab1 = own.gameObject;
             panel.itemPrefab2 = other.gameObject;
-            Widgets(panel).gridTrans1.gameObject.AddComponent<UIGrid>();
+            Host.Wire(panel).gridTrans1.gameObject.AddComponent<UIGrid>();
             FriendFindDelegate find = LaunchScene.Child(panel.gameObject, "Find").AddComponent<FriendFindDelegate>();
             find.friendListCtrl = find.uiRootCtrl = panel;
             LaunchScene.Child(panel.gameObject, "Quick").AddComponent<QuickGetAndGiveDiamondDelegate>().uiRootCtrl = panel;
 
-            UIFriendFindController found = Prefab<UIFriendFindController>("UIFriendFind");
+            UIFriendFindController found = Host.Prefab<UIFriendFindController>("UIFriendFind");
             found.uiKingRoot = king;
             found.timeLabel.text = "#ago";
             LaunchScene.Child(found.gameObject, "Send").AddComponent<ConfirmSendMailDelegate>().friendFindCtrl = found;
-            UIFriendInfoController info = Prefab<UIFriendInfoController>("UIFriendMessage");
+            UIFriendInfoController info = Host.Prefab<UIFriendInfoController>("UIFriendMessage");
             info.uiKingRoot = king;
             LaunchScene.Child(info.gameObject, "Delete").AddComponent<DeleteFriendDelegate>().rootCtrl = info;
             LaunchScene.Child(info.gameObject, "Visit").AddComponent<VisitFriendDelegate>().friendInfoCtrl = info;
@@ -116,19 +91,13 @@ namespace Game.Tests
             };
             OpenFriendListDelegate open = new GameObject("OpenFriend").AddComponent<OpenFriendListDelegate>();
             open.onClick(open.gameObject);
-            Assert.True(h.RunUntil(() => Top<UIFriendListController>() != null), string.Join("\n", Player.Exceptions));
-            return Top<UIFriendListController>();
+            Assert.True(h.RunUntil(() => Host.Top<UIFriendListController>() != null), string.Join("\n", Player.Exceptions));
+            return Host.Top<UIFriendListController>();
         }
 
         static T In<T>(Component panel) where T : Component
         {
             return panel.GetComponentInChildren<T>();
-        }
-
-        static string Dialog()
-        {
-            ConfirmDialogue d = Top<ConfirmDialogue>();
-            return d == null ? null : d.text.text;
         }
 
         static void Answer(Host h, Func<TBase, TBase> responder)
@@ -143,7 +112,7 @@ namespace Game.Tests
             using (Host h = Home(Friends))
             {
                 UIFriendListController panel = OpenFriends(h);
-                Assert.Equal(MSocialOperationConstants.RANDOMFRIEND, Sent<MSocialOperation>(h).OpType);
+                Assert.Equal(MSocialOperationConstants.RANDOMFRIEND, h.Sent<MSocialOperation>().OpType);
                 Assert.True(panel.friendNum.text == "2", string.Join("\n", Player.Exceptions));
                 Assert.Equal("30", panel.maxFriendNum.text);
                 UIMyFriendListItemController first = panel.gridTrans1.GetChild(0).GetComponent<UIMyFriendListItemController>();
@@ -178,25 +147,25 @@ namespace Game.Tests
 
                 panel.friendId.value = "n-x1";
                 In<FriendFindDelegate>(panel).onClick(panel.gameObject);
-                Assert.True(h.RunUntil(() => Top<UIFriendFindController>() != null));
-                MSocialOperation sent = Sent<MSocialOperation>(h);
+                Assert.True(h.RunUntil(() => Host.Top<UIFriendFindController>() != null));
+                MSocialOperation sent = h.Sent<MSocialOperation>();
                 Assert.Equal(MSocialOperationConstants.FINDFRIEND, sent.OpType);
                 Assert.Equal("n-x1", sent.NickName);
-                UIFriendFindController view = Top<UIFriendFindController>();
+                UIFriendFindController view = Host.Top<UIFriendFindController>();
                 Assert.Equal("n-x1", view.name.text);
                 Assert.Equal("7", view.level.text);
                 Assert.Equal("1D2H5Mago", view.timeLabel.text);
 
                 Answer(h, m => m);
                 In<ConfirmSendMailDelegate>(view).onClick(view.gameObject);
-                Assert.True(h.RunUntil(() => Dialog() != null));
-                MMail mail = Sent<MMail>(h);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                MMail mail = h.Sent<MMail>();
                 Assert.Equal(MMailConstants.SEND_MAIL, mail.OpType);
                 Assert.Equal("x1", mail.PlayerId);
                 Assert.Equal(1, mail.SendMail.Type);
                 Assert.Equal("p1", mail.SendMail.OwnerId_K);
                 Assert.Equal("kingdom-2", mail.SendMail.Face);
-                Assert.Equal("error.have send this request", Dialog());
+                Assert.Equal("error.have send this request", Host.Dialog());
                 Assert.Null(UIManager.Instance.uiAttach.Find("UIFriendFind"));
             }
         }
@@ -215,10 +184,10 @@ namespace Game.Tests
                     (error.StartsWith("error") ? found.RequestFriendList : found.PlayerList).Add("p1");
                     Answer(h, m => { ((MSocialOperation)m).Friend = found; return m; });
                     In<FriendFindDelegate>(panel).onClick(panel.gameObject);
-                    Assert.True(h.RunUntil(() => Dialog() != null));
-                    Assert.Equal(error, Dialog());
+                    Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                    Assert.Equal(error, Host.Dialog());
                     Assert.False(UIManager.waiting.isShow);
-                    Top<ConfirmDialogue>().onConfirm();
+                    Host.Top<ConfirmDialogue>().onConfirm();
                 }
             }
         }
@@ -237,7 +206,7 @@ namespace Game.Tests
                 UIFriendListItemController r1 = panel.gridTrans2.GetChild(0).GetComponent<UIFriendListItemController>();
                 In<SendFriendRequestDelegate>(r1).onClick(r1.gameObject);
                 Assert.True(h.RunUntil(() => !r1.friendRequest.isEnabled));
-                MMail mail = Sent<MMail>(h);
+                MMail mail = h.Sent<MMail>();
                 Assert.Equal(MMailConstants.SEND_MAIL, mail.OpType);
                 Assert.Equal("r1", mail.PlayerId);
                 Assert.Equal("r1", mail.SendMail.GetMailPlayerId);
@@ -249,30 +218,30 @@ namespace Game.Tests
                 Answer(h, m => m);
                 UIFriendListItemController r2 = panel.gridTrans2.GetChild(1).GetComponent<UIFriendListItemController>();
                 In<SendFriendRequestDelegate>(r2).onClick(r2.gameObject);
-                Assert.Equal("ui.buy.equip.no.enough.money", Dialog());
+                Assert.Equal("ui.buy.equip.no.enough.money", Host.Dialog());
                 h.RunUntil(() => false, 5);
                 Assert.Empty(h.Server.Received);
-                Top<ConfirmDialogue>().onConfirm();
-                Assert.Same(panel, Top<UIFriendListController>());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.Same(panel, Host.Top<UIFriendListController>());
 
                 // The gift mail to a friend: all panels close.
                 Answer(h, m => m);
                 UIMyFriendListItemController f1 = panel.myfriendListItme["f1"];
                 In<SendFriendPointDelegate>(f1).onClick(f1.gameObject);
                 Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() == null), string.Join("\n", Player.Exceptions));
-                mail = Sent<MMail>(h);
+                mail = h.Sent<MMail>();
                 Assert.Equal(0, mail.SendMail.Type);
                 Assert.Equal("f1", mail.PlayerId);
 
                 // From a rival kingdom's panel.
                 Answer(h, m => m);
-                UIKingEnemyInfo rival = Widgets(new GameObject("UIKingEnemyInfo").AddComponent<UIKingEnemyInfo>());
+                UIKingEnemyInfo rival = Host.Wire(new GameObject("UIKingEnemyInfo").AddComponent<UIKingEnemyInfo>());
                 rival.enemy = new DKingdom { Id_I = "k9" };
                 SendKingFriendRequestDelegate king = LaunchScene.Child(rival.gameObject, "Add").AddComponent<SendKingFriendRequestDelegate>();
                 king.RecCtrl = rival;
                 king.onClick(king.gameObject);
                 Assert.True(h.RunUntil(() => !rival.addFriendButon.isEnabled));
-                mail = Sent<MMail>(h);
+                mail = h.Sent<MMail>();
                 Assert.Equal("k9", mail.PlayerId);
                 Assert.Equal(1, mail.SendMail.Type);
                 Assert.Equal("kingdom-2", mail.SendMail.Face);
@@ -288,8 +257,8 @@ namespace Game.Tests
                 UIFriendListController panel = OpenFriends(h, s => { s.FriendList[1].HeroNum = 8; s.FriendList[1].ExpansionNum = 4; s.FriendList[1].BuildingNum = 6; });
                 UIMyFriendListItemController f1 = panel.myfriendListItme["f1"];
                 In<ShowFriendInfoDelegate>(f1).onClick(f1.gameObject);
-                Assert.True(h.RunUntil(() => Top<UIFriendInfoController>() != null));
-                UIFriendInfoController info = Top<UIFriendInfoController>();
+                Assert.True(h.RunUntil(() => Host.Top<UIFriendInfoController>() != null));
+                UIFriendInfoController info = Host.Top<UIFriendInfoController>();
                 Assert.Equal("5", info.level.text);
                 Assert.Equal("8", info.heroNum.text);
                 Assert.Equal("4", info.dungeonNum.text);
@@ -298,8 +267,8 @@ namespace Game.Tests
 
                 Answer(h, m => { ((MSocialOperation)m).PlayerProfile = new DPlayerProfile { Id_I = "p1", Mark = 2, Level = 3, NickName_K = "Hero", CurRes = new List<long> { 100, 20 } }; return m; });
                 In<DeleteFriendDelegate>(info).onClick(info.gameObject);
-                Assert.True(h.RunUntil(() => Top<UIFriendListController>() != null));
-                MSocialOperation sent = Sent<MSocialOperation>(h);
+                Assert.True(h.RunUntil(() => Host.Top<UIFriendListController>() != null));
+                MSocialOperation sent = h.Sent<MSocialOperation>();
                 Assert.Equal(MSocialOperationConstants.DELETEFRIEND, sent.OpType);
                 Assert.Equal("f1", sent.FriendPlayerId);
                 Assert.Equal(2L, (Vars["DPlayerProfile"] as DPlayerProfile).Mark);
@@ -311,7 +280,7 @@ namespace Game.Tests
                 UIMyFriendListItemController f2 = panel.myfriendListItme["f2"];
                 In<DeleteFriendFromFriendListDelegate>(f2).onClick(f2.gameObject);
                 Assert.True(h.RunUntil(() => panel.friendNum.text == "0"));
-                Assert.Equal("f2", Sent<MSocialOperation>(h).FriendPlayerId);
+                Assert.Equal("f2", h.Sent<MSocialOperation>().FriendPlayerId);
                 Assert.Equal(0, panel.gridTrans1.childCount);
                 Assert.Empty(Player.Exceptions);
             }
@@ -325,18 +294,18 @@ namespace Game.Tests
         /// <summary>The Home scene's mailbox, and the UIMail and UIMailPopup-1 panels with their rows and buttons.</summary>
         static void MailBox(GameObject home)
         {
-            Widgets(LaunchScene.Child(home, "MailBox").AddComponent<MailBoxController>());
-            UIMailItemController row = Prefab<UIMailItemController>("MailRow");
+            Host.Wire(LaunchScene.Child(home, "MailBox").AddComponent<MailBoxController>());
+            UIMailItemController row = Host.Prefab<UIMailItemController>("MailRow");
             row.system.gameObject.SetActive(false);
             LaunchScene.Child(row.gameObject, "Open").AddComponent<OpenMailDelegate>().uiRootCtrl = row;
-            UIMailBoxController box = Prefab<UIMailBoxController>("UIMail");
+            UIMailBoxController box = Host.Prefab<UIMailBoxController>("UIMail");
             box.mailItem = row.gameObject;
             box.gridTrans1.gameObject.AddComponent<UIGrid>();
             box.gridTrans2.gameObject.AddComponent<UIGrid>();
             LaunchScene.Child(box.gameObject, "All").AddComponent<GainAllMailResDelegate>().uiRootCtrl = box;
-            UIAwardItemController award = Prefab<UIAwardItemController>("MailAward");
+            UIAwardItemController award = Host.Prefab<UIAwardItemController>("MailAward");
             award.textureNames = new StringCollection { keys = { "diamond" }, values = { "ui-icon-daibi-2" } };
-            UIMailPopupController popup = Prefab<UIMailPopupController>("UIMailPopup-1");
+            UIMailPopupController popup = Host.Prefab<UIMailPopupController>("UIMailPopup-1");
             popup.awardItem = award.gameObject;
             LaunchScene.Child(popup.gameObject, "Accept").AddComponent<MailAcceptDelegate>().uiRootCtrl = popup;
         }
@@ -357,8 +326,8 @@ namespace Game.Tests
                 return m;
             });
             h.Scene.GetComponentInChildren<MailBoxController>().onClick();
-            Assert.True(h.RunUntil(() => Top<UIMailBoxController>() != null && Top<UIMailBoxController>().gameObject.activeSelf), string.Join("\n", Player.Exceptions));
-            return Top<UIMailBoxController>();
+            Assert.True(h.RunUntil(() => Host.Top<UIMailBoxController>() != null && Host.Top<UIMailBoxController>().gameObject.activeSelf), string.Join("\n", Player.Exceptions));
+            return Host.Top<UIMailBoxController>();
         }
 
         static string Row(Transform grid, int i)
@@ -372,7 +341,7 @@ namespace Game.Tests
             using (Host h = Home(null, MailBox))
             {
                 UIMailBoxController box = OpenMailBox(h);
-                MMail sent = Sent<MMail>(h);
+                MMail sent = h.Sent<MMail>();
                 Assert.Equal(MMailConstants.GET_MAIL_LIST, sent.OpType);
                 Assert.Equal("p1", sent.PlayerId);
                 Assert.Equal("s2", Row(box.gridTrans2, 0));
@@ -407,10 +376,10 @@ namespace Game.Tests
                 Answer(h, m => m);
                 UIMailItemController s2 = box.gridTrans2.GetChild(0).GetComponent<UIMailItemController>();
                 In<OpenMailDelegate>(s2).onClick(s2.gameObject);
-                Assert.True(h.RunUntil(() => Top<UIMailPopupController>() != null));
-                Assert.Equal(MMailConstants.CHANGE_MAIL_STATE, Sent<MMail>(h).OpType);
-                Assert.Equal("s2", Sent<MMail>(h).MailId);
-                UIMailPopupController popup = Top<UIMailPopupController>();
+                Assert.True(h.RunUntil(() => Host.Top<UIMailPopupController>() != null));
+                Assert.Equal(MMailConstants.CHANGE_MAIL_STATE, h.Sent<MMail>().OpType);
+                Assert.Equal("s2", h.Sent<MMail>().MailId);
+                UIMailPopupController popup = Host.Top<UIMailPopupController>();
                 Assert.Equal("from-s2", popup.senderName.text);
                 Assert.Equal("ui.mail.message.bysystem", popup.mailTitle.text);
                 Assert.Equal("text-s2", popup.mailContent.text);
@@ -426,8 +395,8 @@ namespace Game.Tests
                     return m;
                 });
                 In<MailAcceptDelegate>(popup).onClick(popup.gameObject);
-                Assert.True(h.RunUntil(() => Top<UIMailBoxController>() != null));
-                MMail sent = Sent<MMail>(h);
+                Assert.True(h.RunUntil(() => Host.Top<UIMailBoxController>() != null));
+                MMail sent = h.Sent<MMail>();
                 Assert.Equal(MMailConstants.GAIN_MAIL_RES, sent.OpType);
                 Assert.Equal("s2", sent.MailId);
                 Assert.Equal("p1", sent.PlayerId);
@@ -443,10 +412,10 @@ namespace Game.Tests
                     UIMailItemController row = box.gridTrans1.GetChild(0).GetComponent<UIMailItemController>();
                     Answer(h, m => m);
                     In<OpenMailDelegate>(row).onClick(row.gameObject);
-                    Assert.True(h.RunUntil(() => Top<UIMailPopupController>() != null));
-                    In<MailAcceptDelegate>(Top<UIMailPopupController>()).onClick(null);
-                    Assert.True(h.RunUntil(() => Top<UIMailBoxController>() != null));
-                    sent = Sent<MMail>(h);
+                    Assert.True(h.RunUntil(() => Host.Top<UIMailPopupController>() != null));
+                    In<MailAcceptDelegate>(Host.Top<UIMailPopupController>()).onClick(null);
+                    Assert.True(h.RunUntil(() => Host.Top<UIMailBoxController>() != null));
+                    sent = h.Sent<MMail>();
                     Assert.Equal(id == "q1" ? MMailConstants.ACCEPT_FRIEND : MMailConstants.OPEN_BED, sent.OpType);
                     Assert.Equal("o-" + id, sent.PlayerId);
                     Assert.Equal(id, sent.MailId);
@@ -457,7 +426,7 @@ namespace Game.Tests
                 Answer(h, m => { ((MMail)m).MailList = new List<DMail>(); return m; });
                 In<GainAllMailResDelegate>(box).onClick(box.gameObject);
                 Assert.True(h.RunUntil(() => box.emptyLabel1.activeSelf));
-                sent = Sent<MMail>(h);
+                sent = h.Sent<MMail>();
                 Assert.Equal(MMailConstants.GAIN_All_RES, sent.OpType);
                 Assert.Equal("b1", sent.BagId);
                 Assert.Equal(0, box.gridTrans1.childCount + box.gridTrans2.childCount);
@@ -497,8 +466,8 @@ namespace Game.Tests
         {
             using (Host h = Home())
             {
-                UIBillItemController item = Prefab<UIBillItemController>("BillItem-1");
-                Prefab<UIBillBoardController>("UIBillBoard");
+                UIBillItemController item = Host.Prefab<UIBillItemController>("BillItem-1");
+                Host.Prefab<UIBillBoardController>("UIBillBoard");
                 Answer(h, m =>
                 {
                     ((MAnnouncementList)m).AnnouncementList = new List<DAnnouncement> { new DAnnouncement { Id_I = "a1", Title = "low", Content = "c-low", Priority = 1 }, new DAnnouncement { Id_I = "a2", Title = "high", Content = "c-high", Priority = 5 } };
@@ -506,9 +475,9 @@ namespace Game.Tests
                 });
                 OpenAnnouncementDelegate open = new GameObject("Bill").AddComponent<OpenAnnouncementDelegate>();
                 open.onClick(open.gameObject);
-                Assert.True(h.RunUntil(() => Top<UIBillBoardController>() != null));
-                Assert.NotNull(Sent<MAnnouncementList>(h));
-                Transform bills = Top<UIBillBoardController>().billAnchor;
+                Assert.True(h.RunUntil(() => Host.Top<UIBillBoardController>() != null));
+                Assert.NotNull(h.Sent<MAnnouncementList>());
+                Transform bills = Host.Top<UIBillBoardController>().billAnchor;
                 Assert.Equal(3, bills.childCount);
                 Assert.Equal("high", bills.GetChild(0).GetComponent<UIBillItemController>().title.text);
                 Assert.Equal("c-high", bills.GetChild(0).GetComponent<UIBillItemController>().content1.text);
@@ -534,30 +503,30 @@ namespace Game.Tests
                 Answer(h, m => { ((MSocialOperation)m).Friend = new DFriend { Id_I = "f1", Mark = 1 }; return m; });
                 In<GiveDiamondToFriendDelegate>(f1).onClick(f1.gameObject);
                 Assert.True(h.RunUntil(() => !f1.giveButton.isEnabled));
-                Assert.Equal(MSocialOperationConstants.GIVE_DIAMOND, Sent<MSocialOperation>(h).OpType);
-                Assert.Equal(new List<string> { "f1" }, Sent<MSocialOperation>(h).FriendIdList);
+                Assert.Equal(MSocialOperationConstants.GIVE_DIAMOND, h.Sent<MSocialOperation>().OpType);
+                Assert.Equal(new List<string> { "f1" }, h.Sent<MSocialOperation>().FriendIdList);
                 Assert.Equal(1L, (Vars["DFriend"] as DFriend).Mark);
 
                 Answer(h, m => { MSocialOperation s = (MSocialOperation)m; s.Friend = new DFriend { Id_I = "f1", Mark = 2 }; s.PlayerProfile = Profile(2, 25); return s; });
                 In<GetDiamondFromFriendDelegate>(f1).onClick(f1.gameObject);
-                Assert.True(h.RunUntil(() => Dialog() != null));
-                Assert.Equal(MSocialOperationConstants.GET_DIAMOND, Sent<MSocialOperation>(h).OpType);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal(MSocialOperationConstants.GET_DIAMOND, h.Sent<MSocialOperation>().OpType);
                 Assert.False(f1.getButton.isEnabled);
                 Assert.Equal("25", UIMainController.Instance.diamondLabel.text);
-                Assert.Equal("ui.friend.getGiftNum", Dialog());
+                Assert.Equal("ui.friend.getGiftNum", Host.Dialog());
                 Assert.Empty(panel.getDiamondFriendIdList);
                 Assert.True(panel.giveandgetButton.isEnabled);
-                Top<ConfirmDialogue>().onConfirm();
+                Host.Top<ConfirmDialogue>().onConfirm();
 
                 // All at once: the server hands back the friends given to.
                 Answer(h, m => { MSocialOperation s = (MSocialOperation)m; s.FriendList = new List<DFriend> { Friend("f3", 1, 0) }; s.PlayerProfile = Profile(3, 25); return s; });
                 In<QuickGetAndGiveDiamondDelegate>(panel).onClick(panel.gameObject);
-                Assert.True(h.RunUntil(() => Dialog() != null));
-                Assert.Equal(MSocialOperationConstants.GET_GIVE_DIAMOND, Sent<MSocialOperation>(h).OpType);
-                Assert.Equal("ui.friend.getGifts", Dialog());
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal(MSocialOperationConstants.GET_GIVE_DIAMOND, h.Sent<MSocialOperation>().OpType);
+                Assert.Equal("ui.friend.getGifts", Host.Dialog());
                 Assert.False(panel.myfriendListItme["f3"].giveButton.isEnabled);
                 Assert.False(panel.giveandgetButton.isEnabled);
-                Top<ConfirmDialogue>().onConfirm();
+                Host.Top<ConfirmDialogue>().onConfirm();
 
                 // With nothing to give or collect nothing is sent.
                 Answer(h, m => m);
@@ -571,7 +540,30 @@ namespace Game.Tests
         /// <summary>The Home scene's guide, which a friend's home switches off.</summary>
         static void Guide(GameObject home)
         {
-            home.GetComponent<HomeController>().gameGuider = Widgets(LaunchScene.Child(home, "Guider").AddComponent<GameGuideNpcController>());
+            home.GetComponent<HomeController>().gameGuider = Host.Wire(LaunchScene.Child(home, "Guider").AddComponent<GameGuideNpcController>());
+        }
+
+        /// <summary>From the friend list to f1's profile, and visits f1's city: two buildings, what more adds.</summary>
+        static void Visit(Host h, Action<MCityOperation> more)
+        {
+            UIFriendListController panel = OpenFriends(h);
+            UIMyFriendListItemController f1 = panel.myfriendListItme["f1"];
+            In<ShowFriendInfoDelegate>(f1).onClick(f1.gameObject);
+            Assert.True(h.RunUntil(() => Host.Top<UIFriendInfoController>() != null));
+            Answer(h, m =>
+            {
+                MCityOperation c = (MCityOperation)m;
+                c.ResCity = new DCity { Id_I = "fc1", SlotType = 3 };
+                c.ResPlayerProfile = new DPlayerProfile { Id_I = "f1", NickName_K = "n-f1", Level = 3, CurRes = new List<long> { 7, 8 }, TaskList = new List<DTask>() };
+                c.ResKingdom = new DKingdom { Id_I = "fk1", KingdomImage = 1 };
+                c.ResBuildingList = new List<DBuilding> { HomeTests.Building("fb1", 0, "building-1"), HomeTests.Building("fb2", 1, "building-1") };
+                c.ResDungeonList = new List<DDungeon>();
+                c.ResHeroList = new List<DHero>();
+                more(c);
+                return c;
+            });
+            In<VisitFriendDelegate>(Host.Top<UIFriendInfoController>()).onClick(null);
+            Assert.True(h.RunUntil(() => (bool)Vars["isFriendHome"] && !ReplaceSceneAction.isSwitching && HomeTests.City() != null && HomeTests.City().buildingTable.Count == 2), string.Join("\n", Player.Exceptions));
         }
 
         [Fact]
@@ -579,25 +571,8 @@ namespace Game.Tests
         {
             using (Host h = Home(Friends, Guide))
             {
-                UIFriendListController panel = OpenFriends(h);
-                UIMyFriendListItemController f1 = panel.myfriendListItme["f1"];
-                In<ShowFriendInfoDelegate>(f1).onClick(f1.gameObject);
-                Assert.True(h.RunUntil(() => Top<UIFriendInfoController>() != null));
-                Answer(h, m =>
-                {
-                    MCityOperation c = (MCityOperation)m;
-                    c.ResCity = new DCity { Id_I = "fc1", SlotType = 3 };
-                    c.ResPlayerProfile = new DPlayerProfile { Id_I = "f1", NickName_K = "n-f1", Level = 3, CurRes = new List<long> { 7, 8 }, TaskList = new List<DTask>() };
-                    c.ResKingdom = new DKingdom { Id_I = "fk1", KingdomImage = 1 };
-                    c.ResBuildingList = new List<DBuilding> { HomeTests.Building("fb1", 0, "building-1"), HomeTests.Building("fb2", 1, "building-1") };
-                    c.ResDungeonList = new List<DDungeon>();
-                    c.ResHeroList = new List<DHero>();
-                    c.HaveBoxDungeonLayer = new List<int> { 2 };
-                    return c;
-                });
-                In<VisitFriendDelegate>(Top<UIFriendInfoController>()).onClick(null);
-                Assert.True(h.RunUntil(() => (bool)Vars["isFriendHome"] && !ReplaceSceneAction.isSwitching && HomeTests.City() != null && HomeTests.City().buildingTable.Count == 2), string.Join("\n", Player.Exceptions));
-                MCityOperation sent = Sent<MCityOperation>(h);
+                Visit(h, c => c.HaveBoxDungeonLayer = new List<int> { 2 });
+                MCityOperation sent = h.Sent<MCityOperation>();
                 Assert.Equal(MCityOperationConstants.GET_INFO, sent.OpType);
                 Assert.Equal("f1", sent.Id);
                 Assert.Null(UIManager.Instance.getCurUI());
