@@ -538,5 +538,83 @@ namespace Game.Tests
                 Assert.Empty(Player.Exceptions);
             }
         }
+
+        /// <summary>The Home scene's guide NPC, its icon, text and the home hero it shows.</summary>
+        static void GuideNpc(GameObject home)
+        {
+            GameGuideNpcController npc = LaunchScene.Child(home, "GuideNpc").AddComponent<GameGuideNpcController>();
+            npc.homeHeroRoot = home.GetComponent<HomeController>().roleRoot;
+            HomeHeroController hero = npc.homeHeroRoot.GetComponent<HomeHeroController>();
+            hero.distanceX = hero.distanceY = hero.cacheX = hero.cacheY = 100000;
+            RoleAvatorController ra = ((GameObject)Resources.Load("RA")).GetComponent<RoleAvatorController>();
+            ra.doNotRatate = new List<GameObject>();
+            ra.gameObjectParam = new GameObjectCollection();
+            ra.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = LaunchScene.Child(ra.avatorObj, "A-MO-1") });
+            HomeTests.Widgets(npc);
+            npc.text = npc.dialogeText.AddComponent<TextMesh>();
+            npc.sprite = npc.iconSprite.AddComponent<tk2dSprite>();
+            npc.sprite.Collection = npc.iconSprite.AddComponent<tk2dSpriteCollectionData>();
+            foreach (string icon in new[] { "xiaofangza", "xiaojian2", "xiangzi2", "tanhao" })
+                npc.sprite.Collection.spriteDefinitions.Add(new tk2dSpriteDefinition { name = icon });
+        }
+
+        static GameGuideNpcController Npc()
+        {
+            return HomeTests.City().GetComponentInChildren<GameGuideNpcController>();
+        }
+
+        [Fact]
+        public void GuideNpcShowsTheWaitingHeroAndSummonsItIntoABuilding()
+        {
+            DHero waiting = new DHero { Id_I = "h2", RefId = "hero-1", Level = 1, Equip = new List<DEquip>() };
+            using (Host h = HomeTests.AtHome(e => { e.CityProfile.WaitHero = waiting; e.CityProfile.WaitHeroType = 1; }, GuideNpc))
+            {
+                GameGuideNpcController npc = Npc();
+                Assert.True(npc.iconSprite.activeSelf);
+                Assert.Equal("xiaofangza", npc.sprite.CurrentSprite.name);
+                HomeHeroController hero = npc.heroAnchor.Find("waitHero").GetComponent<HomeHeroController>();
+                Assert.Equal("h2", hero.data.Id_I);
+                Assert.True(h.RunUntil(() => hero.avatorCtrl != null));
+                h.Server.Responder = m =>
+                {
+                    MCityWaitHero op = (MCityWaitHero)m;
+                    op.ResCity = new DCity { Id_I = "c1", Mark = 1, SlotType = 3 };
+                    op.ResHero = new DHero { Id_I = "h2", RefId = "hero-1", Level = 1, Mark = 1, Equip = new List<DEquip>() };
+                    op.ResBuilding = HomeTests.Building("b1", 0, "building-1", "h1", "h2");
+                    op.ResBuilding.Mark = 1;
+                    op.Pos = 0;
+                    return m;
+                };
+                npc.SendMessage("onClick");
+                Assert.True(h.RunUntil(() => !UIManager.waiting.isShow && h.Server.Received.Count > 0), string.Join("\n", Player.Exceptions));
+                MCityWaitHero sent = (MCityWaitHero)h.Server.Received[0];
+                Assert.Equal(MCityWaitHeroConstants.GET_WAIT_HERO, sent.OpType);
+                Assert.Equal("c1", sent.CityId);
+                Assert.Contains((List<DHero>)Variables["HeroList"], x => x.Id_I == "h2");
+                Assert.Equal("h2", HomeTests.City().buildingTable[0].data.StayHero[1]);
+                Assert.Equal("1", hero.text.text);
+                Assert.True(hero.title.activeSelf);
+                Assert.False(npc.iconSprite.activeSelf);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void GuideNpcPointsToTheDailyTasksAndOpensThem()
+        {
+            using (Host h = HomeTests.AtHome(e => e.PlayerProfile.TaskList.Add(new DTask { Id_I = "t2", RefId = "task-2", State = 3 }), GuideNpc))
+            {
+                GameGuideNpcController npc = Npc();
+                Assert.Equal("xiangzi2", npc.sprite.CurrentSprite.name);
+                ((DPlayerProfile)Variables["DPlayerProfile"]).TaskList[0].State = 2;
+                npc.updateGuideContent();
+                Assert.Equal("tanhao", npc.sprite.CurrentSprite.name);
+                Assert.True(npc.iconSprite.activeSelf);
+                Player.Asset("UITask").AddComponent<UIController>().backgroundName = "";
+                npc.SendMessage("onClick");
+                Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null));
+                Assert.Equal("UITask", UIManager.Instance.getCurUI().name);
+            }
+        }
     }
 }
