@@ -19,12 +19,6 @@ namespace Game.Tests
     {
         static Dictionary<string, object> Variables { get { return FennoDexApplication.Instance.Variables; } }
 
-        static string CurrentText()
-        {
-            GameObject ui = UIManager.Instance.getCurUI();
-            return ui == null || ui.GetComponent<ConfirmDialogue>() == null ? null : ui.GetComponent<ConfirmDialogue>().text.text;
-        }
-
         static DWorld World(string id, string name, int idx, int priority, int status)
         {
             return new DWorld { Id_I = id, Name = name, Idx = idx, Priority = priority, Status = status };
@@ -74,8 +68,8 @@ namespace Game.Tests
                 Host.LoginPrefab();
                 Assert.True(h.RunUntil(() => FennoDexApplication.Instance.Config.ContainsKey("DRootConfig")));
                 ((DRootConfig)FennoDexApplication.Instance.Config["DRootConfig"]).VersionHead = 2;
-                Assert.True(h.RunUntil(() => CurrentText() != null), string.Join("\n", Player.Exceptions));
-                Assert.Equal("ui.confirmDlg.error.version is too low", CurrentText());
+                Assert.True(h.RunUntil(() => Host.Dialog() != null), string.Join("\n", Player.Exceptions));
+                Assert.Equal("ui.confirmDlg.error.version is too low", Host.Dialog());
                 h.RunUntil(() => false, 10);
                 Assert.DoesNotContain(h.Server.Received, m => m is MGetSeverList);
             }
@@ -198,8 +192,8 @@ namespace Game.Tests
                     register.confirmLabel.GetComponent<UIInput>().value = c[2];
                     register.gameObject.SendMessage("onClick", register.gameObject);
                     h.RunUntil(() => false, 3);
-                    Assert.Equal(c[3], CurrentText());
-                    UIManager.Instance.getCurUI().GetComponent<ConfirmDialogue>().onConfirm();
+                    Assert.Equal(c[3], Host.Dialog());
+                    Host.Top<ConfirmDialogue>().onConfirm();
                 }
                 Assert.Equal(sent, h.Server.Received.Count);
             }
@@ -300,9 +294,9 @@ namespace Game.Tests
                 else if (op != null) op.ResName = "";
                 return m;
             };
-            Player.Asset("UIKingSelect").AddComponent<UIController>().backgroundName = "";
+            Host.Prefab<UIController>("UIKingSelect");
             UIManager.Instance.pushUI("Home", "UIKingSelect");
-            Host.Wire(Player.Asset("UIKingName").AddComponent<UIKingNameController>()).backgroundName = "";
+            Host.Prefab<UIKingNameController>("UIKingName");
             GameObject select = new GameObject("UIKingSelectController");
             select.SetActive(false);
             select.AddComponent<UIKingSelectController>().chooseNum = 2;
@@ -371,15 +365,15 @@ namespace Game.Tests
                 {
                     save.playerName.value = c[0];
                     save.onClick(save.gameObject);
-                    Assert.True(h.RunUntil(() => CurrentText() != null));
-                    Assert.Equal(c[1], CurrentText());
-                    UIManager.Instance.getCurUI().GetComponent<ConfirmDialogue>().onConfirm();
+                    Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                    Assert.Equal(c[1], Host.Dialog());
+                    Host.Top<ConfirmDialogue>().onConfirm();
                 }
                 Assert.Empty(h.Server.Received);
                 save.playerName.value = "Taken";
                 save.onClick(save.gameObject);
-                Assert.True(h.RunUntil(() => CurrentText() != null));
-                Assert.Equal("ui.confirm.error.duplicatedName", CurrentText());
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.confirm.error.duplicatedName", Host.Dialog());
                 Assert.Equal("Hero", Variables["NickName"]);
             }
         }
@@ -391,7 +385,7 @@ namespace Game.Tests
             {
                 PlayerPrefs.SetFloat("SoundVolume", 0.3f);
                 PlayerPrefs.SetFloat("MusicVolume", 0.6f);
-                Host.Wire(Player.Asset("UIOption").AddComponent<UISettingController>()).backgroundName = "";
+                Host.Prefab<UISettingController>("UIOption");
                 OpenSettingDelegate open = new GameObject("Setting").AddComponent<OpenSettingDelegate>();
                 open.onClick(open.gameObject);
                 Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null));
@@ -438,7 +432,7 @@ namespace Game.Tests
                 Assert.Equal(new[] { true, true, false }, new[] { main.taskNumIcon.activeSelf, main.bagNewIcon.activeSelf, main.heroNewIcon.activeSelf });
                 Assert.Equal(new[] { false, false, false }, new[] { main.firstCharge.activeSelf, main.signIn.activeSelf, main.kingName.activeSelf });
 
-                Host.Wire(Player.Asset("UICombatLevelUp").AddComponent<UICombatLevelUpController>()).backgroundName = "";
+                Host.Prefab<UICombatLevelUpController>("UICombatLevelUp");
                 main.setUIKingdomLevelUp(2);
                 Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null));
                 UICombatLevelUpController levelUp = UIManager.Instance.getCurUI().GetComponent<UICombatLevelUpController>();
@@ -455,17 +449,15 @@ namespace Game.Tests
                 new DTask { Id_I = "t1", RefId = "task-1", State = 2, Progress = "3" },
                 new DTask { Id_I = "t2", RefId = "task-2", State = 3 },
                 new DTask { Id_I = "t3", RefId = "task-3", State = 2, Progress = "0" } });
-            UIUnderHaveCollectItemController award = Host.Wire(Player.Asset("TaskAward").AddComponent<UIUnderHaveCollectItemController>());
+            UIUnderHaveCollectItemController award = Host.Prefab<UIUnderHaveCollectItemController>("TaskAward");
             award.textureNames = new StringCollection { keys = { "gold", "diamond", "exp" }, values = { "icon-gold", "icon-diamond", "icon-exp" } };
-            UITaskController list = Host.Wire(Player.Asset("UITask").AddComponent<UITaskController>());
-            list.backgroundName = "";
+            UITaskController list = Host.Prefab<UITaskController>("UITask");
             list.gridTrans1.gameObject.AddComponent<UIGrid>();
             list.gridTrans2.gameObject.AddComponent<UIGrid>();
-            list.itemPrefab1 = Host.Wire(Player.Asset("TaskRow").AddComponent<UITaskIconController>()).gameObject;
+            list.itemPrefab1 = Host.Prefab<UITaskIconController>("TaskRow").gameObject;
             list.itemPrefab1.GetComponent<UITaskIconController>().awardItem = award.gameObject;
             list.itemPrefab2 = list.itemPrefab1;
-            UITaskDetailController detail = Host.Wire(Player.Asset("UITaskDetail").AddComponent<UITaskDetailController>());
-            detail.backgroundName = "";
+            UITaskDetailController detail = Host.Prefab<UITaskDetailController>("UITaskDetail");
             detail.awardItem = award.gameObject;
             return h;
         }
@@ -516,7 +508,7 @@ namespace Game.Tests
         {
             using (Host h = WithTasks())
             {
-                Player.Asset("UICreateBuilding").AddComponent<UIController>().backgroundName = "";
+                Host.Prefab<UIController>("UICreateBuilding");
                 UIManager.Instance.pushUI("Global", "UITask");
                 UITaskController list = UIManager.Instance.getCurUI().GetComponent<UITaskController>();
                 foreach (int row in new[] { 1, 0 })
@@ -534,7 +526,7 @@ namespace Game.Tests
                         list = UIManager.Instance.getCurUI().GetComponent<UITaskController>();
                     }
                 }
-                Assert.Equal("task.error.condition", CurrentText());
+                Assert.Equal("task.error.condition", Host.Dialog());
                 Assert.Empty(Player.Exceptions);
             }
         }
@@ -550,7 +542,7 @@ namespace Game.Tests
             ra.doNotRatate = new List<GameObject>();
             ra.gameObjectParam = new GameObjectCollection();
             ra.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = LaunchScene.Child(ra.avatorObj, "A-MO-1") });
-            HomeTests.Widgets(npc);
+            Host.Wire(npc);
             npc.text = npc.dialogeText.AddComponent<TextMesh>();
             npc.sprite = npc.iconSprite.AddComponent<tk2dSprite>();
             npc.sprite.Collection = npc.iconSprite.AddComponent<tk2dSpriteCollectionData>();
@@ -610,7 +602,7 @@ namespace Game.Tests
                 npc.updateGuideContent();
                 Assert.Equal("tanhao", npc.sprite.CurrentSprite.name);
                 Assert.True(npc.iconSprite.activeSelf);
-                Player.Asset("UITask").AddComponent<UIController>().backgroundName = "";
+                Host.Prefab<UIController>("UITask");
                 npc.SendMessage("onClick");
                 Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null));
                 Assert.Equal("UITask", UIManager.Instance.getCurUI().name);
