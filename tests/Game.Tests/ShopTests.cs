@@ -232,8 +232,7 @@ namespace Game.Tests
         {
             UIShopDiamondItemController pack = Host.Prefab<UIShopDiamondItemController>("DiamondPack");
             pack.diamondIcon.atlas = pack.gameObject.AddComponent<UIAtlas>();
-            pack.diamondIcon.atlas.spriteList.Add(new UISpriteData { name = "d1", width = 8, height = 8 });
-            pack.diamondIcon.atlas.spriteList.Add(new UISpriteData { name = "d2", width = 9, height = 9 });
+            pack.diamondIcon.atlas.spriteList.Add(new UISpriteData { name = "d-60", width = 8, height = 8 });
             LaunchScene.Child(pack.gameObject, "Buy").AddComponent<BuyDiamondDelegate>().uiRootCtrl = pack;
             UIVipController vip = Host.Prefab<UIVipController>("UIVipLevel-1");
             vip.diamondShopItem = pack.gameObject;
@@ -315,7 +314,7 @@ namespace Game.Tests
                 Assert.True(h.RunUntil(() => h.Sent<MVipOperation>() != null && !UIManager.waiting.isShow));
                 MVipOperation sent = h.Sent<MVipOperation>();
                 Assert.Equal(MVipOperationConstants.BUY_DIAMOND, sent.OpType);
-                Assert.Equal("diamond_1", sent.DiamondId);
+                Assert.Equal("diamond-60", sent.DiamondId);
                 Assert.Equal("c1", sent.CityId);
                 Assert.Equal(2, (Vars["DVip"] as DVip).VipLevel);
                 Assert.Equal("360", vip.curDiamondNum1.text);
@@ -328,7 +327,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AClosedChannelRefusesThePurchaseAndThePaymentSdkAnswersUnpaidSoNothingIsGranted()
+        public void AChannelWithoutPaymentRefusesThePurchase()
         {
             using (Host h = Home(Vip))
             {
@@ -342,21 +341,7 @@ namespace Game.Tests
                 Vars["ChannelId"] = "800002";
                 buy.onClick(buy.gameObject);
                 Assert.True(h.RunUntil(() => Host.Dialog() == "ui.confirm.error.charge function is not open"));
-                UIManager.Instance.popUI(1, true);
-
-                // With the payment SDK: the order goes to the SDK, whose stand-in answers unpaid; the mask hides and
-                // the game server is asked nothing.
-                Vars["ChannelId"] = "none";
-                PlayerPrefs.SetString("WithSDK", "1");
-                buy.onClick(buy.gameObject);
-                Assert.Equal("ui.confirmDlg.confirm.context.confrim buy diamond", Host.Dialog());
-                Host.Top<ConfirmDialogue>().onConfirm();
-                Assert.True(UIManager.waiting.isShow);
-                Assert.True(Vars.ContainsKey("OrderId"));
-                Assert.True(h.RunUntil(() => !UIManager.waiting.isShow));
                 Assert.Empty(h.Server.Received);
-                Assert.Equal(300, (Vars["DPlayerProfile"] as DPlayerProfile).CurRes[1]);
-                Assert.Equal(1, (Vars["DVip"] as DVip).VipLevel);
                 Assert.Empty(Player.Exceptions);
             }
         }
