@@ -486,6 +486,73 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void PlayerDataCacheKeepsTheNewestRecordsRefusesRemovedOnesAndRebuildsTheSortTablesAndMarks()
+        {
+            using (Host h = HomeTests.AtHome(e =>
+            {
+                e.BagProfile.NewBag = 2;
+                e.HeroList[0].Level = 1;
+            }))
+            {
+                K0Util cache = K0Util.instance;
+                cache.updatePlayerDataList("DungeonList", new List<DDungeon> { new DDungeon { Id_I = "d1", RefId = "dungeon-1", FightState = 1 } });
+                cache.updatePlayerDataList("HeroBagList", new List<DHero> { Hero("b1", "hero-fwb", 0, "d1"), Hero("b2", "hero-fw", 0, null), Hero("b3", "hero-fwb", 0, null) });
+                Assert.Equal(new[] { "b2", "h1", "b3" }, Ids("HeroBlueAndPurpleListSort"));
+                Assert.Equal(new[] { "b2", "h1" }, Ids("HeroBlueAndPurpleListSortLimitLv"));
+
+                DHero stale = Hero("b3", "hero-fwb", 0, null);
+                stale.Level = 9;
+                Assert.Equal(1, ((DHero)cache.updatePlayerData("HeroBagList", stale)).Level);
+                DHero newer = Hero("b3", "hero-fwb", 2, null);
+                Assert.Same(newer, cache.updatePlayerData("HeroBagList", newer));
+                Assert.Same(newer, (Variables["HeroBagList"] as List<DHero>)[2]);
+
+                cache.removePlayerData("HeroBagList", Hero("b3", "hero-fwb", 3, null));
+                Assert.Equal(new[] { "b2", "h1" }, Ids("HeroBlueAndPurpleListSort"));
+                cache.updatePlayerDataList("HeroBagList", new List<DHero> { Hero("b3", "hero-fwb", 3, null) });
+                Assert.Equal(new[] { "b1", "b2" }, Ids("HeroBagList"));
+                cache.updatePlayerDataList("HeroBagList", new List<DHero> { Hero("b3", "hero-fwb", 4, null) });
+                Assert.Equal(new[] { "b1", "b2", "b3" }, Ids("HeroBagList"));
+
+                cache.updatePlayerDataList("EquipList", new List<DEquip> { new DEquip { Id_I = "e1", RefId = "equip-fw" } });
+                Assert.True(UIMainController.Instance.bagNewIcon.activeSelf);
+                PlayerPrefs.SetInt("ui-bag-mark", 2);
+                cache.updatePlayerData("EquipList", new DEquip { Id_I = "e1", RefId = "equip-fw", Mark = 1 });
+                Assert.False(UIMainController.Instance.bagNewIcon.activeSelf);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void HeroBattlePropertiesSumLevelStarPassiveEquipmentAndBuildingBuffs()
+        {
+            using (Host h = Host.InGame())
+            {
+                DHero hero = new DHero
+                {
+                    Id_I = "h9", RefId = "hero-fwb", Level = 25, Star = 3, QhLevel = 2, BuildingBuff = 0.1, AwakenSkillOpenLv = new List<int> { 3 },
+                    BattleBuff = new List<double> { 5, 3, 0 }, ExtendBuff = new List<double> { 1, 1, 1, 1 }
+                };
+                float[] battle = LuaUtil.getBattleAttribute(hero);
+                Assert.Equal(new[] { 449.9f, 140.8f, 39.6f }, battle, (a, b) => System.Math.Abs(a - b) < 0.01f);
+                Assert.Equal(464.2f, LuaUtil.getBattleAttribute(hero, "LevelUpX1")[0], 2);
+                Assert.Equal(new[] { 14f, 8f, 2f, 1f }, LuaUtil.getExtendAttribute(hero));
+                Assert.Equal(new[] { 11f, 6f, 1f, 1f }, LuaUtil.getExtendAttribute(hero, "QhLvUpX-2"));
+            }
+        }
+
+        static DHero Hero(string id, string refId, long mark, string dungeon)
+        {
+            return new DHero { Id_I = id, RefId = refId, Mark = mark, Level = 1, DungeonId = dungeon };
+        }
+
+        /// <summary>The ids of the list that Variables holds under key.</summary>
+        static string[] Ids(string key)
+        {
+            return (Variables[key] as List<DHero>).ConvertAll(x => x.Id_I).ToArray();
+        }
+
         /// <summary>A confirm dialog's prefab of the Global bundle.</summary>
         static void ConfirmDialog(string name)
         {
