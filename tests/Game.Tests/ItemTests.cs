@@ -268,6 +268,108 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void EquipmentDetailFromTheHerosIconShowsTheWeaponAndWhatCanBeDone()
+        {
+            using (Host h = Armed())
+            {
+                UIEquipDetailController detail = OpenEquipDetail(h);
+                Assert.Equal(new[] { "ui.common.buwei.odd", "ui.common.job.1", "200", "110", "55" },
+                    new[] { detail.buweiLabel.text, detail.zhiyeLabel.text, detail.sellLabel.text, detail.attribute_lvOne[0].text, detail.attribute_lvOne[1].text });
+                Assert.EndsWith("]ui.equip.name.equip-5", detail.nameLabel.text);
+                Assert.Equal("1%", detail.twoAttributeNum[0].text);
+                Assert.Same(Hero(), V["HeroInfoData"]);
+                Assert.True(detail.qh.activeSelf && detail.operationRemind1.activeSelf);
+                Assert.False(detail.jinglian.activeSelf || detail.slot.activeSelf || detail.operationRemind2.activeSelf);
+                UIManager.Instance.popUI(1, true);
+                h.RunUntil(() => false, 1);
+                Assert.False(V.ContainsKey("HeroInfoData"));
+
+                // In a friend's home the hero's equipment opens nothing.
+                V["isFriendHome"] = true;
+                HeroInfoIcon().GetComponent<OpenInfoEquipDetailDelegate>().onClick(null);
+                h.RunUntil(() => false, 2);
+                Assert.Null(UIManager.Instance.getCurUI());
+            }
+        }
+
+        [Fact]
+        public void StrengtheningTheWeaponSpendsGemsAndGoldAndRaisesItsLevel()
+        {
+            using (Host h = Armed())
+            {
+                h.Server.Responder = m => Upgraded((MEquipOperation)m, 2, 0);
+                OpenEquipDetail(h).qh.GetComponent<ToEquipUpDelegate>().onClick(null);
+                UIEquipUpController up = Open<UIEquipUpController>(h);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+                Assert.Equal(new[] { "2", "5", "50", "100", "110", "+10", "55", "+5" },
+                    new[] { up.gemNeedNum.text, up.gemNumAll.text, up.goldNum.text, up.goldNumAll.text, up.equipAttribute[0].text, up.equipAttribute[1].text, up.equipAttribute[2].text, up.equipAttribute[3].text });
+                Assert.Equal(2, up.closeDlg.popUINumber);
+
+                up.confirmReinforceEquip();
+                Assert.True(h.RunUntil(() => !UIManager.waiting.isShow));
+                MEquipOperation sent = h.Sent<MEquipOperation>();
+                Assert.Equal(MEquipOperationConstants.EQUIP_UP, sent.OpType);
+                Assert.Equal(new[] { "e5", "c1", "b1", "h1" }, new[] { sent.ResEquip.Id_I, sent.CityId, sent.BagId, sent.HeroId });
+                Assert.Equal(3, ((List<DGem>)V["GemList"])[0].GemNum);
+                Assert.Equal(2, Hero().Equip[0].Level);
+                Assert.Equal("50", UIMainController.Instance.goldLabel.text);
+                Assert.False(up.canStrengthen.GetComponent<UIButton>().isEnabled);
+
+                // After the effect the screen shows the weapon at the top of its quality, ready to refine.
+                Assert.True(h.RunUntil(() => up.canStrengthen.GetComponent<UIButton>().isEnabled, 100));
+                Assert.True(up.canAdvanced.activeSelf);
+                Assert.Equal(1, PlayerPrefs.GetInt("JingLian"));
+                Assert.Equal("3", up.gemNumAll.text);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void StrengtheningIsRefusedBelowEachNeed()
+        {
+            using (Host h = Armed())
+            {
+                OpenEquipDetail(h).qh.GetComponent<ToEquipUpDelegate>().onClick(null);
+                UIEquipUpController up = Open<UIEquipUpController>(h);
+                DPlayerProfile player = (DPlayerProfile)V["DPlayerProfile"];
+                List<string> errors = new List<string>();
+                foreach (Action fault in new Action[] { () => Hero().Level = 1, () => player.Level = 1, () => player.CurRes[0] = 10, () => ((List<DGem>)V["GemList"])[0].GemNum = 1 })
+                {
+                    fault();
+                    up.confirmReinforceEquip();
+                    Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                    errors.Add(Host.Dialog());
+                    Host.Top<ConfirmDialogue>().onConfirm();
+                }
+                Assert.Equal(new[] { "ui.equipLv.not.more.than.hero", "ui.equipLv.not.more.than.player", "ui.have.no.enough.up.gold", "ui.have.no.enough.this.gem" }, errors.ToArray());
+                Assert.Null(h.Sent<MEquipOperation>());
+            }
+        }
+
+        [Fact]
+        public void OnePressStrengthenUpdatesTheDetailInPlace()
+        {
+            using (Host h = Armed())
+            {
+                h.Server.Responder = m => Upgraded((MEquipOperation)m, 2, 0);
+                UIEquipDetailController detail = OpenEquipDetail(h);
+                detail.qhPress.GetComponent<OnePressUpEquipDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => !UIManager.waiting.isShow));
+                Assert.Equal(MEquipOperationConstants.EQUIP_UP_FOR_ONEPRESSS, h.Sent<MEquipOperation>().OpType);
+                Assert.Equal("120", detail.attribute_lvOne[0].text);
+                Assert.Equal("+2", detail.iconAnchor.GetChild(0).GetComponent<UIEquipIconController>().reinforceLevel.text);
+                Assert.Equal(2, detail.equipData.Level);
+                Assert.Same(detail, Host.Top<UIEquipDetailController>());
+
+                // At the reinforcement cap the button refuses.
+                Hero().Equip[0].Level = 4;
+                detail.qhPress.GetComponent<OnePressUpEquipDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.equipLv.not.more.than.upLimit", Host.Dialog());
+            }
+        }
+
         // ---- the host's part: the enter-game state, the HUD and the panels' prefabs ----
 
         static Dictionary<string, object> V { get { return FennoDexApplication.Instance.Variables; } }
@@ -283,6 +385,98 @@ namespace Game.Tests
             e.EquipList = new List<DEquip> { new DEquip { Id_I = "e1", RefId = "equip-1", Level = 1 }, new DEquip { Id_I = "e2", RefId = "equip-2", Level = 1 } };
             e.HeroChipList = new List<DChip>();
             e.EquipChipList = new List<DChip>();
+        }
+
+        /// <summary>At home with the bag, the hero h1 (level 5, in building b1) wearing the weapon e5 (equip-5 +1,
+        /// quality 0, one star), a rune prop-9 and quality steps of two levels; the equipment panels' prefabs.</summary>
+        static Host Armed(Action<MEnterGame> state = null)
+        {
+            Host h = InGame(e =>
+            {
+                e.GlobalProfile.EquipQualityLimit = 2;
+                DHero hero = e.HeroList[0];
+                hero.Level = 5;
+                hero.HomeId = "b1";
+                hero.Equip = new List<DEquip> { new DEquip { Id_I = "e5", RefId = "equip-5", HeroId = "h1", Level = 1, Star = 1 } };
+                e.PropList.Add(new DProp { Id_I = "p9", RefId = "prop-9", PropNum = 1 });
+                if (state != null) state(e);
+            });
+            GameObject icon = EquipIcon<UIEquipIconController>("EquipIcon");
+
+            UIEquipDetailController detail = Host.Prefab<UIEquipDetailController>("UIBackpackDetail-3");
+            detail.equipIcon = EquipIcon<UIInfoEquipIconController>("InfoEquipIcon");
+            detail.attribute_lvOne = Row(detail.gameObject, "one", 6);
+            detail.attribute_lvTwo = Row(detail.gameObject, "two", 14);
+            detail.twoAttributeName = Row(detail.gameObject, "twoName", 4);
+            detail.twoAttributeNum = Row(detail.gameObject, "twoNum", 4);
+            detail.qh.AddComponent<ToEquipUpDelegate>().uiRoot = detail.gameObject;
+            detail.qhPress.AddComponent<OnePressUpEquipDelegate>().uiRoot = detail.gameObject;
+            detail.jinglian.AddComponent<OpenRefineUpDelegate>().uiRoot = detail.gameObject;
+            detail.starUp.AddComponent<OpenEquipStarUpDelegate>().uiRoot = detail.gameObject;
+
+            UIEquipUpController up = Host.Prefab<UIEquipUpController>("UIEquipUP");
+            up.equipPrefab = icon;
+            up.equipAttribute = Row(up.gameObject, "attr", 12);
+            up.closeDlg = up.close.gameObject.AddComponent<CloseDlgDelegate>();
+            up.effect.AddComponent<ParticleSystem>();
+            up.canStrengthen.AddComponent<UIButton>();
+            Player.Asset("firework").AddComponent<fireworkEffectController>();
+            return h;
+        }
+
+        /// <summary>An equipment icon prefab: sprite, level, quality, five stars (each with its effect anchor), collider.</summary>
+        static GameObject EquipIcon<T>(string name) where T : UIEquipIconController
+        {
+            GameObject icon = Player.Asset(name);
+            Host.Wire(icon.AddComponent<T>()).starRoot = icon.transform;
+            icon.AddComponent<BoxCollider>();
+            for (int i = 1; i <= 5; i++) LaunchScene.Child(LaunchScene.Child(icon, i.ToString()), "anchor" + i);
+            return icon;
+        }
+
+        static DHero Hero()
+        {
+            return ((List<DHero>)V["HeroList"])[0];
+        }
+
+        /// <summary>The weapon's icon as the hero's details show it (UIHeroInfoController.updateEquip), with its
+        /// OpenInfoEquipDetailDelegate.</summary>
+        static UIInfoEquipIconController HeroInfoIcon()
+        {
+            GameObject prefab = (GameObject)Resources.Load("InfoEquipIcon");
+            UIInfoEquipIconController icon = ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<UIInfoEquipIconController>();
+            icon.rootName = "UIHeroInfo_now";
+            icon.setInfo(Hero().Equip[0], FennoDexApplication.getSpecItem<com.model.bean.game.spec.IEquip>("equip-5"));
+            icon.heroData = Hero();
+            icon.gameObject.AddComponent<OpenInfoEquipDetailDelegate>().uiRoot = icon.gameObject;
+            return icon;
+        }
+
+        static UIEquipDetailController OpenEquipDetail(Host h)
+        {
+            HeroInfoIcon().GetComponent<OpenInfoEquipDetailDelegate>().onClick(null);
+            return Open<UIEquipDetailController>(h);
+        }
+
+        /// <summary>The server's reply to an equipment operation: the gems left, the gold left, and the hero
+        /// wearing the weapon at level and quality.</summary>
+        static TBase Upgraded(MEquipOperation op, int level, int quality)
+        {
+            op.ResGemList = new List<DGem> { new DGem { Id_I = "g1", RefId = "gem-1", GemNum = 3, Mark = 1 } };
+            op.ResPlayerProfile = Profile(1, 0);
+            op.ResPlayerProfile.CurRes[0] = 50;
+            DHero hero = new DHero { Id_I = "h1", RefId = "hero-1", Level = 5, HomeId = "b1", Mark = 1 };
+            hero.Equip = new List<DEquip> { new DEquip { Id_I = "e5", RefId = "equip-5", HeroId = "h1", Level = level, Quality = quality, Star = op.ResEquip.Star, Mark = 1 } };
+            op.ResHero = hero;
+            op.ResEquip = hero.Equip[0];
+            return op;
+        }
+
+        static UILabel[] Row(GameObject parent, string name, int n)
+        {
+            UILabel[] row = new UILabel[n];
+            for (int i = 0; i < n; i++) row[i] = Add<UILabel>(parent, name + i);
+            return row;
         }
 
         /// <summary>Off to the World scene of a dungeon d1, as Game.SwitchScene takes the player there.</summary>
