@@ -72,7 +72,7 @@ public class RequestFriendOpenBedDelegate : UIDelegate
 
     private void handleMessage(IRequest req)
     {
-        MSocialOperation param = MessageUtil.getResponseData(req) as MSocialOperation;
+        MMail param = MessageUtil.getResponseData(req) as MMail;
         K0Util.instance.checkMessageExtension(param);
         UIManager.waiting.hide();
 

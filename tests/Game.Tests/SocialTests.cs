@@ -587,5 +587,40 @@ namespace Game.Tests
                 Assert.False(UIManager.waiting.isShow);
             }
         }
+    
+        [Fact]
+        public void AFriendIsAskedToOpenABedOrTheDialogSaysThereIsNone()
+        {
+            foreach (bool friends in new[] { true, false })
+                using (Host h = Home(e => { e.FriendList = friends ? new List<DFriend> { Friend("f1", 5, 0) } : new List<DFriend>(); }))
+                {
+                    // A bed of the building info panel: page 2, grid 3, its row's panel showing building b1.
+                    GameObject page = new GameObject("2");
+                    page.SetActive(false);
+                    UIBuildingInfoItemController item = LaunchScene.Child(LaunchScene.Child(page, "3"), "item").AddComponent<UIBuildingInfoItemController>();
+                    item.data = page.AddComponent<UIBuildingInfoController>();
+                    item.data.buildingData = HomeTests.Building("b1", 0, "building-1");
+                    item.gameObject.AddComponent<FennoDex.Action.ActionProcessor>().actionList = new FennoDex.Action.ActionCollection();
+                    LaunchScene.AddAction<BuyFieldAction>(item.gameObject, item.gameObject, "Game.FriendBed");
+                    RequestFriendOpenBedDelegate ask = LaunchScene.Child(LaunchScene.Child(item.gameObject, "bed"), "ask").AddComponent<RequestFriendOpenBedDelegate>();
+                    ask.uiRoot = item.gameObject;
+                    // The reply's extension carries the player's profile.
+                    Answer(h, m => { ((MMail)m).Extension = new Dictionary<string, byte[]> { { typeof(DPlayerProfile).FullName, ThriftMessageTests.Serialize(Profile(6, 20)) } }; return m; });
+                    ask.onClick(ask.gameObject);
+                    if (!friends)
+                    {
+                        Assert.Equal("ui.have.no.Friend", Host.Dialog());
+                        continue;
+                    }
+                    Assert.True(h.RunUntil(() => h.Sent<MMail>() != null && !UIManager.waiting.isShow));
+                    MMail mail = h.Sent<MMail>();
+                    Assert.Equal(MMailConstants.SEND_MAIL, mail.OpType);
+                    Assert.Equal("f1", mail.PlayerId);
+                    Assert.Equal(3, mail.SendMail.Type);
+                    Assert.Equal("9", mail.SendMail.BedId);
+                    Assert.Equal("b1", mail.SendMail.BuildingId);
+                    Assert.Equal(6L, (Vars["DPlayerProfile"] as DPlayerProfile).Mark);
+                }
+        }
     }
 }

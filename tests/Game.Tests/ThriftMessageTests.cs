@@ -9,7 +9,7 @@ using Xunit;
 
 public class ThriftMessageTests
 {
-    static byte[] Serialize(TBase data)
+    internal static byte[] Serialize(TBase data)
     {
         using (TMemoryBuffer stream = new TMemoryBuffer())
         {
