@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
+using System.Threading;
 using com.message.thrift.city;
 using com.message.thrift.login;
 using com.model.thrift.game;
@@ -84,7 +84,7 @@ namespace Game.Tests
         [Fact]
         public void CreatingABuildingPlacesItUnderConstruction()
         {
-            using (Host h = AtHome(e => e.PlayerProfile.CurRes = new List<long> { 5000, 20 }))
+            using (Host h = AtHome(Rich))
             {
                 CreateBuildingPanel();
                 h.Server.Responder = m => Built((MBuildingOperation)m, "b2", 1, 2);
@@ -119,11 +119,7 @@ namespace Game.Tests
         [Fact]
         public void RebuildingABuildingTakesItsMaterialsAndTheChosenBuff()
         {
-            using (Host h = AtHome(e =>
-            {
-                e.PlayerProfile.CurRes = new List<long> { 5000, 20 };
-                e.PropList = new List<DProp> { new DProp { Id_I = "pr1", RefId = "prop-5", PropNum = 1 } };
-            }))
+            using (Host h = AtHome(Rich))
             {
                 CreateBuildingPanel();
                 UIChooseBuffController buffs = Host.Prefab<UIChooseBuffController>("UIChooseBuff");
@@ -183,6 +179,178 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void UpgradingABuildingAsksAndSendsTheUpgrade()
+        {
+            using (Host h = AtHome(Rich))
+            {
+                UpgradePanel();
+                BuildingController b = City().buildingTable[0];
+                b.buildedButtonCtrl.seclectButtonName = "anniu2";
+                b.buildedButtonCtrl.onClick();
+                UIBuildingupController ui = (UIBuildingupController)Opened(h);
+                Assert.Equal(new[] { "1", "2", "2", "3", "2000", "ui-icon-small-1", "+3", "ui-icon-buff-2" },
+                    new[] { ui.layerNum.text, ui.nextLayerNum.text, ui.slotNum.text, ui.nextSlotNum.text, ui.cornL.text, ui.cornS.spriteName, ui.buffUnsure.text, ui.attributeicon.spriteName });
+                Assert.Equal("[32CD32]1/1", ui.guild.Find("0").GetComponent<UIBuildingUPItemController>().label.text);
+                Assert.True(ui.upgradeButton.isEnabled);
+                h.Server.Responder = m =>
+                {
+                    MBuildingOperation op = Built((MBuildingOperation)m, "b1", 0, 1);
+                    op.ResBuilding.RefId = "building-16";
+                    op.ResPlayerProfile = Profile(3000, 20);
+                    op.ResRemovePropList = new List<DProp> { new DProp { Id_I = "pr1", RefId = "prop-5", Mark = 1 } };
+                    return op;
+                };
+                ui.upgradeButton.GetComponent<BuildingUpgradeDelegate>().onClick(ui.upgradeButton.gameObject);
+                Assert.Equal("ui.confirm.name.upgradeBuilding", Confirm(h));
+
+                Assert.True(h.RunUntil(() => b.data.RefId == "building-16"), string.Join("\n", Player.Exceptions));
+                MBuildingOperation sent = h.Sent<MBuildingOperation>();
+                Assert.Equal(new object[] { MBuildingOperationConstants.UPGRADE, "c1", "b1" }, new object[] { sent.OpType, sent.CityId, sent.BuildingId });
+                Assert.Null(Host.Top<UIController>());
+                Assert.Equal("3000", UIMainController.Instance.goldLabel.text);
+                Assert.Empty(Var("PropList") as List<DProp>);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void UpgradeNeedsTheMaterialsTheGoldAndANextLevel()
+        {
+            using (Host h = AtHome(e => e.BuildingList.Add(Building("b2", 1, "building-16"))))
+            {
+                UpgradePanel();
+                HomeController city = City();
+                BuildedButtonController ring = city.buildingTable[0].buildedButtonCtrl;
+                ring.seclectButtonName = "anniu2";
+                ring.onClick();
+                UIBuildingupController ui = (UIBuildingupController)Opened(h);
+                Assert.Equal("[FF3030]0/1", ui.guild.Find("0").GetComponent<UIBuildingUPItemController>().label.text);
+                Assert.False(ui.upgradeButton.isEnabled);
+                ui.upgradeButton.GetComponent<BuildingUpgradeDelegate>().onClick(ui.upgradeButton.gameObject);
+                Assert.Equal("ui.buy.equip.no.enough.money", Confirm(h));
+                UIManager.Instance.popAllUI();
+
+                ring = city.buildingTable[1].buildedButtonCtrl;
+                ring.seclectButtonName = "anniu2";
+                ring.onClick();
+                ui = (UIBuildingupController)Opened(h);
+                Assert.Null(ui.nextLayerNum.text);
+                Assert.Equal("0", ui.diamondNum.text);
+                Assert.False(ui.upgradeButton.isEnabled);
+                Assert.Empty(h.Server.Received);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void ConstructionEndsWhenItsTimeIsUp()
+        {
+            using (Host h = AtHome(e =>
+            {
+                e.BuildingList[0].State = 2;
+                e.BuildingList[0].UpgradeTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 2500;
+            }))
+            {
+                BuildingController b = City().buildingTable[0];
+                h.Server.Responder = m => Built((MBuildingOperation)m, "b1", 0, 1);
+                Assert.True(b.textObject.activeSelf);
+                Assert.Equal("1", b.overKillDiamond.text);
+                Assert.Matches("^00:00:0[0-2]$", b.textMesh.text);
+                Assert.True(h.RunUntil(() => { Thread.Sleep(20); return b.data.State == 1; }), string.Join("\n", Player.Exceptions));
+                MBuildingOperation sent = h.Sent<MBuildingOperation>();
+                Assert.Equal(new object[] { MBuildingOperationConstants.GETSTATE, "c1", "b1", false }, new object[] { sent.OpType, sent.CityId, sent.BuildingId, sent.UseDiamond });
+                Assert.False(b.textObject.activeSelf);
+                Assert.Equal(1, (Var("DCity") as DCity).Mark);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void QuickBuildPaysDiamondsForTheTimeLeft()
+        {
+            using (Host h = AtHome(e =>
+            {
+                e.PlayerProfile.CurRes = new List<long> { 100, 1 };
+                e.BuildingList[0].State = 2;
+                e.BuildingList[0].UpgradeTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 605000;
+            }))
+            {
+                BuildingController b = City().buildingTable[0];
+                b.onClick();
+                Assert.Same(b, BuildingController.curShowButtonBuilding);
+                Assert.True(b.buildingButtonCtrl.GetComponent<Animator>().GetBool("showButton"));
+                b.buildingButtonCtrl.seclectButtonName = "anniu2";
+                b.buildingButtonCtrl.onClick();
+                Assert.Equal("ui.confirm.error.diamondNotEnough", Confirm(h));
+                Assert.Empty(h.Server.Received);
+
+                (Var("DPlayerProfile") as DPlayerProfile).CurRes[1] = 2;
+                h.Server.Responder = m =>
+                {
+                    MBuildingOperation op = Built((MBuildingOperation)m, "b1", 0, 1);
+                    op.ResPlayerProfile = Profile(100, 0);
+                    return op;
+                };
+                b.buildingButtonCtrl.onClick();
+                Assert.True(h.RunUntil(() => b.data.State == 1 && !UIManager.waiting.isShow), string.Join("\n", Player.Exceptions));
+                MBuildingOperation sent = h.Sent<MBuildingOperation>();
+                Assert.Equal(new object[] { MBuildingOperationConstants.GETSTATE, "b1", true }, new object[] { sent.OpType, sent.BuildingId, sent.UseDiamond });
+                Assert.False(b.textObject.activeSelf);
+                Assert.Equal("0", UIMainController.Instance.diamondLabel.text);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void BuyingASlotAsksThePriceAndOpensIt()
+        {
+            using (Host h = AtHome(e =>
+            {
+                Rich(e);
+                e.CityProfile.SlotType = 1;
+                e.CityProfile.BuildingList = new List<string> { "b1" };
+            }))
+            {
+                HomeController city = City();
+                Assert.Equal("", city.buildMark.textMesh.text);
+                Assert.True(city.buildMark.transform.Find("avator/slot").gameObject.activeSelf);
+                h.Server.Responder = m =>
+                {
+                    MCityOperation op = (MCityOperation)m;
+                    op.ResCity = new DCity { Id_I = "c1", Mark = 1, SlotType = 3, BuildingList = new List<string> { "b1" } };
+                    op.PlayerProfile = Profile(4500, 20);
+                    return op;
+                };
+                city.buildMark.onClick();
+                Assert.Equal("ui.building.slot.price500", Confirm(h));
+
+                Assert.True(h.RunUntil(() => city.data.SlotType == 3 && city.buildMark.textMesh.text == "ready"), string.Join("\n", Player.Exceptions));
+                MCityOperation sent = h.Sent<MCityOperation>();
+                Assert.Equal(new object[] { MCityOperationConstants.OPEN_SLOT, "c1" }, new object[] { sent.OpType, sent.Id });
+                Assert.True(city.buildMark.transform.Find("avator/building").gameObject.activeSelf);
+                Assert.Equal("4500", UIMainController.Instance.goldLabel.text);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void BuyingASlotNeedsItsGold()
+        {
+            using (Host h = AtHome(e =>
+            {
+                e.CityProfile.SlotType = 1;
+                e.CityProfile.BuildingList = new List<string> { "b1" };
+            }))
+            {
+                City().buildMark.onClick();
+                Assert.Equal("ui.building.slot.price500", Confirm(h));
+                Assert.Equal("ui.buy.equip.no.enough.money", Confirm(h));
+                Assert.Empty(h.Server.Received);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
         // ---- The Home scene's setup, shared with the home dungeon jobs ----
 
         /// <summary>The player at home: one finished building b1 at position 0 (slots 0 and 1 open, h1 stationed
@@ -205,6 +373,13 @@ namespace Game.Tests
                 MainUI();
                 if (home != null) home(prefab);
             });
+        }
+
+        /// <summary>5000 gold, 20 diamonds and one prop-5.</summary>
+        public static void Rich(MEnterGame e)
+        {
+            e.PlayerProfile.CurRes = new List<long> { 5000, 20 };
+            e.PropList = new List<DProp> { new DProp { Id_I = "pr1", RefId = "prop-5", PropNum = 1 } };
         }
 
         /// <summary>A finished building at pos, slots 0 and 1 open, the heroes stationed from slot 0 on.</summary>
@@ -292,6 +467,7 @@ namespace Game.Tests
             LaunchScene.AddAction<SlotStateAction>(home, home, "Game.SlotState").cityObject = home;
             LaunchScene.AddAction<BuildingAIAction>(home, home, "Game.BuildingAI");
             LaunchScene.AddAction<BuyFieldAction>(home, home, "Game.isHaveBuilding");
+            LaunchScene.AddAction<OpenSlotAction>(home, home, "Game.OpenSlot");
             return city;
         }
 
@@ -316,6 +492,7 @@ namespace Game.Tests
             BuildingStateAction state = LaunchScene.AddAction<BuildingStateAction>(prefab, prefab, "Game.BuildingState");
             state.buildingObject = prefab;
             state.text = b.textMesh;
+            LaunchScene.AddAction<BuyFieldAction>(prefab, prefab, "Game.BuyField");
             GameObject slot = Player.Asset("building-0");
             LaunchScene.Child(slot, "building");
             LaunchScene.Child(slot, "slot");
@@ -379,6 +556,24 @@ namespace Game.Tests
             material.label.text = "[{0}]{1}/{2}";
             ui.material = material.gameObject;
             foreach (string model in new[] { "building-1", "building-2" }) Player.Asset(model).AddComponent<BoxCollider>().size = new Vector3(100, 100, 1);
+            return ui;
+        }
+
+        /// <summary>UIBuildingUP (bundle Home): UIBuildingupController with its labels, the model anchors, the
+        /// material rows, and the upgrade button with BuildingUpgradeDelegate; ConfirmUpgradeBuildingAction and
+        /// BuyFieldAction on its events.</summary>
+        public static UIBuildingupController UpgradePanel()
+        {
+            UIBuildingupController ui = Host.Prefab<UIBuildingupController>("UIBuildingUP");
+            LaunchScene.Child(ui.avatorAnchor.gameObject, "1");
+            LaunchScene.Child(ui.nextAvatorAnchor.gameObject, "1");
+            ui.upgradeButton.gameObject.AddComponent<BuildingUpgradeDelegate>().uiCtrl = ui;
+            ui.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            LaunchScene.AddAction<ConfirmUpgradeBuildingAction>(ui.gameObject, ui.gameObject, "Game.ConfirmUpgradeBuilding");
+            LaunchScene.AddAction<BuyFieldAction>(ui.gameObject, ui.gameObject, "Game.BuyField");
+            UIBuildingUPItemController material = Host.Prefab<UIBuildingUPItemController>("BuildingMaterial");
+            material.label.text = "[{0}]{1}/{2}";
+            ui.material = material.gameObject;
             return ui;
         }
 
