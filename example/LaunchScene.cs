@@ -22,11 +22,13 @@ public static class LaunchScene
         AddAction<PopErrorAction>(app, actions, FrameworkEventType.COMMON_ERROR);
         app.SetActive(true);
 
-        GameObject ui = new GameObject("UI");
+        GameObject ui = new GameObject("UIRoot");
         ui.SetActive(false);
         UIManager manager = ui.AddComponent<UIManager>();
         manager.MainUICamera = Child(ui, "Camera").AddComponent<Camera>();
         manager.uiAttach = Child(ui, "Attach").transform;
+        manager.uiMainAttach = Child(ui, "MainAttach").transform;
+        ui.AddComponent<PopConfirmDlgAction>();
         LoadingController loading = Child(ui, "Loading").AddComponent<LoadingController>();
         loading.bar = Child(loading.gameObject, "Bar").AddComponent<UISlider>();
         loading.progressText = Child(loading.gameObject, "Progress").AddComponent<UILabel>();
@@ -42,6 +44,8 @@ public static class LaunchScene
         notice.noticeText = notice.noticeObj.AddComponent<UILabel>();
         notice.tween = notice.noticeObj.AddComponent<TweenPosition>();
         ui.SetActive(true);
+
+        new GameObject("Cache").AddComponent<FennoDex.Cache.CacheManager>();
 
         // The Launch prefab: Launcher with its fields, and Frame/Camera/Panel for the Login window.
         GameObject launch = Player.Asset("Launch");

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using com.model.thrift.game;
 using com.message.thrift.city;
 /// <summary>
-/// Saves the arena lineup. Heroes are found by matching the ids in "team" against "HeroList".
+/// Saves the arena lineup. Heroes are found by matching the ids in "ArenaTeam" against "HeroList".
 /// </summary>
 public class SaveBattleArrayDelegate : UIDelegate {
 
@@ -25,9 +25,9 @@ public class SaveBattleArrayDelegate : UIDelegate {
         //必须发的数据   阵容主角与英雄
         List<DHero> list = new List<DHero>();
         
-        if (FennoDexApplication.Instance.Variables.ContainsKey("team"))
+        if (FennoDexApplication.Instance.Variables.ContainsKey("ArenaTeam"))
         {
-            Dictionary<string, string> data = FennoDexApplication.Instance.Variables["team"] as Dictionary<string, string>;
+            Dictionary<string, string> data = FennoDexApplication.Instance.Variables["ArenaTeam"] as Dictionary<string, string>;
             var e = data.GetEnumerator();
             List<DHero> heroList = FennoDexApplication.Instance.Variables["HeroList"] as List<DHero>;
             while (e.MoveNext())

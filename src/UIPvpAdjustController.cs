@@ -147,6 +147,7 @@ public class UIPvpAdjustController :  UIController {
 			foreach(int t in teamCtrl.Keys){
 				if(teamCtrl[t].heroData == null){
 					teamCtrl[t].setData(heroData,viewCamera.transform);
+					(FennoDexApplication.Instance.Variables["ArenaTeam"] as Dictionary<string, string>)[t.ToString()] = heroData.Id_I;
 					teamCtrl[t].have.SetActive(true);
 					teamCtrl[t].empty.SetActive(false);
 					break;
@@ -167,6 +168,7 @@ public class UIPvpAdjustController :  UIController {
 			foreach(int t in teamCtrl.Keys){
 				if(teamCtrl[t].heroData != null && teamCtrl[t].heroData.Id_I == heroData.Id_I){
 					teamCtrl[t].setData(null,viewCamera.transform);
+					(FennoDexApplication.Instance.Variables["ArenaTeam"] as Dictionary<string, string>).Remove(t.ToString());
 					teamCtrl[t].have.SetActive(false);
 					teamCtrl[t].empty.SetActive(true);
 					break;

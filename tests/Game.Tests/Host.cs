@@ -91,6 +91,9 @@ namespace Game.Tests
             avator.avatorObj = LaunchScene.Child(avator.gameObject, "Avator");
             avator.avatorObj.AddComponent<Animator>();
             avator.avatorObj.AddComponent<AnimationEventListener>();
+            avator.doNotRatate = new List<GameObject>();
+            avator.gameObjectParam = new GameObjectCollection();
+            avator.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = LaunchScene.Child(avator.gameObject, "A-MO-1") });
             LoginDelegate login = h.BootToLogin("hero1", home);
             login.onClick(login.gameObject);
             Assert.True(h.RunUntil(() => "Home".Equals(FennoDexApplication.Instance.Variables["current_scene"]) && !ReplaceSceneAction.isSwitching), string.Join("\n", Player.Exceptions));
@@ -120,6 +123,9 @@ namespace Game.Tests
                 e.CityProfile = new DCity { Id_I = "c1" };
                 e.HeroList = new List<DHero> { new DHero { Id_I = "h1", RefId = "hero-1" } };
                 e.PropList = new List<DProp>();
+                e.HeroBagList = new List<DHero>();
+                e.HeroChipList = new List<DChip>();
+                e.DungeonList = new List<DDungeon>();
                 if (state != null) state(e);
             }
             return m;

@@ -174,8 +174,10 @@ namespace UnityEngine.StandIn
         }
         static void Kill(GameObject g)
         {
-            foreach (Component c in g.components.ToArray()) Kill(c);
+            // The transform lives until the messages are sent: OnDestroy may still move a child away.
+            foreach (Component c in g.components.ToArray()) if (!(c is Transform)) Kill(c);
             foreach (Transform t in g.transform.children.ToArray()) Kill(t.gameObject);
+            g.transform.destroyed = true;
             g.destroyed = true;
             objects.Remove(g);
         }
