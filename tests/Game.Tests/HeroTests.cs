@@ -272,21 +272,14 @@ namespace Game.Tests
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
 
-        /// <summary>The player at Home (HomeTests.AtHome) with a voucher; the role avatar has its slots.</summary>
+        /// <summary>The player at Home (HomeTests.AtHome) with a voucher.</summary>
         static Host Home(Action<MEnterGame> state = null, Action<GameObject> home = null)
         {
             return HomeTests.AtHome(e =>
             {
                 e.PropList = new List<DProp> { new DProp { Id_I = "pr1", RefId = "prop-1", PropNum = 2 } };
                 if (state != null) state(e);
-            }, p =>
-            {
-                RoleAvatorController ra = ((GameObject)Resources.Load("RA")).GetComponent<RoleAvatorController>();
-                ra.doNotRatate = new List<GameObject>();
-                ra.gameObjectParam = new GameObjectCollection();
-                ra.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = LaunchScene.Child(ra.avatorObj, "A-MO-1") });
-                if (home != null) home(p);
-            });
+            }, home);
         }
 
         /// <summary>The tavern's draw options (UIPubHeroSummon) opened from the Home scene, timed or not.</summary>

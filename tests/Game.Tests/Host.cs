@@ -106,7 +106,7 @@ namespace Game.Tests
             avator.avatorObj.AddComponent<AnimationEventListener>();
             avator.doNotRatate = new List<GameObject>();
             avator.gameObjectParam = new GameObjectCollection();
-            avator.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = LaunchScene.Child(avator.gameObject, "A-MO-1") });
+            avator.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = LaunchScene.Child(avator.avatorObj, "A-MO-1") });
         }
 
         /// <summary>The server's side of the login: the world list, the account and the player's state.</summary>
