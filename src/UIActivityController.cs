@@ -618,43 +618,43 @@ public class UIActivityController : UIController
         if (typeList.Count != 0)
         {
             int id = typeList[0];
-            if (id == 1)
+            if (id == 3)
             {
                 initAttendanceActivity();
             }
-            else if (id == 2)
+            else if (id == 1)
             {
                 initNewWalfeActivity();
             }
-            else if (id == 3)
+            else if (id == 2)
             {
                 initLevelAwardActivity();
             }
-            else if (id == 4) 
+            else if (id == 9) 
             {
                 initEmigratedActivity();
             }
-            else if (id == 5)
+            else if (id == 10)
             {
                 initHolidayActivity();
             }
-            else if (id == 6)
+            else if (id == 7)
             {
                 initDailyChargeActivity();
             }
-            else if (id == 7)
+            else if (id == 8)
             {
                 initConsumerFeedBackActivity();
             }
-            else if (id == 8)
+            else if (id == 4)
             {
                 initVipWalfeActivity();
             }
-            else if (id == 9)
+            else if (id == 5)
             {
                 initGrowthPlanActivity();
             }
-            else if (id == 10)
+            else if (id == 6)
             {
                 initChargeFeedBackActivity();
             }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using com.message.thrift.city;
+using com.message.thrift.global;
 using com.message.thrift.login;
 using com.model.thrift.game;
 using FennoDex.Application;
@@ -364,6 +365,150 @@ namespace Game.Tests
                 Assert.Equal(2, panel.gridTrans.childCount);
                 Assert.Equal(new[] { "X100", "X5000" }, new[] { panel.gridTrans.GetChild(0).GetComponent<UIShopItemController>().resItemNum.text, panel.gridTrans.GetChild(1).GetComponent<UIShopItemController>().resItemNum.text });
                 Assert.Equal("ui-icon-jinbi", panel.gridTrans.GetChild(1).GetComponent<UIShopItemController>().resIconSprite.spriteName);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        /// <summary>The UIActivity prefab: UIActivityController with its four boards (each a grid in a scroll view), the
+        /// category icon, the two row prefabs with their claim button (CompleteActivityDelegate) and the award item.</summary>
+        static void ActivityPanel()
+        {
+            UIAwardItemController award = Host.Prefab<UIAwardItemController>("ActivityAward");
+            award.textureNames = new StringCollection { keys = { "gold", "diamond" }, values = { "ui-icon-jinbi", "ui-icon-zuanshi" } };
+            award.wenzi.AddComponent<UILabel>();
+            UIActivityIconItemControllercs icon = Host.Prefab<UIActivityIconItemControllercs>("ActivityIcon");
+            icon.icon.gameObject.AddComponent<UIButton>();
+            LaunchScene.Child(icon.gameObject, "Button").AddComponent<ChangeActivityDelegate>().rootCtrl = icon;
+            UIActivityVerticaltemControllercs row = Host.Prefab<UIActivityVerticaltemControllercs>("ActivityRow");
+            row.itemObj = award.gameObject;
+            row.complete.gameObject.AddComponent<CompleteActivityDelegate>().taskItem = row.gameObject;
+            UIActivityHorizontalItemControllercs plan = Host.Prefab<UIActivityHorizontalItemControllercs>("ActivityPlanRow");
+            plan.itemObj = award.gameObject;
+            plan.complete.gameObject.AddComponent<CompleteActivityDelegate>().taskItem = plan.gameObject;
+
+            UIActivityController panel = Host.Prefab<UIActivityController>("UIActivity");
+            panel.activityIconObj = icon.gameObject;
+            panel.activityItem1 = row.gameObject;
+            panel.activityItem2 = plan.gameObject;
+            panel.baseboard = new GameObject[4];
+            panel.baseGridTran = new Transform[4];
+            for (int i = 0; i < 4; i++)
+            {
+                panel.baseboard[i] = LaunchScene.Child(panel.gameObject, "Board" + (i + 1));
+                GameObject scroll = LaunchScene.Child(panel.baseboard[i], "Scroll");
+                scroll.AddComponent<UIScrollView>();
+                panel.baseGridTran[i] = LaunchScene.Child(scroll, "Grid").transform;
+                panel.baseGridTran[i].gameObject.AddComponent<UIGrid>();
+            }
+            foreach (Transform digits in new[] { panel.vipNow, panel.vipWill, panel.growPlanVip })
+                for (int i = 1; i <= 2; i++) LaunchScene.Child(digits.gameObject, i.ToString()).AddComponent<UISprite>();
+        }
+
+        static DTask Task(string id, int state, string progress)
+        {
+            return new DTask { Id_I = id, RefId = "act-" + id.Substring(1), State = state, Progress = progress };
+        }
+
+        /// <summary>Welfare tasks t2 (claimable) and t1 (under way), a growth-plan task t3 and a charge-feedback task t4.</summary>
+        static void Activities(MEnterGame e)
+        {
+            e.PlayerProfile.TaskList = new List<DTask> { Task("t2", 3, "1"), Task("t1", 1, "0"), Task("t3", 1, "4"), Task("t4", 1, "0") };
+        }
+
+        static List<string> Rows(Transform grid)
+        {
+            List<string> rows = new List<string>();
+            for (int i = 0; i < grid.childCount; i++) rows.Add(grid.GetChild(i).name);
+            return rows;
+        }
+
+        [Fact]
+        public void TheActivitiesOpenOnTheFirstCategoryOfThePlayersTasksAndSwitchByIcon()
+        {
+            using (Host h = Home(Activities))
+            {
+                ActivityPanel();
+                new GameObject("Activity").AddComponent<OpenUIActivityDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIActivityController>() != null), string.Join("\n", Player.Exceptions));
+                UIActivityController panel = Host.Top<UIActivityController>();
+
+                // One icon a category, in category order: welfare (1), growth plan (5), charge feedback (type 4, 1 + 5).
+                Assert.Equal(new List<string> { "NewWalfe", "GrowthPlan", "ChargeFeedBack" }, Rows(panel.typeGridTrans));
+                Assert.Equal("huodongicon7", panel.typeGridTrans.GetChild(0).GetComponent<UIActivityIconItemControllercs>().icon.spriteName);
+                Assert.True(panel.typeGridTrans.GetChild(0).GetComponent<UIActivityIconItemControllercs>().iconMark.activeSelf);
+                Assert.False(panel.typeGridTrans.GetChild(1).GetComponent<UIActivityIconItemControllercs>().iconMark.activeSelf);
+                // The first category's board: the welfare tasks by their order number, the claimable one enabled.
+                Assert.True(panel.baseboard[1].activeSelf);
+                Assert.Equal("ui.activity.name.NewWalfe", panel.activityName_2.text);
+                Assert.Equal(new List<string> { "act-2", "act-1" }, Rows(panel.baseGridTran[1]));
+                UIActivityVerticaltemControllercs claimable = panel.baseGridTran[1].GetChild(0).GetComponent<UIActivityVerticaltemControllercs>();
+                Assert.True(claimable.complete.isEnabled);
+                Assert.Equal("1", claimable.curProgress.text);
+                Assert.False(panel.baseGridTran[1].GetChild(1).GetComponent<UIActivityVerticaltemControllercs>().complete.isEnabled);
+                Assert.Equal("X100", claimable.girdTrans.GetChild(0).GetComponent<UIAwardItemController>().resItemNum.text);
+
+                // The growth plan's icon: its board with the VIP limit and its rows; the charge feedback's: its time window.
+                ChangeActivityDelegate growth = panel.typeGridTrans.GetChild(1).GetComponentInChildren<ChangeActivityDelegate>();
+                growth.onClick(growth.gameObject);
+                Assert.True(panel.baseboard[3].activeSelf);
+                Assert.False(panel.baseboard[1].activeSelf);
+                Assert.Equal("vipshuzi-3", panel.growPlanVip.Find("1").GetComponent<UISprite>().spriteName);
+                Assert.Equal("4", panel.baseGridTran[3].GetChild(0).GetComponent<UIActivityHorizontalItemControllercs>().curLv.text);
+                ChangeActivityDelegate charge = panel.typeGridTrans.GetChild(2).GetComponentInChildren<ChangeActivityDelegate>();
+                charge.onClick(charge.gameObject);
+                Assert.True(panel.baseboard[0].activeSelf);
+                Assert.Equal("ui.activity.time2016/12/01 00:00 - 2016/12/31 23:59", panel.activityTime.text);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void AClaimableActivityTaskIsCollectedWithItsAwardAndAnotherIsRefused()
+        {
+            using (Host h = Home(Activities))
+            {
+                ActivityPanel();
+                FrameworkTests.RecordingPanel reward = Player.Asset("UICommonHuoDe").AddComponent<FrameworkTests.RecordingPanel>();
+                reward.backgroundName = "";
+                Player.Asset("UICombatLevelUp").AddComponent<FrameworkTests.RecordingPanel>().backgroundName = "";
+                new GameObject("Activity").AddComponent<OpenUIActivityDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIActivityController>() != null));
+                UIActivityController panel = Host.Top<UIActivityController>();
+
+                // A task under way: the error, nothing sent.
+                panel.baseGridTran[1].GetChild(1).GetComponentInChildren<CompleteActivityDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() == "ui.error.coollect.task"));
+                Assert.Empty(h.Server.Received);
+                UIManager.Instance.popUI(1, true);
+
+                h.Server.Responder = m =>
+                {
+                    MTaskOperation t = (MTaskOperation)m;
+                    t.Task = new DTask { Id_I = t.TaskId, RefId = "act-2", State = 4, Progress = "1" };
+                    t.Award = new com.fennodex.framework.message.common.AwardWrapper
+                    {
+                        PlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 4, CurRes = new List<long> { 5100, 300 }, TaskList = new List<DTask>(), Mark = 5 },
+                        PropList = new List<DProp> { new DProp { Id_I = "pr1", RefId = "prop-3", PropNum = 1 } },
+                    };
+                    return t;
+                };
+                UIActivityVerticaltemControllercs row = panel.baseGridTran[1].GetChild(0).GetComponent<UIActivityVerticaltemControllercs>();
+                row.GetComponentInChildren<CompleteActivityDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => h.Sent<MTaskOperation>() != null && !UIManager.waiting.isShow && Host.Top<FrameworkTests.RecordingPanel>() != null));
+                MTaskOperation sent = h.Sent<MTaskOperation>();
+                Assert.Equal(MTaskOperationConstants.COLLECT, sent.OpType);
+                Assert.Equal("t2", sent.TaskId);
+                Assert.Equal("c1", sent.CityId);
+                Assert.Equal("bag", sent.BagId);
+                // The row shows it collected, the award is merged and the gold shown; the level rose: the level-up
+                // screen, then the reward popup with the task's awards.
+                Assert.False(row.complete.gameObject.activeSelf);
+                Assert.True(row.completeClick.activeSelf);
+                Assert.Equal("prop-3", (Vars["PropList"] as List<DProp>).Find(p => p.Id_I == "pr1").RefId);
+                Assert.Equal(4, (Vars["DPlayerProfile"] as DPlayerProfile).Level);
+                Assert.Equal("5100", HomeTests.City().mainUIObject.GetComponent<UIMainController>().goldLabel.text);
+                Assert.Equal(3, Array.Find(UIManager.Instance.uiAttach.GetComponentsInChildren<FrameworkTests.RecordingPanel>(true), p => p.name.StartsWith("UICombatLevelUp")).got);
+                Assert.Equal(new[] { "r0X100", "null" }, (string[])Host.Top<FrameworkTests.RecordingPanel>().got);
                 Assert.Empty(Player.Exceptions);
             }
         }
