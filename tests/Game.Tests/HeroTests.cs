@@ -356,7 +356,7 @@ namespace Game.Tests
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
 
         /// <summary>The player at Home (HomeTests.AtHome) with a voucher; the role avatar has its slots.</summary>
-        static Host Home(Action<MEnterGame> state = null, Action<GameObject> home = null)
+        internal static Host Home(Action<MEnterGame> state = null, Action<GameObject> home = null)
         {
             return HomeTests.AtHome(e =>
             {
@@ -395,14 +395,14 @@ namespace Game.Tests
             Host.Top<ConfirmDialogue>().onConfirm();
         }
 
-        static DHero Hero(string id, string refId, int level)
+        internal static DHero Hero(string id, string refId, int level)
         {
             return new DHero { Id_I = id, RefId = refId, Level = level, Star = 1, BattleBuff = new List<double> { 0, 0, 0, 0, 0, 0 }, ElementBuff = new List<int> { 0, 0, 0, 0, 0 }, ExtendBuff = new List<double> { 0, 0, 0, 0, 0, 0, 0 },
                 DungeonId = "", HomeId = "b1", Equip = new List<DEquip>(), ActiveSkillLv = 1, PassiveSkillLv = 1 };
         }
 
         /// <summary>The hero list panel (UIBagHeroList): bag and job toggles, the grid and its rows.</summary>
-        static UIHeroListController HeroListPanel()
+        internal static UIHeroListController HeroListPanel()
         {
             UIHeroListController list = Host.Prefab<UIHeroListController>("UIBagHeroList");
             list.gridTrans.gameObject.AddComponent<UIGrid>();
@@ -420,7 +420,7 @@ namespace Game.Tests
         }
 
         /// <summary>The hero details panel (UIHeroInfo_now): labels, stars, elements, attributes, action groups, skills.</summary>
-        static UIHeroInfoController Details()
+        internal static UIHeroInfoController Details()
         {
             UIHeroInfoController info = Host.Prefab<UIHeroInfoController>("UIHeroInfo_now");
             info.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();

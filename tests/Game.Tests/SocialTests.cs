@@ -622,5 +622,123 @@ namespace Game.Tests
                     Assert.Equal(6L, (Vars["DPlayerProfile"] as DPlayerProfile).Mark);
                 }
         }
+    
+        /// <summary>The main UI's chat panel: its open and close buttons, the input and send button, the table of lines.</summary>
+        static void Chat(GameObject home)
+        {
+            KingHead(home);
+            GameObject chat = LaunchScene.Child(Resources.Load("MainUI") as GameObject, "Chat");
+            OpenAndCloseChatDelegate open = Host.Wire(chat.AddComponent<OpenAndCloseChatDelegate>());
+            open.TweenObj.AddComponent<TweenPosition>();
+            open.shouruTrans = LaunchScene.Child(chat, "shouru").transform;
+            open.zhangkaiTrans = LaunchScene.Child(chat, "zhangkai").transform;
+            open.buttonLeft1.AddComponent<BoxCollider>();
+            open.buttonLeft2.AddComponent<BoxCollider>();
+            SendChatDelegate send = LaunchScene.Child(chat, "Send").AddComponent<SendChatDelegate>();
+            send.input = LaunchScene.Child(chat, "Input").AddComponent<UIInput>();
+            send.input.label = send.chatToWorld = LaunchScene.Child(send.input.gameObject, "Label").AddComponent<UILabel>();
+            send.chatToWorld.gameObject.AddComponent<UIInput>();
+            send.tableTrans = LaunchScene.Child(chat, "Table").AddComponent<UITable>().transform;
+            send.talkChatItem = Host.Prefab<UITalkChatItemController>("TalkChatItem").gameObject;
+        }
+
+        static DChat Line(string id, long time)
+        {
+            return new DChat { Id_I = id, SenderName = "s-" + id, ChatContent = "c-" + id, ChatCreateTime = time, KingHeadIcon = "" };
+        }
+
+        [Fact]
+        public void WorldChatOpensFromItsLevelAndAppendsTheNewLines()
+        {
+            using (Host h = Home(e => e.Kingdom = new DKingdom { Id_I = "k1", KingdomImage = 2 }, Chat))
+            {
+                OpenAndCloseChatDelegate open = UIMainController.Instance.GetComponentInChildren<OpenAndCloseChatDelegate>();
+                open.onClick(open.zhangkaiTrans.gameObject);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.talk.level", Host.Dialog());
+                Assert.True(open.zhangkaiTrans.gameObject.activeSelf);
+                Host.Top<ConfirmDialogue>().onConfirm();
+
+                (Vars["DPlayerProfile"] as DPlayerProfile).Level = 4;
+                open.onClick(open.zhangkaiTrans.gameObject);
+                Assert.True(open.shouruTrans.gameObject.activeSelf && !open.zhangkaiTrans.gameObject.activeSelf);
+                Assert.False(open.buttonLeft1.GetComponent<BoxCollider>().enabled || open.buttonLeft2.GetComponent<BoxCollider>().enabled);
+
+                SendChatDelegate send = UIMainController.Instance.GetComponentInChildren<SendChatDelegate>();
+                send.chatToWorld.text = "hi gm all";
+                Answer(h, m => { ((MChatOperation)m).ResChatWorldList = new List<DChat> { Line("c2", 20), Line("c1", 10) }; return m; });
+                send.onClick(send.gameObject);
+                Assert.True(h.RunUntil(() => send.tableTrans.childCount == 2));
+                MChatOperation sent = h.Sent<MChatOperation>();
+                Assert.Equal(MChatOperationConstants.SEND_WORLD_CHAT, sent.OpType);
+                Assert.Equal("hi**all", sent.ChatContent);
+                Assert.Equal("2", sent.KingHead);
+                Assert.Equal("", send.chatToWorld.GetComponent<UIInput>().value);
+                Assert.Equal("s-c1", send.tableTrans.GetChild(0).GetComponent<UITalkChatItemController>().nameLabel.text);
+                Assert.Equal("c-c2", send.tableTrans.GetChild(1).GetComponent<UITalkChatItemController>().contentLabel.text);
+
+                // Only the lines after the last one shown are added.
+                send.chatToWorld.text = "again";
+                Answer(h, m => { ((MChatOperation)m).ResChatWorldList = new List<DChat> { Line("c1", 10), Line("c3", 30), Line("c2", 20) }; return m; });
+                send.onClick(send.gameObject);
+                Assert.True(h.RunUntil(() => h.Sent<MChatOperation>() != null && send.tableTrans.childCount == 3));
+                h.RunUntil(() => false, 5);
+                Assert.Equal(3, send.tableTrans.childCount);
+                Assert.Equal("s-c3", send.tableTrans.GetChild(2).GetComponent<UITalkChatItemController>().nameLabel.text);
+                Assert.Equal(3, UIMainController.Instance.chatList.Count);
+
+                // Nothing to send.
+                send.chatToWorld.text = "  ";
+                Answer(h, m => m);
+                send.onClick(send.gameObject);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.word.isnull", Host.Dialog());
+                Assert.Empty(h.Server.Received);
+
+                open.onClick(open.shouruTrans.gameObject);
+                Assert.True(open.zhangkaiTrans.gameObject.activeSelf && open.buttonLeft1.GetComponent<BoxCollider>().enabled);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+    
+        [Fact]
+        public void DismissingAHeroEmptiesItsBedAndSendsItToTheBag()
+        {
+            using (Host h = HeroTests.Home(e => e.HeroList = new List<DHero> { HeroTests.Hero("h1", "hero-1", 5) }))
+            {
+                HeroTests.HeroListPanel();
+                UIHeroInfoController info = HeroTests.Details();
+                LaunchScene.Child(info.gameObject, "Expel").AddComponent<ExpelDelegate>().rooCtrl = info.gameObject;
+                new GameObject().AddComponent<OpenHeroBagListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null));
+                Host.Top<UIHeroListController>().gridTrans.Find("0").GetComponentInChildren<UIHeroCommonListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != null));
+                info = Host.Top<UIHeroInfoController>();
+                Assert.True(info.canLeave);
+
+                Answer(h, m =>
+                {
+                    MHeroOperation o = (MHeroOperation)m;
+                    o.ResBuilding = HomeTests.Building("b1", 0, "building-1");
+                    o.ResBuilding.Mark = 2;
+                    o.ResCity = new DCity { Id_I = "c1", SlotType = 3, Mark = 2 };
+                    o.ResHero.HomeId = "";
+                    return o;
+                });
+                In<ExpelDelegate>(info).onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), string.Join("\n", Player.Exceptions));
+                MHeroOperation sent = h.Sent<MHeroOperation>();
+                Assert.Equal(MHeroOperationConstants.EXPEL, sent.OpType);
+                Assert.Equal(0, sent.Pos);
+                Assert.True(sent.IsHome);
+                Assert.Equal("c1", sent.CityId);
+                Assert.Equal("h1", sent.ResHero.Id_I);
+                Assert.Empty((Vars["BuildingList"] as List<DBuilding>)[0].StayHero);
+                Assert.Empty(HomeTests.City().buildingTable[0].data.StayHero);
+                Assert.DoesNotContain(Vars["HeroList"] as List<DHero>, x => x.Id_I == "h1");
+                Assert.Contains(Vars["HeroBagList"] as List<DHero>, x => x.Id_I == "h1" && x.HomeId == "");
+                Assert.Equal(2L, (Vars["DCity"] as DCity).Mark);
+            }
+        }
     }
 }
