@@ -370,6 +370,106 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void RefiningTheWeaponAtTheTopOfItsQualitySpendsTheRuneAndRaisesTheQuality()
+        {
+            using (Host h = Armed(e => e.HeroList[0].Equip[0].Level = 2))
+            {
+                h.Server.Responder = m => Upgraded((MEquipOperation)m, 0, 1);
+                UIEquipDetailController detail = OpenEquipDetail(h);
+                Assert.True(detail.jinglian.activeSelf && detail.operationRemind2.activeSelf && !detail.qh.activeSelf);
+                detail.jinglian.GetComponent<OpenRefineUpDelegate>().onClick(null);
+                UIEquipRefineController refine = Open<UIEquipRefineController>(h);
+                Assert.Equal(new[] { "p9", "1", "1", "40", "100", "ui.common.buwei.odd", "120", "+100" },
+                    new[] { refine.propSprite.spriteName, refine.needNum.text, refine.numAll.text, refine.goldNum.text, refine.goldNumAll.text, refine.buwei.text, refine.attribute_LvOne[0].text, refine.attribute_LvOneUp[0].text });
+
+                refine.reinForceButton.GetComponent<ToRefineDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => !UIManager.waiting.isShow));
+                MEquipOperation sent = h.Sent<MEquipOperation>();
+                Assert.Equal(MEquipOperationConstants.EQUIP_QUALITY_UP, sent.OpType);
+                Assert.Equal(new[] { "e5", "c1", "b1", "h1" }, new[] { sent.ResEquip.Id_I, sent.CityId, sent.BagId, sent.HeroId });
+                Assert.Equal(new[] { "p1" }, ((List<DProp>)V["PropList"]).ConvertAll(x => x.Id_I).ToArray());
+                Assert.Equal(1, Hero().Equip[0].Quality);
+                Assert.Equal("pinzhik1", refine.equipItemCtrl1.equipQuality.spriteName);
+                Assert.Equal(2, PlayerPrefs.GetInt("JingLian"));
+                refine.animEventListener.handleAnimationEvent("show");
+                Assert.True(refine.afterReinForce.activeSelf && !refine.beforeReinForce.activeSelf);
+
+                // The rune is spent: the button now refuses.
+                refine.reinForceButton.GetComponent<ToRefineDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.have.no.this.prop", Host.Dialog());
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void RefiningIsRefusedWithoutEnoughRunesOrGold()
+        {
+            using (Host h = Armed(e => e.HeroList[0].Equip[0].Level = 2))
+            {
+                OpenEquipDetail(h).jinglian.GetComponent<OpenRefineUpDelegate>().onClick(null);
+                UIEquipRefineController refine = Open<UIEquipRefineController>(h);
+                List<string> errors = new List<string>();
+                foreach (Action fault in new Action[] { () => ((DPlayerProfile)V["DPlayerProfile"]).CurRes[0] = 10, () => refine.prop.PropNum = 0 })
+                {
+                    fault();
+                    refine.reinForceButton.GetComponent<ToRefineDelegate>().onClick(null);
+                    Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                    errors.Add(Host.Dialog());
+                    Host.Top<ConfirmDialogue>().onConfirm();
+                }
+                Assert.Equal(new[] { "ui.have.no.enough.refine.gold", "ui.have.no.enough.this.prop" }, errors.ToArray());
+                Assert.Null(h.Sent<MEquipOperation>());
+            }
+        }
+
+        [Fact]
+        public void StarUpSpendsTheGemAndRuneAndShowsTheNewStar()
+        {
+            using (Host h = Armed())
+            {
+                h.Server.Responder = m => { ((MEquipOperation)m).ResEquip.Star = 2; return Upgraded((MEquipOperation)m, 1, 0); };
+                UIEquipDetailController detail = OpenEquipDetail(h);
+                detail.starUp.GetComponent<OpenEquipStarUpDelegate>().onClick(null);
+                UIEquipStarUpController star = Open<UIEquipStarUpController>(h);
+                Assert.Equal(new[] { "1", "5", "1", "1", "g1", "p9", "110" },
+                    new[] { star.needNum[0].text, star.haveNum[0].text, star.needNum[1].text, star.haveNum[1].text, star.materialSprite[0].spriteName, star.materialSprite[1].spriteName, star.power1.text });
+                Assert.True(star.canUp.activeSelf && !star.notCanUp.activeSelf && star.stone[0].activeSelf);
+                Assert.True(star.equipStarRoot.Find("zhuangtai1").gameObject.activeSelf);
+
+                star.canUp.GetComponent<EquipStarUpDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => !UIManager.waiting.isShow));
+                MEquipOperation sent = h.Sent<MEquipOperation>();
+                Assert.Equal(MEquipOperationConstants.EQUIP_STAR_UP, sent.OpType);
+                Assert.Equal(new[] { "e5", "c1", "b1", "h1" }, new[] { sent.ResEquip.Id_I, sent.CityId, sent.BagId, sent.HeroId });
+                Assert.Equal(2, Hero().Equip[0].Star);
+                Assert.Equal(new[] { "p1" }, ((List<DProp>)V["PropList"]).ConvertAll(x => x.Id_I).ToArray());
+                Assert.False(star.canUp.GetComponent<UIButton>().isEnabled);
+                Assert.True(h.RunUntil(() => star.afterReinForce.activeSelf, 150));
+                Assert.False(star.beforeReinForce.activeSelf);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+
+                // No needs are listed past two stars: the next star cannot be bought.
+                star.colseUI();
+                Assert.Null(UIManager.Instance.getCurUI());
+                HeroInfoIcon().GetComponent<OpenInfoEquipDetailDelegate>().onClick(null);
+                Open<UIEquipDetailController>(h).starUp.GetComponent<OpenEquipStarUpDelegate>().onClick(null);
+                star = Open<UIEquipStarUpController>(h);
+                Assert.True(star.notCanUp.activeSelf && !star.canUp.activeSelf);
+                Assert.True(star.equipStarRoot.Find("zhuangtai2").gameObject.activeSelf);
+
+                // At one star without the rune it cannot either.
+                star.colseUI();
+                Hero().Equip[0].Star = 1;
+                HeroInfoIcon().GetComponent<OpenInfoEquipDetailDelegate>().onClick(null);
+                Open<UIEquipDetailController>(h).starUp.GetComponent<OpenEquipStarUpDelegate>().onClick(null);
+                star = Open<UIEquipStarUpController>(h);
+                Assert.True(star.notCanUp.activeSelf && star.stone[3].activeSelf);
+                Assert.Equal(new[] { "3", "0" }, new[] { star.haveNum[0].text, star.haveNum[1].text });
+            }
+        }
+
         // ---- the host's part: the enter-game state, the HUD and the panels' prefabs ----
 
         static Dictionary<string, object> V { get { return FennoDexApplication.Instance.Variables; } }
@@ -421,6 +521,40 @@ namespace Game.Tests
             up.effect.AddComponent<ParticleSystem>();
             up.canStrengthen.AddComponent<UIButton>();
             Player.Asset("firework").AddComponent<fireworkEffectController>();
+
+            UIEquipRefineController refine = Host.Prefab<UIEquipRefineController>("UIEquipUPUP");
+            refine.equipPrefab = icon;
+            for (int i = 1; i <= 2; i++) LaunchScene.Child(refine.gemRoot.gameObject, "di" + i);
+            refine.attribute_LvOne = Row(refine.gameObject, "one", 6);
+            refine.attribute_LvOneUp = Row(refine.gameObject, "oneUp", 6);
+            refine.attributeDone_LvOne = Row(refine.gameObject, "oneDone", 6);
+            refine.attributeDone_lvOneDone = Row(refine.gameObject, "oneDoneUp", 6);
+            refine.attribute_LvTwo = Row(refine.gameObject, "two", 2);
+            refine.attribute_LvTwoUp = Row(refine.gameObject, "twoUp", 2);
+            refine.attributeDone_LvTwo = Row(refine.gameObject, "twoDone", 2);
+            refine.attributeDone_LvTwoDone = Row(refine.gameObject, "twoDoneUp", 2);
+            refine.animEventListener = refine.anim.gameObject.AddComponent<AnimationEventListener>();
+            refine.canStrengthen.AddComponent<UIButton>();
+            refine.afterReinForce.SetActive(false);
+            refine.reinForceButton.gameObject.AddComponent<ToRefineDelegate>().uiRoot = refine.gameObject;
+
+            UIEquipStarUpController star = Host.Prefab<UIEquipStarUpController>("UIEquipUPUPUP");
+            star.equipPrefab = icon;
+            for (int i = 0; i < 5; i++) LaunchScene.Child(star.equipStarRoot.gameObject, "zhuangtai" + i);
+            LaunchScene.Child(star.materialRoot.gameObject, "zuobiao1");
+            star.materialSprite = new[] { Add<UISprite>(star.gameObject, "material0"), Add<UISprite>(star.gameObject, "material1") };
+            star.needNum = Row(star.gameObject, "need", 2);
+            star.haveNum = Row(star.gameObject, "have", 2);
+            star.extendPre = Row(star.gameObject, "pre", 9);
+            star.extendNext = Row(star.gameObject, "next", 9);
+            star.stone = Array.ConvertAll(new[] { 0, 1, 2, 3 }, i => LaunchScene.Child(star.gameObject, "stone" + i));
+            foreach (GameObject button in new[] { star.canUp, star.notCanUp }) Add<UILabel>(LaunchScene.Child(button, "heitiao"), "Label");
+            foreach (UILabel next in new[] { star.power2, star.defence2, star.hp2 }) next.transform.parent = LaunchScene.Child(star.gameObject, next.name + "Row").transform;
+            star.canUp.AddComponent<UIButton>();
+            star.afterReinForce.SetActive(false);
+            star.canUp.AddComponent<EquipStarUpDelegate>().uiRoot = star.gameObject;
+            star.effectStone.AddComponent<ParticleSystem>();
+            Add<ParticleSystem>(star.effectStar, "effect1");
             return h;
         }
 
@@ -458,8 +592,8 @@ namespace Game.Tests
             return Open<UIEquipDetailController>(h);
         }
 
-        /// <summary>The server's reply to an equipment operation: the gems left, the gold left, and the hero
-        /// wearing the weapon at level and quality.</summary>
+        /// <summary>The server's reply to an equipment operation: the gems and props left (the rune spent), the
+        /// gold left, and the hero wearing the weapon at level and quality.</summary>
         static TBase Upgraded(MEquipOperation op, int level, int quality)
         {
             op.ResGemList = new List<DGem> { new DGem { Id_I = "g1", RefId = "gem-1", GemNum = 3, Mark = 1 } };
@@ -469,6 +603,7 @@ namespace Game.Tests
             hero.Equip = new List<DEquip> { new DEquip { Id_I = "e5", RefId = "equip-5", HeroId = "h1", Level = level, Quality = quality, Star = op.ResEquip.Star, Mark = 1 } };
             op.ResHero = hero;
             op.ResEquip = hero.Equip[0];
+            op.ResPropList = new List<DProp> { new DProp { Id_I = "p1", RefId = "prop-8", PropNum = 2, Mark = 1 } };
             return op;
         }
 
