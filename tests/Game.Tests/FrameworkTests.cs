@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using com.message.thrift.login;
 using com.fennodex.framework.message.common;
@@ -540,6 +541,131 @@ namespace Game.Tests
                 Assert.Equal(new[] { 14f, 8f, 2f, 1f }, LuaUtil.getExtendAttribute(hero));
                 Assert.Equal(new[] { 11f, 6f, 1f, 1f }, LuaUtil.getExtendAttribute(hero, "QhLvUpX-2"));
             }
+        }
+
+        [Fact]
+        public void VisualsMoveFadeFlashScaleShakeAndPoolTheirEffects()
+        {
+            using (Host h = Host.InGame())
+            {
+                Transform camera = new GameObject("Camera").transform;
+                camera.position = new Vector3(0, 5000, 0);
+
+                // A hero jumps, walks off to its building and is gone.
+                HeroController hero = Role<HeroController>("Hero", camera);
+                GameObject heroObj = hero.gameObject;
+                MoveToAction walk = LaunchScene.AddAction<MoveToAction>(heroObj, heroObj, "Game.MoveTo");
+                walk.speed = 100;
+                walk.roleObject = heroObj;
+                MoveDisappearAction disappear = LaunchScene.AddAction<MoveDisappearAction>(heroObj, heroObj, "Game.MoveDisappear");
+                disappear.roleObject = heroObj;
+                disappear.moveAction = walk;
+                disappear.jumpAction = LaunchScene.AddAction<TimingAction>(heroObj, heroObj, "Game.JumpTiming");
+                GameEvent leave = LuaUtil.createGameEvent("Game.MoveDisappear");
+                leave.Param.Add("roleCtrl", hero);
+                leave.Param.Add("targetPos", new Vector3(-40, 0, 0));
+                leave.Param.Add("run", false);
+                leave.Param.Add("jump", true);
+                EventManager.Instance.pushEventAndExcute(leave, heroObj);
+                Assert.Equal("shengli", hero.baseAnimation);
+                h.RunUntil(() => false, 15);
+                Assert.Equal(Vector3.zero, heroObj.transform.localPosition);
+                Assert.True(h.RunUntil(() => hero.baseAnimation == "walk"));
+                h.RunUntil(() => false, 5);
+                Assert.InRange(heroObj.transform.localPosition.x, -39f, -1f);
+                Assert.True(h.RunUntil(() => heroObj == null));
+
+                // A UI role walks right, turning to face its way, and idles at the target.
+                UIMonsterController monster = Role<UIMonsterController>("Monster", camera);
+                UIMoveToAction uiWalk = LaunchScene.AddAction<UIMoveToAction>(monster.gameObject, monster.gameObject, "Game.MoveTo");
+                uiWalk.speed = 200;
+                uiWalk.roleObject = monster.gameObject;
+                GameEvent move = LuaUtil.createGameEvent("Game.MoveTo");
+                move.Param.Add("roleCtrl", monster);
+                move.Param.Add("targetPos", new Vector3(30, 20, 0));
+                EventManager.Instance.pushEventAndExcute(move, monster.gameObject);
+                Assert.True(monster.isRight);
+                Assert.Equal("walk_L", monster.baseAnimation);
+                Assert.True(h.RunUntil(() => uiWalk.Finished));
+                Assert.Equal(new Vector3(30, 20, 0), monster.transform.localPosition);
+                Assert.Equal("idle_L", monster.baseAnimation);
+
+                // A damage title made of one sprite a character, centred, rising and fading, then back in the cache.
+                EffectTitleController titlePrefab = Player.Asset("EffectTitle").AddComponent<EffectTitleController>();
+                tk2dSpriteCollectionData font = titlePrefab.gameObject.AddComponent<tk2dSpriteCollectionData>();
+                foreach (string digit in new[] { "Exp1", "Exp2" }) font.spriteDefinitions.Add(new tk2dSpriteDefinition { name = digit, size = new Vector3(10, 10, 0) });
+                titlePrefab.template = titlePrefab.gameObject.AddComponent<tk2dSprite>();
+                titlePrefab.template.Collection = font;
+                BottomExpController exp = new GameObject("Exp").AddComponent<BottomExpController>();
+                exp.anchor = LaunchScene.Child(exp.gameObject, "Anchor").transform;
+                exp.setData(121);
+                EffectTitleController title = exp.anchor.GetComponentInChildren<EffectTitleController>();
+                Assert.Equal(3, title.transform.childCount);
+                Assert.Equal(new[] { 0f, 8f, 16f }, new[] { 0, 1, 2 }.Select(i => title.transform.GetChild(i).localPosition.x));
+                Assert.Equal(-8f, title.transform.localPosition.x);
+                h.RunUntil(() => false, 13);
+                Assert.InRange(title.transform.GetChild(0).GetComponent<tk2dSprite>().color.a, 0.45f, 0.55f);
+                Assert.True(title.transform.localPosition.y > 80);
+                Assert.True(h.RunUntil(() => !title.gameObject.activeSelf));
+
+                // A flash swings the sprites' colour and stops on white; a squash-and-stretch ends at its size.
+                GameObject target = new GameObject("Target");
+                tk2dSprite body = LaunchScene.Child(target, "Body").AddComponent<tk2dSprite>();
+                FlashController flash = target.AddComponent<FlashController>();
+                flash.target = target;
+                flash.freq = 2;
+                PingPongScaleController squash = body.gameObject.AddComponent<PingPongScaleController>();
+                h.RunUntil(() => false, 1);
+                flash.play();
+                squash.start();
+                h.RunUntil(() => false, 4);
+                Assert.Equal(0.68f, body.color.a, 2);
+                Assert.Equal(new[] { 1.1067f, 0.8933f }, new[] { body.scale.x, body.scale.y }, (a, b) => System.Math.Abs(a - b) < 0.001f);
+                flash.stop();
+                Assert.Equal(Color.white, body.color);
+                h.RunUntil(() => false, 12);
+                Assert.Equal(Vector3.one, body.scale);
+
+                // A shake pushes the object away from the blow and brings it back.
+                ShakeController shake = target.AddComponent<ShakeController>();
+                shake.shakeObject = body.gameObject;
+                shake.shake(new Vector3(10, 0, 0));
+                Assert.True(h.RunUntil(() => body.transform.localPosition.x == -5f));
+                Assert.True(h.RunUntil(() => body.transform.localPosition.x == 0f));
+
+                // A hero avatar pools two of each attack effect and lends them out.
+                GameObject avatorObj = new GameObject("HeroAvator");
+                avatorObj.SetActive(false);
+                HeroAvatorController avator = avatorObj.AddComponent<HeroAvatorController>();
+                avator.avatorObj = LaunchScene.Child(avatorObj, "Avator");
+                avator.avatorObj.AddComponent<Animator>();
+                avator.avatorObj.AddComponent<AnimationEventListener>();
+                avator.cacheAnchor = LaunchScene.Child(avatorObj, "CacheAnchor").transform;
+                avatorObj.SetActive(true);
+                Assert.True(avator.init());
+                Assert.Equal(38, avator.cacheAnchor.childCount);
+                GameObject first = avator.loadCacheEffect("emit-1"), second = avator.loadCacheEffect("emit-1");
+                Assert.True(first.activeSelf && first.transform.parent == null && second != first);
+                Assert.Null(avator.loadCacheEffect("emit-1"));
+                avator.removeEffect("emit-1", first);
+                Assert.False(first.activeSelf);
+                Assert.Same(avator.cacheAnchor, first.transform.parent);
+                Object.Destroy(avatorObj);
+                h.RunUntil(() => false, 2);
+                Assert.True(second == null);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        /// <summary>A role whose avatar is not loaded (its camera is far away), with its action processor.</summary>
+        static T Role<T>(string name, Transform camera) where T : ReloadableController
+        {
+            GameObject g = new GameObject(name);
+            g.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            T role = g.AddComponent<T>();
+            role.cacheX = role.cacheY = 100000;
+            role.refCameraTrans = camera;
+            return role;
         }
 
         static DHero Hero(string id, string refId, long mark, string dungeon)
