@@ -317,13 +317,7 @@ namespace Game.Tests
                 e.HeroList[2].QhLevel = 1;
             }))
             {
-                HeroListPanel();
-                UIHeroInfoController info = Details();
-                new GameObject().AddComponent<OpenHeroBagListDelegate>().onClick(null);
-                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), Errors());
-                Host.Top<UIHeroListController>().gridTrans.Find("1").GetComponentInChildren<UIHeroCommonListDelegate>().onClick(null);
-                Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != null), Errors());
-                info = Host.Top<UIHeroInfoController>();
+                UIHeroInfoController info = OpenDetails(h, "1");
                 Assert.Equal("h3", info.heroData.Id_I);
                 Assert.Equal("backpack", info.reason);
                 Assert.Equal(new[] { "ui.hero.name.hero-1", "pinzhik2", "zhanshi1", "+1", "9", "200", "900" },
@@ -347,6 +341,83 @@ namespace Game.Tests
                 info.GetComponentInChildren<HeroInfoLeftDelegate>().onClick(null);
                 Assert.Equal("h3", info.heroData.Id_I);
                 h.RunUntil(() => false, 3);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void SkillUpgradeSendsTheSkillAndShowsTheNewLevel()
+        {
+            using (Host h = Home(e =>
+            {
+                e.HeroList = new List<DHero> { Hero("h1", "hero-1", 5) };
+                e.PlayerProfile.CurSkillPoint = 5;
+            }))
+            {
+                UIHeroInfoController info = OpenDetails(h, "0");
+                UISkillController active = info.girdTrans.Find("0").GetComponent<UISkillController>();
+                Assert.True(active.skillUpgradeFlag.activeSelf);
+                Assert.True(active.button.isEnabled);
+                h.Server.Responder = m =>
+                {
+                    MHeroOperation o = (MHeroOperation)m;
+                    o.ResHero = Hero("h1", "hero-1", 5);
+                    o.ResHero.ActiveSkillLv = 2;
+                    o.ResHero.Mark = 1;
+                    o.ResPlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, Mark = 1, CurSkillPoint = 4, CurRes = new List<long> { 100, 20 } };
+                    return m;
+                };
+                active.button.GetComponent<HeroSkillUpgradeDelegate>().onClick(active.button.gameObject);
+                Assert.True(h.RunUntil(() => active.skillLevel.text == "2"), Errors());
+                MHeroOperation sent = h.Sent<MHeroOperation>();
+                Assert.Equal(new object[] { MHeroOperationConstants.HEROSKILLUPGRADE, "c1", "h1", "skill-1", -1, true },
+                    new object[] { sent.OpType, sent.CityId, sent.HeroId, sent.SkillId, sent.AwakeSkillNum, sent.IsActiveSkill });
+                Assert.Equal("200", active.goldL.text);
+                Assert.Equal("4", info.curSkillPoint.text);
+                Assert.Equal(2, (Vars["HeroList"] as List<DHero>)[0].ActiveSkillLv);
+                Assert.True(active.skillUpEffect.activeSelf);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void BuyingSkillPointsChecksVipTimesAndDiamondsThenResets()
+        {
+            using (Host h = Home(e => e.HeroList = new List<DHero> { Hero("h1", "hero-1", 5) }))
+            {
+                UIHeroInfoController info = OpenDetails(h, "0");
+                ResetSkillPointDelegate buy = info.GetComponentInChildren<ResetSkillPointDelegate>();
+                DVip vip = Vars["DVip"] as DVip;
+                string[] errors = new string[3];
+                for (int i = 0; i < 3; i++)
+                {
+                    vip.VipLevel = i == 0 ? 0 : 1;
+                    vip.VipBuySkillPointTimes = i < 2 ? 0 : 2;
+                    Profile().CurRes[1] = 10;
+                    buy.onClick(null);
+                    Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                    errors[i] = Host.Dialog();
+                    Host.Top<ConfirmDialogue>().onConfirm();
+                    h.RunUntil(() => false, 2);
+                }
+                Assert.Equal(new[] { "ui.confirmDlg.error.this function need 1 of vipLevel", "ui.confirmDlg.error.no.skillPoint.buy.times", "ui.confirmDlg.error.need 20 diamond" }, errors);
+                Assert.Empty(h.Server.Received);
+
+                Profile().CurRes[1] = 50;
+                h.Server.Responder = m =>
+                {
+                    MPlayerProfileOperation o = (MPlayerProfileOperation)m;
+                    o.PlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, Mark = 1, CurSkillPoint = 10, CurRes = new List<long> { 100, 30 } };
+                    o.VipData = new DVip { VipLevel = 1, VipBuySkillPointTimes = 1, Mark = 1 };
+                    return m;
+                };
+                buy.onClick(null);
+                Assert.Equal("ui.confirmDlg.confirm.reset skill point or not", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => info.curSkillPoint.text == "10"), Errors());
+                Assert.Equal(MPlayerProfileOperationConstants.RESET_SKILL_POINT, h.Sent<MPlayerProfileOperation>().OpType);
+                Assert.Equal("30", UIMainController.Instance.diamondLabel.text);
+                Assert.Equal(1, (Vars["DVip"] as DVip).VipBuySkillPointTimes);
                 Assert.True(Player.Exceptions.Count == 0, Errors());
             }
         }
@@ -444,6 +515,10 @@ namespace Game.Tests
             info.avatorPrefab = Host.Prefab<UIHeroController>("InfoRole").gameObject;
             UISkillController skill = Host.Prefab<UISkillController>("SkillItem");
             LaunchScene.Child(skill.gameObject, "Tips").AddComponent<SkillTipsDelegate>().ctrl = skill;
+            HeroSkillUpgradeDelegate upgrade = skill.button.gameObject.AddComponent<HeroSkillUpgradeDelegate>();
+            upgrade.uiRoot = skill;
+            ResetSkillPointDelegate reset = LaunchScene.Child(info.gameObject, "BuyPoints").AddComponent<ResetSkillPointDelegate>();
+            reset.uiRootCtrl = info;
             info.skillItemObj = skill.gameObject;
             HeroInfoRightDelegate right = LaunchScene.Child(info.gameObject, "Right").AddComponent<HeroInfoRightDelegate>();
             HeroInfoLeftDelegate left = LaunchScene.Child(info.gameObject, "Left").AddComponent<HeroInfoLeftDelegate>();
@@ -451,6 +526,19 @@ namespace Game.Tests
             right.rightButton = left.rightButton = info.you;
             right.leftButton = left.leftButton = info.zuo;
             return info;
+        }
+
+        /// <summary>The hero list from the main menu, then the details of the row named row.</summary>
+        static UIHeroInfoController OpenDetails(Host h, string row)
+        {
+            HeroListPanel();
+            Details();
+            new GameObject().AddComponent<OpenHeroBagListDelegate>().onClick(null);
+            Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), Errors());
+            Host.Top<UIHeroListController>().gridTrans.Find(row).GetComponentInChildren<UIHeroCommonListDelegate>().onClick(null);
+            Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != null), Errors());
+            h.RunUntil(() => false, 2);
+            return Host.Top<UIHeroInfoController>();
         }
 
         static DPlayerProfile Profile() { return Vars["DPlayerProfile"] as DPlayerProfile; }
