@@ -33,7 +33,11 @@ public static class LaunchScene
         ui.AddComponent<PopConfirmDlgAction>();
         manager.MainUICamera = Child(ui, "Camera").AddComponent<Camera>();
         manager.uiAttach = Child(ui, "Attach").transform;
-        manager.uiPsRootAttach = Child(ui, "PsRoot").transform;
+        GameObject ps = Child(ui, "UI_ps_root");
+        manager.uiPsRootAttach = Child(ps, "Attach").transform;
+        manager.uiPsRootStarUp = Child(ps, "starUpAnchor").transform;
+        manager.uiPsRootRebirthHero = Child(ps, "rebirthHero").transform;
+        manager.uiHeroUpAnchor = Child(ps, "heroUpAnchor").transform;
         manager.uiMainAttach = Child(ui, "MainAttach").transform;
         LoadingController loading = Child(ui, "Loading").AddComponent<LoadingController>();
         loading.bar = Child(loading.gameObject, "Bar").AddComponent<UISlider>();

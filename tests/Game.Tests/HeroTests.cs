@@ -67,7 +67,7 @@ namespace Game.Tests
                 {
                     MHotelOperation o = (MHotelOperation)m;
                     o.ResHero = new DHero { Id_I = "h2", RefId = "hero-2" };
-                    o.ResPlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, Mark = 1, CurRes = new List<long> { 100, 10 } };
+                    o.ResPlayerProfile = Reply(100, 10);
                     return m;
                 };
                 one.onClick(one.summonOneButton.gameObject);
@@ -223,7 +223,7 @@ namespace Game.Tests
                     LaunchScene.Child(manager.headtrans.gameObject, i.ToString());
                     LaunchScene.Child(manager.gameObject, "Select").AddComponent<SelectSoulBoxDelegate>().uiRoot = manager.gameObject;
                 }
-                LaunchScene.Child(Host.Prefab<UIHeroController>("UIRoleRoot").gameObject, "cameraAnchor");
+                RoleRoot();
                 Host.Prefab<UISummonSoulBoxController>("UIPubHeroHunXia-1").boxItem = box.gameObject;
                 UICommonHuoDe2Controller award = Host.Prefab<UICommonHuoDe2Controller>("UICommonHuoDe-2");
                 UIAwardItemController item = Host.Prefab<UIAwardItemController>("AwardItem");
@@ -364,7 +364,7 @@ namespace Game.Tests
                     o.ResHero = Hero("h1", "hero-1", 5);
                     o.ResHero.ActiveSkillLv = 2;
                     o.ResHero.Mark = 1;
-                    o.ResPlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, Mark = 1, CurSkillPoint = 4, CurRes = new List<long> { 100, 20 } };
+                    o.ResPlayerProfile = Reply(100, 20, 4);
                     return m;
                 };
                 active.button.GetComponent<HeroSkillUpgradeDelegate>().onClick(active.button.gameObject);
@@ -407,7 +407,7 @@ namespace Game.Tests
                 h.Server.Responder = m =>
                 {
                     MPlayerProfileOperation o = (MPlayerProfileOperation)m;
-                    o.PlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, Mark = 1, CurSkillPoint = 10, CurRes = new List<long> { 100, 30 } };
+                    o.PlayerProfile = Reply(100, 30, 10);
                     o.VipData = new DVip { VipLevel = 1, VipBuySkillPointTimes = 1, Mark = 1 };
                     return m;
                 };
@@ -422,11 +422,81 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void StarUpOfAFiveStarHeroIsRefusedAndOfALowerOneSpendsTheStonesAndShowsTheResult()
+        {
+            using (Host h = Home(e =>
+            {
+                e.HeroList = new List<DHero> { Hero("h1", "hero-1", 5), Hero("h2", "hero-2", 3) };
+                e.HeroList[1].Star = 5;
+                e.PropList.Add(new DProp { Id_I = "pr2", RefId = "prop-2", PropNum = 12 });
+                e.CityProfile.BagId = "bag";
+            }))
+            {
+                RoleRoot();
+                UIHeroStarUpController starUp = Host.Prefab<UIHeroStarUpController>("UIHeroStarUp-1");
+                starUp.avatorRole = Host.Prefab<UIHeroController>("StarUpRole").gameObject;
+                Stars(starUp.starRoot);
+                for (int i = 1; i <= 4; i++) LaunchScene.Child(starUp.starConversionRoot.gameObject, "zhuangtai" + i);
+                starUp.effect = new[] { new GameObject("e0"), new GameObject("e1"), Player.Asset("starUpEffect") };
+                starUp.battleAttribute = Labels(starUp.gameObject, 12);
+                GameObject button = LaunchScene.Child(starUp.gameObject, "StarUp");
+                button.AddComponent<BoxCollider>();
+                button.AddComponent<StarUpDelegate>().uiRoot = starUp.gameObject;
+                UIHeroStarUpSuccessController result = Host.Prefab<UIHeroStarUpSuccessController>("UIHeroStarUp-2");
+                result.avatorRole = starUp.avatorRole;
+                Stars(result.starRoot);
+                result.effectAnchor = new[] { result.transform, result.transform, result.transform, result.transform, result.transform };
+                result.attributeLabel = Labels(result.gameObject, 12);
+
+                UIHeroInfoController info = OpenDetails(h, "0");
+                GameObject shengxing = info.normalRoot.Find("shengxing").gameObject;
+                shengxing.GetComponent<OpenHeroOperationDelegate>().onClick(shengxing);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.hero.star.is.highest", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                info.GetComponentInChildren<HeroInfoRightDelegate>().onClick(null);
+                Assert.Equal("h1", info.heroData.Id_I);
+                Assert.True(info.heroStarUpIcon.activeSelf);
+
+                shengxing.GetComponent<OpenHeroOperationDelegate>().onClick(shengxing);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroStarUpController>() != null), Errors());
+                starUp = Host.Top<UIHeroStarUpController>();
+                Assert.Equal(new[] { "5", "10", "12", "100", "144", "+20" }, new[] { starUp.heroLevel.text, starUp.stoneNum.text, starUp.stoneNumAll.text, starUp.goldCostOn.text, starUp.battleAttribute[0].text, starUp.battleAttribute[1].text });
+                Assert.True(starUp.goldOn.activeSelf);
+                Assert.True(starUp.starConversionRoot.Find("zhuangtai1").gameObject.activeSelf);
+
+                h.Server.Responder = m =>
+                {
+                    MHeroOperation o = (MHeroOperation)m;
+                    o.ResHero = Hero("h1", "hero-1", 5);
+                    o.ResHero.Star = 2;
+                    o.ResHero.Mark = 1;
+                    o.ResPlayerProfile = Reply(0, 20);
+                    o.ResPropList = new List<DProp> { new DProp { Id_I = "pr2", RefId = "prop-2", PropNum = 2, Mark = 1 } };
+                    o.ResBag = new DBag { PropList = new Dictionary<string, string> { { "prop-2", "pr2" } } };
+                    return m;
+                };
+                starUp.GetComponentInChildren<StarUpDelegate>().onClick(starUp.transform.Find("StarUp").gameObject);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroStarUpSuccessController>() != null, 200), Errors());
+                MHeroOperation sent = h.Sent<MHeroOperation>();
+                Assert.Equal(new object[] { MHeroOperationConstants.HERO_STAR_UP_DONE, "h1", "bag" }, new object[] { sent.OpType, sent.HeroId, sent.BagId });
+                Assert.Equal(2, (Vars["HeroList"] as List<DHero>).Find(x => x.Id_I == "h1").Star);
+                Assert.Equal(2, (Vars["PropList"] as List<DProp>).Find(x => x.Id_I == "pr2").PropNum);
+                result = Host.Top<UIHeroStarUpSuccessController>();
+                Assert.False(result.starRoot.Find("2").gameObject.activeSelf);
+                h.RunUntil(() => false, 15);
+                Assert.True(result.starRoot.Find("2").gameObject.activeSelf);
+                Assert.Equal(new[] { "164", "20" }, new[] { result.attributeLabel[0].text, result.attributeLabel[6].text });
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
         // ---- the Home scene and its panels, as the game's prefabs hold them ----
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
 
-        /// <summary>The player at Home (HomeTests.AtHome) with a voucher; the role avatar has its slots.</summary>
+        /// <summary>The player at Home (HomeTests.AtHome) with a voucher; the role avatar has its slots; the Global fireworks.</summary>
         static Host Home(Action<MEnterGame> state = null, Action<GameObject> home = null)
         {
             return HomeTests.AtHome(e =>
@@ -435,6 +505,7 @@ namespace Game.Tests
                 if (state != null) state(e);
             }, p =>
             {
+                Player.Asset("firework").AddComponent<fireworkEffectController>();
                 RoleAvatorController ra = ((GameObject)Resources.Load("RA")).GetComponent<RoleAvatorController>();
                 ra.doNotRatate = new List<GameObject>();
                 ra.gameObjectParam = new GameObjectCollection();
@@ -497,17 +568,21 @@ namespace Game.Tests
             info.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
             info.girdTrans.gameObject.AddComponent<UIGrid>();
             foreach (Transform anchor in new[] { info.weaponAnchorR, info.shieldAnchor, info.headAnchor, info.upperAnchor, info.lowerAnchor }) LaunchScene.Child(anchor.gameObject, "anchor");
+            Stars(info.starRoot);
             for (int i = 1; i <= 5; i++)
             {
-                LaunchScene.Child(info.starRoot.gameObject, i.ToString());
                 GameObject element = LaunchScene.Child(info.elementRoot, i.ToString());
                 LaunchScene.Child(element, "wenzi").AddComponent<UILabel>();
                 LaunchScene.Child(LaunchScene.Child(element, "shuzidi"), "shuzi").AddComponent<UILabel>();
             }
             for (int i = 1; i <= 6; i++) LaunchScene.Child(info.attributeRoot, "ShuZhi" + i).AddComponent<UILabel>();
-            info.LevelTwoAttribute = new UILabel[7];
-            for (int i = 0; i < 7; i++) info.LevelTwoAttribute[i] = LaunchScene.Child(info.gameObject, "two" + i).AddComponent<UILabel>();
-            foreach (string name in new[] { "tupo", "shengxing" }) LaunchScene.Child(info.normalRoot.gameObject, name).AddComponent<UIButton>();
+            info.LevelTwoAttribute = Labels(info.gameObject, 7);
+            foreach (string name in new[] { "tupo", "shengxing" })
+            {
+                GameObject button = LaunchScene.Child(info.normalRoot.gameObject, name);
+                button.AddComponent<UIButton>();
+                button.AddComponent<OpenHeroOperationDelegate>().uiRoot = info.gameObject;
+            }
             LaunchScene.Child(info.backpackRoot.gameObject, "QuZhu").AddComponent<UIButton>();
             info.quzhuRoot.gameObject.AddComponent<UIButton>();
             LaunchScene.Child(info.bulidingRoot.gameObject, "SetTeam").AddComponent<UIButton>();
@@ -541,6 +616,30 @@ namespace Game.Tests
             return Host.Top<UIHeroInfoController>();
         }
 
+        /// <summary>The role prefab that hero head textures are drawn from (UIRoleRoot).</summary>
+        static void RoleRoot()
+        {
+            LaunchScene.Child(Host.Prefab<UIHeroController>("UIRoleRoot").gameObject, "cameraAnchor");
+        }
+
+        static void Stars(Transform root)
+        {
+            for (int i = 1; i <= 5; i++) LaunchScene.Child(root.gameObject, i.ToString());
+        }
+
+        static UILabel[] Labels(GameObject parent, int n)
+        {
+            UILabel[] labels = new UILabel[n];
+            for (int i = 0; i < n; i++) labels[i] = LaunchScene.Child(parent, "label" + i).AddComponent<UILabel>();
+            return labels;
+        }
+
+        /// <summary>The profile a reply carries: a newer mark, the player's level and tasks, gold and diamonds.</summary>
+        static DPlayerProfile Reply(long gold, long diamonds, int skillPoints = 0)
+        {
+            return new DPlayerProfile { Id_I = "p1", NickName_K = "Hero", Level = 3, Mark = 1, CurSkillPoint = skillPoints, CurRes = new List<long> { gold, diamonds }, TaskList = new List<DTask>() };
+        }
+
         static DPlayerProfile Profile() { return Vars["DPlayerProfile"] as DPlayerProfile; }
 
         /// <summary>The draw panel: its avatar, the three draw buttons and what their reveal shows, its confirm actions.</summary>
@@ -569,7 +668,6 @@ namespace Game.Tests
             for (int i = 0; i < 5; i++) LaunchScene.Child(card.starRoot.gameObject, i.ToString());
             card.heroObj = d.heroPrefab;
             d.heroInfoPrefab = card.gameObject;
-            Player.Asset("firework").AddComponent<fireworkEffectController>();
             LaunchScene.Child(c.gameObject, "Gain").AddComponent<GainHeroDelegate>().summonHero = d;
             LaunchScene.Child(c.gameObject, "GainTen").AddComponent<GainHeroListDelegate>().summonHero = d;
             return c;
