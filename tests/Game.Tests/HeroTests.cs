@@ -496,30 +496,18 @@ namespace Game.Tests
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
 
-<<<<<<< HEAD
-        /// <summary>The player at Home (HomeTests.AtHome) with a voucher; the role avatar has its slots; the Global fireworks.</summary>
-=======
-        /// <summary>The player at Home (HomeTests.AtHome) with a voucher.</summary>
->>>>>>> main
+        /// <summary>The player at Home (HomeTests.AtHome) with a voucher and the Global fireworks.</summary>
         static Host Home(Action<MEnterGame> state = null, Action<GameObject> home = null)
         {
             return HomeTests.AtHome(e =>
             {
                 e.PropList = new List<DProp> { new DProp { Id_I = "pr1", RefId = "prop-1", PropNum = 2 } };
                 if (state != null) state(e);
-<<<<<<< HEAD
             }, p =>
             {
                 Player.Asset("firework").AddComponent<fireworkEffectController>();
-                RoleAvatorController ra = ((GameObject)Resources.Load("RA")).GetComponent<RoleAvatorController>();
-                ra.doNotRatate = new List<GameObject>();
-                ra.gameObjectParam = new GameObjectCollection();
-                ra.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = LaunchScene.Child(ra.avatorObj, "A-MO-1") });
                 if (home != null) home(p);
             });
-=======
-            }, home);
->>>>>>> main
         }
 
         /// <summary>The tavern's draw options (UIPubHeroSummon) opened from the Home scene, timed or not.</summary>
