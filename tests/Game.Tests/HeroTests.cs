@@ -67,7 +67,7 @@ namespace Game.Tests
                 {
                     MHotelOperation o = (MHotelOperation)m;
                     o.ResHero = new DHero { Id_I = "h2", RefId = "hero-2" };
-                    o.ResPlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, Mark = 1, CurRes = new List<long> { 100, 10 } };
+                    o.ResPlayerProfile = Reply(100, 10);
                     return m;
                 };
                 one.onClick(one.summonOneButton.gameObject);
@@ -223,7 +223,7 @@ namespace Game.Tests
                     LaunchScene.Child(manager.headtrans.gameObject, i.ToString());
                     LaunchScene.Child(manager.gameObject, "Select").AddComponent<SelectSoulBoxDelegate>().uiRoot = manager.gameObject;
                 }
-                LaunchScene.Child(Host.Prefab<UIHeroController>("UIRoleRoot").gameObject, "cameraAnchor");
+                RoleRoot();
                 Host.Prefab<UISummonSoulBoxController>("UIPubHeroHunXia-1").boxItem = box.gameObject;
                 UICommonHuoDe2Controller award = Host.Prefab<UICommonHuoDe2Controller>("UICommonHuoDe-2");
                 UIAwardItemController item = Host.Prefab<UIAwardItemController>("AwardItem");
@@ -317,13 +317,7 @@ namespace Game.Tests
                 e.HeroList[2].QhLevel = 1;
             }))
             {
-                HeroListPanel();
-                UIHeroInfoController info = Details();
-                new GameObject().AddComponent<OpenHeroBagListDelegate>().onClick(null);
-                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), Errors());
-                Host.Top<UIHeroListController>().gridTrans.Find("1").GetComponentInChildren<UIHeroCommonListDelegate>().onClick(null);
-                Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != null), Errors());
-                info = Host.Top<UIHeroInfoController>();
+                UIHeroInfoController info = OpenDetails(h, "1");
                 Assert.Equal("h3", info.heroData.Id_I);
                 Assert.Equal("backpack", info.reason);
                 Assert.Equal(new[] { "ui.hero.name.hero-1", "pinzhik2", "zhanshi1", "+1", "9", "200", "900" },
@@ -351,11 +345,158 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void SkillUpgradeSendsTheSkillAndShowsTheNewLevel()
+        {
+            using (Host h = Home(e =>
+            {
+                e.HeroList = new List<DHero> { Hero("h1", "hero-1", 5) };
+                e.PlayerProfile.CurSkillPoint = 5;
+            }))
+            {
+                UIHeroInfoController info = OpenDetails(h, "0");
+                UISkillController active = info.girdTrans.Find("0").GetComponent<UISkillController>();
+                Assert.True(active.skillUpgradeFlag.activeSelf);
+                Assert.True(active.button.isEnabled);
+                h.Server.Responder = m =>
+                {
+                    MHeroOperation o = (MHeroOperation)m;
+                    o.ResHero = Hero("h1", "hero-1", 5);
+                    o.ResHero.ActiveSkillLv = 2;
+                    o.ResHero.Mark = 1;
+                    o.ResPlayerProfile = Reply(100, 20, 4);
+                    return m;
+                };
+                active.button.GetComponent<HeroSkillUpgradeDelegate>().onClick(active.button.gameObject);
+                Assert.True(h.RunUntil(() => active.skillLevel.text == "2"), Errors());
+                MHeroOperation sent = h.Sent<MHeroOperation>();
+                Assert.Equal(new object[] { MHeroOperationConstants.HEROSKILLUPGRADE, "c1", "h1", "skill-1", -1, true },
+                    new object[] { sent.OpType, sent.CityId, sent.HeroId, sent.SkillId, sent.AwakeSkillNum, sent.IsActiveSkill });
+                Assert.Equal("200", active.goldL.text);
+                Assert.Equal("4", info.curSkillPoint.text);
+                Assert.Equal(2, (Vars["HeroList"] as List<DHero>)[0].ActiveSkillLv);
+                Assert.True(active.skillUpEffect.activeSelf);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void BuyingSkillPointsChecksVipTimesAndDiamondsThenResets()
+        {
+            using (Host h = Home(e => e.HeroList = new List<DHero> { Hero("h1", "hero-1", 5) }))
+            {
+                UIHeroInfoController info = OpenDetails(h, "0");
+                ResetSkillPointDelegate buy = info.GetComponentInChildren<ResetSkillPointDelegate>();
+                DVip vip = Vars["DVip"] as DVip;
+                string[] errors = new string[3];
+                for (int i = 0; i < 3; i++)
+                {
+                    vip.VipLevel = i == 0 ? 0 : 1;
+                    vip.VipBuySkillPointTimes = i < 2 ? 0 : 2;
+                    Profile().CurRes[1] = 10;
+                    buy.onClick(null);
+                    Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                    errors[i] = Host.Dialog();
+                    Host.Top<ConfirmDialogue>().onConfirm();
+                    h.RunUntil(() => false, 2);
+                }
+                Assert.Equal(new[] { "ui.confirmDlg.error.this function need 1 of vipLevel", "ui.confirmDlg.error.no.skillPoint.buy.times", "ui.confirmDlg.error.need 20 diamond" }, errors);
+                Assert.Empty(h.Server.Received);
+
+                Profile().CurRes[1] = 50;
+                h.Server.Responder = m =>
+                {
+                    MPlayerProfileOperation o = (MPlayerProfileOperation)m;
+                    o.PlayerProfile = Reply(100, 30, 10);
+                    o.VipData = new DVip { VipLevel = 1, VipBuySkillPointTimes = 1, Mark = 1 };
+                    return m;
+                };
+                buy.onClick(null);
+                Assert.Equal("ui.confirmDlg.confirm.reset skill point or not", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => info.curSkillPoint.text == "10"), Errors());
+                Assert.Equal(MPlayerProfileOperationConstants.RESET_SKILL_POINT, h.Sent<MPlayerProfileOperation>().OpType);
+                Assert.Equal("30", UIMainController.Instance.diamondLabel.text);
+                Assert.Equal(1, (Vars["DVip"] as DVip).VipBuySkillPointTimes);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void StarUpOfAFiveStarHeroIsRefusedAndOfALowerOneSpendsTheStonesAndShowsTheResult()
+        {
+            using (Host h = Home(e =>
+            {
+                e.HeroList = new List<DHero> { Hero("h1", "hero-1", 5), Hero("h2", "hero-2", 3) };
+                e.HeroList[1].Star = 5;
+                e.PropList.Add(new DProp { Id_I = "pr2", RefId = "prop-2", PropNum = 12 });
+                e.CityProfile.BagId = "bag";
+            }))
+            {
+                RoleRoot();
+                UIHeroStarUpController starUp = Host.Prefab<UIHeroStarUpController>("UIHeroStarUp-1");
+                starUp.avatorRole = Host.Prefab<UIHeroController>("StarUpRole").gameObject;
+                Stars(starUp.starRoot);
+                for (int i = 1; i <= 4; i++) LaunchScene.Child(starUp.starConversionRoot.gameObject, "zhuangtai" + i);
+                starUp.effect = new[] { new GameObject("e0"), new GameObject("e1"), Player.Asset("starUpEffect") };
+                starUp.battleAttribute = Labels(starUp.gameObject, 12);
+                GameObject button = LaunchScene.Child(starUp.gameObject, "StarUp");
+                button.AddComponent<BoxCollider>();
+                button.AddComponent<StarUpDelegate>().uiRoot = starUp.gameObject;
+                UIHeroStarUpSuccessController result = Host.Prefab<UIHeroStarUpSuccessController>("UIHeroStarUp-2");
+                result.avatorRole = starUp.avatorRole;
+                Stars(result.starRoot);
+                result.effectAnchor = new[] { result.transform, result.transform, result.transform, result.transform, result.transform };
+                result.attributeLabel = Labels(result.gameObject, 12);
+
+                UIHeroInfoController info = OpenDetails(h, "0");
+                GameObject shengxing = info.normalRoot.Find("shengxing").gameObject;
+                shengxing.GetComponent<OpenHeroOperationDelegate>().onClick(shengxing);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.hero.star.is.highest", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                info.GetComponentInChildren<HeroInfoRightDelegate>().onClick(null);
+                Assert.Equal("h1", info.heroData.Id_I);
+                Assert.True(info.heroStarUpIcon.activeSelf);
+
+                shengxing.GetComponent<OpenHeroOperationDelegate>().onClick(shengxing);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroStarUpController>() != null), Errors());
+                starUp = Host.Top<UIHeroStarUpController>();
+                Assert.Equal(new[] { "5", "10", "12", "100", "144", "+20" }, new[] { starUp.heroLevel.text, starUp.stoneNum.text, starUp.stoneNumAll.text, starUp.goldCostOn.text, starUp.battleAttribute[0].text, starUp.battleAttribute[1].text });
+                Assert.True(starUp.goldOn.activeSelf);
+                Assert.True(starUp.starConversionRoot.Find("zhuangtai1").gameObject.activeSelf);
+
+                h.Server.Responder = m =>
+                {
+                    MHeroOperation o = (MHeroOperation)m;
+                    o.ResHero = Hero("h1", "hero-1", 5);
+                    o.ResHero.Star = 2;
+                    o.ResHero.Mark = 1;
+                    o.ResPlayerProfile = Reply(0, 20);
+                    o.ResPropList = new List<DProp> { new DProp { Id_I = "pr2", RefId = "prop-2", PropNum = 2, Mark = 1 } };
+                    o.ResBag = new DBag { PropList = new Dictionary<string, string> { { "prop-2", "pr2" } } };
+                    return m;
+                };
+                starUp.GetComponentInChildren<StarUpDelegate>().onClick(starUp.transform.Find("StarUp").gameObject);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroStarUpSuccessController>() != null, 200), Errors());
+                MHeroOperation sent = h.Sent<MHeroOperation>();
+                Assert.Equal(new object[] { MHeroOperationConstants.HERO_STAR_UP_DONE, "h1", "bag" }, new object[] { sent.OpType, sent.HeroId, sent.BagId });
+                Assert.Equal(2, (Vars["HeroList"] as List<DHero>).Find(x => x.Id_I == "h1").Star);
+                Assert.Equal(2, (Vars["PropList"] as List<DProp>).Find(x => x.Id_I == "pr2").PropNum);
+                result = Host.Top<UIHeroStarUpSuccessController>();
+                Assert.False(result.starRoot.Find("2").gameObject.activeSelf);
+                h.RunUntil(() => false, 15);
+                Assert.True(result.starRoot.Find("2").gameObject.activeSelf);
+                Assert.Equal(new[] { "164", "20" }, new[] { result.attributeLabel[0].text, result.attributeLabel[6].text });
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
         // ---- the Home scene and its panels, as the game's prefabs hold them ----
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
 
-        /// <summary>The player at Home (HomeTests.AtHome) with a voucher; the role avatar has its slots.</summary>
+        /// <summary>The player at Home (HomeTests.AtHome) with a voucher and the Global fireworks.</summary>
         static Host Home(Action<MEnterGame> state = null, Action<GameObject> home = null)
         {
             return HomeTests.AtHome(e =>
@@ -364,10 +505,7 @@ namespace Game.Tests
                 if (state != null) state(e);
             }, p =>
             {
-                RoleAvatorController ra = ((GameObject)Resources.Load("RA")).GetComponent<RoleAvatorController>();
-                ra.doNotRatate = new List<GameObject>();
-                ra.gameObjectParam = new GameObjectCollection();
-                ra.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = LaunchScene.Child(ra.avatorObj, "A-MO-1") });
+                Player.Asset("firework").AddComponent<fireworkEffectController>();
                 if (home != null) home(p);
             });
         }
@@ -426,17 +564,21 @@ namespace Game.Tests
             info.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
             info.girdTrans.gameObject.AddComponent<UIGrid>();
             foreach (Transform anchor in new[] { info.weaponAnchorR, info.shieldAnchor, info.headAnchor, info.upperAnchor, info.lowerAnchor }) LaunchScene.Child(anchor.gameObject, "anchor");
+            Stars(info.starRoot);
             for (int i = 1; i <= 5; i++)
             {
-                LaunchScene.Child(info.starRoot.gameObject, i.ToString());
                 GameObject element = LaunchScene.Child(info.elementRoot, i.ToString());
                 LaunchScene.Child(element, "wenzi").AddComponent<UILabel>();
                 LaunchScene.Child(LaunchScene.Child(element, "shuzidi"), "shuzi").AddComponent<UILabel>();
             }
             for (int i = 1; i <= 6; i++) LaunchScene.Child(info.attributeRoot, "ShuZhi" + i).AddComponent<UILabel>();
-            info.LevelTwoAttribute = new UILabel[7];
-            for (int i = 0; i < 7; i++) info.LevelTwoAttribute[i] = LaunchScene.Child(info.gameObject, "two" + i).AddComponent<UILabel>();
-            foreach (string name in new[] { "tupo", "shengxing" }) LaunchScene.Child(info.normalRoot.gameObject, name).AddComponent<UIButton>();
+            info.LevelTwoAttribute = Labels(info.gameObject, 7);
+            foreach (string name in new[] { "tupo", "shengxing" })
+            {
+                GameObject button = LaunchScene.Child(info.normalRoot.gameObject, name);
+                button.AddComponent<UIButton>();
+                button.AddComponent<OpenHeroOperationDelegate>().uiRoot = info.gameObject;
+            }
             LaunchScene.Child(info.backpackRoot.gameObject, "QuZhu").AddComponent<UIButton>();
             info.quzhuRoot.gameObject.AddComponent<UIButton>();
             LaunchScene.Child(info.bulidingRoot.gameObject, "SetTeam").AddComponent<UIButton>();
@@ -444,6 +586,10 @@ namespace Game.Tests
             info.avatorPrefab = Host.Prefab<UIHeroController>("InfoRole").gameObject;
             UISkillController skill = Host.Prefab<UISkillController>("SkillItem");
             LaunchScene.Child(skill.gameObject, "Tips").AddComponent<SkillTipsDelegate>().ctrl = skill;
+            HeroSkillUpgradeDelegate upgrade = skill.button.gameObject.AddComponent<HeroSkillUpgradeDelegate>();
+            upgrade.uiRoot = skill;
+            ResetSkillPointDelegate reset = LaunchScene.Child(info.gameObject, "BuyPoints").AddComponent<ResetSkillPointDelegate>();
+            reset.uiRootCtrl = info;
             info.skillItemObj = skill.gameObject;
             HeroInfoRightDelegate right = LaunchScene.Child(info.gameObject, "Right").AddComponent<HeroInfoRightDelegate>();
             HeroInfoLeftDelegate left = LaunchScene.Child(info.gameObject, "Left").AddComponent<HeroInfoLeftDelegate>();
@@ -451,6 +597,43 @@ namespace Game.Tests
             right.rightButton = left.rightButton = info.you;
             right.leftButton = left.leftButton = info.zuo;
             return info;
+        }
+
+        /// <summary>The hero list from the main menu, then the details of the row named row.</summary>
+        static UIHeroInfoController OpenDetails(Host h, string row)
+        {
+            HeroListPanel();
+            Details();
+            new GameObject().AddComponent<OpenHeroBagListDelegate>().onClick(null);
+            Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), Errors());
+            Host.Top<UIHeroListController>().gridTrans.Find(row).GetComponentInChildren<UIHeroCommonListDelegate>().onClick(null);
+            Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != null), Errors());
+            h.RunUntil(() => false, 2);
+            return Host.Top<UIHeroInfoController>();
+        }
+
+        /// <summary>The role prefab that hero head textures are drawn from (UIRoleRoot).</summary>
+        static void RoleRoot()
+        {
+            LaunchScene.Child(Host.Prefab<UIHeroController>("UIRoleRoot").gameObject, "cameraAnchor");
+        }
+
+        static void Stars(Transform root)
+        {
+            for (int i = 1; i <= 5; i++) LaunchScene.Child(root.gameObject, i.ToString());
+        }
+
+        static UILabel[] Labels(GameObject parent, int n)
+        {
+            UILabel[] labels = new UILabel[n];
+            for (int i = 0; i < n; i++) labels[i] = LaunchScene.Child(parent, "label" + i).AddComponent<UILabel>();
+            return labels;
+        }
+
+        /// <summary>The profile a reply carries: a newer mark, the player's level and tasks, gold and diamonds.</summary>
+        static DPlayerProfile Reply(long gold, long diamonds, int skillPoints = 0)
+        {
+            return new DPlayerProfile { Id_I = "p1", NickName_K = "Hero", Level = 3, Mark = 1, CurSkillPoint = skillPoints, CurRes = new List<long> { gold, diamonds }, TaskList = new List<DTask>() };
         }
 
         static DPlayerProfile Profile() { return Vars["DPlayerProfile"] as DPlayerProfile; }
@@ -481,7 +664,6 @@ namespace Game.Tests
             for (int i = 0; i < 5; i++) LaunchScene.Child(card.starRoot.gameObject, i.ToString());
             card.heroObj = d.heroPrefab;
             d.heroInfoPrefab = card.gameObject;
-            Player.Asset("firework").AddComponent<fireworkEffectController>();
             LaunchScene.Child(c.gameObject, "Gain").AddComponent<GainHeroDelegate>().summonHero = d;
             LaunchScene.Child(c.gameObject, "GainTen").AddComponent<GainHeroListDelegate>().summonHero = d;
             return c;
