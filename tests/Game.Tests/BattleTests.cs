@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using com.message.thrift.battle;
 using com.message.thrift.login;
 using com.model.thrift.game;
 using FennoDex.Action;
@@ -100,6 +101,77 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void PrepareShowsTheTeamPicksTheTeamSkillAndEntersTheWorldBattle()
+        {
+            using (Host h = InWorld(Team))
+            {
+                Scene<WorldController>();
+                LevelItem(Scene<WorldController>(), 2).onClick();
+                Assert.True(h.RunUntil(() => Host.Top<UICombatLevelsController>() != null));
+                Host.Top<UICombatLevelsController>().GetComponentInChildren<ShowCombatPrepareDelegate>().SendMessage("onClick", null);
+                Assert.True(h.RunUntil(() => Host.Top<UICombatPrepareController>() != null));
+                UICombatPrepareController prepare = Host.Top<UICombatPrepareController>();
+                NoExceptions();
+                Assert.Equal(BattleType.BT_PVE_WORLD, prepare.battleType);
+                Assert.Equal(5, prepare.gridTrans.childCount);
+                Dictionary<string, string> team = FennoDexApplication.Instance.Variables["team"] as Dictionary<string, string>;
+                Assert.Equal(new[] { "h1", "h3" }, new List<string>(team.Values));
+                Assert.Equal("1300", prepare.fightForce.text);
+                Assert.Equal("50%", prepare.warriorBubbleOdds.text);
+                Assert.Equal("0%", prepare.wizardBubbleOdds.text);
+                Assert.Equal("50%", prepare.preistBubbleOdds.text);
+                Assert.Equal("skill-p1-icon", prepare.passiveSkillSprite.spriteName);
+                UICombatPrepareItemController first = prepare.gridTrans.Find("0").GetComponent<UICombatPrepareItemController>();
+                Assert.Equal("zhanshi1", first.zhiye.spriteName);
+                Assert.True(prepare.gridTrans.Find("2").GetComponent<UICombatPrepareItemController>().empty.activeSelf);
+
+                prepare.GetComponentInChildren<PassiveSkillSelectDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UICombatPrepareSkillController>() != null));
+                UICombatPrepareSkillItemController[] cards = Host.Top<UICombatPrepareSkillController>().grid.GetComponentsInChildren<UICombatPrepareSkillItemController>();
+                Assert.Equal(2, cards.Length);
+                Assert.Equal("skill-p3-icon", cards[1].skillIcon.spriteName);
+                cards[1].GetComponentInChildren<CombatPrepareSkillItemDelegate>().onClick(null);
+                h.RunUntil(() => false, 2);
+                Assert.Same(prepare, Host.Top<UICombatPrepareController>());
+                Assert.Equal("skill-p3", FennoDexApplication.Instance.Variables["teamSkill"]);
+                Assert.Equal("skill-p3-icon", prepare.passiveSkillSprite.spriteName);
+
+                h.Server.Responder = m =>
+                {
+                    ((MEnterBattle)m).ResLevel = new DLevel { Id_I = "l2", RefId = "lv-1-2", ChestNum = 2 };
+                    ((MEnterBattle)m).ResPlayerProfile = new DPlayerProfile { Id_I = "p1", Mark = 1, Level = 3, CurPower = 24, CurRes = new List<long> { 100, 20 }, LevelRecordList = new List<string>() };
+                    return m;
+                };
+                prepare.GetComponentInChildren<ToBattleDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Scene<BattleController>() != null && !ReplaceSceneAction.isSwitching), string.Join("\n", Player.Exceptions));
+                MEnterBattle sent = h.Sent<MEnterBattle>();
+                Assert.Equal(MEnterBattleConstants.ENTER_BATTLE_WORLD, sent.OpType);
+                Assert.Equal("l2", sent.LevelId);
+                Assert.Equal("c1", sent.CityId);
+                Assert.Equal("d1", sent.DungeonId);
+                Assert.Equal(new[] { "h1", "h3" }, sent.TeamList);
+                Assert.Equal(24, (FennoDexApplication.Instance.Variables["DPlayerProfile"] as DPlayerProfile).CurPower);
+                Assert.Null(UIManager.Instance.getCurUI());
+                NoExceptions();
+            }
+        }
+
+        /// <summary>Two heroes in the player's battle team, a warrior (h1) and a priest (h3); hx is gone.</summary>
+        internal static void Team(MEnterGame e)
+        {
+            e.HeroList = new List<DHero> { Hero("h1", "hero-b1", 600), Hero("h3", "hero-b3", 700) };
+            e.PlayerProfile.BattleTeam = new List<string> { "h1", "h3", "hx" };
+            e.PlayerProfile.LevelRecordList = new List<string> { "lv-1-2" };
+        }
+
+        internal static DHero Hero(string id, string refId, int fightForce)
+        {
+            return new DHero { Id_I = id, RefId = refId, Level = 1, Star = 1, FightForce = fightForce, PassiveSkillLv = 1, ActiveSkillLv = 1,
+                BattleBuff = new List<double>(new double[6]), ElementBuff = new List<int>(new int[5]), ExtendBuff = new List<double>(new double[15]),
+                Equip = new List<DEquip>(), RemainHpPercent = 1, RemainMpPercent = 1 };
+        }
+
         // ---- The world: the player's chapter, its levels, and the World scene as its prefab holds it.
 
         /// <summary>The player in the World scene of chapter 1 (dungeon d1, difficulty 1): level lv-1-1 (small)
@@ -143,7 +215,7 @@ namespace Game.Tests
             WorldLevelItemController item = Player.Asset("WorldLevelItem").AddComponent<WorldLevelItemController>();
             item.monsterPrefab = Player.Asset("UIMonster");
             item.monsterPrefab.AddComponent<UIMonsterController>();
-            Avator("m-1");
+            Host.RoleAvatorPrefab("m-1");
             Player.Asset("MA-1-1").AddComponent<tk2dSpriteCollectionData>();
             item.monsterHpBar = Player.Asset("MonsterHpBar");
             item.monsterHpBar.AddComponent<tk2dUIProgressBar>();
@@ -181,6 +253,10 @@ namespace Game.Tests
                 p.monsterPrefab = item.monsterPrefab;
                 p.awardItemPrefab = Panel<UIAwardItemController>("AwardItem").gameObject;
             });
+            LaunchScene.Child(levels.gameObject, "Fight").AddComponent<ShowCombatPrepareDelegate>();
+            PreparePanels();
+            BattleScene<BattlePVEWorldController>("Battle-World", BattleType.BT_PVE_WORLD);
+            Player.Asset("bk-1");
             LaunchScene.Child(LaunchScene.Child(levels.avatorAnchor.gameObject, "0"), "anchor1");
 
             Panel<UIWorldChapterController>("UIWorldChapter", p =>
@@ -192,6 +268,122 @@ namespace Game.Tests
                 LaunchScene.Child(chapter.gameObject, "Button").AddComponent<WorldSwitchChapterDelegate>().uiRootCtrl = chapter;
                 p.worldChapterItem = chapter.gameObject;
             });
+        }
+
+        /// <summary>The Global bundle's team panels: UICombatPrepare with its hero slots and buttons, and the
+        /// team skill cards of UICombatPrepareSkill.</summary>
+        internal static void PreparePanels()
+        {
+            UIHeroController role = Panel<UIHeroController>("UIHero");
+            UICombatPrepareItemController slot = Panel<UICombatPrepareItemController>("CombatPrepareItem", p => p.roleRoot = role.gameObject);
+            for (int i = 1; i <= 5; i++)
+                LaunchScene.Child(slot.starRoot.gameObject, "xing-" + i);
+            UICombatPrepareController prepare = Panel<UICombatPrepareController>("UICombatPrepare", p => p.itemPrefab = slot.gameObject);
+            prepare.viewCamera.transform.position = new Vector3(100000, 0, 0);
+            LaunchScene.Child(prepare.gameObject, "Skill").AddComponent<PassiveSkillSelectDelegate>();
+            LaunchScene.Child(prepare.gameObject, "Start").AddComponent<ToBattleDelegate>().uiRootCtrl = prepare;
+
+            UICombatPrepareSkillItemController card = Player.Asset("CombatPrepareSkillItem").AddComponent<UICombatPrepareSkillItemController>();
+            card.rolePrefab = role.gameObject;
+            card.stars = LaunchScene.Child(card.gameObject, "stars").transform;
+            for (int i = 1; i <= 5; i++)
+                LaunchScene.Child(card.stars.gameObject, i.ToString());
+            LaunchScene.Child(card.stars.gameObject, "sijiao").AddComponent<UISprite>();
+            Fill(card);
+            LaunchScene.Child(card.gameObject, "Pick").AddComponent<CombatPrepareSkillItemDelegate>().uiRootCtrl = card;
+            Panel<UICombatPrepareSkillController>("UICombatPrepareSkill", p => p.skillItem = card.gameObject).cameraTrans.position = new Vector3(100000, 0, 0);
+        }
+
+        /// <summary>The battle scene prefab name (Battle-World, Battle-Sky, Battle-King, Battle-PVP) holding the
+        /// controller T of battleType: cameras, team anchors (three jobs, five places each), the hero and
+        /// monster prefabs, the boss road, chests and bubbles, the UIBattle panel of the Battle bundle, and on
+        /// the scene's processor the win and loss actions. Reused by the arena and king areas.</summary>
+        internal static T BattleScene<T>(string name, BattleType type) where T : BattleController
+        {
+            GameObject root = ScenePrefab(name);
+            T battle = root.AddComponent<T>();
+            battle.battleType = type;
+            battle.cameraObject = SceneCamera<BattleCameraController>(root, "Camera").gameObject;
+            battle.cameraTrans = battle.cameraObject.transform;
+            battle.bkCameraObject = SceneCamera<BattleCameraController>(root, "BKCamera").gameObject;
+            battle.cameraAnim = battle.cameraObject.AddComponent<Animator>();
+            battle.myAudioSource = root.AddComponent<AudioSource>();
+            battle.teamAnchors = new Transform[3];
+            for (int job = 0; job < 3; job++)
+            {
+                battle.teamAnchors[job] = LaunchScene.Child(root, "Team" + (job + 1)).transform;
+                for (int i = 1; i <= 5; i++)
+                    LaunchScene.Child(battle.teamAnchors[job].gameObject, i.ToString()).transform.position = new Vector3(100 * i, 100 * job, 0);
+            }
+            BattleHeroController hero = Panel<BattleHeroController>("BattleHero");
+            BattleMonsterController monster = Panel<BattleMonsterController>("BattleMonster", m =>
+            {
+                m.meleeAttackPosList = new List<Transform> { LaunchScene.Child(m.gameObject, "Melee").transform };
+                m.remoteAttackPosList = new List<Transform> { LaunchScene.Child(m.gameObject, "Remote").transform };
+            });
+            foreach (ReloadableController r in new ReloadableController[] { hero, monster })
+                r.distanceX = r.distanceY = r.cacheX = r.cacheY = 100000;
+            battle.roleRoot = hero.gameObject;
+            LaunchScene.Child(Panel<UIHeroController>("UIRoleRoot").gameObject, "cameraAnchor");
+            battle.enemyRoot = monster.gameObject;
+            BattlePVEController pve = battle as BattlePVEController;
+            if (pve != null)
+            {
+                pve.roadPointRoot = LaunchScene.Child(root, "Road").transform;
+                for (int i = 0; i < 3; i++)
+                    LaunchScene.Child(pve.roadPointRoot.gameObject, i.ToString()).transform.position = new Vector3(800 - 200 * i, 0, 0);
+                pve.chestPrefab = Player.Asset("BattleChest");
+                Fill(pve.chestPrefab.AddComponent<BattleChestController>());
+                pve.flashAppearPrefab = Player.Asset("FlashAppear");
+            }
+            battle.bubblePrefab = Player.Asset("Bubble");
+            Fill(battle.bubblePrefab.AddComponent<BubbleController>());
+            Fill(battle);
+            Host.AddAction<CombatSuccessedAction>(root, "Game.CombatSuccessed");
+            Host.AddAction<CombatFailedAction>(root, "Game.CombatFailed");
+
+            UIBattleController ui = Panel<UIBattleController>("UIBattle", p =>
+            {
+                UIBattleSkillItemController item = Player.Asset("BattleSkillItem").AddComponent<UIBattleSkillItemController>();
+                item.gameObject.AddComponent<UISprite>();
+                item.gameObject.AddComponent<BoxCollider>();
+                item.gameObject.AddComponent<UIButton>();
+                item.num1 = Number(item.gameObject);
+                item.num2 = Number(item.gameObject);
+                item.splash = Fill(LaunchScene.Child(item.gameObject, "Splash").AddComponent<SkillSplashController>());
+                Fill(item);
+                GameObject[] skills = new GameObject[3];
+                for (int job = 1; job <= 3; job++)
+                {
+                    UIBattleSkillController skill = LaunchScene.Child(p.gameObject, "Skill-" + job).AddComponent<UIBattleSkillController>();
+                    skill.skillItem = item.gameObject;
+                    skill.curSkillNum1 = Number(skill.gameObject);
+                    skill.curSkillNum2 = Number(skill.gameObject);
+                    skill.maxSkillNum1 = Number(skill.gameObject);
+                    skill.maxSkillNum2 = Number(skill.gameObject);
+                    Fill(skill);
+                    foreach (string bar in new[] { "Background", "Foreground" })
+                        LaunchScene.Child(skill.progressBar, bar).AddComponent<UISprite>();
+                    skill.progressBar.AddComponent<UISlider>();
+                    skills[job - 1] = skill.gameObject;
+                }
+                p.warriorSkill = skills[0];
+                p.wizardSkill = skills[1];
+                p.priestSkill = skills[2];
+                p.skillRootAnchor1 = LaunchScene.Child(p.gameObject, "MonsterSkill").transform;
+                LaunchScene.Child(p.skillRootAnchor1.gameObject, "Progress Bar").AddComponent<UISlider>();
+                LaunchScene.Child(p.skillRootAnchor1.gameObject, "skillICON").AddComponent<UISprite>();
+                LaunchScene.Child(p.skillRootAnchor1.gameObject, "mingzi").AddComponent<UILabel>();
+                LaunchScene.Child(p.skillRootAnchor1.gameObject, "shijian").AddComponent<UILabel>();
+            });
+            return battle;
+        }
+
+        static UINumerController Number(GameObject parent)
+        {
+            GameObject digit = LaunchScene.Child(parent, "Digit");
+            digit.AddComponent<UISprite>();
+            return digit.AddComponent<UINumerController>();
         }
 
         // ---- Scenes and panels as Unity and their prefabs hold them: reused by the other battle areas.
@@ -252,7 +444,7 @@ namespace Game.Tests
             for (int i = 0; i <= 15; i++)
                 LaunchScene.Child(main.vipLevelParent.gameObject, i.ToString());
             Player.Asset("UIKingdomRoot").AddComponent<UIKingdomController>();
-            Avator("KINGMan");
+            Host.RoleAvatorPrefab("KINGMan");
             if (GameObject.Find("Cache") == null) new GameObject("Cache");
             return main;
         }
@@ -265,20 +457,6 @@ namespace Game.Tests
             T panel = prefab.AddComponent<T>();
             if (set != null) set(panel);
             return Fill(panel);
-        }
-
-        /// <summary>A role's avator prefab (a king's, a monster type's), as the RA prefab that Host.InGame registers.</summary>
-        internal static RoleAvatorController Avator(string name)
-        {
-            RoleAvatorController avator = Player.Asset(name).AddComponent<RoleAvatorController>();
-            avator.avatorObj = LaunchScene.Child(avator.gameObject, "Avator");
-            avator.avatorObj.AddComponent<Animator>();
-            avator.avatorObj.AddComponent<AnimationEventListener>();
-            avator.gameObjectParam = new GameObjectCollection();
-            avator.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = LaunchScene.Child(avator.avatorObj, "A-MO-1") });
-            avator.gameObjectParam.getValue("A-MO-1").AddComponent<tk2dSprite>();
-            avator.doNotRatate = new List<GameObject>();
-            return avator;
         }
 
         /// <summary>The level item at the anchor of level index idx.</summary>

@@ -97,13 +97,21 @@ namespace Game.Tests
             return h;
         }
 
-        /// <summary>The role avatar prefab "RA" that entering a scene preloads.</summary>
-        public static void RoleAvatorPrefab()
+        /// <summary>The role avatar prefab "RA" that entering a scene preloads (or a king's, a monster type's):
+        /// its animated body "A-MO-1" among its parts.</summary>
+        public static RoleAvatorController RoleAvatorPrefab(string name = "RA")
         {
-            RoleAvatorController avator = Player.Asset("RA").AddComponent<RoleAvatorController>();
+            RoleAvatorController avator = Player.Asset(name).AddComponent<RoleAvatorController>();
             avator.avatorObj = LaunchScene.Child(avator.gameObject, "Avator");
             avator.avatorObj.AddComponent<Animator>();
             avator.avatorObj.AddComponent<AnimationEventListener>();
+            avator.doNotRatate = new List<GameObject>();
+            avator.gameObjectParam = new GameObjectCollection();
+            GameObject body = LaunchScene.Child(avator.avatorObj, "A-MO-1");
+            body.AddComponent<tk2dSprite>();
+            body.AddComponent<tk2dSpriteAnimator>();
+            avator.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = body });
+            return avator;
         }
 
         /// <summary>The server's side of the login: the world list, the account and the player's state.</summary>
