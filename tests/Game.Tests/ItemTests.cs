@@ -58,7 +58,7 @@ namespace Game.Tests
                 change.ctrl = king;
                 change.onClick(change.gameObject);
                 UIBackpackController bag = null;
-                Assert.True(h.RunUntil(() => (bag = Top<UIBackpackController>()) != null), string.Join("\n", Player.Exceptions));
+                Assert.True(h.RunUntil(() => (bag = Host.Top<UIBackpackController>()) != null), string.Join("\n", Player.Exceptions));
 
                 Assert.Equal("e2", Cell(bag.equipGridTransform, 1).IconSprite.spriteName);
                 Assert.False(bag.equipGridTransform.Find("2/diban/property").gameObject.activeSelf);
@@ -115,21 +115,21 @@ namespace Game.Tests
                 };
                 Cell(bag.propGridTransform, 1).GetComponent<OpenGemDetailDelegate>().onClick(null);
                 Open<UIGemDetailController>(h).slotGem();
-                Assert.True(h.RunUntil(() => Top<UIBackpackController>() != null));
-                MBagOperation sent = (MBagOperation)h.Server.Received[0];
+                Assert.True(h.RunUntil(() => Host.Top<UIBackpackController>() != null));
+                MBagOperation sent = h.Sent<MBagOperation>();
                 Assert.Equal(MBagOperationConstants.SLOT, sent.OpType);
                 Assert.Equal(new[] { "b1", "gem-1", "g1" }, new[] { sent.BagId, sent.BagRefId, sent.SlotAwardId });
                 Assert.Equal(4, ((List<DGem>)V["GemList"])[0].GemNum);
 
                 Cell(bag.propGridTransform, 3).GetComponent<OpenMedicaDetailDelegate>().onClick(null);
                 Open<UIMedicaDetailController>(h).slotMedica();
-                Assert.True(h.RunUntil(() => Top<UIBackpackController>() != null));
+                Assert.True(h.RunUntil(() => Host.Top<UIBackpackController>() != null));
                 Assert.Empty((List<DMedica>)V["MedicaList"]);
                 Assert.Null(Cell(bag.propGridTransform, 3).ItemData);
 
                 Cell(bag.propGridTransform, 2).GetComponent<OpenPropDetailDelegate>().onClick(null);
                 Open<UIPropDetailController>(h).slotProp();
-                Assert.True(h.RunUntil(() => Top<UIBackpackController>() != null));
+                Assert.True(h.RunUntil(() => Host.Top<UIBackpackController>() != null));
                 Assert.Empty((List<DProp>)V["PropList"]);
                 Assert.Equal(3, h.Server.Received.Count);
                 Assert.False(UIManager.waiting.isShow);
@@ -141,7 +141,7 @@ namespace Game.Tests
         {
             using (Host h = InGame())
             {
-                UIBagHeroListController list = Wire(Player.Asset("UIBagHeroList").AddComponent<UIBagHeroListController>());
+                UIBagHeroListController list = Host.Prefab<UIBagHeroListController>("UIBagHeroList");
                 list.gridTrans.gameObject.AddComponent<UIGrid>();
                 list.heroBagToggles.Add(Add<UIToggle>(list.gameObject, "bagTab"));
                 UIMainController.Instance.heroNewIcon.SetActive(true);
@@ -178,7 +178,7 @@ namespace Game.Tests
         {
             using (Host h = InGame())
             {
-                UIChestController chest = Wire(new GameObject("chest").AddComponent<UIChestController>());
+                UIChestController chest = Host.Wire(new GameObject("chest").AddComponent<UIChestController>());
                 chest.awardItemPrefab = CellPrefab("AwardCell");
                 chest.animEvent = chest.chest.AddComponent<AnimationEventListener>();
                 chest.InitItem(new Dictionary<string, object> { { "itemData", new DGem { Id_I = "g2", RefId = "gem-1", GemNum = 2 } } });
@@ -189,6 +189,184 @@ namespace Game.Tests
                 chest.animEvent.handleAnimationEvent("open");
                 Assert.True(award.gameObject.activeSelf);
                 Assert.False(chest.chest.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void PotionOfTypeSevenIsUsedFromTheBagAndBattlePotionsArePickedInTheWorld()
+        {
+            using (Host h = InGame(e => e.MedicaList.Add(new DMedica { Id_I = "m7", RefId = "medica-7", MedicaNum = 2 })))
+            {
+                int uses = 0;
+                h.Server.Responder = m =>
+                {
+                    MMedicaOperation op = m as MMedicaOperation;
+                    if (op == null) return m;
+                    op.ResPlayer = Profile(++uses + 1, 0);
+                    if (uses == 1) op.ResMedica = new DMedica { Id_I = "m7", RefId = "medica-7", MedicaNum = 1, Mark = 1 };
+                    return op;
+                };
+                UIBackpackController bag = OpenBackpack();
+                ChooseMedicaDelegate use = new GameObject("use").AddComponent<ChooseMedicaDelegate>();
+                use.uiRootCtrl = Cell(bag.propGridTransform, 3);
+                use.onClick(use.gameObject);
+                use.uiRootCtrl = Cell(bag.propGridTransform, 4);
+                use.onClick(use.gameObject);
+                Assert.True(h.RunUntil(() => !UIManager.waiting.isShow));
+                MMedicaOperation sent = h.Sent<MMedicaOperation>();
+                Assert.Equal(MMedicaOperationConstants.USE_MEDICA, sent.OpType);
+                Assert.Equal(new[] { "m7", "b1" }, new[] { sent.MedicaId, sent.BagId });
+                Assert.Equal(2, ((DPlayerProfile)V["DPlayerProfile"]).Mark);
+                Assert.Equal(1, ((List<DMedica>)V["MedicaList"])[1].MedicaNum);
+
+                // Away from home a bag cell uses the potion too; the last one leaves the bag.
+                ToWorld(h);
+                bag = OpenBackpack();
+                Cell(bag.propGridTransform, 4).GetComponent<OpenMedicaDetailDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => uses == 2 && !UIManager.waiting.isShow));
+                Assert.Equal(new[] { "m1" }, ((List<DMedica>)V["MedicaList"]).ConvertAll(x => x.Id_I).ToArray());
+
+                // Potions of a lower type are picked for the battle from the World bundle's picker.
+                UIBattleMedicaController picker = Host.Prefab<UIBattleMedicaController>("UIBattleMedica");
+                GameObject cell = CellPrefab("PickCell");
+                cell.AddComponent<ChooseMedicaDelegate>().uiRootCtrl = cell.GetComponent<UIBackItemController>();
+                picker.medicaItemPrefab = cell;
+                new GameObject("yaoshui1").AddComponent<OpenMedicaDelegate>().onClick(GameObject.Find("yaoshui1"));
+                picker = Open<UIBattleMedicaController>(h);
+                Assert.Equal(4, picker.medicaGridTransform.childCount);
+                Assert.False(picker.medicaGridTransform.Find("2/diban/property").gameObject.activeSelf);
+                picker.medicaGridTransform.Find("1").GetComponent<ChooseMedicaDelegate>().onClick(null);
+                Assert.Equal("m1", ((DMedica)V["medica1"]).Id_I);
+                Assert.Same(bag, Host.Top<UIBackpackController>());
+                Assert.Equal(2, uses);
+            }
+        }
+
+        [Fact]
+        public void StaminaFruitGivesPowerFromTheBagAndFromItsDetail()
+        {
+            using (Host h = InGame())
+            {
+                int power = 30;
+                h.Server.Responder = m => { ((MPlayerProfileOperation)m).PlayerProfile = Profile(power / 10, power += 10); return m; };
+                UIBackpackController bag = OpenBackpack();
+                UseDropDelegate use = new GameObject("use").AddComponent<UseDropDelegate>();
+                use.uiRoot = Cell(bag.propGridTransform, 2).gameObject;
+                use.onClick(use.gameObject);
+                Assert.True(h.RunUntil(() => !UIManager.waiting.isShow));
+                MPlayerProfileOperation sent = h.Sent<MPlayerProfileOperation>();
+                Assert.Equal(MPlayerProfileOperationConstants.GIVE_POWER, sent.OpType);
+                Assert.Equal("p1", sent.PlayerId);
+                Assert.Equal("40", UIMainController.Instance.powerRoot.Find("xianyou").GetComponent<UILabel>().text);
+
+                // From the fruit's detail every panel closes.
+                Cell(bag.propGridTransform, 2).GetComponent<OpenPropDetailDelegate>().onClick(null);
+                Open<UIPropDetailController>(h).useProp();
+                Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() == null));
+                Assert.Equal("50", UIMainController.Instance.powerRoot.Find("xianyou").GetComponent<UILabel>().text);
+                Assert.Equal(2, h.Server.Received.Count);
+            }
+        }
+
+        [Fact]
+        public void EquipmentDetailFromTheHerosIconShowsTheWeaponAndWhatCanBeDone()
+        {
+            using (Host h = Armed())
+            {
+                UIEquipDetailController detail = OpenEquipDetail(h);
+                Assert.Equal(new[] { "ui.common.buwei.odd", "ui.common.job.1", "200", "110", "55" },
+                    new[] { detail.buweiLabel.text, detail.zhiyeLabel.text, detail.sellLabel.text, detail.attribute_lvOne[0].text, detail.attribute_lvOne[1].text });
+                Assert.EndsWith("]ui.equip.name.equip-5", detail.nameLabel.text);
+                Assert.Equal("1%", detail.twoAttributeNum[0].text);
+                Assert.Same(Hero(), V["HeroInfoData"]);
+                Assert.True(detail.qh.activeSelf && detail.operationRemind1.activeSelf);
+                Assert.False(detail.jinglian.activeSelf || detail.slot.activeSelf || detail.operationRemind2.activeSelf);
+                UIManager.Instance.popUI(1, true);
+                h.RunUntil(() => false, 1);
+                Assert.False(V.ContainsKey("HeroInfoData"));
+
+                // In a friend's home the hero's equipment opens nothing.
+                V["isFriendHome"] = true;
+                HeroInfoIcon().GetComponent<OpenInfoEquipDetailDelegate>().onClick(null);
+                h.RunUntil(() => false, 2);
+                Assert.Null(UIManager.Instance.getCurUI());
+            }
+        }
+
+        [Fact]
+        public void StrengtheningTheWeaponSpendsGemsAndGoldAndRaisesItsLevel()
+        {
+            using (Host h = Armed())
+            {
+                h.Server.Responder = m => Upgraded((MEquipOperation)m, 2, 0);
+                OpenEquipDetail(h).qh.GetComponent<ToEquipUpDelegate>().onClick(null);
+                UIEquipUpController up = Open<UIEquipUpController>(h);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+                Assert.Equal(new[] { "2", "5", "50", "100", "110", "+10", "55", "+5" },
+                    new[] { up.gemNeedNum.text, up.gemNumAll.text, up.goldNum.text, up.goldNumAll.text, up.equipAttribute[0].text, up.equipAttribute[1].text, up.equipAttribute[2].text, up.equipAttribute[3].text });
+                Assert.Equal(2, up.closeDlg.popUINumber);
+
+                up.confirmReinforceEquip();
+                Assert.True(h.RunUntil(() => !UIManager.waiting.isShow));
+                MEquipOperation sent = h.Sent<MEquipOperation>();
+                Assert.Equal(MEquipOperationConstants.EQUIP_UP, sent.OpType);
+                Assert.Equal(new[] { "e5", "c1", "b1", "h1" }, new[] { sent.ResEquip.Id_I, sent.CityId, sent.BagId, sent.HeroId });
+                Assert.Equal(3, ((List<DGem>)V["GemList"])[0].GemNum);
+                Assert.Equal(2, Hero().Equip[0].Level);
+                Assert.Equal("50", UIMainController.Instance.goldLabel.text);
+                Assert.False(up.canStrengthen.GetComponent<UIButton>().isEnabled);
+
+                // After the effect the screen shows the weapon at the top of its quality, ready to refine.
+                Assert.True(h.RunUntil(() => up.canStrengthen.GetComponent<UIButton>().isEnabled, 100));
+                Assert.True(up.canAdvanced.activeSelf);
+                Assert.Equal(1, PlayerPrefs.GetInt("JingLian"));
+                Assert.Equal("3", up.gemNumAll.text);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void StrengtheningIsRefusedBelowEachNeed()
+        {
+            using (Host h = Armed())
+            {
+                OpenEquipDetail(h).qh.GetComponent<ToEquipUpDelegate>().onClick(null);
+                UIEquipUpController up = Open<UIEquipUpController>(h);
+                DPlayerProfile player = (DPlayerProfile)V["DPlayerProfile"];
+                List<string> errors = new List<string>();
+                foreach (Action fault in new Action[] { () => Hero().Level = 1, () => player.Level = 1, () => player.CurRes[0] = 10, () => ((List<DGem>)V["GemList"])[0].GemNum = 1 })
+                {
+                    fault();
+                    up.confirmReinforceEquip();
+                    Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                    errors.Add(Host.Dialog());
+                    Host.Top<ConfirmDialogue>().onConfirm();
+                }
+                Assert.Equal(new[] { "ui.equipLv.not.more.than.hero", "ui.equipLv.not.more.than.player", "ui.have.no.enough.up.gold", "ui.have.no.enough.this.gem" }, errors.ToArray());
+                Assert.Null(h.Sent<MEquipOperation>());
+            }
+        }
+
+        [Fact]
+        public void OnePressStrengthenUpdatesTheDetailInPlace()
+        {
+            using (Host h = Armed())
+            {
+                h.Server.Responder = m => Upgraded((MEquipOperation)m, 2, 0);
+                UIEquipDetailController detail = OpenEquipDetail(h);
+                detail.qhPress.GetComponent<OnePressUpEquipDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => !UIManager.waiting.isShow));
+                Assert.Equal(MEquipOperationConstants.EQUIP_UP_FOR_ONEPRESSS, h.Sent<MEquipOperation>().OpType);
+                Assert.Equal("120", detail.attribute_lvOne[0].text);
+                Assert.Equal("+2", detail.iconAnchor.GetChild(0).GetComponent<UIEquipIconController>().reinforceLevel.text);
+                Assert.Equal(2, detail.equipData.Level);
+                Assert.Same(detail, Host.Top<UIEquipDetailController>());
+
+                // At the reinforcement cap the button refuses.
+                Hero().Equip[0].Level = 4;
+                detail.qhPress.GetComponent<OnePressUpEquipDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.equipLv.not.more.than.upLimit", Host.Dialog());
             }
         }
 
@@ -209,18 +387,122 @@ namespace Game.Tests
             e.EquipChipList = new List<DChip>();
         }
 
+        /// <summary>At home with the bag, the hero h1 (level 5, in building b1) wearing the weapon e5 (equip-5 +1,
+        /// quality 0, one star), a rune prop-9 and quality steps of two levels; the equipment panels' prefabs.</summary>
+        static Host Armed(Action<MEnterGame> state = null)
+        {
+            Host h = InGame(e =>
+            {
+                e.GlobalProfile.EquipQualityLimit = 2;
+                DHero hero = e.HeroList[0];
+                hero.Level = 5;
+                hero.HomeId = "b1";
+                hero.Equip = new List<DEquip> { new DEquip { Id_I = "e5", RefId = "equip-5", HeroId = "h1", Level = 1, Star = 1 } };
+                e.PropList.Add(new DProp { Id_I = "p9", RefId = "prop-9", PropNum = 1 });
+                if (state != null) state(e);
+            });
+            GameObject icon = EquipIcon<UIEquipIconController>("EquipIcon");
+
+            UIEquipDetailController detail = Host.Prefab<UIEquipDetailController>("UIBackpackDetail-3");
+            detail.equipIcon = EquipIcon<UIInfoEquipIconController>("InfoEquipIcon");
+            detail.attribute_lvOne = Row(detail.gameObject, "one", 6);
+            detail.attribute_lvTwo = Row(detail.gameObject, "two", 14);
+            detail.twoAttributeName = Row(detail.gameObject, "twoName", 4);
+            detail.twoAttributeNum = Row(detail.gameObject, "twoNum", 4);
+            detail.qh.AddComponent<ToEquipUpDelegate>().uiRoot = detail.gameObject;
+            detail.qhPress.AddComponent<OnePressUpEquipDelegate>().uiRoot = detail.gameObject;
+            detail.jinglian.AddComponent<OpenRefineUpDelegate>().uiRoot = detail.gameObject;
+            detail.starUp.AddComponent<OpenEquipStarUpDelegate>().uiRoot = detail.gameObject;
+
+            UIEquipUpController up = Host.Prefab<UIEquipUpController>("UIEquipUP");
+            up.equipPrefab = icon;
+            up.equipAttribute = Row(up.gameObject, "attr", 12);
+            up.closeDlg = up.close.gameObject.AddComponent<CloseDlgDelegate>();
+            up.effect.AddComponent<ParticleSystem>();
+            up.canStrengthen.AddComponent<UIButton>();
+            Player.Asset("firework").AddComponent<fireworkEffectController>();
+            return h;
+        }
+
+        /// <summary>An equipment icon prefab: sprite, level, quality, five stars (each with its effect anchor), collider.</summary>
+        static GameObject EquipIcon<T>(string name) where T : UIEquipIconController
+        {
+            GameObject icon = Player.Asset(name);
+            Host.Wire(icon.AddComponent<T>()).starRoot = icon.transform;
+            icon.AddComponent<BoxCollider>();
+            for (int i = 1; i <= 5; i++) LaunchScene.Child(LaunchScene.Child(icon, i.ToString()), "anchor" + i);
+            return icon;
+        }
+
+        static DHero Hero()
+        {
+            return ((List<DHero>)V["HeroList"])[0];
+        }
+
+        /// <summary>The weapon's icon as the hero's details show it (UIHeroInfoController.updateEquip), with its
+        /// OpenInfoEquipDetailDelegate.</summary>
+        static UIInfoEquipIconController HeroInfoIcon()
+        {
+            GameObject prefab = (GameObject)Resources.Load("InfoEquipIcon");
+            UIInfoEquipIconController icon = ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<UIInfoEquipIconController>();
+            icon.rootName = "UIHeroInfo_now";
+            icon.setInfo(Hero().Equip[0], FennoDexApplication.getSpecItem<com.model.bean.game.spec.IEquip>("equip-5"));
+            icon.heroData = Hero();
+            icon.gameObject.AddComponent<OpenInfoEquipDetailDelegate>().uiRoot = icon.gameObject;
+            return icon;
+        }
+
+        static UIEquipDetailController OpenEquipDetail(Host h)
+        {
+            HeroInfoIcon().GetComponent<OpenInfoEquipDetailDelegate>().onClick(null);
+            return Open<UIEquipDetailController>(h);
+        }
+
+        /// <summary>The server's reply to an equipment operation: the gems left, the gold left, and the hero
+        /// wearing the weapon at level and quality.</summary>
+        static TBase Upgraded(MEquipOperation op, int level, int quality)
+        {
+            op.ResGemList = new List<DGem> { new DGem { Id_I = "g1", RefId = "gem-1", GemNum = 3, Mark = 1 } };
+            op.ResPlayerProfile = Profile(1, 0);
+            op.ResPlayerProfile.CurRes[0] = 50;
+            DHero hero = new DHero { Id_I = "h1", RefId = "hero-1", Level = 5, HomeId = "b1", Mark = 1 };
+            hero.Equip = new List<DEquip> { new DEquip { Id_I = "e5", RefId = "equip-5", HeroId = "h1", Level = level, Quality = quality, Star = op.ResEquip.Star, Mark = 1 } };
+            op.ResHero = hero;
+            op.ResEquip = hero.Equip[0];
+            return op;
+        }
+
+        static UILabel[] Row(GameObject parent, string name, int n)
+        {
+            UILabel[] row = new UILabel[n];
+            for (int i = 0; i < n; i++) row[i] = Add<UILabel>(parent, name + i);
+            return row;
+        }
+
+        /// <summary>Off to the World scene of a dungeon d1, as Game.SwitchScene takes the player there.</summary>
+        static void ToWorld(Host h)
+        {
+            GameObject world = Player.Asset("World");
+            world.AddComponent<SceneController>();
+            world.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            K0Util.instance.updatePlayerData("DungeonList", new DDungeon { Id_I = "d1", RefId = "dungeon-fw" });
+            V["CurDungeonId"] = "d1";
+            FennoDex.Event.GameEvent e = FennoDex.Util.LuaUtil.createGameEvent("Game.SwitchScene");
+            e.Param.Add("sceneName", "World");
+            FennoDex.Event.EventManager.Instance.pushEvent(e, h.App);
+            Assert.True(h.RunUntil(() => "World".Equals(V["current_scene"]) && !ReplaceSceneAction.isSwitching));
+        }
+
+        /// <summary>The player's profile as a reply brings it back, newer by mark.</summary>
+        static DPlayerProfile Profile(long mark, int power)
+        {
+            return new DPlayerProfile { Id_I = "p1", Mark = mark, NickName_K = "Hero", Level = 3, CurPower = power, CurRes = new List<long> { 100, 20 }, TaskList = new List<DTask>() };
+        }
+
         /// <summary>At home (HomeTests.AtHome: the Home scene, its HUD and PopUIAction) with the bag.</summary>
         static Host InGame(Action<MEnterGame> state = null)
         {
             return HomeTests.AtHome(e => { Bag(e); if (state != null) state(e); });
-        }
-
-        /// <summary>What the inspector sets on c (HomeTests.Widgets); a panel has no background.</summary>
-        static T Wire<T>(T c) where T : MonoBehaviour
-        {
-            HomeTests.Widgets(c);
-            if (c is UIController) (c as UIController).backgroundName = "";
-            return c;
         }
 
         static T Add<T>(GameObject parent, string name) where T : Component
@@ -239,23 +521,17 @@ namespace Game.Tests
         /// <summary>Runs frames until the panel holding T is on top and started.</summary>
         static T Open<T>(Host h) where T : Component
         {
-            Assert.True(h.RunUntil(() => Top<T>() != null), string.Join("\n", Player.Exceptions));
+            Assert.True(h.RunUntil(() => Host.Top<T>() != null), string.Join("\n", Player.Exceptions));
             h.RunUntil(() => false, 1);
-            return Top<T>();
+            return Host.Top<T>();
         }
 
-        /// <summary>The open panel on top, if it holds T.</summary>
-        static T Top<T>() where T : Component
-        {
-            GameObject ui = UIManager.Instance.getCurUI();
-            return ui == null ? null : ui.GetComponent<T>();
-        }
 
         /// <summary>A bag cell prefab: icon, count, name, the equipment mark and diban/property.</summary>
         static GameObject CellPrefab(string name)
         {
             GameObject cell = Player.Asset(name);
-            Wire(cell.AddComponent<UIBackItemController>());
+            Host.Wire(cell.AddComponent<UIBackItemController>());
             LaunchScene.Child(LaunchScene.Child(cell, "diban"), "property");
             return cell;
         }
@@ -268,7 +544,7 @@ namespace Game.Tests
         static UIBackpackController BackpackPrefab()
         {
             GameObject prefab = Player.Asset("UIBackpack");
-            UIBackpackController bag = Wire(prefab.AddComponent<UIBackpackController>());
+            UIBackpackController bag = Host.Wire(prefab.AddComponent<UIBackpackController>());
             foreach (Transform grid in new[] { bag.chipGridTransform, bag.propGridTransform, bag.equipGridTransform }) grid.gameObject.AddComponent<UIGrid>();
             bag.chipItemPrefab = CellPrefab("ChipCell");
             GameObject gem = CellPrefab("GemCell"), medica = CellPrefab("MedicaCell"), prop = CellPrefab("PropCell"), equip = CellPrefab("EquipCell");
@@ -280,10 +556,10 @@ namespace Game.Tests
             bag.propItemPrefab = prop;
             equip.AddComponent<OpenEquipDetailDelegate>().uiRoot = equip;
             bag.equipItemPrefab = equip;
-            Wire(Player.Asset("UIBackpackDetail-1").AddComponent<UIGemDetailController>());
-            Wire(Player.Asset("UIBackpackDetail-2").AddComponent<UIPropDetailController>());
-            Wire(Player.Asset("UIBackpackDetail-medica").AddComponent<UIMedicaDetailController>());
-            UIKingEquipDetailInfoController king = Wire(Player.Asset("UIKingDetailInfo-1").AddComponent<UIKingEquipDetailInfoController>());
+            Host.Prefab<UIGemDetailController>("UIBackpackDetail-1");
+            Host.Prefab<UIPropDetailController>("UIBackpackDetail-2");
+            Host.Prefab<UIMedicaDetailController>("UIBackpackDetail-medica");
+            UIKingEquipDetailInfoController king = Host.Prefab<UIKingEquipDetailInfoController>("UIKingDetailInfo-1");
             king.type = Array.ConvertAll(new[] { "king", "equip", "bag", "buy" }, n => LaunchScene.Child(king.gameObject, n));
             Array.ForEach(king.type, panel => panel.SetActive(false));
             bag.gameObjectParam = Labels(prefab, "shijigeshu", "label1", "label2", "label3");
@@ -305,7 +581,7 @@ namespace Game.Tests
             button.bundleName = "Global";
             button.transData = "";
             button.onClick(button.gameObject);
-            return Top<UIBackpackController>();
+            return Host.Top<UIBackpackController>();
         }
 
         static string Count(UIBackpackController bag)
