@@ -107,15 +107,11 @@ namespace Game.Tests
             avator.avatorObj.AddComponent<AnimationEventListener>();
             avator.doNotRatate = new List<GameObject>();
             avator.gameObjectParam = new GameObjectCollection();
-<<<<<<< HEAD
             GameObject body = LaunchScene.Child(avator.avatorObj, "A-MO-1");
             body.AddComponent<tk2dSprite>();
             body.AddComponent<tk2dSpriteAnimator>();
             avator.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = body });
             return avator;
-=======
-            avator.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = LaunchScene.Child(avator.avatorObj, "A-MO-1") });
->>>>>>> main
         }
 
         /// <summary>The server's side of the login: the world list, the account and the player's state.</summary>
