@@ -41,6 +41,7 @@ public static class LaunchScene
         Child(ui, "Waiting").AddComponent<WaitingController>();
         Child(ui, "NewbMask").AddComponent<NewbMaskController>();
         manager.uiMaskRootAttach = Child(ui, "MaskRoot").AddComponent<MaskRootController>().transform;
+        Child(ui, "InteractionMask").AddComponent<InteractionMaskController>();
         SwitchSceneMaskController mask = Child(ui, "SwitchSceneMask").AddComponent<SwitchSceneMaskController>();
         mask.m1 = mask.transform;
         mask.tipText = Child(mask.gameObject, "Tip").AddComponent<UILabel>();

@@ -5,7 +5,9 @@ using com.message.thrift.login;
 using com.jalledex.kings.ui;
 using com.model.thrift.game;
 using com.model.thrift.global;
+using FennoDex.Action;
 using FennoDex.Application;
+using FennoDex.Scene;
 using FennoDex.UI;
 using Thrift.Protocol;
 using UnityEngine;
@@ -536,8 +538,6 @@ namespace Game.Tests
         {
             GameGuideNpcController npc = LaunchScene.Child(home, "GuideNpc").AddComponent<GameGuideNpcController>();
             npc.homeHeroRoot = home.GetComponent<HomeController>().roleRoot;
-            HomeHeroController hero = npc.homeHeroRoot.GetComponent<HomeHeroController>();
-            hero.distanceX = hero.distanceY = hero.cacheX = hero.cacheY = 100000;
             RoleAvatorController ra = ((GameObject)Resources.Load("RA")).GetComponent<RoleAvatorController>();
             ra.doNotRatate = new List<GameObject>();
             ra.gameObjectParam = new GameObjectCollection();
@@ -559,7 +559,12 @@ namespace Game.Tests
         public void GuideNpcShowsTheWaitingHeroAndSummonsItIntoABuilding()
         {
             DHero waiting = new DHero { Id_I = "h2", RefId = "hero-1", Level = 1, Equip = new List<DEquip>() };
-            using (Host h = HomeTests.AtHome(e => { e.CityProfile.WaitHero = waiting; e.CityProfile.WaitHeroType = 1; }, GuideNpc))
+            using (Host h = HomeTests.AtHome(e => { e.CityProfile.WaitHero = waiting; e.CityProfile.WaitHeroType = 1; }, home =>
+            {
+                GuideNpc(home);
+                HomeHeroController near = home.GetComponent<HomeController>().roleRoot.GetComponent<HomeHeroController>();
+                near.distanceX = near.distanceY = near.cacheX = near.cacheY = 100000;
+            }))
             {
                 GameGuideNpcController npc = Npc();
                 Assert.True(npc.iconSprite.activeSelf);
@@ -606,6 +611,158 @@ namespace Game.Tests
                 npc.SendMessage("onClick");
                 Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null));
                 Assert.Equal("UITask", UIManager.Instance.getCurUI().name);
+            }
+        }
+
+        /// <summary>The tutorial on (the Launch prefab's isExecuteNewb), the Home scene's anchor its hero appears at, the guide NPC it points to, and the prefabs its steps show.</summary>
+        static void TutorialHome(GameObject home)
+        {
+            GameObject.Find("Scene").GetComponentInChildren<Launcher>().isExecuteNewb = true;
+            LaunchScene.Child(home, "RoleAnchor").transform.localPosition = new Vector3(0, 100, 0);
+            GuideNpc(home);
+            GameObject role = Player.Asset("RoleRoot");
+            role.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            Host.Wire(role.AddComponent<HomeHeroController>());
+            LaunchScene.Child(Player.Asset("UIKingdomRoot").AddComponent<UIKingdomController>().gameObject, "cameraAnchor");
+
+            UINewbBubbleController bubble = Host.Prefab<UINewbBubbleController>("UIxinshouyindao");
+            foreach (GameObject side in new[] { bubble.bubbleObjLeft, bubble.bubbleObjectRight })
+            {
+                side.AddComponent<UIAnchor>();
+                GameObject qipao = LaunchScene.Child(side, side == bubble.bubbleObjLeft ? "XSYDrenwu1-qipao" : "XSYDrenwu2-qipao");
+                qipao.AddComponent<Animator>();
+                qipao.AddComponent<AnimationEventListener>();
+            }
+            GameObject speaker = LaunchScene.Child(LaunchScene.Child(Player.Asset("XSYD-guowangtou"), "donghua"), "1");
+            speaker.AddComponent<Animator>();
+            speaker.AddComponent<AnimationEventListener>();
+            IkonController ikon = Host.Prefab<IkonController>("UIIkon");
+            ikon.camera.AddComponent<tk2dCamera>();
+            ikon.camera.AddComponent<SceneCamera>();
+            GameObject finger = Player.Asset("UIxinshouyindaotexiao1");
+            finger.tag = "quan";
+            finger.AddComponent<InteractionController>();
+            GameObject fingers = LaunchScene.Child(finger, "xinshou");
+            for (int i = 1; i <= 4; i++) LaunchScene.Child(fingers, "shouzhi" + i);
+            Host.Prefab<UIController>("UITask");
+        }
+
+        static GameObject Masked(string name)
+        {
+            Transform t = UIManager.maskRoot.transform.Find(name);
+            return t == null ? null : t.gameObject;
+        }
+
+        [Fact]
+        public void TutorialRunsItsStepsInOrderSkipsADoneOneAndSavesProgress()
+        {
+            using (Host h = HomeTests.AtHome(e =>
+            {
+                e.PlayerProfile.NewbRecord = 1;
+                e.PlayerProfile.TaskList.Add(new DTask { Id_I = "t2", RefId = "task-2", State = 2 });
+                e.Kingdom = new DKingdom { Id_I = "k1", Name = "Camelot", KingdomImage = 1 };
+            }, TutorialHome))
+            {
+                Assert.True(h.RunUntil(() => Masked("UIxinshouyindao") != null), string.Join("\n", Player.Exceptions));
+                UINewbBubbleController bubble = Masked("UIxinshouyindao").GetComponent<UINewbBubbleController>();
+                Assert.Equal("Hero", bubble.leftName.text);
+                Assert.True(UIManager.newbMask.gameObject.activeSelf);
+                bubble.leftAnchor.GetComponentInChildren<AnimationEventListener>().SendMessage("handleAnimationEvent", "say");
+                bubble.bubbleObjLeft.GetComponentInChildren<AnimationEventListener>().SendMessage("handleAnimationEvent", "text");
+                Assert.Equal("talk-1", bubble.leftContent.text);
+
+                UIManager.interactionMask.onClick();
+                Assert.True(h.RunUntil(() => GameObject.Find("UIIkon(Clone)") != null));
+                Assert.Equal("ikon-1", GameObject.Find("UIIkon(Clone)").GetComponent<IkonController>().tm.text);
+                UIManager.interactionMask.onClick();
+
+                Transform camera = HomeTests.City().cameraTrans;
+                Assert.True(h.RunUntil(() => Masked("UIxinshouyindaotexiao1(Clone)") != null), string.Join("\n", Player.Exceptions));
+                Assert.Equal(100, camera.localPosition.y, 1);
+                Assert.Equal(0, GameObject.Find("Scene/Home/RoleAnchor").transform.childCount);
+                GameObject finger = Masked("UIxinshouyindaotexiao1(Clone)");
+                Assert.True(finger.transform.Find("xinshou/shouzhi3").gameObject.activeSelf);
+                Assert.False(finger.transform.Find("xinshou/shouzhi1").gameObject.activeSelf);
+
+                finger.SendMessage("OnClick");
+                Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null));
+                Assert.Equal("UITask", UIManager.Instance.getCurUI().name);
+                Assert.True(h.RunUntil(() => !UIManager.newbMask.gameObject.activeSelf));
+                Assert.False(NewbFSM.instance.isNewB);
+                List<MPlayerProfileOperation> saved = h.Server.Received.OfType<MPlayerProfileOperation>().ToList();
+                Assert.All(saved, m => Assert.Equal(MPlayerProfileOperationConstants.UPDATE_NEWBRECORD, m.OpType));
+                Assert.Equal(new[] { 2, 3, 4, 5, 6, 7, 8 }, saved.Select(m => m.NewbRecord));
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        /// <summary>The king's bubble under the mask root, as its speaker's and bubble's animation events fill it.</summary>
+        static string Spoken(Host h)
+        {
+            Assert.True(h.RunUntil(() => Masked("UIxinshouyindao") != null && Masked("UIxinshouyindao").GetComponent<UINewbBubbleController>().leftName.text != ""), string.Join("\n", Player.Exceptions));
+            UINewbBubbleController bubble = Masked("UIxinshouyindao").GetComponent<UINewbBubbleController>();
+            bubble.leftAnchor.GetComponentInChildren<AnimationEventListener>().SendMessage("handleAnimationEvent", "say");
+            bubble.bubbleObjLeft.GetComponentInChildren<AnimationEventListener>().SendMessage("handleAnimationEvent", "text");
+            string text = bubble.leftContent.text;
+            bubble.leftContent.text = "";
+            bubble.leftName.text = "";
+            return text;
+        }
+
+        /// <summary>A named king at home, the tutorial on, at newbRecord; the server keeps the record that is saved.</summary>
+        static Host NamedKingAtHome(int newbRecord, int level = 3)
+        {
+            Host h = HomeTests.AtHome(e =>
+            {
+                e.PlayerProfile.NewbRecord = newbRecord;
+                e.Kingdom = new DKingdom { Id_I = "k1", Name = "Camelot", KingdomImage = 1 };
+            }, TutorialHome);
+            h.Server.Responder = m =>
+            {
+                MPlayerProfileOperation op = m as MPlayerProfileOperation;
+                if (op != null) op.PlayerProfile = new DPlayerProfile { Id_I = "p1", Mark = 1 - op.NewbRecord, NickName_K = "Hero", Level = level, NewbRecord = op.NewbRecord, CurRes = new List<long> { 100, 20 }, TaskList = new List<DTask>() };
+                return m;
+            };
+            return h;
+        }
+
+        [Fact]
+        public void LevelTutorialIsMarkedDoneAtOnceAndRunsWhenHomeOpensAtItsLevel()
+        {
+            using (Host h = NamedKingAtHome(-3, 10))
+            {
+                ((DPlayerProfile)Variables["DPlayerProfile"]).Level = 10;
+                FennoDex.Event.GameEvent home = FennoDex.Util.LuaUtil.createGameEvent("Game.SwitchScene");
+                home.Param.Add("sceneName", "Home");
+                FennoDex.Event.EventManager.Instance.pushEvent(home, FennoDexApplication.Instance.gameObject);
+                Assert.Equal("talk-10", Spoken(h));
+                MPlayerProfileOperation done = h.Server.Received.OfType<MPlayerProfileOperation>().Single();
+                Assert.Equal(MPlayerProfileOperationConstants.UPDATE_NEWBRECORD, done.OpType);
+                Assert.Equal(-10, done.NewbRecord);
+                UIManager.interactionMask.onClick();
+                Assert.True(h.RunUntil(() => !UIManager.newbMask.gameObject.activeSelf));
+                Assert.Single(h.Server.Received.OfType<MPlayerProfileOperation>());
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void DialogueChainSaysItsLinesInOrderThenCallsBackWithoutSaving()
+        {
+            using (Host h = NamedKingAtHome(-3))
+            {
+                bool called = false;
+                NewbFSM.instance.init(new[] { "newb-d-1", "null", "newb-d-2" }, () => called = true);
+                NewbFSM.instance.executeNextStep(true);
+                Assert.Equal("talk-d1", Spoken(h));
+                UIManager.interactionMask.onClick();
+                Assert.Equal("talk-d2", Spoken(h));
+                Assert.False(called);
+                UIManager.interactionMask.onClick();
+                Assert.True(called);
+                Assert.True(h.RunUntil(() => Masked("UIxinshouyindao") == null));
+                Assert.Empty(h.Server.Received.OfType<MPlayerProfileOperation>());
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
     }
