@@ -41,7 +41,7 @@ namespace Game.Tests
                 UIPvpController ui = UIPvpController.Instance;
                 Assert.Equal(new[] { "12", "Hero", "g1", "3400", "5", "70" }, new[] { ui.rank.text, ui.name.text, ui.guild.text, ui.fight.text, ui.challentNum.text, ui.pvpRes.text });
                 Assert.Equal("ui.Pvp.pvpseason1", ui.pvpSeason.text);
-                Assert.Equal("ui.Pvp.heroNotInHouse", Dialog().text.text);
+                Assert.Equal("ui.Pvp.heroNotInHouse", Host.Dialog());
 
                 h.Server.Responder = m => { ((MArenaOperation)m).ReArena = new DArena { Ranking_K = 7 }; return m; };
                 Button<OpenArenaDelegate>(h).onClick(null);
@@ -84,15 +84,15 @@ namespace Game.Tests
             {
                 PvpController scene = Open(h);
                 scene.heroCtrl.onClick();
-                Until(h, () => Top<UIPvpPrepareController>() != null);
+                Until(h, () => Host.Top<UIPvpPrepareController>() != null);
 
-                UIPvpPrepareController lineup = Top<UIPvpPrepareController>();
+                UIPvpPrepareController lineup = Host.Top<UIPvpPrepareController>();
                 Assert.Same(scene.heroCtrl, lineup.pvpCtrl);
                 Assert.Equal("3", lineup.kingdomLv.text);
                 Assert.Equal("3400", lineup.fight.text);
                 Assert.IsType<RenderTexture>(lineup.kingHeadTex.mainTexture);
                 UIPvpPrepareItemController third = Item(lineup.anchor, 2);
-                Assert.Equal(new[] { "13", "pinzhik4-1", "mushi1", "3" }, new[] { third.herolv.text, third.quilatyKuang.spriteName, third.quilatySprite.spriteName, third.qhLv.text });
+                Assert.Equal(new[] { "5", "pinzhik4-1", "mushi1", "3" }, new[] { third.herolv.text, third.quilatyKuang.spriteName, third.quilatySprite.spriteName, third.qhLv.text });
                 Assert.True(third.starRoot.GetChild(1).gameObject.activeSelf);
                 Assert.False(third.starRoot.GetChild(2).gameObject.activeSelf);
                 Assert.True(third.have.activeSelf);
@@ -101,8 +101,8 @@ namespace Game.Tests
 
                 UIManager.Instance.popUI();
                 scene.heroCtrl.GetComponent<OpenPvpPrepareController>().onClick();
-                Until(h, () => Top<UIPvpPrepareController>() != null);
-                Assert.Same(scene.heroCtrl, Top<UIPvpPrepareController>().pvpCtrl);
+                Until(h, () => Host.Top<UIPvpPrepareController>() != null);
+                Assert.Same(scene.heroCtrl, Host.Top<UIPvpPrepareController>().pvpCtrl);
                 NoExceptions();
             }
         }
@@ -114,10 +114,10 @@ namespace Game.Tests
             {
                 PvpController scene = Open(h);
                 scene.heroCtrl.onClick();
-                Until(h, () => Top<UIPvpPrepareController>() != null);
-                Top<UIPvpPrepareController>().GetComponentInChildren<OpenAdjustDelegate>().onClick(null);
-                Until(h, () => Top<UIPvpAdjustController>() != null);
-                UIPvpAdjustController adjust = Top<UIPvpAdjustController>();
+                Until(h, () => Host.Top<UIPvpPrepareController>() != null);
+                Host.Top<UIPvpPrepareController>().GetComponentInChildren<OpenAdjustDelegate>().onClick(null);
+                Until(h, () => Host.Top<UIPvpAdjustController>() != null);
+                UIPvpAdjustController adjust = Host.Top<UIPvpAdjustController>();
                 Assert.True(Item(adjust.anchor2, 0).gou.activeSelf);
                 Assert.False(Item(adjust.anchor2, 5).gou.activeSelf);
 
@@ -126,10 +126,10 @@ namespace Game.Tests
                 Assert.False(Item(adjust.anchor2, 2).gou.activeSelf);
                 SaveBattleArrayDelegate save = adjust.GetComponentInChildren<SaveBattleArrayDelegate>();
                 save.onClick(null);
-                Until(h, () => Dialog() != null);
-                Assert.Equal("ui.Pvp.lessThan5Hero", Dialog().text.text);
+                Until(h, () => Host.Dialog() != null);
+                Assert.Equal("ui.Pvp.lessThan5Hero", Host.Dialog());
                 Assert.Empty(h.Server.Received);
-                UIManager.Instance.popUI();
+                Host.Top<ConfirmDialogue>().onConfirm();
 
                 Item(adjust.anchor2, 5).GetComponentInChildren<PvpChoseBattleHero>().onClick(null);
                 Assert.Equal("h6", Item(adjust.anchor1, 2).heroData.Id_I);
@@ -141,14 +141,162 @@ namespace Game.Tests
                     return op;
                 };
                 save.onClick(null);
-                Until(h, () => Top<UIPvpPrepareController>() != null && !UIManager.waiting.isShow);
+                Until(h, () => Host.Top<UIPvpPrepareController>() != null && !UIManager.waiting.isShow);
 
                 MArenaOperation sent = Single<MArenaOperation>(h);
                 Assert.Equal(MArenaOperationConstants.SAVE_BATTLEARRAY, sent.OpType);
                 Assert.Equal(new[] { "h1", "h2", "h4", "h5", "h6" }, sent.HeroList.ConvertAll(x => x.Id_I).OrderBy(x => x));
                 Assert.Equal(3900, ((DArena)Var("selfArena")).FightingCapacity);
                 Assert.Equal("3900", UIPvpController.Instance.fight.text);
-                Assert.Equal("h6", Item(Top<UIPvpPrepareController>().anchor, 2).heroData.Id_I);
+                Assert.Equal("h6", Item(Host.Top<UIPvpPrepareController>().anchor, 2).heroData.Id_I);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void ARivalAboveOpensItsLineupAndItsHeroesInfo()
+        {
+            using (Host h = InArena())
+            {
+                Host.Prefab<UIController>("UIHeroInfo_now");
+                PvpController scene = Open(h, Rival("r1", 10, 3), Rival("r2", 30, 3));
+                Slot(scene, 1).onClick();
+                h.RunUntil(() => false, 2);
+                Assert.Null(Host.Top<UIController>());
+
+                Slot(scene, 2).onClick();
+                Until(h, () => Host.Top<UIPvpEnemyPrepareController>() != null);
+                UIPvpEnemyPrepareController rival = Host.Top<UIPvpEnemyPrepareController>();
+                Assert.Equal(new[] { "r1", "1010", "Hero", "3400" }, new[] { rival.enemyName.text, rival.enemyFight.text, rival.selfName.text, rival.selfFight.text });
+                Assert.Equal("r1", Var("PVPEnemyName"));
+                Assert.Same(rival.profileData, Var("enemyArena"));
+                Assert.Equal(5, rival.teamCtrl.Count);
+                Assert.Equal("r1-h2", Item(rival.anchor1, 1).heroData.Id_I);
+                Assert.True(Item(rival.anchor1, 3).empty.activeSelf);
+                Assert.Equal("h4", Item(rival.anchor2, 3).heroData.Id_I);
+
+                Item(rival.anchor1, 1).GetComponentInChildren<HeroInfoForPvpDelegate>().onClick(null);
+                Until(h, () => Host.Top<UIPvpEnemyPrepareController>() == null);
+                Dictionary<string, object> info = (Dictionary<string, object>)Host.Top<UIController>().transData;
+                Assert.Equal("UIHeroInfo_now", Host.Top<UIController>().name);
+                Assert.Equal(new object[] { "r1-h2", "backpack", 1, true }, new[] { ((DHero)info["heroData"]).Id_I, info["reason"], info["index"], info["noOperation"] });
+                Assert.Equal(3, ((List<DHero>)info["showList"]).Count);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void AWinIsReportedAgainstTheRival()
+        {
+            using (Host h = InArena())
+            {
+                Open(h);
+                FennoDexApplication.Instance.Variables["enemyArena"] = Rival("r1", 10, 5);
+                Button<ArenaSuccessDelegate>(h).onClick(null);
+                Until(h, () => !UIManager.waiting.isShow);
+                MArenaOperation sent = Single<MArenaOperation>(h);
+                Assert.Equal(MArenaOperationConstants.SUCCESS, sent.OpType);
+                Assert.Equal("r1", sent.ReArena.Name);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void AttemptsAreBoughtThroughTheVipConfirmAndTheArenaButton()
+        {
+            using (Host h = InArena())
+            {
+                Open(h);
+                h.Server.Responder = m =>
+                {
+                    MVipOperation vip = (MVipOperation)m;
+                    vip.ResArena = new DArena { Ranking_K = 12, ChallentNum = 8, HeroList = Heroes("h", 5) };
+                    vip.ResVipData = new DVip { VipLevel = 1, ArenaBuyTimes = 0, Mark = 1 };
+                    vip.ResPlayerProfile = new DPlayerProfile { Id_I = "p1", NickName_K = "Hero", CurRes = new List<long> { 100, 0 }, Mark = 1 };
+                    return vip;
+                };
+                UIPvpController.Instance.buyNum();
+                Until(h, () => Host.Dialog() != null);
+                Assert.Equal("ui.Pvp.isbuy", Host.Dialog());
+                Assert.Empty(h.Server.Received);
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Until(h, () => !UIManager.waiting.isShow && h.Server.Received.Count > 0);
+
+                Assert.Equal(MVipOperationConstants.BUY_ARENA, h.Sent<MVipOperation>().OpType);
+                Assert.Equal("8", UIPvpController.Instance.challentNum.text);
+                Assert.Equal(8, ((DArena)Var("selfArena")).ChallentNum);
+                Assert.Equal(0, ((DVip)Var("DVip")).ArenaBuyTimes);
+                Assert.Equal(0, ((DPlayerProfile)Var("DPlayerProfile")).CurRes[1]);
+
+                h.Server.Responder = m => { ((MArenaOperation)m).ReArena = new DArena { ChallentNum = 9 }; return m; };
+                Button<BuyChallentNumDelegate>(h).onClick(null);
+                Until(h, () => UIPvpController.Instance.challentNum.text == "9");
+                Assert.Equal(MArenaOperationConstants.BUY_NUMBER, h.Sent<MArenaOperation>().OpType);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void BuyingAttemptsIsRefusedWithoutBuysLeftOrDiamonds()
+        {
+            using (Host h = InArena(e => { e.VipData.ArenaBuyTimes = 0; e.PlayerProfile.CurRes = new List<long> { 100, 19 }; }))
+            {
+                Open(h);
+                UIPvpController.Instance.buyNum();
+                Until(h, () => Host.Dialog() != null);
+                Assert.Equal("ui.Pvp.notime", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+
+                ((DVip)Var("DVip")).ArenaBuyTimes = 1;
+                UIPvpController.Instance.buyNum();
+                Until(h, () => Host.Dialog() != null);
+                Assert.Equal("error.client.vipOperation.diamond is not enough", Host.Dialog());
+                h.RunUntil(() => false, 3);
+                Assert.Empty(h.Server.Received);
+            }
+        }
+
+        [Fact]
+        public void TheRulesShowTheRewardOfTheOwnRankBracket()
+        {
+            using (Host h = InArena())
+            {
+                UIPvpRuleController rules = Host.Prefab<UIPvpRuleController>("UIPvpguize");
+                LaunchScene.Child(rules.gameObject, "Close").AddComponent<QuitePvpRuleDelegate>();
+                Open(h);
+                Button<OpenPvpRuleDelegate>(h).onClick(null);
+                Until(h, () => Host.Top<UIPvpRuleController>() != null);
+                rules = Host.Top<UIPvpRuleController>();
+                Assert.Equal(new[] { "300", "0", "20" }, new[] { rules.gold.text, rules.diamond.text, rules.pvpRes.text });
+                Assert.StartsWith("ui.Pvp.rule1\nui.Pvp.rule2\n", rules.content.text);
+
+                rules.GetComponentInChildren<QuitePvpRuleDelegate>().onClick(null);
+                Assert.Null(Host.Top<UIController>());
+                ((DArena)Var("selfArena")).Ranking_K = 0;
+                Button<OpenPvpRuleDelegate>(h).onClick(null);
+                Until(h, () => Host.Top<UIPvpRuleController>() != null);
+                Assert.Equal("0", Host.Top<UIPvpRuleController>().gold.text);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheArenaShopOpensWithTheArenaCurrencyAndBackGoesHome()
+        {
+            using (Host h = InArena())
+            {
+                Host.Prefab<UIController>("UIShop-2");
+                Open(h);
+                UIPvpController.Instance.exchange();
+                Until(h, () => Host.Top<UIController>() != null);
+                Assert.Equal("UIShop-2", Host.Top<UIController>().name);
+                Assert.Equal("Pvp", Host.Top<UIController>().transData);
+                UIManager.Instance.popUI();
+
+                Button<PvpBackHomeDelegate>(h).onClick(null);
+                Until(h, () => "Home".Equals(Var("current_scene")) && !ReplaceSceneAction.isSwitching);
+                Assert.Null(Var("PvpSceneRoot"));
+                Assert.Null(h.Sent<MArenaOperation>());
                 NoExceptions();
             }
         }
@@ -172,7 +320,7 @@ namespace Game.Tests
             mainUI.AddComponent<ActionProcessor>().actionList = new ActionCollection();
             mainUI.AddComponent<UIMainController>().enabled = false;
             UIMainController.createMainUI();
-            LaunchScene.Child(Player.Asset("UIKingdomRoot"), "cameraAnchor").transform.parent.gameObject.AddComponent<UIKingdomController>();
+            Host.Prefab<UIKingdomController>("UIKingdomRoot");
             PvpScene();
             LineupPanels();
             return h;
@@ -197,6 +345,7 @@ namespace Game.Tests
             NoExceptions();
             Assert.Equal(MArenaOperationConstants.RANDOM_ENEMY, Single<MArenaOperation>(h).OpType);
             lock (h.Server.Received) h.Server.Received.Clear();
+            h.Server.Responder = m => m;
             return (Var("PvpSceneRoot") as GameObject).GetComponent<PvpController>();
         }
 
@@ -213,8 +362,7 @@ namespace Game.Tests
             ctrl.cameraTrans = ctrl.cameraInst.transform;
             ctrl.sc = Camera<SceneCamera>(scene, "RoleCamera");
             ctrl.bkCameraObject = Camera<PvpCameraController>(scene, "BKCamera").gameObject;
-            ctrl.pvpPlatform1Prefab = Player.Asset("PvpPlatform");
-            RoleItem(ctrl.pvpPlatform1Prefab);
+            ctrl.pvpPlatform1Prefab = RoleItem(Player.Asset("PvpPlatform")).gameObject;
             ctrl.heroCtrl = RoleItem(LaunchScene.Child(scene, "Self"));
             ctrl.heroCtrl.gameObject.AddComponent<OpenPvpPrepareController>().root = ctrl.heroCtrl.gameObject;
             ctrl.heroCtrl.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
@@ -234,84 +382,56 @@ namespace Game.Tests
             layout.item1Trans = ctrl.itemArray[0];
             layout.item2Trans = ctrl.itemArray[1];
             layout.item3Trans = ctrl.itemArray[2];
-
-            UIPvpController ui = Panel<UIPvpController>("UIPvpScene");
-            ui.rank = Label(ui, "Rank");
-            ui.fighting = Label(ui, "Fighting");
-            ui.name = Label(ui, "Name");
-            ui.guild = Label(ui, "Guild");
-            ui.challentNum = Label(ui, "ChallentNum");
-            ui.fight = Label(ui, "Fight");
-            ui.pvpRes = Label(ui, "PvpRes");
-            ui.pvpSeason = Label(ui, "Season");
+            Host.Prefab<UIPvpController>("UIPvpScene");
         }
 
         /// <summary>The lineup panels of the PvpScene bundle and their hero item: UIPvpzhenrong-1 (own lineup, with
         /// its adjust button), -2 (a rival's, with the enter and adjust buttons), -3 (adjust, with the save button).</summary>
         public static void LineupPanels()
         {
-            GameObject item = Player.Asset("PvpPrepareItem");
-            UIPvpPrepareItemController itemCtrl = item.AddComponent<UIPvpPrepareItemController>();
-            itemCtrl.backgroundName = "";
-            itemCtrl.starRoot = Slots(item, "Stars");
-            itemCtrl.herolv = Label(itemCtrl, "Level");
-            itemCtrl.qhLv = Label(itemCtrl, "QhLevel");
-            itemCtrl.quilatyKuang = LaunchScene.Child(item, "Quality").AddComponent<UISprite>();
-            itemCtrl.quilatySprite = LaunchScene.Child(item, "Job").AddComponent<UISprite>();
-            itemCtrl.empty = LaunchScene.Child(item, "Empty");
-            itemCtrl.have = LaunchScene.Child(item, "Have");
-            itemCtrl.kuang = LaunchScene.Child(item, "Kuang");
-            itemCtrl.gou = LaunchScene.Child(item, "Gou");
-            itemCtrl.anchor = LaunchScene.Child(item, "Anchor").transform;
-            LaunchScene.Child(item, "Info").AddComponent<HeroInfoForPvpDelegate>().itemCtrl = itemCtrl;
-            LaunchScene.Child(item, "Battle").AddComponent<PvpChoseBattleHero>().rootCtrl = itemCtrl;
-            LaunchScene.Child(item, "Rest").AddComponent<PvpChoseRestHeroDelegate>().rootCtrl = itemCtrl;
-            GameObject hero = Player.Asset("UIPvpHero");
-            UIHeroController heroCtrl = hero.AddComponent<UIHeroController>();
-            heroCtrl.distanceX = heroCtrl.distanceY = heroCtrl.cacheX = heroCtrl.cacheY = 2000;
-            heroCtrl.heroHpbar = LaunchScene.Child(hero, "Hp").AddComponent<tk2dUIProgressBar>();
-            heroCtrl.heroMpbar = LaunchScene.Child(hero, "Mp").AddComponent<tk2dUIProgressBar>();
-            itemCtrl.heroObj = hero;
+            UIPvpPrepareItemController item = Host.Prefab<UIPvpPrepareItemController>("PvpPrepareItem");
+            Slots(item.starRoot);
+            item.heroObj = UIHero();
+            LaunchScene.Child(item.gameObject, "Info").AddComponent<HeroInfoForPvpDelegate>().itemCtrl = item;
+            LaunchScene.Child(item.gameObject, "Battle").AddComponent<PvpChoseBattleHero>().rootCtrl = item;
+            LaunchScene.Child(item.gameObject, "Rest").AddComponent<PvpChoseRestHeroDelegate>().rootCtrl = item;
 
-            UIPvpPrepareController own = Panel<UIPvpPrepareController>("UIPvpzhenrong-1");
-            own.itemPrefab = item;
-            own.viewCamera = LaunchScene.Child(own.gameObject, "Camera");
-            own.anchor = Slots(own.gameObject, "Anchor");
-            own.jinru = LaunchScene.Child(own.gameObject, "Jinru");
-            own.kingdomLv = Label(own, "Level");
-            own.fight = Label(own, "Fight");
-            own.kingHeadTex = LaunchScene.Child(own.gameObject, "Head").AddComponent<UITexture>();
+            UIPvpPrepareController own = Host.Prefab<UIPvpPrepareController>("UIPvpzhenrong-1");
+            own.itemPrefab = item.gameObject;
+            Slots(own.anchor);
             LaunchScene.Child(own.gameObject, "Adjust").AddComponent<OpenAdjustDelegate>().uiRoot = own.gameObject;
 
-            UIPvpAdjustController adjust = Panel<UIPvpAdjustController>("UIPvpzhenrong-3");
-            adjust.itemPrefab = adjust.item2Prefab = item;
-            adjust.fight = Label(adjust, "Fight");
-            adjust.anchor1 = Slots(adjust.gameObject, "Team");
-            adjust.anchor2 = LaunchScene.Child(adjust.gameObject, "Heroes").transform;
-            adjust.viewCamera = LaunchScene.Child(adjust.gameObject, "Camera");
-            adjust.view2Camera = LaunchScene.Child(adjust.gameObject, "Camera2");
+            UIPvpEnemyPrepareController rival = Host.Prefab<UIPvpEnemyPrepareController>("UIPvpzhenrong-2");
+            rival.itemPrefab = item.gameObject;
+            Slots(rival.anchor1);
+            Slots(rival.anchor2);
+            LaunchScene.Child(rival.gameObject, "Enter").AddComponent<EnterPvpDelegate>().root = rival.gameObject;
+            LaunchScene.Child(rival.gameObject, "Adjust").AddComponent<OpenAdjustDelegate>().uiRoot = rival.gameObject;
+
+            UIPvpAdjustController adjust = Host.Prefab<UIPvpAdjustController>("UIPvpzhenrong-3");
+            adjust.itemPrefab = adjust.item2Prefab = item.gameObject;
+            Slots(adjust.anchor1);
             LaunchScene.Child(adjust.gameObject, "Save").AddComponent<SaveBattleArrayDelegate>();
         }
 
-        /// <summary>Five slots "0".."4" under a child of that name.</summary>
-        static Transform Slots(GameObject parent, string name)
+        /// <summary>A hero's UI avatar prefab (UIHeroController with its bars), made when in view.</summary>
+        static GameObject UIHero()
         {
-            GameObject slots = LaunchScene.Child(parent, name);
-            for (int i = 0; i < 5; i++) LaunchScene.Child(slots, i.ToString());
-            return slots.transform;
+            UIHeroController hero = Host.Prefab<UIHeroController>("UIPvpHero");
+            hero.distanceX = hero.distanceY = hero.cacheX = hero.cacheY = 2000;
+            return hero.gameObject;
+        }
+
+        /// <summary>Five slots "0".."4" under the anchor.</summary>
+        static void Slots(Transform anchor)
+        {
+            for (int i = 0; i < 5; i++) LaunchScene.Child(anchor.gameObject, i.ToString());
         }
 
         /// <summary>The hero item at slot i of a five-slot anchor, or the i-th child of a list anchor.</summary>
         static UIPvpPrepareItemController Item(Transform anchor, int i)
         {
             return anchor.GetChild(i).GetComponentInChildren<UIPvpPrepareItemController>();
-        }
-
-        /// <summary>The top panel's controller of type T, or null.</summary>
-        public static T Top<T>() where T : Component
-        {
-            GameObject ui = UIManager.Instance.getCurUI();
-            return ui == null ? null : ui.GetComponent<T>();
         }
 
         /// <summary>A button of the arena's UI (UIPvpScene) with its delegate, as the prefab holds it.</summary>
@@ -333,38 +453,15 @@ namespace Game.Tests
         static PvpRoleItemController RoleItem(GameObject holder)
         {
             holder.tag = "pvp";
-            PvpRoleItemController item = holder.AddComponent<PvpRoleItemController>();
-            item.rank = LaunchScene.Child(holder, "Rank").AddComponent<TextMesh>();
-            item.selfName = LaunchScene.Child(holder, "Name").AddComponent<TextMesh>();
-            tk2dSpriteCollectionData sprites = Player.Asset("PvpSprites").AddComponent<tk2dSpriteCollectionData>();
+            PvpRoleItemController item = Host.Wire(holder.AddComponent<PvpRoleItemController>());
+            item.rankS.Collection = item.flag.Collection = Player.Asset("PvpSprites").AddComponent<tk2dSpriteCollectionData>();
             foreach (string name in new[] { "guowangpaiming1", "guowangpaiming2", "guowangpaiming3", "qi1", "qi2", "qi3" })
-                sprites.spriteDefinitions.Add(new tk2dSpriteDefinition { name = name });
-            item.rankS = LaunchScene.Child(holder, "RankS").AddComponent<tk2dSprite>();
-            item.rankS.Collection = sprites;
-            item.flag = LaunchScene.Child(holder, "Flag").AddComponent<tk2dSprite>();
-            item.flag.Collection = sprites;
-            item.ji = LaunchScene.Child(holder, "Ji");
-            item.rankObj = LaunchScene.Child(holder, "RankObj");
-            item.anchor = LaunchScene.Child(holder, "Anchor").transform;
-            GameObject hero = Player.Asset("PvpHero");
-            HeroController heroCtrl = hero.AddComponent<HeroController>();
-            heroCtrl.distanceX = heroCtrl.distanceY = heroCtrl.cacheX = heroCtrl.cacheY = 2000;
-            hero.AddComponent<BoxCollider>();
-            item.heroObj = hero;
+                item.rankS.Collection.spriteDefinitions.Add(new tk2dSpriteDefinition { name = name });
+            HeroController hero = Player.Asset("PvpHero").AddComponent<HeroController>();
+            hero.distanceX = hero.distanceY = hero.cacheX = hero.cacheY = 2000;
+            hero.gameObject.AddComponent<BoxCollider>();
+            item.heroObj = hero.gameObject;
             return item;
-        }
-
-        /// <summary>A panel's prefab with its controller, shown without a background.</summary>
-        public static T Panel<T>(string name) where T : UIController
-        {
-            T ctrl = Player.Asset(name).AddComponent<T>();
-            ctrl.backgroundName = "";
-            return ctrl;
-        }
-
-        public static UILabel Label(Component holder, string name)
-        {
-            return LaunchScene.Child(holder.gameObject, name).AddComponent<UILabel>();
         }
 
         /// <summary>Rival slot n (1-based) of the scrolling rows.</summary>
@@ -377,7 +474,7 @@ namespace Game.Tests
         public static List<DHero> Heroes(string prefix, int count)
         {
             List<DHero> heroes = new List<DHero>();
-            for (int i = 1; i <= count; i++) heroes.Add(new DHero { Id_I = prefix + i, RefId = "hero-" + ((i - 1) % 5 + 1), Level = 10 + i, Star = 2, QhLevel = i, Equip = new List<DEquip>() });
+            for (int i = 1; i <= count; i++) heroes.Add(new DHero { Id_I = prefix + i, RefId = "hero-" + ((i - 1) % 5 + 1), Level = i % 2 == 1 ? 5 : 9, Star = 2, QhLevel = i, Equip = new List<DEquip>() });
             return heroes;
         }
 
@@ -408,12 +505,6 @@ namespace Game.Tests
         public static void NoExceptions()
         {
             Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
-        }
-
-        public static ConfirmDialogue Dialog()
-        {
-            GameObject ui = UIManager.Instance.getCurUI();
-            return ui == null ? null : ui.GetComponent<ConfirmDialogue>();
         }
     }
 }
