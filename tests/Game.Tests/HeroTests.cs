@@ -492,6 +492,81 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void BreakThroughNeedsFiveStarsThenSpendsChipsAndShowsTheNewLevel()
+        {
+            using (Host h = Home(e =>
+            {
+                e.HeroList = new List<DHero> { Hero("h1", "hero-1", 10), Hero("h2", "hero-2", 3) };
+                e.HeroList[0].Star = 5;
+                e.HeroChipList = new List<DChip> { new DChip { Id_I = "ch1", RefId = "hero-1", ChipNum = 12 } };
+                e.PropList.Add(new DProp { Id_I = "pr3", RefId = "prop-3", PropNum = 6 });
+                e.PlayerProfile.CurRes = new List<long> { 500, 20 };
+            }, p =>
+            {
+                RoleAvatorController ra = ((GameObject)Resources.Load("RA")).GetComponent<RoleAvatorController>();
+                ra.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "ae-3", obj = LaunchScene.Child(ra.avatorObj, "ae-3") });
+            }))
+            {
+                UIHeroUpController up = Host.Prefab<UIHeroUpController>("UIHeroUp-1");
+                up.avatorRole = Host.Prefab<UIHeroController>("HeroUpRole").gameObject;
+                Stars(up.starRoot);
+                up.heroAttributeLabel = Labels(up.gameObject, 6);
+                up.addAttribue = Labels(up.gameObject, 6);
+                up.heroExtendAttributeLabel = Labels(up.gameObject, 7);
+                up.addExtendAttribue = Labels(up.gameObject, 7);
+                LaunchScene.Child(up.gameObject, "Begin").AddComponent<BeginHeroUpDelegate>().uiRoot = up.gameObject;
+                UIHeroUpSuccessedController done = Host.Prefab<UIHeroUpSuccessedController>("UIHeroUp-2");
+                done.avatorRole = up.avatorRole;
+                done.effectPrefab.AddComponent<ParticleSystem>();
+                done.effectPrefab2.AddComponent<ParticleSystem>();
+                Stars(done.starRoot);
+                done.attributeLabel = Labels(done.gameObject, 26);
+                done.detailAttribute.SetActive(false);
+
+                UIHeroInfoController info = OpenDetails(h, "0");
+                GameObject tupo = info.normalRoot.Find("tupo").gameObject;
+                tupo.GetComponent<OpenHeroOperationDelegate>().onClick(tupo);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.hero.star.is.not.hightest", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                info.GetComponentInChildren<HeroInfoRightDelegate>().onClick(null);
+                Assert.Equal("h1", info.heroData.Id_I);
+                Assert.True(tupo.activeSelf && tupo.GetComponent<UIButton>().isEnabled);
+                Assert.True(info.breakIcon.activeSelf);
+
+                tupo.GetComponent<OpenHeroOperationDelegate>().onClick(tupo);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroUpController>() != null), Errors());
+                up = Host.Top<UIHeroUpController>();
+                Assert.Equal(new[] { "+0", "+1", "10", "12", "5", "6", "300" }, new[] { up.curQhLevel.text, up.nextQhLevel.text, up.chipNum.text, up.chipNumAll.text, up.stoneNum.text, up.stoneNumAll.text, up.goldCostOn.text });
+                Assert.True(up.goldOn.activeSelf);
+
+                h.Server.Responder = m =>
+                {
+                    MHeroOperation o = (MHeroOperation)m;
+                    o.ResHero = Hero("h1", "hero-1", 10);
+                    o.ResHero.QhLevel = 1;
+                    o.ResHero.Mark = 1;
+                    o.ResChipList = new List<DChip> { new DChip { Id_I = "ch1", RefId = "hero-1", ChipNum = 0, Mark = 1 } };
+                    o.ResPlayerProfile = Reply(200, 20);
+                    return m;
+                };
+                up.GetComponentInChildren<BeginHeroUpDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroUpSuccessedController>() != null), Errors());
+                MHeroOperation sent = h.Sent<MHeroOperation>();
+                Assert.Equal(new object[] { MHeroOperationConstants.HERO_BREAK, "h1", "bag" }, new object[] { sent.OpType, sent.HeroId, sent.BagId });
+                Assert.Equal(1, (Vars["HeroList"] as List<DHero>).Find(x => x.Id_I == "h1").QhLevel);
+                Assert.Empty(Vars["HeroChipList"] as List<DChip>);
+                Assert.Equal("200", UIMainController.Instance.goldLabel.text);
+                done = Host.Top<UIHeroUpSuccessedController>();
+                Assert.Equal("+0", done.qhLevel.text);
+                Assert.True(h.RunUntil(() => done.detailAttribute.activeSelf, 200));
+                Assert.Equal("+1", done.qhLevel.text);
+                Assert.Equal(1, UIManager.Instance.uiHeroUpAnchor.childCount);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
         // ---- the Home scene and its panels, as the game's prefabs hold them ----
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
