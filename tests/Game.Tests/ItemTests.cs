@@ -470,6 +470,93 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void GemsAreUpgradedByTheChosenCountAndTheResultShown()
+        {
+            using (Host h = InGame())
+            {
+                h.Server.Responder = m =>
+                {
+                    MGemOperation op = (MGemOperation)m;
+                    op.ResOldGem = new DGem { Id_I = "g1", RefId = "gem-1", GemNum = 1, Mark = 1 };
+                    op.ResNewGem = new DGem { Id_I = "g2", RefId = "gem-2", GemNum = 2, Mark = 1 };
+                    op.ResPlayer = Profile(1, 0);
+                    op.ResPlayer.CurRes[0] = 40;
+                    return op;
+                };
+                UIBackpackController bag = OpenBackpack();
+                Cell(bag.propGridTransform, 1).GetComponent<OpenGemDetailDelegate>().onClick(null);
+                Open<UIGemDetailController>(h).lvUp.GetComponent<GemUpgradeDelegate>().onClick(null);
+                UIGemUPController up = Open<UIGemUPController>(h);
+                Assert.Equal(new[] { "g1", "g2", "2", "5", "1", "30" }, new[] { up.gemIcon1.spriteName, up.gemIcon2.spriteName, up.needGemNum.text, up.ownGemNum.text, up.upgradeNum.text, up.price.text });
+                up.increaseGemNum();
+                up.increaseGemNum();
+                Assert.False(up.button.isEnabled);
+                up.decreaseGemNum();
+                Assert.Equal(new[] { "2", "4", "60" }, new[] { up.upgradeNum.text, up.needGemNum.text, up.price.text });
+                Assert.True(up.button.isEnabled);
+
+                up.upgradeGem();
+                UIGemUpFinishController done = Open<UIGemUpFinishController>(h);
+                MGemOperation sent = h.Sent<MGemOperation>();
+                Assert.Equal(MGemOperationConstants.UPGRADE_GEM, sent.OpType);
+                Assert.Equal(new[] { "b1", "g1", "2" }, new[] { sent.BagId, sent.GemId, sent.GemNum.ToString() });
+                Assert.Equal(new[] { "5", "1", "0", "2", "g2" }, new[] { done.oldGemNum1.text, done.oldGemNum2.text, done.newGemNum1.text, done.newGemNum2.text, done.newGemIcon.spriteName });
+                Assert.Equal(new[] { 1, 2 }, ((List<DGem>)V["GemList"]).ConvertAll(g => g.GemNum).ToArray());
+                Assert.Equal("40", UIMainController.Instance.goldLabel.text);
+                done.closeUI();
+                Assert.Same(bag, Host.Top<UIBackpackController>());
+
+                // Gold short of the price refuses.
+                Cell(bag.propGridTransform, 1).GetComponent<OpenGemDetailDelegate>().onClick(null);
+                Open<UIGemDetailController>(h).lvUp.GetComponent<GemUpgradeDelegate>().onClick(null);
+                Open<UIGemUPController>(h);
+                ((DPlayerProfile)V["DPlayerProfile"]).CurRes[0] = 10;
+                Host.Top<UIGemUPController>().upgradeGem();
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.confirmDlg.error.gold is not enough", Host.Dialog());
+            }
+        }
+
+        [Fact]
+        public void FragmentsListTheEquipmentChipsMarkThemSeenAndOpenTheirSynthesis()
+        {
+            using (Host h = InGame(e =>
+            {
+                e.BagProfile.NewChip = 6;
+                e.EquipChipList.Add(new DChip { Id_I = "c5", RefId = "equip-5", ChipNum = 3 });
+            }))
+            {
+                UIEquipChipController chips = Host.Prefab<UIEquipChipController>("UIEquipChip");
+                chips.gridTransform.gameObject.AddComponent<UIGrid>();
+                chips.heroGirdTransform.gameObject.AddComponent<UIGrid>();
+                chips.diban2.gameObject.SetActive(false);
+                UIEquipChipIconController row = Host.Prefab<UIEquipChipIconController>("EquipChipRow");
+                for (int i = 1; i <= 5; i++) LaunchScene.Child(row.star.gameObject, "xing-" + i);
+                LaunchScene.Child(row.gameObject, "Button").AddComponent<ChooseChipDelegate>().uiRoot = row.gameObject;
+                chips.itemPrefab = row.gameObject;
+                UIEquipChipSyntheticController synthetic = Host.Prefab<UIEquipChipSyntheticController>("UIEquipChipSynthetic");
+                foreach (Transform stars in new[] { synthetic.starTrans1, synthetic.starTrans2, synthetic.starTrans3 })
+                    for (int i = 1; i <= 5; i++) LaunchScene.Child(stars.gameObject, i.ToString());
+
+                PopUIDelegate open = new GameObject("chips").AddComponent<PopUIDelegate>();
+                open.uiName = "UIEquipChip";
+                open.bundleName = "Global";
+                open.transData = "";
+                open.onClick(open.gameObject);
+                chips = Open<UIEquipChipController>(h);
+                row = chips.gridTransform.Find("1").GetComponent<UIEquipChipIconController>();
+                Assert.Equal(new[] { "4", "3", "e5", "1", "99" }, new[] { row.needNum.text, row.nowNum.text, row.equipIcon.spriteName, chips.hasChipNum.text, chips.allChipNum.text });
+                Assert.False(row.star.Find("xing-1").gameObject.activeSelf);
+                Assert.Equal(6, PlayerPrefs.GetInt("ui-chip-mark"));
+
+                row.GetComponentInChildren<ChooseChipDelegate>().onClick(row.transform.Find("Button").gameObject);
+                synthetic = Open<UIEquipChipSyntheticController>(h);
+                Assert.Equal(new[] { "3", "4", "50", "ui.equip.name.equip-5" }, new[] { synthetic.hasChipNum.text, synthetic.needChipNum.text, synthetic.costMoney.text, synthetic.equipName.text });
+                Assert.True(synthetic.canNotCompase.gameObject.activeSelf && !synthetic.canCompase.gameObject.activeSelf);
+            }
+        }
+
         // ---- the host's part: the enter-game state, the HUD and the panels' prefabs ----
 
         static Dictionary<string, object> V { get { return FennoDexApplication.Instance.Variables; } }
@@ -691,7 +778,10 @@ namespace Game.Tests
             bag.propItemPrefab = prop;
             equip.AddComponent<OpenEquipDetailDelegate>().uiRoot = equip;
             bag.equipItemPrefab = equip;
-            Host.Prefab<UIGemDetailController>("UIBackpackDetail-1");
+            UIGemDetailController gemDetail = Host.Prefab<UIGemDetailController>("UIBackpackDetail-1");
+            gemDetail.lvUp.AddComponent<GemUpgradeDelegate>().uiRootCtrl = gemDetail;
+            Host.Prefab<UIGemUPController>("UIGemUP");
+            Host.Prefab<UIGemUpFinishController>("UIGemUP-OK");
             Host.Prefab<UIPropDetailController>("UIBackpackDetail-2");
             Host.Prefab<UIMedicaDetailController>("UIBackpackDetail-medica");
             UIKingEquipDetailInfoController king = Host.Prefab<UIKingEquipDetailInfoController>("UIKingDetailInfo-1");
