@@ -33,7 +33,11 @@ public static class LaunchScene
         ui.AddComponent<PopConfirmDlgAction>();
         manager.MainUICamera = Child(ui, "Camera").AddComponent<Camera>();
         manager.uiAttach = Child(ui, "Attach").transform;
-        manager.uiPsRootAttach = Child(ui, "PsRoot").transform;
+        GameObject ps = Child(ui, "UI_ps_root");
+        manager.uiPsRootAttach = Child(ps, "Attach").transform;
+        manager.uiPsRootStarUp = Child(ps, "starUpAnchor").transform;
+        manager.uiPsRootRebirthHero = Child(ps, "rebirthHero").transform;
+        manager.uiHeroUpAnchor = Child(ps, "heroUpAnchor").transform;
         manager.uiMainAttach = Child(ui, "MainAttach").transform;
         LoadingController loading = Child(ui, "Loading").AddComponent<LoadingController>();
         loading.bar = Child(loading.gameObject, "Bar").AddComponent<UISlider>();
@@ -41,6 +45,7 @@ public static class LaunchScene
         Child(ui, "Waiting").AddComponent<WaitingController>();
         Child(ui, "NewbMask").AddComponent<NewbMaskController>();
         manager.uiMaskRootAttach = Child(ui, "MaskRoot").AddComponent<MaskRootController>().transform;
+        Child(ui, "InteractionMask").AddComponent<InteractionMaskController>();
         SwitchSceneMaskController mask = Child(ui, "SwitchSceneMask").AddComponent<SwitchSceneMaskController>();
         mask.m1 = mask.transform;
         mask.tipText = Child(mask.gameObject, "Tip").AddComponent<UILabel>();
