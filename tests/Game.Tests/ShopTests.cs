@@ -479,7 +479,7 @@ namespace Game.Tests
                 panel.baseGridTran[1].GetChild(1).GetComponentInChildren<CompleteActivityDelegate>().onClick(null);
                 Assert.True(h.RunUntil(() => Host.Dialog() == "ui.error.coollect.task"));
                 Assert.Empty(h.Server.Received);
-                UIManager.Instance.popUI(1, true);
+                Host.Top<ConfirmDialogue>().onConfirm();
 
                 h.Server.Responder = m =>
                 {
@@ -509,6 +509,55 @@ namespace Game.Tests
                 Assert.Equal("5100", HomeTests.City().mainUIObject.GetComponent<UIMainController>().goldLabel.text);
                 Assert.Equal(3, Array.Find(UIManager.Instance.uiAttach.GetComponentsInChildren<FrameworkTests.RecordingPanel>(true), p => p.name.StartsWith("UICombatLevelUp")).got);
                 Assert.Equal(new[] { "r0X100", "null" }, (string[])Host.Top<FrameworkTests.RecordingPanel>().got);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void TheGrowthPlanIsBoughtOnceAtItsVipLevelWithEnoughDiamonds()
+        {
+            using (Host h = Home(Activities))
+            {
+                ActivityPanel();
+                new GameObject("Activity").AddComponent<OpenUIActivityDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIActivityController>() != null));
+                UIActivityController panel = Host.Top<UIActivityController>();
+                BuyGrowthPlanDelegate buy = LaunchScene.Child(panel.baseboard[3], "Buy").AddComponent<BuyGrowthPlanDelegate>();
+                buy.rootObj = panel.gameObject;
+                DPlayerProfile profile = Vars["DPlayerProfile"] as DPlayerProfile;
+                Func<string> refused = () =>
+                {
+                    buy.onClick(buy.gameObject);
+                    h.RunUntil(() => Host.Dialog() != null);
+                    string text = Host.Dialog();
+                    Host.Top<ConfirmDialogue>().onConfirm();
+                    return text;
+                };
+
+                // Below the plan's VIP level 3, then short of its 1000 diamonds: each its error, nothing sent.
+                profile.VipLevel = 2;
+                Assert.Equal("ui.vipLevel.less.than.limit", refused());
+                profile.VipLevel = 3;
+                Assert.Equal("ui.money.not.enough.growthplan", refused());
+                Assert.Empty(h.Server.Received);
+
+                profile.CurRes[1] = 1200;
+                h.Server.Responder = m =>
+                {
+                    ((MActivityOperation)m).ResPlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, VipLevel = 3, BuyGrowhPlan = true, CurRes = new List<long> { 5000, 200 }, TaskList = profile.TaskList, Mark = 5 };
+                    return m;
+                };
+                buy.onClick(buy.gameObject);
+                Assert.True(h.RunUntil(() => h.Sent<MActivityOperation>() != null && !UIManager.waiting.isShow));
+                Assert.Equal(MActivityOperationConstants.GROWTH_PLAN, h.Sent<MActivityOperation>().OpType);
+                Assert.Equal("p1", h.Sent<MActivityOperation>().PlayerId);
+                Assert.True(panel.baseboard[3].activeSelf);
+                Assert.Equal("act-3", panel.baseGridTran[3].GetChild(0).name);
+                Assert.Equal("200", HomeTests.City().mainUIObject.GetComponent<UIMainController>().diamondLabel.text);
+
+                // Bought already.
+                Assert.Equal("ui.plan.is.buy", refused());
+                Assert.Single(h.Server.Received);
                 Assert.Empty(Player.Exceptions);
             }
         }
