@@ -561,5 +561,131 @@ namespace Game.Tests
                 Assert.Empty(Player.Exceptions);
             }
         }
+
+        /// <summary>The UISignInReward prefab: the calendar and its cell (the award, the VIP mark, the box button with
+        /// GainEveryDaySingInDelegate), and the award item.</summary>
+        static void SignInPanel()
+        {
+            UIShopItemController award = Host.Prefab<UIShopItemController>("SignInAward");
+            award.textureNames = new StringCollection { keys = { "gold", "diamond" }, values = { "ui-icon-jinbi", "ui-icon-zuanshi" } };
+            UIEveryDaySignInItemController cell = Host.Prefab<UIEveryDaySignInItemController>("SignInCell");
+            cell.itemObj = award.gameObject;
+            cell.box.gameObject.AddComponent<GainEveryDaySingInDelegate>().ctrl = cell;
+            UIEveryDaySignInController calendar = Host.Prefab<UIEveryDaySignInController>("UISignInReward");
+            calendar.itemObj = cell.gameObject;
+        }
+
+        static UIEveryDaySignInItemController Cell(UIEveryDaySignInController calendar, int day)
+        {
+            return calendar.gridTrans.Find(day.ToString()).GetComponent<UIEveryDaySignInItemController>();
+        }
+
+        [Fact]
+        public void TheSignInCalendarShowsTheMonthAndTheNextDayIsSignedWithItsAward()
+        {
+            using (Host h = Home(e =>
+            {
+                e.PlayerProfile.SignInList = new List<int> { 1, 0, 0 };
+                e.PlayerProfile.SignInNum = 1;
+            }))
+            {
+                SignInPanel();
+                h.Server.Responder = m =>
+                {
+                    MEveryDaySignInOperation s = (MEveryDaySignInOperation)m;
+                    if (s.OpType == MEveryDaySignInOperationConstants.MAX_DAY)
+                    {
+                        s.MaxDay = 3;
+                        s.SignInDay = 1;
+                        s.SignInMonth = 12;
+                        return s;
+                    }
+                    s.PlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, CurRes = new List<long> { 5000, 310 }, SignInList = new List<int> { 1, 1, 0 }, SignInNum = 2, HaveSignIn = 1, TaskList = new List<DTask>(), Mark = 5 };
+                    s.Award = new com.fennodex.framework.message.common.AwardWrapper { PlayerProfile = s.PlayerProfile };
+                    return s;
+                };
+                new GameObject("SignIn").AddComponent<OpenEveryDaySignInDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIEveryDaySignInController>() != null), string.Join("\n", Player.Exceptions));
+                Assert.Equal(MEveryDaySignInOperationConstants.MAX_DAY, h.Sent<MEveryDaySignInOperation>().OpType);
+                UIEveryDaySignInController calendar = Host.Top<UIEveryDaySignInController>();
+                // Three days: the first signed, the second (a VIP 2 double) the next to sign, the third not yet;
+                // the reset at 26 o'clock reads 02:00.
+                Assert.Equal(3, calendar.gridTrans.childCount);
+                Assert.True(Cell(calendar, 0).haveSiginGameObj.activeSelf);
+                Assert.True(Cell(calendar, 1).box.isEnabled);
+                Assert.True(Cell(calendar, 1).vipDouble.activeSelf);
+                Assert.False(Cell(calendar, 2).box.isEnabled);
+                Assert.Equal("X100", Cell(calendar, 0).itemTrans.GetChild(0).GetComponent<UIShopItemController>().resItemNum.text);
+
+                GainEveryDaySingInDelegate sign = Cell(calendar, 1).box.GetComponent<GainEveryDaySingInDelegate>();
+                sign.onClick(sign.gameObject);
+                Assert.True(h.RunUntil(() => h.Sent<MEveryDaySignInOperation>().OpType == MEveryDaySignInOperationConstants.EVERYDAY_SIGNIN && !UIManager.waiting.isShow));
+                Assert.Equal(2, h.Sent<MEveryDaySignInOperation>().SignInDay);
+                Assert.Equal("c1", h.Sent<MEveryDaySignInOperation>().CityId);
+                // Signed once, the VIP double is still to take; the diamonds shown.
+                Assert.True(Cell(calendar, 1).haveSiginGameObj.activeSelf);
+                Assert.True(Cell(calendar, 1).box.isEnabled);
+                Assert.Equal(2, calendar.playerProfile.SignInNum);
+                Assert.Equal("310", HomeTests.City().mainUIObject.GetComponent<UIMainController>().diamondLabel.text);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void TheSevenDayBoardShowsEachDaysClaimAndADayIsClaimed()
+        {
+            using (Host h = Home(e => e.PlayerProfile.SevenDaySignInRecord = new Dictionary<int, int> { { 1, 0 }, { 2, 1 } }))
+            {
+                UIShopItemController award = Host.Prefab<UIShopItemController>("SevenDayAward");
+                award.textureNames = new StringCollection();
+                UIGainEverydayController board = Host.Prefab<UIGainEverydayController>("UIGainEveryday");
+                board.gameItemPrefab = award.gameObject;
+                for (int day = 1; day <= 7; day++)
+                {
+                    GameObject anchor = LaunchScene.Child(board.gameObject, day.ToString());
+                    LaunchScene.Child(anchor, "1");
+                    LaunchScene.Child(anchor, "2");
+                    GameObject claim = LaunchScene.Child(anchor, "lingqu");
+                    claim.AddComponent<UIButton>();
+                    claim.AddComponent<GainSevenDaySingInDelegate>();
+                    LaunchScene.Child(claim, "Label1");
+                    LaunchScene.Child(claim, "Label2");
+                }
+                // The event the "activity-QD" building of the activity plaza pushes (nothing in the code loads the
+                // plaza's "Activity" bundle, so the building itself is not placed).
+                FennoDex.Event.GameEvent open = FennoDex.Util.LuaUtil.createGameEvent("Game.PopUI");
+                open.Param.Add("uiName", "UIGainEveryday");
+                open.Param.Add("bundleName", "Home");
+                FennoDex.Event.EventManager.Instance.pushEvent(open, Vars["HomeRoot"] as GameObject);
+                Assert.True(h.RunUntil(() => Host.Top<UIGainEverydayController>() != null), string.Join("\n", Player.Exceptions));
+                board = Host.Top<UIGainEverydayController>();
+                Func<int, UIButton> claimOf = day => board.transform.Find(day + "/lingqu").GetComponent<UIButton>();
+                Assert.True(claimOf(1).isEnabled);
+                Assert.False(claimOf(2).isEnabled);
+                Assert.True(board.transform.Find("2/lingqu/Label2").gameObject.activeSelf);
+                Assert.False(claimOf(3).isEnabled);
+                Assert.Equal("r0X300", board.transform.Find("3/1").GetChild(0).name);
+
+                h.Server.Responder = m =>
+                {
+                    MEveryDaySignInOperation s = (MEveryDaySignInOperation)m;
+                    s.Award = new com.fennodex.framework.message.common.AwardWrapper
+                    {
+                        PlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, CurRes = new List<long> { 5100, 301 }, TaskList = new List<DTask>(), Mark = 5 },
+                        BagHeroList = new List<DHero> { new DHero { Id_I = "h9", RefId = "hero-1" } },
+                    };
+                    return s;
+                };
+                GameObject first = claimOf(1).gameObject;
+                first.GetComponent<GainSevenDaySingInDelegate>().onClick(first);
+                Assert.False(claimOf(1).isEnabled);
+                Assert.True(h.RunUntil(() => h.Sent<MEveryDaySignInOperation>() != null && !UIManager.waiting.isShow));
+                Assert.Equal(MEveryDaySignInOperationConstants.SEVENDAY_SIGNIN, h.Sent<MEveryDaySignInOperation>().OpType);
+                Assert.Equal(1, h.Sent<MEveryDaySignInOperation>().SignInDay);
+                Assert.Equal("h9", (Vars["HeroBagList"] as List<DHero>)[0].Id_I);
+                Assert.Equal("5100", HomeTests.City().mainUIObject.GetComponent<UIMainController>().goldLabel.text);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
     }
 }
