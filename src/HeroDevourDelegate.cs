@@ -21,6 +21,7 @@ public class HeroDevourDelegate : UIDelegate
 				ge.Param.Add ("uiName", "UIBagHeroList");
 				ge.Param.Add ("bundleName", "Global");
 				ge.Param.Add ("param", chipCtrl);
+				LuaUtil.setValueWithStringKeyToDictionary (FennoDexApplication.Instance.Variables, "heroList_click_type", "DevourHeroList");
 				EventManager.Instance.pushEvent (ge, root);
 		}
 }

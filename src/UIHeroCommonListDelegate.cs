@@ -182,6 +182,12 @@ public class UIHeroCommonListDelegate : UIDelegate
             UIManager.waiting.show();
 
         }
+        else if (source.Equals("DevourHeroList"))
+        {
+            // The devour panel that opened the list takes the picked hero as the one it consumes.
+            (rootCtrl.uiRootCtrl.transData as UIHeroChipItemInController).heroData2 = heroData;
+            UIManager.Instance.popUI();
+        }
         else if (source.Equals("RebirthHeroList"))
         {
 

@@ -567,6 +567,75 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void DevourPicksAHeroChecksLevelAndGoldAndFeedsIt()
+        {
+            using (Host h = Home(e => e.HeroList = new List<DHero> { Hero("h1", "hero-1", 1), Hero("h2", "hero-2", 3) }))
+            {
+                UIHeroChipItemInController devour = Host.Prefab<UIHeroChipItemInController>("UIHeroChipItemIn-1");
+                devour.avatorPrefab = Host.Prefab<UIHeroController>("DevourRole").gameObject;
+                Stars(devour.starRoot);
+                Stars(devour.starRoot2);
+                devour.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+                LaunchScene.AddAction<DevourHeroAction>(devour.gameObject, devour.gameObject, "Game.DevourHero");
+                LaunchScene.AddAction<BuyFieldAction>(devour.gameObject, devour.gameObject, "Game.BuyField");
+                LaunchScene.Child(devour.gameObject, "Pick").AddComponent<HeroDevourDelegate>().uiRoot = devour.gameObject;
+                LaunchScene.Child(devour.gameObject, "Begin").AddComponent<BeginDevourDelegate>().uiRoot = devour.gameObject;
+                Host.Prefab<DevourSucceedController>("UIHeroChipItemIn-2").avatorPrefab = devour.avatorPrefab;
+
+                UIHeroInfoController info = OpenDetails(h, "0");
+                GameObject qiangHua = info.normalRoot.Find("QiangHua").gameObject;
+                qiangHua.GetComponent<OpenHeroOperationDelegate>().onClick(qiangHua);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroChipItemInController>() != null), Errors());
+                h.RunUntil(() => false, 2);
+                devour = Host.Top<UIHeroChipItemInController>();
+                Assert.Equal("h2", devour.heroData1.Id_I);
+                Assert.Equal("3", devour.uiLevel.text);
+                devour.GetComponentInChildren<HeroDevourDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), Errors());
+                Assert.Equal("DevourHeroList", Vars["heroList_click_type"]);
+                Host.Top<UIHeroListController>().gridTrans.Find("1").GetComponentInChildren<UIHeroCommonListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroChipItemInController>() == devour));
+                Assert.Equal("h1", devour.heroData2.Id_I);
+                Assert.Equal(new[] { "975", "150", "1" }, new[] { devour.devourCost.text, devour.inheritExp.text, devour.uiLevel2.text });
+
+                BeginDevourDelegate begin = devour.GetComponentInChildren<BeginDevourDelegate>();
+                begin.onClick(null);
+                Assert.Equal("ui.confirm.error.can.not.more.than.playerLevel", Closed(h));
+                Profile().Level = 4;
+                begin.onClick(null);
+                Assert.Equal("ui.buy.equip.no.enough.money", Closed(h));
+                Assert.Empty(h.Server.Received);
+
+                Profile().CurRes[0] = 2000;
+                h.Server.Responder = m =>
+                {
+                    MDevourHeroOperation o = (MDevourHeroOperation)m;
+                    o.ResHero = Hero("h2", "hero-2", 3);
+                    o.ResHero.CurExp = 750;
+                    o.ResHero.Mark = 1;
+                    o.ResHeroList = new List<DHero> { o.ResHero };
+                    o.ResBuilding = HomeTests.Building("b1", 0, "building-1");
+                    o.ResBuilding.Mark = 1;
+                    o.ResCity = new DCity { Id_I = "c1", Mark = 1 };
+                    o.ResPlayerProfile = Reply(1025, 20);
+                    return m;
+                };
+                begin.onClick(null);
+                Assert.Equal("ui.devour.hero", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => Host.Top<DevourSucceedController>() != null), Errors());
+                MDevourHeroOperation sent = h.Sent<MDevourHeroOperation>();
+                Assert.Equal(new object[] { MDevourHeroOperationConstants.DEVOUR_HERO_REGIST, "h2", "h1", 0, "c1" }, new object[] { sent.OpType, sent.HeroId_1, sent.HeroId_2, sent.Pos, sent.CityId });
+                Assert.DoesNotContain(Vars["HeroList"] as List<DHero>, x => x.Id_I == "h1");
+                Assert.Equal(750, (Vars["HeroList"] as List<DHero>).Find(x => x.Id_I == "h2").CurExp);
+                Assert.Equal("1025", UIMainController.Instance.goldLabel.text);
+                h.RunUntil(() => false, 2);
+                Assert.Equal("3", Host.Top<DevourSucceedController>().dengji.text);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
         // ---- the Home scene and its panels, as the game's prefabs hold them ----
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
@@ -648,7 +717,7 @@ namespace Game.Tests
             }
             for (int i = 1; i <= 6; i++) LaunchScene.Child(info.attributeRoot, "ShuZhi" + i).AddComponent<UILabel>();
             info.LevelTwoAttribute = Labels(info.gameObject, 7);
-            foreach (string name in new[] { "tupo", "shengxing" })
+            foreach (string name in new[] { "tupo", "shengxing", "QiangHua" })
             {
                 GameObject button = LaunchScene.Child(info.normalRoot.gameObject, name);
                 button.AddComponent<UIButton>();
@@ -709,6 +778,16 @@ namespace Game.Tests
         static DPlayerProfile Reply(long gold, long diamonds, int skillPoints = 0)
         {
             return new DPlayerProfile { Id_I = "p1", NickName_K = "Hero", Level = 3, Mark = 1, CurSkillPoint = skillPoints, CurRes = new List<long> { gold, diamonds }, TaskList = new List<DTask>() };
+        }
+
+        /// <summary>The text of the dialog the job raises, which is then closed.</summary>
+        static string Closed(Host h)
+        {
+            Assert.True(h.RunUntil(() => Host.Dialog() != null), Errors());
+            string text = Host.Dialog();
+            Host.Top<ConfirmDialogue>().onConfirm();
+            h.RunUntil(() => false, 2);
+            return text;
         }
 
         static DPlayerProfile Profile() { return Vars["DPlayerProfile"] as DPlayerProfile; }
