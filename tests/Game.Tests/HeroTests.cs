@@ -636,6 +636,123 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void HeroChipsComposeAHeroUnlessItIsOwned()
+        {
+            using (Host h = Home(e =>
+            {
+                e.HeroChipList = new List<DChip> { new DChip { Id_I = "c1", RefId = "hero-1", ChipNum = 25 }, new DChip { Id_I = "c2", RefId = "hero-2", ChipNum = 30 } };
+                e.BagProfile.HeroChipList = new Dictionary<string, string> { { "hero-1", "c1" }, { "hero-2", "c2" } };
+            }))
+            {
+                RoleRoot();
+                UIHeroChipSyntheticController synthetic = Host.Prefab<UIHeroChipSyntheticController>("UIHeroChipSynthetic");
+                foreach (Transform stars in new[] { synthetic.starTrans1, synthetic.starTrans2, synthetic.starTrans3 }) Stars(stars);
+                synthetic.avatorItem1 = Host.Wire(LaunchScene.Child(synthetic.gameObject, "item1").AddComponent<UIAwardItemController>());
+                synthetic.avatorItem2 = Host.Wire(LaunchScene.Child(synthetic.gameObject, "item2").AddComponent<UIAwardItemController>());
+                Stars(synthetic.avatorItem1.starsTrans);
+                Stars(synthetic.avatorItem2.starsTrans);
+                LaunchScene.Child(LaunchScene.Child(synthetic.gameObject, "shangdi"), "avatorAnchor");
+                LaunchScene.Child(synthetic.gameObject, "avatorAnchorLeft");
+                LaunchScene.Child(synthetic.gameObject, "avatorAnchorRight");
+                synthetic.roleRoot = Host.Prefab<UIHeroController>("ChipRole").gameObject;
+                synthetic.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+                LaunchScene.AddAction<BuyFieldAction>(synthetic.gameObject, synthetic.gameObject, "Game.HaveSameHero");
+                LaunchScene.Child(synthetic.gameObject, "Compose").AddComponent<ComposeHeroChipDelegate>().rootCtrl = synthetic.gameObject;
+                UIHeroChipCompoundController compound = Host.Prefab<UIHeroChipCompoundController>("UIHeroChipCompound");
+                UIPubHeroExtractionItemController card = Host.Prefab<UIPubHeroExtractionItemController>("ComposedCard");
+                Stars(card.starRoot);
+                card.heroObj = synthetic.roleRoot;
+                compound.heroInfoPrefab = card.gameObject;
+                OpenHeroChipSyntheticDelegate open = new GameObject().AddComponent<OpenHeroChipSyntheticDelegate>();
+                open.uiRoot = Host.Wire(new GameObject().AddComponent<UIBackItemController>()).gameObject;
+
+                foreach (string hero in new[] { "hero-1", "hero-2" })
+                {
+                    open.uiRoot.GetComponent<UIBackItemController>().ItemName.text = hero;
+                    open.onClick(null);
+                    Assert.True(h.RunUntil(() => Host.Top<UIHeroChipSyntheticController>() != null && Host.Top<UIHeroChipSyntheticController>().chipData != null && Host.Top<UIHeroChipSyntheticController>().chipData.RefId == hero), Errors());
+                    Host.Top<UIHeroChipSyntheticController>().GetComponentInChildren<ComposeHeroChipDelegate>().onClick(null);
+                    if (hero == "hero-1") Assert.Equal("ui.compose.hero.Have.Same.Hero", Closed(h));
+                }
+                Assert.Empty(h.Server.Received);
+                synthetic = Host.Top<UIHeroChipSyntheticController>();
+                Assert.Equal(new[] { "30", "20", "50" }, new[] { synthetic.hasChipNum.text, synthetic.needChipNum.text, synthetic.costMoney.text });
+                Assert.True(synthetic.canCompase.gameObject.activeSelf);
+
+                h.Server.Responder = m =>
+                {
+                    MChipOperation o = (MChipOperation)m;
+                    o.ResChip = new DChip { Id_I = "c2", RefId = "hero-2", ChipNum = 10, Mark = 1 };
+                    o.ResHero = Hero("h9", "hero-2", 1);
+                    o.ResPlayerProfile = Reply(50, 20);
+                    return m;
+                };
+                synthetic.GetComponentInChildren<ComposeHeroChipDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroChipCompoundController>() != null), Errors());
+                MChipOperation sent = h.Sent<MChipOperation>();
+                Assert.Equal(new object[] { MChipOperationConstants.HERO_CHIP, "c2", "c1", "bag" }, new object[] { sent.OpType, sent.Id, sent.CityId, sent.BagId });
+                Assert.Contains(Vars["HeroBagList"] as List<DHero>, x => x.Id_I == "h9");
+                Assert.Equal(10, (Vars["HeroChipList"] as List<DChip>).Find(x => x.Id_I == "c2").ChipNum);
+                Assert.Equal("ui.hero.name.hero-2", Host.Top<UIHeroChipCompoundController>().anchor.GetComponentInChildren<UIPubHeroExtractionItemController>().name.text);
+                h.RunUntil(() => false, 3);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void EquipmentChipsComposeAnEquipmentWhenGoldIsEnough()
+        {
+            using (Host h = Home(e =>
+            {
+                e.EquipChipList = new List<DChip> { new DChip { Id_I = "ec5", RefId = "equip-5", ChipNum = 4 } };
+                e.EquipList = new List<DEquip>();
+            }))
+            {
+                UIEquipChipSyntheticController synthetic = Host.Prefab<UIEquipChipSyntheticController>("UIEquipChipSynthetic");
+                foreach (Transform stars in new[] { synthetic.starTrans1, synthetic.starTrans2, synthetic.starTrans3 }) Stars(stars);
+                LaunchScene.Child(synthetic.gameObject, "Compose").AddComponent<ComposeChipDelegate>().rootCtrl = synthetic.gameObject;
+                UIEquipChipSuccessController success = Host.Prefab<UIEquipChipSuccessController>("UIEquipChipSuccess");
+                Stars(success.starTransform);
+                UIEquipChipIconController row = new GameObject("row").AddComponent<UIEquipChipIconController>();
+                row.equipData = (Vars["EquipChipList"] as List<DChip>)[0];
+                GameObject chips = new GameObject("UIEquipChip");
+                chips.SetActive(false);
+                row.uiRoot = chips.AddComponent<UIEquipChipController>();
+                ChooseChipDelegate choose = LaunchScene.Child(row.gameObject, "Button").AddComponent<ChooseChipDelegate>();
+                choose.uiRoot = row.gameObject;
+                choose.onClick(choose.gameObject);
+                Assert.True(h.RunUntil(() => Host.Top<UIEquipChipSyntheticController>() != null), Errors());
+                synthetic = Host.Top<UIEquipChipSyntheticController>();
+                h.RunUntil(() => false, 2);
+
+                Profile().CurRes[0] = 40;
+                synthetic.GetComponentInChildren<ComposeChipDelegate>().onClick(null);
+                h.RunUntil(() => false, 2);
+                Assert.Empty(h.Server.Received);
+                Assert.Equal(synthetic, Host.Top<UIEquipChipSyntheticController>());
+
+                Profile().CurRes[0] = 100;
+                h.Server.Responder = m =>
+                {
+                    MChipOperation o = (MChipOperation)m;
+                    o.ResChip = new DChip { Id_I = "ec5", RefId = "equip-5", ChipNum = 0, Mark = 1 };
+                    o.ResEquip = new DEquip { Id_I = "e9", RefId = "equip-5", Level = 1 };
+                    o.ResPlayerProfile = Reply(50, 20);
+                    return m;
+                };
+                synthetic.GetComponentInChildren<ComposeChipDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIEquipChipSuccessController>() != null && (Vars["EquipList"] as List<DEquip>).Count == 1), Errors());
+                MChipOperation sent = h.Sent<MChipOperation>();
+                Assert.Equal(new object[] { MChipOperationConstants.EQUIP_CHIP, "ec5", "c1", "bag" }, new object[] { sent.OpType, sent.Id, sent.CityId, sent.BagId });
+                Assert.Empty(Vars["EquipChipList"] as List<DChip>);
+                Assert.Equal("50", UIMainController.Instance.goldLabel.text);
+                h.RunUntil(() => false, 2);
+                Assert.Equal("e5", Host.Top<UIEquipChipSuccessController>().equipIcon.spriteName);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
         // ---- the Home scene and its panels, as the game's prefabs hold them ----
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
