@@ -143,7 +143,7 @@ namespace Game.Tests
             WorldLevelItemController item = Player.Asset("WorldLevelItem").AddComponent<WorldLevelItemController>();
             item.monsterPrefab = Player.Asset("UIMonster");
             item.monsterPrefab.AddComponent<UIMonsterController>();
-            Avator("m-1");
+            Host.Avator("m-1");
             Player.Asset("MA-1-1").AddComponent<tk2dSpriteCollectionData>();
             item.monsterHpBar = Player.Asset("MonsterHpBar");
             item.monsterHpBar.AddComponent<tk2dUIProgressBar>();
@@ -252,7 +252,7 @@ namespace Game.Tests
             for (int i = 0; i <= 15; i++)
                 LaunchScene.Child(main.vipLevelParent.gameObject, i.ToString());
             Player.Asset("UIKingdomRoot").AddComponent<UIKingdomController>();
-            Avator("KINGMan");
+            Host.Avator("KINGMan");
             if (GameObject.Find("Cache") == null) new GameObject("Cache");
             return main;
         }
@@ -265,20 +265,6 @@ namespace Game.Tests
             T panel = prefab.AddComponent<T>();
             if (set != null) set(panel);
             return Fill(panel);
-        }
-
-        /// <summary>A role's avator prefab (a king's, a monster type's), as the RA prefab that Host.InGame registers.</summary>
-        internal static RoleAvatorController Avator(string name)
-        {
-            RoleAvatorController avator = Player.Asset(name).AddComponent<RoleAvatorController>();
-            avator.avatorObj = LaunchScene.Child(avator.gameObject, "Avator");
-            avator.avatorObj.AddComponent<Animator>();
-            avator.avatorObj.AddComponent<AnimationEventListener>();
-            avator.gameObjectParam = new GameObjectCollection();
-            avator.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = LaunchScene.Child(avator.avatorObj, "A-MO-1") });
-            avator.gameObjectParam.getValue("A-MO-1").AddComponent<tk2dSprite>();
-            avator.doNotRatate = new List<GameObject>();
-            return avator;
         }
 
         /// <summary>The level item at the anchor of level index idx.</summary>

@@ -364,10 +364,6 @@ namespace Game.Tests
                 if (state != null) state(e);
             }, p =>
             {
-                RoleAvatorController ra = ((GameObject)Resources.Load("RA")).GetComponent<RoleAvatorController>();
-                ra.doNotRatate = new List<GameObject>();
-                ra.gameObjectParam = new GameObjectCollection();
-                ra.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = LaunchScene.Child(ra.avatorObj, "A-MO-1") });
                 if (home != null) home(p);
             });
         }

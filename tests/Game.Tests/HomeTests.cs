@@ -351,6 +351,56 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void BuildingInfoShowsItsHeroesPagesToTheNeighboursAndUpgrades()
+        {
+            using (Host h = AtHome(e =>
+            {
+                e.HeroList.Add(new DHero { Id_I = "h2", RefId = "hero-1", TiredState = true, RecoverTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 3630000 });
+                e.BuildingList.Add(Building("b2", 1, "building-2", "h2"));
+            }))
+            {
+                InfoPanel();
+                BuildingController b = City().buildingTable[0];
+                b.buildedButtonCtrl.seclectButtonName = "anniu1";
+                b.buildedButtonCtrl.onClick();
+                UIBuildingInfoController ui = (UIBuildingInfoController)Opened(h);
+                Assert.Equal(new[] { "1", "", "2", "ui.building.name.building-1", "ui-icon-buff-6" }, new[] { ui.posL.text, ui.leftL.text, ui.rightL.text, ui.nameL.text, ui.buffS.spriteName });
+                Assert.True(h.RunUntil(() => Slot(ui, 0).heroCtrl != null), string.Join("\n", Player.Exceptions));
+                Assert.Equal("h1", Slot(ui, 0).heroCtrl.data.Id_I);
+                Assert.False(Slot(ui, 0).heroCtrl.isGray);
+                Assert.True(Slot(ui, 1).jiantou.activeSelf);
+                Assert.Null(Slot(ui, 2).heroData);
+
+                ui.transform.Find("Right").GetComponent<RightBuildingInfoDelegate>().onClick(null);
+                Assert.Equal(new[] { "2", "1", "", "ui.building.name.building-2" }, new[] { ui.posL.text, ui.leftL.text, ui.rightL.text, ui.nameL.text });
+                Assert.True(h.RunUntil(() => Slot(ui, 0).heroCtrl != null && Slot(ui, 0).GetComponent<RecoveryAction>().recovery.activeSelf), string.Join("\n", Player.Exceptions));
+                Assert.Equal("h2", Slot(ui, 0).heroCtrl.data.Id_I);
+                Assert.True(Slot(ui, 0).heroCtrl.isGray);
+                Assert.Matches("^01:00:[0-3][0-9]$", Slot(ui, 0).GetComponent<RecoveryAction>().text.text);
+                ui.transform.Find("Left").GetComponent<LeftBuildingInfoDelegate>().onClick(null);
+                Assert.Equal("1", ui.posL.text);
+
+                // The panel's own upgrade button sends the upgrade at once and closes the panels.
+                h.Server.Responder = m =>
+                {
+                    MBuildingOperation op = Built((MBuildingOperation)m, "b1", 0, 1);
+                    op.ResBuilding.RefId = "building-16";
+                    return op;
+                };
+                ui.transform.Find("Upgrade").GetComponent<UpgradeBuildingDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => b.data.RefId == "building-16" && Host.Top<UIController>() == null), string.Join("\n", Player.Exceptions));
+                MBuildingOperation sent = h.Sent<MBuildingOperation>();
+                Assert.Equal(new object[] { MBuildingOperationConstants.UPGRADE, "c1", "b1" }, new object[] { sent.OpType, sent.CityId, sent.BuildingId });
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        static UIBuildingInfoItemController Slot(UIBuildingInfoController ui, int i)
+        {
+            return ui.pageTrans.Find(i.ToString()).GetChild(0).GetComponent<UIBuildingInfoItemController>();
+        }
+
         // ---- The Home scene's setup, shared with the home dungeon jobs ----
 
         /// <summary>The player at home: one finished building b1 at position 0 (slots 0 and 1 open, h1 stationed
@@ -574,6 +624,27 @@ namespace Game.Tests
             UIBuildingUPItemController material = Host.Prefab<UIBuildingUPItemController>("BuildingMaterial");
             material.label.text = "[{0}]{1}/{2}";
             ui.material = material.gameObject;
+            return ui;
+        }
+
+        /// <summary>UIBuildingInfo-1 (bundle Home): UIBuildingInfoController with its labels, five slot anchors
+        /// under its page, the slot prefab (UIBuildingInfoItemController with a hero avatar and RecoveryAction on
+        /// "Game.Recover"), and its Left, Right and Upgrade buttons.</summary>
+        public static UIBuildingInfoController InfoPanel()
+        {
+            UIBuildingInfoController ui = Host.Prefab<UIBuildingInfoController>("UIBuildingInfo-1");
+            ui.buffL.transform.parent = LaunchScene.Child(ui.gameObject, "Buff").transform;
+            for (int i = 0; i < 5; i++) LaunchScene.Child(ui.pageTrans.gameObject, i.ToString());
+            LaunchScene.Child(ui.gameObject, "Left").AddComponent<LeftBuildingInfoDelegate>().rootCtrl = ui.gameObject;
+            LaunchScene.Child(ui.gameObject, "Right").AddComponent<RightBuildingInfoDelegate>().rootCtrl = ui.gameObject;
+            LaunchScene.Child(ui.gameObject, "Upgrade").AddComponent<UpgradeBuildingDelegate>().rootCtrl = ui.gameObject;
+
+            UIBuildingInfoItemController item = Host.Prefab<UIBuildingInfoItemController>("BuildingInfoItem");
+            item.icon.transform.parent = LaunchScene.Child(item.gameObject, "Buff").transform;
+            item.rolePrefab = Host.Prefab<UIHeroController>("BuildingInfoRole").gameObject;
+            item.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            Host.Wire(LaunchScene.AddAction<RecoveryAction>(item.gameObject, item.gameObject, "Game.Recover"));
+            ui.infoItemPrefab = item.gameObject;
             return ui;
         }
 

@@ -100,10 +100,22 @@ namespace Game.Tests
         /// <summary>The role avatar prefab "RA" that entering a scene preloads.</summary>
         public static void RoleAvatorPrefab()
         {
-            RoleAvatorController avator = Player.Asset("RA").AddComponent<RoleAvatorController>();
+            Avator("RA");
+        }
+
+        /// <summary>A role's avator prefab (RA, a king's, a monster type's): the animated avator with its mount
+        /// part A-MO-1.</summary>
+        public static RoleAvatorController Avator(string name)
+        {
+            RoleAvatorController avator = Player.Asset(name).AddComponent<RoleAvatorController>();
             avator.avatorObj = LaunchScene.Child(avator.gameObject, "Avator");
             avator.avatorObj.AddComponent<Animator>();
             avator.avatorObj.AddComponent<AnimationEventListener>();
+            avator.gameObjectParam = new GameObjectCollection();
+            avator.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = LaunchScene.Child(avator.avatorObj, "A-MO-1") });
+            avator.gameObjectParam.getValue("A-MO-1").AddComponent<tk2dSprite>();
+            avator.doNotRatate = new List<GameObject>();
+            return avator;
         }
 
         /// <summary>The server's side of the login: the world list, the account and the player's state.</summary>

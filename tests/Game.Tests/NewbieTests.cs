@@ -538,10 +538,6 @@ namespace Game.Tests
             npc.homeHeroRoot = home.GetComponent<HomeController>().roleRoot;
             HomeHeroController hero = npc.homeHeroRoot.GetComponent<HomeHeroController>();
             hero.distanceX = hero.distanceY = hero.cacheX = hero.cacheY = 100000;
-            RoleAvatorController ra = ((GameObject)Resources.Load("RA")).GetComponent<RoleAvatorController>();
-            ra.doNotRatate = new List<GameObject>();
-            ra.gameObjectParam = new GameObjectCollection();
-            ra.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = LaunchScene.Child(ra.avatorObj, "A-MO-1") });
             Host.Wire(npc);
             npc.text = npc.dialogeText.AddComponent<TextMesh>();
             npc.sprite = npc.iconSprite.AddComponent<tk2dSprite>();
