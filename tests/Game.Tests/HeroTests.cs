@@ -675,7 +675,7 @@ namespace Game.Tests
         }
 
         /// <summary>The hero list from the main menu, then the details of the row named row.</summary>
-        static UIHeroInfoController OpenDetails(Host h, string row)
+        internal static UIHeroInfoController OpenDetails(Host h, string row)
         {
             HeroListPanel();
             Details();

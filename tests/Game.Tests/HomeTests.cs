@@ -401,6 +401,135 @@ namespace Game.Tests
             return ui.pageTrans.Find(i.ToString()).GetChild(0).GetComponent<UIBuildingInfoItemController>();
         }
 
+        [Fact]
+        public void StationingAHeroMovesItIntoTheChosenBuilding()
+        {
+            using (Host h = AtHome(e =>
+            {
+                DHero bagHero = HeroTests.Hero("h2", "hero-1", 5);
+                bagHero.HomeId = "";
+                e.HeroList = new List<DHero> { HeroTests.Hero("h1", "hero-1", 1), bagHero };
+                e.HeroBagList = new List<DHero> { bagHero };
+                e.BuildingList.Add(Building("b2", 1, "building-2", "h3"));
+                e.BuildingList[1].OpenList = new List<int> { 0 };
+            }))
+            {
+                Host.Prefab<ConfirmDialogue>("CommonConfirm-2");
+                UIHeroInfoController info = HeroTests.OpenDetails(h, "0");
+                Assert.Equal("h2", info.HeroData.Id_I);
+                UIHeroGoHomeController goHome = Host.Prefab<UIHeroGoHomeController>("UIHeroGoHome");
+                goHome.roleRoot = (GameObject)Resources.Load("HeroRow");
+                LaunchScene.Child(goHome.roleRoot, "diban").AddComponent<BoxCollider>();
+                SetBuildingDelegate station = LaunchScene.Child(info.gameObject, "Station").AddComponent<SetBuildingDelegate>();
+                station.uiroot = info.gameObject;
+                station.onClick(station.gameObject);
+
+                HomeController city = City();
+                BuildingController b1 = city.buildingTable[0], b2 = city.buildingTable[1];
+                Assert.Null(Host.Top<UIController>());
+                Assert.True(b1.mark && b2.mark && city.buildMark.mark);
+                Assert.Same(info.HeroData, b1.selectHeroData);
+                Assert.Equal(b1.transform.position.x, city.cameraTrans.position.x);
+                GameObject shown = Var("UIHeroHomeObj") as GameObject;
+                Assert.Same(UIManager.Instance.uiMainAttach, shown.transform.parent);
+                Assert.True(h.RunUntil(() => shown.transform.Find("avatorTran/avator") != null), string.Join("\n", Player.Exceptions));
+                Assert.True(city.cameraInst.isMoveHero);
+                Assert.False(UIMainController.Instance.gameObject.activeSelf);
+
+                b2.onClick();
+                Assert.Equal("ui.confirmDlg.error.this building is in full", Confirm(h));
+                h.Server.Responder = m =>
+                {
+                    MHeroOperation op = (MHeroOperation)m;
+                    op.ResHero = HeroTests.Hero("h2", "hero-1", 5);
+                    op.ResHero.Mark = 1;
+                    op.ResBuilding = Building("b1", 0, "building-1", "h1", "h2");
+                    op.ResBuilding.Mark = 1;
+                    op.ResCity = new DCity { Id_I = "c1", Mark = 1, SlotType = 3 };
+                    return op;
+                };
+                b1.onClick();
+                Assert.Equal("ui.building.isMove", Confirm(h));
+                Assert.True(h.RunUntil(() => b1.idleL.text == "x2" && shown == null), string.Join("\n", Player.Exceptions));
+                MHeroOperation sent = h.Sent<MHeroOperation>();
+                Assert.Equal(new object[] { MHeroOperationConstants.HEROTOBUILDING, "c1", 0, "h2" }, new object[] { sent.OpType, sent.CityId, sent.Pos, sent.ResHero.Id_I });
+                Assert.Empty(Var("HeroBagList") as List<DHero>);
+                Assert.Equal("b1", (Var("HeroList") as List<DHero>)[1].HomeId);
+                Assert.False(b1.mark || b2.mark || city.cameraInst.isMoveHero);
+                Assert.True(UIMainController.Instance.gameObject.activeSelf);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void CameraButtonsPanToTheShopAndToTheLastBuilding()
+        {
+            using (Host h = AtHome(null, home =>
+            {
+                HomeController scene = home.GetComponent<HomeController>();
+                scene.shop.transform.localPosition = new Vector3(1500, 0, 0);
+                scene.buildingLocation.localPosition = new Vector3(3000, 0, 0);
+            }))
+            {
+                HomeController city = City();
+                h.RunUntil(() => false, 2);
+                Assert.Equal(568, city.cameraTrans.localPosition.x);
+                HomeDelegate toShop = LaunchScene.Child(UIMainController.Instance.gameObject, "Shop").AddComponent<HomeDelegate>();
+                toShop.onClick(toShop.gameObject);
+                Assert.Equal("SHOP", city.cameraInst.fsm.getCurState().name);
+                Assert.True(h.RunUntil(() => city.cameraInst.fsm.getCurState() == null));
+                Assert.InRange(city.cameraTrans.localPosition.x, 1500, 1620);
+
+                RightDelegate toRight = LaunchScene.Child(UIMainController.Instance.gameObject, "Right").AddComponent<RightDelegate>();
+                toRight.onClick(toRight.gameObject);
+                Assert.Equal("RIGHT", city.cameraInst.fsm.getCurState().name);
+                Assert.True(h.RunUntil(() => city.cameraInst.fsm.getCurState() == null));
+                Assert.InRange(city.cameraTrans.localPosition.x, 3000, 3120);
+
+                DirectionClickDelegate arrows = LaunchScene.Child(UIMainController.Instance.gameObject, "Arrows").AddComponent<DirectionClickDelegate>();
+                arrows.clickObject = arrows.gameObject;
+                Animator switcher = arrows.gameObject.AddComponent<Animator>();
+                arrows.onClick(null);
+                Assert.Equal(2, switcher.GetInteger("clickSwitch"));
+                arrows.onClick(null);
+                Assert.Equal(1, switcher.GetInteger("clickSwitch"));
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void BackHomeLeavesAFriendsCityForTheOwn()
+        {
+            using (Host h = AtHome(SocialTests.Friends, SocialTests.Guide))
+            {
+                SocialTests.Visit(h, c => c.HaveBoxDungeonLayer = new List<int> { 2 });
+                Assert.Equal("fb1", City().buildingTable[0].data.Id_I);
+                h.Server.Responder = m =>
+                {
+                    MCityOperation c = (MCityOperation)m;
+                    c.ResCity = new DCity { Id_I = "c1", SlotType = 3 };
+                    c.ResPlayerProfile = Profile(100, 20);
+                    c.ResDungeonList = new List<DDungeon>();
+                    return c;
+                };
+                lock (h.Server.Received) h.Server.Received.Clear();
+                BackHomeDelegate back = LaunchScene.Child(UIMainController.Instance.back, "Home").AddComponent<BackHomeDelegate>();
+                back.onClick(back.gameObject);
+
+                Assert.True(h.RunUntil(() => !(bool)Var("isFriendHome") && !ReplaceSceneAction.isSwitching && City() != null && City().buildingTable.Count == 1), string.Join("\n", Player.Exceptions));
+                MCityOperation sent = h.Sent<MCityOperation>();
+                Assert.Equal(new object[] { MCityOperationConstants.GET_INFO, "p1" }, new object[] { sent.OpType, sent.Id });
+                Assert.Equal("b1", City().buildingTable[0].data.Id_I);
+                foreach (string friendKey in new[] { "F-DCity", "F-BuildingList", "F-HeroList", "F-DungeonList", "F-DPlayerProfile", "haveBoxDungeonLayer" }) Assert.Null(Var(friendKey));
+                UIMainController main = UIMainController.Instance;
+                Assert.False(main.isFriend || main.back.activeSelf || main.noTouch.activeSelf);
+                Assert.True(main.leftBottom.activeSelf);
+                Assert.Equal(new[] { "Hero", "20" }, new[] { main.playerName.text, main.diamondLabel.text });
+                Assert.False(UIManager.waiting.isShow);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
         // ---- The Home scene's setup, shared with the home dungeon jobs ----
 
         /// <summary>The player at home: one finished building b1 at position 0 (slots 0 and 1 open, h1 stationed

@@ -31,7 +31,7 @@ namespace Game.Tests
         }
 
         /// <summary>The player's own friend record: gifts already given to f2, one to collect from f1, a chest at f1.</summary>
-        static void Friends(MEnterGame e)
+        internal static void Friends(MEnterGame e)
         {
             e.Friend = new DFriend { Id_I = "p1", GiveDiamondList = new List<string> { "f2" }, GetDiamondList = new List<string> { "f1" }, JudgeFriendBox = new Dictionary<string, int> { { "f1", 1 }, { "f2", 0 } } };
         }
@@ -538,13 +538,13 @@ namespace Game.Tests
         }
     
         /// <summary>The Home scene's guide, which a friend's home switches off.</summary>
-        static void Guide(GameObject home)
+        internal static void Guide(GameObject home)
         {
             home.GetComponent<HomeController>().gameGuider = Host.Wire(LaunchScene.Child(home, "Guider").AddComponent<GameGuideNpcController>());
         }
 
         /// <summary>From the friend list to f1's profile, and visits f1's city: two buildings, what more adds.</summary>
-        static void Visit(Host h, Action<MCityOperation> more)
+        internal static void Visit(Host h, Action<MCityOperation> more)
         {
             UIFriendListController panel = OpenFriends(h);
             UIMyFriendListItemController f1 = panel.myfriendListItme["f1"];
