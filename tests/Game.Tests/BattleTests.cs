@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using com.fennodex.framework.message.common;
 using com.message.thrift.battle;
 using com.message.thrift.login;
 using com.model.thrift.game;
@@ -140,7 +141,7 @@ namespace Game.Tests
                 h.Server.Responder = m =>
                 {
                     ((MEnterBattle)m).ResLevel = new DLevel { Id_I = "l2", RefId = "lv-1-2", ChestNum = 2 };
-                    ((MEnterBattle)m).ResPlayerProfile = new DPlayerProfile { Id_I = "p1", Mark = 1, Level = 3, CurPower = 24, CurRes = new List<long> { 100, 20 }, LevelRecordList = new List<string>() };
+                    ((MEnterBattle)m).ResPlayerProfile = new DPlayerProfile { Id_I = "p1", NickName_K = "Hero", Mark = 1, Level = 3, CurPower = 24, CurRes = new List<long> { 100, 20 }, LevelRecordList = new List<string>() };
                     return m;
                 };
                 prepare.GetComponentInChildren<ToBattleDelegate>().onClick(null);
@@ -153,6 +154,65 @@ namespace Game.Tests
                 Assert.Equal(new[] { "h1", "h3" }, sent.TeamList);
                 Assert.Equal(24, (FennoDexApplication.Instance.Variables["DPlayerProfile"] as DPlayerProfile).CurPower);
                 Assert.Null(UIManager.Instance.getCurUI());
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void BossBattleIsFoughtAndWonWithItsRewards()
+        {
+            using (Host h = InBattle())
+            {
+                BattlePVEWorldController battle = Scene<BattlePVEWorldController>();
+                Assert.Equal(2, battle.teamList.Count);
+                Assert.Equal(2000, battle.monsterCtrl == null ? (battle.enemyList[0] as BattleMonsterController).curBattle[2] : battle.monsterCtrl.curBattle[2]);
+                battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
+                Assert.True(battle.isStarted);
+                Assert.False(battle.battleUIScript.ready.activeSelf);
+                h.RunUntil(() => false, 100);
+                NoExceptions();
+                BattleMonsterController boss = battle.monsterCtrl;
+                Assert.Equal(battle.teamList[0].curTargetCtrl, boss);
+                Assert.Contains(boss.getCurStateName(), new[] { "CHASE", "ATTACK_WAIT", "ATTACK", "SKILL" });
+                Assert.Equal("skill-icon-1", battle.battleUIScript.skillRootAnchor1.Find("skillICON").GetComponent<UISprite>().spriteName);
+
+                h.Server.Responder = m =>
+                {
+                    MFinishBattle reply = (MFinishBattle)m;
+                    reply.Award = new AwardWrapper { Res = new List<int> { 150 }, KingExp = 30, AwardIdList = new List<string> { "prop-2" } };
+                    reply.ResPlayerProfile = new DPlayerProfile { Id_I = "p1", NickName_K = "Hero", Mark = 2, Level = 3, CurExp = 330, CurRes = new List<long> { 250, 20 }, LevelRecordList = new List<string> { "lv-1-2" } };
+                    DHero up = Hero("h1", "hero-b1", 600);
+                    up.Level = 2;
+                    reply.ResHeroList = new List<DHero> { up, Hero("h3", "hero-b3", 700) };
+                    reply.ResLevelList = new List<DLevel> { new DLevel { Id_I = "l2", RefId = "lv-1-2", LockState = 1, FinishTimes = 1 }, new DLevel { Id_I = "l3", RefId = "lv-1-3", LockState = 1 } };
+                    return reply;
+                };
+                boss.beHit(battle.teamList[0], -100000, false, AttackType.NORMAL_ATTACK);
+                Assert.Equal("DIE", boss.getCurStateName());
+                Assert.True(h.RunUntil(() => Host.Top<UICombatSuccessController>() != null), string.Join("\n", Player.Exceptions));
+                NoExceptions();
+                MFinishBattle sent = h.Sent<MFinishBattle>();
+                Assert.Equal(MFinishBattleConstants.COMBAT_SUCCESSED, sent.OpType);
+                Assert.Equal("l2", sent.LevelId);
+                Assert.Equal("c1", sent.CityId);
+                Assert.Equal(3, sent.Star);
+                Assert.Equal(1.0, sent.TeamHpMap["h1"]);
+                UICombatSuccessController win = Host.Top<UICombatSuccessController>();
+                Assert.True(win.stars[2].activeSelf);
+                Assert.Equal("150", win.awardGold.text);
+                Assert.Equal("30", win.playerExp.text);
+                Assert.NotNull(win.awardAnchor.Find("prop-2"));
+                Assert.Equal(2, win.teamAnchor.childCount);
+                Assert.Equal("2", win.teamAnchor.GetChild(0).GetComponent<UICombatSuccessHeroItemController>().heroLevel.text);
+                Assert.Equal("lv-1-3", FennoDexApplication.Instance.Variables["NextUnlockedLevel"]);
+                Assert.Equal(250, (FennoDexApplication.Instance.Variables["DPlayerProfile"] as DPlayerProfile).CurRes[0]);
+
+                win.GetComponentInChildren<BattleToWorldDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Scene<WorldController>() != null && !ReplaceSceneAction.isSwitching));
+                h.RunUntil(() => false, 3);
+                NoExceptions();
+                Assert.False(FennoDexApplication.Instance.Variables.ContainsKey("NextUnlockedLevel"));
+                Assert.True(LevelItem(Scene<WorldController>(), 2).tombstone.activeSelf);
                 NoExceptions();
             }
         }
@@ -206,6 +266,19 @@ namespace Game.Tests
             FennoDexApplication.Instance.Variables["CurDungeonId"] = "d1";
             if (before != null) before();
             SwitchScene(h, "World");
+            return h;
+        }
+
+        /// <summary>The player in the boss battle of lv-1-2 with the team h1, h3, as ToBattleDelegate's reply
+        /// leaves them (two chests).</summary>
+        internal static Host InBattle()
+        {
+            Host h = InWorld(Team);
+            Dictionary<string, object> vars = FennoDexApplication.Instance.Variables;
+            vars["current_level"] = (vars["WorldLevelList"] as List<DLevel>)[1];
+            vars["team"] = new Dictionary<string, string> { { "0", "h1" }, { "1", "h3" } };
+            vars["chestNum"] = 2;
+            SwitchScene(h, "Battle-World");
             return h;
         }
 
@@ -315,11 +388,16 @@ namespace Game.Tests
                 for (int i = 1; i <= 5; i++)
                     LaunchScene.Child(battle.teamAnchors[job].gameObject, i.ToString()).transform.position = new Vector3(100 * i, 100 * job, 0);
             }
-            BattleHeroController hero = Panel<BattleHeroController>("BattleHero");
+            BattleHeroController hero = Panel<BattleHeroController>("BattleHero", r => r.singBar = Fill(LaunchScene.Child(r.gameObject, "SingBar").AddComponent<AutoProgressBarController>()));
             BattleMonsterController monster = Panel<BattleMonsterController>("BattleMonster", m =>
             {
-                m.meleeAttackPosList = new List<Transform> { LaunchScene.Child(m.gameObject, "Melee").transform };
-                m.remoteAttackPosList = new List<Transform> { LaunchScene.Child(m.gameObject, "Remote").transform };
+                m.meleeAttackPosList = new List<Transform>();
+                m.remoteAttackPosList = new List<Transform>();
+                for (int i = 0; i < 5; i++)
+                {
+                    m.meleeAttackPosList.Add(LaunchScene.Child(m.gameObject, "Melee" + i).transform);
+                    m.remoteAttackPosList.Add(LaunchScene.Child(m.gameObject, "Remote" + i).transform);
+                }
             });
             foreach (ReloadableController r in new ReloadableController[] { hero, monster })
                 r.distanceX = r.distanceY = r.cacheX = r.cacheY = 100000;
@@ -333,14 +411,32 @@ namespace Game.Tests
                 for (int i = 0; i < 3; i++)
                     LaunchScene.Child(pve.roadPointRoot.gameObject, i.ToString()).transform.position = new Vector3(800 - 200 * i, 0, 0);
                 pve.chestPrefab = Player.Asset("BattleChest");
+                pve.chestPrefab.AddComponent<tk2dSprite>();
                 Fill(pve.chestPrefab.AddComponent<BattleChestController>());
-                pve.flashAppearPrefab = Player.Asset("FlashAppear");
+                pve.flashAppearPrefab = Panel<SkillEffectController>("FlashAppear").gameObject;
             }
             battle.bubblePrefab = Player.Asset("Bubble");
+            battle.bubblePrefab.AddComponent<tk2dSprite>();
+            battle.bubbleAnchor = LaunchScene.Child(root, "BubbleAnchor").transform;
+            battle.bubbleAnchor.gameObject.AddComponent<BoxCollider>();
             Fill(battle.bubblePrefab.AddComponent<BubbleController>());
             Fill(battle);
+            Player.Asset("TimingCallBackAction").AddComponent<TimingCallBackAction>();
+            Panel<EffectTitleController>("EffectTitle");
             Host.AddAction<CombatSuccessedAction>(root, "Game.CombatSuccessed");
             Host.AddAction<CombatFailedAction>(root, "Game.CombatFailed");
+            Host.AddAction<PopUIAction>(root, "Game.PopUI");
+            UIHeroController row = Panel<UIHeroController>("UIHero");
+            Panel<UICombatSuccessController>("UICombatSuccess", p =>
+            {
+                p.awardItemPrefab = Panel<UIAwardItemController>("AwardItem").gameObject;
+                p.heroItemPrefab = Panel<UICombatSuccessHeroItemController>("CombatSuccessHeroItem", i => i.avatorPrefab = row.gameObject).gameObject;
+                p.awardAnchor = LaunchScene.Child(p.gameObject, "Awards").AddComponent<UIGrid>().transform;
+                p.teamAnchor = LaunchScene.Child(p.gameObject, "Team").AddComponent<UIGrid>().transform;
+                p.viewCameraTrans = LaunchScene.Child(p.gameObject, "Camera").transform;
+                p.viewCameraTrans.position = new Vector3(100000, 0, 0);
+                LaunchScene.Child(p.gameObject, "Back").AddComponent<BattleToWorldDelegate>();
+            });
 
             UIBattleController ui = Panel<UIBattleController>("UIBattle", p =>
             {
@@ -376,6 +472,12 @@ namespace Game.Tests
                 LaunchScene.Child(p.skillRootAnchor1.gameObject, "mingzi").AddComponent<UILabel>();
                 LaunchScene.Child(p.skillRootAnchor1.gameObject, "shijian").AddComponent<UILabel>();
             });
+            LaunchScene.Child(ui.ready, "Start").AddComponent<StartBattleDelegate>().uiroot = ui.gameObject;
+            foreach (Transform icons in new[] { ui.heroBuffIcons[0], ui.heroBuffIcons[1], ui.heroBuffIcons[2], ui.monsterDebuff })
+                for (int i = 1; i <= (icons == ui.monsterDebuff ? 9 : 5); i++)
+                    LaunchScene.Child(icons.gameObject, i.ToString()).AddComponent<UISprite>();
+            LaunchScene.Child(ui.gameObject, "Pause").AddComponent<PauseGameDelegate>().uiRoot = ui.gameObject;
+            Fill(LaunchScene.Child(ui.gameObject, "Auto").AddComponent<AutoBattleDelegate>());
             return battle;
         }
 
@@ -466,11 +568,13 @@ namespace Game.Tests
         }
 
         /// <summary>Host.Wire, and each empty public array of widgets (GameObject, Transform, NGUI and tk2d
-        /// components) gets three, as a prefab's inspector holds them.</summary>
+        /// components) gets three, and a public list none, as a prefab's inspector holds them.</summary>
         internal static T Fill<T>(T c) where T : Component
         {
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
+                if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) == null)
+                    f.SetValue(c, Activator.CreateInstance(f.FieldType));
                 Type t = f.FieldType.GetElementType();
                 if (!f.FieldType.IsArray || !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject) || t.Assembly == typeof(WorldController).Assembly
                     || f.GetValue(c) != null && ((Array)f.GetValue(c)).Length > 0)

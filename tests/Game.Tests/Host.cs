@@ -98,7 +98,7 @@ namespace Game.Tests
         }
 
         /// <summary>The role avatar prefab "RA" that entering a scene preloads (or a king's, a monster type's):
-        /// its animated body "A-MO-1" among its parts.</summary>
+        /// its animated bodies "A-MO" and "A-MO-1" among its parts, and the effect anchors "ae-0" to "ae-15".</summary>
         public static RoleAvatorController RoleAvatorPrefab(string name = "RA")
         {
             RoleAvatorController avator = Player.Asset(name).AddComponent<RoleAvatorController>();
@@ -107,10 +107,15 @@ namespace Game.Tests
             avator.avatorObj.AddComponent<AnimationEventListener>();
             avator.doNotRatate = new List<GameObject>();
             avator.gameObjectParam = new GameObjectCollection();
-            GameObject body = LaunchScene.Child(avator.avatorObj, "A-MO-1");
-            body.AddComponent<tk2dSprite>();
-            body.AddComponent<tk2dSpriteAnimator>();
-            avator.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "A-MO-1", obj = body });
+            foreach (string part in new[] { "A-MO", "A-MO-1" })
+            {
+                GameObject body = LaunchScene.Child(avator.avatorObj, part);
+                body.AddComponent<tk2dSprite>();
+                body.AddComponent<tk2dSpriteAnimator>();
+                avator.gameObjectParam.param.Add(new GameObjectCollectionItem { key = part, obj = body });
+            }
+            for (int i = 0; i <= 15; i++)
+                avator.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "ae-" + i, obj = LaunchScene.Child(avator.avatorObj, "ae-" + i) });
             return avator;
         }
 
