@@ -557,6 +557,87 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void EquipmentDrawFlashesTheSlotsAndShowsTheDrawnItem()
+        {
+            using (Host h = ShopTests.Home(Bag))
+            {
+                h.Server.Responder = m =>
+                {
+                    MShopOperation op = m as MShopOperation;
+                    if (op == null) return m;
+                    op.ResGem = new DGem { Id_I = "g1", RefId = "gem-1", GemNum = 7, Mark = 1 };
+                    op.Num = 2;
+                    op.AwardNum = 2;
+                    op.ResShop = (DShop)V["DShop"];
+                    op.ResPlayerProfile = Profile(1, 0);
+                    op.ResPlayerProfile.CurRes[0] = 4000;
+                    return op;
+                };
+                UIShopController shop = Shop(h);
+                ChooseEquipDelegate gold = shop.transform.Find("choujiang-2").GetComponent<ChooseEquipDelegate>();
+                gold.onClick(gold.gameObject);
+                Assert.True(h.RunUntil(() => h.Sent<MShopOperation>() != null && !UIManager.waiting.isShow));
+                MShopOperation sent = h.Sent<MShopOperation>();
+                Assert.Equal(MShopOperationConstants.SUMMON_EQUIP, sent.OpType);
+                Assert.Equal(new[] { "c1", "normal", "gold" }, new[] { sent.CityId, sent.ShopType, sent.SummonType });
+                Assert.Equal(7, ((List<DGem>)V["GemList"])[0].GemNum);
+                Assert.Equal("4000", UIMainController.Instance.goldLabel.text);
+                Assert.True(shop.mask.activeSelf);
+
+                // After five seconds of flashing the frame rests on the drawn slot and the gem's detail opens.
+                UIGemDetailController detail = Open<UIGemDetailController>(h);
+                Assert.True(shop.itemTrans.Find("3").GetChild(0).Find("UIShopKuang1").gameObject.activeSelf);
+                Assert.False(shop.mask.activeSelf);
+                Assert.True(shop.summonGoldButton.isEnabled);
+                Assert.Equal(2, V["selectShopItemNum"]);
+                Assert.Equal("2", detail.gemNum.text);
+                Assert.True(detail.sure.activeSelf && !detail.slot.activeSelf);
+                detail.confirm();
+
+                // Without the gold the draw asks the player to buy more.
+                ((DPlayerProfile)V["DPlayerProfile"]).CurRes[0] = 10;
+                gold.onClick(gold.gameObject);
+                Assert.Equal("ui.buy.equip.no.enough.money", Host.Dialog());
+                Assert.Single(h.Server.Received, m => m is MShopOperation);
+            }
+        }
+
+        [Fact]
+        public void ShopRefreshPaysDiamondsAndRedrawsTheShop()
+        {
+            using (Host h = ShopTests.Home(Bag))
+            {
+                h.Server.Responder = m =>
+                {
+                    MShopOperation op = m as MShopOperation;
+                    if (op == null) return m;
+                    op.ResShop = new DShop { Mark = 1, GeneralAwardIdList = new List<string> { "null", "s1", "null", "null" }, PvpAwardIdList = new List<string>(), GuildAwardIdList = new List<string>(),
+                        ActivityAwardIdList = new List<string>(), KingAwardIdList = new List<string>(), HeroSoulAwardIdList = new List<string>(), PerShopButTotalTimes = new Dictionary<string, int> { { "normal", 9 } }, NextRefreshTime = 201612132530L };
+                    op.ResPlayerProfile = Profile(1, 0);
+                    op.ResPlayerProfile.CurRes[1] = 260;
+                    return op;
+                };
+                UIShopController shop = Shop(h);
+                Assert.False(shop.itemTrans.Find("1").GetChild(0).GetComponent<UIShopItemController>().slotOut.activeSelf);
+                K0.RefreshEquipDelegate refresh = shop.refreshButton.GetComponent<K0.RefreshEquipDelegate>();
+                refresh.onClick(refresh.gameObject);
+                Assert.True(h.RunUntil(() => h.Sent<MShopOperation>() != null && !UIManager.waiting.isShow));
+                MShopOperation sent = h.Sent<MShopOperation>();
+                Assert.Equal(MShopOperationConstants.REFRESH_EQUIP, sent.OpType);
+                Assert.Equal(new[] { "c1", "normal" }, new[] { sent.CityId, sent.ShopType });
+                UIShopItemController slot = shop.itemTrans.Find("1").GetChild(0).GetComponent<UIShopItemController>();
+                Assert.True(slot.slotOut.activeSelf && !slot.heroAndEquipItem.activeSelf);
+                Assert.Equal("260", UIMainController.Instance.diamondLabel.text);
+
+                // Without the diamonds the refresh asks the player to buy more.
+                ((DPlayerProfile)V["DPlayerProfile"]).CurRes[1] = 10;
+                refresh.onClick(refresh.gameObject);
+                Assert.Equal("ui.buy.equip.no.enough.money", Host.Dialog());
+                Assert.Single(h.Server.Received, m => m is MShopOperation);
+            }
+        }
+
         // ---- the host's part: the enter-game state, the HUD and the panels' prefabs ----
 
         static Dictionary<string, object> V { get { return FennoDexApplication.Instance.Variables; } }
@@ -713,6 +794,23 @@ namespace Game.Tests
             e.Param.Add("sceneName", "World");
             FennoDex.Event.EventManager.Instance.pushEvent(e, h.App);
             Assert.True(h.RunUntil(() => "World".Equals(V["current_scene"]) && !ReplaceSceneAction.isSwitching));
+        }
+
+        /// <summary>The shop opened from the city's shop building (ShopTests.ShopPanel) with eleven slots, each item
+        /// with its flashing frame; its draw and refresh buttons, and BuyFieldAction for the prompt.</summary>
+        static UIShopController Shop(Host h)
+        {
+            ShopTests.ShopPanel();
+            UIShopController shop = ((GameObject)Resources.Load("UIShop-2")).GetComponent<UIShopController>();
+            LaunchScene.Child(((GameObject)Resources.Load("ShopItem")), "UIShopKuang1").SetActive(false);
+            for (int i = 5; i <= 11; i++) LaunchScene.Child(LaunchScene.Child(LaunchScene.Child(shop.itemTrans.gameObject, i.ToString()), "item"), "UIShopKuang1");
+            foreach (string name in new[] { "choujiang-1", "choujiang-2" }) LaunchScene.Child(shop.gameObject, name).AddComponent<ChooseEquipDelegate>().shopCtrl = shop;
+            shop.refreshButton.gameObject.AddComponent<K0.RefreshEquipDelegate>().shopCtrl = shop;
+            shop.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            LaunchScene.AddAction<BuyFieldAction>(shop.gameObject, shop.gameObject, "Game.BuyField");
+            Host.Prefab<UIGemDetailController>("UIBackpackDetail-1");
+            HomeTests.City().shop.GetComponent<BuildingController>().onClick();
+            return Open<UIShopController>(h);
         }
 
         /// <summary>The player's profile as a reply brings it back, newer by mark.</summary>

@@ -18,7 +18,7 @@ namespace Game.Tests
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
 
         /// <summary>At home (HomeTests' Home scene), with 5000 gold, 300 diamonds, a shop and VIP level 2.</summary>
-        static Host Home(Action<MEnterGame> state = null, Action<GameObject> home = null)
+        internal static Host Home(Action<MEnterGame> state = null, Action<GameObject> home = null)
         {
             return HomeTests.AtHome(e =>
             {
@@ -50,7 +50,7 @@ namespace Game.Tests
 
         /// <summary>The UIShop-2 prefab: UIShopController with its widgets, six toggles, the numbered slots and the
         /// slot item prefab; the currency atlas holds the icons.</summary>
-        static void ShopPanel()
+        internal static void ShopPanel()
         {
             UIShopItemController item = Host.Prefab<UIShopItemController>("ShopItem");
             LaunchScene.Child(item.gameObject, "1");
