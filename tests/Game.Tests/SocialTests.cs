@@ -740,5 +740,117 @@ namespace Game.Tests
                 Assert.Equal(2L, (Vars["DCity"] as DCity).Mark);
             }
         }
+    
+        /// <summary>The UIGuild panel: the guild rows with their join buttons, the search and create buttons; and the create confirm dialog.</summary>
+        static UIGuildNotCreatedController GuildPanel()
+        {
+            UIGuildItemController row = Host.Prefab<UIGuildItemController>("GuildRow");
+            LaunchScene.Child(row.gameObject, "Join").AddComponent<JoinGuildDelegate>().uiRootCtrl = row;
+            UIGuildNotCreatedController panel = Host.Prefab<UIGuildNotCreatedController>("UIGuild");
+            panel.itemPrefab = row.gameObject;
+            panel.gridTrans.gameObject.AddComponent<UIGrid>();
+            Host.Wire(LaunchScene.Child(panel.gameObject, "Search").AddComponent<SearchGuildDelegate>());
+            Host.Wire(LaunchScene.Child(panel.gameObject, "Create").AddComponent<CreateGuildDelegate>());
+            Host.Prefab<ConfirmDialogue>("CommonConfirm-2");
+            return panel;
+        }
+
+        static DGuild Guild(string id)
+        {
+            return new DGuild { Id_I = id, Name_K = "name-" + id, Announcement = "hello from " + id };
+        }
+
+        /// <summary>Opens the guild panel from Home: the server offers g1 and g2.</summary>
+        static UIGuildNotCreatedController OpenGuild(Host h)
+        {
+            GuildPanel();
+            Answer(h, m => { ((MGuildOperation)m).GuildList = new List<DGuild> { Guild("g1"), Guild("g2") }; return m; });
+            new GameObject("Guild").AddComponent<OpenGuildDelegate>().onClick(null);
+            Assert.True(h.RunUntil(() => Host.Top<UIGuildNotCreatedController>() != null && Host.Top<UIGuildNotCreatedController>().itemTable.Count == 2));
+            return Host.Top<UIGuildNotCreatedController>();
+        }
+
+        [Fact]
+        public void GuildsAreOfferedSearchedAndJoined()
+        {
+            using (Host h = Home())
+            {
+                UIGuildNotCreatedController panel = OpenGuild(h);
+                Assert.Equal(MGuildOperationConstants.RAND_GUILD, h.Sent<MGuildOperation>().OpType);
+                UIGuildItemController g2 = panel.gridTrans.GetChild(1).GetComponent<UIGuildItemController>();
+                Assert.Equal("name-g2", g2.guildName.text);
+
+                Answer(h, m => m);
+                In<JoinGuildDelegate>(g2).onClick(null);
+                Assert.True(h.RunUntil(() => !g2.gameObject.activeSelf));
+                MGuildOperation sent = h.Sent<MGuildOperation>();
+                Assert.Equal(MGuildOperationConstants.ACCEPT_APPLY, sent.OpType);
+                Assert.Equal("g2", sent.GuildId);
+                Assert.Equal("p1", sent.PlayerId);
+
+                // The search: no name, no such guild, then one found, which opens in its own guild panel.
+                SearchGuildDelegate search = In<SearchGuildDelegate>(panel);
+                search.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.confirm.error.noGuildName", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                search.guildName.value = "name-g9";
+                search.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.confirm.error.noGuild", Host.Dialog());
+                Assert.Equal(MGuildOperationConstants.FIND_GUILD, h.Sent<MGuildOperation>().OpType);
+                Assert.Equal("name-g9", h.Sent<MGuildOperation>().GuildName);
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Answer(h, m => { MGuildOperation o = (MGuildOperation)m; if (o.OpType == MGuildOperationConstants.FIND_GUILD) o.Guild = Guild("g9"); return o; });
+                search.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIGuildNotCreatedController>() != panel && Host.Top<UIGuildNotCreatedController>() != null && !UIManager.waiting.isShow));
+                Assert.Empty(Player.Exceptions);
+            }
+
+            // A player in a guild has no guild panel to open.
+            using (Host h = Home(e => e.PlayerProfile.GuildId = "g1"))
+            {
+                GuildPanel();
+                new GameObject("Guild").AddComponent<OpenGuildDelegate>().onClick(null);
+                h.RunUntil(() => false, 5);
+                Assert.Null(UIManager.Instance.getCurUI());
+            }
+        }
+
+        [Fact]
+        public void AGuildIsCreatedWithEnoughDiamondsAndAName()
+        {
+            using (Host h = Home())
+            {
+                UIGuildNotCreatedController panel = OpenGuild(h);
+                CreateGuildDelegate create = In<CreateGuildDelegate>(panel);
+                create.guildName.value = "Knights";
+                Answer(h, m => m);
+                create.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.confirm.error.diamondNotEnough", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+
+                (Vars["DPlayerProfile"] as DPlayerProfile).CurRes[1] = 500;
+                create.guildName.value = "  ";
+                create.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.confirm.error.invalidName", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.Empty(h.Server.Received);
+
+                create.guildName.value = "Knights";
+                create.onClick(null);
+                Assert.Equal("ui.confirm.text.confirmCreateGuild", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => h.Sent<MGuildOperation>() != null && !UIManager.waiting.isShow));
+                MGuildOperation sent = h.Sent<MGuildOperation>();
+                Assert.Equal(MGuildOperationConstants.CREATE_GUILD, sent.OpType);
+                Assert.Equal("Knights", sent.GuildName);
+                Assert.Equal("p1", sent.PlayerId);
+                Assert.Equal("", sent.Icon);
+                Assert.Same(panel, Host.Top<UIGuildNotCreatedController>());
+            }
+        }
     }
 }
