@@ -713,7 +713,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CollectingATaskMergesTheAwardRaisesTheLevelAndShowsTheRewards()
+        public void CollectingOrAcceptingATaskAppliesTheReplyAndShowsTheRewards()
         {
             DTask task = new DTask { Id_I = "t1", RefId = "task-fw", State = 3 };
             using (Host h = HomeTests.AtHome(e => e.PlayerProfile.TaskList.Add(task)))
@@ -751,6 +751,23 @@ namespace Game.Tests
                 Assert.Equal(2, popup.itemAhcor.childCount);
                 Assert.Equal("X500", popup.itemAhcor.GetChild(0).GetComponent<UIAwardItemController>().resItemNum.text);
                 Assert.False(UIManager.waiting.isShow);
+
+                // Accepting: the reply's own profile, no bag merge and no level-up, and the reward popup all the same.
+                UIManager.Instance.popAllUI();
+                DTask fresh = new DTask { Id_I = "t2", RefId = "task-fw", State = 1 };
+                button = LaunchScene.Child(TaskIcon(fresh, award).gameObject, "Accept").AddComponent<CompleteTask>();
+                button.uiRoot = button.transform.parent.gameObject;
+                h.Server.Responder = m =>
+                {
+                    ((MTaskOperation)m).PlayerProfile = new DPlayerProfile { Id_I = "p1", Mark = 2, Level = 4, CurRes = new List<long> { 700, 20 }, TaskList = new List<DTask>() };
+                    return m;
+                };
+                button.onClick(button.gameObject);
+                Assert.True(h.RunUntil(() => Host.Top<UICommonHuoDe1Controller>() != null));
+                Assert.Equal(MTaskOperationConstants.ACCEPT, h.Sent<MTaskOperation>().OpType);
+                Assert.Equal("700", UIMainController.Instance.goldLabel.text);
+                Assert.Single(Variables["PropList"] as List<DProp>);
+                Assert.Null(UIManager.Instance.uiAttach.Find("UICombatLevelUp"));
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
