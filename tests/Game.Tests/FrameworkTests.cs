@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using com.message.thrift.login;
 using com.fennodex.framework.message.common;
 using com.jalledex.kings.ui;
 using com.message.thrift;
 using com.message.thrift.city;
 using com.message.thrift.global;
+using com.message.thrift.login;
 using com.model.thrift.game;
 using com.model.thrift.global;
 using FennoDex.Action;
@@ -60,7 +60,7 @@ namespace Game.Tests
                 Assert.NotNull(ResourceManager.Instance.getBundle("boss-fw"));
                 Assert.Equal(1, h.Scene.transform.Find("World").GetComponent<CoreTests.CountAction>().runs);
                 Assert.False(UIManager.switchSceneMask.gameObject.activeSelf);
-                Assert.Contains(h.Server.Received, m => m is com.message.thrift.city.MNotice);
+                Assert.Contains(h.Server.Received, m => m is MNotice);
 
                 button.onClick(button.gameObject);
                 Assert.True(h.RunUntil(() => !ReplaceSceneAction.isSwitching));
@@ -85,7 +85,7 @@ namespace Game.Tests
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
-    
+
         [Fact]
         public void PanelsOpenAndCloseThroughTheirActionAndDelegates()
         {
@@ -468,10 +468,9 @@ namespace Game.Tests
                 TcpTransport.Instance.sendMessage(new MNotice());
                 Assert.True(h.RunUntil(() => { Thread.Sleep(10); return receiver.got.Count == 1; }));
                 Assert.Single(receiver.got[0].ResNoticeList);
+                h.RunUntil(() => false, 100);
                 Assert.DoesNotContain(h.Server.Received, m => m is MPing);
-
-                h.RunUntil(() => false, 120);
-                Assert.True(h.RunUntil(() => { Thread.Sleep(10); return h.Server.Received.Exists(m => m is MPing); }, 10));
+                Assert.True(h.RunUntil(() => { Thread.Sleep(10); lock (h.Server.Received) return h.Server.Received.Exists(m => m is MPing); }));
                 Assert.Single(receiver.got);
                 Assert.Empty(Player.Exceptions);
             }
