@@ -470,6 +470,174 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void GemsAreUpgradedByTheChosenCountAndTheResultShown()
+        {
+            using (Host h = InGame())
+            {
+                h.Server.Responder = m =>
+                {
+                    MGemOperation op = (MGemOperation)m;
+                    op.ResOldGem = new DGem { Id_I = "g1", RefId = "gem-1", GemNum = 1, Mark = 1 };
+                    op.ResNewGem = new DGem { Id_I = "g2", RefId = "gem-2", GemNum = 2, Mark = 1 };
+                    op.ResPlayer = Profile(1, 0);
+                    op.ResPlayer.CurRes[0] = 40;
+                    return op;
+                };
+                UIBackpackController bag = OpenBackpack();
+                Cell(bag.propGridTransform, 1).GetComponent<OpenGemDetailDelegate>().onClick(null);
+                Open<UIGemDetailController>(h).lvUp.GetComponent<GemUpgradeDelegate>().onClick(null);
+                UIGemUPController up = Open<UIGemUPController>(h);
+                Assert.Equal(new[] { "g1", "g2", "2", "5", "1", "30" }, new[] { up.gemIcon1.spriteName, up.gemIcon2.spriteName, up.needGemNum.text, up.ownGemNum.text, up.upgradeNum.text, up.price.text });
+                up.increaseGemNum();
+                up.increaseGemNum();
+                Assert.False(up.button.isEnabled);
+                up.decreaseGemNum();
+                Assert.Equal(new[] { "2", "4", "60" }, new[] { up.upgradeNum.text, up.needGemNum.text, up.price.text });
+                Assert.True(up.button.isEnabled);
+
+                up.upgradeGem();
+                UIGemUpFinishController done = Open<UIGemUpFinishController>(h);
+                MGemOperation sent = h.Sent<MGemOperation>();
+                Assert.Equal(MGemOperationConstants.UPGRADE_GEM, sent.OpType);
+                Assert.Equal(new[] { "b1", "g1", "2" }, new[] { sent.BagId, sent.GemId, sent.GemNum.ToString() });
+                Assert.Equal(new[] { "5", "1", "0", "2", "g2" }, new[] { done.oldGemNum1.text, done.oldGemNum2.text, done.newGemNum1.text, done.newGemNum2.text, done.newGemIcon.spriteName });
+                Assert.Equal(new[] { 1, 2 }, ((List<DGem>)V["GemList"]).ConvertAll(g => g.GemNum).ToArray());
+                Assert.Equal("40", UIMainController.Instance.goldLabel.text);
+                done.closeUI();
+                Assert.Same(bag, Host.Top<UIBackpackController>());
+
+                // Gold short of the price refuses.
+                Cell(bag.propGridTransform, 1).GetComponent<OpenGemDetailDelegate>().onClick(null);
+                Open<UIGemDetailController>(h).lvUp.GetComponent<GemUpgradeDelegate>().onClick(null);
+                Open<UIGemUPController>(h);
+                ((DPlayerProfile)V["DPlayerProfile"]).CurRes[0] = 10;
+                Host.Top<UIGemUPController>().upgradeGem();
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.confirmDlg.error.gold is not enough", Host.Dialog());
+            }
+        }
+
+        [Fact]
+        public void FragmentsListTheEquipmentChipsMarkThemSeenAndOpenTheirSynthesis()
+        {
+            using (Host h = InGame(e =>
+            {
+                e.BagProfile.NewChip = 6;
+                e.EquipChipList.Add(new DChip { Id_I = "c5", RefId = "equip-5", ChipNum = 3 });
+            }))
+            {
+                UIEquipChipController chips = Host.Prefab<UIEquipChipController>("UIEquipChip");
+                chips.gridTransform.gameObject.AddComponent<UIGrid>();
+                chips.heroGirdTransform.gameObject.AddComponent<UIGrid>();
+                chips.diban2.gameObject.SetActive(false);
+                UIEquipChipIconController row = Host.Prefab<UIEquipChipIconController>("EquipChipRow");
+                for (int i = 1; i <= 5; i++) LaunchScene.Child(row.star.gameObject, "xing-" + i);
+                LaunchScene.Child(row.gameObject, "Button").AddComponent<ChooseChipDelegate>().uiRoot = row.gameObject;
+                chips.itemPrefab = row.gameObject;
+                UIEquipChipSyntheticController synthetic = Host.Prefab<UIEquipChipSyntheticController>("UIEquipChipSynthetic");
+                foreach (Transform stars in new[] { synthetic.starTrans1, synthetic.starTrans2, synthetic.starTrans3 })
+                    for (int i = 1; i <= 5; i++) LaunchScene.Child(stars.gameObject, i.ToString());
+
+                PopUIDelegate open = new GameObject("chips").AddComponent<PopUIDelegate>();
+                open.uiName = "UIEquipChip";
+                open.bundleName = "Global";
+                open.transData = "";
+                open.onClick(open.gameObject);
+                chips = Open<UIEquipChipController>(h);
+                row = chips.gridTransform.Find("1").GetComponent<UIEquipChipIconController>();
+                Assert.Equal(new[] { "4", "3", "e5", "1", "99" }, new[] { row.needNum.text, row.nowNum.text, row.equipIcon.spriteName, chips.hasChipNum.text, chips.allChipNum.text });
+                Assert.False(row.star.Find("xing-1").gameObject.activeSelf);
+                Assert.Equal(6, PlayerPrefs.GetInt("ui-chip-mark"));
+
+                row.GetComponentInChildren<ChooseChipDelegate>().onClick(row.transform.Find("Button").gameObject);
+                synthetic = Open<UIEquipChipSyntheticController>(h);
+                Assert.Equal(new[] { "3", "4", "50", "ui.equip.name.equip-5" }, new[] { synthetic.hasChipNum.text, synthetic.needChipNum.text, synthetic.costMoney.text, synthetic.equipName.text });
+                Assert.True(synthetic.canNotCompase.gameObject.activeSelf && !synthetic.canCompase.gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void EquipmentDrawFlashesTheSlotsAndShowsTheDrawnItem()
+        {
+            using (Host h = ShopTests.Home(Bag))
+            {
+                h.Server.Responder = m =>
+                {
+                    MShopOperation op = m as MShopOperation;
+                    if (op == null) return m;
+                    op.ResGem = new DGem { Id_I = "g1", RefId = "gem-1", GemNum = 7, Mark = 1 };
+                    op.Num = 2;
+                    op.AwardNum = 2;
+                    op.ResShop = (DShop)V["DShop"];
+                    op.ResPlayerProfile = Profile(1, 0);
+                    op.ResPlayerProfile.CurRes[0] = 4000;
+                    return op;
+                };
+                UIShopController shop = Shop(h);
+                ChooseEquipDelegate gold = shop.transform.Find("choujiang-2").GetComponent<ChooseEquipDelegate>();
+                gold.onClick(gold.gameObject);
+                Assert.True(h.RunUntil(() => h.Sent<MShopOperation>() != null && !UIManager.waiting.isShow));
+                MShopOperation sent = h.Sent<MShopOperation>();
+                Assert.Equal(MShopOperationConstants.SUMMON_EQUIP, sent.OpType);
+                Assert.Equal(new[] { "c1", "normal", "gold" }, new[] { sent.CityId, sent.ShopType, sent.SummonType });
+                Assert.Equal(7, ((List<DGem>)V["GemList"])[0].GemNum);
+                Assert.Equal("4000", UIMainController.Instance.goldLabel.text);
+                Assert.True(shop.mask.activeSelf);
+
+                // After five seconds of flashing the frame rests on the drawn slot and the gem's detail opens.
+                UIGemDetailController detail = Open<UIGemDetailController>(h);
+                Assert.True(shop.itemTrans.Find("3").GetChild(0).Find("UIShopKuang1").gameObject.activeSelf);
+                Assert.False(shop.mask.activeSelf);
+                Assert.True(shop.summonGoldButton.isEnabled);
+                Assert.Equal(2, V["selectShopItemNum"]);
+                Assert.Equal("2", detail.gemNum.text);
+                Assert.True(detail.sure.activeSelf && !detail.slot.activeSelf);
+                detail.confirm();
+
+                // Without the gold the draw asks the player to buy more.
+                ((DPlayerProfile)V["DPlayerProfile"]).CurRes[0] = 10;
+                gold.onClick(gold.gameObject);
+                Assert.Equal("ui.buy.equip.no.enough.money", Host.Dialog());
+                Assert.Single(h.Server.Received, m => m is MShopOperation);
+            }
+        }
+
+        [Fact]
+        public void ShopRefreshPaysDiamondsAndRedrawsTheShop()
+        {
+            using (Host h = ShopTests.Home(Bag))
+            {
+                h.Server.Responder = m =>
+                {
+                    MShopOperation op = m as MShopOperation;
+                    if (op == null) return m;
+                    op.ResShop = new DShop { Mark = 1, GeneralAwardIdList = new List<string> { "null", "s1", "null", "null" }, PvpAwardIdList = new List<string>(), GuildAwardIdList = new List<string>(),
+                        ActivityAwardIdList = new List<string>(), KingAwardIdList = new List<string>(), HeroSoulAwardIdList = new List<string>(), PerShopButTotalTimes = new Dictionary<string, int> { { "normal", 9 } }, NextRefreshTime = 201612132530L };
+                    op.ResPlayerProfile = Profile(1, 0);
+                    op.ResPlayerProfile.CurRes[1] = 260;
+                    return op;
+                };
+                UIShopController shop = Shop(h);
+                Assert.False(shop.itemTrans.Find("1").GetChild(0).GetComponent<UIShopItemController>().slotOut.activeSelf);
+                K0.RefreshEquipDelegate refresh = shop.refreshButton.GetComponent<K0.RefreshEquipDelegate>();
+                refresh.onClick(refresh.gameObject);
+                Assert.True(h.RunUntil(() => h.Sent<MShopOperation>() != null && !UIManager.waiting.isShow));
+                MShopOperation sent = h.Sent<MShopOperation>();
+                Assert.Equal(MShopOperationConstants.REFRESH_EQUIP, sent.OpType);
+                Assert.Equal(new[] { "c1", "normal" }, new[] { sent.CityId, sent.ShopType });
+                UIShopItemController slot = shop.itemTrans.Find("1").GetChild(0).GetComponent<UIShopItemController>();
+                Assert.True(slot.slotOut.activeSelf && !slot.heroAndEquipItem.activeSelf);
+                Assert.Equal("260", UIMainController.Instance.diamondLabel.text);
+
+                // Without the diamonds the refresh asks the player to buy more.
+                ((DPlayerProfile)V["DPlayerProfile"]).CurRes[1] = 10;
+                refresh.onClick(refresh.gameObject);
+                Assert.Equal("ui.buy.equip.no.enough.money", Host.Dialog());
+                Assert.Single(h.Server.Received, m => m is MShopOperation);
+            }
+        }
+
         // ---- the host's part: the enter-game state, the HUD and the panels' prefabs ----
 
         static Dictionary<string, object> V { get { return FennoDexApplication.Instance.Variables; } }
@@ -628,6 +796,23 @@ namespace Game.Tests
             Assert.True(h.RunUntil(() => "World".Equals(V["current_scene"]) && !ReplaceSceneAction.isSwitching));
         }
 
+        /// <summary>The shop opened from the city's shop building (ShopTests.ShopPanel) with eleven slots, each item
+        /// with its flashing frame; its draw and refresh buttons, and BuyFieldAction for the prompt.</summary>
+        static UIShopController Shop(Host h)
+        {
+            ShopTests.ShopPanel();
+            UIShopController shop = ((GameObject)Resources.Load("UIShop-2")).GetComponent<UIShopController>();
+            LaunchScene.Child(((GameObject)Resources.Load("ShopItem")), "UIShopKuang1").SetActive(false);
+            for (int i = 5; i <= 11; i++) LaunchScene.Child(LaunchScene.Child(LaunchScene.Child(shop.itemTrans.gameObject, i.ToString()), "item"), "UIShopKuang1");
+            foreach (string name in new[] { "choujiang-1", "choujiang-2" }) LaunchScene.Child(shop.gameObject, name).AddComponent<ChooseEquipDelegate>().shopCtrl = shop;
+            shop.refreshButton.gameObject.AddComponent<K0.RefreshEquipDelegate>().shopCtrl = shop;
+            shop.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            LaunchScene.AddAction<BuyFieldAction>(shop.gameObject, shop.gameObject, "Game.BuyField");
+            Host.Prefab<UIGemDetailController>("UIBackpackDetail-1");
+            HomeTests.City().shop.GetComponent<BuildingController>().onClick();
+            return Open<UIShopController>(h);
+        }
+
         /// <summary>The player's profile as a reply brings it back, newer by mark.</summary>
         static DPlayerProfile Profile(long mark, int power)
         {
@@ -691,7 +876,10 @@ namespace Game.Tests
             bag.propItemPrefab = prop;
             equip.AddComponent<OpenEquipDetailDelegate>().uiRoot = equip;
             bag.equipItemPrefab = equip;
-            Host.Prefab<UIGemDetailController>("UIBackpackDetail-1");
+            UIGemDetailController gemDetail = Host.Prefab<UIGemDetailController>("UIBackpackDetail-1");
+            gemDetail.lvUp.AddComponent<GemUpgradeDelegate>().uiRootCtrl = gemDetail;
+            Host.Prefab<UIGemUPController>("UIGemUP");
+            Host.Prefab<UIGemUpFinishController>("UIGemUP-OK");
             Host.Prefab<UIPropDetailController>("UIBackpackDetail-2");
             Host.Prefab<UIMedicaDetailController>("UIBackpackDetail-medica");
             UIKingEquipDetailInfoController king = Host.Prefab<UIKingEquipDetailInfoController>("UIKingDetailInfo-1");

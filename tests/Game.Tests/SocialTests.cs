@@ -622,5 +622,235 @@ namespace Game.Tests
                     Assert.Equal(6L, (Vars["DPlayerProfile"] as DPlayerProfile).Mark);
                 }
         }
+    
+        /// <summary>The main UI's chat panel: its open and close buttons, the input and send button, the table of lines.</summary>
+        static void Chat(GameObject home)
+        {
+            KingHead(home);
+            GameObject chat = LaunchScene.Child(Resources.Load("MainUI") as GameObject, "Chat");
+            OpenAndCloseChatDelegate open = Host.Wire(chat.AddComponent<OpenAndCloseChatDelegate>());
+            open.TweenObj.AddComponent<TweenPosition>();
+            open.shouruTrans = LaunchScene.Child(chat, "shouru").transform;
+            open.zhangkaiTrans = LaunchScene.Child(chat, "zhangkai").transform;
+            open.buttonLeft1.AddComponent<BoxCollider>();
+            open.buttonLeft2.AddComponent<BoxCollider>();
+            SendChatDelegate send = LaunchScene.Child(chat, "Send").AddComponent<SendChatDelegate>();
+            send.input = LaunchScene.Child(chat, "Input").AddComponent<UIInput>();
+            send.input.label = send.chatToWorld = LaunchScene.Child(send.input.gameObject, "Label").AddComponent<UILabel>();
+            send.chatToWorld.gameObject.AddComponent<UIInput>();
+            send.tableTrans = LaunchScene.Child(chat, "Table").AddComponent<UITable>().transform;
+            send.talkChatItem = Host.Prefab<UITalkChatItemController>("TalkChatItem").gameObject;
+        }
+
+        static DChat Line(string id, long time)
+        {
+            return new DChat { Id_I = id, SenderName = "s-" + id, ChatContent = "c-" + id, ChatCreateTime = time, KingHeadIcon = "" };
+        }
+
+        [Fact]
+        public void WorldChatOpensFromItsLevelAndAppendsTheNewLines()
+        {
+            using (Host h = Home(e => e.Kingdom = new DKingdom { Id_I = "k1", KingdomImage = 2 }, Chat))
+            {
+                OpenAndCloseChatDelegate open = UIMainController.Instance.GetComponentInChildren<OpenAndCloseChatDelegate>();
+                open.onClick(open.zhangkaiTrans.gameObject);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.talk.level", Host.Dialog());
+                Assert.True(open.zhangkaiTrans.gameObject.activeSelf);
+                Host.Top<ConfirmDialogue>().onConfirm();
+
+                (Vars["DPlayerProfile"] as DPlayerProfile).Level = 4;
+                open.onClick(open.zhangkaiTrans.gameObject);
+                Assert.True(open.shouruTrans.gameObject.activeSelf && !open.zhangkaiTrans.gameObject.activeSelf);
+                Assert.False(open.buttonLeft1.GetComponent<BoxCollider>().enabled || open.buttonLeft2.GetComponent<BoxCollider>().enabled);
+
+                SendChatDelegate send = UIMainController.Instance.GetComponentInChildren<SendChatDelegate>();
+                send.chatToWorld.text = "hi gm all";
+                Answer(h, m => { ((MChatOperation)m).ResChatWorldList = new List<DChat> { Line("c2", 20), Line("c1", 10) }; return m; });
+                send.onClick(send.gameObject);
+                Assert.True(h.RunUntil(() => send.tableTrans.childCount == 2));
+                MChatOperation sent = h.Sent<MChatOperation>();
+                Assert.Equal(MChatOperationConstants.SEND_WORLD_CHAT, sent.OpType);
+                Assert.Equal("hi**all", sent.ChatContent);
+                Assert.Equal("2", sent.KingHead);
+                Assert.Equal("", send.chatToWorld.GetComponent<UIInput>().value);
+                Assert.Equal("s-c1", send.tableTrans.GetChild(0).GetComponent<UITalkChatItemController>().nameLabel.text);
+                Assert.Equal("c-c2", send.tableTrans.GetChild(1).GetComponent<UITalkChatItemController>().contentLabel.text);
+
+                // Only the lines after the last one shown are added.
+                send.chatToWorld.text = "again";
+                Answer(h, m => { ((MChatOperation)m).ResChatWorldList = new List<DChat> { Line("c1", 10), Line("c3", 30), Line("c2", 20) }; return m; });
+                send.onClick(send.gameObject);
+                Assert.True(h.RunUntil(() => h.Sent<MChatOperation>() != null && send.tableTrans.childCount == 3));
+                h.RunUntil(() => false, 5);
+                Assert.Equal(3, send.tableTrans.childCount);
+                Assert.Equal("s-c3", send.tableTrans.GetChild(2).GetComponent<UITalkChatItemController>().nameLabel.text);
+                Assert.Equal(3, UIMainController.Instance.chatList.Count);
+
+                // Nothing to send.
+                send.chatToWorld.text = "  ";
+                Answer(h, m => m);
+                send.onClick(send.gameObject);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.word.isnull", Host.Dialog());
+                Assert.Empty(h.Server.Received);
+
+                open.onClick(open.shouruTrans.gameObject);
+                Assert.True(open.zhangkaiTrans.gameObject.activeSelf && open.buttonLeft1.GetComponent<BoxCollider>().enabled);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+    
+        [Fact]
+        public void DismissingAHeroEmptiesItsBedAndSendsItToTheBag()
+        {
+            using (Host h = HeroTests.Home(e => e.HeroList = new List<DHero> { HeroTests.Hero("h1", "hero-1", 5) }))
+            {
+                HeroTests.HeroListPanel();
+                UIHeroInfoController info = HeroTests.Details();
+                LaunchScene.Child(info.gameObject, "Expel").AddComponent<ExpelDelegate>().rooCtrl = info.gameObject;
+                new GameObject().AddComponent<OpenHeroBagListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null));
+                Host.Top<UIHeroListController>().gridTrans.Find("0").GetComponentInChildren<UIHeroCommonListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != null));
+                info = Host.Top<UIHeroInfoController>();
+                Assert.True(info.canLeave);
+
+                Answer(h, m =>
+                {
+                    MHeroOperation o = (MHeroOperation)m;
+                    o.ResBuilding = HomeTests.Building("b1", 0, "building-1");
+                    o.ResBuilding.Mark = 2;
+                    o.ResCity = new DCity { Id_I = "c1", SlotType = 3, Mark = 2 };
+                    o.ResHero.HomeId = "";
+                    return o;
+                });
+                In<ExpelDelegate>(info).onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), string.Join("\n", Player.Exceptions));
+                MHeroOperation sent = h.Sent<MHeroOperation>();
+                Assert.Equal(MHeroOperationConstants.EXPEL, sent.OpType);
+                Assert.Equal(0, sent.Pos);
+                Assert.True(sent.IsHome);
+                Assert.Equal("c1", sent.CityId);
+                Assert.Equal("h1", sent.ResHero.Id_I);
+                Assert.Empty((Vars["BuildingList"] as List<DBuilding>)[0].StayHero);
+                Assert.Empty(HomeTests.City().buildingTable[0].data.StayHero);
+                Assert.DoesNotContain(Vars["HeroList"] as List<DHero>, x => x.Id_I == "h1");
+                Assert.Contains(Vars["HeroBagList"] as List<DHero>, x => x.Id_I == "h1" && x.HomeId == "");
+                Assert.Equal(2L, (Vars["DCity"] as DCity).Mark);
+            }
+        }
+    
+        /// <summary>The UIGuild panel: the guild rows with their join buttons, the search and create buttons; and the create confirm dialog.</summary>
+        static UIGuildNotCreatedController GuildPanel()
+        {
+            UIGuildItemController row = Host.Prefab<UIGuildItemController>("GuildRow");
+            LaunchScene.Child(row.gameObject, "Join").AddComponent<JoinGuildDelegate>().uiRootCtrl = row;
+            UIGuildNotCreatedController panel = Host.Prefab<UIGuildNotCreatedController>("UIGuild");
+            panel.itemPrefab = row.gameObject;
+            panel.gridTrans.gameObject.AddComponent<UIGrid>();
+            Host.Wire(LaunchScene.Child(panel.gameObject, "Search").AddComponent<SearchGuildDelegate>());
+            Host.Wire(LaunchScene.Child(panel.gameObject, "Create").AddComponent<CreateGuildDelegate>());
+            Host.Prefab<ConfirmDialogue>("CommonConfirm-2");
+            return panel;
+        }
+
+        static DGuild Guild(string id)
+        {
+            return new DGuild { Id_I = id, Name_K = "name-" + id, Announcement = "hello from " + id };
+        }
+
+        /// <summary>Opens the guild panel from Home: the server offers g1 and g2.</summary>
+        static UIGuildNotCreatedController OpenGuild(Host h)
+        {
+            GuildPanel();
+            Answer(h, m => { ((MGuildOperation)m).GuildList = new List<DGuild> { Guild("g1"), Guild("g2") }; return m; });
+            new GameObject("Guild").AddComponent<OpenGuildDelegate>().onClick(null);
+            Assert.True(h.RunUntil(() => Host.Top<UIGuildNotCreatedController>() != null && Host.Top<UIGuildNotCreatedController>().itemTable.Count == 2));
+            return Host.Top<UIGuildNotCreatedController>();
+        }
+
+        [Fact]
+        public void GuildsAreOfferedSearchedAndJoined()
+        {
+            using (Host h = Home())
+            {
+                UIGuildNotCreatedController panel = OpenGuild(h);
+                Assert.Equal(MGuildOperationConstants.RAND_GUILD, h.Sent<MGuildOperation>().OpType);
+                UIGuildItemController g2 = panel.gridTrans.GetChild(1).GetComponent<UIGuildItemController>();
+                Assert.Equal("name-g2", g2.guildName.text);
+
+                Answer(h, m => m);
+                In<JoinGuildDelegate>(g2).onClick(null);
+                Assert.True(h.RunUntil(() => !g2.gameObject.activeSelf));
+                MGuildOperation sent = h.Sent<MGuildOperation>();
+                Assert.Equal(MGuildOperationConstants.ACCEPT_APPLY, sent.OpType);
+                Assert.Equal("g2", sent.GuildId);
+                Assert.Equal("p1", sent.PlayerId);
+
+                // The search: no name, no such guild, then one found, which opens in its own guild panel.
+                SearchGuildDelegate search = In<SearchGuildDelegate>(panel);
+                search.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.confirm.error.noGuildName", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                search.guildName.value = "name-g9";
+                search.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.confirm.error.noGuild", Host.Dialog());
+                Assert.Equal(MGuildOperationConstants.FIND_GUILD, h.Sent<MGuildOperation>().OpType);
+                Assert.Equal("name-g9", h.Sent<MGuildOperation>().GuildName);
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Answer(h, m => { MGuildOperation o = (MGuildOperation)m; if (o.OpType == MGuildOperationConstants.FIND_GUILD) o.Guild = Guild("g9"); return o; });
+                search.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIGuildNotCreatedController>() != panel && Host.Top<UIGuildNotCreatedController>() != null && !UIManager.waiting.isShow));
+                Assert.Empty(Player.Exceptions);
+            }
+
+            // A player in a guild has no guild panel to open.
+            using (Host h = Home(e => e.PlayerProfile.GuildId = "g1"))
+            {
+                GuildPanel();
+                new GameObject("Guild").AddComponent<OpenGuildDelegate>().onClick(null);
+                h.RunUntil(() => false, 5);
+                Assert.Null(UIManager.Instance.getCurUI());
+            }
+        }
+
+        [Fact]
+        public void AGuildIsCreatedWithEnoughDiamondsAndAName()
+        {
+            using (Host h = Home())
+            {
+                UIGuildNotCreatedController panel = OpenGuild(h);
+                CreateGuildDelegate create = In<CreateGuildDelegate>(panel);
+                create.guildName.value = "Knights";
+                Answer(h, m => m);
+                create.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.confirm.error.diamondNotEnough", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+
+                (Vars["DPlayerProfile"] as DPlayerProfile).CurRes[1] = 500;
+                create.guildName.value = "  ";
+                create.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.confirm.error.invalidName", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.Empty(h.Server.Received);
+
+                create.guildName.value = "Knights";
+                create.onClick(null);
+                Assert.Equal("ui.confirm.text.confirmCreateGuild", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => h.Sent<MGuildOperation>() != null && !UIManager.waiting.isShow));
+                MGuildOperation sent = h.Sent<MGuildOperation>();
+                Assert.Equal(MGuildOperationConstants.CREATE_GUILD, sent.OpType);
+                Assert.Equal("Knights", sent.GuildName);
+                Assert.Equal("p1", sent.PlayerId);
+                Assert.Equal("", sent.Icon);
+                Assert.Same(panel, Host.Top<UIGuildNotCreatedController>());
+            }
+        }
     }
 }
