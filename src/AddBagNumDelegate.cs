@@ -18,6 +18,8 @@ public class AddBagNumDelegate : UIDelegate {
 	DBag bagProfile;
 	public void onClick(GameObject obj)
 	{    
+		bagProfile = FennoDexApplication.Instance.Variables["DBag"] as DBag;
+		addEquipBagNum();
 	}
 	
 	/// <summary>

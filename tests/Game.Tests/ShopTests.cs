@@ -687,5 +687,65 @@ namespace Game.Tests
                 Assert.Empty(Player.Exceptions);
             }
         }
+
+        [Fact]
+        public void AddingBagRoomSendsTheRequestAndAppliesTheBagAndProfile()
+        {
+            using (Host h = Home())
+            {
+                h.Server.Responder = m =>
+                {
+                    MBagOperation b = (MBagOperation)m;
+                    b.ResBag = new DBag { Id_I = "bag", NewBag = 1, Mark = 5 };
+                    b.PlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, CurRes = new List<long> { 5000, 250 }, TaskList = new List<DTask>(), Mark = 5 };
+                    return b;
+                };
+                AddBagNumDelegate add = new GameObject("AddBagNum").AddComponent<AddBagNumDelegate>();
+                add.onClick(add.gameObject);
+                Assert.True(h.RunUntil(() => h.Sent<MBagOperation>() != null && !UIManager.waiting.isShow));
+                MBagOperation sent = h.Sent<MBagOperation>();
+                Assert.Equal(MBagOperationConstants.ADD_BAG_NUM, sent.OpType);
+                Assert.Equal("bag", sent.BagId);
+                Assert.Equal("ibag-equip", sent.BagRefId);
+                Assert.Equal(1, (Vars["DBag"] as DBag).NewBag);
+                Assert.Equal("250", HomeTests.City().mainUIObject.GetComponent<UIMainController>().diamondLabel.text);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void CollectingARewardOfHeroesOpensTheirChipCompoundAndOtherwiseClosesThePopup()
+        {
+            using (Host h = Home(e =>
+            {
+                e.BagProfile = new DBag { Id_I = "bag", DheroList = new Dictionary<string, string> { { "hero-1", "h5" } }, HeroList = new Dictionary<string, string>() };
+                e.HeroBagList = new List<DHero> { new DHero { Id_I = "h5", RefId = "hero-1" } };
+            }))
+            {
+                UIAwardItemController award = Host.Prefab<UIAwardItemController>("AwardRow");
+                award.textureNames = new StringCollection { keys = { "gold" }, values = { "icon-gold" } };
+                for (int i = 1; i <= 5; i++) LaunchScene.Child(award.starsTrans.gameObject, i.ToString());
+                UICommonHuoDe1Controller popup = Host.Prefab<UICommonHuoDe1Controller>("UICommonHuoDe");
+                popup.itemObj = award.gameObject;
+                LaunchScene.Child(popup.gameObject, "Collect").AddComponent<CollectAwardDelegate>().ctrl = popup;
+                Player.Asset("UIHeroChipCompound").AddComponent<FrameworkTests.RecordingPanel>().backgroundName = "";
+                LaunchScene.Child(Host.Prefab<UIHeroController>("UIRoleRoot").gameObject, "cameraAnchor");
+                Player.Asset("firework").AddComponent<fireworkEffectController>();
+
+                FennoDex.Util.LuaUtil.collectAward(new[] { "hero-1X1", "r0X100" });
+                Assert.True(h.RunUntil(() => Host.Top<UICommonHuoDe1Controller>() != null));
+                Host.Top<UICommonHuoDe1Controller>().GetComponentInChildren<CollectAwardDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<FrameworkTests.RecordingPanel>() != null));
+                Assert.Equal("h5", ((List<DHero>)Host.Top<FrameworkTests.RecordingPanel>().got)[0].Id_I);
+                UIManager.Instance.popAllUI();
+                h.RunUntil(() => false, 2);
+
+                FennoDex.Util.LuaUtil.collectAward(new[] { "r0X100" });
+                Assert.True(h.RunUntil(() => Host.Top<UICommonHuoDe1Controller>() != null));
+                Host.Top<UICommonHuoDe1Controller>().GetComponentInChildren<CollectAwardDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIController>() == null));
+                Assert.Empty(Player.Exceptions);
+            }
+        }
     }
 }
