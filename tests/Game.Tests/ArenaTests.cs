@@ -301,6 +301,74 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void AFightIsRefusedWithoutTheOwnArenaFiveHeroesOrAnAttempt()
+        {
+            using (Host h = InArena())
+            {
+                PvpController scene = Open(h, Rival("r1", 10, 5));
+                DArena own = (DArena)Var("selfArena");
+                own.ChallentNum = 0;
+                Slot(scene, 2).onClick();
+                Until(h, () => Host.Top<UIPvpEnemyPrepareController>() != null);
+                EnterPvpDelegate enter = Host.Top<UIPvpEnemyPrepareController>().GetComponentInChildren<EnterPvpDelegate>();
+                enter.onClick(null);
+                Until(h, () => Host.Dialog() != null);
+                Assert.Equal("have no challent num", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+
+                own.ChallentNum = 5;
+                own.HeroList.RemoveAt(4);
+                UIManager.Instance.popUI();
+                Slot(scene, 2).onClick();
+                Until(h, () => Host.Top<UIPvpEnemyPrepareController>() != null);
+                Host.Top<UIPvpEnemyPrepareController>().GetComponentInChildren<EnterPvpDelegate>().onClick(null);
+                Until(h, () => Host.Dialog() != null);
+                Assert.Equal("ui.confirmDlg.error.people no enough", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+
+                FennoDexApplication.Instance.Variables["selfArena"] = null;
+                Host.Top<UIPvpEnemyPrepareController>().GetComponentInChildren<EnterPvpDelegate>().onClick(null);
+                h.RunUntil(() => false, 3);
+                Assert.NotNull(Host.Top<UIPvpEnemyPrepareController>());
+                Assert.Empty(h.Server.Received);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void AFightIsEnteredAgainstTheRivalAndBothTeamsTakeTheirPlaces()
+        {
+            using (Host h = InArena(e => e.HeroList = Fighters("h")))
+            {
+                PvpBattle();
+                DArena r1 = Rival("r1", 10, 5);
+                r1.HeroList = Fighters("r1-h");
+                PvpController scene = Open(h, r1);
+                Slot(scene, 1).onClick();
+                Until(h, () => Host.Top<UIPvpEnemyPrepareController>() != null);
+                Host.Top<UIPvpEnemyPrepareController>().GetComponentInChildren<EnterPvpDelegate>().onClick(null);
+                Until(h, () => Host.Dialog() != null);
+                MArenaOperation sent = Single<MArenaOperation>(h);
+                Assert.Equal(MArenaOperationConstants.FIGHT, sent.OpType);
+                Assert.Equal("r1", sent.ReArena.Name);
+                Assert.Equal("ui.Pvp.enter", Host.Dialog());
+
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Until(h, () => "Battle".Equals(Var("current_scene")) && !ReplaceSceneAction.isSwitching);
+                h.RunUntil(() => false, 3);
+                NoExceptions();
+                Assert.Null(Host.Top<UIController>());
+                Assert.Equal(5, ((List<DHero>)Var("selfPvpHeroList")).Count);
+                BattlePVPController battle = BattleTests.Scene<BattlePVPController>();
+                Assert.Equal(5, battle.teamList.Count);
+                Assert.Equal(5, battle.enemyList.Count);
+                Assert.Equal("h3", battle.teamAnchors[1].Find("r-1").GetComponentInChildren<BattleHeroController>().data.Id_I);
+                Assert.Equal("r1-h4", battle.enemyAnchors[0].Find("m-3").GetComponentInChildren<BattleHeroController>().data.Id_I);
+                Assert.True(battle.isAuto);
+            }
+        }
+
         // ---- The arena's setup, shared with the king's jobs ----
 
         /// <summary>The player in the game with five heroes (h1..h5) and a kingdom, the Home scene's
@@ -327,7 +395,7 @@ namespace Game.Tests
         }
 
         /// <summary>Opens the arena as the Home scene's arena building does ("Game.Pvp" on the Home root): the
-        /// server answers RANDOM_ENEMY with the rivals, the own arena (rank 12, lineup h1..h5) and one more
+        /// server answers RANDOM_ENEMY with the rivals, the own arena (rank 12, the first five heroes) and one more
         /// rival ranked 1 in ReArenaList. The job's messages are then forgotten.</summary>
         public static PvpController Open(Host h, params DArena[] rivals)
         {
@@ -336,7 +404,7 @@ namespace Game.Tests
                 MArenaOperation op = (MArenaOperation)m;
                 op.TenArenaList = new List<DArena>(rivals);
                 op.ReArenaList = new List<DArena> { Rival("top", 1, 3) };
-                op.ReArena = new DArena { Name = "Hero", IsPlayer = true, Ranking_K = 12, FightingCapacity = 3400, ChallentNum = 5, HeroList = Heroes("h", 5) };
+                op.ReArena = new DArena { Name = "Hero", IsPlayer = true, Ranking_K = 12, FightingCapacity = 3400, ChallentNum = 5, HeroList = ((List<DHero>)Var("HeroList")).GetRange(0, 5) };
                 return op;
             };
             EventManager.Instance.pushEvent(LuaUtil.createGameEvent("Game.Pvp"), Var("HomeRoot") as GameObject);
@@ -406,6 +474,8 @@ namespace Game.Tests
             Slots(rival.anchor1);
             Slots(rival.anchor2);
             LaunchScene.Child(rival.gameObject, "Enter").AddComponent<EnterPvpDelegate>().root = rival.gameObject;
+            rival.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            LaunchScene.AddAction<EnterPvpAction>(rival.gameObject, rival.gameObject, "Game.EnterPvp");
             LaunchScene.Child(rival.gameObject, "Adjust").AddComponent<OpenAdjustDelegate>().uiRoot = rival.gameObject;
 
             UIPvpAdjustController adjust = Host.Prefab<UIPvpAdjustController>("UIPvpzhenrong-3");
@@ -469,6 +539,28 @@ namespace Game.Tests
         {
             Transform row = Array.Find(scene.itemArray, r => r.name == ((n - 1) / 4).ToString());
             return row.Find(((n - 1) % 4 + 1).ToString()).GetChild(0).GetComponent<PvpRoleItemController>();
+        }
+
+        /// <summary>Five heroes ready to fight (BattleTests.Hero): warriors 1, 2 and 4, priests 3 and 5.</summary>
+        public static List<DHero> Fighters(string prefix)
+        {
+            List<DHero> heroes = new List<DHero>();
+            for (int i = 1; i <= 5; i++) heroes.Add(BattleTests.Hero(prefix + i, i == 3 || i == 5 ? "hero-b3" : "hero-b1", 600));
+            return heroes;
+        }
+
+        /// <summary>The Battle-PVP scene (BattleTests.BattleScene) with its places: "m-1".."m-5" for the warriors
+        /// on the first anchor of each side, "r-1".."r-5" for the others on the second.</summary>
+        public static BattlePVPController PvpBattle()
+        {
+            BattlePVPController battle = BattleTests.BattleScene<BattlePVPController>("Battle-PVP", BattleType.BT_PVP_ARENA);
+            foreach (Transform[] side in new[] { battle.teamAnchors, battle.enemyAnchors })
+                for (int i = 1; i <= 5; i++)
+                {
+                    LaunchScene.Child(side[0].gameObject, "m-" + i).transform.position = new Vector3((side == battle.teamAnchors ? -100 : 100) * i, 0, 0);
+                    LaunchScene.Child(side[1].gameObject, "r-" + i).transform.position = new Vector3((side == battle.teamAnchors ? -100 : 100) * (i + 5), 0, 0);
+                }
+            return battle;
         }
 
         public static List<DHero> Heroes(string prefix, int count)
