@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using com.fennodex.framework.message.common;
 using com.message.thrift.battle;
+using com.message.thrift.city;
 using com.message.thrift.login;
 using com.model.thrift.game;
 using FennoDex.Action;
@@ -213,6 +214,70 @@ namespace Game.Tests
                 NoExceptions();
                 Assert.False(FennoDexApplication.Instance.Variables.ContainsKey("NextUnlockedLevel"));
                 Assert.True(LevelItem(Scene<WorldController>(), 2).tombstone.activeSelf);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void PauseStopsTimeContinueResumesAndFleeingReleasesTheFriendHelper()
+        {
+            using (Host h = InBattle())
+            {
+                BattlePVEWorldController battle = Scene<BattlePVEWorldController>();
+                battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
+                h.RunUntil(() => false, 30);
+                PauseGameDelegate pause = battle.battleUIScript.GetComponentInChildren<PauseGameDelegate>();
+                pause.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIBattleBossController>() != null));
+                Assert.Equal(0, Time.timeScale);
+                Assert.True(battle.battleUIScript.paused);
+                UIBattleBossController boss = Host.Top<UIBattleBossController>();
+                Assert.Equal("skill-icon-1", boss.skillRoot.Find("1").GetComponent<UISprite>().spriteName);
+                Assert.Equal("ui-icon-buff-1", boss.monsterElements.spriteName);
+
+                boss.GetComponentInChildren<ContinueBattleDelegate>().onClick(null);
+                Assert.Equal(1, Time.timeScale);
+                h.RunUntil(() => false, 2);
+                Assert.Null(UIManager.Instance.getCurUI());
+
+                FennoDexApplication.Instance.Variables["team_friend"] = new Dictionary<string, DHero> { { "friend", new DHero { Id_I = "fh", RefId = "hero-b1", OwnerId_K = "f1" } } };
+                pause.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIBattleBossController>() != null));
+                NoExceptions();
+                // The battle's last frame, between the switch and its end-of-frame destroy, reads the
+                // BattleRoot that the switch has removed: Unity logs it and goes on.
+                Host.Top<UIBattleBossController>().GetComponentInChildren<RunToWorldDelegate>().onClick(null);
+                Assert.Equal(1, Time.timeScale);
+                Assert.True(h.RunUntil(() => Scene<WorldController>() != null && !ReplaceSceneAction.isSwitching));
+                MSocialOperation assist = h.Sent<MSocialOperation>();
+                Assert.Equal(MSocialOperationConstants.ASSIST_CHANGE_STATE, assist.OpType);
+                Assert.Equal("p1", assist.PlayerId);
+                Assert.Equal("f1", assist.FriendPlayerId);
+                Assert.False(FennoDexApplication.Instance.Variables.ContainsKey("team_friend"));
+            }
+        }
+
+        [Fact]
+        public void LosingTheBattleReportsTheBossHpAndShowsTheLosePanel()
+        {
+            using (Host h = InBattle())
+            {
+                BattlePVEWorldController battle = Scene<BattlePVEWorldController>();
+                battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
+                h.RunUntil(() => false, 30);
+                foreach (BattleHeroController hero in battle.teamList)
+                    hero.beHit(battle.monsterCtrl, -100000, false, AttackType.NORMAL_ATTACK);
+                Assert.True(h.RunUntil(() => Host.Top<UICombatLoseController>() != null), string.Join("\n", Player.Exceptions));
+                MFinishBattle sent = h.Sent<MFinishBattle>();
+                Assert.Equal(MFinishBattleConstants.COMBAT_FAILED, sent.OpType);
+                Assert.Equal(0.4, sent.MonsterHpMap["m-boss"], 3);
+                Assert.Equal(0, sent.TeamHpMap["h1"]);
+                Assert.Equal("c1", sent.CityId);
+                Assert.True(Host.Top<UICombatLoseController>().restartBattleButton.isEnabled);
+
+                Host.Top<UICombatLoseController>().GetComponentInChildren<LoseToWorldDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Scene<WorldController>() != null && !ReplaceSceneAction.isSwitching));
+                h.RunUntil(() => false, 3);
                 NoExceptions();
             }
         }
@@ -437,6 +502,12 @@ namespace Game.Tests
                 p.viewCameraTrans.position = new Vector3(100000, 0, 0);
                 LaunchScene.Child(p.gameObject, "Back").AddComponent<BattleToWorldDelegate>();
             });
+            UIBattleBossController pausePanel = Panel<UIBattleBossController>("UIBattleBoss");
+            for (int i = 1; i <= 3; i++)
+                LaunchScene.Child(pausePanel.skillRoot.gameObject, i.ToString()).AddComponent<UISprite>();
+            LaunchScene.Child(pausePanel.gameObject, "Continue").AddComponent<ContinueBattleDelegate>().uiRoot = pausePanel.gameObject;
+            LaunchScene.Child(pausePanel.gameObject, "Run").AddComponent<RunToWorldDelegate>().uiRoot = pausePanel.gameObject;
+            LaunchScene.Child(Panel<UICombatLoseController>("UICombatLose").gameObject, "Back").AddComponent<LoseToWorldDelegate>();
 
             UIBattleController ui = Panel<UIBattleController>("UIBattle", p =>
             {

@@ -98,7 +98,7 @@ namespace Game.Tests
         }
 
         /// <summary>The role avatar prefab "RA" that entering a scene preloads (or a king's, a monster type's):
-        /// its animated bodies "A-MO" and "A-MO-1" among its parts, and the effect anchors "ae-0" to "ae-15".</summary>
+        /// its body "shenti", its animated bodies "A-MO" and "A-MO-1" among its parts, and the effect anchors "ae-0" to "ae-15".</summary>
         public static RoleAvatorController RoleAvatorPrefab(string name = "RA")
         {
             RoleAvatorController avator = Player.Asset(name).AddComponent<RoleAvatorController>();
@@ -114,6 +114,7 @@ namespace Game.Tests
                 body.AddComponent<tk2dSpriteAnimator>();
                 avator.gameObjectParam.param.Add(new GameObjectCollectionItem { key = part, obj = body });
             }
+            LaunchScene.Child(avator.avatorObj, "shenti");
             for (int i = 0; i <= 15; i++)
                 avator.gameObjectParam.param.Add(new GameObjectCollectionItem { key = "ae-" + i, obj = LaunchScene.Child(avator.avatorObj, "ae-" + i) });
             return avator;
