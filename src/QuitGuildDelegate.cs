@@ -12,7 +12,7 @@ using NHttp = FennoDex.Network.Http;
 
 public class QuitGuildDelegate : UIDelegate{
 	
-	private UIGuildMembersController uiRootCtrl;
+	public UIGuildMembersController uiRootCtrl;
 	
 	public void onClick(GameObject obj){
 		DPlayerProfile profile = FennoDexApplication.Instance.Variables["DPlayerProfile"] as DPlayerProfile;

@@ -15,9 +15,9 @@ public class ShowGuildApplicantsController : UIDelegate {
 	public UIGuildCreatedController uiRootCtrl;
 	
 	public void onClick(GameObject obj) {
-		// Sends the current guild as "param" with an empty ui name to the home bundle.
+		// Sends the current guild as "param" to the applicants panel of the home bundle.
 		GameEvent ge = LuaUtil.createGameEvent("Game.PopUI");
-		ge.Param.Add("uiName", string.Empty );
+		ge.Param.Add("uiName", "UIGuildApplicants");
 		ge.Param.Add("bundleName", "Home");
 		ge.Param.Add("param", uiRootCtrl.guild);
 		EventManager.Instance.pushEvent(ge, FennoDexApplication.Instance.gameObject);

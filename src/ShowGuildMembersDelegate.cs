@@ -15,9 +15,9 @@ public class ShowGuildMembersDelegate : UIDelegate{
 	public UIGuildCreatedController uiRootCtrl;
 	
 	public void onClick(GameObject obj){
-		// Passes the current guild as "param" with an empty ui name to the home bundle.
+		// Passes the current guild as "param" to the members panel of the home bundle.
 		GameEvent ge = LuaUtil.createGameEvent("Game.PopUI");
-		ge.Param.Add("uiName", string.Empty);
+		ge.Param.Add("uiName", "UIGuildMembers");
 		ge.Param.Add("bundleName", "Home");
 		ge.Param.Add("param", uiRootCtrl.guild);
 		EventManager.Instance.pushEvent(ge, FennoDexApplication.Instance.gameObject);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using com.message.thrift.city;
 using com.fennodex.framework.message.common;
 using com.message.thrift.login;
@@ -850,6 +851,110 @@ namespace Game.Tests
                 Assert.Equal("p1", sent.PlayerId);
                 Assert.Equal("", sent.Icon);
                 Assert.Same(panel, Host.Top<UIGuildNotCreatedController>());
+            }
+        }
+    
+        /// <summary>The guild admin panels: the own guild with its two buttons, the applicants with accept and refuse,
+        /// the members with leave, and a member's info.</summary>
+        static void GuildAdminPanels()
+        {
+            UIGuildCreatedController guild = Host.Prefab<UIGuildCreatedController>("UIGuildCreated");
+            LaunchScene.Child(guild.gameObject, "Applicants").AddComponent<ShowGuildApplicantsController>().uiRootCtrl = guild;
+            LaunchScene.Child(guild.gameObject, "Members").AddComponent<ShowGuildMembersDelegate>().uiRootCtrl = guild;
+            UIGuildApplicantItemController applicant = Host.Prefab<UIGuildApplicantItemController>("GuildApplicantRow");
+            LaunchScene.Child(applicant.gameObject, "Accept").AddComponent<AcceptApplicantDelegate>().uiRootCtrl = applicant;
+            LaunchScene.Child(applicant.gameObject, "Refuse").AddComponent<RefuseApplicantDelegate>().uiRootCtrl = applicant;
+            UIGuildApplicantsController applicants = Host.Prefab<UIGuildApplicantsController>("UIGuildApplicants");
+            applicants.itemPrefab = applicant.gameObject;
+            applicants.gridTrans.gameObject.AddComponent<UIGrid>();
+            UIGuildMembersController members = Host.Prefab<UIGuildMembersController>("UIGuildMembers");
+            members.itemPrefab = Host.Prefab<UIGuildMemberItemController>("GuildMemberRow").gameObject;
+            members.gridTrans.gameObject.AddComponent<UIGrid>();
+            LaunchScene.Child(members.gameObject, "Quit").AddComponent<QuitGuildDelegate>().uiRootCtrl = members;
+            Host.Prefab<UIGuildMemberInfoController>("UIGuildMemberInfo");
+        }
+
+        static DGuildMember Member(string id, int rank)
+        {
+            return new DGuildMember { Id_I = id, NickName = "n-" + id, Level = 3, Rank = rank };
+        }
+
+        /// <summary>Opens a panel of the Home bundle as PopUIAction does on the Home root.</summary>
+        static T Open<T>(Host h, string uiName, object param) where T : UIController
+        {
+            FennoDex.Event.GameEvent e = FennoDex.Util.LuaUtil.createGameEvent("Game.PopUI");
+            e.Param.Add("uiName", uiName);
+            e.Param.Add("bundleName", "Home");
+            e.Param.Add("param", param);
+            FennoDex.Event.EventManager.Instance.pushEvent(e, Vars["HomeRoot"] as GameObject);
+            Assert.True(h.RunUntil(() => Host.Top<T>() != null && !UIManager.waiting.isShow));
+            return Host.Top<T>();
+        }
+
+        [Fact]
+        public void GuildAdminShowsTheGuildItsApplicantsAndMembersByRank()
+        {
+            using (Host h = Home(e => e.PlayerProfile.GuildId = "g1"))
+            {
+                GuildAdminPanels();
+                Answer(h, m =>
+                {
+                    MGuildOperation o = (MGuildOperation)m;
+                    if (o.OpType == 0) o.Guild = Guild("g1");
+                    if (o.OpType == MGuildOperationConstants.GET_APPLICANT_LIST) o.ApplicantList = new List<DGuildMember> { Member("a1", 2), Member("a2", 2) };
+                    if (o.OpType == MGuildOperationConstants.GET_MEMBER_LIST) o.MemberList = new List<DGuildMember> { Member("m2", 2), Member("p1", 0), Member("m1", 1) };
+                    if (o.OpType == MGuildOperationConstants.QUIT_GUILD) o.MemberList = new List<DGuildMember> { Member("m1", 1) };
+                    return o;
+                });
+                UIGuildCreatedController guild = Open<UIGuildCreatedController>(h, "UIGuildCreated", null);
+                Assert.Equal("g1", h.Sent<MGuildOperation>().GuildId);
+                Assert.Equal("name-g1", guild.guildName.text);
+                Assert.Equal("hello from g1", guild.announcement.text);
+
+                In<ShowGuildApplicantsController>(guild).onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIGuildApplicantsController>() != null && !UIManager.waiting.isShow));
+                Assert.Equal(MGuildOperationConstants.GET_APPLICANT_LIST, h.Sent<MGuildOperation>().OpType);
+                Transform rows = Host.Top<UIGuildApplicantsController>().gridTrans;
+                Assert.Equal("n-a1", rows.GetChild(0).GetComponent<UIGuildApplicantItemController>().name.text);
+                In<AcceptApplicantDelegate>(rows.GetChild(0)).onClick(null);
+                Assert.True(h.RunUntil(() => !rows.GetChild(0).gameObject.activeSelf));
+                MGuildOperation sent = h.Sent<MGuildOperation>();
+                Assert.Equal(MGuildOperationConstants.ACCEPT_APPLY, sent.OpType);
+                Assert.Equal("p1", sent.PlayerId);
+                Assert.Equal("a1", sent.MemberId);
+                In<RefuseApplicantDelegate>(rows.GetChild(1)).onClick(null);
+                Assert.True(h.RunUntil(() => !rows.GetChild(1).gameObject.activeSelf));
+                Assert.Equal(MGuildOperationConstants.REFUSE_APPLY, h.Sent<MGuildOperation>().OpType);
+                Assert.Equal("a2", h.Sent<MGuildOperation>().MemberId);
+                UIManager.Instance.popUI();
+
+                In<ShowGuildMembersDelegate>(guild).onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIGuildMembersController>() != null && !UIManager.waiting.isShow));
+                UIGuildMembersController members = Host.Top<UIGuildMembersController>();
+                Assert.Equal(MGuildOperationConstants.GET_MEMBER_LIST, h.Sent<MGuildOperation>().OpType);
+                Assert.Equal("g1", h.Sent<MGuildOperation>().GuildId);
+                Assert.Equal(new[] { "n-p1", "n-m1", "n-m2" }, new[] { 0, 1, 2 }.Select(i => members.gridTrans.GetChild(i).GetComponent<UIGuildMemberItemController>().name.text));
+                Assert.Equal("ui.guild.rank.1", members.gridTrans.GetChild(1).GetComponent<UIGuildMemberItemController>().rank.text);
+                Assert.Equal("p1", (Vars["DGuildMember"] as DGuildMember).Id_I);
+
+                // What the boss may do with a deputy, an ordinary member, and himself.
+                foreach (DGuildMember member in members.memberList.ToArray())
+                {
+                    UIGuildMemberInfoController info = Open<UIGuildMemberInfoController>(h, "UIGuildMemberInfo", member);
+                    Assert.Equal(member.NickName, info.memberName.text);
+                    Assert.Equal(member.Rank == 1, info.reduceRank.activeSelf);
+                    Assert.Equal(member.Rank == 2, info.raiseRank.activeSelf);
+                    Assert.Equal(member.Rank != 0, info.deleteMember.activeSelf && info.devolveGuild.activeSelf && info.weChat.activeSelf);
+                    UIManager.Instance.popUI();
+                }
+
+                In<QuitGuildDelegate>(members).onClick(null);
+                Assert.True(h.RunUntil(() => members.memberList.Count == 1));
+                sent = h.Sent<MGuildOperation>();
+                Assert.Equal(MGuildOperationConstants.QUIT_GUILD, sent.OpType);
+                Assert.Equal("p1", sent.MemberId);
+                Assert.Equal("g1", sent.GuildId);
+                Assert.Empty(Player.Exceptions);
             }
         }
     }
