@@ -567,6 +567,192 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void DevourPicksAHeroChecksLevelAndGoldAndFeedsIt()
+        {
+            using (Host h = Home(e => e.HeroList = new List<DHero> { Hero("h1", "hero-1", 1), Hero("h2", "hero-2", 3) }))
+            {
+                UIHeroChipItemInController devour = Host.Prefab<UIHeroChipItemInController>("UIHeroChipItemIn-1");
+                devour.avatorPrefab = Host.Prefab<UIHeroController>("DevourRole").gameObject;
+                Stars(devour.starRoot);
+                Stars(devour.starRoot2);
+                devour.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+                LaunchScene.AddAction<DevourHeroAction>(devour.gameObject, devour.gameObject, "Game.DevourHero");
+                LaunchScene.AddAction<BuyFieldAction>(devour.gameObject, devour.gameObject, "Game.BuyField");
+                LaunchScene.Child(devour.gameObject, "Pick").AddComponent<HeroDevourDelegate>().uiRoot = devour.gameObject;
+                LaunchScene.Child(devour.gameObject, "Begin").AddComponent<BeginDevourDelegate>().uiRoot = devour.gameObject;
+                Host.Prefab<DevourSucceedController>("UIHeroChipItemIn-2").avatorPrefab = devour.avatorPrefab;
+
+                UIHeroInfoController info = OpenDetails(h, "0");
+                GameObject qiangHua = info.normalRoot.Find("QiangHua").gameObject;
+                qiangHua.GetComponent<OpenHeroOperationDelegate>().onClick(qiangHua);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroChipItemInController>() != null), Errors());
+                h.RunUntil(() => false, 2);
+                devour = Host.Top<UIHeroChipItemInController>();
+                Assert.Equal("h2", devour.heroData1.Id_I);
+                Assert.Equal("3", devour.uiLevel.text);
+                devour.GetComponentInChildren<HeroDevourDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), Errors());
+                Assert.Equal("DevourHeroList", Vars["heroList_click_type"]);
+                Host.Top<UIHeroListController>().gridTrans.Find("1").GetComponentInChildren<UIHeroCommonListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroChipItemInController>() == devour));
+                Assert.Equal("h1", devour.heroData2.Id_I);
+                Assert.Equal(new[] { "975", "150", "1" }, new[] { devour.devourCost.text, devour.inheritExp.text, devour.uiLevel2.text });
+
+                BeginDevourDelegate begin = devour.GetComponentInChildren<BeginDevourDelegate>();
+                begin.onClick(null);
+                Assert.Equal("ui.confirm.error.can.not.more.than.playerLevel", Closed(h));
+                Profile().Level = 4;
+                begin.onClick(null);
+                Assert.Equal("ui.buy.equip.no.enough.money", Closed(h));
+                Assert.Empty(h.Server.Received);
+
+                Profile().CurRes[0] = 2000;
+                h.Server.Responder = m =>
+                {
+                    MDevourHeroOperation o = (MDevourHeroOperation)m;
+                    o.ResHero = Hero("h2", "hero-2", 3);
+                    o.ResHero.CurExp = 750;
+                    o.ResHero.Mark = 1;
+                    o.ResHeroList = new List<DHero> { o.ResHero };
+                    o.ResBuilding = HomeTests.Building("b1", 0, "building-1");
+                    o.ResBuilding.Mark = 1;
+                    o.ResCity = new DCity { Id_I = "c1", Mark = 1 };
+                    o.ResPlayerProfile = Reply(1025, 20);
+                    return m;
+                };
+                begin.onClick(null);
+                Assert.Equal("ui.devour.hero", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => Host.Top<DevourSucceedController>() != null), Errors());
+                MDevourHeroOperation sent = h.Sent<MDevourHeroOperation>();
+                Assert.Equal(new object[] { MDevourHeroOperationConstants.DEVOUR_HERO_REGIST, "h2", "h1", 0, "c1" }, new object[] { sent.OpType, sent.HeroId_1, sent.HeroId_2, sent.Pos, sent.CityId });
+                Assert.DoesNotContain(Vars["HeroList"] as List<DHero>, x => x.Id_I == "h1");
+                Assert.Equal(750, (Vars["HeroList"] as List<DHero>).Find(x => x.Id_I == "h2").CurExp);
+                Assert.Equal("1025", UIMainController.Instance.goldLabel.text);
+                h.RunUntil(() => false, 2);
+                Assert.Equal("3", Host.Top<DevourSucceedController>().dengji.text);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void HeroChipsComposeAHeroUnlessItIsOwned()
+        {
+            using (Host h = Home(e =>
+            {
+                e.HeroChipList = new List<DChip> { new DChip { Id_I = "c1", RefId = "hero-1", ChipNum = 25 }, new DChip { Id_I = "c2", RefId = "hero-2", ChipNum = 30 } };
+                e.BagProfile.HeroChipList = new Dictionary<string, string> { { "hero-1", "c1" }, { "hero-2", "c2" } };
+            }))
+            {
+                RoleRoot();
+                UIHeroChipSyntheticController synthetic = Host.Prefab<UIHeroChipSyntheticController>("UIHeroChipSynthetic");
+                foreach (Transform stars in new[] { synthetic.starTrans1, synthetic.starTrans2, synthetic.starTrans3 }) Stars(stars);
+                synthetic.avatorItem1 = Host.Wire(LaunchScene.Child(synthetic.gameObject, "item1").AddComponent<UIAwardItemController>());
+                synthetic.avatorItem2 = Host.Wire(LaunchScene.Child(synthetic.gameObject, "item2").AddComponent<UIAwardItemController>());
+                Stars(synthetic.avatorItem1.starsTrans);
+                Stars(synthetic.avatorItem2.starsTrans);
+                LaunchScene.Child(LaunchScene.Child(synthetic.gameObject, "shangdi"), "avatorAnchor");
+                LaunchScene.Child(synthetic.gameObject, "avatorAnchorLeft");
+                LaunchScene.Child(synthetic.gameObject, "avatorAnchorRight");
+                synthetic.roleRoot = Host.Prefab<UIHeroController>("ChipRole").gameObject;
+                synthetic.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+                LaunchScene.AddAction<BuyFieldAction>(synthetic.gameObject, synthetic.gameObject, "Game.HaveSameHero");
+                LaunchScene.Child(synthetic.gameObject, "Compose").AddComponent<ComposeHeroChipDelegate>().rootCtrl = synthetic.gameObject;
+                UIHeroChipCompoundController compound = Host.Prefab<UIHeroChipCompoundController>("UIHeroChipCompound");
+                UIPubHeroExtractionItemController card = Host.Prefab<UIPubHeroExtractionItemController>("ComposedCard");
+                Stars(card.starRoot);
+                card.heroObj = synthetic.roleRoot;
+                compound.heroInfoPrefab = card.gameObject;
+                OpenHeroChipSyntheticDelegate open = new GameObject().AddComponent<OpenHeroChipSyntheticDelegate>();
+                open.uiRoot = Host.Wire(new GameObject().AddComponent<UIBackItemController>()).gameObject;
+
+                foreach (string hero in new[] { "hero-1", "hero-2" })
+                {
+                    open.uiRoot.GetComponent<UIBackItemController>().ItemName.text = hero;
+                    open.onClick(null);
+                    Assert.True(h.RunUntil(() => Host.Top<UIHeroChipSyntheticController>() != null && Host.Top<UIHeroChipSyntheticController>().chipData != null && Host.Top<UIHeroChipSyntheticController>().chipData.RefId == hero), Errors());
+                    Host.Top<UIHeroChipSyntheticController>().GetComponentInChildren<ComposeHeroChipDelegate>().onClick(null);
+                    if (hero == "hero-1") Assert.Equal("ui.compose.hero.Have.Same.Hero", Closed(h));
+                }
+                Assert.Empty(h.Server.Received);
+                synthetic = Host.Top<UIHeroChipSyntheticController>();
+                Assert.Equal(new[] { "30", "20", "50" }, new[] { synthetic.hasChipNum.text, synthetic.needChipNum.text, synthetic.costMoney.text });
+                Assert.True(synthetic.canCompase.gameObject.activeSelf);
+
+                h.Server.Responder = m =>
+                {
+                    MChipOperation o = (MChipOperation)m;
+                    o.ResChip = new DChip { Id_I = "c2", RefId = "hero-2", ChipNum = 10, Mark = 1 };
+                    o.ResHero = Hero("h9", "hero-2", 1);
+                    o.ResPlayerProfile = Reply(50, 20);
+                    return m;
+                };
+                synthetic.GetComponentInChildren<ComposeHeroChipDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroChipCompoundController>() != null), Errors());
+                MChipOperation sent = h.Sent<MChipOperation>();
+                Assert.Equal(new object[] { MChipOperationConstants.HERO_CHIP, "c2", "c1", "bag" }, new object[] { sent.OpType, sent.Id, sent.CityId, sent.BagId });
+                Assert.Contains(Vars["HeroBagList"] as List<DHero>, x => x.Id_I == "h9");
+                Assert.Equal(10, (Vars["HeroChipList"] as List<DChip>).Find(x => x.Id_I == "c2").ChipNum);
+                Assert.Equal("ui.hero.name.hero-2", Host.Top<UIHeroChipCompoundController>().anchor.GetComponentInChildren<UIPubHeroExtractionItemController>().name.text);
+                h.RunUntil(() => false, 3);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void EquipmentChipsComposeAnEquipmentWhenGoldIsEnough()
+        {
+            using (Host h = Home(e =>
+            {
+                e.EquipChipList = new List<DChip> { new DChip { Id_I = "ec5", RefId = "equip-5", ChipNum = 4 } };
+                e.EquipList = new List<DEquip>();
+            }))
+            {
+                UIEquipChipSyntheticController synthetic = Host.Prefab<UIEquipChipSyntheticController>("UIEquipChipSynthetic");
+                foreach (Transform stars in new[] { synthetic.starTrans1, synthetic.starTrans2, synthetic.starTrans3 }) Stars(stars);
+                LaunchScene.Child(synthetic.gameObject, "Compose").AddComponent<ComposeChipDelegate>().rootCtrl = synthetic.gameObject;
+                UIEquipChipSuccessController success = Host.Prefab<UIEquipChipSuccessController>("UIEquipChipSuccess");
+                Stars(success.starTransform);
+                UIEquipChipIconController row = new GameObject("row").AddComponent<UIEquipChipIconController>();
+                row.equipData = (Vars["EquipChipList"] as List<DChip>)[0];
+                GameObject chips = new GameObject("UIEquipChip");
+                chips.SetActive(false);
+                row.uiRoot = chips.AddComponent<UIEquipChipController>();
+                ChooseChipDelegate choose = LaunchScene.Child(row.gameObject, "Button").AddComponent<ChooseChipDelegate>();
+                choose.uiRoot = row.gameObject;
+                choose.onClick(choose.gameObject);
+                Assert.True(h.RunUntil(() => Host.Top<UIEquipChipSyntheticController>() != null), Errors());
+                synthetic = Host.Top<UIEquipChipSyntheticController>();
+                h.RunUntil(() => false, 2);
+
+                Profile().CurRes[0] = 40;
+                synthetic.GetComponentInChildren<ComposeChipDelegate>().onClick(null);
+                h.RunUntil(() => false, 2);
+                Assert.Empty(h.Server.Received);
+                Assert.Equal(synthetic, Host.Top<UIEquipChipSyntheticController>());
+
+                Profile().CurRes[0] = 100;
+                h.Server.Responder = m =>
+                {
+                    MChipOperation o = (MChipOperation)m;
+                    o.ResChip = new DChip { Id_I = "ec5", RefId = "equip-5", ChipNum = 0, Mark = 1 };
+                    o.ResEquip = new DEquip { Id_I = "e9", RefId = "equip-5", Level = 1 };
+                    o.ResPlayerProfile = Reply(50, 20);
+                    return m;
+                };
+                synthetic.GetComponentInChildren<ComposeChipDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIEquipChipSuccessController>() != null && (Vars["EquipList"] as List<DEquip>).Count == 1), Errors());
+                MChipOperation sent = h.Sent<MChipOperation>();
+                Assert.Equal(new object[] { MChipOperationConstants.EQUIP_CHIP, "ec5", "c1", "bag" }, new object[] { sent.OpType, sent.Id, sent.CityId, sent.BagId });
+                Assert.Empty(Vars["EquipChipList"] as List<DChip>);
+                Assert.Equal("50", UIMainController.Instance.goldLabel.text);
+                h.RunUntil(() => false, 2);
+                Assert.Equal("e5", Host.Top<UIEquipChipSuccessController>().equipIcon.spriteName);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
         // ---- the Home scene and its panels, as the game's prefabs hold them ----
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
@@ -648,7 +834,7 @@ namespace Game.Tests
             }
             for (int i = 1; i <= 6; i++) LaunchScene.Child(info.attributeRoot, "ShuZhi" + i).AddComponent<UILabel>();
             info.LevelTwoAttribute = Labels(info.gameObject, 7);
-            foreach (string name in new[] { "tupo", "shengxing" })
+            foreach (string name in new[] { "tupo", "shengxing", "QiangHua" })
             {
                 GameObject button = LaunchScene.Child(info.normalRoot.gameObject, name);
                 button.AddComponent<UIButton>();
@@ -675,7 +861,7 @@ namespace Game.Tests
         }
 
         /// <summary>The hero list from the main menu, then the details of the row named row.</summary>
-        static UIHeroInfoController OpenDetails(Host h, string row)
+        internal static UIHeroInfoController OpenDetails(Host h, string row)
         {
             HeroListPanel();
             Details();
@@ -709,6 +895,16 @@ namespace Game.Tests
         static DPlayerProfile Reply(long gold, long diamonds, int skillPoints = 0)
         {
             return new DPlayerProfile { Id_I = "p1", NickName_K = "Hero", Level = 3, Mark = 1, CurSkillPoint = skillPoints, CurRes = new List<long> { gold, diamonds }, TaskList = new List<DTask>() };
+        }
+
+        /// <summary>The text of the dialog the job raises, which is then closed.</summary>
+        static string Closed(Host h)
+        {
+            Assert.True(h.RunUntil(() => Host.Dialog() != null), Errors());
+            string text = Host.Dialog();
+            Host.Top<ConfirmDialogue>().onConfirm();
+            h.RunUntil(() => false, 2);
+            return text;
         }
 
         static DPlayerProfile Profile() { return Vars["DPlayerProfile"] as DPlayerProfile; }
