@@ -747,5 +747,77 @@ namespace Game.Tests
                 Assert.Empty(Player.Exceptions);
             }
         }
+
+        [Fact]
+        public void AStarIsActivatedWithTheHerosChipsOrWithStones()
+        {
+            using (Host h = HeroTests.Home(e =>
+            {
+                e.HeroList = new List<DHero> { HeroTests.Hero("h1", "hero-1", 5) };
+                e.HeroChipList = new List<DChip> { new DChip { Id_I = "c1", RefId = "hero-1", ChipNum = 5 } };
+                e.PropList.Add(new DProp { Id_I = "pr2", RefId = "prop-2", PropNum = 12 });
+                e.CityProfile.BagId = "bag";
+            }))
+            {
+                // The star-up panel (as HeroTests opens it) with its slots: four chip slots and the stone slot 5di,
+                // each button two levels below its slot; and the requirement popup UIBackpackDetail-5.
+                LaunchScene.Child(Host.Prefab<UIHeroController>("UIRoleRoot").gameObject, "cameraAnchor");
+                UIHeroStarUpController starUp = Host.Prefab<UIHeroStarUpController>("UIHeroStarUp-1");
+                starUp.avatorRole = Host.Prefab<UIHeroController>("StarUpRole").gameObject;
+                for (int i = 1; i <= 5; i++) LaunchScene.Child(starUp.starRoot.gameObject, i.ToString());
+                for (int i = 1; i <= 4; i++) LaunchScene.Child(starUp.starConversionRoot.gameObject, "zhuangtai" + i);
+                starUp.effect = new[] { Player.Asset("chipEffect"), Player.Asset("stoneEffect") };
+                starUp.battleAttribute = new UILabel[12];
+                for (int i = 0; i < 12; i++) starUp.battleAttribute[i] = LaunchScene.Child(starUp.gameObject, "label" + i).AddComponent<UILabel>();
+                starUp.effectAnchor = new Transform[5];
+                foreach (string slot in new[] { "1di", "5di" })
+                {
+                    GameObject button = LaunchScene.Child(LaunchScene.Child(LaunchScene.Child(starUp.gameObject, slot), "Icon"), "Button");
+                    button.AddComponent<OpenActivitionDelegate>().uiRoot = starUp.gameObject;
+                }
+                for (int i = 0; i < 5; i++) starUp.effectAnchor[i] = starUp.transform;
+                UIActivitionChipController need = Host.Prefab<UIActivitionChipController>("UIBackpackDetail-5");
+                LaunchScene.Child(need.gameObject, "Activate").AddComponent<ActivitionChipDelegate>().uiRoot = need.gameObject;
+
+                UIHeroInfoController info = HeroTests.OpenDetails(h, "0");
+                GameObject shengxing = info.normalRoot.Find("shengxing").gameObject;
+                shengxing.GetComponent<OpenHeroOperationDelegate>().onClick(shengxing);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroStarUpController>() != null), string.Join("\n", Player.Exceptions));
+                starUp = Host.Top<UIHeroStarUpController>();
+                h.Server.Responder = m =>
+                {
+                    MHeroOperation o = (MHeroOperation)m;
+                    o.ResHero = HeroTests.Hero("h1", "hero-1", 5);
+                    o.ResHero.Mark = 1;
+                    o.ResChipList = new List<DChip> { new DChip { Id_I = "c1", RefId = "hero-1", ChipNum = 0, Mark = 1 } };
+                    return o;
+                };
+                Func<string, UIActivitionChipController> tap = slot =>
+                {
+                    GameObject button = starUp.transform.Find(slot + "/Icon/Button").gameObject;
+                    button.GetComponent<OpenActivitionDelegate>().onClick(button);
+                    Assert.True(h.RunUntil(() => Host.Top<UIActivitionChipController>() != null));
+                    return Host.Top<UIActivitionChipController>();
+                };
+
+                // A chip slot: a quarter of star-1-0's 20 chips, all five owned; the chips go.
+                need = tap("1di");
+                Assert.Equal(new[] { "5", "5" }, new[] { need.needNumber.text, need.haveNumber.text });
+                need.GetComponentInChildren<ActivitionChipDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => h.Sent<MHeroOperation>() != null && Host.Top<UIHeroStarUpController>() != null));
+                Assert.Equal(new object[] { MHeroOperationConstants.HERO_STAR_UP_CHIP, "h1", "bag" }, new object[] { h.Sent<MHeroOperation>().OpType, h.Sent<MHeroOperation>().HeroId, h.Sent<MHeroOperation>().BagId });
+                Assert.DoesNotContain((Vars["HeroChipList"] as List<DChip>), c => c.Id_I == "c1" && c.ChipNum > 0);
+                Assert.Equal("0", starUp.effectAnchor[0].Find("0").name);
+
+                // The stone slot: ten of twelve stones.
+                need = tap("5di");
+                Assert.Equal(new[] { "10", "12" }, new[] { need.needNumber.text, need.haveNumber.text });
+                need.GetComponentInChildren<ActivitionChipDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => h.Sent<MHeroOperation>().OpType == MHeroOperationConstants.HERO_STAR_UP_STONE && Host.Top<UIHeroStarUpController>() != null));
+                Assert.Equal("4", starUp.effectAnchor[4].Find("4").name);
+                Assert.Equal(2, h.Server.Received.Count);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
     }
 }
