@@ -656,6 +656,59 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void BattleBubblesFlyToTheirHeroWhenTappedAndAreCollectedByThemselvesInAutoBattle()
+        {
+            using (Host h = BattleTests.InBattle())
+            {
+                BattlePVEWorldController battle = BattleTests.Scene<BattlePVEWorldController>();
+                // The skill-ready effect that the battle hero's prefab holds.
+                GameObject ready = Player.Asset("SkillPrepare");
+                GameObject glow = LaunchScene.Child(ready, "xiaoguo1");
+                LaunchScene.Child(glow, "guang1").AddComponent<tk2dSprite>();
+                LaunchScene.Child(glow, "lizi1").AddComponent<ParticleSystem>();
+                foreach (BattleHeroController member in battle.teamList) member.roleEffects = ready;
+                battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
+                Assert.NotNull(Attack(h, battle));
+                BubbleController bubble = Bubble(battle);
+                UIBattleSkillController skill = battle.battleUIScript.skillRoot[bubble.colorType];
+                int points = skill.curSKillPt;
+                Vector3 hero = battle.getCurSkillHero(bubble.colorType).transform.position;
+                bubble.onClick();
+                Assert.Equal(points + 1, skill.curSKillPt);
+                Assert.True(h.RunUntil(() => !bubble.gameObject.activeSelf));
+                Assert.InRange((bubble.transform.position - new Vector3(hero.x, hero.y, bubble.transform.position.z)).magnitude, 0f, 5f);
+
+                battle.isAuto = true;
+                Assert.NotNull(Attack(h, battle));
+                bubble = Bubble(battle);
+                skill = battle.battleUIScript.skillRoot[bubble.colorType];
+                points = skill.curSKillPt;
+                Assert.True(h.RunUntil(() => skill.curSKillPt == points + 1));
+                BattleTests.NoExceptions();
+            }
+        }
+
+        /// <summary>Ends the heroes' attacks (the last event of their attack clip) until a bubble drops.</summary>
+        static BubbleController Attack(Host h, BattleController battle)
+        {
+            for (int i = 0; i < 300 && Bubble(battle) == null; i++)
+            {
+                foreach (BattleHeroController hero in battle.teamList)
+                    if (hero.getCurStateName() == "ATTACK") hero.avatorCtrl.avatorObj.SendMessage("handleAnimationEvent", "attack-over");
+                h.RunUntil(() => false, 1);
+            }
+            return Bubble(battle);
+        }
+
+        /// <summary>The first bubble of the battle that is out.</summary>
+        static BubbleController Bubble(BattleController battle)
+        {
+            foreach (BubbleController b in battle.bubbleAnchor.GetComponentsInChildren<BubbleController>())
+                if (b.gameObject.activeSelf) return b;
+            return null;
+        }
+
         /// <summary>A role whose avatar is not loaded (its camera is far away), with its action processor.</summary>
         static T Role<T>(string name, Transform camera) where T : ReloadableController
         {
