@@ -638,6 +638,61 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void GivingAHerosWeaponToAnotherHeroSwapsItAfterTheConfirm()
+        {
+            using (Host h = HeroTests.Home(e =>
+            {
+                Bag(e);
+                e.GlobalProfile.EquipQualityLimit = 2;
+                e.EquipList.RemoveAt(0);
+                e.HeroList = new List<DHero> { HeroTests.Hero("h1", "hero-1", 4), HeroTests.Hero("h2", "hero-1", 5) };
+                e.HeroList[1].Equip.Add(new DEquip { Id_I = "e1", RefId = "equip-1", HeroId = "h2", Level = 1 });
+            }))
+            {
+                h.Server.Responder = m =>
+                {
+                    MHeroOperation op = m as MHeroOperation;
+                    if (op == null) return m;
+                    op.ResHero = HeroTests.Hero("h1", "hero-1", 4);
+                    op.ResHero.Mark = 1;
+                    op.ResHero.Equip.Add(new DEquip { Id_I = "e1", RefId = "equip-1", HeroId = "h1", Level = 1 });
+                    return op;
+                };
+                // Over the owner's details, as the hero list opens them, the weapon's icon opens its detail.
+                EquipmentPanels();
+                UIHeroInfoController info = HeroTests.Details();
+                info.equipIconPrefab = Resources.Load("EquipIcon");
+                info.uptexiao = Player.Asset("uptexiao");
+                HeroTests.HeroListPanel();
+                new GameObject().AddComponent<OpenHeroBagListDelegate>().onClick(null);
+                foreach (UIHeroCommonListItemController row in Open<UIHeroListController>(h).gridTrans.GetComponentsInChildren<UIHeroCommonListItemController>())
+                    if (row.heroData.Id_I == "h2") row.GetComponentInChildren<UIHeroCommonListDelegate>().onClick(null);
+                info = Open<UIHeroInfoController>(h);
+                HeroInfoIcon(info.heroData).GetComponent<OpenInfoEquipDetailDelegate>().onClick(null);
+                Open<UIEquipDetailController>(h).zb.GetComponent<OpenEquipGiveDelegate>().onClick(null);
+                UIEquipGiveController give = Open<UIEquipGiveController>(h);
+                Assert.Equal(new[] { "ui.equip.name.equip-1", "ui.hero.name.hero-1", "22" }, new[] { give.nameL.text, give.giftLabel.text, give.liliang.text });
+                Assert.Equal(2, give.gridTrans.childCount);
+                UIEquipGiveItemController owner = give.gridTrans.Find("1").GetComponent<UIEquipGiveItemController>();
+                UIEquipGiveItemController other = give.gridTrans.Find("2").GetComponent<UIEquipGiveItemController>();
+                Assert.Equal(new[] { "h2", "5", "zhanshi1", "ui.hero.name.hero-1", "(0)" }, new[] { owner.data.Id_I, owner.levelL.text, owner.jobSprite.spriteName, owner.nameL.text, owner.liliangu.text });
+                Assert.Equal(new[] { "h1", "4", "" }, new[] { other.data.Id_I, other.levelL.text, other.liliangu.text });
+
+                other.GetComponentInChildren<ExchangeEquipDelegate>().onClick(null);
+                Assert.Equal("ui.equip.confirm", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != info && Host.Top<UIHeroInfoController>() != null), string.Join("\n", Player.Exceptions));
+                MHeroOperation sent = h.Sent<MHeroOperation>();
+                Assert.Equal(MHeroOperationConstants.EXCHANGE_EQUIP, sent.OpType);
+                Assert.Equal(new[] { "h1", "e1", "b1" }, new[] { sent.HeroId, sent.EquipId, sent.BagId });
+                Assert.Equal("e1", ((List<DHero>)V["HeroList"]).Find(x => x.Id_I == "h1").Equip[0].Id_I);
+                Assert.Equal("h1", Host.Top<UIHeroInfoController>().heroData.Id_I);
+                h.RunUntil(() => false, 2);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
         // ---- the host's part: the enter-game state, the HUD and the panels' prefabs ----
 
         static Dictionary<string, object> V { get { return FennoDexApplication.Instance.Variables; } }
@@ -669,6 +724,14 @@ namespace Game.Tests
                 e.PropList.Add(new DProp { Id_I = "p9", RefId = "prop-9", PropNum = 1 });
                 if (state != null) state(e);
             });
+            EquipmentPanels();
+            return h;
+        }
+
+        /// <summary>The equipment panels' prefabs: the detail (its buttons with their delegates), strengthen,
+        /// refine and star-up, and the equipment icons they show.</summary>
+        static void EquipmentPanels()
+        {
             GameObject icon = EquipIcon<UIEquipIconController>("EquipIcon");
 
             UIEquipDetailController detail = Host.Prefab<UIEquipDetailController>("UIBackpackDetail-3");
@@ -723,7 +786,19 @@ namespace Game.Tests
             star.canUp.AddComponent<EquipStarUpDelegate>().uiRoot = star.gameObject;
             star.effectStone.AddComponent<ParticleSystem>();
             Add<ParticleSystem>(star.effectStar, "effect1");
-            return h;
+
+            UIEquipGiveController give = Host.Prefab<UIEquipGiveController>("UIEquipGive");
+            give.iconPrefab = icon;
+            give.gridTrans.gameObject.AddComponent<UIGrid>();
+            UIEquipGiveItemController row = Host.Prefab<UIEquipGiveItemController>("EquipGiveRow");
+            row.roleRoot = Host.Prefab<UIHeroController>("GiveRole").gameObject;
+            row.iconPrefab = icon;
+            for (int i = 1; i <= 5; i++) LaunchScene.Child(row.starRoot.gameObject, "xing-" + i);
+            LaunchScene.Child(row.gameObject, "Give").AddComponent<ExchangeEquipDelegate>().uiRoot = row.gameObject;
+            row.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            LaunchScene.AddAction<ExchangeEquipAction>(row.gameObject, row.gameObject, "Game.ExchangeEquip");
+            give.itemPrefab = row.gameObject;
+            detail.zb.AddComponent<OpenEquipGiveDelegate>().uiRoot = detail.gameObject;
         }
 
         /// <summary>An equipment icon prefab: sprite, level, quality, five stars (each with its effect anchor), collider.</summary>
@@ -745,11 +820,16 @@ namespace Game.Tests
         /// OpenInfoEquipDetailDelegate.</summary>
         static UIInfoEquipIconController HeroInfoIcon()
         {
+            return HeroInfoIcon(Hero());
+        }
+
+        static UIInfoEquipIconController HeroInfoIcon(DHero hero)
+        {
             GameObject prefab = (GameObject)Resources.Load("InfoEquipIcon");
             UIInfoEquipIconController icon = ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<UIInfoEquipIconController>();
             icon.rootName = "UIHeroInfo_now";
-            icon.setInfo(Hero().Equip[0], FennoDexApplication.getSpecItem<com.model.bean.game.spec.IEquip>("equip-5"));
-            icon.heroData = Hero();
+            icon.setInfo(hero.Equip[0], FennoDexApplication.getSpecItem<com.model.bean.game.spec.IEquip>(hero.Equip[0].RefId));
+            icon.heroData = hero;
             icon.gameObject.AddComponent<OpenInfoEquipDetailDelegate>().uiRoot = icon.gameObject;
             return icon;
         }
