@@ -753,6 +753,125 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void SmeltTurnsTheChosenHeroesAndChipsIntoHeroSoul()
+        {
+            using (Host h = Home(e =>
+            {
+                e.HeroList = new List<DHero> { Hero("h1", "hero-1", 1), Hero("h2", "hero-2", 3) };
+                e.HeroChipList = new List<DChip> { new DChip { Id_I = "c1", RefId = "hero-1", ChipNum = 6 } };
+            }))
+            {
+                UIRebrithHeroController rebirth = RebirthPanel(h);
+                UISmeltHeroListController list = Host.Prefab<UISmeltHeroListController>("UIHeroSmeltList");
+                UIHeroListItemWithSmeltController heroRow = Host.Prefab<UIHeroListItemWithSmeltController>("SmeltHeroRow");
+                heroRow.roleRoot = Host.Prefab<UIHeroController>("SmeltRole").gameObject;
+                heroRow.markObj.AddComponent<UIToggle>();
+                heroRow.battlePropretyLabels = Labels(heroRow.gameObject, 4);
+                for (int i = 1; i <= 5; i++) LaunchScene.Child(heroRow.starRoot.gameObject, "xing-" + i);
+                LaunchScene.Child(heroRow.gameObject, "Select").AddComponent<SelectSmeltHeroDelegate>().rootCtrl = heroRow;
+                list.heroItemPrefab = heroRow.gameObject;
+                UIHeroChipListItemController chipRow = Host.Prefab<UIHeroChipListItemController>("SmeltChipRow");
+                chipRow.battlePropretyLabels = Labels(chipRow.gameObject, 4);
+                chipRow.seletChipNum.text = "0";
+                LaunchScene.Child(chipRow.gameObject, "Max").AddComponent<SelectMaxSmeltHeroChipDelegate>().rootCtrl = chipRow;
+                LaunchScene.Child(chipRow.gameObject, "Less").AddComponent<CancelSmeltHeroChipDelegate>().rootCtrl = chipRow;
+                list.heroChipItemPrefab = chipRow.gameObject;
+                LaunchScene.Child(list.gameObject, "Confirm").AddComponent<ConfirmSelectSmeltHeroListDelegate>().rootCtrl = list;
+
+                rebirth.smeltToggle.value = true;
+                rebirth.rebirthToggle.value = false;
+                rebirth.itemList[0].GetComponentInChildren<OpenHeroSmeltListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UISmeltHeroListController>() != null), Errors());
+                list = Host.Top<UISmeltHeroListController>();
+                Assert.True(list.heroToggle.value);
+                list.heroGird.Find("0").GetComponentInChildren<SelectSmeltHeroDelegate>().onClick(null);
+                UIHeroChipListItemController chip = list.heroChipGird.Find("0").GetComponent<UIHeroChipListItemController>();
+                chip.GetComponentInChildren<SelectMaxSmeltHeroChipDelegate>().onClick(null);
+                chip.GetComponentInChildren<CancelSmeltHeroChipDelegate>().onClick(null);
+                Assert.Equal("5", chip.seletChipNum.text);
+                Assert.Equal("ui.fusion.fusionnum", list.selectState.text);
+                list.GetComponentInChildren<ConfirmSelectSmeltHeroListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIRebrithHeroController>() == rebirth));
+                Assert.Equal(new[] { "hero-1X1", "c-hero-1X5" }, rebirth.smeltHeroList.ToArray());
+                Assert.Equal("hero-1", rebirth.itemList[0].refId);
+                Assert.True(rebirth.itemList[1].isChip);
+                Assert.Equal("X15", rebirth.girdTrans.GetComponentInChildren<UIAwardItemController>().resItemNum.text);
+
+                rebirth.itemList[0].GetComponentInChildren<CancelSmeltHeroListDelegate>().onClick(null);
+                Assert.Equal(new[] { "c-hero-1X5" }, rebirth.smeltHeroList.ToArray());
+                rebirth.GetComponentInChildren<AutoSmeltHeroChipDelegate>().onClick(null);
+                Assert.Equal(new[] { "c-hero-1X6" }, rebirth.smeltHeroList.ToArray());
+                Assert.Equal(2, rebirth.openType);
+
+                h.Server.Responder = m =>
+                {
+                    MHeroOperation o = (MHeroOperation)m;
+                    o.DeletChipList = new List<DChip> { new DChip { Id_I = "c1", RefId = "hero-1" } };
+                    o.ResPlayerProfile = Reply(100, 20);
+                    return m;
+                };
+                rebirth.GetComponentInChildren<SmeltHeroDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => rebirth.back.activeSelf), Errors());
+                MHeroOperation sent = h.Sent<MHeroOperation>();
+                Assert.Equal(new object[] { MHeroOperationConstants.HERO_SMELT, "bag", "c-hero-1X6" }, new object[] { sent.OpType, sent.BagId, sent.SmeltList[0] });
+                Assert.Empty(Vars["HeroChipList"] as List<DChip>);
+                Assert.Equal("X6", rebirth.backGirdTrans.GetComponentInChildren<UIAwardItemController>().resItemNum.text);
+                h.RunUntil(() => false, 2);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void RebirthTakesAHeroAboveLevelFiveAndGivesBackItsMaterials()
+        {
+            using (Host h = Home(e =>
+            {
+                e.HeroList = new List<DHero> { Hero("h1", "hero-1", 5), Hero("h2", "hero-1", 8) };
+                e.HeroList[1].Materials = new Dictionary<string, int> { { "gold", 1000 } };
+            }))
+            {
+                HeroListPanel();
+                UIRebrithHeroController rebirth = RebirthPanel(h);
+                K0.RebrithHeroDelegate reborn = rebirth.GetComponentInChildren<K0.RebrithHeroDelegate>();
+                reborn.onClick(null);
+                Assert.Equal("ui.rebirth.nohero", Closed(h));
+
+                rebirth.GetComponentInChildren<OpenRebirthHeroListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), Errors());
+                UIHeroListController list = Host.Top<UIHeroListController>();
+                list.gridTrans.Find("1").GetComponentInChildren<UIHeroCommonListDelegate>().onClick(null);
+                Assert.Equal("ui.rebirth.overlv5", Closed(h));
+                list.gridTrans.Find("0").GetComponentInChildren<UIHeroCommonListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIRebrithHeroController>() == rebirth));
+                Assert.Equal("h2", rebirth.heroData.Id_I);
+                Assert.Equal(new[] { "8", "800", "50", "zhanshi1" }, new[] { rebirth.level.text, rebirth.gold.text, rebirth.rebirthDiamond.text, rebirth.starRoot.Find("sijiao").GetComponent<UISprite>().spriteName });
+                Assert.Equal("X800", rebirth.girdTrans.GetComponentInChildren<UIAwardItemController>().resItemNum.text);
+
+                reborn.onClick(null);
+                Assert.Equal("ui.confirm.error.diamondNotEnough", Closed(h));
+                Assert.Empty(h.Server.Received);
+                Profile().CurRes[1] = 60;
+                h.Server.Responder = m =>
+                {
+                    MHeroOperation o = (MHeroOperation)m;
+                    o.ResHero = Hero("h2", "hero-1", 1);
+                    o.ResHero.Mark = 1;
+                    o.ResPlayerProfile = Reply(900, 10);
+                    return m;
+                };
+                reborn.onClick(null);
+                Assert.True(h.RunUntil(() => rebirth.back.activeSelf), Errors());
+                MHeroOperation sent = h.Sent<MHeroOperation>();
+                Assert.Equal(new object[] { MHeroOperationConstants.HERO_REBRITH, "h2", "bag" }, new object[] { sent.OpType, sent.HeroId, sent.BagId });
+                Assert.Equal(1, (Vars["HeroList"] as List<DHero>).Find(x => x.Id_I == "h2").Level);
+                Assert.False(rebirth.rebirthButton.isEnabled);
+                Assert.Equal("X800", rebirth.backGirdTrans.GetComponentInChildren<UIAwardItemController>().resItemNum.text);
+                h.RunUntil(() => false, 2);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
         // ---- the Home scene and its panels, as the game's prefabs hold them ----
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
@@ -905,6 +1024,43 @@ namespace Game.Tests
             Host.Top<ConfirmDialogue>().onConfirm();
             h.RunUntil(() => false, 2);
             return text;
+        }
+
+        /// <summary>The rebirth and smelt panel opened from the main menu, past its level gate (the player levels up to 6).</summary>
+        static UIRebrithHeroController RebirthPanel(Host h)
+        {
+            UIRebrithHeroController panel = Host.Prefab<UIRebrithHeroController>("UIRebirthHero");
+            panel.girdTrans.gameObject.AddComponent<UIGrid>();
+            panel.rebirthToggle.value = true;
+            panel.smeltHeroTrans = new Transform[4];
+            for (int i = 0; i < 4; i++) panel.smeltHeroTrans[i] = LaunchScene.Child(panel.gameObject, "slot" + i).transform;
+            UIHeroSmeltItemController slot = Host.Prefab<UIHeroSmeltItemController>("SmeltSlot");
+            LaunchScene.Child(slot.gameObject, "Open").AddComponent<OpenHeroSmeltListDelegate>().rootCtrl = slot;
+            LaunchScene.Child(slot.gameObject, "Cancel").AddComponent<CancelSmeltHeroListDelegate>().rootCtrl = slot;
+            panel.smeltItemObj = slot.gameObject;
+            UIAwardItemController back = Host.Prefab<UIAwardItemController>("BackItem");
+            back.textureNames = new StringCollection { keys = { "gold" }, values = { "icon-gold" } };
+            panel.backObj = back.gameObject;
+            panel.roleRoot = Host.Prefab<UIHeroController>("RebirthRole").gameObject;
+            LaunchScene.Child(panel.starRoot.gameObject, "sijiao").AddComponent<UISprite>();
+            for (int i = 1; i <= 5; i++) LaunchScene.Child(panel.starRoot.gameObject, "xing-" + i);
+            LaunchScene.Child(panel.gameObject, "Smelt").AddComponent<SmeltHeroDelegate>().root = panel.gameObject;
+            LaunchScene.Child(panel.gameObject, "AutoChips").AddComponent<AutoSmeltHeroChipDelegate>().rootCtrl = panel;
+            K0.RebrithHeroDelegate reborn = LaunchScene.Child(panel.gameObject, "Rebirth").AddComponent<K0.RebrithHeroDelegate>();
+            reborn.root = panel.gameObject;
+            LaunchScene.Child(panel.gameObject, "Pick").AddComponent<OpenRebirthHeroListDelegate>();
+            RoleRoot();
+            (Vars["DGlobalProfile"] as com.model.thrift.global.DGlobalProfile).RebirthHeroBackPercent = 0.8;
+            PopUIHeroBagDelegate open = new GameObject().AddComponent<PopUIHeroBagDelegate>();
+            open.uiName = "UIRebirthHero";
+            open.bundleName = "Global";
+            open.onClick(null);
+            Assert.Equal("ui.rebirth.overlv5", Closed(h));
+            Profile().Level = 6;
+            open.onClick(null);
+            h.RunUntil(() => false, 2);
+            Assert.Equal(2, PlayerPrefs.GetInt("ui-rebirth"));
+            return Host.Top<UIRebrithHeroController>();
         }
 
         static DPlayerProfile Profile() { return Vars["DPlayerProfile"] as DPlayerProfile; }
