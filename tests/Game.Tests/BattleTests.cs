@@ -219,6 +219,43 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FiringASkillSpendsItsBubblesAndAutoBattleToggles()
+        {
+            using (Host h = InBattle())
+            {
+                BattlePVEWorldController battle = Scene<BattlePVEWorldController>();
+                battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
+                h.RunUntil(() => false, 30);
+                UIBattleSkillController warriors = battle.battleUIScript.skillRoot[1];
+                UIBattleSkillItemController item = warriors.skillAnchor.Find("1").GetComponent<UIBattleSkillItemController>();
+                Assert.Equal("skill-a1-icon", item.icon.spriteName);
+                FireSkillDelegate fire = item.GetComponent<FireSkillDelegate>();
+
+                fire.onClick(item.gameObject);
+                Assert.False(item.isCD);
+                Assert.NotEqual("SKILL", item.heroCtrl.getCurStateName());
+
+                battle.insertBubble(1, 3);
+                Assert.Equal(3, warriors.curSKillPt);
+                fire.onClick(item.gameObject);
+                Assert.True(item.isCD);
+                Assert.Equal("SKILL", item.heroCtrl.getCurStateName());
+                Assert.Equal(1, warriors.curSKillPt);
+                Assert.Equal("shuzi1", warriors.curSkillNum1.GetComponent<UISprite>().spriteName);
+                fire.onClick(item.gameObject);
+                Assert.Equal(1, warriors.curSKillPt);
+
+                AutoBattleDelegate auto = battle.battleUIScript.GetComponentInChildren<AutoBattleDelegate>();
+                auto.onClick(null);
+                Assert.True(battle.isAuto);
+                Assert.True(auto.labelOpen.activeSelf);
+                auto.onClick(null);
+                Assert.False(battle.isAuto);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
         public void PauseStopsTimeContinueResumesAndFleeingReleasesTheFriendHelper()
         {
             using (Host h = InBattle())
@@ -453,7 +490,14 @@ namespace Game.Tests
                 for (int i = 1; i <= 5; i++)
                     LaunchScene.Child(battle.teamAnchors[job].gameObject, i.ToString()).transform.position = new Vector3(100 * i, 100 * job, 0);
             }
-            BattleHeroController hero = Panel<BattleHeroController>("BattleHero", r => r.singBar = Fill(LaunchScene.Child(r.gameObject, "SingBar").AddComponent<AutoProgressBarController>()));
+            BattleHeroController hero = Panel<BattleHeroController>("BattleHero", r =>
+            {
+                r.singBar = Fill(LaunchScene.Child(r.gameObject, "SingBar").AddComponent<AutoProgressBarController>());
+                r.roleEffects = Player.Asset("SkillPrepare");
+                GameObject glow = LaunchScene.Child(r.roleEffects, "xiaoguo1");
+                LaunchScene.Child(glow, "guang1").AddComponent<tk2dSprite>();
+                LaunchScene.Child(glow, "lizi1").AddComponent<ParticleSystem>();
+            });
             BattleMonsterController monster = Panel<BattleMonsterController>("BattleMonster", m =>
             {
                 m.meleeAttackPosList = new List<Transform>();
@@ -480,6 +524,7 @@ namespace Game.Tests
                 Fill(pve.chestPrefab.AddComponent<BattleChestController>());
                 pve.flashAppearPrefab = Panel<SkillEffectController>("FlashAppear").gameObject;
             }
+            battle.skillLight = Panel<SkillEffectController>("SkillLight").gameObject;
             battle.bubblePrefab = Player.Asset("Bubble");
             battle.bubblePrefab.AddComponent<tk2dSprite>();
             battle.bubbleAnchor = LaunchScene.Child(root, "BubbleAnchor").transform;
@@ -515,6 +560,7 @@ namespace Game.Tests
                 item.gameObject.AddComponent<UISprite>();
                 item.gameObject.AddComponent<BoxCollider>();
                 item.gameObject.AddComponent<UIButton>();
+                item.gameObject.AddComponent<FireSkillDelegate>();
                 item.num1 = Number(item.gameObject);
                 item.num2 = Number(item.gameObject);
                 item.splash = Fill(LaunchScene.Child(item.gameObject, "Splash").AddComponent<SkillSplashController>());
