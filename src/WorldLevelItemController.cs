@@ -168,14 +168,11 @@ public class WorldLevelItemController : LevelItemController
     }
 
     /// <summary>
-    /// Only unlocked, not yet finished levels open the combat popup.
+    /// Only unlocked levels open the combat popup.
     /// </summary>
     public override void onClick()
     {
         if (levelData.LockState == 0)
-            return;
-
-        if (levelData.FinishTimes >= 1)
             return;
 
         IList levelList = FennoDexApplication.Instance.Variables["WorldLevelList"] as IList;

@@ -104,6 +104,89 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SweepingAFinishedLevelOnceShowsItsRewardRows()
+        {
+            using (Host h = InWorld(Swept(3, 5, 2)))
+            {
+                UICombatLevelsController levels = OpenLevel(h);
+                Assert.True(levels.sweepOneButton.isEnabled);
+                Assert.Equal("5", levels.sweepTicket.text);
+                h.Server.Responder = m =>
+                {
+                    MLevelOperation reply = (MLevelOperation)m;
+                    reply.Award = new List<AwardWrapper> { new AwardWrapper { Res = new List<int> { 120 }, AwardIdList = new List<string> { "prop-3" } } };
+                    reply.PlayerProfile = new DPlayerProfile { Id_I = "p1", NickName_K = "Hero", Mark = 3, Level = 3, CurPower = 24, CurRes = new List<long> { 220, 20 } };
+                    reply.ResLevel = new DLevel { Id_I = "l2", RefId = "lv-1-2", LockState = 1, FinishTimes = 2, Star = 3, ChallengeTimes = 1 };
+                    reply.ResSweepTicket = new DProp { Id_I = "t1", RefId = "prop-2", PropNum = 4 };
+                    return reply;
+                };
+                levels.GetComponentInChildren<CombatSweepOneDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UICombatSweepController>() != null));
+                MLevelOperation sent = h.Sent<MLevelOperation>();
+                Assert.Equal(MLevelOperationConstants.SWEEP_ONE, sent.OpType);
+                Assert.Equal("l2", sent.LevelId);
+                Assert.Equal("c1", sent.CityId);
+                Assert.Equal("1", levels.curChallenageTimes.text);
+                Assert.Equal("4", levels.sweepTicket.text);
+                Assert.Equal("24", Scene<WorldController>().uiWorldController.curPower.text);
+                UICombatSweepController sweep = Host.Top<UICombatSweepController>();
+                Assert.True(h.RunUntil(() => sweep.gridTrans.childCount == 3));
+                UICombatSweepItemController row = sweep.gridTrans.Find("1").GetComponent<UICombatSweepItemController>();
+                Assert.Equal("Battle 1", row.battleTimes.text);
+                Assert.Equal("120", row.goldLabel.text);
+                Assert.Equal("8", row.expLabel.text);
+                Assert.NotNull(row.awardAnchor.Find("prop-3"));
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void SweepChecksVipStarsChallengeTimesPowerAndTickets()
+        {
+            Tuple<Action<MEnterGame>, bool, string>[] cases =
+            {
+                Tuple.Create(Swept(2, 20, 12), false, "ui.confirmDlg.error.level star is not enough"),
+                Tuple.Create(Swept(3, 20, 0), false, "ui.confirmDlg.error.challengeTimes is not enough"),
+                Tuple.Create(Swept(3, 0, 12), false, "ui.confirmDla.confirm.sweepTicket is not enough"),
+                Tuple.Create(Swept(3, 20, 12), true, "ui.confirmDlg.error.vip level is not enough"),
+                Tuple.Create(Swept(3, 20, 5, 3), true, "ui.confirmDlg.error.challengeTimes is not enough"),
+                Tuple.Create(Swept(3, 20, 12, 3), true, "ui.confirmDlg.error.power is not enough"),
+            };
+            foreach (var c in cases)
+                using (Host h = InWorld(c.Item1))
+                {
+                    UICombatLevelsController levels = OpenLevel(h);
+                    if (c.Item2) levels.GetComponentInChildren<CombatSweepTenDelegate>().onClick(null);
+                    else levels.GetComponentInChildren<CombatSweepOneDelegate>().onClick(null);
+                    Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                    Assert.Equal(c.Item3, Host.Dialog());
+                    Assert.Null(h.Sent<MLevelOperation>());
+                }
+        }
+
+        /// <summary>The boss level lv-1-2 finished with stars, challenge times left, sweep tickets and a VIP level.</summary>
+        static Action<MEnterGame> Swept(int stars, int tickets, int challengeTimes, int vip = 1)
+        {
+            return e =>
+            {
+                DLevel boss = e.WorldLevelList[1];
+                boss.FinishTimes = 1;
+                boss.Star = stars;
+                boss.ChallengeTimes = challengeTimes;
+                e.PropList = new List<DProp> { new DProp { Id_I = "t1", RefId = "prop-2", PropNum = tickets } };
+                e.VipData = new DVip { VipLevel = vip };
+            };
+        }
+
+        /// <summary>Taps the boss level lv-1-2 and returns its panel.</summary>
+        static UICombatLevelsController OpenLevel(Host h)
+        {
+            LevelItem(Scene<WorldController>(), 2).onClick();
+            Assert.True(h.RunUntil(() => Host.Top<UICombatLevelsController>() != null));
+            return Host.Top<UICombatLevelsController>();
+        }
+
+        [Fact]
         public void PrepareShowsTheTeamPicksTheTeamSkillAndEntersTheWorldBattle()
         {
             using (Host h = InWorld(Team))
@@ -423,12 +506,24 @@ namespace Game.Tests
             LaunchScene.Child(hud.gameObject, "Chapter").AddComponent<SwitchChapterDelegate>().uiRootCtrl = hud;
             LaunchScene.Child(hud.gameObject, "Chapters").AddComponent<WorldOpenChapterListDelegate>();
 
+            GameObject award = Panel<UIAwardItemController>("AwardItem").gameObject;
             UICombatLevelsController levels = Panel<UICombatLevelsController>("UICombatLevels", p =>
             {
                 p.monsterPrefab = item.monsterPrefab;
-                p.awardItemPrefab = Panel<UIAwardItemController>("AwardItem").gameObject;
+                p.awardItemPrefab = award;
             });
             LaunchScene.Child(levels.gameObject, "Fight").AddComponent<ShowCombatPrepareDelegate>();
+            LaunchScene.Child(levels.gameObject, "SweepOne").AddComponent<CombatSweepOneDelegate>().uiRootCtrl = levels;
+            LaunchScene.Child(levels.gameObject, "SweepTen").AddComponent<CombatSweepTenDelegate>().uiRootCtrl = levels;
+            Panel<UICombatSweepController>("UICombatSweep", p =>
+            {
+                UICombatSweepItemController row = Panel<UICombatSweepItemController>("CombatSweepItem", r => r.awardItemPrefab = award);
+                row.battleTimes.text = "Battle #";
+                row.awardAnchor.gameObject.AddComponent<UIGrid>();
+                p.sweepItem = row.gameObject;
+                p.gridTrans = LaunchScene.Child(p.gameObject, "Grid").AddComponent<UIGrid>().transform;
+                p.processor = p.GetComponent<ActionProcessor>();
+            });
             PreparePanels();
             BattleScene<BattlePVEWorldController>("Battle-World", BattleType.BT_PVE_WORLD);
             Player.Asset("bk-1");
