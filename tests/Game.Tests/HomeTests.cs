@@ -530,6 +530,117 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void CarriageMatchesRivalsOnceAndOpensTheKingSceneAboveItsLevel()
+        {
+            using (Host h = AtHome(e =>
+            {
+                e.GlobalProfile.KingTable = 5;
+                e.Kingdom = new DKingdom { Id_I = "k0", KingdomImage = 1 };
+            }, SocialTests.KingHead))
+            {
+                h.Server.Responder = m =>
+                {
+                    MKingdomOperation k = m as MKingdomOperation;
+                    if (k == null) return m;
+                    k.ResEnemyKings = new List<DKingdom> { new DKingdom { Id_I = "k1", KingFighting = 3000 }, new DKingdom { Id_I = "k2", KingFighting = 1000 } };
+                    k.ResVipLvList = new Dictionary<string, int> { { "k1", 2 } };
+                    return k;
+                };
+                BuildingController carriage = City().carriage.GetComponent<BuildingController>();
+                carriage.onClick();
+                Assert.Equal("ui.building.carriage.error", Confirm(h));
+                MKingdomOperation sent = h.Sent<MKingdomOperation>();
+                Assert.Equal(new object[] { MKingdomOperationConstants.COMPETITION_MATCHING, "2" }, new object[] { sent.OpType, sent.MatchingType });
+                Assert.Equal(new[] { "k2", "k1" }, (Var("RandEnemyKings") as List<DKingdom>).ConvertAll(k => k.Id_I).ToArray());
+                Assert.Equal(2, (Var("RandEnemyVips") as Dictionary<string, int>)["k1"]);
+
+                // Above the level the cached rivals open the king scene without asking again.
+                Player.Asset("KingScene").AddComponent<ActionProcessor>().actionList = new ActionCollection();
+                (Var("DPlayerProfile") as DPlayerProfile).Level = 6;
+                carriage.onClick();
+                Assert.True(h.RunUntil(() => "KingScene".Equals(Var("current_scene")) && !ReplaceSceneAction.isSwitching), string.Join("\n", Player.Exceptions));
+                Assert.Single(h.Server.Received.FindAll(m => m is MKingdomOperation));
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void SkyLandMapsItsLevelsOnTheThumbnails()
+        {
+            using (Host h = AtHome(e =>
+            {
+                e.PlayerProfile.SkyChallengeTimes = 4;
+                e.SkyLevelList = new List<DSkyland> { new DSkyland { Id_I = "s1", RefId = "sky-1", LockState = 1 } };
+                e.PropList = new List<DProp> { new DProp { Id_I = "pr3", RefId = "prop-3", PropNum = 1 } };
+            }))
+            {
+                SkyScene();
+                FennoDex.Event.GameEvent open = FennoDex.Util.LuaUtil.createGameEvent("Game.SwitchScene");
+                open.Param.Add("sceneName", "Sky");
+                FennoDex.Event.EventManager.Instance.pushEvent(open, FennoDexApplication.Instance.gameObject);
+                Assert.True(h.RunUntil(() => "Sky".Equals(Var("current_scene")) && !ReplaceSceneAction.isSwitching), string.Join("\n", Player.Exceptions));
+                h.RunUntil(() => false, 3);
+
+                SkylandController sky = (Var("SkyRoot") as GameObject).GetComponent<SkylandController>();
+                Assert.Same(sky, UIManager.Instance.curSceneCtrl);
+                Assert.Equal(new Vector3(378 * 2, 1136, 0), sky.cameraInst.sceneSize);
+                Assert.Equal("4", UIManager.Instance.uiMainAttach.Find("UISky").GetComponent<UISkyController>().challengeTimes.text);
+                Assert.False(UIMainController.Instance.gameObject.activeSelf);
+                Transform page = sky.levelAnchor.Find("0");
+                SkyLevelItemController first = page.Find("1").GetComponentInChildren<SkyLevelItemController>();
+                SkyLevelItemController second = page.Find("2").GetComponentInChildren<SkyLevelItemController>();
+                Assert.Equal(new[] { "sky-1", "1", "2", "ui.monster.name.m-boss" }, new[] { first.name, first.ownMagicStoneNum.text, first.needMagicStoneNum.text, first.monsterName.text });
+                Assert.True(first.doorAnim.GetCurrentAnimatorStateInfo(0).IsName("men-2"));
+                Assert.True(first.door.activeSelf && first.magicStoneItem.activeSelf);
+                Assert.Equal("sky-2", second.name);
+                Assert.True(second.doorAnim.GetCurrentAnimatorStateInfo(0).IsName("men-1"));
+                Assert.Equal(0, page.Find("3").childCount);
+
+                // An opened level without the stones to summon its monster raises the error and asks nothing.
+                first.onClick();
+                Assert.Equal("ui.confirmDlg.error.the number of magicstone is not enough", Confirm(h));
+                Assert.Empty(h.Server.Received.FindAll(m => m is MSkyland));
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void TeamPreparationFillsTheTeamByJobAndFreesASlot()
+        {
+            using (Host h = BattleTests.InWorld(e =>
+            {
+                DHero sturdy = BattleTests.Hero("w2", "hero-b1", 500), strong = BattleTests.Hero("p1", "hero-b3", 700);
+                sturdy.BattleBuff[1] = 50;
+                strong.BattleBuff[0] = 50;
+                e.HeroList = new List<DHero> { BattleTests.Hero("w1", "hero-b1", 600), sturdy, BattleTests.Hero("p2", "hero-b3", 650), strong };
+                e.PlayerProfile.BattleTeam = new List<string>();
+            }))
+            {
+                UICombatPrepareController prefab = ((GameObject)Resources.Load("UICombatPrepare")).GetComponent<UICombatPrepareController>();
+                LaunchScene.Child(prefab.gameObject, "Auto").AddComponent<AutoAllocateDelegate>().uiRootCtrl = prefab;
+                UICombatPrepareItemController slotPrefab = ((GameObject)Resources.Load("CombatPrepareItem")).GetComponent<UICombatPrepareItemController>();
+                LaunchScene.Child(slotPrefab.gameObject, "Leave").AddComponent<SetTeamDelegate>().uiRoot = slotPrefab.gameObject;
+                new GameObject("Prepare").AddComponent<ShowCombatPrepareDelegate>().SendMessage("onClick", null);
+                Assert.True(h.RunUntil(() => Host.Top<UICombatPrepareController>() != null), string.Join("\n", Player.Exceptions));
+                UICombatPrepareController prepare = Host.Top<UICombatPrepareController>();
+                h.RunUntil(() => false, 2);
+
+                prepare.transform.Find("Auto").GetComponent<AutoAllocateDelegate>().onClick(null);
+                Dictionary<string, string> team = Var("team") as Dictionary<string, string>;
+                Assert.Equal(new[] { "w2", "p1", "w1", "p2" }, new List<string>(team.Values).ToArray());
+                Assert.Equal("p1", prepare.gridTrans.Find("1").GetComponent<UICombatPrepareItemController>().heroData.Id_I);
+                Assert.True(prepare.gridTrans.Find("4").GetComponent<UICombatPrepareItemController>().empty.activeSelf);
+                Assert.Equal("50%", prepare.warriorBubbleOdds.text);
+
+                prepare.gridTrans.Find("1/Leave").GetComponent<SetTeamDelegate>().onClick(null);
+                Assert.Equal(new[] { "0", "2", "3" }, new List<string>(team.Keys).ToArray());
+                Assert.True(prepare.gridTrans.Find("1").GetComponent<UICombatPrepareItemController>().empty.activeSelf);
+                Assert.Equal("1750", prepare.fightForce.text);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
         // ---- The Home scene's setup, shared with the home dungeon jobs ----
 
         /// <summary>The player at home: one finished building b1 at position 0 (slots 0 and 1 open, h1 stationed
@@ -647,6 +758,7 @@ namespace Game.Tests
             LaunchScene.AddAction<BuildingAIAction>(home, home, "Game.BuildingAI");
             LaunchScene.AddAction<BuyFieldAction>(home, home, "Game.isHaveBuilding");
             LaunchScene.AddAction<OpenSlotAction>(home, home, "Game.OpenSlot");
+            LaunchScene.AddAction<OpenCarriageAction>(home, home, "Game.Carriage");
             return city;
         }
 
@@ -775,6 +887,45 @@ namespace Game.Tests
             Host.Wire(LaunchScene.AddAction<RecoveryAction>(item.gameObject, item.gameObject, "Game.Recover"));
             ui.infoItemPrefab = item.gameObject;
             return ui;
+        }
+
+        /// <summary>The Sky scene's prefab: SkylandController with its cameras, the level layout (three pages of
+        /// four thumbnails, fixed in place) and the level item prefab; and the UISky panel.</summary>
+        public static SkylandController SkyScene()
+        {
+            GameObject scene = Player.Asset("Sky");
+            scene.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            SkylandController sky = scene.AddComponent<SkylandController>();
+            sky.cameraObject = LaunchScene.Child(scene, "Camera");
+            sky.cameraTrans = sky.cameraObject.transform;
+            sky.bkCameraObject = LaunchScene.Child(scene, "BKCamera");
+            foreach (GameObject camera in new[] { sky.cameraObject, sky.bkCameraObject })
+            {
+                camera.AddComponent<Camera>();
+                camera.AddComponent<tk2dCamera>();
+                camera.AddComponent<WorldCameraController>();
+            }
+            sky.cameraInst = sky.cameraObject.GetComponent<WorldCameraController>();
+            SkyLevelItemController item = Host.Prefab<SkyLevelItemController>("SkyLevelItem");
+            item.distanceX = item.distanceY = item.cacheX = item.cacheY = 100000;
+            sky.skyLevelItemPrefab = item.gameObject;
+            Host.Wire(sky);
+            SkylandLayoutController layout = sky.levelAnchor.gameObject.AddComponent<SkylandLayoutController>();
+            layout.camera = sky.cameraObject;
+            layout.cameraTrans = sky.cameraTrans;
+            layout.followCamera = false;
+            Transform[] pages = new Transform[3];
+            for (int i = 0; i < 3; i++)
+            {
+                pages[i] = LaunchScene.Child(sky.levelAnchor.gameObject, "page" + i).transform;
+                pages[i].localPosition = new Vector3(i * 378 * 4, 0, 0);
+                for (int thumb = 1; thumb <= 4; thumb++) LaunchScene.Child(pages[i].gameObject, thumb.ToString());
+            }
+            layout.item1Trans = pages[0];
+            layout.item2Trans = pages[1];
+            layout.item3Trans = pages[2];
+            Host.Prefab<UISkyController>("UISky");
+            return sky;
         }
 
         /// <summary>The MainUI prefab (bundle Global) with UIMainController and its widgets.</summary>

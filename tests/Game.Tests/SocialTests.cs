@@ -38,7 +38,7 @@ namespace Game.Tests
         }
 
         /// <summary>The Global bundle's king head prefab, which the main UI draws the player's kingdom with.</summary>
-        static void KingHead(GameObject home)
+        internal static void KingHead(GameObject home)
         {
             LaunchScene.Child(Player.Asset("UIKingdomRoot"), "cameraAnchor").transform.parent.gameObject.AddComponent<UIKingdomController>();
         }
