@@ -7,6 +7,7 @@ using com.model.thrift.game;
 using com.model.thrift.global;
 using FennoDex.Action;
 using FennoDex.Application;
+using FennoDex.Resource;
 using FennoDex.Scene;
 using FennoDex.UI;
 using Thrift.Protocol;
@@ -758,6 +759,44 @@ namespace Game.Tests
                 Assert.True(called);
                 Assert.True(h.RunUntil(() => Masked("UIxinshouyindao") == null));
                 Assert.Empty(h.Server.Received.OfType<MPlayerProfileOperation>());
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void TutorialBattleStartsAutomaticallyWithItsFixedTeamAgainstTheLevelsBoss()
+        {
+            using (Host h = new Host(true, true))
+            {
+                h.Server.Responder = m => h.LoginReply(m, e => e.PlayerProfile.NewbRecord = 10);
+                Host.RoleAvatorPrefab();
+                Host.RoleAvatorPrefab("m-1");
+                Player.Asset("MA-1-1").AddComponent<tk2dSpriteCollectionData>();
+                Player.Asset("bk-1");
+                BattleTests.BattleScene<BattlePVENewbController>("Battle-Newb", BattleType.BT_PVE_NEWB);
+                LoginDelegate login = h.BootToLogin("hero1");
+                UIToggle newb = new GameObject("Newb").AddComponent<UIToggle>();
+                newb.value = true;
+                login.loginCtrl.excuteNewb(newb);
+                ResourceManager.Instance.loadBundle("MA-1", delegate { });
+                login.onClick(login.gameObject);
+                Assert.True(h.RunUntil(() => BattleTests.Scene<BattlePVENewbController>() != null && !ReplaceSceneAction.isSwitching), string.Join("\n", Player.Exceptions));
+                h.RunUntil(() => false, 3);
+
+                BattlePVENewbController battle = BattleTests.Scene<BattlePVENewbController>();
+                Assert.Equal("lv-1000", battle.levelSpec.Id);
+                Assert.Equal(new[] { "hero-199", "hero-200", "hero-37", "hero-205", "hero-18" }, battle.teamList.Select(x => x.data.RefId));
+                Assert.All(battle.teamList, x => Assert.Equal(new double[] { 12000, 12000, 12000, 12000, 12000, 12000 }, x.data.BattleBuff));
+                Assert.Equal("2", battle.teamList[1].transform.parent.name);
+                Assert.Equal(battle.teamAnchors[2], battle.teamList[4].transform.parent.parent);
+                Assert.Equal("m-newb", battle.enemyList[0].name);
+                Assert.True(battle.enemyList[0].gameObject.activeSelf);
+                Assert.Equal("ui.monster.name.m-newb", battle.battleUIScript.monstername.text);
+                Assert.Equal("- -", battle.battleUIScript.limitTiming.text);
+                Assert.False(battle.battleUIScript.ready.activeSelf);
+                Assert.True(battle.isStarted);
+                Assert.True(battle.isAuto);
+                Assert.NotNull(battle.transform.Find("bk-1(Clone)"));
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
