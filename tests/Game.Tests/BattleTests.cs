@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using com.fennodex.framework.message.common;
 using com.message.thrift.battle;
+using com.message.thrift.city;
 using com.message.thrift.login;
 using com.model.thrift.game;
 using FennoDex.Action;
@@ -100,6 +101,89 @@ namespace Game.Tests
                 Assert.Null(UIManager.Instance.getCurUI());
                 NoExceptions();
             }
+        }
+
+        [Fact]
+        public void SweepingAFinishedLevelOnceShowsItsRewardRows()
+        {
+            using (Host h = InWorld(Swept(3, 5, 2)))
+            {
+                UICombatLevelsController levels = OpenLevel(h);
+                Assert.True(levels.sweepOneButton.isEnabled);
+                Assert.Equal("5", levels.sweepTicket.text);
+                h.Server.Responder = m =>
+                {
+                    MLevelOperation reply = (MLevelOperation)m;
+                    reply.Award = new List<AwardWrapper> { new AwardWrapper { Res = new List<int> { 120 }, AwardIdList = new List<string> { "prop-3" } } };
+                    reply.PlayerProfile = new DPlayerProfile { Id_I = "p1", NickName_K = "Hero", Mark = 3, Level = 3, CurPower = 24, CurRes = new List<long> { 220, 20 } };
+                    reply.ResLevel = new DLevel { Id_I = "l2", RefId = "lv-1-2", LockState = 1, FinishTimes = 2, Star = 3, ChallengeTimes = 1 };
+                    reply.ResSweepTicket = new DProp { Id_I = "t1", RefId = "prop-2", PropNum = 4 };
+                    return reply;
+                };
+                levels.GetComponentInChildren<CombatSweepOneDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UICombatSweepController>() != null));
+                MLevelOperation sent = h.Sent<MLevelOperation>();
+                Assert.Equal(MLevelOperationConstants.SWEEP_ONE, sent.OpType);
+                Assert.Equal("l2", sent.LevelId);
+                Assert.Equal("c1", sent.CityId);
+                Assert.Equal("1", levels.curChallenageTimes.text);
+                Assert.Equal("4", levels.sweepTicket.text);
+                Assert.Equal("24", Scene<WorldController>().uiWorldController.curPower.text);
+                UICombatSweepController sweep = Host.Top<UICombatSweepController>();
+                Assert.True(h.RunUntil(() => sweep.gridTrans.childCount == 3));
+                UICombatSweepItemController row = sweep.gridTrans.Find("1").GetComponent<UICombatSweepItemController>();
+                Assert.Equal("Battle 1", row.battleTimes.text);
+                Assert.Equal("120", row.goldLabel.text);
+                Assert.Equal("8", row.expLabel.text);
+                Assert.NotNull(row.awardAnchor.Find("prop-3"));
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void SweepChecksVipStarsChallengeTimesPowerAndTickets()
+        {
+            Tuple<Action<MEnterGame>, bool, string>[] cases =
+            {
+                Tuple.Create(Swept(2, 20, 12), false, "ui.confirmDlg.error.level star is not enough"),
+                Tuple.Create(Swept(3, 20, 0), false, "ui.confirmDlg.error.challengeTimes is not enough"),
+                Tuple.Create(Swept(3, 0, 12), false, "ui.confirmDla.confirm.sweepTicket is not enough"),
+                Tuple.Create(Swept(3, 20, 12), true, "ui.confirmDlg.error.vip level is not enough"),
+                Tuple.Create(Swept(3, 20, 5, 3), true, "ui.confirmDlg.error.challengeTimes is not enough"),
+                Tuple.Create(Swept(3, 20, 12, 3), true, "ui.confirmDlg.error.power is not enough"),
+            };
+            foreach (var c in cases)
+                using (Host h = InWorld(c.Item1))
+                {
+                    UICombatLevelsController levels = OpenLevel(h);
+                    if (c.Item2) levels.GetComponentInChildren<CombatSweepTenDelegate>().onClick(null);
+                    else levels.GetComponentInChildren<CombatSweepOneDelegate>().onClick(null);
+                    Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                    Assert.Equal(c.Item3, Host.Dialog());
+                    Assert.Null(h.Sent<MLevelOperation>());
+                }
+        }
+
+        /// <summary>The boss level lv-1-2 finished with stars, challenge times left, sweep tickets and a VIP level.</summary>
+        static Action<MEnterGame> Swept(int stars, int tickets, int challengeTimes, int vip = 1)
+        {
+            return e =>
+            {
+                DLevel boss = e.WorldLevelList[1];
+                boss.FinishTimes = 1;
+                boss.Star = stars;
+                boss.ChallengeTimes = challengeTimes;
+                e.PropList = new List<DProp> { new DProp { Id_I = "t1", RefId = "prop-2", PropNum = tickets } };
+                e.VipData = new DVip { VipLevel = vip };
+            };
+        }
+
+        /// <summary>Taps the boss level lv-1-2 and returns its panel.</summary>
+        static UICombatLevelsController OpenLevel(Host h)
+        {
+            LevelItem(Scene<WorldController>(), 2).onClick();
+            Assert.True(h.RunUntil(() => Host.Top<UICombatLevelsController>() != null));
+            return Host.Top<UICombatLevelsController>();
         }
 
         [Fact]
@@ -217,6 +301,107 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void FiringASkillSpendsItsBubblesAndAutoBattleToggles()
+        {
+            using (Host h = InBattle())
+            {
+                BattlePVEWorldController battle = Scene<BattlePVEWorldController>();
+                battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
+                h.RunUntil(() => false, 30);
+                UIBattleSkillController warriors = battle.battleUIScript.skillRoot[1];
+                UIBattleSkillItemController item = warriors.skillAnchor.Find("1").GetComponent<UIBattleSkillItemController>();
+                Assert.Equal("skill-a1-icon", item.icon.spriteName);
+                FireSkillDelegate fire = item.GetComponent<FireSkillDelegate>();
+
+                fire.onClick(item.gameObject);
+                Assert.False(item.isCD);
+                Assert.NotEqual("SKILL", item.heroCtrl.getCurStateName());
+
+                battle.insertBubble(1, 3);
+                Assert.Equal(3, warriors.curSKillPt);
+                fire.onClick(item.gameObject);
+                Assert.True(item.isCD);
+                Assert.Equal("SKILL", item.heroCtrl.getCurStateName());
+                Assert.Equal(1, warriors.curSKillPt);
+                Assert.Equal("shuzi1", warriors.curSkillNum1.GetComponent<UISprite>().spriteName);
+                fire.onClick(item.gameObject);
+                Assert.Equal(1, warriors.curSKillPt);
+
+                AutoBattleDelegate auto = battle.battleUIScript.GetComponentInChildren<AutoBattleDelegate>();
+                auto.onClick(null);
+                Assert.True(battle.isAuto);
+                Assert.True(auto.labelOpen.activeSelf);
+                auto.onClick(null);
+                Assert.False(battle.isAuto);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void PauseStopsTimeContinueResumesAndFleeingReleasesTheFriendHelper()
+        {
+            using (Host h = InBattle())
+            {
+                BattlePVEWorldController battle = Scene<BattlePVEWorldController>();
+                battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
+                h.RunUntil(() => false, 30);
+                PauseGameDelegate pause = battle.battleUIScript.GetComponentInChildren<PauseGameDelegate>();
+                pause.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIBattleBossController>() != null));
+                Assert.Equal(0, Time.timeScale);
+                Assert.True(battle.battleUIScript.paused);
+                UIBattleBossController boss = Host.Top<UIBattleBossController>();
+                Assert.Equal("skill-icon-1", boss.skillRoot.Find("1").GetComponent<UISprite>().spriteName);
+                Assert.Equal("ui-icon-buff-1", boss.monsterElements.spriteName);
+
+                boss.GetComponentInChildren<ContinueBattleDelegate>().onClick(null);
+                Assert.Equal(1, Time.timeScale);
+                h.RunUntil(() => false, 2);
+                Assert.Null(UIManager.Instance.getCurUI());
+
+                FennoDexApplication.Instance.Variables["team_friend"] = new Dictionary<string, DHero> { { "friend", new DHero { Id_I = "fh", RefId = "hero-b1", OwnerId_K = "f1" } } };
+                pause.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIBattleBossController>() != null));
+                NoExceptions();
+                // The battle's last frame, between the switch and its end-of-frame destroy, reads the
+                // BattleRoot that the switch has removed: Unity logs it and goes on.
+                Host.Top<UIBattleBossController>().GetComponentInChildren<RunToWorldDelegate>().onClick(null);
+                Assert.Equal(1, Time.timeScale);
+                Assert.True(h.RunUntil(() => Scene<WorldController>() != null && !ReplaceSceneAction.isSwitching));
+                MSocialOperation assist = h.Sent<MSocialOperation>();
+                Assert.Equal(MSocialOperationConstants.ASSIST_CHANGE_STATE, assist.OpType);
+                Assert.Equal("p1", assist.PlayerId);
+                Assert.Equal("f1", assist.FriendPlayerId);
+                Assert.False(FennoDexApplication.Instance.Variables.ContainsKey("team_friend"));
+            }
+        }
+
+        [Fact]
+        public void LosingTheBattleReportsTheBossHpAndShowsTheLosePanel()
+        {
+            using (Host h = InBattle())
+            {
+                BattlePVEWorldController battle = Scene<BattlePVEWorldController>();
+                battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
+                h.RunUntil(() => false, 30);
+                foreach (BattleHeroController hero in battle.teamList)
+                    hero.beHit(battle.monsterCtrl, -100000, false, AttackType.NORMAL_ATTACK);
+                Assert.True(h.RunUntil(() => Host.Top<UICombatLoseController>() != null), string.Join("\n", Player.Exceptions));
+                MFinishBattle sent = h.Sent<MFinishBattle>();
+                Assert.Equal(MFinishBattleConstants.COMBAT_FAILED, sent.OpType);
+                Assert.Equal(0.4, sent.MonsterHpMap["m-boss"], 3);
+                Assert.Equal(0, sent.TeamHpMap["h1"]);
+                Assert.Equal("c1", sent.CityId);
+                Assert.True(Host.Top<UICombatLoseController>().restartBattleButton.isEnabled);
+
+                Host.Top<UICombatLoseController>().GetComponentInChildren<LoseToWorldDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Scene<WorldController>() != null && !ReplaceSceneAction.isSwitching));
+                h.RunUntil(() => false, 3);
+                NoExceptions();
+            }
+        }
+
         /// <summary>Two heroes in the player's battle team, a warrior (h1) and a priest (h3); hx is gone.</summary>
         internal static void Team(MEnterGame e)
         {
@@ -321,12 +506,24 @@ namespace Game.Tests
             LaunchScene.Child(hud.gameObject, "Chapter").AddComponent<SwitchChapterDelegate>().uiRootCtrl = hud;
             LaunchScene.Child(hud.gameObject, "Chapters").AddComponent<WorldOpenChapterListDelegate>();
 
+            GameObject award = Panel<UIAwardItemController>("AwardItem").gameObject;
             UICombatLevelsController levels = Panel<UICombatLevelsController>("UICombatLevels", p =>
             {
                 p.monsterPrefab = item.monsterPrefab;
-                p.awardItemPrefab = Panel<UIAwardItemController>("AwardItem").gameObject;
+                p.awardItemPrefab = award;
             });
             LaunchScene.Child(levels.gameObject, "Fight").AddComponent<ShowCombatPrepareDelegate>();
+            LaunchScene.Child(levels.gameObject, "SweepOne").AddComponent<CombatSweepOneDelegate>().uiRootCtrl = levels;
+            LaunchScene.Child(levels.gameObject, "SweepTen").AddComponent<CombatSweepTenDelegate>().uiRootCtrl = levels;
+            Panel<UICombatSweepController>("UICombatSweep", p =>
+            {
+                UICombatSweepItemController row = Panel<UICombatSweepItemController>("CombatSweepItem", r => r.awardItemPrefab = award);
+                row.battleTimes.text = "Battle #";
+                row.awardAnchor.gameObject.AddComponent<UIGrid>();
+                p.sweepItem = row.gameObject;
+                p.gridTrans = LaunchScene.Child(p.gameObject, "Grid").AddComponent<UIGrid>().transform;
+                p.processor = p.GetComponent<ActionProcessor>();
+            });
             PreparePanels();
             BattleScene<BattlePVEWorldController>("Battle-World", BattleType.BT_PVE_WORLD);
             Player.Asset("bk-1");
@@ -388,7 +585,14 @@ namespace Game.Tests
                 for (int i = 1; i <= 5; i++)
                     LaunchScene.Child(battle.teamAnchors[job].gameObject, i.ToString()).transform.position = new Vector3(100 * i, 100 * job, 0);
             }
-            BattleHeroController hero = Panel<BattleHeroController>("BattleHero", r => r.singBar = Fill(LaunchScene.Child(r.gameObject, "SingBar").AddComponent<AutoProgressBarController>()));
+            BattleHeroController hero = Panel<BattleHeroController>("BattleHero", r =>
+            {
+                r.singBar = Fill(LaunchScene.Child(r.gameObject, "SingBar").AddComponent<AutoProgressBarController>());
+                r.roleEffects = Player.Asset("SkillPrepare");
+                GameObject glow = LaunchScene.Child(r.roleEffects, "xiaoguo1");
+                LaunchScene.Child(glow, "guang1").AddComponent<tk2dSprite>();
+                LaunchScene.Child(glow, "lizi1").AddComponent<ParticleSystem>();
+            });
             BattleMonsterController monster = Panel<BattleMonsterController>("BattleMonster", m =>
             {
                 m.meleeAttackPosList = new List<Transform>();
@@ -415,6 +619,7 @@ namespace Game.Tests
                 Fill(pve.chestPrefab.AddComponent<BattleChestController>());
                 pve.flashAppearPrefab = Panel<SkillEffectController>("FlashAppear").gameObject;
             }
+            battle.skillLight = Panel<SkillEffectController>("SkillLight").gameObject;
             battle.bubblePrefab = Player.Asset("Bubble");
             battle.bubblePrefab.AddComponent<tk2dSprite>();
             battle.bubbleAnchor = LaunchScene.Child(root, "BubbleAnchor").transform;
@@ -437,6 +642,12 @@ namespace Game.Tests
                 p.viewCameraTrans.position = new Vector3(100000, 0, 0);
                 LaunchScene.Child(p.gameObject, "Back").AddComponent<BattleToWorldDelegate>();
             });
+            UIBattleBossController pausePanel = Panel<UIBattleBossController>("UIBattleBoss");
+            for (int i = 1; i <= 3; i++)
+                LaunchScene.Child(pausePanel.skillRoot.gameObject, i.ToString()).AddComponent<UISprite>();
+            LaunchScene.Child(pausePanel.gameObject, "Continue").AddComponent<ContinueBattleDelegate>().uiRoot = pausePanel.gameObject;
+            LaunchScene.Child(pausePanel.gameObject, "Run").AddComponent<RunToWorldDelegate>().uiRoot = pausePanel.gameObject;
+            LaunchScene.Child(Panel<UICombatLoseController>("UICombatLose").gameObject, "Back").AddComponent<LoseToWorldDelegate>();
 
             UIBattleController ui = Panel<UIBattleController>("UIBattle", p =>
             {
@@ -444,6 +655,7 @@ namespace Game.Tests
                 item.gameObject.AddComponent<UISprite>();
                 item.gameObject.AddComponent<BoxCollider>();
                 item.gameObject.AddComponent<UIButton>();
+                item.gameObject.AddComponent<FireSkillDelegate>();
                 item.num1 = Number(item.gameObject);
                 item.num2 = Number(item.gameObject);
                 item.splash = Fill(LaunchScene.Child(item.gameObject, "Splash").AddComponent<SkillSplashController>());
