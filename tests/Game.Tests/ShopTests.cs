@@ -819,5 +819,52 @@ namespace Game.Tests
                 Assert.Empty(Player.Exceptions);
             }
         }
+
+        [Fact]
+        public void ABedSlotOfABuildingIsBoughtWithDiamondsAndTooFewGiveTheWarning()
+        {
+            using (Host h = Home(e => e.BuildingList = new List<DBuilding> { HomeTests.Building("b1", 0, "building-7", "h1") }))
+            {
+                // The building info panel (HomeTests') whose page is the first; each slot's locked bed holds the buy
+                // button (BuyDelegate, two levels below the slot's item) and the item answers "Game.BuyField".
+                UIBuildingInfoController info = HomeTests.InfoPanel();
+                info.pageTrans.name = "1";
+                GameObject item = (GameObject)info.infoItemPrefab;
+                LaunchScene.Child(LaunchScene.Child(item, "Bed"), "Buy").AddComponent<BuyDelegate>().uiRoot = item;
+                LaunchScene.AddAction<BuyFieldAction>(item, item, "Game.BuyField");
+                BuildingController b = HomeTests.City().buildingTable[0];
+                b.buildedButtonCtrl.seclectButtonName = "anniu1";
+                b.buildedButtonCtrl.onClick();
+                info = (UIBuildingInfoController)HomeTests.Opened(h);
+                Func<int, GameObject> buy = slot => info.pageTrans.Find(slot.ToString()).GetChild(0).Find("Bed/Buy").gameObject;
+                h.RunUntil(() => false, 2);
+
+                // Bed 3 costs 500 diamonds: short, the warning.
+                GameObject button = buy(3);
+                button.GetComponent<BuyDelegate>().onClick(button);
+                Assert.Equal("ui.buy.equip.no.enough.money", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.Empty(h.Server.Received);
+
+                // Bed 2 costs 50: bought.
+                h.Server.Responder = m =>
+                {
+                    MBuildingOperation op = (MBuildingOperation)m;
+                    op.ResBuilding = HomeTests.Building("b1", 0, "building-7", "h1");
+                    op.ResBuilding.OpenList = new List<int> { 0, 1, 2 };
+                    op.ResBuilding.Mark = 5;
+                    op.ResPlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, CurRes = new List<long> { 5000, 250 }, TaskList = new List<DTask>(), Mark = 5 };
+                    return op;
+                };
+                button = buy(2);
+                button.GetComponent<BuyDelegate>().onClick(button);
+                Assert.True(h.RunUntil(() => h.Sent<MBuildingOperation>() != null && !UIManager.waiting.isShow), string.Join("\n", Player.Exceptions));
+                MBuildingOperation sent = h.Sent<MBuildingOperation>();
+                Assert.Equal(new object[] { MBuildingOperationConstants.UPDATEINFO, 2, true, "b1", "c1" }, new object[] { sent.OpType, sent.BedId, sent.UseDiamond, sent.BuildingId, sent.CityId });
+                Assert.Equal(new List<int> { 0, 1, 2 }, (Vars["BuildingList"] as List<DBuilding>)[0].OpenList);
+                Assert.Equal("250", HomeTests.City().mainUIObject.GetComponent<UIMainController>().diamondLabel.text);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
     }
 }
