@@ -95,6 +95,9 @@ public class UIBattleController : UIController
             kingHead.SetActive(false);
             kingBattleQuitButton.SetActive(false);
             pveBattleButtons.SetActive(true);
+            // The potions picked before the battle (UIBattleMedica) are the ones UseMedicaDelegate spends.
+            medicaData1 = FennoDexApplication.Instance.Variables.ContainsKey("medica1") ? FennoDexApplication.Instance.Variables["medica1"] as DMedica : null;
+            medicaData2 = FennoDexApplication.Instance.Variables.ContainsKey("medica2") ? FennoDexApplication.Instance.Variables["medica2"] as DMedica : null;
             initSkillItem();
         }
         else if (battleCtrl.battleType == BattleType.BT_PVE_KING)

@@ -227,12 +227,9 @@ namespace Game.Tests
                 Assert.Equal(new[] { "m1" }, ((List<DMedica>)V["MedicaList"]).ConvertAll(x => x.Id_I).ToArray());
 
                 // Potions of a lower type are picked for the battle from the World bundle's picker.
-                UIBattleMedicaController picker = Host.Prefab<UIBattleMedicaController>("UIBattleMedica");
-                GameObject cell = CellPrefab("PickCell");
-                cell.AddComponent<ChooseMedicaDelegate>().uiRootCtrl = cell.GetComponent<UIBackItemController>();
-                picker.medicaItemPrefab = cell;
+                PickerPrefab();
                 new GameObject("yaoshui1").AddComponent<OpenMedicaDelegate>().onClick(GameObject.Find("yaoshui1"));
-                picker = Open<UIBattleMedicaController>(h);
+                UIBattleMedicaController picker = Open<UIBattleMedicaController>(h);
                 Assert.Equal(4, picker.medicaGridTransform.childCount);
                 Assert.False(picker.medicaGridTransform.Find("2/diban/property").gameObject.activeSelf);
                 picker.medicaGridTransform.Find("1").GetComponent<ChooseMedicaDelegate>().onClick(null);
@@ -693,6 +690,106 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void HoldingAnExpPotionFeedsTheHeroEveryHalfSecondUntilReleasedOrDownToTheLast()
+        {
+            using (Host h = HeroTests.Home(e =>
+            {
+                Bag(e);
+                e.HeroList = new List<DHero> { HeroTests.Hero("h1", "hero-1", 1) };
+                e.PropList.Add(new DProp { Id_I = "pe", RefId = "prop-e1", PropNum = 4 });
+            }))
+            {
+                int uses = 0;
+                h.Server.Responder = m =>
+                {
+                    MPropOperation op = m as MPropOperation;
+                    if (op == null) return m;
+                    uses++;
+                    op.ResHero = HeroTests.Hero("h1", "hero-1", 1);
+                    op.ResHero.Mark = uses;
+                    op.ResHero.CurExp = 20 * uses;
+                    op.ResProp = new DProp { Id_I = "pe", RefId = "prop-e1", PropNum = op.ResProp.PropNum - 1, Mark = uses };
+                    return op;
+                };
+                UIHeroInfoController info = HeroTests.Details();
+                HeroTests.HeroListPanel();
+                new GameObject().AddComponent<OpenHeroBagListDelegate>().onClick(null);
+                Open<UIHeroListController>(h).gridTrans.GetComponentInChildren<UIHeroCommonListDelegate>().onClick(null);
+                info = Open<UIHeroInfoController>(h);
+                Assert.Equal("4", info.exp1.text);
+                UseExpMedicaDelegate feed = info.exp1Button.gameObject.AddComponent<UseExpMedicaDelegate>();
+                feed.ctrl = info;
+
+                // A short press feeds one potion, on the first frame.
+                feed.onPress(info.exp1Button.gameObject, true);
+                h.RunUntil(() => false, 1);
+                feed.onPress(info.exp1Button.gameObject, false);
+                h.RunUntil(() => false, 30);
+                Assert.Equal(1, uses);
+                MPropOperation sent = h.Sent<MPropOperation>();
+                Assert.Equal(MPropOperationConstants.USE_EXP_MEDICA, sent.OpType);
+                Assert.Equal(new[] { "pe", "h1", "b1" }, new[] { sent.ResProp.Id_I, sent.HeroId, sent.BagId });
+                Assert.Equal("3", info.exp1.text);
+                Assert.Equal(20, ((List<DHero>)V["HeroList"])[0].CurExp);
+
+                // Held, it feeds every half second and stops when the last potion is sent.
+                feed.onPress(info.exp1Button.gameObject, true);
+                h.RunUntil(() => false, 75);
+                Assert.Equal(3, uses);
+                Assert.Equal("1", info.exp1.text);
+                Assert.Equal(1, ((List<DProp>)V["PropList"]).Find(p => p.Id_I == "pe").PropNum);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void PotionPickedInTheWorldHealsTheTeamInBattleAndIsSpent()
+        {
+            using (Host h = BattleTests.InWorld(e =>
+            {
+                BattleTests.Team(e);
+                e.MedicaList = new List<DMedica> { new DMedica { Id_I = "m1", RefId = "medica-1", MedicaNum = 1 } };
+            }))
+            {
+                PickerPrefab();
+                new GameObject("yaoshui1").AddComponent<OpenMedicaDelegate>().onClick(GameObject.Find("yaoshui1"));
+                Open<UIBattleMedicaController>(h).medicaGridTransform.Find("1").GetComponent<ChooseMedicaDelegate>().onClick(null);
+                V["current_level"] = ((List<DLevel>)V["WorldLevelList"])[1];
+                V["team"] = new Dictionary<string, string> { { "0", "h1" }, { "1", "h3" } };
+                V["chestNum"] = 2;
+                // The potion's effect bundle, which the client reads and never loads itself (the player's build has it).
+                BattleTests.Panel<SkillEffectController>("Medicine-huixue");
+                FennoDex.Resource.ResourceManager.Instance.loadBundle("Medicine-huixue", delegate { });
+                BattleTests.SwitchScene(h, "Battle-World");
+                BattlePVEWorldController battle = BattleTests.Scene<BattlePVEWorldController>();
+                UIBattleController ui = battle.battleUIScript;
+                Assert.Equal("m1", ui.medicaData1.Id_I);
+                Assert.Null(ui.medicaData2);
+
+                h.Server.Responder = m =>
+                {
+                    MMedicaOperation op = m as MMedicaOperation;
+                    if (op == null) return m;
+                    op.ResMedica = new DMedica { Id_I = "m1", RefId = "medica-1", MedicaNum = 0, Mark = 1 };
+                    return op;
+                };
+                foreach (BattleHeroController hero in battle.teamList) hero.curBattle[2] = 100;
+                UseMedicaDelegate use = LaunchScene.Child(ui.gameObject, "medica1").AddComponent<UseMedicaDelegate>();
+                use.ctrl = ui;
+                use.onClick(use.gameObject);
+                Assert.Equal(new[] { 150f, 150f }, battle.teamList.ConvertAll(x => x.curBattle[2]).ToArray());
+                Assert.True(h.RunUntil(() => ui.medicaData1 == null));
+                MMedicaOperation sent = h.Sent<MMedicaOperation>();
+                Assert.Equal(MMedicaOperationConstants.USE_MEDICA, sent.OpType);
+                Assert.Equal(new[] { "m1", "b1" }, new[] { sent.MedicaId, sent.BagId });
+                Assert.False(ui.medica1L.gameObject.activeSelf || ui.medica1S.gameObject.activeSelf);
+                Assert.False(V.ContainsKey("medica1"));
+                Assert.Empty((List<DMedica>)V["MedicaList"]);
+                BattleTests.NoExceptions();
+            }
+        }
+
         // ---- the host's part: the enter-game state, the HUD and the panels' prefabs ----
 
         static Dictionary<string, object> V { get { return FennoDexApplication.Instance.Variables; } }
@@ -860,6 +957,15 @@ namespace Game.Tests
             UILabel[] row = new UILabel[n];
             for (int i = 0; i < n; i++) row[i] = Add<UILabel>(parent, name + i);
             return row;
+        }
+
+        /// <summary>The World bundle's potion picker, its cells choosing the potion they show.</summary>
+        static void PickerPrefab()
+        {
+            UIBattleMedicaController picker = Host.Prefab<UIBattleMedicaController>("UIBattleMedica");
+            GameObject cell = CellPrefab("PickCell");
+            cell.AddComponent<ChooseMedicaDelegate>().uiRootCtrl = cell.GetComponent<UIBackItemController>();
+            picker.medicaItemPrefab = cell;
         }
 
         /// <summary>Off to the World scene of a dungeon d1, as Game.SwitchScene takes the player there.</summary>
