@@ -872,6 +872,71 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void BuyingEnergyOrGoldChecksDiamondsAndTimesThenRefills()
+        {
+            using (Host h = Home())
+            {
+                FullPowerDelegate buy = new GameObject().AddComponent<FullPowerDelegate>();
+                GameObject power = new GameObject("power+"), gold = new GameObject("gold+");
+                DVip vip = Vars["DVip"] as DVip;
+                buy.onClick(power);
+                Assert.Equal("ui.confirmDlg.error.diamond is not enough", Closed(h));
+                Profile().CurRes[1] = 60;
+                buy.onClick(power);
+                Assert.Equal("ui.condirmDlg.error.buy power times is not enough", Closed(h));
+                buy.onClick(gold);
+                Assert.Equal("ui.buygold.notime", Closed(h));
+                Assert.Empty(h.Server.Received);
+
+                vip.PowerBuyTimes = vip.GoldBuyTimes = 2;
+                h.Server.Responder = m =>
+                {
+                    MPlayerProfileOperation o = (MPlayerProfileOperation)m;
+                    o.PlayerProfile = Reply(o.OpType == MPlayerProfileOperationConstants.GIVE_MONEY ? 5100 : 100, 10);
+                    o.PlayerProfile.CurPower = 60;
+                    o.PlayerProfile.Mark = o.OpType;
+                    o.VipData = new DVip { Mark = o.OpType, PowerBuyTimes = 1, GoldBuyTimes = 1 };
+                    return m;
+                };
+                buy.onClick(power);
+                Assert.Equal("ui.confirmDlg.confirm.are you sure to buy power", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => Profile().CurPower == 60), Errors());
+                MPlayerProfileOperation sent = h.Sent<MPlayerProfileOperation>();
+                Assert.Equal(new object[] { MPlayerProfileOperationConstants.FULL_POWER, "p1" }, new object[] { sent.OpType, sent.PlayerId });
+                Assert.Equal("60", UIMainController.Instance.powerRoot.Find("xianyou").GetComponent<UILabel>().text);
+                Assert.Equal(1, (Vars["DVip"] as DVip).PowerBuyTimes);
+
+                Profile().CurRes[1] = 60;
+                buy.onClick(gold);
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => UIMainController.Instance.goldLabel.text == "5100"), Errors());
+                Assert.Equal(MPlayerProfileOperationConstants.GIVE_MONEY, h.Sent<MPlayerProfileOperation>().OpType);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void SkillChoicePanelsOpen()
+        {
+            using (Host h = Home())
+            {
+                GameObject choice = Player.Asset("UIKingSkillchoice");
+                choice.AddComponent<UIController>().backgroundName = "";
+                GameObject prepare = Player.Asset("UICombatPrepareSkill");
+                prepare.AddComponent<UIController>().backgroundName = "";
+                OpenSkillChoiceDelegate open = new GameObject("UIKingDetail-1").AddComponent<OpenSkillChoiceDelegate>();
+                open.uiRoot = open.gameObject;
+                open.onClick(open.gameObject);
+                Assert.True(h.RunUntil(() => Host.Top<UIController>() != null && Host.Top<UIController>().name == "UIKingSkillchoice"), Errors());
+                Assert.Same(open.gameObject, Host.Top<UIController>().transData);
+                new GameObject().AddComponent<PassiveSkillSelectDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIController>().name == "UICombatPrepareSkill"), Errors());
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
         // ---- the Home scene and its panels, as the game's prefabs hold them ----
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
