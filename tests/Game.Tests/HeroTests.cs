@@ -937,6 +937,60 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void ABagHeroIsPlacedInABuildingSlotFromTheList()
+        {
+            using (Host h = Home(e =>
+            {
+                e.HeroList = new List<DHero> { Hero("h1", "hero-1", 5) };
+                DHero bagHero = Hero("hb", "hero-2", 2);
+                bagHero.HomeId = "";
+                e.HeroBagList = new List<DHero> { bagHero };
+            }))
+            {
+                UIBuildingInfoController info = HomeTests.InfoPanel();
+                GameObject item = (GameObject)info.infoItemPrefab;
+                LaunchScene.Child(item, "Add").AddComponent<NotCheckHeroInfoDelegate>().uiRoot = item;
+                LaunchScene.Child(LaunchScene.Child(item, "Hero"), "Info").AddComponent<HeroInfoForBuildingDelegate>();
+                HeroListPanel();
+                Details();
+                BuildingController b1 = HomeTests.City().buildingTable[0];
+                b1.buildedButtonCtrl.seclectButtonName = "anniu1";
+                b1.buildedButtonCtrl.onClick();
+                Assert.True(h.RunUntil(() => Host.Top<UIBuildingInfoController>() != null), Errors());
+                info = Host.Top<UIBuildingInfoController>();
+                info.pageTrans.Find("0").GetComponentInChildren<HeroInfoForBuildingDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != null), Errors());
+                Assert.Equal("building", Host.Top<UIHeroInfoController>().reason);
+                Assert.True(Host.Top<UIHeroInfoController>().noOperation && Host.Top<UIHeroInfoController>().bulidingRoot.gameObject.activeSelf);
+                UIManager.Instance.popUI();
+
+                info.pageTrans.Find("1").GetComponentInChildren<NotCheckHeroInfoDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), Errors());
+                UIHeroListController list = Host.Top<UIHeroListController>();
+                Assert.Equal(new[] { "hb" }, list.showList.ConvertAll(x => x.Id_I).ToArray());
+                h.Server.Responder = m =>
+                {
+                    MHeroOperation o = (MHeroOperation)m;
+                    o.ResHero = Hero("hb", "hero-2", 2);
+                    o.ResHero.Mark = 1;
+                    o.ResBuilding = HomeTests.Building("b1", 0, "building-1", "h1", "hb");
+                    o.ResBuilding.Mark = 1;
+                    o.ResCity = new DCity { Id_I = "c1", Mark = 1, SlotType = 3 };
+                    return m;
+                };
+                list.gridTrans.Find("0").GetComponentInChildren<UIHeroCommonListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIBuildingInfoController>() == info), Errors());
+                MHeroOperation sent = h.Sent<MHeroOperation>();
+                Assert.Equal(new object[] { MHeroOperationConstants.HEROTOBUILDING, "c1", 0, 1, "hb" }, new object[] { sent.OpType, sent.CityId, sent.Pos, sent.BedPos, sent.ResHero.Id_I });
+                Assert.Empty(Vars["HeroBagList"] as List<DHero>);
+                Assert.Contains(Vars["HeroList"] as List<DHero>, x => x.Id_I == "hb");
+                Assert.Equal("hb", b1.data.StayHero[1]);
+                Assert.True(h.RunUntil(() => info.pageTrans.Find("1").GetComponentInChildren<UIBuildingInfoItemController>().heroData != null), Errors());
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
         // ---- the Home scene and its panels, as the game's prefabs hold them ----
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
