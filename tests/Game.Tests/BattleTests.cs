@@ -187,6 +187,49 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ResettingALevelAndTheDungeonChallengeAfterTheConfirm()
+        {
+            using (Host h = InWorld(Swept(3, 5, 0)))
+            {
+                UICombatLevelsController levels = OpenLevel(h);
+                h.Server.Responder = m =>
+                {
+                    MLevelOperation reply = (MLevelOperation)m;
+                    if (reply.OpType == MLevelOperationConstants.RESET_LEVEL)
+                    {
+                        reply.PlayerProfile = new DPlayerProfile { Id_I = "p1", NickName_K = "Hero", Mark = 3, Level = 3, CurPower = 30, CurRes = new List<long> { 100, 0 } };
+                        reply.ResLevel = new DLevel { Id_I = "l2", RefId = "lv-1-2", LockState = 1, FinishTimes = 1, Star = 3, ChallengeTimes = 3 };
+                    }
+                    else
+                        reply.ResLevel = new DLevel { Id_I = "l2", RefId = "lv-1-2", Mark = 5, LockState = 1, ChallengeTimes = 3 };
+                    return reply;
+                };
+                levels.GetComponentInChildren<ResetLevelChallenageTimesDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<ConfirmDialogue>() != null));
+                Assert.Equal("ui.confirmDlg.confirm.reset level or not", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => levels.curChallenageTimes.text == "3"));
+                MLevelOperation sent = h.Sent<MLevelOperation>();
+                Assert.Equal(MLevelOperationConstants.RESET_LEVEL, sent.OpType);
+                Assert.Equal("l2", sent.LevelId);
+                Assert.Equal(0, (FennoDexApplication.Instance.Variables["DPlayerProfile"] as DPlayerProfile).CurRes[1]);
+
+                levels.GetComponentInChildren<ResetLevelChallenageTimesDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() == "ui.confirmDlg.error.diamond is not enough"));
+                UIManager.Instance.popAllUI();
+
+                WorldController world = Scene<WorldController>();
+                world.uiWorldController.GetComponentInChildren<ResetDungeonChallenageDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<ConfirmDialogue>() != null));
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => h.Sent<MLevelOperation>().OpType == MLevelOperationConstants.RESET_DUNGEON_CHALLENAGE));
+                Assert.Equal("c1", h.Sent<MLevelOperation>().CityId);
+                Assert.True(h.RunUntil(() => LevelItem(world, 2).levelData.ChallengeTimes == 3));
+                NoExceptions();
+            }
+        }
+
+        [Fact]
         public void PrepareShowsTheTeamPicksTheTeamSkillAndEntersTheWorldBattle()
         {
             using (Host h = InWorld(Team))
@@ -515,6 +558,9 @@ namespace Game.Tests
             LaunchScene.Child(levels.gameObject, "Fight").AddComponent<ShowCombatPrepareDelegate>();
             LaunchScene.Child(levels.gameObject, "SweepOne").AddComponent<CombatSweepOneDelegate>().uiRootCtrl = levels;
             LaunchScene.Child(levels.gameObject, "SweepTen").AddComponent<CombatSweepTenDelegate>().uiRootCtrl = levels;
+            LaunchScene.Child(levels.gameObject, "Reset").AddComponent<ResetLevelChallenageTimesDelegate>().uiRootCtrl = levels;
+            LaunchScene.Child(hud.gameObject, "Reset").AddComponent<ResetDungeonChallenageDelegate>().uiRootCtrl = hud;
+            Host.Prefab<ConfirmDialogue>("CommonConfirm-2");
             Panel<UICombatSweepController>("UICombatSweep", p =>
             {
                 UICombatSweepItemController row = Panel<UICombatSweepItemController>("CombatSweepItem", r => r.awardItemPrefab = award);
