@@ -230,6 +230,88 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SkyLevelsSummonWithStonesOpenTheirDetailAndResetTheChallenges()
+        {
+            using (Host h = HomeTests.AtHome(e =>
+            {
+                e.PlayerProfile.SkyChallengeTimes = 0;
+                e.VipData = new DVip { VipLevel = 1 };
+                e.SkyLevelList = new List<DSkyland>
+                {
+                    new DSkyland { Id_I = "s1", RefId = "sky-1", LockState = 2, Level = 1, Exp = 50 },
+                    new DSkyland { Id_I = "s2", RefId = "sky-2", LockState = 1 },
+                };
+                e.PropList = new List<DProp> { new DProp { Id_I = "pr3", RefId = "prop-3", PropNum = 5 } };
+            }))
+            {
+                HomeTests.SkyScene();
+                GameObject monster = Player.Asset("UIMonster");
+                monster.AddComponent<UIMonsterController>();
+                Host.RoleAvatorPrefab("m-1");
+                Player.Asset("MA-1-1").AddComponent<tk2dSpriteCollectionData>();
+                ResourceManager.Instance.loadBundle("MA-1", delegate { });
+                ((GameObject)Resources.Load("SkyLevelItem")).GetComponent<SkyLevelItemController>().monsterPrefab = monster;
+                UISkyDetailController detailPrefab = Panel<UISkyDetailController>("UISkyDetail", p => p.monsterPrefab = monster);
+                foreach (GameObject toggle in detailPrefab.toggles)
+                {
+                    toggle.AddComponent<UIButton>();
+                    toggle.AddComponent<UIToggle>();
+                }
+                LaunchScene.Child(detailPrefab.gameObject, "Reset").AddComponent<ResetSkyChallengeTimesDelegate>().uiRootCtrl = detailPrefab;
+                LaunchScene.Child(detailPrefab.gameObject, "Fight").AddComponent<ToCombatPrepareDelegate>().uiRootCtrl = detailPrefab;
+                Host.Prefab<ConfirmDialogue>("CommonConfirm-2");
+                SwitchScene(h, "Sky");
+                Transform page = Scene<SkylandController>().levelAnchor.Find("0");
+                SkyLevelItemController summoned = page.Find("1").GetComponentInChildren<SkyLevelItemController>();
+                SkyLevelItemController open = page.Find("2").GetComponentInChildren<SkyLevelItemController>();
+                Assert.Equal("LV1", summoned.monsterLevel.text);
+                Assert.Equal("50%", summoned.expText.text);
+                Assert.Equal("5", open.ownMagicStoneNum.text);
+
+                h.Server.Responder = m =>
+                {
+                    MSkyland reply = (MSkyland)m;
+                    reply.ResSkyLevel = new DSkyland { Id_I = "s2", RefId = "sky-2", Mark = 1, LockState = 2, Level = 1, Exp = 0 };
+                    reply.Award = new AwardWrapper { PropList = new List<DProp> { new DProp { Id_I = "pr3", RefId = "prop-3", Mark = 1, PropNum = 2 } } };
+                    return reply;
+                };
+                open.onClick();
+                Assert.True(h.RunUntil(() => open.levelData.LockState == 2));
+                MSkyland sent = h.Sent<MSkyland>();
+                Assert.Equal(MSkylandConstants.OPEN_SKYLEVEL, sent.OpType);
+                Assert.Equal("s2", sent.SkylandId);
+                Assert.Equal("bag", sent.BagId);
+                Assert.True(open.doorAnim.GetCurrentAnimatorStateInfo(0).IsName("men-3"));
+                Assert.Equal("LV1", open.monsterLevel.text);
+                Assert.Equal(2, LuaUtil.getItemNumInBag("prop-3"));
+
+                summoned.onClick();
+                UISkyDetailController detail = Host.Top<UISkyDetailController>();
+                Assert.Equal("1", detail.monsterLevel.text);
+                Assert.Equal(0.5f, detail.expBar.value);
+                Assert.Equal("skill-icon-1", detail.skillSprites[0].spriteName);
+                detail.GetComponentInChildren<ToCombatPrepareDelegate>().SendMessage("onClick", null);
+                Assert.Equal("ui.confirmDlg.error.skyLevel challengeTimes is not enough", HomeTests.Confirm(h));
+
+                ResetSkyChallengeTimesDelegate reset = detail.GetComponentInChildren<ResetSkyChallengeTimesDelegate>();
+                reset.onClick(null);
+                Assert.Equal("ui.confirmDlg.error.skyResetTimes is not enough", HomeTests.Confirm(h));
+                (FennoDexApplication.Instance.Variables["DVip"] as DVip).SkyResetTimes = 1;
+                h.Server.Responder = m =>
+                {
+                    ((MVipOperation)m).ResPlayerProfile = new DPlayerProfile { Id_I = "p1", NickName_K = "Hero", Mark = 4, Level = 3, SkyChallengeTimes = 5, CurRes = new List<long> { 100, 0 } };
+                    return m;
+                };
+                reset.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<ConfirmDialogue>() != null));
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => detail.ownChallengeTimes.text == "5"));
+                Assert.Equal(MVipOperationConstants.RESET_SKY, h.Sent<MVipOperation>().OpType);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
         public void PrepareShowsTheTeamPicksTheTeamSkillAndEntersTheWorldBattle()
         {
             using (Host h = InWorld(Team))
