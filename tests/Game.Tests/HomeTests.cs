@@ -641,6 +641,40 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void ArenaRosterPagesFiveHeroesAtATime()
+        {
+            using (Host h = ArenaTests.InArena(e => e.HeroList = ArenaTests.Heroes("h", 7)))
+            {
+                GameObject prefab = (GameObject)Resources.Load("UIPvpzhenrong-3");
+                foreach (string side in new[] { "you", "zuo" }) LaunchScene.Child(prefab, side).AddComponent<SwitchCastDelegate>().uiRoot = prefab;
+                PvpController scene = ArenaTests.Open(h);
+                scene.heroCtrl.onClick();
+                Assert.True(h.RunUntil(() => Host.Top<UIPvpPrepareController>() != null), string.Join("\n", Player.Exceptions));
+                Host.Top<UIPvpPrepareController>().GetComponentInChildren<OpenAdjustDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIPvpAdjustController>() != null), string.Join("\n", Player.Exceptions));
+                UIPvpAdjustController adjust = Host.Top<UIPvpAdjustController>();
+                Transform next = adjust.transform.Find("you"), back = adjust.transform.Find("zuo");
+
+                next.GetComponent<SwitchCastDelegate>().onClick(next.gameObject);
+                Assert.Equal(1, adjust.counter);
+                UIPvpPrepareItemController first = adjust.anchor2.GetChild(0).GetComponent<UIPvpPrepareItemController>();
+                Assert.Equal("h6", first.heroData.Id_I);
+                Assert.False(first.gou.activeSelf);
+                Assert.Equal("h7", adjust.anchor2.GetChild(1).GetComponent<UIPvpPrepareItemController>().heroData.Id_I);
+                Assert.True(adjust.anchor2.GetChild(2).GetComponent<UIPvpPrepareItemController>().kuang.activeSelf);
+                next.GetComponent<SwitchCastDelegate>().onClick(next.gameObject);
+                Assert.Equal(1, adjust.counter);
+
+                back.GetComponent<SwitchCastDelegate>().onClick(back.gameObject);
+                Assert.Equal("h1", first.heroData.Id_I);
+                Assert.True(first.gou.activeSelf);
+                back.GetComponent<SwitchCastDelegate>().onClick(back.gameObject);
+                Assert.Equal(0, adjust.counter);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
         // ---- The Home scene's setup, shared with the home dungeon jobs ----
 
         /// <summary>The player at home: one finished building b1 at position 0 (slots 0 and 1 open, h1 stationed
