@@ -341,32 +341,136 @@ namespace Game.Tests
         {
             using (Host h = InArena(e => e.HeroList = Fighters("h")))
             {
-                PvpBattle();
-                DArena r1 = Rival("r1", 10, 5);
-                r1.HeroList = Fighters("r1-h");
-                PvpController scene = Open(h, r1);
-                Slot(scene, 1).onClick();
-                Until(h, () => Host.Top<UIPvpEnemyPrepareController>() != null);
-                Host.Top<UIPvpEnemyPrepareController>().GetComponentInChildren<EnterPvpDelegate>().onClick(null);
-                Until(h, () => Host.Dialog() != null);
-                MArenaOperation sent = Single<MArenaOperation>(h);
-                Assert.Equal(MArenaOperationConstants.FIGHT, sent.OpType);
-                Assert.Equal("r1", sent.ReArena.Name);
-                Assert.Equal("ui.Pvp.enter", Host.Dialog());
-
-                Host.Top<ConfirmDialogue>().onConfirm();
-                Until(h, () => "Battle".Equals(Var("current_scene")) && !ReplaceSceneAction.isSwitching);
-                h.RunUntil(() => false, 3);
-                NoExceptions();
+                BattlePVPController battle = Fight(h);
                 Assert.Null(Host.Top<UIController>());
                 Assert.Equal(5, ((List<DHero>)Var("selfPvpHeroList")).Count);
-                BattlePVPController battle = BattleTests.Scene<BattlePVPController>();
                 Assert.Equal(5, battle.teamList.Count);
                 Assert.Equal(5, battle.enemyList.Count);
                 Assert.Equal("h3", battle.teamAnchors[1].Find("r-1").GetComponentInChildren<BattleHeroController>().data.Id_I);
                 Assert.Equal("r1-h4", battle.enemyAnchors[0].Find("m-3").GetComponentInChildren<BattleHeroController>().data.Id_I);
                 Assert.True(battle.isAuto);
+                Assert.Equal("r1", battle.battleUIScript.enemyName.text);
             }
+        }
+
+        [Fact]
+        public void TheFightIsWonWhenTheRivalsFallAndTheWinShowsTheRewardAndTheTeam()
+        {
+            using (Host h = InArena(e => e.HeroList = Fighters("h")))
+            {
+                BattlePVPController battle = Fight(h, true);
+                h.RunUntil(() => false, 20);
+                NoExceptions();
+                Assert.True(battle.isStarted);
+                Assert.Same(battle.enemyList[0], battle.teamList[0].curTargetCtrl);
+                Assert.Same(battle.teamList[0], battle.enemyList[0].curTargetCtrl);
+
+                string rivalSent = null;
+                h.Server.Responder = m =>
+                {
+                    MArenaOperation op = (MArenaOperation)m;
+                    rivalSent = op.ReArena.Name;
+                    op.ReArena = new DArena { Name = "Hero", Ranking_K = 10, ChallentNum = 4, HeroList = op.HeroList };
+                    return op;
+                };
+                foreach (BattleHeroController rival in battle.enemyList)
+                    rival.beHit(battle.teamList[0], -100000, false, AttackType.NORMAL_ATTACK);
+                Until(h, () => Host.Top<UIPvpCombatSuccessController>() != null);
+                NoExceptions();
+                MArenaOperation sent = h.Sent<MArenaOperation>();
+                Assert.Equal(MArenaOperationConstants.SUCCESS, sent.OpType);
+                Assert.Equal("r1", rivalSent);
+                Assert.Equal(5, sent.HeroList.Count);
+                Assert.Equal(10, ((DArena)Var("selfArena")).Ranking_K);
+                UIPvpCombatSuccessController win = Host.Top<UIPvpCombatSuccessController>();
+                Assert.Equal("150", win.corn.text);
+                Assert.Equal(5, win.teamAnchor.childCount);
+            }
+        }
+
+        [Fact]
+        public void TheFightIsLostWhenTheTimeRunsOut()
+        {
+            using (Host h = InArena(e => e.HeroList = Fighters("h")))
+            {
+                BattlePVPController battle = Fight(h, true);
+                float start = Time.time;
+                Until(h, () => !battle.isStarted);
+                Assert.InRange(Time.time - start, 4f, 4.1f);
+                Until(h, () => Host.Top<UICombatLoseController>() != null);
+                Assert.False(Host.Top<UICombatLoseController>().restartBattleButton.isEnabled);
+                Assert.True(Host.Top<UICombatLoseController>().fuzi.gameObject.activeSelf);
+                Assert.Contains(battle.enemyList, r => r.curBattle[2] > 0);
+                Assert.Null(h.Sent<MArenaOperation>());
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void FleeingTheFightAsksFirstThenReportsTheLossAndGoesBackToTheArena()
+        {
+            using (Host h = InArena(e => e.HeroList = Fighters("h")))
+            {
+                BattlePVPController battle = Fight(h, true);
+                h.RunUntil(() => false, 5);
+                K0.QuitPvpDelegate quit = LaunchScene.Child(battle.battleUIScript.gameObject, "Quit").AddComponent<K0.QuitPvpDelegate>();
+                quit.onClick(null);
+                Assert.Equal(0, Time.timeScale);
+                Assert.Equal("ui.Pvp.run ", Host.Dialog());
+                Assert.Equal("CommonConfirm-2", Host.Top<ConfirmDialogue>().name);
+                Host.Top<ConfirmDialogue>().onCancel();
+                Assert.Equal(1, Time.timeScale);
+                Assert.Null(Host.Top<ConfirmDialogue>());
+
+                string rivalSent = null;
+                h.Server.Responder = m =>
+                {
+                    MArenaOperation op = (MArenaOperation)m;
+                    rivalSent = op.ReArena.Name;
+                    op.ReArena = new DArena { Name = "Hero", Ranking_K = 12, ChallentNum = 4, HeroList = Fighters("h") };
+                    return op;
+                };
+                quit.onClick(null);
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.Equal(1, Time.timeScale);
+                Until(h, () => "PvpScene".Equals(Var("current_scene")) && !ReplaceSceneAction.isSwitching);
+                Assert.Equal(MArenaOperationConstants.LOSE, Single<MArenaOperation>(h).OpType);
+                Assert.Equal("r1", rivalSent);
+                Assert.Equal(4, ((DArena)Var("selfArena")).ChallentNum);
+                Assert.Null(Host.Top<UIController>());
+                h.RunUntil(() => false, 3);
+                Assert.Equal("4", UIPvpController.Instance.challentNum.text);
+                // The battle's last frame, between the switch and its end-of-frame destroy, reads the
+                // BattleRoot that the switch has removed: Unity logs it and goes on.
+                Assert.All(Player.Exceptions, x => Assert.Contains("'BattleRoot'", x));
+            }
+        }
+
+        /// <summary>Enters the fight against r1 (rank 10, five fighters) from the arena as the player does: the
+        /// rival's lineup, the enter button, FIGHT, the confirm; runs frames until the Battle-PVP scene stands,
+        /// and with start, taps the ready panel's start.</summary>
+        public static BattlePVPController Fight(Host h, bool start = false)
+        {
+            PvpBattle();
+            DArena r1 = Rival("r1", 10, 5);
+            r1.HeroList = Fighters("r1-h");
+            PvpController scene = Open(h, r1);
+            Slot(scene, 1).onClick();
+            Until(h, () => Host.Top<UIPvpEnemyPrepareController>() != null);
+            Host.Top<UIPvpEnemyPrepareController>().GetComponentInChildren<EnterPvpDelegate>().onClick(null);
+            Until(h, () => Host.Dialog() != null);
+            MArenaOperation sent = Single<MArenaOperation>(h);
+            Assert.Equal(MArenaOperationConstants.FIGHT, sent.OpType);
+            Assert.Equal("r1", sent.ReArena.Name);
+            Assert.Equal("ui.Pvp.enter", Host.Dialog());
+            Host.Top<ConfirmDialogue>().onConfirm();
+            Until(h, () => "Battle".Equals(Var("current_scene")) && !ReplaceSceneAction.isSwitching);
+            h.RunUntil(() => false, 3);
+            NoExceptions();
+            lock (h.Server.Received) h.Server.Received.Clear();
+            BattlePVPController battle = BattleTests.Scene<BattlePVPController>();
+            if (start) battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
+            return battle;
         }
 
         // ---- The arena's setup, shared with the king's jobs ----
@@ -550,10 +654,12 @@ namespace Game.Tests
         }
 
         /// <summary>The Battle-PVP scene (BattleTests.BattleScene) with its places: "m-1".."m-5" for the warriors
-        /// on the first anchor of each side, "r-1".."r-5" for the others on the second.</summary>
+        /// on the first anchor of each side, "r-1".."r-5" for the others on the second; the Battle bundle's win panel.</summary>
         public static BattlePVPController PvpBattle()
         {
             BattlePVPController battle = BattleTests.BattleScene<BattlePVPController>("Battle-PVP", BattleType.BT_PVP_ARENA);
+            UIPvpCombatSuccessController win = BattleTests.Panel<UIPvpCombatSuccessController>("UIPVPCombatSuccess");
+            win.item = BattleTests.Panel<UICombatSuccessHeroItemController>("PvpWinHero", i => i.avatorPrefab = UIHero()).gameObject;
             foreach (Transform[] side in new[] { battle.teamAnchors, battle.enemyAnchors })
                 for (int i = 1; i <= 5; i++)
                 {
