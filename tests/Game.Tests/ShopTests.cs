@@ -687,5 +687,137 @@ namespace Game.Tests
                 Assert.Empty(Player.Exceptions);
             }
         }
+
+        [Fact]
+        public void AddingBagRoomSendsTheRequestAndAppliesTheBagAndProfile()
+        {
+            using (Host h = Home())
+            {
+                h.Server.Responder = m =>
+                {
+                    MBagOperation b = (MBagOperation)m;
+                    b.ResBag = new DBag { Id_I = "bag", NewBag = 1, Mark = 5 };
+                    b.PlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, CurRes = new List<long> { 5000, 250 }, TaskList = new List<DTask>(), Mark = 5 };
+                    return b;
+                };
+                AddBagNumDelegate add = new GameObject("AddBagNum").AddComponent<AddBagNumDelegate>();
+                add.onClick(add.gameObject);
+                Assert.True(h.RunUntil(() => h.Sent<MBagOperation>() != null && !UIManager.waiting.isShow));
+                MBagOperation sent = h.Sent<MBagOperation>();
+                Assert.Equal(MBagOperationConstants.ADD_BAG_NUM, sent.OpType);
+                Assert.Equal("bag", sent.BagId);
+                Assert.Equal("ibag-equip", sent.BagRefId);
+                Assert.Equal(1, (Vars["DBag"] as DBag).NewBag);
+                Assert.Equal("250", HomeTests.City().mainUIObject.GetComponent<UIMainController>().diamondLabel.text);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void CollectingARewardOfHeroesOpensTheirChipCompoundAndOtherwiseClosesThePopup()
+        {
+            using (Host h = Home(e =>
+            {
+                e.BagProfile = new DBag { Id_I = "bag", DheroList = new Dictionary<string, string> { { "hero-1", "h5" } }, HeroList = new Dictionary<string, string>() };
+                e.HeroBagList = new List<DHero> { new DHero { Id_I = "h5", RefId = "hero-1" } };
+            }))
+            {
+                UIAwardItemController award = Host.Prefab<UIAwardItemController>("AwardRow");
+                award.textureNames = new StringCollection { keys = { "gold" }, values = { "icon-gold" } };
+                for (int i = 1; i <= 5; i++) LaunchScene.Child(award.starsTrans.gameObject, i.ToString());
+                UICommonHuoDe1Controller popup = Host.Prefab<UICommonHuoDe1Controller>("UICommonHuoDe");
+                popup.itemObj = award.gameObject;
+                LaunchScene.Child(popup.gameObject, "Collect").AddComponent<CollectAwardDelegate>().ctrl = popup;
+                Player.Asset("UIHeroChipCompound").AddComponent<FrameworkTests.RecordingPanel>().backgroundName = "";
+                LaunchScene.Child(Host.Prefab<UIHeroController>("UIRoleRoot").gameObject, "cameraAnchor");
+                Player.Asset("firework").AddComponent<fireworkEffectController>();
+
+                FennoDex.Util.LuaUtil.collectAward(new[] { "hero-1X1", "r0X100" });
+                Assert.True(h.RunUntil(() => Host.Top<UICommonHuoDe1Controller>() != null));
+                Host.Top<UICommonHuoDe1Controller>().GetComponentInChildren<CollectAwardDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<FrameworkTests.RecordingPanel>() != null));
+                Assert.Equal("h5", ((List<DHero>)Host.Top<FrameworkTests.RecordingPanel>().got)[0].Id_I);
+                UIManager.Instance.popAllUI();
+                h.RunUntil(() => false, 2);
+
+                FennoDex.Util.LuaUtil.collectAward(new[] { "r0X100" });
+                Assert.True(h.RunUntil(() => Host.Top<UICommonHuoDe1Controller>() != null));
+                Host.Top<UICommonHuoDe1Controller>().GetComponentInChildren<CollectAwardDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIController>() == null));
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void AStarIsActivatedWithTheHerosChipsOrWithStones()
+        {
+            using (Host h = HeroTests.Home(e =>
+            {
+                e.HeroList = new List<DHero> { HeroTests.Hero("h1", "hero-1", 5) };
+                e.HeroChipList = new List<DChip> { new DChip { Id_I = "c1", RefId = "hero-1", ChipNum = 5 } };
+                e.PropList.Add(new DProp { Id_I = "pr2", RefId = "prop-2", PropNum = 12 });
+                e.CityProfile.BagId = "bag";
+            }))
+            {
+                // The star-up panel (as HeroTests opens it) with its slots: four chip slots and the stone slot 5di,
+                // each button two levels below its slot; and the requirement popup UIBackpackDetail-5.
+                LaunchScene.Child(Host.Prefab<UIHeroController>("UIRoleRoot").gameObject, "cameraAnchor");
+                UIHeroStarUpController starUp = Host.Prefab<UIHeroStarUpController>("UIHeroStarUp-1");
+                starUp.avatorRole = Host.Prefab<UIHeroController>("StarUpRole").gameObject;
+                for (int i = 1; i <= 5; i++) LaunchScene.Child(starUp.starRoot.gameObject, i.ToString());
+                for (int i = 1; i <= 4; i++) LaunchScene.Child(starUp.starConversionRoot.gameObject, "zhuangtai" + i);
+                starUp.effect = new[] { Player.Asset("chipEffect"), Player.Asset("stoneEffect") };
+                starUp.battleAttribute = new UILabel[12];
+                for (int i = 0; i < 12; i++) starUp.battleAttribute[i] = LaunchScene.Child(starUp.gameObject, "label" + i).AddComponent<UILabel>();
+                starUp.effectAnchor = new Transform[5];
+                foreach (string slot in new[] { "1di", "5di" })
+                {
+                    GameObject button = LaunchScene.Child(LaunchScene.Child(LaunchScene.Child(starUp.gameObject, slot), "Icon"), "Button");
+                    button.AddComponent<OpenActivitionDelegate>().uiRoot = starUp.gameObject;
+                }
+                for (int i = 0; i < 5; i++) starUp.effectAnchor[i] = starUp.transform;
+                UIActivitionChipController need = Host.Prefab<UIActivitionChipController>("UIBackpackDetail-5");
+                LaunchScene.Child(need.gameObject, "Activate").AddComponent<ActivitionChipDelegate>().uiRoot = need.gameObject;
+
+                UIHeroInfoController info = HeroTests.OpenDetails(h, "0");
+                GameObject shengxing = info.normalRoot.Find("shengxing").gameObject;
+                shengxing.GetComponent<OpenHeroOperationDelegate>().onClick(shengxing);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroStarUpController>() != null), string.Join("\n", Player.Exceptions));
+                starUp = Host.Top<UIHeroStarUpController>();
+                h.Server.Responder = m =>
+                {
+                    MHeroOperation o = (MHeroOperation)m;
+                    o.ResHero = HeroTests.Hero("h1", "hero-1", 5);
+                    o.ResHero.Mark = 1;
+                    o.ResChipList = new List<DChip> { new DChip { Id_I = "c1", RefId = "hero-1", ChipNum = 0, Mark = 1 } };
+                    return o;
+                };
+                Func<string, UIActivitionChipController> tap = slot =>
+                {
+                    GameObject button = starUp.transform.Find(slot + "/Icon/Button").gameObject;
+                    button.GetComponent<OpenActivitionDelegate>().onClick(button);
+                    Assert.True(h.RunUntil(() => Host.Top<UIActivitionChipController>() != null));
+                    return Host.Top<UIActivitionChipController>();
+                };
+
+                // A chip slot: a quarter of star-1-0's 20 chips, all five owned; the chips go.
+                need = tap("1di");
+                Assert.Equal(new[] { "5", "5" }, new[] { need.needNumber.text, need.haveNumber.text });
+                need.GetComponentInChildren<ActivitionChipDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => h.Sent<MHeroOperation>() != null && Host.Top<UIHeroStarUpController>() != null));
+                Assert.Equal(new object[] { MHeroOperationConstants.HERO_STAR_UP_CHIP, "h1", "bag" }, new object[] { h.Sent<MHeroOperation>().OpType, h.Sent<MHeroOperation>().HeroId, h.Sent<MHeroOperation>().BagId });
+                Assert.DoesNotContain((Vars["HeroChipList"] as List<DChip>), c => c.Id_I == "c1" && c.ChipNum > 0);
+                Assert.Equal("0", starUp.effectAnchor[0].Find("0").name);
+
+                // The stone slot: ten of twelve stones.
+                need = tap("5di");
+                Assert.Equal(new[] { "10", "12" }, new[] { need.needNumber.text, need.haveNumber.text });
+                need.GetComponentInChildren<ActivitionChipDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => h.Sent<MHeroOperation>().OpType == MHeroOperationConstants.HERO_STAR_UP_STONE && Host.Top<UIHeroStarUpController>() != null));
+                Assert.Equal("4", starUp.effectAnchor[4].Find("4").name);
+                Assert.Equal(2, h.Server.Received.Count);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
     }
 }
