@@ -823,7 +823,7 @@ namespace Game.Tests
         [Fact]
         public void ABedSlotOfABuildingIsBoughtWithDiamondsAndTooFewGiveTheWarning()
         {
-            using (Host h = Home(e => e.BuildingList = new List<DBuilding> { HomeTests.Building("b1", 0, "building-7", "h1") }))
+            using (Host h = Home(e => e.BuildingList = new List<DBuilding> { HomeTests.Building("b1", 0, "building-30", "h1") }))
             {
                 // The building info panel (HomeTests') whose page is the first; each slot's locked bed holds the buy
                 // button (BuyDelegate, two levels below the slot's item) and the item answers "Game.BuyField".
@@ -850,7 +850,7 @@ namespace Game.Tests
                 h.Server.Responder = m =>
                 {
                     MBuildingOperation op = (MBuildingOperation)m;
-                    op.ResBuilding = HomeTests.Building("b1", 0, "building-7", "h1");
+                    op.ResBuilding = HomeTests.Building("b1", 0, "building-30", "h1");
                     op.ResBuilding.OpenList = new List<int> { 0, 1, 2 };
                     op.ResBuilding.Mark = 5;
                     op.ResPlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, CurRes = new List<long> { 5000, 250 }, TaskList = new List<DTask>(), Mark = 5 };
