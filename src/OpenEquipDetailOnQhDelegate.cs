@@ -43,6 +43,9 @@ public class OpenEquipDetailOnQhDelegate : UIDelegate
 
 		// The reason "equipUp" tells the shared detail popup which context opened it.
 		param.Add("reason" , "equipUp");
+		param.Add("canQh" , data.isCanQh);
+		param.Add("canJL" , data.isCanJL);
+		param.Add("canSX" , data.isCanSX);
 
 		evt.Param.Add("param", param);
 		

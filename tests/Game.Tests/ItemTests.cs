@@ -303,6 +303,14 @@ namespace Game.Tests
                     new[] { up.gemNeedNum.text, up.gemNumAll.text, up.goldNum.text, up.goldNumAll.text, up.equipAttribute[0].text, up.equipAttribute[1].text, up.equipAttribute[2].text, up.equipAttribute[3].text });
                 Assert.Equal(2, up.closeDlg.popUINumber);
 
+                // Its weapon icon opens the weapon's detail with nothing to do there, and the gem's detail.
+                up.equipAnchor1.GetChild(0).GetComponent<OpenEquipDetailOnQhDelegate>().onClick(null);
+                UIEquipDetailController detail = Open<UIEquipDetailController>(h);
+                Assert.Equal("110", detail.attribute_lvOne[0].text);
+                Assert.False(detail.qh.activeSelf || detail.slot.activeSelf || detail.jinglian.activeSelf);
+                detail.confirm();
+                Assert.Same(up, Host.Top<UIEquipUpController>());
+
                 up.confirmReinforceEquip();
                 Assert.True(h.RunUntil(() => !UIManager.waiting.isShow));
                 MEquipOperation sent = h.Sent<MEquipOperation>();
@@ -407,6 +415,10 @@ namespace Game.Tests
             {
                 OpenEquipDetail(h).jinglian.GetComponent<OpenRefineUpDelegate>().onClick(null);
                 UIEquipRefineController refine = Open<UIEquipRefineController>(h);
+                refine.propButton.GetComponent<OpenPropDetailFromHeroInfoDelegate>().onClick(null);
+                UIPropDetailController rune = Open<UIPropDetailController>(h);
+                Assert.Equal(new[] { "p9", "1" }, new[] { rune.propIcon.spriteName, rune.propNum.text });
+                rune.confirm();
                 List<string> errors = new List<string>();
                 foreach (Action fault in new Action[] { () => ((DPlayerProfile)V["DPlayerProfile"]).CurRes[0] = 10, () => refine.prop.PropNum = 0 })
                 {
@@ -830,6 +842,7 @@ namespace Game.Tests
         static void EquipmentPanels()
         {
             GameObject icon = EquipIcon<UIEquipIconController>("EquipIcon");
+            icon.AddComponent<OpenEquipDetailOnQhDelegate>().uiRoot = icon;
 
             UIEquipDetailController detail = Host.Prefab<UIEquipDetailController>("UIBackpackDetail-3");
             detail.equipIcon = EquipIcon<UIInfoEquipIconController>("InfoEquipIcon");
@@ -865,6 +878,8 @@ namespace Game.Tests
             refine.canStrengthen.AddComponent<UIButton>();
             refine.afterReinForce.SetActive(false);
             refine.reinForceButton.gameObject.AddComponent<ToRefineDelegate>().uiRoot = refine.gameObject;
+            refine.propButton.gameObject.AddComponent<OpenPropDetailFromHeroInfoDelegate>().uiRoot = refine.gameObject;
+            Host.Prefab<UIPropDetailController>("UIBackpackDetail-2");
 
             UIEquipStarUpController star = Host.Prefab<UIEquipStarUpController>("UIEquipUPUPUP");
             star.equipPrefab = icon;
