@@ -991,6 +991,38 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void BattleHeroesChaseAttackSingAndDie()
+        {
+            using (Host h = BattleTests.InBattle())
+            {
+                BattlePVEWorldController battle = BattleTests.Scene<BattlePVEWorldController>();
+                battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
+                BattleHeroController warrior = battle.teamList.Find(x => x.data.Id_I == "h1"), priest = battle.teamList.Find(x => x.data.Id_I == "h3");
+                List<string> priestStates = new List<string>();
+                for (int i = 0; i < 200; i++)
+                {
+                    if (priestStates.Count == 0 || priestStates[priestStates.Count - 1] != priest.getCurStateName()) priestStates.Add(priest.getCurStateName());
+                    h.RunUntil(() => false, 1);
+                }
+                Assert.Equal(new[] { "NORMAL", "CHASE", "ATTACK_WAIT", "SING", "ATTACK" }, priestStates.ToArray());
+                Assert.Equal("ATTACK", warrior.getCurStateName());
+                Assert.Same(battle.monsterCtrl, warrior.curTargetCtrl);
+
+                float hp = priest.curBattle[2];
+                priest.beHit(battle.monsterCtrl, -10, false, AttackType.NORMAL_ATTACK);
+                Assert.Equal(hp - 10, priest.curBattle[2]);
+                warrior.beHit(battle.monsterCtrl, -100000, false, AttackType.NORMAL_ATTACK);
+                Assert.Equal("DIE", warrior.getCurStateName());
+                Assert.True(h.RunUntil(() => !warrior.gameObject.activeSelf, 1000), Errors());
+
+                battle.monsterCtrl.beHit(priest, -100000, false, AttackType.NORMAL_ATTACK);
+                h.RunUntil(() => false, 5);
+                Assert.Equal("Victory", priest.getCurStateName());
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
         // ---- the Home scene and its panels, as the game's prefabs hold them ----
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
