@@ -184,6 +184,11 @@ public class UIWorldController : UIController
     /// 拉取好友列表
     /// </summary>
     private void getFriendList() {
+        HttpRequest request = HttpRequest.createInstance(typeof(MSocialOperation));
+        request.HandleMessage = handleMessage;
+        MSocialOperation message = request.RequestData as MSocialOperation;
+        message.OpType = MSocialOperationConstants.UPDATE_FRIENDLIST;
+        HttpTransport.Instance.post(request);
     }
 
      /// <summary>

@@ -957,5 +957,54 @@ namespace Game.Tests
                 Assert.Empty(Player.Exceptions);
             }
         }
+    
+        /// <summary>The World bundle's friend marker and the panel that lists the friends of a level.</summary>
+        static void FriendProgress()
+        {
+            KingHead(null);
+            UIFriendProgressController marker = Host.Prefab<UIFriendProgressController>("FriendProgress");
+            for (int i = 1; i <= 5; i++) LaunchScene.Child(marker.friendItemAnchor.gameObject, i.ToString());
+            ((GameObject)Resources.Load("UIWorld")).GetComponent<UIWorldController>().friendProgressPrefab = marker.gameObject;
+            UIWorldEvolveDetailItemController row = Host.Prefab<UIWorldEvolveDetailItemController>("EvolveDetailRow");
+            row.kingPrefab = Player.Asset("EvolveDetailKing");
+            row.kingPrefab.AddComponent<UIKingdomController>();
+            Host.Prefab<UIWorldEvolveDetailController>("UIworldEvolveDetail").itemPrefab = row.gameObject;
+        }
+
+        [Fact]
+        public void TheWorldMapMarksTheLevelsFriendsHaveReached()
+        {
+            using (Host h = BattleTests.InWorld(null, FriendProgress))
+            {
+                Answer(h, m =>
+                {
+                    MSocialOperation s = m as MSocialOperation;
+                    if (s == null) return m;
+                    s.FriendList = new List<DFriend> { Friend("f1", 5, 0), Friend("f2", 4, 0), Friend("f3", 4, 0) };
+                    s.FriendList[0].LevelRecord = new List<string> { "", "lv-1-2", "null", "" };
+                    s.FriendList[1].LevelRecord = new List<string> { "", "lv-1-2", "", "" };
+                    s.FriendList[2].LevelRecord = new List<string> { "", "lv-2-1", "", "" };
+                    return s;
+                });
+                BattleTests.SwitchScene(h, "World");
+                WorldController world = BattleTests.Scene<WorldController>();
+                Assert.True(h.RunUntil(() => world.uiWorldController != null && world.uiWorldController.friendProgressParent.childCount == 1));
+                Transform markers = world.uiWorldController.friendProgressParent;
+                Assert.Equal(MSocialOperationConstants.UPDATE_FRIENDLIST, h.Sent<MSocialOperation>().OpType);
+                UIFriendProgressController marker = markers.Find("lv-1-2").GetComponent<UIFriendProgressController>();
+                Assert.Same(world.levelAnchor.Find("2"), marker.levelTrans);
+                Assert.Equal(new[] { "f1", "f2" }, marker.friendList.Select(f => f.Id_I));
+                Assert.True(marker.friendItemAnchor.Find("2").gameObject.activeSelf);
+                Assert.False(marker.friendItemAnchor.Find("3").gameObject.activeSelf);
+                Assert.NotNull(marker.friendHeadTex.mainTexture);
+
+                // The marker's button lists those friends.
+                marker.showFriendList();
+                Assert.True(h.RunUntil(() => Host.Top<UIWorldEvolveDetailController>() != null));
+                Transform rows = Host.Top<UIWorldEvolveDetailController>().itemAnchor;
+                Assert.Equal("n-f2", rows.GetChild(1).GetComponent<UIWorldEvolveDetailItemController>().friendName.text);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
     }
 }
