@@ -872,6 +872,125 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void BuyingEnergyOrGoldChecksDiamondsAndTimesThenRefills()
+        {
+            using (Host h = Home())
+            {
+                FullPowerDelegate buy = new GameObject().AddComponent<FullPowerDelegate>();
+                GameObject power = new GameObject("power+"), gold = new GameObject("gold+");
+                DVip vip = Vars["DVip"] as DVip;
+                buy.onClick(power);
+                Assert.Equal("ui.confirmDlg.error.diamond is not enough", Closed(h));
+                Profile().CurRes[1] = 60;
+                buy.onClick(power);
+                Assert.Equal("ui.condirmDlg.error.buy power times is not enough", Closed(h));
+                buy.onClick(gold);
+                Assert.Equal("ui.buygold.notime", Closed(h));
+                Assert.Empty(h.Server.Received);
+
+                vip.PowerBuyTimes = vip.GoldBuyTimes = 2;
+                h.Server.Responder = m =>
+                {
+                    MPlayerProfileOperation o = (MPlayerProfileOperation)m;
+                    o.PlayerProfile = Reply(o.OpType == MPlayerProfileOperationConstants.GIVE_MONEY ? 5100 : 100, 10);
+                    o.PlayerProfile.CurPower = 60;
+                    o.PlayerProfile.Mark = o.OpType;
+                    o.VipData = new DVip { Mark = o.OpType, PowerBuyTimes = 1, GoldBuyTimes = 1 };
+                    return m;
+                };
+                buy.onClick(power);
+                Assert.Equal("ui.confirmDlg.confirm.are you sure to buy power", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => Profile().CurPower == 60), Errors());
+                MPlayerProfileOperation sent = h.Sent<MPlayerProfileOperation>();
+                Assert.Equal(new object[] { MPlayerProfileOperationConstants.FULL_POWER, "p1" }, new object[] { sent.OpType, sent.PlayerId });
+                Assert.Equal("60", UIMainController.Instance.powerRoot.Find("xianyou").GetComponent<UILabel>().text);
+                Assert.Equal(1, (Vars["DVip"] as DVip).PowerBuyTimes);
+
+                Profile().CurRes[1] = 60;
+                buy.onClick(gold);
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.True(h.RunUntil(() => UIMainController.Instance.goldLabel.text == "5100"), Errors());
+                Assert.Equal(MPlayerProfileOperationConstants.GIVE_MONEY, h.Sent<MPlayerProfileOperation>().OpType);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void SkillChoicePanelsOpen()
+        {
+            using (Host h = Home())
+            {
+                GameObject choice = Player.Asset("UIKingSkillchoice");
+                choice.AddComponent<UIController>().backgroundName = "";
+                GameObject prepare = Player.Asset("UICombatPrepareSkill");
+                prepare.AddComponent<UIController>().backgroundName = "";
+                OpenSkillChoiceDelegate open = new GameObject("UIKingDetail-1").AddComponent<OpenSkillChoiceDelegate>();
+                open.uiRoot = open.gameObject;
+                open.onClick(open.gameObject);
+                Assert.True(h.RunUntil(() => Host.Top<UIController>() != null && Host.Top<UIController>().name == "UIKingSkillchoice"), Errors());
+                Assert.Same(open.gameObject, Host.Top<UIController>().transData);
+                new GameObject().AddComponent<PassiveSkillSelectDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIController>().name == "UICombatPrepareSkill"), Errors());
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void ABagHeroIsPlacedInABuildingSlotFromTheList()
+        {
+            using (Host h = Home(e =>
+            {
+                e.HeroList = new List<DHero> { Hero("h1", "hero-1", 5) };
+                DHero bagHero = Hero("hb", "hero-2", 2);
+                bagHero.HomeId = "";
+                e.HeroBagList = new List<DHero> { bagHero };
+            }))
+            {
+                UIBuildingInfoController info = HomeTests.InfoPanel();
+                GameObject item = (GameObject)info.infoItemPrefab;
+                LaunchScene.Child(item, "Add").AddComponent<NotCheckHeroInfoDelegate>().uiRoot = item;
+                LaunchScene.Child(LaunchScene.Child(item, "Hero"), "Info").AddComponent<HeroInfoForBuildingDelegate>();
+                HeroListPanel();
+                Details();
+                BuildingController b1 = HomeTests.City().buildingTable[0];
+                b1.buildedButtonCtrl.seclectButtonName = "anniu1";
+                b1.buildedButtonCtrl.onClick();
+                Assert.True(h.RunUntil(() => Host.Top<UIBuildingInfoController>() != null), Errors());
+                info = Host.Top<UIBuildingInfoController>();
+                info.pageTrans.Find("0").GetComponentInChildren<HeroInfoForBuildingDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != null), Errors());
+                Assert.Equal("building", Host.Top<UIHeroInfoController>().reason);
+                Assert.True(Host.Top<UIHeroInfoController>().noOperation && Host.Top<UIHeroInfoController>().bulidingRoot.gameObject.activeSelf);
+                UIManager.Instance.popUI();
+
+                info.pageTrans.Find("1").GetComponentInChildren<NotCheckHeroInfoDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), Errors());
+                UIHeroListController list = Host.Top<UIHeroListController>();
+                Assert.Equal(new[] { "hb" }, list.showList.ConvertAll(x => x.Id_I).ToArray());
+                h.Server.Responder = m =>
+                {
+                    MHeroOperation o = (MHeroOperation)m;
+                    o.ResHero = Hero("hb", "hero-2", 2);
+                    o.ResHero.Mark = 1;
+                    o.ResBuilding = HomeTests.Building("b1", 0, "building-1", "h1", "hb");
+                    o.ResBuilding.Mark = 1;
+                    o.ResCity = new DCity { Id_I = "c1", Mark = 1, SlotType = 3 };
+                    return m;
+                };
+                list.gridTrans.Find("0").GetComponentInChildren<UIHeroCommonListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIBuildingInfoController>() == info), Errors());
+                MHeroOperation sent = h.Sent<MHeroOperation>();
+                Assert.Equal(new object[] { MHeroOperationConstants.HEROTOBUILDING, "c1", 0, 1, "hb" }, new object[] { sent.OpType, sent.CityId, sent.Pos, sent.BedPos, sent.ResHero.Id_I });
+                Assert.Empty(Vars["HeroBagList"] as List<DHero>);
+                Assert.Contains(Vars["HeroList"] as List<DHero>, x => x.Id_I == "hb");
+                Assert.Equal("hb", b1.data.StayHero[1]);
+                Assert.True(h.RunUntil(() => info.pageTrans.Find("1").GetComponentInChildren<UIBuildingInfoItemController>().heroData != null), Errors());
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
         // ---- the Home scene and its panels, as the game's prefabs hold them ----
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
