@@ -494,7 +494,7 @@ namespace Game.Tests
                 Host.Top<UIBattleBossController>().GetComponentInChildren<RunToWorldDelegate>().onClick(null);
                 Assert.Equal(1, Time.timeScale);
                 Assert.True(h.RunUntil(() => Scene<WorldController>() != null && !ReplaceSceneAction.isSwitching));
-                MSocialOperation assist = (MSocialOperation)h.Server.Received.Find(m => m is MSocialOperation);
+                MSocialOperation assist = (MSocialOperation)h.Server.Received.Find(m => m is MSocialOperation && ((MSocialOperation)m).OpType != MSocialOperationConstants.UPDATE_FRIENDLIST);
                 Assert.Equal(MSocialOperationConstants.ASSIST_CHANGE_STATE, assist.OpType);
                 Assert.Equal("p1", assist.PlayerId);
                 Assert.Equal("f1", assist.FriendPlayerId);
