@@ -465,12 +465,12 @@ namespace Game.Tests
                 Assert.True(TcpTransport.Instance.connectToServer("127.0.0.1", h.Server.TcpPort));
                 Assert.True(TcpTransport.Instance.IsRunning);
 
+                float connected = Time.time;
                 TcpTransport.Instance.sendMessage(new MNotice());
                 Assert.True(h.RunUntil(() => { Thread.Sleep(10); return receiver.got.Count == 1; }));
                 Assert.Single(receiver.got[0].ResNoticeList);
-                h.RunUntil(() => false, 100);
-                Assert.DoesNotContain(h.Server.Received, m => m is MPing);
-                Assert.True(h.RunUntil(() => { Thread.Sleep(10); lock (h.Server.Received) return h.Server.Received.Exists(m => m is MPing); }));
+                Assert.True(h.RunUntil(() => { Thread.Sleep(10); lock (h.Server.Received) return h.Server.Received.Exists(m => m is MPing); }, 500));
+                Assert.InRange(Time.time - connected, 5f, 7f);
                 Assert.Single(receiver.got);
                 Assert.Empty(Player.Exceptions);
             }
@@ -657,7 +657,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BattleBubblesFlyToTheirHeroWhenTappedAndAreCollectedByThemselvesInAutoBattle()
+        public void BattleBubblesAreCollectedByThemselvesInAutoBattleAndFlyToTheirHeroWhenTapped()
         {
             using (Host h = BattleTests.InBattle())
             {
@@ -669,22 +669,24 @@ namespace Game.Tests
                 LaunchScene.Child(glow, "lizi1").AddComponent<ParticleSystem>();
                 foreach (BattleHeroController member in battle.teamList) member.roleEffects = ready;
                 battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
-                Assert.NotNull(Attack(h, battle));
-                BubbleController bubble = Bubble(battle);
+                battle.isAuto = true;
+                BubbleController bubble = Attack(h, battle);
+                Assert.NotNull(bubble);
                 UIBattleSkillController skill = battle.battleUIScript.skillRoot[bubble.colorType];
+                Assert.Equal(0, skill.curSKillPt);
+                Assert.True(h.RunUntil(() => skill.curSKillPt == 1));
+                battle.isAuto = false;
+                Assert.True(h.RunUntil(() => !bubble.gameObject.activeSelf));
+
+                bubble = Attack(h, battle);
+                Assert.NotNull(bubble);
+                skill = battle.battleUIScript.skillRoot[bubble.colorType];
                 int points = skill.curSKillPt;
                 Vector3 hero = battle.getCurSkillHero(bubble.colorType).transform.position;
                 bubble.onClick();
                 Assert.Equal(points + 1, skill.curSKillPt);
                 Assert.True(h.RunUntil(() => !bubble.gameObject.activeSelf));
                 Assert.InRange((bubble.transform.position - new Vector3(hero.x, hero.y, bubble.transform.position.z)).magnitude, 0f, 5f);
-
-                battle.isAuto = true;
-                Assert.NotNull(Attack(h, battle));
-                bubble = Bubble(battle);
-                skill = battle.battleUIScript.skillRoot[bubble.colorType];
-                points = skill.curSKillPt;
-                Assert.True(h.RunUntil(() => skill.curSKillPt == points + 1));
                 BattleTests.NoExceptions();
             }
         }
