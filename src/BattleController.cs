@@ -205,10 +205,12 @@ public abstract class BattleController : SceneController
         if (isSuccess) {
             GameEvent evt = LuaUtil.createGameEvent("Game.CombatSuccessed");
             evt.Param.Add("delay", 3);
+            evt.Param.Add("isSuccessed", true);
             EventManager.Instance.pushEventAndExcute(evt, this.gameObject);
         } else {
             GameEvent evt = LuaUtil.createGameEvent("Game.CombatFailed");
             evt.Param.Add("delay", 3);
+            evt.Param.Add("isSuccessed", false);
             EventManager.Instance.pushEventAndExcute(evt, this.gameObject);
         }
         

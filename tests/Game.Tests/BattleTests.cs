@@ -464,6 +464,52 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SkyBattleFinishesWithItsAwardsOrItsLosePanel()
+        {
+            foreach (bool win in new[] { true, false })
+                using (Host h = InWorld(e =>
+                {
+                    Team(e);
+                    e.SkyLevelList = new List<DSkyland> { new DSkyland { Id_I = "s1", RefId = "sky-1", LockState = 2, Level = 1 } };
+                }))
+                {
+                    Dictionary<string, object> vars = FennoDexApplication.Instance.Variables;
+                    vars["current_level"] = (vars["SkyLevelList"] as List<DSkyland>)[0];
+                    vars["team"] = new Dictionary<string, string> { { "0", "h1" }, { "1", "h3" } };
+                    vars["skyLevel_difficulty"] = 2;
+                    SwitchScene(h, "Battle-Sky");
+                    BattlePVESkyController battle = Scene<BattlePVESkyController>();
+                    battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
+                    h.RunUntil(() => false, 30);
+                    h.Server.Responder = m =>
+                    {
+                        MSkyland reply = (MSkyland)m;
+                        reply.Award = new AwardWrapper { AwardIdList = new List<string> { "prop-3" } };
+                        reply.ResSkyLevel = new DSkyland { Id_I = "s1", RefId = "sky-1", Mark = 1, LockState = 2, Level = 2 };
+                        return reply;
+                    };
+                    if (!win)
+                    {
+                        foreach (BattleHeroController hero in battle.teamList)
+                            hero.beHit(battle.monsterCtrl, -100000, false, AttackType.NORMAL_ATTACK);
+                        Assert.True(h.RunUntil(() => Host.Top<UICombatLoseController>() != null), string.Join("\n", Player.Exceptions));
+                        Assert.Null(h.Sent<MSkyland>());
+                        continue;
+                    }
+                    battle.monsterCtrl.beHit(battle.teamList[0], -100000, false, AttackType.NORMAL_ATTACK);
+                    Assert.True(h.RunUntil(() => Host.Top<UICombatSuccessController>() != null), string.Join("\n", Player.Exceptions));
+                    MSkyland sent = h.Sent<MSkyland>();
+                    Assert.Equal(MSkylandConstants.FINISH_BATTLE, sent.OpType);
+                    Assert.Equal("s1", sent.SkylandId);
+                    Assert.Equal(2, sent.Difficulty);
+                    Assert.Equal("c1", sent.CityId);
+                    Assert.NotNull(Host.Top<UICombatSuccessController>().awardAnchor.Find("prop-3"));
+                    Assert.Equal(2, (vars["SkyLevelList"] as List<DSkyland>)[0].Level);
+                    NoExceptions();
+                }
+        }
+
+        [Fact]
         public void PauseStopsTimeContinueResumesAndFleeingReleasesTheFriendHelper()
         {
             using (Host h = InBattle())
@@ -654,6 +700,7 @@ namespace Game.Tests
             });
             PreparePanels();
             BattleScene<BattlePVEWorldController>("Battle-World", BattleType.BT_PVE_WORLD);
+            BattleScene<BattlePVESkyController>("Battle-Sky", BattleType.BT_PVE_SKY);
             Player.Asset("bk-1");
             LaunchScene.Child(LaunchScene.Child(levels.avatorAnchor.gameObject, "0"), "anchor1");
 
@@ -695,7 +742,8 @@ namespace Game.Tests
         /// <summary>The battle scene prefab name (Battle-World, Battle-Sky, Battle-King, Battle-PVP) holding the
         /// controller T of battleType: cameras, team anchors (three jobs, five places each), the hero and
         /// monster prefabs, the boss road, chests and bubbles, the UIBattle panel of the Battle bundle, and on
-        /// the scene's processor the win and loss actions. Reused by the arena and king areas.</summary>
+        /// the scene's processor the win and loss actions (BattleFinishAction for the sky's). Reused by the arena
+        /// and king areas.</summary>
         internal static T BattleScene<T>(string name, BattleType type) where T : BattleController
         {
             GameObject root = ScenePrefab(name);
@@ -756,8 +804,14 @@ namespace Game.Tests
             Fill(battle);
             Player.Asset("TimingCallBackAction").AddComponent<TimingCallBackAction>();
             Panel<EffectTitleController>("EffectTitle");
-            Host.AddAction<CombatSuccessedAction>(root, "Game.CombatSuccessed");
-            Host.AddAction<CombatFailedAction>(root, "Game.CombatFailed");
+            if (type == BattleType.BT_PVE_SKY)
+                foreach (string key in new[] { "Game.CombatSuccessed", "Game.CombatFailed" })
+                    Host.AddAction<BattleFinishAction>(root, key);
+            else
+            {
+                Host.AddAction<CombatSuccessedAction>(root, "Game.CombatSuccessed");
+                Host.AddAction<CombatFailedAction>(root, "Game.CombatFailed");
+            }
             Host.AddAction<PopUIAction>(root, "Game.PopUI");
             UIHeroController row = Panel<UIHeroController>("UIHero");
             Panel<UICombatSuccessController>("UICombatSuccess", p =>
