@@ -700,7 +700,7 @@ namespace Game.Tests
         }
 
         /// <summary>5000 gold, 20 diamonds and one prop-5.</summary>
-        public static void Rich(MEnterGame e)
+        static void Rich(MEnterGame e)
         {
             e.PlayerProfile.CurRes = new List<long> { 5000, 20 };
             e.PropList = new List<DProp> { new DProp { Id_I = "pr1", RefId = "prop-5", PropNum = 1 } };
