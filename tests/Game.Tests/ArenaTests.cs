@@ -36,6 +36,8 @@ namespace Game.Tests
                 Assert.Equal("guowangpaiming2", Slot(scene, 3).rankS.CurrentSprite.name);
                 Assert.True(Slot(scene, 3).rankS.gameObject.activeSelf);
                 Assert.False(Slot(scene, 3).rank.gameObject.activeSelf);
+                Assert.StartsWith("ui.playername1.name.", Slot(scene, 4).selfName.text);
+                Assert.Equal(Slot(scene, 4).selfName.text, rivals[3].Name);
                 Assert.Equal("h1", scene.heroCtrl.anchor.GetChild(0).GetComponent<HeroController>().data.Id_I);
                 Assert.False(UIMainController.Instance.gameObject.activeSelf);
                 UIPvpController ui = UIPvpController.Instance;
@@ -44,7 +46,7 @@ namespace Game.Tests
                 Assert.Equal("ui.Pvp.heroNotInHouse", Host.Dialog());
 
                 h.Server.Responder = m => { ((MArenaOperation)m).ReArena = new DArena { Ranking_K = 7 }; return m; };
-                Button<OpenArenaDelegate>(h).onClick(null);
+                Button<OpenArenaDelegate>().onClick(null);
                 Until(h, () => Var("DArena") != null);
                 Assert.Equal(MArenaOperationConstants.RANDOM_ENEMY, Single<MArenaOperation>(h).OpType);
                 Assert.Equal(7, ((DArena)Var("DArena")).Ranking_K);
@@ -66,7 +68,7 @@ namespace Game.Tests
                     op.ReArenaList = new List<DArena> { Rival("n3", 20, 1) };
                     return op;
                 };
-                Button<RefreshEnemyDelegate>(h).onClick(null);
+                Button<RefreshEnemyDelegate>().onClick(null);
                 Until(h, () => !UIManager.waiting.isShow);
 
                 Assert.Equal(MArenaOperationConstants.REFRESH_ENEMY, Single<MArenaOperation>(h).OpType);
@@ -192,7 +194,7 @@ namespace Game.Tests
             {
                 Open(h);
                 FennoDexApplication.Instance.Variables["enemyArena"] = Rival("r1", 10, 5);
-                Button<ArenaSuccessDelegate>(h).onClick(null);
+                Button<ArenaSuccessDelegate>().onClick(null);
                 Until(h, () => !UIManager.waiting.isShow);
                 MArenaOperation sent = Single<MArenaOperation>(h);
                 Assert.Equal(MArenaOperationConstants.SUCCESS, sent.OpType);
@@ -229,7 +231,7 @@ namespace Game.Tests
                 Assert.Equal(0, ((DPlayerProfile)Var("DPlayerProfile")).CurRes[1]);
 
                 h.Server.Responder = m => { ((MArenaOperation)m).ReArena = new DArena { ChallentNum = 9 }; return m; };
-                Button<BuyChallentNumDelegate>(h).onClick(null);
+                Button<BuyChallentNumDelegate>().onClick(null);
                 Until(h, () => UIPvpController.Instance.challentNum.text == "9");
                 Assert.Equal(MArenaOperationConstants.BUY_NUMBER, h.Sent<MArenaOperation>().OpType);
                 NoExceptions();
@@ -264,7 +266,7 @@ namespace Game.Tests
                 UIPvpRuleController rules = Host.Prefab<UIPvpRuleController>("UIPvpguize");
                 LaunchScene.Child(rules.gameObject, "Close").AddComponent<QuitePvpRuleDelegate>();
                 Open(h);
-                Button<OpenPvpRuleDelegate>(h).onClick(null);
+                Button<OpenPvpRuleDelegate>().onClick(null);
                 Until(h, () => Host.Top<UIPvpRuleController>() != null);
                 rules = Host.Top<UIPvpRuleController>();
                 Assert.Equal(new[] { "300", "0", "20" }, new[] { rules.gold.text, rules.diamond.text, rules.pvpRes.text });
@@ -273,7 +275,7 @@ namespace Game.Tests
                 rules.GetComponentInChildren<QuitePvpRuleDelegate>().onClick(null);
                 Assert.Null(Host.Top<UIController>());
                 ((DArena)Var("selfArena")).Ranking_K = 0;
-                Button<OpenPvpRuleDelegate>(h).onClick(null);
+                Button<OpenPvpRuleDelegate>().onClick(null);
                 Until(h, () => Host.Top<UIPvpRuleController>() != null);
                 Assert.Equal("0", Host.Top<UIPvpRuleController>().gold.text);
                 NoExceptions();
@@ -293,7 +295,7 @@ namespace Game.Tests
                 Assert.Equal("Pvp", Host.Top<UIController>().transData);
                 UIManager.Instance.popUI();
 
-                Button<PvpBackHomeDelegate>(h).onClick(null);
+                Button<PvpBackHomeDelegate>().onClick(null);
                 Until(h, () => "Home".Equals(Var("current_scene")) && !ReplaceSceneAction.isSwitching);
                 Assert.Null(Var("PvpSceneRoot"));
                 Assert.Null(h.Sent<MArenaOperation>());
@@ -364,6 +366,8 @@ namespace Game.Tests
                 Assert.True(battle.isStarted);
                 Assert.Same(battle.enemyList[0], battle.teamList[0].curTargetCtrl);
                 Assert.Same(battle.teamList[0], battle.enemyList[0].curTargetCtrl);
+                Assert.All(battle.teamList, x => Assert.StartsWith("ATTACK", x.getCurStateName()));
+                Assert.All(battle.enemyList, x => Assert.StartsWith("ATTACK", ((BattleHeroController)x).getCurStateName()));
 
                 string rivalSent = null;
                 h.Server.Responder = m =>
@@ -401,6 +405,7 @@ namespace Game.Tests
                 Assert.False(Host.Top<UICombatLoseController>().restartBattleButton.isEnabled);
                 Assert.True(Host.Top<UICombatLoseController>().fuzi.gameObject.activeSelf);
                 Assert.Contains(battle.enemyList, r => r.curBattle[2] > 0);
+
                 Assert.Null(h.Sent<MArenaOperation>());
                 NoExceptions();
             }
@@ -500,14 +505,16 @@ namespace Game.Tests
 
         /// <summary>Opens the arena as the Home scene's arena building does ("Game.Pvp" on the Home root): the
         /// server answers RANDOM_ENEMY with the rivals, the own arena (rank 12, the first five heroes) and one more
-        /// rival ranked 1 in ReArenaList. The job's messages are then forgotten.</summary>
+        /// rival, a bot ranked 1, in ReArenaList. The job's messages are then forgotten.</summary>
         public static PvpController Open(Host h, params DArena[] rivals)
         {
             h.Server.Responder = m =>
             {
                 MArenaOperation op = (MArenaOperation)m;
                 op.TenArenaList = new List<DArena>(rivals);
-                op.ReArenaList = new List<DArena> { Rival("top", 1, 3) };
+                DArena bot = Rival("top", 1, 3);
+                bot.IsPlayer = false;
+                op.ReArenaList = new List<DArena> { bot };
                 op.ReArena = new DArena { Name = "Hero", IsPlayer = true, Ranking_K = 12, FightingCapacity = 3400, ChallentNum = 5, HeroList = ((List<DHero>)Var("HeroList")).GetRange(0, 5) };
                 return op;
             };
@@ -609,7 +616,7 @@ namespace Game.Tests
         }
 
         /// <summary>A button of the arena's UI (UIPvpScene) with its delegate, as the prefab holds it.</summary>
-        static T Button<T>(Host h) where T : Component
+        static T Button<T>() where T : Component
         {
             T button = UIPvpController.Instance.GetComponentInChildren<T>();
             return button != null ? button : LaunchScene.Child(UIPvpController.Instance.gameObject, typeof(T).Name).AddComponent<T>();
