@@ -8,7 +8,7 @@ using UnityEngine;
 
 
 /// <summary>
-/// Confirm dialog. "Game.Field" shows the field text and any other event shows the attempts text.
+/// Confirm dialog. "Game.NoEnemy" shows the field text and any other event shows the attempts text.
 /// Both buttons close one UI layer and finish.
 /// </summary>
 public class MatchingFieldAction : ConfirmAction
@@ -22,7 +22,7 @@ public class MatchingFieldAction : ConfirmAction
     {
         base.execute(e);
         LitJson.JsonData str = FennoDexApplication.Instance.Config["string"] as LitJson.JsonData;
-        if (e.Name.Equals("Game.Field"))
+        if (e.Name.Equals("Game.NoEnemy"))
         {
             show(JsonUtil.getString(str, "ui.matching.field"));
         }

@@ -38,7 +38,7 @@ public class ToKingCombatPrepareDelegate : UIDelegate {
 			for (var i = 0; i < mData.KingFightTeam.Count;i++){
 				// Heroes not found in HeroList are skipped, so keys can have gaps, for example "0"
 				// and "2" with no "1".
-				var hero = LuaUtil.getValueWithIdFromList(heroList,"id_I",mData.KingFightTeam[i]) as DHero;
+				var hero = LuaUtil.getValueWithIdFromList(heroList,"Id_I",mData.KingFightTeam[i]) as DHero;
 				if (hero != null) {
 					kingFightTeam [i.ToString()] = hero.Id_I;
 				}

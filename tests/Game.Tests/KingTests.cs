@@ -1,0 +1,317 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using com.message.thrift.city;
+using com.message.thrift.login;
+using com.model.thrift.game;
+using FennoDex.Action;
+using FennoDex.Application;
+using FennoDex.Event;
+using FennoDex.Scene;
+using FennoDex.UI;
+using FennoDex.Util;
+using Thrift.Protocol;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+using static Game.Tests.ArenaTests;
+
+namespace Game.Tests
+{
+    /// <summary>The king competition, the king's profile, equipment, skills and ranking, and the warning prompts.</summary>
+    public class KingTests
+    {
+        [Fact]
+        public void TheKingSceneShowsTheAttemptsTheCurrencyAndTheKnownRivals()
+        {
+            using (Host h = InKing(e => { }, Rivals()))
+            {
+                KingSceneController scene = BattleTests.Scene<KingSceneController>();
+                UIKingSceneController ui = UIKingSceneController.Instance;
+                Assert.False(UIMainController.Instance.gameObject.activeSelf);
+                Assert.Same(UIManager.Instance.uiMainAttach, ui.transform.parent);
+                Assert.Equal(new[] { "ui.kings.lefttime", "40" }, new[] { ui.times.text, ui.kingRes.text });
+                Assert.Equal(new[] { "Ka", "Kb", "Kc" }, ui.uiEnemyList.ConvertAll(x => x.kingName.text));
+                Assert.Equal(new[] { "ui.kings.level1", "ui.kings.level2", "ui.kings.level3" }, ui.uiEnemyList.ConvertAll(x => x.diffL.text));
+                Assert.Equal(new[] { "100", "200", "300" }, ui.uiEnemyList.ConvertAll(x => x.award.text));
+                Assert.IsType<RenderTexture>(ui.uiEnemyList[0].head.mainTexture);
+                Assert.Equal(new Vector3(568, 320, 0), scene.cameraTrans.localPosition);
+                NoExceptions();
+
+                FennoDexApplication.Instance.Variables["isKing"] = true;
+                Button<KingBackHomeDelegate>(ui.gameObject).onClick(null);
+                Until(h, () => "Home".Equals(Var("current_scene")) && !ReplaceSceneAction.isSwitching);
+                h.RunUntil(() => false, 2);
+                Assert.True(ui == null);
+                Assert.Null(Var("isKing"));
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void MatchingShowsTheRivalsWeakestFirstWaitsAndStartsAgainOrWarnsThatNoneWasFound()
+        {
+            using (Host h = InKing())
+            {
+                UIKingSceneController ui = UIKingSceneController.Instance;
+                h.Server.Responder = m =>
+                {
+                    MKingdomOperation op = (MKingdomOperation)m;
+                    op.ResKingdom = King(e => { e.KingCompetitionNum = 2; e.Mark = 1; });
+                    op.ResEnemyKings = new List<DKingdom> { Enemy("kc", "Kc", 3000), Enemy("ka", "Ka", 1000), Enemy("kb", "Kb", 2000) };
+                    op.ResVipLvList = new Dictionary<string, int> { { "kb", 4 } };
+                    return op;
+                };
+                KingMatchingDelegate match = ui.GetComponentInChildren<KingMatchingDelegate>();
+                match.onClick(null);
+                Until(h, () => ui.matching);
+
+                MKingdomOperation sent = Single<MKingdomOperation>(h);
+                Assert.Equal(new object[] { MKingdomOperationConstants.COMPETITION_MATCHING, "1" }, new object[] { sent.OpType, sent.MatchingType });
+                Assert.Equal(new[] { "ka", "kb", "kc" }, ((List<DKingdom>)Var("RandEnemyKings")).ConvertAll(k => k.Id_I));
+                Assert.Equal(4, ((Dictionary<string, int>)Var("RandEnemyVips"))["kb"]);
+                Assert.Equal(2, ((DKingdom)Var("DKingdom")).KingCompetitionNum);
+                Assert.Equal(new[] { "Ka", "Kb", "Kc" }, ui.uiEnemyList.ConvertAll(x => x.kingName.text));
+                Assert.True(ui.reStar.activeSelf);
+                Assert.False(ui.star.activeSelf);
+                Assert.Equal("wait", ui.curState);
+                Assert.Equal("01:30", ui.timeL.text);
+                Assert.True(ui.animator.GetCurrentAnimatorStateInfo(0).IsName("king-2Animation"));
+                ui.animator.GetComponent<AnimationEventListener>().callback("overBack");
+                Assert.True(ui.animator.GetCurrentAnimatorStateInfo(0).IsName("king-2Animation"));
+                ui.animator.GetComponent<AnimationEventListener>().callback("over");
+                Assert.True(ui.animator.GetCurrentAnimatorStateInfo(0).IsName("king-3Animation"));
+
+                h.RunUntil(() => false, 60);
+                Assert.Equal("01:28", ui.timeL.text);
+                Until(h, () => !ui.matching);
+                Assert.True(ui.star.activeSelf);
+                Assert.False(ui.reStar.activeSelf);
+                Assert.Equal("star", ui.curState);
+
+                h.Server.Responder = m => m;
+                match.onClick(null);
+                Until(h, () => Host.Dialog() != null);
+                Assert.Equal("ui.matching.field", Host.Dialog());
+                Assert.Equal(3, ((List<DKingdom>)Var("RandEnemyKings")).Count);
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.Null(Host.Top<ConfirmDialogue>());
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void ARivalKingShowsItsStatsVipKingAndSkillsAndTheCountdownWhileTheOwnFightWaits()
+        {
+            using (Host h = InKing(null, Rivals()))
+            {
+                UIKingSceneController ui = UIKingSceneController.Instance;
+                ui.uiEnemyList[1].GetComponentInChildren<OpenEnemyKingInfoDelegate>().onClick(null);
+                Assert.All(ui.uiEnemyList, x => Assert.False(x.effect.activeSelf));
+                Until(h, () => Host.Top<UIKingEnemyInfo>() != null);
+                UIKingEnemyInfo info = Host.Top<UIKingEnemyInfo>();
+                Assert.Equal("kb", info.enemy.Id_I);
+                Assert.Same(info.enemy, Var("EnemyKingdom"));
+                Assert.Equal(2, Var("KingBattleDifficulty"));
+                Assert.Equal(new[] { "2000", "LV.4 Kb", "121", "30", "900", "50" }, new[] { info.fighting.text, info.name.text }.Concat(info.kingBattleProperty.Select(l => l.text)));
+                Assert.Equal("vipshuzi-3", info.vipTrans.Find("1").GetComponent<UISprite>().spriteName);
+                Assert.False(info.vipTrans.Find("2").gameObject.activeSelf);
+                Assert.Equal("kb", info.kingAnchor.GetChild(0).GetComponent<UIKingdomController>().data.Id_I);
+                UIKingDetailSkillIconController[] skills = info.skillAnchor.GetComponentsInChildren<UIKingDetailSkillIconController>();
+                Assert.Equal(new[] { "s1", "s2", "skill-icon-1" }, skills.Take(3).Select(x => x.uiSkillIcon.spriteName));
+                Assert.True(skills[3].enemy.activeSelf);
+                Assert.True(info.KingCompetitionButton[0].gameObject.activeSelf);
+                Assert.False(info.KingCompetitionButton[1].gameObject.activeSelf);
+                UIManager.Instance.popUI();
+                Assert.All(ui.uiEnemyList, x => Assert.True(x.effect.activeSelf));
+
+                DKingdom own = (DKingdom)Var("DKingdom");
+                own.KingCompetitionTime = FennoDexApplication.Instance.getGlobalTime() + 65500;
+                ui.uiEnemyList[0].GetComponentInChildren<OpenEnemyKingInfoDelegate>().onClick(null);
+                Until(h, () => Host.Top<UIKingEnemyInfo>() != null);
+                info = Host.Top<UIKingEnemyInfo>();
+                KingFightTimingAction timing = info.GetComponent<KingFightTimingAction>();
+                Until(h, () => timing.text.text == "00:01:05");
+                Assert.False(info.KingCompetitionButton[0].gameObject.activeSelf);
+                Assert.True(info.KingCompetitionButton[1].gameObject.activeSelf);
+                own.KingCompetitionTime = FennoDexApplication.Instance.getGlobalTime() - 1;
+                Until(h, () => info.KingCompetitionButton[0].gameObject.activeSelf);
+                Assert.False(info.KingCompetitionButton[1].gameObject.activeSelf);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void ARivalIsFoughtOnlyWithAttemptsLeftAndThePrepareShowsTheKingTeamAndPicksOne()
+        {
+            using (Host h = InKing(e =>
+            {
+                e.Kingdom.KingCompetitionNum = 0;
+                e.PlayerProfile.KingBattleTeam = new List<string> { "h1", "h9", "h3" };
+            }, Rivals()))
+            {
+                UIKingEnemyInfo info = Inspect(h, 1);
+                info.GetComponentInChildren<ToKingCombatPrepareDelegate>().SendMessage("onClick", null);
+                Assert.Equal("ui.challent.num", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.Same(info, Host.Top<UIKingEnemyInfo>());
+                Assert.Null(Var("KingTeam"));
+
+                ((DKingdom)Var("DKingdom")).KingCompetitionNum = 3;
+                info.GetComponentInChildren<ToKingCombatPrepareDelegate>().SendMessage("onClick", null);
+                Until(h, () => Host.Top<UICombatPrepareController>() != null);
+                Assert.Equal(new Dictionary<string, string> { { "0", "h2" }, { "2", "h1" } }, Var("KingTeam"));
+                UICombatPrepareController prepare = Host.Top<UICombatPrepareController>();
+                Assert.Equal(BattleType.BT_PVE_KING, prepare.battleType);
+                Assert.Equal(10, prepare.gridTrans.childCount);
+                Assert.Equal(new Dictionary<string, string> { { "0", "h1" }, { "2", "h3" } }, Var("team"));
+                NoExceptions();
+                Assert.Equal("1200", prepare.fightForce.text);
+                Assert.Equal("ui.king.fightForce", prepare.fightForce.transform.parent.GetComponent<UILabel>().text);
+                Assert.Equal(new[] { "50%", "0%", "50%" }, new[] { prepare.warriorBubbleOdds.text, prepare.wizardBubbleOdds.text, prepare.preistBubbleOdds.text });
+
+                List<DHero> heroes = (List<DHero>)Var("HeroList");
+                heroes[3].BattleBuff[1] = 50;
+                heroes[1].BattleBuff[0] = 30;
+                heroes[4].BattleBuff[0] = 20;
+                h.RunUntil(() => false, 2);
+                prepare.GetComponentInChildren<KingAutoAllocateDelegate>().onClick(null);
+                // The best defender leads; then the strongest of each job, round by round.
+                Assert.Equal(new Dictionary<string, string> { { "0", "h4" }, { "1", "h5" }, { "2", "h2" }, { "3", "h3" }, { "4", "h1" } }, Var("team"));
+                Assert.Equal("h4", prepare.gridTrans.Find("0").GetComponent<UICombatPrepareItemController>().heroData.Id_I);
+                Assert.Equal("skill-p1", Var("teamSkill"));
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheKingTeamPanelOpensFromTheKingSceneAndFromHome()
+        {
+            using (Host h = Host.InGame(null, home => LaunchScene.AddAction<PopUIAction>(home, home, "Game.PopUI")))
+            {
+                Host.Prefab<UIController>("UIKingCombatPrepare");
+                Button<OpenKingCombatPreDelegate>(new GameObject("UIMain")).onClick(null);
+                Until(h, () => Host.Top<UIController>() != null);
+                Assert.Equal("UIKingCombatPrepare", Host.Top<UIController>().name);
+                Assert.Null(Var("isKing"));
+            }
+            using (Host h = InKing())
+            {
+                Host.Prefab<UIController>("UIKingCombatPrepare");
+                Button<OpenUIKingFromKingSceneCombatPrepareDelegate>(UIKingSceneController.Instance.gameObject).onClick(null);
+                Until(h, () => Host.Top<UIController>() != null);
+                Assert.Equal("UIKingCombatPrepare", Host.Top<UIController>().name);
+                Assert.Equal(true, Var("isKing"));
+                NoExceptions();
+            }
+        }
+
+        // ---- The king's setup ----
+
+        /// <summary>Opens the info of rival slot i (0-based) as its tap does.</summary>
+        static UIKingEnemyInfo Inspect(Host h, int i)
+        {
+            UIKingSceneController.Instance.uiEnemyList[i].GetComponentInChildren<OpenEnemyKingInfoDelegate>().onClick(null);
+            Until(h, () => Host.Top<UIKingEnemyInfo>() != null);
+            return Host.Top<UIKingEnemyInfo>();
+        }
+
+        /// <summary>A button of a panel with its delegate T, as the prefab holds it.</summary>
+        static T Button<T>(GameObject panel) where T : Component
+        {
+            T button = panel.GetComponentInChildren<T>();
+            return button != null ? button : LaunchScene.Child(panel, typeof(T).Name).AddComponent<T>();
+        }
+
+        /// <summary>Three rival kings, the weakest first, with their VIP levels.</summary>
+        static List<DKingdom> Rivals()
+        {
+            return new List<DKingdom> { Enemy("ka", "Ka", 1000), Enemy("kb", "Kb", 2000), Enemy("kc", "Kc", 3000) };
+        }
+
+        /// <summary>The player's kingdom: Rex, level 3, three attempts; with what set changes.</summary>
+        static DKingdom King(Action<DKingdom> set = null)
+        {
+            DKingdom k = new DKingdom { Id_I = "k1", Name = "Rex", KingdomImage = 1, Level = 3, KingCompetitionNum = 3, EquipList = new List<DEquip>(), SkillList = new List<string>(), SkillAllList = new List<string>() };
+            if (set != null) set(k);
+            return k;
+        }
+
+        static DKingdom Enemy(string id, string name, int fighting)
+        {
+            return new DKingdom { Id_I = id, Name = name, KingdomImage = 7, Level = 4, KingFighting = fighting, KingBattleProperty = new List<double> { 120.6, 30, 900, 50, 4, 0 }, SkillList = new List<string> { "skill-m1", "null" }, EquipList = new List<DEquip>(), KingFightTeam = new List<string> { "h2", "h9", "h1" } };
+        }
+
+        /// <summary>The player in the game with five heroes, VIP 1 and a kingdom (three attempts, 40 of its
+        /// currency); with rivals known as the carriage leaves them; the KingScene bundle's prefabs, and the king
+        /// scene entered through "Game.SwitchScene" as the carriage does.</summary>
+        static Host InKing(Action<MEnterGame> state = null, List<DKingdom> rivals = null)
+        {
+            Host h = Host.InGame(e =>
+            {
+                e.PlayerProfile.KingdomRes = 40;
+                e.HeroList = Fighters("h");
+                e.BuildingList = new List<DBuilding> { new DBuilding { Id_I = "b1", StayHero = new Dictionary<int, string> { { 0, "h1" }, { 1, "h3" } } } };
+                e.VipData = new DVip { VipLevel = 1, KingBuyTimes = 1 };
+                e.Kingdom = King();
+                if (state != null) state(e);
+            });
+            BattleTests.MainUI();
+            UIMainController.createMainUI();
+            KingScene();
+            if (rivals != null)
+            {
+                FennoDexApplication.Instance.Variables["RandEnemyKings"] = rivals;
+                FennoDexApplication.Instance.Variables["RandEnemyVips"] = rivals.ToDictionary(k => k.Id_I, k => 3);
+            }
+            BattleTests.SwitchScene(h, "KingScene");
+            return h;
+        }
+
+        /// <summary>The KingScene prefab: KingSceneController with its cameras and carriage, the actions its
+        /// events need; and UIKingScene with UIKingSceneController, its three rival slots and the rival item.</summary>
+        static void KingScene()
+        {
+            GameObject root = BattleTests.ScenePrefab("KingScene");
+            LaunchScene.AddAction<PopUIAction>(root, root, "Game.PopUI");
+            foreach (string key in new[] { "Game.NoEnemy", "Game.ChallentNum" })
+                LaunchScene.AddAction<MatchingFieldAction>(root, root, key);
+            KingSceneController scene = root.AddComponent<KingSceneController>();
+            scene.cameraInst = BattleTests.SceneCamera<KingdomCameraController>(root, "Camera");
+            scene.cameraObject = scene.cameraInst.gameObject;
+            scene.cameraTrans = scene.cameraInst.transform;
+            scene.bkCameraObject = BattleTests.SceneCamera<KingdomCameraController>(root, "BKCamera").gameObject;
+            Host.Wire(scene);
+
+            UIKingEnemy enemy = BattleTests.Panel<UIKingEnemy>("KingEnemy");
+            LaunchScene.Child(enemy.gameObject, "Info").AddComponent<OpenEnemyKingInfoDelegate>().ctrl = enemy;
+            UIKingSceneController ui = BattleTests.Panel<UIKingSceneController>("UIKingScene", p => p.enemyItemObj = enemy.gameObject);
+            ui.animator.gameObject.AddComponent<AnimationEventListener>();
+            LaunchScene.Child(ui.gameObject, "Match").AddComponent<KingMatchingDelegate>().ctrl = ui;
+
+            BattleTests.PreparePanels();
+            UICombatPrepareController prepare = ((GameObject)Resources.Load("UICombatPrepare")).GetComponent<UICombatPrepareController>();
+            KingAutoAllocateDelegate auto = LaunchScene.Child(prepare.gameObject, "Auto").AddComponent<KingAutoAllocateDelegate>();
+            auto.uiRootCtrl = prepare;
+            auto.maxTeamNum = 5;
+            prepare.fightForce.transform.parent = LaunchScene.Child(prepare.gameObject, "Caption").AddComponent<UILabel>().transform;
+            prepare.passiveSkillName.transform.parent = LaunchScene.Child(prepare.gameObject, "Passive").transform;
+            GameObject king = (GameObject)Resources.Load("UIKingdomRoot");
+            LaunchScene.Child(king, "cameraAnchor");
+            UIKingDetailSkillIconController skill = BattleTests.Panel<UIKingDetailSkillIconController>("KingSkillIcon");
+            UIKingEnemyInfo info = BattleTests.Panel<UIKingEnemyInfo>("UIKingCombatInfo-1", p =>
+            {
+                p.kingBattleProperty = Enumerable.Range(0, 4).Select(i => LaunchScene.Child(p.gameObject, "property" + i).AddComponent<UILabel>()).ToArray();
+                p.kingPrefab = king;
+                p.skillItem = skill.gameObject;
+            });
+            foreach (string digit in new[] { "1", "2" })
+                LaunchScene.Child(info.vipTrans.gameObject, digit).AddComponent<UISprite>();
+            LaunchScene.Child(info.gameObject, "Fight").AddComponent<ToKingCombatPrepareDelegate>().uiRootCtrl = info;
+            KingFightTimingAction timing = LaunchScene.AddAction<KingFightTimingAction>(info.gameObject, info.gameObject, "Game.UpdateKingTime");
+            timing.text = info.KingCompetitionButton[1].gameObject.AddComponent<UILabel>();
+            timing.kingObject = info.gameObject;
+            info.KingCompetitionButton[1].gameObject.SetActive(false);
+        }
+    }
+}
