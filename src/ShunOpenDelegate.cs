@@ -11,8 +11,7 @@ public class ShunOpenDelegate : UIDelegate {
 	private HomeController homeCtrl = null;
 	
 	/// <summary>
-	/// Builds a dungeon state event with the diamond flag set, but never pushes it to the event
-	/// manager.
+	/// Pushes a dungeon state event, with the diamond flag set, onto the floor.
 	/// </summary>
 	public void onClick(GameObject obj) {
 		GameObject homeRoot = FennoDexApplication.Instance.Variables["HomeRoot"] as GameObject;
@@ -24,5 +23,6 @@ public class ShunOpenDelegate : UIDelegate {
         dungeonEvent.Param.Add("cityCtrl", homeCtrl);
         dungeonEvent.Param.Add("dungeonCtrl", ctrl);
         dungeonEvent.Param.Add("useDiamond", true);
+        EventManager.Instance.pushEvent(dungeonEvent, uiRoot);
 	}
 }

@@ -1,0 +1,377 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using com.message.thrift.city;
+using com.message.thrift.login;
+using com.model.thrift.game;
+using FennoDex.Action;
+using FennoDex.Application;
+using FennoDex.UI;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>The home dungeons: their floors, teams, fights, instant kills, rewards and tasks.</summary>
+    public class DungeonTests
+    {
+        [Fact]
+        public void FloorsOpenUnlockWithGoldAndOpenAtOnceWithDiamonds()
+        {
+            using (Host h = AtDungeons())
+            {
+                HomeController city = HomeTests.City();
+                DungeonController first = city.underMark;
+                Assert.Equal(1, first.layer);
+                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 1), 100);
+                first.onClick();
+                Assert.True(h.RunUntil(() => first.data != null && !UIManager.waiting.isShow), string.Join("\n", Player.Exceptions));
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(new object[] { MDungeonOperationConstants.OPEN_NEW_DUMGEON, "c1", 0, null }, new object[] { sent.OpType, sent.CityId, sent.Pos, sent.DungeonId });
+                Assert.True(first.uiYes.activeSelf);
+                Assert.Equal("100", first.openDungeonGold.text);
+                Assert.Equal(2, city.underMark.layer);
+                Assert.Null(city.underMark.data);
+
+                // The locked floor is paid for with its gold and starts its countdown.
+                h.Server.Responder = m =>
+                {
+                    DDungeon opening = Floor("d1", 1, 2);
+                    opening.Opentime = FennoDexApplication.Instance.getGlobalTime() + 600000;
+                    return Reply((MDungeonOperation)m, opening, 0);
+                };
+                first.onClick();
+                Assert.True(h.RunUntil(() => first.data.State == 2 && !UIManager.waiting.isShow), string.Join("\n", Player.Exceptions));
+                sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(new object[] { MDungeonOperationConstants.OPEN_NEW_DUMGEON, "c1", "d1" }, new object[] { sent.OpType, sent.CityId, sent.DungeonId });
+                Assert.False(first.uiYes.activeSelf);
+                Assert.Equal("0", UIMainController.Instance.goldLabel.text);
+
+                // While it counts down, diamonds open it at once.
+                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 3), 0);
+                first.onClick();
+                Assert.Equal("ui.do.you.use.diamond", HomeTests.Confirm(h));
+                Assert.True(h.RunUntil(() => first.data.State == 3 && !UIManager.waiting.isShow), string.Join("\n", Player.Exceptions));
+                sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(new object[] { MDungeonOperationConstants.GET_DUMGEON_INFO, "c1", "d1", true }, new object[] { sent.OpType, sent.CityId, sent.DungeonId, sent.UseDiamond });
+                Assert.True(first.uiOpen.activeSelf);
+                Assert.Equal(3, ((List<DDungeon>)HomeTests.Var("DungeonList"))[0].State);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void AFloorNeedsItsGoldTheFloorAboveBeatenAndADungeonLeft()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.PlayerProfile.CurRes = new List<long> { 50, 20 };
+                for (int i = 1; i <= 3; i++) e.DungeonList.Add(Floor("d" + i, i, i == 1 ? 1 : 3));
+            }))
+            {
+                HomeController city = HomeTests.City();
+                city.underTable[1].onClick();
+                Assert.Equal("ui.buy.equip.no.enough.money", HomeTests.Confirm(h));
+                city.underMark.onClick();
+                Assert.Equal("ui.comfirm.error.please to pass the previous one", HomeTests.Confirm(h));
+                Assert.Empty(h.Server.Received);
+
+                city.underTable[3].data.ChallenageState = 1;
+                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d4", 4, 3), 50);
+                city.underMark.onClick();
+                Assert.True(h.RunUntil(() => city.underMark.layer == 5), string.Join("\n", Player.Exceptions));
+                Assert.Equal(3, h.Sent<MDungeonOperation>().Pos);
+                city.underMark.onClick();
+                Assert.Equal("ui.comfirm.text.no more dungeons", HomeTests.Confirm(h));
+                Assert.Single(h.Server.Received);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void ABeatenFloorTurnsNormalAndAnUnbeatenOneIsChallengedInTheWorld()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 3));
+                e.DungeonList.Add(Floor("d2", 2, 3));
+                e.DungeonList[1].ChallenageState = 1;
+            }))
+            {
+                HomeController city = HomeTests.City();
+                DungeonController beaten = city.underTable[2];
+                h.Server.Responder = m =>
+                {
+                    DDungeon normal = Floor("d2", 2, 4);
+                    normal.ChallenageState = 1;
+                    return Reply((MDungeonOperation)m, normal, 100);
+                };
+                beaten.onClick();
+                Assert.True(h.RunUntil(() => beaten.data.State == 4 && !beaten.transform.Find("SwitchMask").gameObject.activeSelf), string.Join("\n", Player.Exceptions));
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(new object[] { MDungeonOperationConstants.CHANGE_TO_NORMAL, "d2" }, new object[] { sent.OpType, sent.DungeonId });
+                Assert.True(beaten.challenageCtrl.gameObject.activeSelf);
+                Assert.True(beaten.challenageCtrl.kunNanLabel.activeSelf);
+
+                // Its harder level stays locked while the city has not reached it.
+                Assert.True(beaten.challenageCtrl.lockSprite.activeSelf);
+                beaten.challenageCtrl.onClick();
+                Assert.Equal("ui.confirm.text.level is locked", HomeTests.Confirm(h));
+
+                Player.Asset("World").AddComponent<ActionProcessor>().actionList = new ActionCollection();
+                city.underTable[1].onClick();
+                Assert.True(h.RunUntil(() => "World".Equals(HomeTests.Var("current_scene")) && !ReplaceSceneAction.isSwitching), string.Join("\n", Player.Exceptions));
+                Assert.Equal("d1", HomeTests.Var("CurDungeonId"));
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void AFloorsCountdownShowsTheTimeAndTheDiamondsAndAsksForItsStateWhenDone()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 2));
+                e.DungeonList[0].Opentime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 2500;
+            }))
+            {
+                DungeonController floor = HomeTests.City().underTable[1];
+                DungeonStateAction countdown = floor.GetComponent<DungeonStateAction>();
+                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 3), 100);
+                floor.transform.Find("ShunOpen").GetComponent<ShunOpenDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => countdown.text.text != null));
+                Assert.Matches("^00:00:0[0-2]$", countdown.text.text);
+                Assert.Equal("1", countdown.zuanshi.text);
+                Assert.InRange(countdown.progressbar.Value, 0f, 0.01f);
+                Assert.True(h.RunUntil(() => { Thread.Sleep(20); return floor.data.State == 3; }), string.Join("\n", Player.Exceptions));
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(new object[] { MDungeonOperationConstants.GET_DUMGEON_INFO, "c1", "d1", true }, new object[] { sent.OpType, sent.CityId, sent.DungeonId, sent.UseDiamond });
+                Assert.True(floor.uiOpen.activeSelf);
+                Assert.Single(h.Server.Received);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void TheInfoPanelShowsTheTeamTheMonsterThePriceAndTheLootAndBrowsesTheFloors()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 4, "h1", "h3", "h5"));
+                e.DungeonList[0].TotalCollect = new Dictionary<string, long> { { "r0", 120 }, { "kexp", 30 } };
+                e.DungeonList.Add(Floor("d2", 2, 4));
+                e.DungeonList[1].ChallenageState = 1;
+            }))
+            {
+                UIUndergroundInfoController ui = OpenInfo(h, 1);
+                Assert.Equal(new[] { "ui.dungeon.name.dungeon-3", "ui.dungeon.layer.dungeon-3", "ui-icon-buff-2", "1ui.common.time", "", "2" },
+                    new[] { ui.dungeonname.text, ui.dungeonLayer.text, ui.attribute.spriteName, ui.time[0].text, ui.upL.text, ui.downL.text });
+                Assert.Equal(new[] { "zhanshi1", "fashi1", "mushi1" }, new[] { Job(ui, 1), Job(ui, 2), Job(ui, 3) });
+                Assert.Equal(new[] { "lian2", "lian2", "lian1", "lian3", "lian3" }, Array.ConvertAll(new[] { 1, 2, 3, 4, 5 }, i => ui.matchingRoot.Find("di" + i + "/lian").GetComponent<UISprite>().spriteName));
+                Assert.True(ui.shadow[3].activeSelf && !ui.shadow[2].activeSelf);
+                Assert.Equal(new[] { "1.1", "7", "300", "ui.monster.name.m-boss" }, new[] { ui.jinbi.text, ui.dpsRoot.Find("shuzi1").GetComponent<UILabel>().text, ui.attackPrice1.text, ui.mIconRoot.Find("1/mingzidi1/mingzi").GetComponent<UILabel>().text });
+                Assert.Equal("h3", ui.heroDataTable[1].data.Id_I);
+                Assert.NotNull(ui.mIconRoot.Find("1/anchor1/avator").GetComponent<UIDungeonMonsterController>());
+                Assert.False(ui.mIconRoot.Find("1/gongji").GetComponent<UIButton>().isEnabled);
+                Assert.True(ui.shangzhen.GetComponent<UIButton>().isEnabled);
+                Assert.Equal("X120", ui.collectAnchor.Find("r0").GetComponent<com.jalledex.kings.ui.UIUnderHaveCollectItemController>().ItemNum.text);
+                Assert.Equal(1, ui.collectAnchor.childCount);
+
+                // The loot is read again from the player's floors every five seconds.
+                ((List<DDungeon>)HomeTests.Var("DungeonList"))[0].TotalCollect["r1"] = 3;
+                Assert.True(h.RunUntil(() => ui.collectAnchor.childCount == 2, 200));
+
+                // Down to the next beaten floor, and up again.
+                ui.transform.Find("Down").GetComponent<DownundergroundinfoDelegate>().onClick(null);
+                Assert.Equal(new[] { "d2", "1", "" }, new[] { ui.data.Id_I, ui.upL.text, ui.downL.text });
+                Assert.True(ui.shadow[0].activeSelf);
+                ui.transform.Find("Up").GetComponent<UpundergroundinfoDelegate>().onClick(null);
+                Assert.Equal("d1", ui.data.Id_I);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        static string Job(UIUndergroundInfoController ui, int slot)
+        {
+            return ui.iconRoot.Find(slot + "/zhiyedi/zhiye").GetComponent<UISprite>().spriteName;
+        }
+
+        /// <summary>Registers the info panel and opens it as the tap on the floor of layer does.</summary>
+        static UIUndergroundInfoController OpenInfo(Host h, int layer)
+        {
+            InfoPanel();
+            HomeTests.City().underTable[layer].onClick();
+            return (UIUndergroundInfoController)HomeTests.Opened(h);
+        }
+
+        /// <summary>The server's answer to a dungeon operation: the floor, the city holding the player's floors,
+        /// and the profile with the gold left (diamonds 20).</summary>
+        static MDungeonOperation Reply(MDungeonOperation op, DDungeon floor, long gold)
+        {
+            floor.Mark = ++mark;
+            op.ResDungeon = floor;
+            op.ResCity = new DCity { Id_I = "c1", Mark = mark, SlotType = 3, DungeonList = new List<string> { floor.Id_I }, FightDungeon = new List<string>() };
+            op.ResPlayerProfile = HomeTests.Profile(gold, 20);
+            op.ResPlayerProfile.Mark = mark;
+            return op;
+        }
+
+        static long mark;
+
+        // ---- The dungeons' setup ----
+
+        /// <summary>The player at home (HomeTests.AtHome) with five free heroes (two warriors, a mage, two priests)
+        /// and the floors that state puts in the enter-game reply's DungeonList; the dungeon layer's prefab holds
+        /// what a fighting floor needs. The floors' monsters show art of the bundle MA-1, which the client reads
+        /// and never loads itself: it is loaded, and the player comes home again to find the floors.</summary>
+        internal static Host AtDungeons(Action<MEnterGame> state = null, Action<GameObject> home = null)
+        {
+            List<DDungeon> floors = null;
+            Host h = HomeTests.AtHome(e =>
+            {
+                e.CityProfile.FightDungeon = new List<string>();
+                e.GlobalProfile.MeanwhileDungeonlimit = 1;
+                e.HeroList = new List<DHero>();
+                foreach (string[] hero in new[] { new[] { "h1", "hero-b1" }, new[] { "h2", "hero-b1" }, new[] { "h3", "hero-2" }, new[] { "h4", "hero-b3" }, new[] { "h5", "hero-d3" } })
+                    e.HeroList.Add(HeroTests.Hero(hero[0], hero[1], 1));
+                if (state != null) state(e);
+                floors = e.DungeonList;
+                e.CityProfile.DungeonList = floors.ConvertAll(d => d.Id_I);
+                e.DungeonList = new List<DDungeon>();
+            }, prefab =>
+            {
+                FloorPrefab(prefab.GetComponent<HomeController>());
+                if (home != null) home(prefab);
+            });
+            FennoDex.Resource.ResourceManager.Instance.loadBundle("MA-1", delegate { });
+            FennoDexApplication.Instance.Variables["DungeonList"] = floors;
+            HomeController before = HomeTests.City();
+            FennoDex.Event.GameEvent e1 = FennoDex.Util.LuaUtil.createGameEvent("Game.SwitchScene");
+            e1.Param.Add("sceneName", "Home");
+            FennoDex.Event.EventManager.Instance.pushEvent(e1, FennoDexApplication.Instance.gameObject);
+            Assert.True(h.RunUntil(() => before == null && !ReplaceSceneAction.isSwitching && HomeTests.City() != null), string.Join("\n", Player.Exceptions));
+            h.RunUntil(() => false, 3);
+            Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            lock (h.Server.Received) h.Server.Received.Clear();
+            return h;
+        }
+
+        /// <summary>A floor of the player's (RefId dungeon-3) at layer, in state, with the heroes in its team.</summary>
+        internal static DDungeon Floor(string id, int layer, int state, params string[] heroes)
+        {
+            DDungeon d = new DDungeon { Id_I = id, Layer = layer, State = state, RefId = "dungeon-3", City_id = "c1", Heros = new List<DDungeonHero>(), TotalCollect = new Dictionary<string, long>() };
+            for (int i = 0; i < heroes.Length; i++) d.Heros.Add(new DDungeonHero { Id_I = heroes[i], Pos = i + 1 });
+            return d;
+        }
+
+        /// <summary>What the dungeon layer's prefab (HomeTests' BottomRoot) holds beyond its labels: the monster's
+        /// place (m-1 with its anchors, patrol ends, centre and attack spots), the monster and hero prefabs, the
+        /// chest slots, the open effect, and the actions of its events.</summary>
+        static void FloorPrefab(HomeController city)
+        {
+            GameObject floor = city.bottomRoot;
+            DungeonController d = floor.GetComponent<DungeonController>();
+            d.distanceX = d.distanceY = d.cacheX = d.cacheY = 100000;
+            GameObject m1 = LaunchScene.Child(d.monsterRoot.gameObject, "m-1");
+            foreach (string spot in new[] { "anchor1", "anchor2", "anchor3", "anchor4", "walk2", "monsterCenterTrans", "attack-1", "attack-2", "attack-3", "attack-4", "attack-5" })
+                LaunchScene.Child(m1, spot);
+            LaunchScene.Child(LaunchScene.Child(m1, "walk1"), "jinbiAnchor");
+            SkillEffectController opened = d.uiOpen.AddComponent<SkillEffectController>();
+            opened.psList = new List<ParticleSystem>();
+            opened.tkList = new List<tk2dSpriteAnimator>();
+            for (int i = 0; i < 3; i++) LaunchScene.Child(d.boxTrans1.gameObject, i.ToString());
+            LaunchScene.Child(city.roleRoot, "Mark");
+            d.rolePrefab = city.roleRoot;
+            d.monsterPrefab = MonsterPrefab();
+            LaunchScene.Child(Player.Asset("BottomItem-3"), "Background");
+            Player.Asset("MA-1-1").AddComponent<tk2dSpriteCollectionData>();
+            LaunchScene.AddAction<BuyFieldAction>(floor, floor, "Game.BuyField");
+            LaunchScene.AddAction<ShunOpenAction>(floor, floor, "Game.ShunOpen");
+            OpenDungeonAction toNormal = LaunchScene.AddAction<OpenDungeonAction>(floor, floor, "Game.OpenDungeon");
+            toNormal.switchMask = LaunchScene.Child(floor, "SwitchMask");
+            toNormal.switchMask.AddComponent<tk2dSprite>();
+            d.challenageCtrl = Host.Wire(LaunchScene.Child(floor, "Challenge").AddComponent<DungeonChallenageController>());
+            d.challenageCtrl.dungeonCtrl = d;
+            DungeonStateAction countdown = LaunchScene.AddAction<DungeonStateAction>(floor, floor, "Game.DungeonState");
+            countdown.dungeonObject = floor;
+            countdown.text = d.textMesh;
+            countdown.zuanshi = LaunchScene.Child(floor, "Diamonds").AddComponent<TextMesh>();
+            countdown.progressbar = LaunchScene.Child(floor, "Progress").AddComponent<tk2dUIProgressBar>();
+            LaunchScene.Child(floor, "ShunOpen").AddComponent<ShunOpenDelegate>().uiRoot = floor;
+            LaunchScene.AddAction<EmitHeroAction>(floor, floor, "Game.EmitHero").root = floor;
+        }
+
+        /// <summary>UIUndergroundInfo (bundle Home): the five hero slots (job, element, cancel), their matching
+        /// marks, the damage total, the monster slot 1 (cover, instant kill, attack, name, time, bar, anchors),
+        /// the loot grid and the hero, monster and loot prefabs; the attack, instant kill, auto fill, browse and
+        /// leave buttons.</summary>
+        internal static UIUndergroundInfoController InfoPanel()
+        {
+            UIUndergroundInfoController ui = Host.Prefab<UIUndergroundInfoController>("UIUndergroundInfo");
+            ui.shadow = new GameObject[5];
+            ui.time = new UILabel[3];
+            for (int i = 1; i <= 5; i++)
+            {
+                GameObject slot = LaunchScene.Child(ui.iconRoot.gameObject, i.ToString());
+                slot.AddComponent<Animator>();
+                foreach (string part in new[] { "guang1", "anchor" }) LaunchScene.Child(slot, part);
+                LaunchScene.Child(slot, "quxiao").AddComponent<LeaveDungeonTeamDelegate>().uiRoot = ui.gameObject;
+                GameObject job = LaunchScene.Child(slot, "zhiyedi");
+                LaunchScene.Child(job, "zhiye").AddComponent<UISprite>();
+                LaunchScene.Child(job, "?");
+                GameObject element = LaunchScene.Child(slot, "shuxingdi");
+                LaunchScene.Child(element, "shuxing").AddComponent<UISprite>();
+                LaunchScene.Child(element, "Label").AddComponent<UILabel>();
+                LaunchScene.Child(LaunchScene.Child(ui.matchingRoot.gameObject, "di" + i), "lian").AddComponent<UISprite>();
+                ui.shadow[i - 1] = LaunchScene.Child(ui.gameObject, "shadow" + i);
+            }
+            for (int i = 0; i < 3; i++) ui.time[i] = LaunchScene.Child(ui.gameObject, "time" + i).AddComponent<UILabel>();
+            LaunchScene.Child(ui.dpsRoot.gameObject, "shuzi1").AddComponent<UILabel>();
+            ui.shangzhen.AddComponent<UIButton>();
+            ui.shangzhen.AddComponent<AutoAllocateDungeonDelegate>().uiRootCtrl = ui;
+            ui.collectAnchor.gameObject.AddComponent<UIGrid>();
+            GameObject monster = LaunchScene.Child(ui.mIconRoot.gameObject, "1");
+            GameObject cover = LaunchScene.Child(monster, "zhegai");
+            foreach (string part in new[] { "1", "2", "3" }) LaunchScene.Child(cover, part);
+            foreach (string part in new[] { "anchor1", "anchor2", "anchor3", "anchor4" }) LaunchScene.Child(monster, part);
+            GameObject kill = LaunchScene.Child(monster, "shunsha");
+            kill.AddComponent<ShunShaDelegate>().uiRoot = ui.gameObject;
+            LaunchScene.Child(LaunchScene.Child(kill, "henxian"), "shuliang").AddComponent<UILabel>();
+            GameObject attack = LaunchScene.Child(monster, "gongji");
+            attack.AddComponent<UIButton>();
+            attack.AddComponent<UIAttackDungeonDelegate>().uiRoot = ui.gameObject;
+            LaunchScene.Child(LaunchScene.Child(monster, "mingzidi1"), "mingzi").AddComponent<UILabel>();
+            LaunchScene.Child(LaunchScene.Child(monster, "shijiandi"), "shijian").AddComponent<UILabel>();
+            LaunchScene.Child(monster, "Progress Bar").AddComponent<UISlider>();
+            LaunchScene.Child(ui.gameObject, "Down").AddComponent<DownundergroundinfoDelegate>().rootctrl = ui.gameObject;
+            LaunchScene.Child(ui.gameObject, "Up").AddComponent<UpundergroundinfoDelegate>().rootctrl = ui.gameObject;
+
+            ui.heroRoot = Host.Prefab<UIHeroController>("UndergroundRole").gameObject;
+            UIDungeonMonsterController face = Host.Prefab<UIDungeonMonsterController>("UndergroundMonster");
+            face.distanceX = face.distanceY = face.cacheX = face.cacheY = 100000;
+            ui.monsterRoot = face.gameObject;
+            com.jalledex.kings.ui.UIUnderHaveCollectItemController loot = Host.Prefab<com.jalledex.kings.ui.UIUnderHaveCollectItemController>("UndergroundLoot");
+            loot.textureNames = new StringCollection { keys = { "gold", "diamond" }, values = { "ui-icon-small-1", "ui-icon-small-2" } };
+            ui.collectItem = loot.gameObject;
+            return ui;
+        }
+
+        /// <summary>The home monster: HomeMonsterController with its processor and its HP bar (daojishi, mingzi,
+        /// exp), on the role avatar of its type.</summary>
+        static GameObject MonsterPrefab()
+        {
+            GameObject prefab = Player.Asset("HomeMonster");
+            prefab.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            HomeMonsterController monster = prefab.AddComponent<HomeMonsterController>();
+            monster.distanceX = monster.distanceY = monster.cacheX = monster.cacheY = 100000;
+            GameObject bar = Player.Asset("MonsterHp");
+            LaunchScene.Child(bar, "daojishi").AddComponent<TextMesh>();
+            LaunchScene.Child(bar, "mingzi");
+            LaunchScene.Child(bar, "exp");
+            monster.xuetiao = bar;
+            Host.RoleAvatorPrefab("m-1");
+            return prefab;
+        }
+    }
+}
