@@ -101,7 +101,7 @@ public class UIAttackDungeonDelegate : UIDelegate
     {
         MDungeonOperation responseData = MessageUtil.getResponseData(req) as MDungeonOperation;
         DDungeon tempDunge = responseData.ResDungeon;
-        DCity tempCity = responseData.ResCity;
+        DCity tempCity = K0Util.instance.updatePlayerData(responseData.ResCity) as DCity;
         // The cached dungeon returned here replaces the view's data, so later reads use the
         // cache's object.
         DDungeon data = K0Util.instance.updatePlayerData("DungeonList", tempDunge) as DDungeon;

@@ -192,6 +192,216 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void AttackingFromThePanelSendsTheTeamDownAndTimesTheFightUpToTheLimitOfFights()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 4, "h1", "h2", "h3", "h4", "h5"));
+                e.DungeonList.Add(Floor("d2", 2, 4));
+                foreach (DHero hero in e.HeroList) hero.DungeonId = "d1";
+            }))
+            {
+                DungeonController floor = HomeTests.City().underTable[1];
+                HomeMonsterController monster = floor.monsterTable[1];
+                Assert.Equal("MOVE_REPEAT", monster.getCurState().name);
+                Vector3 start = monster.transform.localPosition;
+                Assert.True(h.RunUntil(() => monster.transform.localPosition != start), "the monster patrols");
+
+                UIUndergroundInfoController ui = OpenInfo(h, 1);
+                Assert.True(ui.mIconRoot.Find("1/gongji").GetComponent<UIButton>().isEnabled);
+                h.Server.Responder = m =>
+                {
+                    DDungeon fighting = Floor("d1", 1, 4, "h1", "h2", "h3", "h4", "h5");
+                    fighting.FightState = 1;
+                    fighting.StartFight = FennoDexApplication.Instance.getGlobalTime() - 65000;
+                    MDungeonOperation op = Reply((MDungeonOperation)m, fighting, 40);
+                    op.ResCity.FightDungeon.Add("d1");
+                    return op;
+                };
+                GameObject attack = ui.mIconRoot.Find("1/gongji").gameObject;
+                attack.GetComponent<UIAttackDungeonDelegate>().onClick(attack);
+                Assert.True(h.RunUntil(() => Host.Top<UIController>() == null), string.Join("\n", Player.Exceptions));
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(new object[] { MDungeonOperationConstants.START_FIGHT, 0, "d1", "c1", 2 }, new object[] { sent.OpType, sent.MonsterIdx, sent.DungeonId, sent.CityId, sent.TimeType });
+                Assert.Equal("40", UIMainController.Instance.goldLabel.text);
+                Assert.Equal(5, floor.roleTable.Count);
+                Assert.Equal("h1", floor.roleTable[1].data.Id_I);
+
+                // The heroes go in one by one to their places at the monster, which stops its patrol.
+                Assert.True(h.RunUntil(() => floor.emitTable.Count == 0), string.Join("\n", Player.Exceptions));
+                Assert.Equal("MOVE", monster.getCurState().name);
+
+                // The panel of a floor that fights shows the time the fight has run.
+                ui = OpenInfo(h, 1);
+                Assert.True(h.RunUntil(() => ui.gTime.text == "00:01:05" || ui.gTime.text == "00:01:06"), ui.gTime.text);
+                Assert.True(ui.stop.activeSelf && ui.mIconRoot.Find("1/zhegai/1").gameObject.activeSelf);
+                Assert.EndsWith("ui.dungeon.fightState.1", ui.dungeonname.text);
+                UIManager.Instance.popAllUI();
+
+                ui = OpenInfo(h, 2);
+                attack = ui.mIconRoot.Find("1/gongji").gameObject;
+                attack.GetComponent<UIAttackDungeonDelegate>().onClick(attack);
+                Assert.Equal("ui.dungeon.OverDungeonFight", HomeTests.Confirm(h));
+                Assert.Single(h.Server.Received);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void TheMonstersBubbleStartsTheFightOfATeamOrOpensThePanelOfAnEmptyFloor()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 4, "h1", "h3"));
+                e.DungeonList.Add(Floor("d2", 2, 4));
+                e.HeroList[0].DungeonId = e.HeroList[2].DungeonId = "d1";
+            }))
+            {
+                InfoPanel();
+                HomeTests.City().underTable[2].monsterTable[1].GetComponentInChildren<HomeMonsterTopBubbleController>().onClick();
+                Assert.Equal("d2", ((UIUndergroundInfoController)HomeTests.Opened(h)).data.Id_I);
+                UIManager.Instance.popAllUI();
+
+                DungeonController floor = HomeTests.City().underTable[1];
+                h.Server.Responder = m =>
+                {
+                    DDungeon fighting = Floor("d1", 1, 4, "h1", "h3");
+                    fighting.FightState = 1;
+                    return Reply((MDungeonOperation)m, fighting, 100);
+                };
+                floor.monsterTable[1].GetComponentInChildren<HomeMonsterTopBubbleController>().onClick();
+                Assert.True(h.RunUntil(() => floor.roleTable.Count == 2), string.Join("\n", Player.Exceptions));
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(new object[] { MDungeonOperationConstants.START_FIGHT, 0, "d1", "c1" }, new object[] { sent.OpType, sent.MonsterIdx, sent.DungeonId, sent.CityId });
+                Assert.Equal(1, floor.data.FightState);
+                Assert.Equal("h3", floor.roleTable[2].data.Id_I);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void AutoFillPicksTheFreeHeroesByJobForTheEmptySlots()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 4, "h1"));
+                e.HeroList[0].DungeonId = "d1";
+            }))
+            {
+                UIUndergroundInfoController ui = OpenInfo(h, 1);
+                h.Server.Responder = m =>
+                {
+                    MDungeonOperation op = (MDungeonOperation)m;
+                    List<string> team = new List<string> { "h1" };
+                    team.AddRange(op.HeroIdList);
+                    Reply(op, Floor("d1", 1, 4, team.ToArray()), 100);
+                    op.ResHeroList = new List<DHero>();
+                    foreach (DHero hero in (List<DHero>)HomeTests.Var("HeroList"))
+                    {
+                        DHero placed = HeroTests.Hero(hero.Id_I, hero.RefId, 1);
+                        placed.ExtendBuff = hero.ExtendBuff;
+                        placed.DungeonId = "d1";
+                        placed.Mark = mark;
+                        op.ResHeroList.Add(placed);
+                    }
+                    return op;
+                };
+                ui.shangzhen.GetComponent<AutoAllocateDungeonDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => ui.data.Heros.Count == 5), string.Join("\n", Player.Exceptions));
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(new object[] { MDungeonOperationConstants.FILL_DUNGEON, "d1" }, new object[] { sent.OpType, sent.DungeonId });
+                Assert.Equal(new[] { "h2", "h3" }, sent.HeroIdList.GetRange(0, 2).ToArray());
+                sent.HeroIdList.Sort();
+                Assert.Equal(new[] { "h2", "h3", "h4", "h5" }, sent.HeroIdList.ToArray());
+                Assert.True(ui.mIconRoot.Find("1/gongji").GetComponent<UIButton>().isEnabled);
+                Assert.Equal("mushi1", Job(ui, 5));
+                Assert.Equal(5, HomeTests.City().underTable[1].data.Heros.Count);
+                Assert.Equal("d1", ((List<DHero>)HomeTests.Var("HeroList"))[4].DungeonId);
+
+                // A full team asks nothing.
+                ui.shangzhen.GetComponent<AutoAllocateDungeonDelegate>().onClick(null);
+                Assert.Equal("ui.error.hero.full", HomeTests.Confirm(h));
+                Assert.Single(h.Server.Received);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void AutoFillNeedsAFreeHero()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 4));
+                foreach (DHero hero in e.HeroList) hero.DungeonId = "d2";
+            }))
+            {
+                UIUndergroundInfoController ui = OpenInfo(h, 1);
+                AutoAllocateDungeonDelegate fill = ui.shangzhen.GetComponent<AutoAllocateDungeonDelegate>();
+                fill.onClick(null);
+                Assert.Equal("ui.error.no.more.hero", HomeTests.Confirm(h));
+                ((List<DHero>)HomeTests.Var("HeroList")).Clear();
+                fill.onClick(null);
+                Assert.Equal("ui.error.no.hero", HomeTests.Confirm(h));
+                Assert.Empty(h.Server.Received);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void LeavingTheTeamFreesTheHeroAndRefreshesThePanel()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 4, "h1", "h3", "h5"));
+                e.HeroList[0].DungeonId = e.HeroList[2].DungeonId = e.HeroList[4].DungeonId = "d1";
+            }))
+            {
+                UIUndergroundInfoController ui = OpenInfo(h, 1);
+                h.Server.Responder = m =>
+                {
+                    MDungeonOperation op = Reply((MDungeonOperation)m, Floor("d1", 1, 4, "h1", "h5"), 100);
+                    op.ResHero = HeroTests.Hero("h3", "hero-2", 1);
+                    op.ResHero.ExtendBuff = new List<double>(new double[15]);
+                    op.ResHero.Mark = mark;
+                    return op;
+                };
+                ui.iconRoot.Find("2/quxiao").GetComponent<LeaveDungeonTeamDelegate>().onClick(ui.iconRoot.Find("2/quxiao").gameObject);
+                Assert.True(h.RunUntil(() => ui.data.Heros.Count == 2 && ui.shadow[2].activeSelf), string.Join("\n", Player.Exceptions));
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(new object[] { MDungeonOperationConstants.LEAVE_DUNGEON_TEAM, "d1", "h3" }, new object[] { sent.OpType, sent.DungeonId, sent.HeroId });
+                Assert.Equal("h5", ui.heroDataTable[1].data.Id_I);
+                Assert.Equal("", ((List<DHero>)HomeTests.Var("HeroList")).Find(x => x.Id_I == "h3").DungeonId);
+                Assert.Equal(2, HomeTests.City().underTable[1].data.Heros.Count);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void OnlyAHeroInATeamThatDoesNotFightLeavesIt()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 4, "h1", "h2", "h4", "h5"));
+                e.DungeonList[0].FightState = 1;
+                foreach (DHero hero in e.HeroList) hero.DungeonId = hero.Id_I == "h3" ? "" : "d1";
+            }))
+            {
+                Host.Prefab<ConfirmDialogue>("CommonConfirm-2");
+                foreach (string row in new[] { "0", "1" })
+                {
+                    UIHeroInfoController info = HeroTests.OpenDetails(h, row);
+                    LeaveDungeonTeamDelegate leave = LaunchScene.Child(info.gameObject, "Leave").AddComponent<LeaveDungeonTeamDelegate>();
+                    leave.uiRoot = info.gameObject;
+                    leave.onClick(leave.gameObject);
+                    Assert.Equal(row == "0" ? "ui.confirm.error.hero.not.in.dungeon" : "ui.hero.Fight.In.Dungeons", HomeTests.Confirm(h));
+                    UIManager.Instance.popAllUI();
+                }
+                Assert.Empty(h.Server.Received);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
         static string Job(UIUndergroundInfoController ui, int slot)
         {
             return ui.iconRoot.Find(slot + "/zhiyedi/zhiye").GetComponent<UISprite>().spriteName;
@@ -202,7 +412,9 @@ namespace Game.Tests
         {
             InfoPanel();
             HomeTests.City().underTable[layer].onClick();
-            return (UIUndergroundInfoController)HomeTests.Opened(h);
+            UIUndergroundInfoController ui = (UIUndergroundInfoController)HomeTests.Opened(h);
+            h.RunUntil(() => false, 1);
+            return ui;
         }
 
         /// <summary>The server's answer to a dungeon operation: the floor, the city holding the player's floors,
@@ -234,7 +446,10 @@ namespace Game.Tests
                 e.GlobalProfile.MeanwhileDungeonlimit = 1;
                 e.HeroList = new List<DHero>();
                 foreach (string[] hero in new[] { new[] { "h1", "hero-b1" }, new[] { "h2", "hero-b1" }, new[] { "h3", "hero-2" }, new[] { "h4", "hero-b3" }, new[] { "h5", "hero-d3" } })
+                {
                     e.HeroList.Add(HeroTests.Hero(hero[0], hero[1], 1));
+                    e.HeroList[e.HeroList.Count - 1].ExtendBuff = new List<double>(new double[15]);
+                }
                 if (state != null) state(e);
                 floors = e.DungeonList;
                 e.CityProfile.DungeonList = floors.ConvertAll(d => d.Id_I);
@@ -274,9 +489,10 @@ namespace Game.Tests
             DungeonController d = floor.GetComponent<DungeonController>();
             d.distanceX = d.distanceY = d.cacheX = d.cacheY = 100000;
             GameObject m1 = LaunchScene.Child(d.monsterRoot.gameObject, "m-1");
-            foreach (string spot in new[] { "anchor1", "anchor2", "anchor3", "anchor4", "walk2", "monsterCenterTrans", "attack-1", "attack-2", "attack-3", "attack-4", "attack-5" })
+            foreach (string spot in new[] { "anchor1", "anchor2", "anchor3", "anchor4", "monsterCenterTrans", "attack-1", "attack-2", "attack-3", "attack-4", "attack-5" })
                 LaunchScene.Child(m1, spot);
-            LaunchScene.Child(LaunchScene.Child(m1, "walk1"), "jinbiAnchor");
+            LaunchScene.Child(LaunchScene.Child(m1, "walk1"), "jinbiAnchor").transform.parent.localPosition = new Vector3(-100, 0, 0);
+            LaunchScene.Child(m1, "walk2").transform.localPosition = new Vector3(100, 0, 0);
             SkillEffectController opened = d.uiOpen.AddComponent<SkillEffectController>();
             opened.psList = new List<ParticleSystem>();
             opened.tkList = new List<tk2dSpriteAnimator>();
@@ -331,6 +547,10 @@ namespace Game.Tests
             ui.shangzhen.AddComponent<UIButton>();
             ui.shangzhen.AddComponent<AutoAllocateDungeonDelegate>().uiRootCtrl = ui;
             ui.collectAnchor.gameObject.AddComponent<UIGrid>();
+            ui.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            DungeonBattleStateAction timer = LaunchScene.AddAction<DungeonBattleStateAction>(ui.gameObject, ui.action, "Game.DungeonBattle");
+            timer.text = ui.gTime;
+            timer.dungeonObject = ui.gameObject;
             GameObject monster = LaunchScene.Child(ui.mIconRoot.gameObject, "1");
             GameObject cover = LaunchScene.Child(monster, "zhegai");
             foreach (string part in new[] { "1", "2", "3" }) LaunchScene.Child(cover, part);
@@ -371,6 +591,13 @@ namespace Game.Tests
             LaunchScene.Child(bar, "exp");
             monster.xuetiao = bar;
             Host.RoleAvatorPrefab("m-1");
+            MoveToAction walk = LaunchScene.AddAction<MoveToAction>(prefab, prefab, "Game.MoveTo");
+            walk.speed = 100;
+            walk.roleObject = prefab;
+            MonsterMoveRepeatAction patrol = LaunchScene.AddAction<MonsterMoveRepeatAction>(prefab, prefab, "Game.MoveRepeat");
+            patrol.moveAction = walk;
+            patrol.roleObject = prefab;
+            LaunchScene.Child(prefab, "Bubble").AddComponent<HomeMonsterTopBubbleController>().rootObj = prefab;
             return prefab;
         }
     }
