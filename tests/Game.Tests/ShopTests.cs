@@ -132,6 +132,16 @@ namespace Game.Tests
             LaunchScene.AddAction<BuyFieldAction>(detail.gameObject, detail.gameObject, "Game.BuyField");
         }
 
+        /// <summary>Taps the shop's slot 4 (gem-7) as its OpenShopEquipDetailDelegate does: the gem detail opens.</summary>
+        static UIGemDetailController OpenGemDetail(Host h, UIShopController shop)
+        {
+            OpenShopEquipDetailDelegate open = Slot(shop, 4).GetComponentInChildren<OpenShopEquipDetailDelegate>() ?? LaunchScene.Child(Slot(shop, 4).gameObject, "Open").AddComponent<OpenShopEquipDetailDelegate>();
+            open.shopCtrl = Slot(shop, 4);
+            open.onClick(open.gameObject);
+            Assert.True(h.RunUntil(() => Host.Top<UIGemDetailController>() != null && Host.Top<UIGemDetailController>().gemSpec != null));
+            return Host.Top<UIGemDetailController>();
+        }
+
         [Fact]
         public void AShopItemOpensItsDetailAndIsBoughtAfterTheConfirmWithTheRewardMerged()
         {
@@ -139,12 +149,7 @@ namespace Game.Tests
             {
                 GemDetail();
                 UIShopController shop = OpenShop(h);
-                OpenShopEquipDetailDelegate open = LaunchScene.Child(Slot(shop, 4).gameObject, "Open").AddComponent<OpenShopEquipDetailDelegate>();
-                open.shopCtrl = Slot(shop, 4);
-                open.onClick(open.gameObject);
-                Assert.True(h.RunUntil(() => Host.Top<UIGemDetailController>() != null));
-                UIGemDetailController detail = Host.Top<UIGemDetailController>();
-                h.RunUntil(() => false, 2);
+                UIGemDetailController detail = OpenGemDetail(h, shop);
                 Assert.Equal("s2", Vars["selectShopItem"]);
                 Assert.Equal("3", detail.gemNum.text);
                 Assert.True(detail.buy.GetComponent<UIButton>().isEnabled);
@@ -171,7 +176,7 @@ namespace Game.Tests
                 // The detail closed; the shop shows again, drawn from the reply's shop: the item is sold out.
                 Assert.Same(shop, Host.Top<UIShopController>());
                 Assert.True(Slot(shop, 4).slotOut.activeSelf);
-                Assert.Equal("4915", HomeTests.City().mainUIObject.GetComponent<UIMainController>().goldLabel.text);
+                Assert.Equal("4915", UIMainController.Instance.goldLabel.text);
                 Assert.Empty(Player.Exceptions);
             }
         }
@@ -183,11 +188,7 @@ namespace Game.Tests
             {
                 GemDetail();
                 UIShopController shop = OpenShop(h);
-                OpenShopEquipDetailDelegate open = LaunchScene.Child(Slot(shop, 4).gameObject, "Open").AddComponent<OpenShopEquipDetailDelegate>();
-                open.shopCtrl = Slot(shop, 4);
-                open.onClick(open.gameObject);
-                Assert.True(h.RunUntil(() => Host.Top<UIGemDetailController>() != null && Host.Top<UIGemDetailController>().gemSpec != null));
-                UIGemDetailController detail = Host.Top<UIGemDetailController>();
+                UIGemDetailController detail = OpenGemDetail(h, shop);
                 BuyShopAwardDelegate award = detail.GetComponentInChildren<BuyShopAwardDelegate>();
 
                 // 300 diamonds cover gem-7's 50: "Game.BuyEquip" asks to confirm; cancel sends nothing.
@@ -209,15 +210,13 @@ namespace Game.Tests
                 Assert.Equal(MShopOperationConstants.BUY_EQUIP, sent.OpType);
                 Assert.Equal("s2", sent.EquipId);
                 Assert.Equal("normal", sent.ShopType);
-                Assert.Equal("250", HomeTests.City().mainUIObject.GetComponent<UIMainController>().diamondLabel.text);
+                Assert.Equal("250", UIMainController.Instance.diamondLabel.text);
                 Assert.Same(shop, Host.Top<UIShopController>());
 
                 // With 49 diamonds: the warning, and nothing sent.
                 (Vars["DPlayerProfile"] as DPlayerProfile).CurRes[1] = 49;
                 int count = h.Server.Received.Count;
-                open.onClick(open.gameObject);
-                Assert.True(h.RunUntil(() => Host.Top<UIGemDetailController>() != null && Host.Top<UIGemDetailController>().gemSpec != null));
-                award = Host.Top<UIGemDetailController>().GetComponentInChildren<BuyShopAwardDelegate>();
+                award = OpenGemDetail(h, shop).GetComponentInChildren<BuyShopAwardDelegate>();
                 award.onClick(award.gameObject);
                 Assert.Equal("ui.buy.equip.no.enough.money", Host.Dialog());
                 Host.Top<ConfirmDialogue>().onConfirm();
@@ -320,7 +319,7 @@ namespace Game.Tests
                 Assert.Equal(2, (Vars["DVip"] as DVip).VipLevel);
                 Assert.Equal("360", vip.curDiamondNum1.text);
                 Assert.Equal(0.5f / 3, vip.vipProgress.value, 3);
-                UIMainController main = HomeTests.City().mainUIObject.GetComponent<UIMainController>();
+                UIMainController main = UIMainController.Instance;
                 Assert.Equal("360", main.diamondLabel.text);
                 Assert.True(main.vipLevelParent.Find("2").gameObject.activeSelf);
                 Assert.Empty(Player.Exceptions);
@@ -506,7 +505,7 @@ namespace Game.Tests
                 Assert.True(row.completeClick.activeSelf);
                 Assert.Equal("prop-3", (Vars["PropList"] as List<DProp>).Find(p => p.Id_I == "pr1").RefId);
                 Assert.Equal(4, (Vars["DPlayerProfile"] as DPlayerProfile).Level);
-                Assert.Equal("5100", HomeTests.City().mainUIObject.GetComponent<UIMainController>().goldLabel.text);
+                Assert.Equal("5100", UIMainController.Instance.goldLabel.text);
                 Assert.Equal(3, Array.Find(UIManager.Instance.uiAttach.GetComponentsInChildren<FrameworkTests.RecordingPanel>(true), p => p.name.StartsWith("UICombatLevelUp")).got);
                 Assert.Equal(new[] { "r0X100", "null" }, (string[])Host.Top<FrameworkTests.RecordingPanel>().got);
                 Assert.Empty(Player.Exceptions);
@@ -553,7 +552,7 @@ namespace Game.Tests
                 Assert.Equal("p1", h.Sent<MActivityOperation>().PlayerId);
                 Assert.True(panel.baseboard[3].activeSelf);
                 Assert.Equal("act-3", panel.baseGridTran[3].GetChild(0).name);
-                Assert.Equal("200", HomeTests.City().mainUIObject.GetComponent<UIMainController>().diamondLabel.text);
+                Assert.Equal("200", UIMainController.Instance.diamondLabel.text);
 
                 // Bought already.
                 Assert.Equal("ui.plan.is.buy", refused());
@@ -626,7 +625,7 @@ namespace Game.Tests
                 Assert.True(Cell(calendar, 1).haveSiginGameObj.activeSelf);
                 Assert.True(Cell(calendar, 1).box.isEnabled);
                 Assert.Equal(2, calendar.playerProfile.SignInNum);
-                Assert.Equal("310", HomeTests.City().mainUIObject.GetComponent<UIMainController>().diamondLabel.text);
+                Assert.Equal("310", UIMainController.Instance.diamondLabel.text);
                 Assert.Empty(Player.Exceptions);
             }
         }
@@ -683,7 +682,7 @@ namespace Game.Tests
                 Assert.Equal(MEveryDaySignInOperationConstants.SEVENDAY_SIGNIN, h.Sent<MEveryDaySignInOperation>().OpType);
                 Assert.Equal(1, h.Sent<MEveryDaySignInOperation>().SignInDay);
                 Assert.Equal("h9", (Vars["HeroBagList"] as List<DHero>)[0].Id_I);
-                Assert.Equal("5100", HomeTests.City().mainUIObject.GetComponent<UIMainController>().goldLabel.text);
+                Assert.Equal("5100", UIMainController.Instance.goldLabel.text);
                 Assert.Empty(Player.Exceptions);
             }
         }
@@ -708,7 +707,7 @@ namespace Game.Tests
                 Assert.Equal("bag", sent.BagId);
                 Assert.Equal("ibag-equip", sent.BagRefId);
                 Assert.Equal(1, (Vars["DBag"] as DBag).NewBag);
-                Assert.Equal("250", HomeTests.City().mainUIObject.GetComponent<UIMainController>().diamondLabel.text);
+                Assert.Equal("250", UIMainController.Instance.diamondLabel.text);
                 Assert.Empty(Player.Exceptions);
             }
         }
@@ -862,7 +861,7 @@ namespace Game.Tests
                 MBuildingOperation sent = h.Sent<MBuildingOperation>();
                 Assert.Equal(new object[] { MBuildingOperationConstants.UPDATEINFO, 2, true, "b1", "c1" }, new object[] { sent.OpType, sent.BedId, sent.UseDiamond, sent.BuildingId, sent.CityId });
                 Assert.Equal(new List<int> { 0, 1, 2 }, (Vars["BuildingList"] as List<DBuilding>)[0].OpenList);
-                Assert.Equal("250", HomeTests.City().mainUIObject.GetComponent<UIMainController>().diamondLabel.text);
+                Assert.Equal("250", UIMainController.Instance.diamondLabel.text);
                 Assert.Empty(Player.Exceptions);
             }
         }
