@@ -24,8 +24,8 @@ using com.message.thrift.city;
 using com.model.thrift.game;
 
 /// <summary>
-/// Meant to show a friend's assist heroes; onClick does nothing, so handleMessage runs only if
-/// something else registers it.
+/// Asks for the assist heroes of the friend on the king row and shows them in the friend hero
+/// list.
 /// </summary>
 public class OpenFriendAssistDelegate : UIDelegate
 {
@@ -36,6 +36,14 @@ public class OpenFriendAssistDelegate : UIDelegate
 
 	public void onClick(UnityEngine.GameObject obj)
 	{
+		UIFriendKingListItemController ctrl = uiRoot.GetComponent<UIFriendKingListItemController>();
+		HttpRequest req = HttpRequest.createInstance(typeof(MSocialOperation));
+		req.HandleMessage = new RequestCallback(handleMessage);
+		MSocialOperation message = req.RequestData as MSocialOperation;
+		message.OpType = MSocialOperationConstants.FINDASSISTLIST;
+		message.FriendPlayerId = ctrl.friendDate.Id_I;
+		HttpTransport.Instance.post(req);
+		UIManager.waiting.show();
 	}
 
 	private void handleMessage(IRequest req)

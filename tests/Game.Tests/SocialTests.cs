@@ -246,7 +246,7 @@ namespace Game.Tests
                 Assert.Equal("k9", mail.PlayerId);
                 Assert.Equal(1, mail.SendMail.Type);
                 Assert.Equal("kingdom-2", mail.SendMail.Face);
-                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+                Assert.Empty(Player.Exceptions);
             }
         }
     
@@ -879,14 +879,14 @@ namespace Game.Tests
             return new DGuildMember { Id_I = id, NickName = "n-" + id, Level = 3, Rank = rank };
         }
 
-        /// <summary>Opens a panel of the Home bundle as PopUIAction does on the Home root.</summary>
-        static T Open<T>(Host h, string uiName, object param) where T : UIController
+        /// <summary>Opens a panel of the bundle as "Game.PopUI" does.</summary>
+        static T Open<T>(Host h, string bundle, string uiName, object param) where T : UIController
         {
             FennoDex.Event.GameEvent e = FennoDex.Util.LuaUtil.createGameEvent("Game.PopUI");
             e.Param.Add("uiName", uiName);
-            e.Param.Add("bundleName", "Home");
+            e.Param.Add("bundleName", bundle);
             e.Param.Add("param", param);
-            FennoDex.Event.EventManager.Instance.pushEvent(e, Vars["HomeRoot"] as GameObject);
+            FennoDex.Event.EventManager.Instance.pushEvent(e, FennoDexApplication.Instance.gameObject);
             Assert.True(h.RunUntil(() => Host.Top<T>() != null && !UIManager.waiting.isShow));
             return Host.Top<T>();
         }
@@ -906,7 +906,7 @@ namespace Game.Tests
                     if (o.OpType == MGuildOperationConstants.QUIT_GUILD) o.MemberList = new List<DGuildMember> { Member("m1", 1) };
                     return o;
                 });
-                UIGuildCreatedController guild = Open<UIGuildCreatedController>(h, "UIGuildCreated", null);
+                UIGuildCreatedController guild = Open<UIGuildCreatedController>(h, "Home", "UIGuildCreated", null);
                 Assert.Equal("g1", h.Sent<MGuildOperation>().GuildId);
                 Assert.Equal("name-g1", guild.guildName.text);
                 Assert.Equal("hello from g1", guild.announcement.text);
@@ -940,7 +940,7 @@ namespace Game.Tests
                 // What the boss may do with a deputy, an ordinary member, and himself.
                 foreach (DGuildMember member in members.memberList.ToArray())
                 {
-                    UIGuildMemberInfoController info = Open<UIGuildMemberInfoController>(h, "UIGuildMemberInfo", member);
+                    UIGuildMemberInfoController info = Open<UIGuildMemberInfoController>(h, "Home", "UIGuildMemberInfo", member);
                     Assert.Equal(member.NickName, info.memberName.text);
                     Assert.Equal(member.Rank == 1, info.reduceRank.activeSelf);
                     Assert.Equal(member.Rank == 2, info.raiseRank.activeSelf);
@@ -1003,6 +1003,66 @@ namespace Game.Tests
                 Assert.True(h.RunUntil(() => Host.Top<UIWorldEvolveDetailController>() != null));
                 Transform rows = Host.Top<UIWorldEvolveDetailController>().itemAnchor;
                 Assert.Equal("n-f2", rows.GetChild(1).GetComponent<UIWorldEvolveDetailItemController>().friendName.text);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+    
+        /// <summary>The world's friend list panels: the friends who can assist (king rows with their assist button), and a
+        /// friend's assist heroes (hero rows with their pick button); the hero details they open.</summary>
+        static void AssistPanels()
+        {
+            KingHead(null);
+            UIFriendKingListItemController king = Host.Prefab<UIFriendKingListItemController>("FriendKingRow");
+            king.roleRoot = Player.Asset("FriendKingRole");
+            king.roleRoot.AddComponent<UIKingdomController>();
+            LaunchScene.Child(king.gameObject, "Assist").AddComponent<OpenFriendAssistDelegate>().uiRoot = king.gameObject;
+            UIFriendHeroListItemController hero = Host.Prefab<UIFriendHeroListItemController>("FriendHeroRow");
+            hero.roleRoot = Host.Prefab<UIHeroController>("FriendHeroRole").gameObject;
+            LaunchScene.Child(hero.starRoot.gameObject, "sijiao").AddComponent<UISprite>();
+            for (int i = 1; i <= 5; i++) LaunchScene.Child(hero.starRoot.gameObject, "xing-" + i);
+            for (int i = 0; i < 4; i++) hero.battlePropretyLabels[i] = LaunchScene.Child(hero.gameObject, "bp" + i).AddComponent<UILabel>();
+            LaunchScene.Child(hero.gameObject, "Pick").AddComponent<SetFriendDelegate>().uiRoot = hero.gameObject;
+            foreach (string name in new[] { "UIWorldFriendList", "UIWorldFriendHeroList" })
+            {
+                UIWorldFriendListController list = Host.Prefab<UIWorldFriendListController>(name);
+                list.kingItem = king.gameObject;
+                list.roleItem = hero.gameObject;
+                list.gridTrans.gameObject.AddComponent<UIGrid>();
+            }
+            HeroTests.Details();
+        }
+
+        [Fact]
+        public void AFriendsAssistHeroesArePickedFromTheWorldFriendList()
+        {
+            using (Host h = BattleTests.InWorld(e =>
+            {
+                e.FriendList = new List<DFriend> { Friend("f1", 5, 0), Friend("f2", 4, 0), Friend("f3", 3, 0) };
+                e.FriendList[0].CanBeAssist = e.FriendList[2].CanBeAssist = true;
+                e.BuildingList = new List<DBuilding>();
+            }, AssistPanels))
+            {
+                UIWorldFriendListController list = Open<UIWorldFriendListController>(h, "World", "UIWorldFriendList", null);
+                Assert.Equal(new[] { "0", "2" }, new[] { list.gridTrans.GetChild(0).name, list.gridTrans.GetChild(1).name });
+                UIFriendKingListItemController f3 = list.gridTrans.GetChild(1).GetComponent<UIFriendKingListItemController>();
+                Assert.Equal("n-f3", f3.kingName.text);
+                Assert.Equal("3", f3.level.text);
+
+                Answer(h, m => { ((MSocialOperation)m).AssistList = new List<DHero> { HeroTests.Hero("fh1", "hero-1", 5) }; return m; });
+                In<OpenFriendAssistDelegate>(f3).onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIWorldFriendListController>() != list && Host.Top<UIWorldFriendListController>() != null), string.Join("\n", Player.Exceptions));
+                MSocialOperation sent = h.Sent<MSocialOperation>();
+                Assert.Equal(MSocialOperationConstants.FINDASSISTLIST, sent.OpType);
+                Assert.Equal("f3", sent.FriendPlayerId);
+                UIFriendHeroListItemController hero = Host.Top<UIWorldFriendListController>().gridTrans.GetChild(0).GetComponent<UIFriendHeroListItemController>();
+                Assert.Equal("5", hero.level.text);
+                Assert.Equal("zhanshi1", hero.jobSprite.spriteName);
+                Assert.True(hero.starRoot.Find("xing-1").gameObject.activeSelf && !hero.starRoot.Find("xing-2").gameObject.activeSelf);
+
+                In<SetFriendDelegate>(hero).onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != null));
+                Assert.Equal("fh1", Host.Top<UIHeroInfoController>().heroData.Id_I);
+                Assert.Equal("setFriendTeam", Host.Top<UIHeroInfoController>().reason);
                 Assert.Empty(Player.Exceptions);
             }
         }
