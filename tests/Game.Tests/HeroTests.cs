@@ -133,6 +133,18 @@ namespace Game.Tests
                 h.RunUntil(() => false, 2);
                 Assert.Equal(0, summon.summonTen.transform.Find("10").childCount);
                 Assert.False(summon.summonTen.activeSelf);
+
+                // The plain ten-draw button asks at once, with no confirm and no reveal.
+                Profile().CurRes[1] = 100;
+                SummonTenHeroDelegate plain = panel.GetComponentInChildren<SummonTenHeroDelegate>();
+                plain.onClick(null);
+                Assert.Equal("ui.buy.equip.no.enough.money", Closed(h));
+                Profile().CurRes[1] = 400;
+                h.Server.Responder = m => { ((MHotelOperation)m).ResPlayerProfile = Reply(100, 100); return m; };
+                plain.onClick(null);
+                Assert.True(h.RunUntil(() => UIMainController.Instance.diamondLabel.text == "100"), Errors());
+                Assert.Equal(MHotelOperationConstants.SUMMON_TEN_HERO, h.Sent<MHotelOperation>().OpType);
+                Assert.Equal("c1", h.Sent<MHotelOperation>().CityId);
                 Assert.True(Player.Exceptions.Count == 0, Errors());
             }
         }
@@ -1242,6 +1254,7 @@ namespace Game.Tests
             for (int i = 0; i < 5; i++) LaunchScene.Child(card.starRoot.gameObject, i.ToString());
             card.heroObj = d.heroPrefab;
             d.heroInfoPrefab = card.gameObject;
+            LaunchScene.Child(c.gameObject, "Ten").AddComponent<SummonTenHeroDelegate>().uiRoot = c.gameObject;
             LaunchScene.Child(c.gameObject, "Gain").AddComponent<GainHeroDelegate>().summonHero = d;
             LaunchScene.Child(c.gameObject, "GainTen").AddComponent<GainHeroListDelegate>().summonHero = d;
             return c;
