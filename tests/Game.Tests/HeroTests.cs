@@ -221,14 +221,17 @@ namespace Game.Tests
         [Fact]
         public void SoulBoxAsksForVipThenOpensTheChosenBoxAndMergesTheAward()
         {
-            using (Host h = Home(e => e.PlayerProfile.SoulBoxHeroList = new List<DHero> { new DHero { RefId = "hero-1" }, new DHero { RefId = "hero-2" }, new DHero { RefId = "hero-1" } }))
+            using (Host h = Home(e => e.PlayerProfile.SoulBoxHeroList = new List<DHero> { Hero("s1", "hero-1", 1), Hero("s2", "hero-2", 1), Hero("s3", "hero-1", 1) }))
             {
                 UISoulBoxManagerController manager = Host.Prefab<UISoulBoxManagerController>("UIPubHeroHunXia");
                 SoulBoxController box = Host.Prefab<SoulBoxController>("SoulBox");
                 box.animator = box.gameObject.AddComponent<Animator>();
                 box.gameObject.AddComponent<AnimationEventListener>();
                 manager.boxItem = box.gameObject;
-                manager.headItem = Host.Prefab<UISoulBoxHeadItemController>("SoulBoxHead").gameObject;
+                UISoulBoxHeadItemController head = Host.Prefab<UISoulBoxHeadItemController>("SoulBoxHead");
+                LaunchScene.Child(head.gameObject, "Info").AddComponent<HeroInfoForSoulBoxHeroDelegate>().itemCtrl = head;
+                manager.headItem = head.gameObject;
+                Details();
                 for (int i = 1; i <= 3; i++)
                 {
                     LaunchScene.Child(manager.boxtrans.gameObject, i.ToString());
@@ -255,6 +258,11 @@ namespace Game.Tests
                 Assert.Equal("30", manager.price.text);
                 Assert.False(manager.priceButton.isEnabled);
                 Assert.Equal("ui.hero.name.hero-2", manager.headtrans.Find("2").GetComponentInChildren<UISoulBoxHeadItemController>().heroName.text);
+                manager.headtrans.Find("2").GetComponentInChildren<HeroInfoForSoulBoxHeroDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != null), Errors());
+                Assert.Equal("s2", Host.Top<UIHeroInfoController>().heroData.Id_I);
+                Assert.True(Host.Top<UIHeroInfoController>().noOperation);
+                UIManager.Instance.popUI();
                 manager.GetComponentInChildren<SelectSoulBoxDelegate>().onClick(new GameObject("2"));
                 Assert.Equal("hero-2", Vars["selectSoulhero"]);
                 Assert.True(manager.priceButton.isEnabled);
