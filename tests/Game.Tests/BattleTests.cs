@@ -510,6 +510,44 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BuffsChangeTheRoleWhileTheyLastAndGiveItBack()
+        {
+            using (Host h = InBattle())
+            {
+                Player.Asset("BE-5").AddComponent<BuffPropertyValueController>();
+                Player.Asset("BE-6").AddComponent<BuffPropertyPercentController>();
+                Player.Asset("BE-1").AddComponent<BuffDizzinessController>();
+                BattlePVEWorldController battle = Scene<BattlePVEWorldController>();
+                battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
+                h.RunUntil(() => false, 30);
+                BattleHeroController hero = battle.teamList[0];
+                BattleMonsterController boss = battle.monsterCtrl;
+                float attack = hero.getBattleProperty(1);
+
+                ((RoleController)hero).attachBuff(Buff("buff-b5"), 1, hero);
+                h.RunUntil(() => false, 2);
+                Assert.Equal(attack + 40, hero.getBattleProperty(1));
+                Assert.Equal("buff-b5-icon", battle.battleUIScript.heroBuffIcons[0].Find("1").GetComponent<UISprite>().spriteName);
+                ((RoleController)hero).attachBuff(Buff("buff-b6"), 1, hero);
+                h.RunUntil(() => false, 2);
+                Assert.Equal(attack * 1.5f + 40, hero.getBattleProperty(1), 3);
+                ((RoleController)boss).attachBuff(Buff("buff-b1"), 1, hero);
+                h.RunUntil(() => false, 2);
+                Assert.Equal("DIZZINESS", boss.getCurStateName());
+
+                Assert.True(h.RunUntil(() => hero.buffTable.Count == 0 && boss.buffTable.Count == 0, 200));
+                Assert.Equal(attack, hero.getBattleProperty(1));
+                Assert.NotEqual("DIZZINESS", boss.getCurStateName());
+                NoExceptions();
+            }
+        }
+
+        static com.model.bean.game.spec.IBuff Buff(string id)
+        {
+            return FennoDexApplication.getSpecItem<com.model.bean.game.spec.IBuff>(id);
+        }
+
+        [Fact]
         public void PauseStopsTimeContinueResumesAndFleeingReleasesTheFriendHelper()
         {
             using (Host h = InBattle())
