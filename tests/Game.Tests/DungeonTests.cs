@@ -402,6 +402,164 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void AnInstantKillEndsTheFightAndCallsTheHeroesHome()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 4, "h1", "h3"));
+                e.DungeonList[0].FightState = 1;
+                e.HeroList[0].DungeonId = e.HeroList[2].DungeonId = "d1";
+            }))
+            {
+                DungeonController floor = HomeTests.City().underTable[1];
+                Assert.Equal(2, floor.roleTable.Count);
+                Assert.Equal("ATTACK", floor.roleTable[1].getCurState().name);
+                UIUndergroundInfoController ui = OpenInfo(h, 1);
+                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 4, "h1", "h3"), 100);
+                ui.mIconRoot.Find("1/shunsha").GetComponent<ShunShaDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIController>() == null), string.Join("\n", Player.Exceptions));
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(new object[] { MDungeonOperationConstants.FIGHT_TO_NORMAL, 0, "d1", "c1" }, new object[] { sent.OpType, sent.MonsterIdx, sent.DungeonId, sent.CityId });
+                Assert.Empty(floor.roleTable);
+                Assert.Equal(0, floor.data.FightState);
+                Assert.Equal("MOVE_REPEAT", floor.monsterTable[1].getCurState().name);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void TappingAFloorWhoseFightIsWonTurnsItBackToNormal()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 4, "h1"));
+                e.DungeonList[0].FightState = 2;
+                e.HeroList[0].DungeonId = "d1";
+            }))
+            {
+                DungeonController floor = HomeTests.City().underTable[1];
+                Assert.Equal(1, floor.roleTable.Count);
+                h.Server.Responder = m =>
+                {
+                    MDungeonOperation op = Reply((MDungeonOperation)m, Floor("d1", 1, 4, "h1"), 100);
+                    op.ResDungeonList = new List<DDungeon> { op.ResDungeon };
+                    return op;
+                };
+                floor.onClick();
+                Assert.True(h.RunUntil(() => floor.roleTable.Count == 0), string.Join("\n", Player.Exceptions));
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(new object[] { MDungeonOperationConstants.FIGHT_TO_NORMAL, 0, "d1", "c1" }, new object[] { sent.OpType, sent.MonsterIdx, sent.DungeonId, sent.CityId });
+                Assert.Equal(0, ((List<DDungeon>)HomeTests.Var("DungeonList"))[0].FightState);
+                Assert.Equal(0, floor.monsterTable[1].dungeonData.FightState);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void AChestOfAFightCollectsItsRewardAndDropsItsItems()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 4, "h1"));
+                e.DungeonList[0].FightState = 1;
+                e.DungeonList[0].CollectTime = 1;
+                e.DungeonList[0].BoxNum = 2;
+                e.HeroList[0].DungeonId = "d1";
+            }))
+            {
+                DungeonController floor = HomeTests.City().underTable[1];
+                DungeonBoxController box = floor.boxTrans1.GetChild(0).Find("baoxiang1").GetComponent<DungeonBoxController>();
+                Assert.NotNull(floor.boxTrans1.GetChild(1).Find("baoxiang2"));
+                LaunchScene.Child(UIMainController.Instance.gameObject, "Bottom").AddComponent<BottomDungeonDelegate>().onClick(null);
+                h.Server.Responder = m =>
+                {
+                    DDungeon after = Floor("d1", 1, 4, "h1");
+                    after.FightState = 1;
+                    MDungeonOperation op = Reply((MDungeonOperation)m, after, 250);
+                    op.ResDungeonList = new List<DDungeon> { after };
+                    op.Award = new com.fennodex.framework.message.common.AwardWrapper();
+                    op.AwardList = new List<List<string>> { new List<string> { "r0X150", "r1X2" } };
+                    return op;
+                };
+                box.onClick();
+                Assert.True(box.effect.gameObject.activeSelf);
+                Assert.True(h.RunUntil(() => box.transform.parent.Find("dropItem") != null), string.Join("\n", Player.Exceptions));
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(new object[] { MDungeonOperationConstants.COLLECT_REWARD, 0, "d1", "c1", false }, new object[] { sent.OpType, sent.MonsterIdx, sent.DungeonId, sent.CityId, sent.Friend });
+                Assert.Equal("150", box.transform.parent.Find("dropItem").GetComponent<DungeonDropController>().Title);
+                Assert.Equal("250", UIMainController.Instance.goldLabel.text);
+                Assert.True(h.RunUntil(() => !box.gameObject.activeSelf), string.Join("\n", Player.Exceptions));
+                Assert.Null(box.collectAwardIdList);
+                Assert.Equal(0, ((List<DDungeon>)HomeTests.Var("DungeonList"))[0].CollectTime);
+                Assert.Single(h.Server.Received);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void CollectingAllTakesTheRewardsOfEveryWonFight()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 4, "h1"));
+                e.DungeonList.Add(Floor("d2", 2, 4, "h3"));
+                e.DungeonList.Add(Floor("d3", 3, 4));
+                e.DungeonList[0].FightState = e.DungeonList[1].FightState = 2;
+                e.HeroList[0].DungeonId = "d1";
+                e.HeroList[2].DungeonId = "d2";
+            }))
+            {
+                HomeController city = HomeTests.City();
+                h.Server.Responder = m =>
+                {
+                    MDungeonOperation op = Reply((MDungeonOperation)m, Floor("d1", 1, 4, "h1"), 300);
+                    op.ResDungeonList = new List<DDungeon> { op.ResDungeon, Floor("d2", 2, 4, "h3") };
+                    op.ResDungeonList[1].Mark = mark;
+                    op.Award = new com.fennodex.framework.message.common.AwardWrapper();
+                    op.AwardList = new List<List<string>> { new List<string>(), new List<string>() };
+                    return op;
+                };
+                new GameObject("CollectAll").AddComponent<CollectRewardAllDungeonDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => city.underTable[2].data.FightState == 0), string.Join("\n", Player.Exceptions));
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(new object[] { MDungeonOperationConstants.COLLECT_REWARD, "c1" }, new object[] { sent.OpType, sent.CityId });
+                Assert.Equal(new[] { "d1", "d2" }, sent.DungeonIdList.ToArray());
+                Assert.Empty(city.underTable[1].roleTable);
+                Assert.Empty(city.underTable[2].roleTable);
+                Assert.Equal("300", UIMainController.Instance.goldLabel.text);
+                Assert.True(((List<DDungeon>)HomeTests.Var("DungeonList")).TrueForAll(d => d.FightState == 0));
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void TheCameraPansToTheFirstIdleTeamAndToTheLowestFloor()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 4, "h1"));
+                e.DungeonList.Add(Floor("d2", 2, 4));
+                e.HeroList[0].DungeonId = "d1";
+            }))
+            {
+                HomeController city = HomeTests.City();
+                DungeonController first = city.underTable[1], second = city.underTable[2];
+                Assert.False(first.isDungeonVisible(first.transform));
+                IdleDungeonDelegate idle = LaunchScene.Child(UIMainController.Instance.gameObject, "Idle").AddComponent<IdleDungeonDelegate>();
+                idle.onClick(idle.gameObject);
+                Assert.Equal("IDLEDUNGEON", city.cameraInst.fsm.getCurState().name);
+                Assert.True(h.RunUntil(() => first.isDungeonVisible(first.transform)), string.Join("\n", Player.Exceptions));
+                Assert.False(second.isDungeonVisible(second.transform));
+
+                BottomDungeonDelegate bottom = LaunchScene.Child(UIMainController.Instance.gameObject, "Bottom").AddComponent<BottomDungeonDelegate>();
+                bottom.onClick(bottom.gameObject);
+                Assert.Equal("BOTTOM", city.cameraInst.fsm.getCurState().name);
+                Assert.True(h.RunUntil(() => second.isDungeonVisible(second.transform)), string.Join("\n", Player.Exceptions));
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
         static string Job(UIUndergroundInfoController ui, int slot)
         {
             return ui.iconRoot.Find(slot + "/zhiyedi/zhiye").GetComponent<UISprite>().spriteName;
@@ -486,6 +644,7 @@ namespace Game.Tests
         static void FloorPrefab(HomeController city)
         {
             GameObject floor = city.bottomRoot;
+            city.undergroundRoot.localPosition = new Vector3(0, -300, 0);
             DungeonController d = floor.GetComponent<DungeonController>();
             d.distanceX = d.distanceY = d.cacheX = d.cacheY = 100000;
             GameObject m1 = LaunchScene.Child(d.monsterRoot.gameObject, "m-1");
@@ -500,6 +659,14 @@ namespace Game.Tests
             LaunchScene.Child(city.roleRoot, "Mark");
             d.rolePrefab = city.roleRoot;
             d.monsterPrefab = MonsterPrefab();
+            DungeonBoxController box = Host.Prefab<DungeonBoxController>("DungeonBox");
+            box.gameObject.AddComponent<Animator>();
+            LaunchScene.Child(box.gameObject, "xiangzi").AddComponent<tk2dSpriteAnimator>();
+            box.effect.gameObject.SetActive(false);
+            box.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+            LaunchScene.AddAction<CollectRewardDungeonAction>(box.gameObject, box.gameObject, "Game.CollectRewardDungeon");
+            d.baoxiang = box.gameObject;
+            Host.Prefab<DungeonDropController>("dropItem");
             LaunchScene.Child(Player.Asset("BottomItem-3"), "Background");
             Player.Asset("MA-1-1").AddComponent<tk2dSpriteCollectionData>();
             LaunchScene.AddAction<BuyFieldAction>(floor, floor, "Game.BuyField");
@@ -515,6 +682,7 @@ namespace Game.Tests
             countdown.zuanshi = LaunchScene.Child(floor, "Diamonds").AddComponent<TextMesh>();
             countdown.progressbar = LaunchScene.Child(floor, "Progress").AddComponent<tk2dUIProgressBar>();
             LaunchScene.Child(floor, "ShunOpen").AddComponent<ShunOpenDelegate>().uiRoot = floor;
+            LaunchScene.AddAction<DungeonFightToNormalAction>(floor, floor, "Game.CollectRewardDungeon");
             LaunchScene.AddAction<EmitHeroAction>(floor, floor, "Game.EmitHero").root = floor;
         }
 
