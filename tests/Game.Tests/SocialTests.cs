@@ -1066,5 +1066,83 @@ namespace Game.Tests
                 Assert.Empty(Player.Exceptions);
             }
         }
+    
+        /// <summary>The guide, and the dungeon layer's friend chest prefab, which collects on "Game.FCollectRewardDungeon".</summary>
+        static void FriendBox(GameObject home)
+        {
+            Guide(home);
+            DungeonBoxController box = Host.Prefab<DungeonBoxController>("FriendBox");
+            box.gameObject.AddComponent<Animator>();
+            LaunchScene.Child(box.gameObject, "xiangzi").AddComponent<tk2dSpriteAnimator>();
+            box.gameObject.AddComponent<FennoDex.Action.ActionProcessor>().actionList = new FennoDex.Action.ActionCollection();
+            LaunchScene.AddAction<CollectFriendRewardDungeonAction>(box.gameObject, box.gameObject, "Game.FCollectRewardDungeon");
+            home.GetComponent<HomeController>().bottomRoot.GetComponent<DungeonController>().friendBoxObj = box.gameObject;
+        }
+
+        /// <summary>A friend's city with a chest in its first dungeon layer; harvests, the friend's harvest count.</summary>
+        static DungeonBoxController FriendChest(Host h, int harvests)
+        {
+            Visit(h, c =>
+            {
+                c.ResPlayerProfile.HarvestNum = harvests;
+                c.ResHeroList.Add(HeroTests.Hero("fh1", "hero-1", 1));
+                DDungeon floor = DungeonTests.Floor("fd1", 1, 4, "fh1");
+                floor.Heros[0].RefId = "hero-1";
+                floor.FightState = 2;
+                c.ResDungeonList.Add(floor);
+                c.HaveBoxDungeonLayer = new List<int> { 1 };
+            });
+            Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            Assert.True(UIMainController.Instance.friendRightBottom.GetComponent<UIButton>().isEnabled);
+            return HomeTests.City().underTable[1].friendBoxTrans.GetComponentInChildren<DungeonBoxController>();
+        }
+
+        [Fact]
+        public void FriendChestIsFoundAndCollected()
+        {
+            using (Host h = DungeonTests.AtDungeons(e => { Friends(e); e.DungeonList = new List<DDungeon>(); }, FriendBox))
+            {
+                DungeonBoxController box = FriendChest(h, 0);
+                FriendBoxDungeonDelegate find = new GameObject("FriendBox").AddComponent<FriendBoxDungeonDelegate>();
+                find.onClick(find.gameObject);
+                Assert.True(HomeTests.City().cameraInst.fsm.getCurState() is CameraFriendBoxState);
+
+                Answer(h, m =>
+                {
+                    MDungeonOperation d = (MDungeonOperation)m;
+                    d.Award = new AwardWrapper { PropList = new List<DProp> { new DProp { Id_I = "pr2", RefId = "prop-2", PropNum = 1 } } };
+                    d.ResFriend = new DFriend { Id_I = "p1", Mark = 4 };
+                    return d;
+                });
+                box.onClick();
+                Assert.True(h.RunUntil(() => h.Sent<MDungeonOperation>() != null && !UIManager.waiting.isShow), string.Join("\n", Player.Exceptions));
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(MDungeonOperationConstants.FCOLLECT_REWARD, sent.OpType);
+                Assert.Equal("f1", sent.FriendId);
+                Assert.Equal("fd1", sent.DungeonId);
+                Assert.Equal("fc1", sent.CityId);
+                Assert.True(sent.Friend);
+                Assert.Equal(new List<string> { "hero-1" }, sent.HeroIdList);
+                Assert.Equal("prop-2", (Vars["PropList"] as List<DProp>)[0].RefId);
+                Assert.Equal(4L, (Vars["DFriend"] as DFriend).Mark);
+                Assert.Empty(Vars["haveBoxDungeonLayer"] as List<int>);
+                Assert.False(UIMainController.Instance.friendRightBottom.GetComponent<UIButton>().isEnabled);
+                Assert.Equal("kaibaoxiang4", UIMainController.Instance.friendRightBottom.GetComponent<UIButton>().normalSprite);
+            }
+        }
+
+        [Fact]
+        public void FriendChestIsRefusedAfterFiveHarvests()
+        {
+            using (Host h = DungeonTests.AtDungeons(e => { Friends(e); e.DungeonList = new List<DDungeon>(); }, FriendBox))
+            {
+                DungeonBoxController box = FriendChest(h, 5);
+                Answer(h, m => m);
+                box.onClick();
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.dungeon.harvest.overmaxnum", Host.Dialog());
+                Assert.Empty(h.Server.Received);
+            }
+        }
     }
 }
