@@ -1043,6 +1043,80 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void ADungeonTeamTakesAFreeHeroButNotABusyOneNorAFifthFight()
+        {
+            using (Host h = DungeonTests.AtDungeons(e =>
+            {
+                e.DungeonList.Add(DungeonTests.Floor("d1", 1, 4, "h1"));
+                e.HeroList.Find(x => x.Id_I == "h1").DungeonId = "d1";
+                e.DungeonList.Add(DungeonTests.Floor("d2", 2, 4, "h4"));
+                e.HeroList.Find(x => x.Id_I == "h4").DungeonId = "d2";
+            }))
+            {
+                UIUndergroundInfoController info = DungeonTests.InfoPanel();
+                for (int i = 1; i <= 5; i++) info.iconRoot.Find(i.ToString()).gameObject.AddComponent<HeroListDelegate>().uiRoot = info.gameObject;
+                HeroListPanel();
+                HomeTests.City().underTable[1].onClick();
+                Assert.True(h.RunUntil(() => Host.Top<UIUndergroundInfoController>() != null), Errors());
+                info = Host.Top<UIUndergroundInfoController>();
+                Assert.Equal("d1", Vars["current_dungeon_id"]);
+                GameObject slot2 = info.iconRoot.Find("2").gameObject;
+                slot2.GetComponent<HeroListDelegate>().onClick(slot2);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), Errors());
+                Assert.Equal("DungeonHeroList", Vars["heroList_click_type"]);
+                UIHeroListController list = Host.Top<UIHeroListController>();
+                Row(list, "h4").onClick(null);
+                Assert.Equal("error.client.dungeon.heroBusy", Closed(h));
+                DCity city = Vars["DCity"] as DCity;
+                city.FightDungeon = new List<string> { "a", "b", "c", "d", "e" };
+                Row(list, "h2").onClick(null);
+                Assert.Equal("over dungeonFight ", Closed(h));
+                Assert.Empty(h.Server.Received);
+
+                city.FightDungeon.Clear();
+                h.Server.Responder = m =>
+                {
+                    MDungeonOperation o = (MDungeonOperation)m;
+                    DHero hero = Hero("h2", "hero-b1", 1);
+                    hero.DungeonId = "d1";
+                    hero.Mark = 1;
+                    o.ResHeroList = new List<DHero> { hero };
+                    o.ResDungeon = DungeonTests.Floor("d1", 1, 4, "h1", "h2");
+                    o.ResDungeon.Mark = 1;
+                    return m;
+                };
+                Row(list, "h2").onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIUndergroundInfoController>() == info), Errors());
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(new object[] { MDungeonOperationConstants.FILL_DUNGEON, "d1", "h2" }, new object[] { sent.OpType, sent.DungeonId, sent.HeroIdList[0] });
+                Assert.Equal("d1", (Vars["HeroList"] as List<DHero>).Find(x => x.Id_I == "h2").DungeonId);
+                Assert.Equal(2, HomeTests.City().underTable[1].data.Heros.Count);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void AWorldTeamSlotTakesAHeroWithoutAMessage()
+        {
+            using (Host h = BattleTests.InWorld(BattleTests.Team))
+            {
+                HeroListPanel();
+                Vars["team"] = new Dictionary<string, string> { { "1", "h1" } };
+                HeroListDelegate slot = new GameObject("2").AddComponent<HeroListDelegate>();
+                slot.stringParam = new StringCollection { keys = { "type" }, values = { "world" } };
+                slot.onClick(slot.gameObject);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), Errors());
+                UIHeroListController list = Host.Top<UIHeroListController>();
+                Assert.Equal(new[] { "h3" }, list.showList.ConvertAll(x => x.Id_I).ToArray());
+                Row(list, "h3").onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() == null));
+                Assert.Equal("h3", (Vars["team"] as Dictionary<string, string>)["2"]);
+                Assert.Null(h.Sent<MDungeonOperation>());
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
         // ---- the Home scene and its panels, as the game's prefabs hold them ----
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
@@ -1232,6 +1306,14 @@ namespace Game.Tests
             h.RunUntil(() => false, 2);
             Assert.Equal(2, PlayerPrefs.GetInt("ui-rebirth"));
             return Host.Top<UIRebrithHeroController>();
+        }
+
+        /// <summary>The click on the list row of the hero id.</summary>
+        static UIHeroCommonListDelegate Row(UIHeroListController list, string id)
+        {
+            foreach (UIHeroCommonListItemController row in list.gridTrans.GetComponentsInChildren<UIHeroCommonListItemController>())
+                if (row.heroData.Id_I == id) return row.GetComponentInChildren<UIHeroCommonListDelegate>();
+            return null;
         }
 
         static DPlayerProfile Profile() { return Vars["DPlayerProfile"] as DPlayerProfile; }
