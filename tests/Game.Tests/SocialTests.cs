@@ -304,6 +304,7 @@ namespace Game.Tests
             box.gridTrans1.gameObject.AddComponent<UIGrid>();
             box.gridTrans2.gameObject.AddComponent<UIGrid>();
             LaunchScene.Child(box.gameObject, "All").AddComponent<GainAllMailResDelegate>().uiRootCtrl = box;
+            LaunchScene.Child(box.gameObject, "Update").AddComponent<UpdateMailDelegate>().uiRootCtrl = box;
             UIAwardItemController award = Host.Prefab<UIAwardItemController>("MailAward");
             award.textureNames = new StringCollection { keys = { "diamond" }, values = { "ui-icon-daibi-2" } };
             UIMailPopupController popup = Host.Prefab<UIMailPopupController>("UIMailPopup-1");
@@ -358,6 +359,14 @@ namespace Game.Tests
                 Assert.False(box.gridTrans2.GetChild(1).GetComponent<UIMailItemController>().newFlag.activeSelf);
                 Assert.True(box.redPoint.activeSelf);
                 Assert.False(box.emptyLabel1.activeSelf || box.emptyLabel2.activeSelf);
+
+                // Refreshed: the server's list is drawn again.
+                Answer(h, m => { ((MMail)m).MailList = new List<DMail> { Mail("s3", 2, false, "2015-03-05 10:00:00") }; return m; });
+                In<UpdateMailDelegate>(box).onClick(null);
+                Assert.True(h.RunUntil(() => box.gridTrans1.childCount == 0 && !UIManager.waiting.isShow));
+                Assert.Equal(MMailConstants.GET_MAIL_LIST, h.Sent<MMail>().OpType);
+                Assert.Equal("s3", Row(box.gridTrans2, 0));
+                Assert.True(box.emptyLabel1.activeSelf);
 
                 // Closing it leaves the mailbox marked: unread mail is waiting.
                 MailBoxController mailBox = h.Scene.GetComponentInChildren<MailBoxController>();
@@ -1141,6 +1150,35 @@ namespace Game.Tests
                 box.onClick();
                 Assert.True(h.RunUntil(() => Host.Dialog() != null));
                 Assert.Equal("ui.dungeon.harvest.overmaxnum", Host.Dialog());
+                Assert.Empty(h.Server.Received);
+            }
+        }
+    
+        [Fact]
+        public void AHeroFightingInADungeonIsNotDismissed()
+        {
+            using (Host h = DungeonTests.AtDungeons(e =>
+            {
+                DDungeon floor = DungeonTests.Floor("d1", 1, 4, "h1");
+                floor.FightState = 1;
+                e.DungeonList = new List<DDungeon> { floor };
+                e.HeroList[0].DungeonId = "d1";
+            }))
+            {
+                HeroTests.HeroListPanel();
+                UIHeroInfoController info = HeroTests.Details();
+                LaunchScene.Child(info.gameObject, "Expel").AddComponent<ExpelDelegate>().rooCtrl = info.gameObject;
+                new GameObject().AddComponent<OpenHeroBagListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null));
+                foreach (UIHeroCommonListDelegate row in Host.Top<UIHeroListController>().gridTrans.GetComponentsInChildren<UIHeroCommonListDelegate>())
+                    if (row.rootCtrl.heroData.Id_I == "h1") row.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != null), string.Join("\n", Player.Exceptions));
+                info = Host.Top<UIHeroInfoController>();
+                Assert.False(info.canLeave);
+                Answer(h, m => m);
+                In<ExpelDelegate>(info).onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("error.client.dungeonHero is fight", Host.Dialog());
                 Assert.Empty(h.Server.Received);
             }
         }
