@@ -304,6 +304,7 @@ namespace Game.Tests
             box.gridTrans1.gameObject.AddComponent<UIGrid>();
             box.gridTrans2.gameObject.AddComponent<UIGrid>();
             LaunchScene.Child(box.gameObject, "All").AddComponent<GainAllMailResDelegate>().uiRootCtrl = box;
+            LaunchScene.Child(box.gameObject, "Update").AddComponent<UpdateMailDelegate>().uiRootCtrl = box;
             UIAwardItemController award = Host.Prefab<UIAwardItemController>("MailAward");
             award.textureNames = new StringCollection { keys = { "diamond" }, values = { "ui-icon-daibi-2" } };
             UIMailPopupController popup = Host.Prefab<UIMailPopupController>("UIMailPopup-1");
@@ -358,6 +359,14 @@ namespace Game.Tests
                 Assert.False(box.gridTrans2.GetChild(1).GetComponent<UIMailItemController>().newFlag.activeSelf);
                 Assert.True(box.redPoint.activeSelf);
                 Assert.False(box.emptyLabel1.activeSelf || box.emptyLabel2.activeSelf);
+
+                // Refreshed: the server's list is drawn again.
+                Answer(h, m => { ((MMail)m).MailList = new List<DMail> { Mail("s3", 2, false, "2015-03-05 10:00:00") }; return m; });
+                In<UpdateMailDelegate>(box).onClick(null);
+                Assert.True(h.RunUntil(() => box.gridTrans1.childCount == 0 && !UIManager.waiting.isShow));
+                Assert.Equal(MMailConstants.GET_MAIL_LIST, h.Sent<MMail>().OpType);
+                Assert.Equal("s3", Row(box.gridTrans2, 0));
+                Assert.True(box.emptyLabel1.activeSelf);
 
                 // Closing it leaves the mailbox marked: unread mail is waiting.
                 MailBoxController mailBox = h.Scene.GetComponentInChildren<MailBoxController>();
@@ -1064,6 +1073,113 @@ namespace Game.Tests
                 Assert.Equal("fh1", Host.Top<UIHeroInfoController>().heroData.Id_I);
                 Assert.Equal("setFriendTeam", Host.Top<UIHeroInfoController>().reason);
                 Assert.Empty(Player.Exceptions);
+            }
+        }
+    
+        /// <summary>The guide, and the dungeon layer's friend chest prefab, which collects on "Game.FCollectRewardDungeon".</summary>
+        static void FriendBox(GameObject home)
+        {
+            Guide(home);
+            DungeonBoxController box = Host.Prefab<DungeonBoxController>("FriendBox");
+            box.gameObject.AddComponent<Animator>();
+            LaunchScene.Child(box.gameObject, "xiangzi").AddComponent<tk2dSpriteAnimator>();
+            box.gameObject.AddComponent<FennoDex.Action.ActionProcessor>().actionList = new FennoDex.Action.ActionCollection();
+            LaunchScene.AddAction<CollectFriendRewardDungeonAction>(box.gameObject, box.gameObject, "Game.FCollectRewardDungeon");
+            home.GetComponent<HomeController>().bottomRoot.GetComponent<DungeonController>().friendBoxObj = box.gameObject;
+        }
+
+        /// <summary>A friend's city with a chest in its first dungeon layer; harvests, the friend's harvest count.</summary>
+        static DungeonBoxController FriendChest(Host h, int harvests)
+        {
+            Visit(h, c =>
+            {
+                c.ResPlayerProfile.HarvestNum = harvests;
+                c.ResHeroList.Add(HeroTests.Hero("fh1", "hero-1", 1));
+                DDungeon floor = DungeonTests.Floor("fd1", 1, 4, "fh1");
+                floor.Heros[0].RefId = "hero-1";
+                floor.FightState = 2;
+                c.ResDungeonList.Add(floor);
+                c.HaveBoxDungeonLayer = new List<int> { 1 };
+            });
+            Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            Assert.True(UIMainController.Instance.friendRightBottom.GetComponent<UIButton>().isEnabled);
+            return HomeTests.City().underTable[1].friendBoxTrans.GetComponentInChildren<DungeonBoxController>();
+        }
+
+        [Fact]
+        public void FriendChestIsFoundAndCollected()
+        {
+            using (Host h = DungeonTests.AtDungeons(e => { Friends(e); e.DungeonList = new List<DDungeon>(); }, FriendBox))
+            {
+                DungeonBoxController box = FriendChest(h, 0);
+                FriendBoxDungeonDelegate find = new GameObject("FriendBox").AddComponent<FriendBoxDungeonDelegate>();
+                find.onClick(find.gameObject);
+                Assert.True(HomeTests.City().cameraInst.fsm.getCurState() is CameraFriendBoxState);
+
+                Answer(h, m =>
+                {
+                    MDungeonOperation d = (MDungeonOperation)m;
+                    d.Award = new AwardWrapper { PropList = new List<DProp> { new DProp { Id_I = "pr2", RefId = "prop-2", PropNum = 1 } } };
+                    d.ResFriend = new DFriend { Id_I = "p1", Mark = 4 };
+                    return d;
+                });
+                box.onClick();
+                Assert.True(h.RunUntil(() => h.Sent<MDungeonOperation>() != null && !UIManager.waiting.isShow), string.Join("\n", Player.Exceptions));
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(MDungeonOperationConstants.FCOLLECT_REWARD, sent.OpType);
+                Assert.Equal("f1", sent.FriendId);
+                Assert.Equal("fd1", sent.DungeonId);
+                Assert.Equal("fc1", sent.CityId);
+                Assert.True(sent.Friend);
+                Assert.Equal(new List<string> { "hero-1" }, sent.HeroIdList);
+                Assert.Equal("prop-2", (Vars["PropList"] as List<DProp>)[0].RefId);
+                Assert.Equal(4L, (Vars["DFriend"] as DFriend).Mark);
+                Assert.Empty(Vars["haveBoxDungeonLayer"] as List<int>);
+                Assert.False(UIMainController.Instance.friendRightBottom.GetComponent<UIButton>().isEnabled);
+                Assert.Equal("kaibaoxiang4", UIMainController.Instance.friendRightBottom.GetComponent<UIButton>().normalSprite);
+            }
+        }
+
+        [Fact]
+        public void FriendChestIsRefusedAfterFiveHarvests()
+        {
+            using (Host h = DungeonTests.AtDungeons(e => { Friends(e); e.DungeonList = new List<DDungeon>(); }, FriendBox))
+            {
+                DungeonBoxController box = FriendChest(h, 5);
+                Answer(h, m => m);
+                box.onClick();
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.dungeon.harvest.overmaxnum", Host.Dialog());
+                Assert.Empty(h.Server.Received);
+            }
+        }
+    
+        [Fact]
+        public void AHeroFightingInADungeonIsNotDismissed()
+        {
+            using (Host h = DungeonTests.AtDungeons(e =>
+            {
+                DDungeon floor = DungeonTests.Floor("d1", 1, 4, "h1");
+                floor.FightState = 1;
+                e.DungeonList = new List<DDungeon> { floor };
+                e.HeroList[0].DungeonId = "d1";
+            }))
+            {
+                HeroTests.HeroListPanel();
+                UIHeroInfoController info = HeroTests.Details();
+                LaunchScene.Child(info.gameObject, "Expel").AddComponent<ExpelDelegate>().rooCtrl = info.gameObject;
+                new GameObject().AddComponent<OpenHeroBagListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null));
+                foreach (UIHeroCommonListDelegate row in Host.Top<UIHeroListController>().gridTrans.GetComponentsInChildren<UIHeroCommonListDelegate>())
+                    if (row.rootCtrl.heroData.Id_I == "h1") row.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != null), string.Join("\n", Player.Exceptions));
+                info = Host.Top<UIHeroInfoController>();
+                Assert.False(info.canLeave);
+                Answer(h, m => m);
+                In<ExpelDelegate>(info).onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("error.client.dungeonHero is fight", Host.Dialog());
+                Assert.Empty(h.Server.Received);
             }
         }
     }
