@@ -133,6 +133,18 @@ namespace Game.Tests
                 h.RunUntil(() => false, 2);
                 Assert.Equal(0, summon.summonTen.transform.Find("10").childCount);
                 Assert.False(summon.summonTen.activeSelf);
+
+                // The plain ten-draw button asks at once, with no confirm and no reveal.
+                Profile().CurRes[1] = 100;
+                SummonTenHeroDelegate plain = panel.GetComponentInChildren<SummonTenHeroDelegate>();
+                plain.onClick(null);
+                Assert.Equal("ui.buy.equip.no.enough.money", Closed(h));
+                Profile().CurRes[1] = 400;
+                h.Server.Responder = m => { ((MHotelOperation)m).ResPlayerProfile = Reply(100, 100); return m; };
+                plain.onClick(null);
+                Assert.True(h.RunUntil(() => UIMainController.Instance.diamondLabel.text == "100"), Errors());
+                Assert.Equal(MHotelOperationConstants.SUMMON_TEN_HERO, h.Sent<MHotelOperation>().OpType);
+                Assert.Equal("c1", h.Sent<MHotelOperation>().CityId);
                 Assert.True(Player.Exceptions.Count == 0, Errors());
             }
         }
@@ -209,14 +221,17 @@ namespace Game.Tests
         [Fact]
         public void SoulBoxAsksForVipThenOpensTheChosenBoxAndMergesTheAward()
         {
-            using (Host h = Home(e => e.PlayerProfile.SoulBoxHeroList = new List<DHero> { new DHero { RefId = "hero-1" }, new DHero { RefId = "hero-2" }, new DHero { RefId = "hero-1" } }))
+            using (Host h = Home(e => e.PlayerProfile.SoulBoxHeroList = new List<DHero> { Hero("s1", "hero-1", 1), Hero("s2", "hero-2", 1), Hero("s3", "hero-1", 1) }))
             {
                 UISoulBoxManagerController manager = Host.Prefab<UISoulBoxManagerController>("UIPubHeroHunXia");
                 SoulBoxController box = Host.Prefab<SoulBoxController>("SoulBox");
                 box.animator = box.gameObject.AddComponent<Animator>();
                 box.gameObject.AddComponent<AnimationEventListener>();
                 manager.boxItem = box.gameObject;
-                manager.headItem = Host.Prefab<UISoulBoxHeadItemController>("SoulBoxHead").gameObject;
+                UISoulBoxHeadItemController head = Host.Prefab<UISoulBoxHeadItemController>("SoulBoxHead");
+                LaunchScene.Child(head.gameObject, "Info").AddComponent<HeroInfoForSoulBoxHeroDelegate>().itemCtrl = head;
+                manager.headItem = head.gameObject;
+                Details();
                 for (int i = 1; i <= 3; i++)
                 {
                     LaunchScene.Child(manager.boxtrans.gameObject, i.ToString());
@@ -243,6 +258,11 @@ namespace Game.Tests
                 Assert.Equal("30", manager.price.text);
                 Assert.False(manager.priceButton.isEnabled);
                 Assert.Equal("ui.hero.name.hero-2", manager.headtrans.Find("2").GetComponentInChildren<UISoulBoxHeadItemController>().heroName.text);
+                manager.headtrans.Find("2").GetComponentInChildren<HeroInfoForSoulBoxHeroDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != null), Errors());
+                Assert.Equal("s2", Host.Top<UIHeroInfoController>().heroData.Id_I);
+                Assert.True(Host.Top<UIHeroInfoController>().noOperation);
+                UIManager.Instance.popUI();
                 manager.GetComponentInChildren<SelectSoulBoxDelegate>().onClick(new GameObject("2"));
                 Assert.Equal("hero-2", Vars["selectSoulhero"]);
                 Assert.True(manager.priceButton.isEnabled);
@@ -1023,6 +1043,80 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void ADungeonTeamTakesAFreeHeroButNotABusyOneNorAFifthFight()
+        {
+            using (Host h = DungeonTests.AtDungeons(e =>
+            {
+                e.DungeonList.Add(DungeonTests.Floor("d1", 1, 4, "h1"));
+                e.HeroList.Find(x => x.Id_I == "h1").DungeonId = "d1";
+                e.DungeonList.Add(DungeonTests.Floor("d2", 2, 4, "h4"));
+                e.HeroList.Find(x => x.Id_I == "h4").DungeonId = "d2";
+            }))
+            {
+                UIUndergroundInfoController info = DungeonTests.InfoPanel();
+                for (int i = 1; i <= 5; i++) info.iconRoot.Find(i.ToString()).gameObject.AddComponent<HeroListDelegate>().uiRoot = info.gameObject;
+                HeroListPanel();
+                HomeTests.City().underTable[1].onClick();
+                Assert.True(h.RunUntil(() => Host.Top<UIUndergroundInfoController>() != null), Errors());
+                info = Host.Top<UIUndergroundInfoController>();
+                Assert.Equal("d1", Vars["current_dungeon_id"]);
+                GameObject slot2 = info.iconRoot.Find("2").gameObject;
+                slot2.GetComponent<HeroListDelegate>().onClick(slot2);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), Errors());
+                Assert.Equal("DungeonHeroList", Vars["heroList_click_type"]);
+                UIHeroListController list = Host.Top<UIHeroListController>();
+                Row(list, "h4").onClick(null);
+                Assert.Equal("error.client.dungeon.heroBusy", Closed(h));
+                DCity city = Vars["DCity"] as DCity;
+                city.FightDungeon = new List<string> { "a", "b", "c", "d", "e" };
+                Row(list, "h2").onClick(null);
+                Assert.Equal("over dungeonFight ", Closed(h));
+                Assert.Empty(h.Server.Received);
+
+                city.FightDungeon.Clear();
+                h.Server.Responder = m =>
+                {
+                    MDungeonOperation o = (MDungeonOperation)m;
+                    DHero hero = Hero("h2", "hero-b1", 1);
+                    hero.DungeonId = "d1";
+                    hero.Mark = 1;
+                    o.ResHeroList = new List<DHero> { hero };
+                    o.ResDungeon = DungeonTests.Floor("d1", 1, 4, "h1", "h2");
+                    o.ResDungeon.Mark = 1;
+                    return m;
+                };
+                Row(list, "h2").onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIUndergroundInfoController>() == info), Errors());
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(new object[] { MDungeonOperationConstants.FILL_DUNGEON, "d1", "h2" }, new object[] { sent.OpType, sent.DungeonId, sent.HeroIdList[0] });
+                Assert.Equal("d1", (Vars["HeroList"] as List<DHero>).Find(x => x.Id_I == "h2").DungeonId);
+                Assert.Equal(2, HomeTests.City().underTable[1].data.Heros.Count);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void AWorldTeamSlotTakesAHeroWithoutAMessage()
+        {
+            using (Host h = BattleTests.InWorld(BattleTests.Team))
+            {
+                HeroListPanel();
+                Vars["team"] = new Dictionary<string, string> { { "1", "h1" } };
+                HeroListDelegate slot = new GameObject("2").AddComponent<HeroListDelegate>();
+                slot.stringParam = new StringCollection { keys = { "type" }, values = { "world" } };
+                slot.onClick(slot.gameObject);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), Errors());
+                UIHeroListController list = Host.Top<UIHeroListController>();
+                Assert.Equal(new[] { "h3" }, list.showList.ConvertAll(x => x.Id_I).ToArray());
+                Row(list, "h3").onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() == null));
+                Assert.Equal("h3", (Vars["team"] as Dictionary<string, string>)["2"]);
+                Assert.Null(h.Sent<MDungeonOperation>());
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
         // ---- the Home scene and its panels, as the game's prefabs hold them ----
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
@@ -1214,6 +1308,14 @@ namespace Game.Tests
             return Host.Top<UIRebrithHeroController>();
         }
 
+        /// <summary>The click on the list row of the hero id.</summary>
+        static UIHeroCommonListDelegate Row(UIHeroListController list, string id)
+        {
+            foreach (UIHeroCommonListItemController row in list.gridTrans.GetComponentsInChildren<UIHeroCommonListItemController>())
+                if (row.heroData.Id_I == id) return row.GetComponentInChildren<UIHeroCommonListDelegate>();
+            return null;
+        }
+
         static DPlayerProfile Profile() { return Vars["DPlayerProfile"] as DPlayerProfile; }
 
         /// <summary>The draw panel: its avatar, the three draw buttons and what their reveal shows, its confirm actions.</summary>
@@ -1242,6 +1344,7 @@ namespace Game.Tests
             for (int i = 0; i < 5; i++) LaunchScene.Child(card.starRoot.gameObject, i.ToString());
             card.heroObj = d.heroPrefab;
             d.heroInfoPrefab = card.gameObject;
+            LaunchScene.Child(c.gameObject, "Ten").AddComponent<SummonTenHeroDelegate>().uiRoot = c.gameObject;
             LaunchScene.Child(c.gameObject, "Gain").AddComponent<GainHeroDelegate>().summonHero = d;
             LaunchScene.Child(c.gameObject, "GainTen").AddComponent<GainHeroListDelegate>().summonHero = d;
             return c;

@@ -246,7 +246,7 @@ namespace Game.Tests
                 Assert.Equal("k9", mail.PlayerId);
                 Assert.Equal(1, mail.SendMail.Type);
                 Assert.Equal("kingdom-2", mail.SendMail.Face);
-                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+                Assert.Empty(Player.Exceptions);
             }
         }
     
@@ -304,6 +304,7 @@ namespace Game.Tests
             box.gridTrans1.gameObject.AddComponent<UIGrid>();
             box.gridTrans2.gameObject.AddComponent<UIGrid>();
             LaunchScene.Child(box.gameObject, "All").AddComponent<GainAllMailResDelegate>().uiRootCtrl = box;
+            LaunchScene.Child(box.gameObject, "Update").AddComponent<UpdateMailDelegate>().uiRootCtrl = box;
             UIAwardItemController award = Host.Prefab<UIAwardItemController>("MailAward");
             award.textureNames = new StringCollection { keys = { "diamond" }, values = { "ui-icon-daibi-2" } };
             UIMailPopupController popup = Host.Prefab<UIMailPopupController>("UIMailPopup-1");
@@ -358,6 +359,14 @@ namespace Game.Tests
                 Assert.False(box.gridTrans2.GetChild(1).GetComponent<UIMailItemController>().newFlag.activeSelf);
                 Assert.True(box.redPoint.activeSelf);
                 Assert.False(box.emptyLabel1.activeSelf || box.emptyLabel2.activeSelf);
+
+                // Refreshed: the server's list is drawn again.
+                Answer(h, m => { ((MMail)m).MailList = new List<DMail> { Mail("s3", 2, false, "2015-03-05 10:00:00") }; return m; });
+                In<UpdateMailDelegate>(box).onClick(null);
+                Assert.True(h.RunUntil(() => box.gridTrans1.childCount == 0 && !UIManager.waiting.isShow));
+                Assert.Equal(MMailConstants.GET_MAIL_LIST, h.Sent<MMail>().OpType);
+                Assert.Equal("s3", Row(box.gridTrans2, 0));
+                Assert.True(box.emptyLabel1.activeSelf);
 
                 // Closing it leaves the mailbox marked: unread mail is waiting.
                 MailBoxController mailBox = h.Scene.GetComponentInChildren<MailBoxController>();
@@ -879,14 +888,14 @@ namespace Game.Tests
             return new DGuildMember { Id_I = id, NickName = "n-" + id, Level = 3, Rank = rank };
         }
 
-        /// <summary>Opens a panel of the Home bundle as PopUIAction does on the Home root.</summary>
-        static T Open<T>(Host h, string uiName, object param) where T : UIController
+        /// <summary>Opens a panel of the bundle as "Game.PopUI" does.</summary>
+        static T Open<T>(Host h, string bundle, string uiName, object param) where T : UIController
         {
             FennoDex.Event.GameEvent e = FennoDex.Util.LuaUtil.createGameEvent("Game.PopUI");
             e.Param.Add("uiName", uiName);
-            e.Param.Add("bundleName", "Home");
+            e.Param.Add("bundleName", bundle);
             e.Param.Add("param", param);
-            FennoDex.Event.EventManager.Instance.pushEvent(e, Vars["HomeRoot"] as GameObject);
+            FennoDex.Event.EventManager.Instance.pushEvent(e, FennoDexApplication.Instance.gameObject);
             Assert.True(h.RunUntil(() => Host.Top<T>() != null && !UIManager.waiting.isShow));
             return Host.Top<T>();
         }
@@ -906,7 +915,7 @@ namespace Game.Tests
                     if (o.OpType == MGuildOperationConstants.QUIT_GUILD) o.MemberList = new List<DGuildMember> { Member("m1", 1) };
                     return o;
                 });
-                UIGuildCreatedController guild = Open<UIGuildCreatedController>(h, "UIGuildCreated", null);
+                UIGuildCreatedController guild = Open<UIGuildCreatedController>(h, "Home", "UIGuildCreated", null);
                 Assert.Equal("g1", h.Sent<MGuildOperation>().GuildId);
                 Assert.Equal("name-g1", guild.guildName.text);
                 Assert.Equal("hello from g1", guild.announcement.text);
@@ -940,7 +949,7 @@ namespace Game.Tests
                 // What the boss may do with a deputy, an ordinary member, and himself.
                 foreach (DGuildMember member in members.memberList.ToArray())
                 {
-                    UIGuildMemberInfoController info = Open<UIGuildMemberInfoController>(h, "UIGuildMemberInfo", member);
+                    UIGuildMemberInfoController info = Open<UIGuildMemberInfoController>(h, "Home", "UIGuildMemberInfo", member);
                     Assert.Equal(member.NickName, info.memberName.text);
                     Assert.Equal(member.Rank == 1, info.reduceRank.activeSelf);
                     Assert.Equal(member.Rank == 2, info.raiseRank.activeSelf);
@@ -1004,6 +1013,173 @@ namespace Game.Tests
                 Transform rows = Host.Top<UIWorldEvolveDetailController>().itemAnchor;
                 Assert.Equal("n-f2", rows.GetChild(1).GetComponent<UIWorldEvolveDetailItemController>().friendName.text);
                 Assert.Empty(Player.Exceptions);
+            }
+        }
+    
+        /// <summary>The world's friend list panels: the friends who can assist (king rows with their assist button), and a
+        /// friend's assist heroes (hero rows with their pick button); the hero details they open.</summary>
+        static void AssistPanels()
+        {
+            KingHead(null);
+            UIFriendKingListItemController king = Host.Prefab<UIFriendKingListItemController>("FriendKingRow");
+            king.roleRoot = Player.Asset("FriendKingRole");
+            king.roleRoot.AddComponent<UIKingdomController>();
+            LaunchScene.Child(king.gameObject, "Assist").AddComponent<OpenFriendAssistDelegate>().uiRoot = king.gameObject;
+            UIFriendHeroListItemController hero = Host.Prefab<UIFriendHeroListItemController>("FriendHeroRow");
+            hero.roleRoot = Host.Prefab<UIHeroController>("FriendHeroRole").gameObject;
+            LaunchScene.Child(hero.starRoot.gameObject, "sijiao").AddComponent<UISprite>();
+            for (int i = 1; i <= 5; i++) LaunchScene.Child(hero.starRoot.gameObject, "xing-" + i);
+            for (int i = 0; i < 4; i++) hero.battlePropretyLabels[i] = LaunchScene.Child(hero.gameObject, "bp" + i).AddComponent<UILabel>();
+            LaunchScene.Child(hero.gameObject, "Pick").AddComponent<SetFriendDelegate>().uiRoot = hero.gameObject;
+            foreach (string name in new[] { "UIWorldFriendList", "UIWorldFriendHeroList" })
+            {
+                UIWorldFriendListController list = Host.Prefab<UIWorldFriendListController>(name);
+                list.kingItem = king.gameObject;
+                list.roleItem = hero.gameObject;
+                list.gridTrans.gameObject.AddComponent<UIGrid>();
+            }
+            HeroTests.Details();
+        }
+
+        [Fact]
+        public void AFriendsAssistHeroesArePickedFromTheWorldFriendList()
+        {
+            using (Host h = BattleTests.InWorld(e =>
+            {
+                e.FriendList = new List<DFriend> { Friend("f1", 5, 0), Friend("f2", 4, 0), Friend("f3", 3, 0) };
+                e.FriendList[0].CanBeAssist = e.FriendList[2].CanBeAssist = true;
+                e.BuildingList = new List<DBuilding>();
+            }, AssistPanels))
+            {
+                UIWorldFriendListController list = Open<UIWorldFriendListController>(h, "World", "UIWorldFriendList", null);
+                Assert.Equal(new[] { "0", "2" }, new[] { list.gridTrans.GetChild(0).name, list.gridTrans.GetChild(1).name });
+                UIFriendKingListItemController f3 = list.gridTrans.GetChild(1).GetComponent<UIFriendKingListItemController>();
+                Assert.Equal("n-f3", f3.kingName.text);
+                Assert.Equal("3", f3.level.text);
+
+                Answer(h, m => { ((MSocialOperation)m).AssistList = new List<DHero> { HeroTests.Hero("fh1", "hero-1", 5) }; return m; });
+                In<OpenFriendAssistDelegate>(f3).onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIWorldFriendListController>() != list && Host.Top<UIWorldFriendListController>() != null), string.Join("\n", Player.Exceptions));
+                MSocialOperation sent = h.Sent<MSocialOperation>();
+                Assert.Equal(MSocialOperationConstants.FINDASSISTLIST, sent.OpType);
+                Assert.Equal("f3", sent.FriendPlayerId);
+                UIFriendHeroListItemController hero = Host.Top<UIWorldFriendListController>().gridTrans.GetChild(0).GetComponent<UIFriendHeroListItemController>();
+                Assert.Equal("5", hero.level.text);
+                Assert.Equal("zhanshi1", hero.jobSprite.spriteName);
+                Assert.True(hero.starRoot.Find("xing-1").gameObject.activeSelf && !hero.starRoot.Find("xing-2").gameObject.activeSelf);
+
+                In<SetFriendDelegate>(hero).onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != null));
+                Assert.Equal("fh1", Host.Top<UIHeroInfoController>().heroData.Id_I);
+                Assert.Equal("setFriendTeam", Host.Top<UIHeroInfoController>().reason);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+    
+        /// <summary>The guide, and the dungeon layer's friend chest prefab, which collects on "Game.FCollectRewardDungeon".</summary>
+        static void FriendBox(GameObject home)
+        {
+            Guide(home);
+            DungeonBoxController box = Host.Prefab<DungeonBoxController>("FriendBox");
+            box.gameObject.AddComponent<Animator>();
+            LaunchScene.Child(box.gameObject, "xiangzi").AddComponent<tk2dSpriteAnimator>();
+            box.gameObject.AddComponent<FennoDex.Action.ActionProcessor>().actionList = new FennoDex.Action.ActionCollection();
+            LaunchScene.AddAction<CollectFriendRewardDungeonAction>(box.gameObject, box.gameObject, "Game.FCollectRewardDungeon");
+            home.GetComponent<HomeController>().bottomRoot.GetComponent<DungeonController>().friendBoxObj = box.gameObject;
+        }
+
+        /// <summary>A friend's city with a chest in its first dungeon layer; harvests, the friend's harvest count.</summary>
+        static DungeonBoxController FriendChest(Host h, int harvests)
+        {
+            Visit(h, c =>
+            {
+                c.ResPlayerProfile.HarvestNum = harvests;
+                c.ResHeroList.Add(HeroTests.Hero("fh1", "hero-1", 1));
+                DDungeon floor = DungeonTests.Floor("fd1", 1, 4, "fh1");
+                floor.Heros[0].RefId = "hero-1";
+                floor.FightState = 2;
+                c.ResDungeonList.Add(floor);
+                c.HaveBoxDungeonLayer = new List<int> { 1 };
+            });
+            Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            Assert.True(UIMainController.Instance.friendRightBottom.GetComponent<UIButton>().isEnabled);
+            return HomeTests.City().underTable[1].friendBoxTrans.GetComponentInChildren<DungeonBoxController>();
+        }
+
+        [Fact]
+        public void FriendChestIsFoundAndCollected()
+        {
+            using (Host h = DungeonTests.AtDungeons(e => { Friends(e); e.DungeonList = new List<DDungeon>(); }, FriendBox))
+            {
+                DungeonBoxController box = FriendChest(h, 0);
+                FriendBoxDungeonDelegate find = new GameObject("FriendBox").AddComponent<FriendBoxDungeonDelegate>();
+                find.onClick(find.gameObject);
+                Assert.True(HomeTests.City().cameraInst.fsm.getCurState() is CameraFriendBoxState);
+
+                Answer(h, m =>
+                {
+                    MDungeonOperation d = (MDungeonOperation)m;
+                    d.Award = new AwardWrapper { PropList = new List<DProp> { new DProp { Id_I = "pr2", RefId = "prop-2", PropNum = 1 } } };
+                    d.ResFriend = new DFriend { Id_I = "p1", Mark = 4 };
+                    return d;
+                });
+                box.onClick();
+                Assert.True(h.RunUntil(() => h.Sent<MDungeonOperation>() != null && !UIManager.waiting.isShow), string.Join("\n", Player.Exceptions));
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(MDungeonOperationConstants.FCOLLECT_REWARD, sent.OpType);
+                Assert.Equal("f1", sent.FriendId);
+                Assert.Equal("fd1", sent.DungeonId);
+                Assert.Equal("fc1", sent.CityId);
+                Assert.True(sent.Friend);
+                Assert.Equal(new List<string> { "hero-1" }, sent.HeroIdList);
+                Assert.Equal("prop-2", (Vars["PropList"] as List<DProp>)[0].RefId);
+                Assert.Equal(4L, (Vars["DFriend"] as DFriend).Mark);
+                Assert.Empty(Vars["haveBoxDungeonLayer"] as List<int>);
+                Assert.False(UIMainController.Instance.friendRightBottom.GetComponent<UIButton>().isEnabled);
+                Assert.Equal("kaibaoxiang4", UIMainController.Instance.friendRightBottom.GetComponent<UIButton>().normalSprite);
+            }
+        }
+
+        [Fact]
+        public void FriendChestIsRefusedAfterFiveHarvests()
+        {
+            using (Host h = DungeonTests.AtDungeons(e => { Friends(e); e.DungeonList = new List<DDungeon>(); }, FriendBox))
+            {
+                DungeonBoxController box = FriendChest(h, 5);
+                Answer(h, m => m);
+                box.onClick();
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.dungeon.harvest.overmaxnum", Host.Dialog());
+                Assert.Empty(h.Server.Received);
+            }
+        }
+    
+        [Fact]
+        public void AHeroFightingInADungeonIsNotDismissed()
+        {
+            using (Host h = DungeonTests.AtDungeons(e =>
+            {
+                DDungeon floor = DungeonTests.Floor("d1", 1, 4, "h1");
+                floor.FightState = 1;
+                e.DungeonList = new List<DDungeon> { floor };
+                e.HeroList[0].DungeonId = "d1";
+            }))
+            {
+                HeroTests.HeroListPanel();
+                UIHeroInfoController info = HeroTests.Details();
+                LaunchScene.Child(info.gameObject, "Expel").AddComponent<ExpelDelegate>().rooCtrl = info.gameObject;
+                new GameObject().AddComponent<OpenHeroBagListDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null));
+                foreach (UIHeroCommonListDelegate row in Host.Top<UIHeroListController>().gridTrans.GetComponentsInChildren<UIHeroCommonListDelegate>())
+                    if (row.rootCtrl.heroData.Id_I == "h1") row.onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != null), string.Join("\n", Player.Exceptions));
+                info = Host.Top<UIHeroInfoController>();
+                Assert.False(info.canLeave);
+                Answer(h, m => m);
+                In<ExpelDelegate>(info).onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("error.client.dungeonHero is fight", Host.Dialog());
+                Assert.Empty(h.Server.Received);
             }
         }
     }
