@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using com.message.thrift.city;
+using com.message.thrift.battle;
 using com.message.thrift.login;
 using com.model.thrift.game;
 using FennoDex.Action;
@@ -30,7 +31,7 @@ namespace Game.Tests
                 UIKingSceneController ui = UIKingSceneController.Instance;
                 Assert.False(UIMainController.Instance.gameObject.activeSelf);
                 Assert.Same(UIManager.Instance.uiMainAttach, ui.transform.parent);
-                Assert.Equal(new[] { "ui.kings.lefttime", "40" }, new[] { ui.times.text, ui.kingRes.text });
+                Assert.Equal(new[] { "3 attempts left", "40" }, new[] { ui.times.text, ui.kingRes.text });
                 Assert.Equal(new[] { "Ka", "Kb", "Kc" }, ui.uiEnemyList.ConvertAll(x => x.kingName.text));
                 Assert.Equal(new[] { "ui.kings.level1", "ui.kings.level2", "ui.kings.level3" }, ui.uiEnemyList.ConvertAll(x => x.diffL.text));
                 Assert.Equal(new[] { "100", "200", "300" }, ui.uiEnemyList.ConvertAll(x => x.award.text));
@@ -118,7 +119,7 @@ namespace Game.Tests
                 Assert.False(info.vipTrans.Find("2").gameObject.activeSelf);
                 Assert.Equal("kb", info.kingAnchor.GetChild(0).GetComponent<UIKingdomController>().data.Id_I);
                 UIKingDetailSkillIconController[] skills = info.skillAnchor.GetComponentsInChildren<UIKingDetailSkillIconController>();
-                Assert.Equal(new[] { "s1", "s2", "skill-icon-1" }, skills.Take(3).Select(x => x.uiSkillIcon.spriteName));
+                Assert.Equal(new[] { "skill-p1-icon", "skill-p3-icon", "skill-icon-1" }, skills.Take(3).Select(x => x.uiSkillIcon.spriteName));
                 Assert.True(skills[3].enemy.activeSelf);
                 Assert.True(info.KingCompetitionButton[0].gameObject.activeSelf);
                 Assert.False(info.KingCompetitionButton[1].gameObject.activeSelf);
@@ -206,7 +207,181 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TheKingBattleIsFoughtAgainstTheRivalKingAndWonWithTheRewardOfItsDifficulty()
+        {
+            using (Host h = InKing(null, Rivals()))
+            {
+                BattleKingPVPController battle = KingBattle(h);
+                Assert.False(UIMainController.Instance.gameObject.activeSelf);
+                Assert.True(battle.isAuto);
+                Assert.Equal(new[] { "h1", "h3" }, battle.teamList.Select(x => x.data.Id_I));
+                BattleKingController king = Assert.IsType<BattleKingController>(Assert.Single(battle.enemyList));
+                Assert.Equal("kb", king.dKingdom.Id_I);
+                Assert.Equal(900, king.curBattle[2]);
+                Assert.Equal("Kb", battle.battleUIScript.monstername.text);
+                Assert.IsType<RenderTexture>(battle.battleUIScript.kingHead.GetComponent<UITexture>().mainTexture);
+                Assert.Equal("0M 4S", battle.battleUIScript.limitTiming.text);
+                Assert.NotNull(battle.transform.Find("b-king"));
+                Assert.Equal(2, battle.battleUIScript.gridTrans.GetComponentsInChildren<UIBattleSkillItemKingController>().Length);
+                Assert.True(battle.battleUIScript.kingBattleQuitButton.activeSelf);
+
+                battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
+                h.RunUntil(() => false, 30);
+                NoExceptions();
+                Assert.Same(king, battle.teamList[0].curTargetCtrl);
+                Assert.Equal("0M 2S", battle.battleUIScript.limitTiming.text);
+
+                h.Server.Responder = m =>
+                {
+                    MKingdomOperation op = (MKingdomOperation)m;
+                    op.ResKingdom = King(k => { k.KingCompetitionNum = 2; k.Mark = 1; });
+                    op.ResEnemyKings = new List<DKingdom> { Enemy("kd", "Kd", 5000), Enemy("ke", "Ke", 4000) };
+                    op.ResVipLvList = new Dictionary<string, int>();
+                    return op;
+                };
+                king.beHit(battle.teamList[0], -100000, false, AttackType.NORMAL_ATTACK);
+                Until(h, () => Host.Top<UIKingCombatSuccessController>() != null);
+                NoExceptions();
+                MKingdomOperation sent = Single<MKingdomOperation>(h);
+                Assert.Equal(new object[] { MKingdomOperationConstants.COMPETITION_SUCCESS, "kb", 2 }, new object[] { sent.OpType, sent.EnemyId, sent.Difficulty });
+                Assert.Equal(2, ((DKingdom)Var("DKingdom")).KingCompetitionNum);
+                Assert.Equal(new[] { "ke", "kd" }, ((List<DKingdom>)Var("RandEnemyKings")).ConvertAll(k => k.Id_I));
+                UIKingCombatSuccessController win = Host.Top<UIKingCombatSuccessController>();
+                Assert.Equal("200", win.resLabel.text);
+                Assert.Equal("k1", win.anchor.GetChild(0).GetComponent<UIKingdomController>().data.Id_I);
+            }
+        }
+
+        [Fact]
+        public void AWinIsReportedFromTheRivalsInfoAndTheChallengeWinReloadsTheKingdoms()
+        {
+            using (Host h = InKing(null, Rivals()))
+            {
+                UIKingEnemyInfo info = Inspect(h, 2);
+                h.Server.Responder = m =>
+                {
+                    MKingdomOperation op = (MKingdomOperation)m;
+                    op.ResKingdom = King(k => { k.KingCompetitionNum = 1; k.Mark = 1; });
+                    op.ResKingdomList = new List<DKingdom> { King(k => k.Mark = 2), Enemy("ka", "Ka", 1000) };
+                    return op;
+                };
+                Button<EnterKingBattleDelegate>(info.gameObject).onClick(null);
+                Until(h, () => Host.Top<UIKingEnemyInfo>() == null && !UIManager.waiting.isShow);
+                MKingdomOperation sent = Single<MKingdomOperation>(h);
+                Assert.Equal(new object[] { MKingdomOperationConstants.COMPETITION_SUCCESS, "kc", 1 }, new object[] { sent.OpType, sent.EnemyId, sent.Difficulty });
+                Assert.Equal(1, ((DKingdom)Var("DKingdom")).KingCompetitionNum);
+
+                Button<ChallentSuccessDelegate>(UIKingSceneController.Instance.gameObject).onClick(null);
+                Until(h, () => Var("KingdomList") != null && !UIManager.waiting.isShow);
+                Assert.Equal(MKingdomOperationConstants.CHALLENGE_SUCCESS, h.Sent<MKingdomOperation>().OpType);
+                Assert.Equal("237a94d6-d63c-40bc-bd9d-7123cfcee9f6", h.Sent<MKingdomOperation>().EnemyId);
+                Assert.Equal(new[] { "k1", "ka" }, ((List<DKingdom>)Var("KingdomList")).ConvertAll(k => k.Id_I));
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void QuittingTheKingBattleAsksFirstThenReportsTheLossAndGoesBackToTheKingScene()
+        {
+            using (Host h = InKing(null, Rivals()))
+            {
+                BattleKingPVPController battle = KingBattle(h);
+                battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
+                K0.QuitKingBattleDelegate quit = Button<K0.QuitKingBattleDelegate>(battle.battleUIScript.kingBattleQuitButton);
+                quit.onClick(null);
+                Assert.Equal("ui.Pvp.run ", Host.Dialog());
+                Assert.Equal("CommonConfirm-2", Host.Top<ConfirmDialogue>().name);
+                Host.Top<ConfirmDialogue>().onCancel();
+                Assert.Null(Host.Top<ConfirmDialogue>());
+                h.RunUntil(() => false, 3);
+                Assert.Null(h.Sent<MKingdomOperation>());
+
+                h.Server.Responder = m => { ((MKingdomOperation)m).ResKingdom = King(k => { k.KingCompetitionNum = 2; k.Mark = 1; }); return m; };
+                quit.onClick(null);
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Until(h, () => "KingScene".Equals(Var("current_scene")) && !ReplaceSceneAction.isSwitching);
+                h.RunUntil(() => false, 3);
+                Assert.Equal(MKingdomOperationConstants.COMPETITION_LOSE, Single<MKingdomOperation>(h).OpType);
+                Assert.Equal("2 attempts left", UIKingSceneController.Instance.times.text);
+                Assert.All(Player.Exceptions, x => Assert.Contains("'BattleRoot'", x));
+            }
+        }
+
+        [Fact]
+        public void RunningFromARivalRefreshesTheAttemptsAndClosesItsInfo()
+        {
+            using (Host h = InKing(null, Rivals()))
+            {
+                UIKingEnemyInfo info = Inspect(h, 0);
+                h.Server.Responder = m => { ((MKingdomOperation)m).ResKingdom = King(k => { k.KingCompetitionNum = 1; k.Mark = 1; }); return m; };
+                Button<RunToKingSceneDelegate>(info.gameObject).onClick(null);
+                Until(h, () => Host.Top<UIKingEnemyInfo>() == null && !UIManager.waiting.isShow);
+                Assert.Equal(MKingdomOperationConstants.RUN, Single<MKingdomOperation>(h).OpType);
+                Assert.Equal("1 attempts left", UIKingSceneController.Instance.times.text);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheKingBattleIsLostWhenTheTimeRunsOut()
+        {
+            using (Host h = InKing(null, Rivals()))
+            {
+                BattleKingPVPController battle = KingBattle(h);
+                h.Server.Responder = m => { ((MKingdomOperation)m).ResKingdom = King(k => { k.KingCompetitionNum = 2; k.Mark = 1; }); return m; };
+                battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
+                float start = Time.time;
+                Until(h, () => !battle.isStarted);
+                Assert.InRange(Time.time - start, 4f, 4.1f);
+                Assert.Equal("0M 0S", battle.battleUIScript.limitTiming.text);
+                Until(h, () => Host.Top<UICombatLoseController>() != null);
+                Assert.Equal(MKingdomOperationConstants.COMPETITION_LOSE, Single<MKingdomOperation>(h).OpType);
+                Assert.Equal(2, ((DKingdom)Var("DKingdom")).KingCompetitionNum);
+                NoExceptions();
+            }
+        }
+
         // ---- The king's setup ----
+
+        /// <summary>Fights rival Kb (slot 2, difficulty 2) as the player does: its info, the fight button, the
+        /// prepare with the king team (h1, h3), its start (ENTER_BATTLE_KING); runs frames until the Battle-King
+        /// scene (BattleTests.BattleScene, with the king as its enemy prefab, the b-king backdrop and the king's
+        /// win panel) stands. The messages are then forgotten.</summary>
+        static BattleKingPVPController KingBattle(Host h)
+        {
+            BattleKingPVPController battle = BattleTests.BattleScene<BattleKingPVPController>("Battle-King", BattleType.BT_PVE_KING);
+            BattleKingController king = BattleTests.Panel<BattleKingController>("BattleKing", m =>
+            {
+                m.meleeAttackPosList = new List<Transform>();
+                m.remoteAttackPosList = new List<Transform>();
+                for (int i = 0; i < 5; i++)
+                {
+                    m.meleeAttackPosList.Add(LaunchScene.Child(m.gameObject, "Melee" + i).transform);
+                    m.remoteAttackPosList.Add(LaunchScene.Child(m.gameObject, "Remote" + i).transform);
+                }
+            });
+            king.distanceX = king.distanceY = king.cacheX = king.cacheY = 100000;
+            battle.enemyRoot = king.gameObject;
+            Player.Asset("b-king");
+            UIBattleController ui = ((GameObject)Resources.Load("UIBattle")).GetComponent<UIBattleController>();
+            ui.kingHead.AddComponent<UITexture>();
+            ui.kingBattleSkillItem = BattleTests.Panel<UIBattleSkillItemKingController>("KingBattleSkillItem").gameObject;
+            BattleTests.Panel<UIKingCombatSuccessController>("UIKingCombatSuccess", p => p.kingRolePrefab = (GameObject)Resources.Load("UIKingdomRoot"));
+
+            ((DPlayerProfile)Var("DPlayerProfile")).KingBattleTeam = new List<string> { "h1", "h3" };
+            Inspect(h, 1).GetComponentInChildren<ToKingCombatPrepareDelegate>().SendMessage("onClick", null);
+            Until(h, () => Host.Top<UICombatPrepareController>() != null);
+            Host.Top<UICombatPrepareController>().GetComponentInChildren<ToBattleDelegate>().onClick(null);
+            Until(h, () => "Battle".Equals(Var("current_scene")) && !ReplaceSceneAction.isSwitching);
+            h.RunUntil(() => false, 3);
+            NoExceptions();
+            MEnterBattle sent = Single<MEnterBattle>(h);
+            Assert.Equal(MEnterBattleConstants.ENTER_BATTLE_KING, sent.OpType);
+            Assert.Equal(new[] { "h1", "h3" }, sent.TeamList);
+            lock (h.Server.Received) h.Server.Received.Clear();
+            return BattleTests.Scene<BattleKingPVPController>();
+        }
 
         /// <summary>Opens the info of rival slot i (0-based) as its tap does.</summary>
         static UIKingEnemyInfo Inspect(Host h, int i)
