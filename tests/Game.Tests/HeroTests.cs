@@ -1117,6 +1117,58 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void AnAssistHeroRunsToAFightingFloorAttacksSingsAndGoesHome()
+        {
+            using (Host h = DungeonTests.AtDungeons(e =>
+            {
+                e.DungeonList.Add(DungeonTests.Floor("d1", 1, (int)DungeonState.DS_FIGHTING, "h1", "h2", "h3"));
+                e.DungeonList[0].FightState = 1;
+                foreach (string id in new[] { "h1", "h2", "h3" }) e.HeroList.Find(x => x.Id_I == id).DungeonId = "d1";
+                e.CityProfile.WaitHero = Hero("h9", "hero-b1", 1);
+                e.CityProfile.WaitHeroType = (int)GuideType.GT_ASSIST_FIGHT_HERO;
+            }, home =>
+            {
+                NewbieTests.GuideNpc(home);
+                HomeHero(home.GetComponent<HomeController>().roleRoot);
+                GameObject root = Player.Asset("HomeHeroRoot");
+                root.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+                HomeHero(Host.Wire(root.AddComponent<HomeHeroController>()).gameObject);
+                home.GetComponent<HomeController>().door.transform.position = new Vector3(-500, 0, 0);
+                home.GetComponent<HomeController>().bottomRoot.GetComponent<DungeonController>().monsterRoot.Find("m-1/attack-4").localPosition = new Vector3(300, 0, 0);
+            }))
+            {
+                DungeonController floor = HomeTests.City().underTable[1];
+                HomeHeroController mage = (HomeHeroController)floor.roleTable[3];
+                Assert.Equal("ATTACK", mage.getCurStateName());
+                Assert.True(h.RunUntil(() => mage.avatorCtrl != null), Errors());
+                mage.avatorCtrl.handleAnimationEvent("attack-over");
+                Assert.True(h.RunUntil(() => mage.baseAnimation == "yinchang"), Errors());
+                Assert.True(h.RunUntil(() => mage.baseAnimation == "attack2"), Errors());
+
+                GameGuideNpcController npc = HomeTests.City().GetComponentInChildren<GameGuideNpcController>();
+                HomeHeroController assist = npc.heroAnchor.Find("waitHero").GetComponent<HomeHeroController>();
+                h.Server.Responder = m =>
+                {
+                    MCityWaitHero o = (MCityWaitHero)m;
+                    o.ResHero = Hero("h9", "hero-b1", 1);
+                    o.ResDungeon = (Vars["DungeonList"] as List<DDungeon>)[0];
+                    return m;
+                };
+                npc.SendMessage("onClick");
+                Assert.True(h.RunUntil(() => assist.getCurStateName() == "GO_DUNGEON"), Errors());
+                Assert.Equal(MCityWaitHeroConstants.GET_ASSIST_HERO, h.Sent<MCityWaitHero>().OpType);
+                Assert.Equal("d1", h.Sent<MCityWaitHero>().DungeonId);
+                Assert.True(h.RunUntil(() => floor.assistHero != null && assist == null, 500), Errors());
+                HomeHeroController helper = floor.assistHero;
+                Assert.True(helper.isAssist);
+                Assert.True(h.RunUntil(() => helper.getCurStateName() == "ATTACK", 500), Errors());
+                Assert.True(h.RunUntil(() => helper.getCurStateName() == "GO_HOME", 400), Errors());
+                Assert.True(h.RunUntil(() => helper == null, 500), Errors());
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
         // ---- the Home scene and its panels, as the game's prefabs hold them ----
 
         static Dictionary<string, object> Vars { get { return FennoDexApplication.Instance.Variables; } }
@@ -1160,7 +1212,7 @@ namespace Game.Tests
 
         internal static DHero Hero(string id, string refId, int level)
         {
-            return new DHero { Id_I = id, RefId = refId, Level = level, Star = 1, BattleBuff = new List<double> { 0, 0, 0, 0, 0, 0 }, ElementBuff = new List<int> { 0, 0, 0, 0, 0 }, ExtendBuff = new List<double> { 0, 0, 0, 0, 0, 0, 0 },
+            return new DHero { Id_I = id, RefId = refId, Level = level, Star = 1, BattleBuff = new List<double> { 0, 0, 0, 0, 0, 0 }, ElementBuff = new List<int> { 0, 0, 0, 0, 0 }, ExtendBuff = new List<double>(new double[15]),
                 DungeonId = "", HomeId = "b1", Equip = new List<DEquip>(), ActiveSkillLv = 1, PassiveSkillLv = 1 };
         }
 
@@ -1314,6 +1366,22 @@ namespace Game.Tests
             foreach (UIHeroCommonListItemController row in list.gridTrans.GetComponentsInChildren<UIHeroCommonListItemController>())
                 if (row.heroData.Id_I == id) return row.GetComponentInChildren<UIHeroCommonListDelegate>();
             return null;
+        }
+
+        /// <summary>What the home hero's prefab holds for its moves and attacks: its listener, quick moves and runs,
+        /// the idle and sing timers, and an avatar loaded wherever the camera is.</summary>
+        static void HomeHero(GameObject role)
+        {
+            role.AddComponent<HomeHeroActionListener>();
+            HomeHeroController hero = role.GetComponent<HomeHeroController>();
+            hero.distanceX = hero.distanceY = hero.cacheX = hero.cacheY = 100000;
+            foreach (string key in new[] { "Game.MoveTo", "Game.RunTo" })
+            {
+                MoveToAction move = LaunchScene.AddAction<MoveToAction>(role, role, key);
+                move.roleObject = role;
+                move.speed = 2000;
+            }
+            foreach (string key in new[] { "Game.IdleTiming", "Game.SingTiming" }) LaunchScene.AddAction<TimingAction>(role, role, key);
         }
 
         static DPlayerProfile Profile() { return Vars["DPlayerProfile"] as DPlayerProfile; }

@@ -535,7 +535,7 @@ namespace Game.Tests
         }
 
         /// <summary>The Home scene's guide NPC, its icon, text and the home hero it shows.</summary>
-        static void GuideNpc(GameObject home)
+        internal static void GuideNpc(GameObject home)
         {
             GameGuideNpcController npc = LaunchScene.Child(home, "GuideNpc").AddComponent<GameGuideNpcController>();
             npc.homeHeroRoot = home.GetComponent<HomeController>().roleRoot;
