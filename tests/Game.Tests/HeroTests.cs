@@ -1061,6 +1061,12 @@ namespace Game.Tests
                 Assert.True(h.RunUntil(() => Host.Top<UIUndergroundInfoController>() != null), Errors());
                 info = Host.Top<UIUndergroundInfoController>();
                 Assert.Equal("d1", Vars["current_dungeon_id"]);
+                Details();
+                GameObject slot1 = info.iconRoot.Find("1").gameObject;
+                slot1.GetComponent<HeroListDelegate>().onClick(slot1);
+                Assert.True(h.RunUntil(() => Host.Top<UIHeroInfoController>() != null), Errors());
+                Assert.Equal(new[] { "h1", "dungeonTeam" }, new[] { Host.Top<UIHeroInfoController>().heroData.Id_I, Host.Top<UIHeroInfoController>().reason });
+                UIManager.Instance.popUI();
                 GameObject slot2 = info.iconRoot.Find("2").gameObject;
                 slot2.GetComponent<HeroListDelegate>().onClick(slot2);
                 Assert.True(h.RunUntil(() => Host.Top<UIHeroListController>() != null), Errors());
