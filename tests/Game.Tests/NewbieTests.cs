@@ -535,7 +535,7 @@ namespace Game.Tests
         }
 
         /// <summary>The Home scene's guide NPC, its icon, text and the home hero it shows.</summary>
-        static void GuideNpc(GameObject home)
+        internal static void GuideNpc(GameObject home)
         {
             GameGuideNpcController npc = LaunchScene.Child(home, "GuideNpc").AddComponent<GameGuideNpcController>();
             npc.homeHeroRoot = home.GetComponent<HomeController>().roleRoot;
@@ -547,7 +547,7 @@ namespace Game.Tests
                 npc.sprite.Collection.spriteDefinitions.Add(new tk2dSpriteDefinition { name = icon });
         }
 
-        static GameGuideNpcController Npc()
+        internal static GameGuideNpcController Npc()
         {
             return HomeTests.City().GetComponentInChildren<GameGuideNpcController>();
         }
