@@ -560,6 +560,96 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void AFloorsTaskIsAcceptedWhileTheTasksAreFewerThanFive()
+        {
+            using (Host h = AtDungeons(e => e.DungeonList.Add(Floor("d1", 1, 4))))
+            {
+                Host.Prefab<UIController>("UITaskDetail");
+                DungeonTaskController task = HomeTests.City().underTable[1].task.GetComponent<DungeonTaskController>();
+                h.Server.Responder = m =>
+                {
+                    ((com.message.thrift.global.MTaskOperation)m).Task = new DTask { Id_I = "t9", RefId = "task-2" };
+                    return m;
+                };
+                task.onClick();
+                UIController detail = HomeTests.Opened(h);
+                Assert.Equal("UITaskDetail", detail.name);
+                Assert.Equal("t9", ((DTask)detail.transData).Id_I);
+                Assert.Equal(com.message.thrift.global.MTaskOperationConstants.ACCEPT_DUNGEON_TASK, h.Sent<com.message.thrift.global.MTaskOperation>().OpType);
+
+                ((DPlayerProfile)HomeTests.Var("DPlayerProfile")).DungeonTaskNum = 5;
+                task.onClick();
+                Assert.Single(h.Server.Received);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void AFloorsTreasureShowsItsDropAndItsTipForTheDifficulty()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.CityProfile.ChallenageState = 1;
+                e.DungeonList.Add(Floor("d1", 1, 4));
+                e.DungeonList[0].ChallenageState = 1;
+            }))
+            {
+                UIBottomDropController prefab = Host.Prefab<UIBottomDropController>("UIBottomDrop-1");
+                prefab.description = new[] { LaunchScene.Child(prefab.gameObject, "description").AddComponent<UILabel>() };
+                DungeonTreasureController treasure = HomeTests.City().underTable[1].GetComponentInChildren<DungeonTreasureController>();
+                Assert.Equal("ui-icon-small-2", treasure.sprite.CurrentSprite.name);
+                treasure.onClick();
+                UIBottomDropController drop = (UIBottomDropController)HomeTests.Opened(h);
+                Assert.Equal("ui.dungeon.drop5", ((Dictionary<string, object>)drop.transData)["itemName"]);
+                Assert.Equal(new[] { "ui.dungeon.droptip2", "ui.dungeon.droptip1" }, new[] { drop.tip.text, drop.description[0].text });
+                UIManager.Instance.popAllUI();
+                Assert.True(h.RunUntil(() => HomeTests.Var("battleDunData") == null));
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void TheGuidesAssistingHeroJoinsAFightingFloor()
+        {
+            DHero assistant = HeroTests.Hero("f7", "hero-1", 3);
+            using (Host h = AtDungeons(e =>
+            {
+                e.CityProfile.WaitHero = assistant;
+                e.CityProfile.WaitHeroType = (int)GuideType.GT_ASSIST_FIGHT_HERO;
+                e.DungeonList.Add(Floor("d1", 1, 3));
+                e.DungeonList.Add(Floor("d2", 2, 4, "h1"));
+                e.DungeonList[1].FightState = 1;
+                e.HeroList[0].DungeonId = "d2";
+            }, NewbieTests.GuideNpc))
+            {
+                GameGuideNpcController npc = NewbieTests.Npc();
+                Assert.Equal("xiaojian2", npc.sprite.CurrentSprite.name);
+                HomeHeroController hero = npc.heroAnchor.Find("waitHero").GetComponent<HomeHeroController>();
+                Assert.Equal("f7", hero.data.Id_I);
+                h.Server.Responder = m =>
+                {
+                    MCityWaitHero op = (MCityWaitHero)m;
+                    op.ResCity = new DCity { Id_I = "c1", Mark = ++mark, SlotType = 3, DungeonList = new List<string> { "d1", "d2" }, FightDungeon = new List<string>() };
+                    op.ResDungeon = Floor("d2", 2, 4, "h1");
+                    op.ResDungeon.FightState = 1;
+                    op.ResDungeon.BoxNum = 1;
+                    op.ResDungeon.Mark = mark;
+                    op.ResHero = HeroTests.Hero("f7", "hero-1", 3);
+                    return op;
+                };
+                npc.SendMessage("onClick");
+                Assert.True(h.RunUntil(() => hero.getCurState() != null && hero.getCurState().name == "GO_DUNGEON"), string.Join("\n", Player.Exceptions));
+                MCityWaitHero sent = h.Sent<MCityWaitHero>();
+                Assert.Equal(new object[] { MCityWaitHeroConstants.GET_ASSIST_HERO, "c1", "d2" }, new object[] { sent.OpType, sent.CityId, sent.DungeonId });
+                Assert.Equal(new[] { "2", "d2" }, new[] { hero.text.text, hero.data.DungeonId });
+                Assert.True(hero.title.activeSelf);
+                Assert.Equal(1, HomeTests.City().underTable[2].data.BoxNum);
+                Assert.False(npc.iconSprite.activeSelf);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
         static string Job(UIUndergroundInfoController ui, int slot)
         {
             return ui.iconRoot.Find(slot + "/zhiyedi/zhiye").GetComponent<UISprite>().spriteName;
@@ -682,6 +772,11 @@ namespace Game.Tests
             countdown.zuanshi = LaunchScene.Child(floor, "Diamonds").AddComponent<TextMesh>();
             countdown.progressbar = LaunchScene.Child(floor, "Progress").AddComponent<tk2dUIProgressBar>();
             LaunchScene.Child(floor, "ShunOpen").AddComponent<ShunOpenDelegate>().uiRoot = floor;
+            d.task.AddComponent<DungeonTaskController>().dunctrl = d;
+            DungeonTreasureController treasure = Host.Wire(LaunchScene.Child(floor, "Treasure").AddComponent<DungeonTreasureController>());
+            treasure.Root = floor;
+            treasure.sprite.Collection = treasure.gameObject.AddComponent<tk2dSpriteCollectionData>();
+            treasure.sprite.Collection.spriteDefinitions.Add(new tk2dSpriteDefinition { name = "ui-icon-small-2" });
             LaunchScene.AddAction<DungeonFightToNormalAction>(floor, floor, "Game.CollectRewardDungeon");
             LaunchScene.AddAction<EmitHeroAction>(floor, floor, "Game.EmitHero").root = floor;
         }
