@@ -49,7 +49,7 @@ public class BuffStrengthValueByHPController : BuffController
     protected void Update()
     {
         base.Update();
-        if (targetCtrl is HeroController)
+        if (!isDestroy && targetCtrl is HeroController)
         {
             HeroController hCrl = targetCtrl as HeroController;
             //符合条件但未发生改变

@@ -37,6 +37,14 @@ public class RoleController : ReloadableController, IPropertyObject {
         {
             beAttackedEvent(who, attacker);
         }
+        // The attacker's buffs hear of the hit it has landed (BuffRecoveryController).
+        if (attacker != null)
+        {
+            foreach (BuffController buff in attacker.buffTable.ToArray())
+            {
+                buff.onHit(who);
+            }
+        }
     }
 
     protected void onBeKilled()

@@ -512,34 +512,80 @@ namespace Game.Tests
         [Fact]
         public void BuffsChangeTheRoleWhileTheyLastAndGiveItBack()
         {
-            using (Host h = InBattle())
+            using (Host h = InBattle(Hero("h2", "hero-b1", 500)))
             {
-                Player.Asset("BE-5").AddComponent<BuffPropertyValueController>();
-                Player.Asset("BE-6").AddComponent<BuffPropertyPercentController>();
-                Player.Asset("BE-1").AddComponent<BuffDizzinessController>();
                 BattlePVEWorldController battle = Scene<BattlePVEWorldController>();
                 battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
                 h.RunUntil(() => false, 30);
-                BattleHeroController hero = battle.teamList[0];
+                BattleHeroController hero = battle.teamList[0], warrior = battle.teamList[1], priest = battle.teamList[2];
                 BattleMonsterController boss = battle.monsterCtrl;
-                float attack = hero.getBattleProperty(1);
-
+                float attack = hero.getBattleProperty(1), defence = hero.getBattleProperty(2);
+                Func<float> attackOf = () => hero.getBattleProperty(1), defenceOf = () => hero.getBattleProperty(2), bossHp = () => boss.curBattle[2];
+                // Each kind: its IBuff rows (data/spec.xml), attached in turn to the role, what is read,
+                // its value while the buff lasts and after it has ended (the hero at 400 HP, the boss at 2000).
+                var table = new (Type kind, string buffs, RoleController role, Func<float> read, float during, float after)[]
+                {
+                    // The role's properties, and the battle's, given back at the end.
+                    (typeof(BuffPropertyValueController), "buff-b5", hero, attackOf, attack + 40, attack),
+                    (typeof(BuffPropertyPercentController), "buff-b6", hero, attackOf, attack * 1.5f, attack),
+                    (typeof(BuffWithAliveController), "buff-b21", hero, defenceOf, defence + 5 * 3, defence),
+                    (typeof(BuffBattlePropertyValueByPVEController), "buff-b13", hero, defenceOf, defence + 7, defence),
+                    (typeof(BuffExtendPropertyPercentByPVEController), "buff-b12", hero, () => hero.percentExtend[0], 0.5f, 0),
+                    (typeof(BuffStrengthValueByHPController), "buff-b19", hero, attackOf, attack + 30, attack),
+                    (typeof(BuffExchangeAttributeController), "buff-b23", hero, () => hero.curBattle[0], defence, attack),
+                    (typeof(BuffChanageAttackSpeedController), "buff-b10", hero, () => hero.fixedAttackTime, 0.5f, 0),
+                    (typeof(BuffBubbleRateController), "buff-b15", hero, () => battle.bubbleOddsAddition[0], 0.2f, 0),
+                    (typeof(BuffLimitTimeController), "buff-b20", boss, () => battle.bossLimitTimeAddition, 10, 0),
+                    // States.
+                    (typeof(BuffDizzinessController), "buff-b1", boss, () => boss.getCurStateName() == "DIZZINESS" ? 1 : 0, 1, 0),
+                    (typeof(BuffSilenceController), "buff-b22", boss, () => boss.isScilence ? 1 : 0, 1, 0),
+                    // The hits the role takes (its HP change) and lands.
+                    (typeof(BuffInvincibleController), "buff-b9", hero, () => Hit(hero, boss, -50), 0, -50),
+                    (typeof(BuffSumDamageShieldController), "buff-b8", hero, () => Hit(hero, boss, -60) + Hit(hero, boss, -70), -30, -130),
+                    (typeof(BuffWithBossAttToRecoveryHpController), "buff-b26", hero, () => Hit(hero, boss, -50), 50, -50),
+                    (typeof(BuffNotBackBloodController), "buff-b25", hero, () => Hit(hero, boss, 50), 25, 50),
+                    (typeof(BuffShareController), "buff-b4", hero, () => { float hp = warrior.curBattle[2]; Hit(hero, boss, -90); return warrior.curBattle[2] - hp; }, -45, 0),
+                    (typeof(BuffAvoidDamageController), "buff-b18", boss, () => Hit(boss, hero, -50) + Hit(boss, priest, -20), -20, -70),
+                    (typeof(BuffRecoveryController), "buff-b3", hero, () => { hero.curBattle[3] = 0; Hit(boss, hero, -1); return hero.curBattle[3]; }, 5, 0),
+                    // Over time, and at once.
+                    (typeof(BuffHpValueController), "buff-b2", boss, () => { float hp = boss.curBattle[2]; h.RunUntil(() => false, 1); return boss.curBattle[2] - hp; }, -10, 0),
+                    (typeof(BuffDamageByStrengthController), "buff-b7", boss, bossHp, 2000 - 2 * attack, 2000 - 2 * attack),
+                    (typeof(BuffDeBuffDoubleHitController), "buff-b1,buff-b30", boss, bossHp, 1900, 1900),
+                    (typeof(BuffRemoveController), "buff-b5,buff-b29", hero, attackOf, attack, attack),
+                };
+                foreach (var kind in table)
+                {
+                    string id = kind.buffs.Substring(kind.buffs.LastIndexOf(',') + 1);
+                    Player.Asset("BE-" + Buff(id).EffectType).AddComponent(kind.kind);
+                    ResourceManager.Instance.loadBundle("BE-" + Buff(id).EffectType, delegate { });
+                }
+                foreach (var kind in table)
+                {
+                    hero.curBattle[2] = warrior.curBattle[2] = 400;
+                    boss.curBattle[2] = 2000;
+                    foreach (string id in kind.buffs.Split(','))
+                        kind.role.attachBuff(Buff(id), 1, hero);
+                    h.RunUntil(() => false, 2);
+                    float read = kind.read();
+                    Assert.True(kind.during == read, kind.buffs + " while it lasts: " + read);
+                    Assert.True(h.RunUntil(() => kind.role.buffTable.Count == 0, 100), kind.buffs);
+                    h.RunUntil(() => false, 1);
+                    read = kind.read();
+                    Assert.True(kind.after == read, kind.buffs + " after: " + read);
+                }
                 ((RoleController)hero).attachBuff(Buff("buff-b5"), 1, hero);
                 h.RunUntil(() => false, 2);
-                Assert.Equal(attack + 40, hero.getBattleProperty(1));
                 Assert.Equal("buff-b5-icon", battle.battleUIScript.heroBuffIcons[0].Find("1").GetComponent<UISprite>().spriteName);
-                ((RoleController)hero).attachBuff(Buff("buff-b6"), 1, hero);
-                h.RunUntil(() => false, 2);
-                Assert.Equal(attack * 1.5f + 40, hero.getBattleProperty(1), 3);
-                ((RoleController)boss).attachBuff(Buff("buff-b1"), 1, hero);
-                h.RunUntil(() => false, 2);
-                Assert.Equal("DIZZINESS", boss.getCurStateName());
-
-                Assert.True(h.RunUntil(() => hero.buffTable.Count == 0 && boss.buffTable.Count == 0, 200));
-                Assert.Equal(attack, hero.getBattleProperty(1));
-                Assert.NotEqual("DIZZINESS", boss.getCurStateName());
                 NoExceptions();
             }
+        }
+
+        /// <summary>The role's HP change when the attacker hits it by value.</summary>
+        static float Hit(RoleController role, RoleController attacker, float value)
+        {
+            float hp = role.curBattle[2];
+            role.beHit(attacker, value, false, AttackType.NORMAL_ATTACK);
+            return role.curBattle[2] - hp;
         }
 
         static com.model.bean.game.spec.IBuff Buff(string id)
@@ -665,12 +711,19 @@ namespace Game.Tests
 
         /// <summary>The player in the boss battle of lv-1-2 with the team h1, h3, as ToBattleDelegate's reply
         /// leaves them (two chests).</summary>
-        internal static Host InBattle()
+        internal static Host InBattle(params DHero[] more)
         {
-            Host h = InWorld(Team);
+            Host h = InWorld(e =>
+            {
+                Team(e);
+                e.HeroList.AddRange(more);
+            });
             Dictionary<string, object> vars = FennoDexApplication.Instance.Variables;
             vars["current_level"] = (vars["WorldLevelList"] as List<DLevel>)[1];
             vars["team"] = new Dictionary<string, string> { { "0", "h1" }, { "1", "h3" } };
+            Dictionary<string, string> team = vars["team"] as Dictionary<string, string>;
+            foreach (DHero hero in more)
+                team.Add(team.Count.ToString(), hero.Id_I);
             vars["chestNum"] = 2;
             SwitchScene(h, "Battle-World");
             return h;
@@ -899,7 +952,10 @@ namespace Game.Tests
                 p.wizardSkill = skills[1];
                 p.priestSkill = skills[2];
                 p.skillRootAnchor1 = LaunchScene.Child(p.gameObject, "MonsterSkill").transform;
-                LaunchScene.Child(p.skillRootAnchor1.gameObject, "Progress Bar").AddComponent<UISlider>();
+                p.skillRootAnchor2 = LaunchScene.Child(p.gameObject, "MonsterSkill2").transform;
+                p.skillRootAnchor3 = LaunchScene.Child(p.gameObject, "MonsterSkill3").transform;
+                foreach (Transform anchor in new[] { p.skillRootAnchor1, p.skillRootAnchor2, p.skillRootAnchor3 })
+                    LaunchScene.Child(anchor.gameObject, "Progress Bar").AddComponent<UISlider>();
                 LaunchScene.Child(p.skillRootAnchor1.gameObject, "skillICON").AddComponent<UISprite>();
                 LaunchScene.Child(p.skillRootAnchor1.gameObject, "mingzi").AddComponent<UILabel>();
                 LaunchScene.Child(p.skillRootAnchor1.gameObject, "shijian").AddComponent<UILabel>();
