@@ -50,6 +50,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheRulesListTheirSixLinesAndTheShopOpensWithTheKingsCurrency()
+        {
+            using (Host h = InKing())
+            {
+                Host.Prefab<UIKingRuleController>("UIKingguize");
+                Host.Prefab<UIController>("UIShop-2");
+                PopUIDelegate rules = Button<PopUIDelegate>(UIKingSceneController.Instance.gameObject);
+                rules.bundleName = "KingScene";
+                rules.uiName = "UIKingguize";
+                rules.onClick(null);
+                Assert.Equal(string.Concat(Enumerable.Range(1, 6).Select(i => "ui.King.rule" + i + "\n")), Host.Top<UIKingRuleController>().content.text);
+                UIManager.Instance.popUI();
+
+                UIKingSceneController.Instance.exchange();
+                Until(h, () => Host.Top<UIController>() != null);
+                Assert.Equal("UIShop-2", Host.Top<UIController>().name);
+                Assert.Equal("King", Host.Top<UIController>().transData);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
         public void MatchingShowsTheRivalsWeakestFirstWaitsAndStartsAgainOrWarnsThatNoneWasFound()
         {
             using (Host h = InKing())
@@ -319,6 +341,67 @@ namespace Game.Tests
                 Until(h, () => Host.Top<UIKingEnemyInfo>() == null && !UIManager.waiting.isShow);
                 Assert.Equal(MKingdomOperationConstants.RUN, Single<MKingdomOperation>(h).OpType);
                 Assert.Equal("1 attempts left", UIKingSceneController.Instance.times.text);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void AttemptsAreBoughtWithDiamondsAfterTheConfirmAndThroughTheVipButton()
+        {
+            using (Host h = InKing())
+            {
+                UIKingSceneController ui = UIKingSceneController.Instance;
+                h.Server.Responder = m =>
+                {
+                    MKingdomOperation op = (MKingdomOperation)m;
+                    op.ResKingdom = King(k => { k.KingCompetitionNum = 4; k.Mark = 1; });
+                    op.ResVip = new DVip { VipLevel = 1, KingBuyTimes = 0, Mark = 1 };
+                    return op;
+                };
+                BuyKingChallentNumDelegate buy = Button<BuyKingChallentNumDelegate>(ui.gameObject);
+                buy.onClick(null);
+                Assert.Equal("Buy one more attempt? 1 of 3 buys left.", Host.Dialog());
+                Assert.Equal("CommonConfirm-2", Host.Top<ConfirmDialogue>().name);
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Until(h, () => !UIManager.waiting.isShow && h.Server.Received.Count > 0);
+                Assert.Equal(MKingdomOperationConstants.BUY_CHALLENGE_NUM, Single<MKingdomOperation>(h).OpType);
+                Assert.Equal("4 attempts left", ui.times.text);
+                Assert.Equal(4, ((DKingdom)Var("DKingdom")).KingCompetitionNum);
+                Assert.Equal(0, ((DVip)Var("DVip")).KingBuyTimes);
+
+                h.Server.Responder = m =>
+                {
+                    MVipOperation vip = (MVipOperation)m;
+                    vip.ResVipData = new DVip { VipLevel = 1, KingBuyTimes = 0, Mark = 2 };
+                    vip.ResPlayerProfile = new DPlayerProfile { Id_I = "p1", NickName_K = "Hero", KingdomRes = 40, CurRes = new List<long> { 100, 0 }, Mark = 1 };
+                    vip.ResKingdom = King(k => k.ChallengeNum = 5);
+                    return vip;
+                };
+                ui.buyNum();
+                Until(h, () => ui.times.text == "5");
+                Assert.Equal(MVipOperationConstants.BUY_KINGDOM, h.Sent<MVipOperation>().OpType);
+                Assert.Equal(0, ((DPlayerProfile)Var("DPlayerProfile")).CurRes[1]);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void BuyingAttemptsIsRefusedWithoutDiamondsOrBuysLeft()
+        {
+            using (Host h = InKing(e => { e.VipData.KingBuyTimes = 0; e.PlayerProfile.CurRes = new List<long> { 100, 19 }; }))
+            {
+                BuyKingChallentNumDelegate buy = Button<BuyKingChallentNumDelegate>(UIKingSceneController.Instance.gameObject);
+                buy.onClick(null);
+                Until(h, () => Host.Dialog() != null);
+                Assert.Equal("ui.confirmDlg.error.diamond is not enough", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+
+                ((DPlayerProfile)Var("DPlayerProfile")).CurRes[1] = 20;
+                buy.onClick(null);
+                Until(h, () => Host.Dialog() != null);
+                Assert.Equal("ui.King.notime", Host.Dialog());
+                h.RunUntil(() => false, 3);
+                Assert.Null(h.Sent<MKingdomOperation>());
                 NoExceptions();
             }
         }
