@@ -312,6 +312,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ALockedSkyLevelGuidesBackHomeToWhatOpensIt()
+        {
+            using (Host h = HomeTests.AtHome(e => e.SkyLevelList = new List<DSkyland> { new DSkyland { Id_I = "s1", RefId = "sky-1", LockState = 1 } }))
+            {
+                Host.Prefab<UIController>("UICreateBuilding");
+                HomeTests.SkyScene();
+                SwitchScene(h, "Sky");
+                Scene<SkylandController>().levelAnchor.Find("0/2").GetComponentInChildren<SkyLevelItemController>().onClick();
+                Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null), string.Join("\n", Player.Exceptions));
+                Assert.Equal("Home", FennoDexApplication.Instance.Variables["current_scene"]);
+                Assert.Equal("UICreateBuilding", UIManager.Instance.getCurUI().name);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
         public void PrepareShowsTheTeamPicksTheTeamSkillAndEntersTheWorldBattle()
         {
             using (Host h = InWorld(Team))
@@ -459,6 +475,26 @@ namespace Game.Tests
                 Assert.True(auto.labelOpen.activeSelf);
                 auto.onClick(null);
                 Assert.False(battle.isAuto);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void AutoBattleIsNotToggledInTheArenaNorDuringTheTutorial()
+        {
+            using (Host h = ArenaTests.InArena(e => e.HeroList = ArenaTests.Fighters("h")))
+            {
+                BattlePVPController battle = ArenaTests.Fight(h, true);
+                battle.battleUIScript.GetComponentInChildren<AutoBattleDelegate>().onClick(null);
+                Assert.True(battle.isAuto);
+            }
+            using (Host h = NewbieTests.InTutorialBattle())
+            {
+                BattlePVENewbController battle = Scene<BattlePVENewbController>();
+                battle.battleUIScript.GetComponentInChildren<AutoBattleDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal("ui.confirm.error.you are in newb", Host.Dialog());
+                Assert.True(battle.isAuto);
                 NoExceptions();
             }
         }

@@ -693,6 +693,28 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>A new player logged in with the tutorial on (NewbRecord 10): its step in Battle-Newb has
+        /// started the tutorial battle.</summary>
+        internal static Host InTutorialBattle()
+        {
+            Host h = new Host(true, true);
+            h.Server.Responder = m => h.LoginReply(m, e => e.PlayerProfile.NewbRecord = 10);
+            Host.RoleAvatorPrefab();
+            Host.RoleAvatorPrefab("m-1");
+            Player.Asset("MA-1-1").AddComponent<tk2dSpriteCollectionData>();
+            Player.Asset("bk-1");
+            BattleTests.BattleScene<BattlePVENewbController>("Battle-Newb", BattleType.BT_PVE_NEWB);
+            LoginDelegate login = h.BootToLogin("hero1");
+            UIToggle newb = new GameObject("Newb").AddComponent<UIToggle>();
+            newb.value = true;
+            login.loginCtrl.excuteNewb(newb);
+            ResourceManager.Instance.loadBundle("MA-1", delegate { });
+            login.onClick(login.gameObject);
+            Assert.True(h.RunUntil(() => BattleTests.Scene<BattlePVENewbController>() != null && !ReplaceSceneAction.isSwitching), string.Join("\n", Player.Exceptions));
+            h.RunUntil(() => false, 3);
+            return h;
+        }
+
         /// <summary>The king's bubble under the mask root, as its speaker's and bubble's animation events fill it.</summary>
         static string Spoken(Host h)
         {
@@ -766,23 +788,8 @@ namespace Game.Tests
         [Fact]
         public void TutorialBattleStartsAutomaticallyWithItsFixedTeamAgainstTheLevelsBoss()
         {
-            using (Host h = new Host(true, true))
+            using (Host h = InTutorialBattle())
             {
-                h.Server.Responder = m => h.LoginReply(m, e => e.PlayerProfile.NewbRecord = 10);
-                Host.RoleAvatorPrefab();
-                Host.RoleAvatorPrefab("m-1");
-                Player.Asset("MA-1-1").AddComponent<tk2dSpriteCollectionData>();
-                Player.Asset("bk-1");
-                BattleTests.BattleScene<BattlePVENewbController>("Battle-Newb", BattleType.BT_PVE_NEWB);
-                LoginDelegate login = h.BootToLogin("hero1");
-                UIToggle newb = new GameObject("Newb").AddComponent<UIToggle>();
-                newb.value = true;
-                login.loginCtrl.excuteNewb(newb);
-                ResourceManager.Instance.loadBundle("MA-1", delegate { });
-                login.onClick(login.gameObject);
-                Assert.True(h.RunUntil(() => BattleTests.Scene<BattlePVENewbController>() != null && !ReplaceSceneAction.isSwitching), string.Join("\n", Player.Exceptions));
-                h.RunUntil(() => false, 3);
-
                 BattlePVENewbController battle = BattleTests.Scene<BattlePVENewbController>();
                 Assert.Equal("lv-1000", battle.levelSpec.Id);
                 Assert.Equal(new[] { "hero-199", "hero-200", "hero-37", "hero-205", "hero-18" }, battle.teamList.Select(x => x.data.RefId));
