@@ -547,7 +547,7 @@ namespace Game.Tests
                 npc.sprite.Collection.spriteDefinitions.Add(new tk2dSpriteDefinition { name = icon });
         }
 
-        static GameGuideNpcController Npc()
+        internal static GameGuideNpcController Npc()
         {
             return HomeTests.City().GetComponentInChildren<GameGuideNpcController>();
         }
