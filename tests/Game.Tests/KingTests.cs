@@ -355,7 +355,7 @@ namespace Game.Tests
                 {
                     MKingdomOperation op = (MKingdomOperation)m;
                     op.ResKingdom = King(k => { k.KingCompetitionNum = 4; k.Mark = 1; });
-                    op.ResVip = new DVip { VipLevel = 1, KingBuyTimes = 0, Mark = 1 };
+                    op.ResVip = new DVip { VipLevel = 7, KingBuyTimes = 0, Mark = 1 };
                     return op;
                 };
                 BuyKingChallentNumDelegate buy = Button<BuyKingChallentNumDelegate>(ui.gameObject);
@@ -372,7 +372,7 @@ namespace Game.Tests
                 h.Server.Responder = m =>
                 {
                     MVipOperation vip = (MVipOperation)m;
-                    vip.ResVipData = new DVip { VipLevel = 1, KingBuyTimes = 0, Mark = 2 };
+                    vip.ResVipData = new DVip { VipLevel = 7, KingBuyTimes = 0, Mark = 2 };
                     vip.ResPlayerProfile = new DPlayerProfile { Id_I = "p1", NickName_K = "Hero", KingdomRes = 40, CurRes = new List<long> { 100, 0 }, Mark = 1 };
                     vip.ResKingdom = King(k => k.ChallengeNum = 5);
                     return vip;
@@ -500,7 +500,7 @@ namespace Game.Tests
             return new DKingdom { Id_I = id, Name = name, KingdomImage = 7, Level = 4, KingFighting = fighting, KingBattleProperty = new List<double> { 120.6, 30, 900, 50, 4, 0 }, SkillList = new List<string> { "skill-m1", "null" }, EquipList = new List<DEquip>(), KingFightTeam = new List<string> { "h2", "h9", "h1" } };
         }
 
-        /// <summary>The player in the game with five heroes, VIP 1 and a kingdom (three attempts, 40 of its
+        /// <summary>The player in the game with five heroes, VIP 7 and a kingdom (three attempts, 40 of its
         /// currency); with rivals known as the carriage leaves them; the KingScene bundle's prefabs, and the king
         /// scene entered through "Game.SwitchScene" as the carriage does.</summary>
         static Host InKing(Action<MEnterGame> state = null, List<DKingdom> rivals = null)
@@ -510,7 +510,7 @@ namespace Game.Tests
                 e.PlayerProfile.KingdomRes = 40;
                 e.HeroList = Fighters("h");
                 e.BuildingList = new List<DBuilding> { new DBuilding { Id_I = "b1", StayHero = new Dictionary<int, string> { { 0, "h1" }, { 1, "h3" } } } };
-                e.VipData = new DVip { VipLevel = 1, KingBuyTimes = 1 };
+                e.VipData = new DVip { VipLevel = 7, KingBuyTimes = 1 };
                 e.Kingdom = King();
                 if (state != null) state(e);
             });
