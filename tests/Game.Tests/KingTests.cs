@@ -250,6 +250,13 @@ namespace Game.Tests
                 UIKingCombatSuccessController win = Host.Top<UIKingCombatSuccessController>();
                 Assert.Equal("200", win.resLabel.text);
                 Assert.Equal("k1", win.anchor.GetChild(0).GetComponent<UIKingdomController>().data.Id_I);
+
+                win.GetComponentInChildren<BattleToWorldDelegate>().onClick(null);
+                Until(h, () => "KingScene".Equals(Var("current_scene")) && !ReplaceSceneAction.isSwitching);
+                h.RunUntil(() => false, 3);
+                Assert.Null(Host.Top<UIKingCombatSuccessController>());
+                Assert.Equal("2 attempts left", UIKingSceneController.Instance.times.text);
+                NoExceptions();
             }
         }
 
@@ -338,6 +345,12 @@ namespace Game.Tests
                 Until(h, () => Host.Top<UICombatLoseController>() != null);
                 Assert.Equal(MKingdomOperationConstants.COMPETITION_LOSE, Single<MKingdomOperation>(h).OpType);
                 Assert.Equal(2, ((DKingdom)Var("DKingdom")).KingCompetitionNum);
+                UICombatLoseController lose = Host.Top<UICombatLoseController>();
+                Assert.False(lose.restartBattleButton.isEnabled);
+                lose.GetComponentInChildren<LoseToWorldDelegate>().onClick(null);
+                Until(h, () => "KingScene".Equals(Var("current_scene")) && !ReplaceSceneAction.isSwitching);
+                h.RunUntil(() => false, 3);
+                Assert.Equal("2 attempts left", UIKingSceneController.Instance.times.text);
                 NoExceptions();
             }
         }
@@ -367,7 +380,8 @@ namespace Game.Tests
             UIBattleController ui = ((GameObject)Resources.Load("UIBattle")).GetComponent<UIBattleController>();
             ui.kingHead.AddComponent<UITexture>();
             ui.kingBattleSkillItem = BattleTests.Panel<UIBattleSkillItemKingController>("KingBattleSkillItem").gameObject;
-            BattleTests.Panel<UIKingCombatSuccessController>("UIKingCombatSuccess", p => p.kingRolePrefab = (GameObject)Resources.Load("UIKingdomRoot"));
+            UIKingCombatSuccessController win = BattleTests.Panel<UIKingCombatSuccessController>("UIKingCombatSuccess", p => p.kingRolePrefab = (GameObject)Resources.Load("UIKingdomRoot"));
+            LaunchScene.Child(win.gameObject, "Back").AddComponent<BattleToWorldDelegate>();
 
             ((DPlayerProfile)Var("DPlayerProfile")).KingBattleTeam = new List<string> { "h1", "h3" };
             Inspect(h, 1).GetComponentInChildren<ToKingCombatPrepareDelegate>().SendMessage("onClick", null);
