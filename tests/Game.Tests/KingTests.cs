@@ -414,6 +414,83 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheProfileShowsTheKingsVipLevelCountsEquipmentStatsAndSkills()
+        {
+            using (Host h = AtHome(e =>
+            {
+                e.Kingdom.DungeonRanking = 4;
+                e.Kingdom.SkillList = new List<string> { "skill-a1", "null" };
+                e.Kingdom.EquipList = new List<DEquip> { new DEquip { Id_I = "e2", RefId = "equip-2" }, new DEquip { Id_I = "ek", RefId = "equip-king" } };
+            }))
+            {
+                h.Server.Responder = m =>
+                {
+                    MKingdomOperation op = (MKingdomOperation)m;
+                    op.ResKingdom = King(k => { k.Mark = 1; k.DungeonRanking = 2; k.SkillList = new List<string> { "skill-a1", "null" }; k.EquipList = ((DKingdom)Var("DKingdom")).EquipList; });
+                    op.ResKingdomList = new List<DKingdom> { Enemy("kb", "Kb", 0), Enemy("ka", "Ka", 0) };
+                    op.ResKingdomList[0].DungeonRanking = 3;
+                    op.ResKingdomList[1].DungeonRanking = 1;
+                    return op;
+                };
+                Button<OpenKingInfoDelegate>(UIMainController.Instance.gameObject).onClick(null);
+                Until(h, () => Host.Top<UIKingDetailController>() != null);
+                Assert.Equal(MKingdomOperationConstants.SORT, Single<MKingdomOperation>(h).OpType);
+                Assert.Equal(new[] { "ka", "kb" }, ((List<DKingdom>)Var("top100")).ConvertAll(k => k.Id_I));
+                UIKingDetailController detail = Host.Top<UIKingDetailController>();
+                Assert.Equal("vipshuzi-7", detail.vipNow.Find("1").GetComponent<UISprite>().spriteName);
+                Assert.False(detail.vipNow.Find("2").gameObject.activeSelf);
+                Assert.Equal(new[] { "Hero", "1200", "3", "50", "200" }, new[] { detail.kingName.text, detail.kingFightForceLabel.text, detail.kingLevel.text, detail.curLevelExp.text, detail.needExp.text });
+                Assert.Equal(0.25f, detail.kingExpBar.value);
+                Assert.Equal(new[] { "0", "1", "3", "hero1", "0", "5", "2", "10" },
+                    new[] { detail.dungeonNum.text, detail.buildingNum.text, detail.lvMax.text, detail.playerId.text, detail.bagHeroNum.text, detail.heroNum.text, detail.myRank.text, detail.fightHero.text });
+                Assert.Equal("e2", detail.headEquipAnchor.GetComponentInChildren<UIKingEquipItemController>().uiEquipicon.spriteName);
+                Assert.Equal("e-king", detail.secondHandEquipAnchor.GetComponentInChildren<UIKingEquipItemController>().uiEquipicon.spriteName);
+                Assert.Equal(0, detail.firstHandEquipAnchor.childCount);
+                Assert.Equal(new[] { "150", "20", "2300", "0" }, detail.battlePropretyLabels.Select(l => l.text));
+                UIKingDetailSkillIconController[] skills = detail.skillGrid.GetComponentsInChildren<UIKingDetailSkillIconController>(true);
+                Assert.Equal(new[] { "skill-p1-icon", "skill-p3-icon", "skill-a1-icon" }, skills.Take(3).Select(x => x.uiSkillIcon.spriteName));
+                Assert.True(skills[3].enemy.activeSelf);
+                Assert.Equal("k1", detail.avatorTrans1.GetComponentInChildren<UIKingdomController>().data.Id_I);
+                Assert.False(detail.giftAnchor.GetChild(0).gameObject.activeSelf);
+                NoExceptions();
+
+                UIManager.Instance.popUI();
+                Host.Prefab<UIController>("UIKingDetail-2");
+                UIMainController.Instance.isFriend = true;
+                Button<OpenKingInfoDelegate>(UIMainController.Instance.gameObject).onClick(null);
+                Until(h, () => Host.Top<UIController>() != null);
+                Assert.Equal("UIKingDetail-2", Host.Top<UIController>().name);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheGiftPanelTogglesAndSendsTheTypedCode()
+        {
+            using (Host h = AtHome())
+            {
+                UIKingDetailController detail = Profile(h);
+                GameObject gift = detail.giftAnchor.GetChild(0).gameObject;
+                detail.GetComponentInChildren<OpenConvertGiftDelegate>().onClick(null);
+                Assert.True(gift.activeSelf);
+                UIGiftController panel = gift.GetComponent<UIGiftController>();
+                Assert.Same(detail, panel.rootCtrl);
+                panel.put.value = "GIFT-2016";
+                panel.GetComponentInChildren<ConvertGiftDelegate>().onClick(null);
+                Until(h, () => Host.Dialog() != null);
+                MActivityOperation sent = Single<MActivityOperation>(h);
+                Assert.Equal(new object[] { MActivityOperationConstants.ConversionCode, "GIFT-2016" }, new object[] { sent.OpType, sent.ConversionCodeId });
+                Assert.Equal("ui.reward.sent", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+
+                panel.GetComponentInChildren<HideConvertGiftDelegate>().onClick(null);
+                Assert.False(gift.activeSelf);
+                Assert.Same(detail, Host.Top<UIKingDetailController>());
+                NoExceptions();
+            }
+        }
+
+        [Fact]
         public void TheKingBattleIsLostWhenTheTimeRunsOut()
         {
             using (Host h = InKing(null, Rivals()))
@@ -480,6 +557,19 @@ namespace Game.Tests
             return BattleTests.Scene<BattleKingPVPController>();
         }
 
+        /// <summary>Opens the king's profile from the main UI as its button does (SORT answered with the own
+        /// kingdom); the job's messages are then forgotten.</summary>
+        static UIKingDetailController Profile(Host h)
+        {
+            h.Server.Responder = m => { ((MKingdomOperation)m).ResKingdom = (DKingdom)Var("DKingdom"); return m; };
+            Button<OpenKingInfoDelegate>(UIMainController.Instance.gameObject).onClick(null);
+            Until(h, () => Host.Top<UIKingDetailController>() != null && !UIManager.waiting.isShow);
+            NoExceptions();
+            lock (h.Server.Received) h.Server.Received.Clear();
+            h.Server.Responder = m => m;
+            return Host.Top<UIKingDetailController>();
+        }
+
         /// <summary>Opens the info of rival slot i (0-based) as its tap does.</summary>
         static UIKingEnemyInfo Inspect(Host h, int i)
         {
@@ -501,10 +591,10 @@ namespace Game.Tests
             return new List<DKingdom> { Enemy("ka", "Ka", 1000), Enemy("kb", "Kb", 2000), Enemy("kc", "Kc", 3000) };
         }
 
-        /// <summary>The player's kingdom: Rex, level 3, three attempts; with what set changes.</summary>
+        /// <summary>The player's kingdom: Rex of kind 7, level 3, three attempts; with what set changes.</summary>
         static DKingdom King(Action<DKingdom> set = null)
         {
-            DKingdom k = new DKingdom { Id_I = "k1", Name = "Rex", KingdomImage = 1, Level = 3, KingCompetitionNum = 3, EquipList = new List<DEquip>(), SkillList = new List<string>(), SkillAllList = new List<string>() };
+            DKingdom k = new DKingdom { Id_I = "k1", Name = "Rex", KingdomImage = 7, Level = 3, KingCompetitionNum = 3, EquipList = new List<DEquip>(), SkillList = new List<string>(), SkillAllList = new List<string>() };
             if (set != null) set(k);
             return k;
         }
@@ -514,23 +604,34 @@ namespace Game.Tests
             return new DKingdom { Id_I = id, Name = name, KingdomImage = 7, Level = 4, KingFighting = fighting, KingBattleProperty = new List<double> { 120.6, 30, 900, 50, 4, 0 }, SkillList = new List<string> { "skill-m1", "null" }, EquipList = new List<DEquip>(), KingFightTeam = new List<string> { "h2", "h9", "h1" } };
         }
 
-        /// <summary>The player in the game with five heroes, VIP 7 and a kingdom (three attempts, 40 of its
-        /// currency); with rivals known as the carriage leaves them; the KingScene bundle's prefabs, and the king
-        /// scene entered through "Game.SwitchScene" as the carriage does.</summary>
-        static Host InKing(Action<MEnterGame> state = null, List<DKingdom> rivals = null)
+        /// <summary>The player at Home with five fighters (h1 and h3 stationed in a building), VIP 7, 150 exp at
+        /// level 3, two fight dungeons and a kingdom (KingdomImage 7, three attempts, 40 of its currency); the
+        /// Home scene's PopUIAction, the main UI and the king's panels.</summary>
+        static Host AtHome(Action<MEnterGame> state = null)
         {
             Host h = Host.InGame(e =>
             {
                 e.PlayerProfile.KingdomRes = 40;
+                e.PlayerProfile.CurExp = 150;
+                e.CityProfile.FightDungeon = new List<string> { "d1", "d2" };
                 e.HeroList = Fighters("h");
                 e.BuildingList = new List<DBuilding> { new DBuilding { Id_I = "b1", StayHero = new Dictionary<int, string> { { 0, "h1" }, { 1, "h3" } } } };
                 e.VipData = new DVip { VipLevel = 7, KingBuyTimes = 1 };
                 e.Kingdom = King();
                 if (state != null) state(e);
-            });
+            }, home => LaunchScene.AddAction<PopUIAction>(home, home, "Game.PopUI"));
             BattleTests.MainUI();
             UIMainController.createMainUI();
             KingScene();
+            ProfilePanels();
+            return h;
+        }
+
+        /// <summary>AtHome, with rivals known as the carriage leaves them, and the king scene entered through
+        /// "Game.SwitchScene" as the carriage does.</summary>
+        static Host InKing(Action<MEnterGame> state = null, List<DKingdom> rivals = null)
+        {
+            Host h = AtHome(state);
             if (rivals != null)
             {
                 FennoDexApplication.Instance.Variables["RandEnemyKings"] = rivals;
@@ -538,6 +639,29 @@ namespace Game.Tests
             }
             BattleTests.SwitchScene(h, "KingScene");
             return h;
+        }
+
+        /// <summary>The Global bundle's king profile UIKingDetail-1: UIKingDetailController with its VIP digits,
+        /// four stat labels, the equipment slots and their icon (with its detail button), the king's avatar, the
+        /// skill icon, and the gift panel (UIGiftController with its code input and buttons).</summary>
+        static void ProfilePanels()
+        {
+            UIKingEquipItemController icon = BattleTests.Panel<UIKingEquipItemController>("KingEquipIcon");
+            LaunchScene.Child(icon.gameObject, "Detail").AddComponent<OpenKingEquipDetailDelegate>().uiRoot = icon.gameObject;
+            UIGiftController gift = BattleTests.Panel<UIGiftController>("UIGift");
+            LaunchScene.Child(gift.gameObject, "Convert").AddComponent<ConvertGiftDelegate>().uiRoot = gift.gameObject;
+            LaunchScene.Child(gift.gameObject, "Hide").AddComponent<HideConvertGiftDelegate>().uiRoot = gift;
+            UIKingDetailController detail = BattleTests.Panel<UIKingDetailController>("UIKingDetail-1", p =>
+            {
+                p.battlePropretyLabels = Enumerable.Range(0, 4).Select(i => LaunchScene.Child(p.gameObject, "property" + i).AddComponent<UILabel>()).ToArray();
+                p.equipIconPrefab = icon.gameObject;
+                p.avatorPrefab1 = (GameObject)Resources.Load("UIKingdomRoot");
+                p.kingDetailSkillItem = Resources.Load("KingSkillIcon");
+                p.giftObj = gift.gameObject;
+            });
+            foreach (string digit in new[] { "1", "2" })
+                LaunchScene.Child(detail.vipNow.gameObject, digit).AddComponent<UISprite>();
+            LaunchScene.Child(detail.gameObject, "Gift").AddComponent<OpenConvertGiftDelegate>().uiRoot = detail.gameObject;
         }
 
         /// <summary>The KingScene prefab: KingSceneController with its cameras and carriage, the actions its
