@@ -693,6 +693,28 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void TheLosePanelsGuideLeadsHomeToTheSummon()
+        {
+            using (Host h = InBattle())
+            {
+                GameObject home = (GameObject)Resources.Load("Home");
+                LaunchScene.AddAction<PopUIAction>(home, home, "Game.PopUI");
+                Player.Asset("UIPubHeroExtraction").AddComponent<FrameworkTests.RecordingPanel>().backgroundName = "";
+                BattlePVEWorldController battle = Scene<BattlePVEWorldController>();
+                battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
+                h.RunUntil(() => false, 30);
+                foreach (BattleHeroController hero in battle.teamList)
+                    hero.beHit(battle.monsterCtrl, -100000, false, AttackType.NORMAL_ATTACK);
+                Assert.True(h.RunUntil(() => Host.Top<UICombatLoseController>() != null));
+
+                Host.Top<UICombatLoseController>().goToSummonHero();
+                Assert.True(h.RunUntil(() => "Home".Equals(FennoDexApplication.Instance.Variables["current_scene"]) && Host.Top<FrameworkTests.RecordingPanel>() != null), string.Join("\n", Player.Exceptions));
+                Assert.Equal("UIPubHeroExtraction", Host.Top<FrameworkTests.RecordingPanel>().name);
+                Assert.False((bool)FennoDexApplication.Instance.Variables["isTime"]);
+            }
+        }
+
         /// <summary>Two heroes in the player's battle team, a warrior (h1) and a priest (h3); hx is gone.</summary>
         internal static void Team(MEnterGame e)
         {
