@@ -1062,7 +1062,7 @@ namespace Game.Tests
             return grid.Find(i.ToString()).GetComponent<UIBackItemController>();
         }
 
-        static UIBackpackController BackpackPrefab()
+        internal static UIBackpackController BackpackPrefab()
         {
             GameObject prefab = Player.Asset("UIBackpack");
             UIBackpackController bag = Host.Wire(prefab.AddComponent<UIBackpackController>());
