@@ -491,6 +491,106 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnEquippedPieceIsShownChangedForOneOfTheBagAndTakenOff()
+        {
+            using (Host h = Equipped())
+            {
+                UIKingDetailController detail = Profile(h);
+                UIKingEquipDetailInfoController info = Piece(h, detail.headEquipAnchor);
+                Assert.Equal(new[] { "k1", "ui.common.buwei.head", "ui.equip.name.equip-k1" }, new[] { info.equipIconSprite.spriteName, info.buwei.text, info.equipName.text });
+                Assert.True(info.type[0].activeSelf);
+                Assert.True(info.type[0].transform.Find("xiexia").gameObject.activeSelf);
+
+                info.GetComponentInChildren<OpenKingEquipChangeDelegate>().onClick(null);
+                Until(h, () => Host.Top<UIBackpackController>() != null);
+                Assert.Equal(true, Var("kingEquipMod"));
+                UIBackItemController cell = Host.Top<UIBackpackController>().equipGridTransform.GetComponentsInChildren<UIBackItemController>().First(c => c.ItemData is DEquip && ((DEquip)c.ItemData).Id_I == "ek2");
+                cell.GetComponent<OpenEquipDetailDelegate>().onClick(null);
+                Until(h, () => Host.Top<UIKingEquipDetailInfoController>() != null);
+                Assert.Equal("equip", Host.Top<UIKingEquipDetailInfoController>().openType);
+                h.Server.Responder = m =>
+                {
+                    MKingdomOperation op = (MKingdomOperation)m;
+                    op.ResKingdom = King(k => { k.Mark = 1; k.EquipList = new List<DEquip> { new DEquip { Id_I = "ek2", RefId = "equip-k2" }, new DEquip { Id_I = "eki", RefId = "equip-king" } }; });
+                    op.ResEquipList = new List<DEquip> { new DEquip { Id_I = "ek1", RefId = "equip-k1", Level = 2, Mark = 1 } };
+                    return op;
+                };
+                Host.Top<UIKingEquipDetailInfoController>().GetComponentInChildren<ChangeKingEquipDelegate>().onClick(null);
+                Until(h, () => Host.Top<UIKingDetailController>() != null && !UIManager.waiting.isShow);
+                MKingdomOperation sent = Single<MKingdomOperation>(h);
+                Assert.Equal(new object[] { MKingdomOperationConstants.CHANGE_EQUIP, "b1", "p1", "ek2" }, new object[] { sent.OpType, sent.BagId, sent.PlayerId, sent.EquipId });
+                Assert.Null(Var("kingEquipMod"));
+                Assert.Equal("k2", detail.headEquipAnchor.GetComponentInChildren<UIKingEquipItemController>().uiEquipicon.spriteName);
+                Assert.Equal(new[] { "ek2", "eki" }, ((DKingdom)Var("DKingdom")).EquipList.ConvertAll(e => e.Id_I));
+
+                lock (h.Server.Received) h.Server.Received.Clear();
+                h.Server.Responder = m => { ((MKingdomOperation)m).ResKingdom = King(k => { k.Mark = 2; k.EquipList = new List<DEquip> { new DEquip { Id_I = "eki", RefId = "equip-king" } }; }); return m; };
+                Piece(h, detail.headEquipAnchor).type[0].GetComponentInChildren<UnloadKingEquipDelegate>().onClick(null);
+                Until(h, () => Host.Top<UIKingDetailController>() != null && !UIManager.waiting.isShow);
+                sent = Single<MKingdomOperation>(h);
+                Assert.Equal(new object[] { MKingdomOperationConstants.UNLOAD_EQUIP, "b1", "p1", "ek2" }, new object[] { sent.OpType, sent.BagId, sent.PlayerId, sent.EquipId });
+                Assert.Equal(new[] { "eki" }, ((DKingdom)Var("DKingdom")).EquipList.ConvertAll(e => e.Id_I));
+                Assert.Null(Var("kingEquipMod"));
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheKingsOwnGearCannotBeTakenOff()
+        {
+            using (Host h = Equipped())
+            {
+                UIKingEquipDetailInfoController info = Piece(h, Profile(h).secondHandEquipAnchor);
+                Assert.Equal("ui.common.buwei.wing", info.buwei.text);
+                Assert.False(info.type[0].transform.Find("xiexia").gameObject.activeSelf);
+                info.type[0].transform.Find("xiexia").GetComponent<UnloadKingEquipDelegate>().onClick(null);
+                h.RunUntil(() => false, 3);
+                Assert.Empty(h.Server.Received);
+                Assert.Same(info, Host.Top<UIKingEquipDetailInfoController>());
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheReplacePanelsListTheSlotsPiecesTheSuitAndCompareTheStats()
+        {
+            using (Host h = Equipped())
+            {
+                FennoDex.Event.GameEvent open = LuaUtil.createGameEvent("Game.PopUI");
+                open.Param.Add("uiName", "UIKingEquipReplaceItem");
+                open.Param.Add("bundleName", "Home");
+                open.Param.Add("param", ((DKingdom)Var("DKingdom")).EquipList[0]);
+                EventManager.Instance.pushEvent(open, (GameObject)Var("HomeRoot"));
+                Until(h, () => Host.Top<UIKingEquipReplaceItemController>() != null);
+                h.RunUntil(() => false, 2);
+                UIKingEquipReplaceItemController first = Host.Top<UIKingEquipReplaceItemController>();
+                Assert.Equal(new[] { "k1", "+2", "12", "22", "320" }, new[] { first.equipIcon.GetComponent<UISprite>().spriteName, first.strengthenLv.text, first.liliang.text, first.fangyu.text, first.shengming.text });
+                Assert.Equal(new[] { true, true, false }, first.suitHave.Select(l => l.gameObject.activeSelf));
+                Assert.Equal("ui.equip.name.equip-k3", first.suitNoHave[2].text);
+
+                first.GetComponentInChildren<OpenKingItemSecondDelegate>().onClick(null);
+                Until(h, () => Host.Top<UIKingEquipReplaceItemController>() != first);
+                h.RunUntil(() => false, 2);
+                UIKingEquipReplaceItemController list = Host.Top<UIKingEquipReplaceItemController>();
+                Assert.Equal("UIKingEquipReplaceItem2", list.name);
+                UIKingEquipIconController[] pieces = list.kingBackpackGrid.GetComponentsInChildren<UIKingEquipIconController>();
+                Assert.Equal(new[] { "k1", "k2" }, pieces.Select(p => p.uiEquipicon.spriteName));
+                Assert.Equal(new[] { "+2", "" }, pieces.Select(p => p.reinforce.text));
+
+                pieces[1].GetComponent<OpenKingItemThridDelegate>().onClick(null);
+                Until(h, () => Host.Top<UIKingEquipReplaceItemController>() != list);
+                h.RunUntil(() => false, 2);
+                UIKingEquipReplaceItemController compare = Host.Top<UIKingEquipReplaceItemController>();
+                Assert.Equal("UIKingEquipReplaceItem3", compare.name);
+                Assert.False(compare.suitHaveOrNoHave.gameObject.activeSelf);
+                Assert.Equal(new[] { "15", "10", "400" }, new[] { compare.liliang.text, compare.fangyu.text, compare.shengming.text });
+                Assert.Equal(new[] { false, true, false }, compare.attributeChangeUp.Select(l => l.gameObject.activeSelf));
+                Assert.Equal(new[] { "-3", "12", "-80" }, new[] { compare.attributeChangeDown[0].text, compare.attributeChangeUp[1].text, compare.attributeChangeDown[2].text });
+                NoExceptions();
+            }
+        }
+
+        [Fact]
         public void TheKingBattleIsLostWhenTheTimeRunsOut()
         {
             using (Host h = InKing(null, Rivals()))
@@ -625,6 +725,50 @@ namespace Game.Tests
             KingScene();
             ProfilePanels();
             return h;
+        }
+
+        /// <summary>AtHome wearing the helmet ek1 (equip-k1 +2, of the suit suit-k) and the king's own wing eki
+        /// (equip-king), with the helmet ek2 (equip-k2) in the bag; the bag and the equipment panels.</summary>
+        static Host Equipped()
+        {
+            Host h = AtHome(e =>
+            {
+                List<DEquip> worn = new List<DEquip> { new DEquip { Id_I = "ek1", RefId = "equip-k1", Level = 2 }, new DEquip { Id_I = "eki", RefId = "equip-king" } };
+                e.Kingdom.EquipList = worn;
+                e.EquipList = new List<DEquip>(worn) { new DEquip { Id_I = "ek2", RefId = "equip-k2" } };
+                e.BagProfile = new DBag { Id_I = "b1" };
+                e.HeroBagList = new List<DHero>();
+                e.HeroChipList = new List<DChip>();
+                e.GemList = new List<DGem>();
+                e.MedicaList = new List<DMedica>();
+            });
+            ItemTests.BackpackPrefab();
+            UIKingEquipDetailInfoController info = ((GameObject)Resources.Load("UIKingDetailInfo-1")).GetComponent<UIKingEquipDetailInfoController>();
+            LaunchScene.Child(info.type[0], "xiexia").AddComponent<UnloadKingEquipDelegate>().uiRoot = info.gameObject;
+            LaunchScene.Child(info.type[0], "genghuan").AddComponent<OpenKingEquipChangeDelegate>().ctrl = info;
+            LaunchScene.Child(info.type[1], "queding").AddComponent<ChangeKingEquipDelegate>().uiRoot = info.gameObject;
+
+            UIKingEquipIconController icon = BattleTests.Panel<UIKingEquipIconController>("KingEquipReplaceIcon");
+            icon.gameObject.AddComponent<OpenKingItemThridDelegate>().uiRoot = icon.gameObject;
+            foreach (string name in new[] { "UIKingEquipReplaceItem", "UIKingEquipReplaceItem2", "UIKingEquipReplaceItem3" })
+            {
+                UIKingEquipReplaceItemController replace = BattleTests.Panel<UIKingEquipReplaceItemController>(name, p =>
+                {
+                    p.kingBackpackGrid = LaunchScene.Child(LaunchScene.Child(LaunchScene.Child(p.gameObject, "Bag"), "Scroll"), "Grid").AddComponent<UIGrid>().transform;
+                    p.equipIconPrefab = icon.gameObject;
+                });
+                replace.equipIcon.AddComponent<UISprite>();
+                LaunchScene.Child(replace.gameObject, "Replace").AddComponent<OpenKingItemSecondDelegate>().uiRoot = replace.gameObject;
+            }
+            return h;
+        }
+
+        /// <summary>Opens the detail of the piece in a profile's equipment slot as its icon's tap does.</summary>
+        static UIKingEquipDetailInfoController Piece(Host h, Transform slot)
+        {
+            slot.GetComponentInChildren<OpenKingEquipDetailDelegate>().onClick(null);
+            Until(h, () => Host.Top<UIKingEquipDetailInfoController>() != null);
+            return Host.Top<UIKingEquipDetailInfoController>();
         }
 
         /// <summary>AtHome, with rivals known as the carriage leaves them, and the king scene entered through
