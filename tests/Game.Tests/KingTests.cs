@@ -591,6 +591,90 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AKingSkillIsLearntIntoAFreePointAndSwappedForOneOfTheOthers()
+        {
+            using (Host h = AtHome(e =>
+            {
+                e.Kingdom.SkillList = new List<string> { "skill-a1", "null" };
+                e.Kingdom.SkillAllList = new List<string> { "skill-a1", "skill-a3", "skill-m1" };
+            }))
+            {
+                UIKingDetailController detail = Profile(h);
+                GameObject point = detail.transform.Find("jineng4").gameObject;
+                point.GetComponent<OpenSkillChoiceDelegate>().onClick(point);
+                Until(h, () => Host.Top<UIKingSkillChoiceController>() != null);
+                h.RunUntil(() => false, 1);
+                UIKingSkillChoiceController choice = Host.Top<UIKingSkillChoiceController>();
+                Assert.Equal(point, choice.obj);
+                UIKingSkillItemController[] items = choice.gridTrans.GetComponentsInChildren<UIKingSkillItemController>();
+                Assert.Equal(new[] { "skill-a3-icon", "skill-icon-1" }, items.Select(i => i.uiSkillIcon.spriteName));
+                Assert.Equal(new[] { "ui.skill.name.skill-a3", "ui.skill.discription.skill-a3" }, new[] { items[0].uiSkillName.text, items[0].uiSkillDescription.text });
+                h.Server.Responder = m => { ((MKingdomOperation)m).ResKingdom = King(k => { k.Mark = 1; k.SkillList = new List<string> { "skill-a1", "skill-a3" }; k.SkillAllList = ((DKingdom)Var("DKingdom")).SkillAllList; }); return m; };
+                items[0].GetComponentInChildren<ChooseKingSkillDelegate>().onClick(null);
+                Until(h, () => Host.Top<UIKingDetailController>() != null && !UIManager.waiting.isShow);
+                MKingdomOperation sent = Single<MKingdomOperation>(h);
+                Assert.Equal(new object[] { MKingdomOperationConstants.ADD_SKILL, "p1", "skill-a3", 3 }, new object[] { sent.OpType, sent.PlayerId, sent.SkillId, sent.IndexPoint });
+                Assert.Equal(new[] { "skill-a1", "skill-a3" }, ((DKingdom)Var("DKingdom")).SkillList);
+
+                // The learnt skill's icon in the first point, as the king's panel holds it.
+                UIKingSkillIconController icon = detail.transform.Find("jineng1/skillIcon").GetComponent<UIKingSkillIconController>();
+                icon.setInfo(FennoDexApplication.getSpecItem<com.model.bean.game.spec.ISkill>("skill-a1"));
+                lock (h.Server.Received) h.Server.Received.Clear();
+                icon.GetComponent<OpenSkillChoiceDelegate>().onClick(icon.gameObject);
+                Until(h, () => Host.Top<UIKingSkillChoiceController>() != null);
+                h.RunUntil(() => false, 1);
+                Assert.Same(icon, Host.Top<UIKingSkillChoiceController>().iconCtrl);
+                Assert.Equal("jineng1", icon.indexObj.name);
+                h.Server.Responder = m => { ((MKingdomOperation)m).ResKingdom = King(k => { k.Mark = 2; k.SkillList = new List<string> { "skill-m1", "skill-a3" }; }); return m; };
+                Host.Top<UIKingSkillChoiceController>().gridTrans.GetComponentsInChildren<ChooseKingSkillDelegate>().Last().onClick(null);
+                Until(h, () => Host.Top<UIKingDetailController>() != null && !UIManager.waiting.isShow);
+                sent = Single<MKingdomOperation>(h);
+                Assert.Equal(new object[] { MKingdomOperationConstants.CHANGE_SKILL, "skill-a1", "skill-m1", 0 }, new object[] { sent.OpType, sent.SkillId, sent.SkillIdChange, sent.IndexPoint });
+                Assert.Equal(new[] { "skill-m1", "skill-a3" }, ((DKingdom)Var("DKingdom")).SkillList);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void TheRankingListsTheTopKingdomsWithTheirBadgesAndTheOwnRankAndOpensAHeroList()
+        {
+            using (Host h = AtHome())
+            {
+                Host.Prefab<UIController>("UIBagHeroList");
+                List<DKingdom> top = new List<DKingdom> { Ranked("kc", 5), Ranked("ka", 1), Ranked("kb", 2) };
+                UIKingDetailController detail = Profile(h, top);
+                Button<OpenKingRankingDelegate>(detail.gameObject).onClick(null);
+                Until(h, () => Host.Top<UIKingRankingController>() != null);
+                UIKingRankingController ranking = Host.Top<UIKingRankingController>();
+                Assert.Equal("ui.Pvp.isnotreach", ranking.rank.text);
+                UIKingRankThreeItemController[] rows = ranking.rinkGridTransform.GetComponentsInChildren<UIKingRankThreeItemController>();
+                Assert.Equal(new[] { "Ka", "Kb", "Kc" }, rows.Select(r => r.name.text));
+                Assert.Equal(new[] { true, false, false, false }, new[] { rows[0].item1, rows[0].item2, rows[0].item3, rows[0].item4 }.Select(x => x.activeSelf));
+                Assert.True(rows[1].item2.activeSelf);
+                Assert.True(rows[2].item4.activeSelf);
+                Assert.Equal(new[] { "5", "9", "2016-12-05 12:30:00" }, new[] { rows[2].Integration.text, rows[2].dungeonLayer.text, rows[2].timeL.text });
+
+                rows[2].GetComponentInChildren<OpenDungeonRankHeroListDelegate>().onClick(null);
+                Until(h, () => Host.Top<UIController>().name == "UIBagHeroList");
+                Assert.Equal("dungeonRankList", Var("heroList_click_type"));
+                Assert.Equal(new[] { "kc-h1", "kc-h2" }, ((List<DHero>)Var("dungeonRankList")).ConvertAll(x => x.Id_I));
+                UIManager.Instance.popUI(2);
+
+                ((DKingdom)Var("DKingdom")).DungeonRanking = 4;
+                Button<OpenKingRankingDelegate>(detail.gameObject).onClick(null);
+                Until(h, () => Host.Top<UIKingRankingController>() != null);
+                Assert.Equal("4", Host.Top<UIKingRankingController>().rank.text);
+
+                h.Server.Responder = m => { ((MKingdomOperation)m).ResKingdomList = new List<DKingdom> { Ranked("ka", 1) }; return m; };
+                Button<K0.RankingDelegate>(Host.Top<UIKingRankingController>().gameObject).onClick(null);
+                Until(h, () => Var("KingdomList") != null && !UIManager.waiting.isShow);
+                Assert.Equal(MKingdomOperationConstants.SORT, Single<MKingdomOperation>(h).OpType);
+                Assert.Equal("ka", ((List<DKingdom>)Var("KingdomList"))[0].Id_I);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
         public void TheKingBattleIsLostWhenTheTimeRunsOut()
         {
             using (Host h = InKing(null, Rivals()))
@@ -658,10 +742,10 @@ namespace Game.Tests
         }
 
         /// <summary>Opens the king's profile from the main UI as its button does (SORT answered with the own
-        /// kingdom); the job's messages are then forgotten.</summary>
-        static UIKingDetailController Profile(Host h)
+        /// kingdom and the top kingdoms); the job's messages are then forgotten.</summary>
+        static UIKingDetailController Profile(Host h, List<DKingdom> top = null)
         {
-            h.Server.Responder = m => { ((MKingdomOperation)m).ResKingdom = (DKingdom)Var("DKingdom"); return m; };
+            h.Server.Responder = m => { ((MKingdomOperation)m).ResKingdom = (DKingdom)Var("DKingdom"); ((MKingdomOperation)m).ResKingdomList = top; return m; };
             Button<OpenKingInfoDelegate>(UIMainController.Instance.gameObject).onClick(null);
             Until(h, () => Host.Top<UIKingDetailController>() != null && !UIManager.waiting.isShow);
             NoExceptions();
@@ -696,6 +780,17 @@ namespace Game.Tests
         {
             DKingdom k = new DKingdom { Id_I = "k1", Name = "Rex", KingdomImage = 7, Level = 3, KingCompetitionNum = 3, EquipList = new List<DEquip>(), SkillList = new List<string>(), SkillAllList = new List<string>() };
             if (set != null) set(k);
+            return k;
+        }
+
+        /// <summary>A kingdom of the dungeon ranking, at layer 9, last fought on 5 December 2016.</summary>
+        static DKingdom Ranked(string id, int rank)
+        {
+            DKingdom k = Enemy(id, char.ToUpper(id[0]) + id.Substring(1), 0);
+            k.DungeonRanking = rank;
+            k.DungeonLayer = 9;
+            k.LastPveTime = 20161205123000;
+            k.PveBattleArray = Heroes(id + "-h", 2);
             return k;
         }
 
@@ -787,7 +882,9 @@ namespace Game.Tests
 
         /// <summary>The Global bundle's king profile UIKingDetail-1: UIKingDetailController with its VIP digits,
         /// four stat labels, the equipment slots and their icon (with its detail button), the king's avatar, the
-        /// skill icon, and the gift panel (UIGiftController with its code input and buttons).</summary>
+        /// skill icon, the skill points "jineng1".."jineng4" that open the choice (the first holding a learnt
+        /// skill's icon), the skill choice panel, and the gift panel (UIGiftController with its code input and
+        /// buttons).</summary>
         static void ProfilePanels()
         {
             UIKingEquipItemController icon = BattleTests.Panel<UIKingEquipItemController>("KingEquipIcon");
@@ -806,6 +903,19 @@ namespace Game.Tests
             foreach (string digit in new[] { "1", "2" })
                 LaunchScene.Child(detail.vipNow.gameObject, digit).AddComponent<UISprite>();
             LaunchScene.Child(detail.gameObject, "Gift").AddComponent<OpenConvertGiftDelegate>().uiRoot = detail.gameObject;
+            for (int i = 1; i <= 4; i++)
+                LaunchScene.Child(detail.gameObject, "jineng" + i).AddComponent<OpenSkillChoiceDelegate>().uiRoot = detail.gameObject;
+            UIKingSkillIconController learnt = Host.Wire(LaunchScene.Child(detail.transform.Find("jineng1").gameObject, "skillIcon").AddComponent<UIKingSkillIconController>());
+            learnt.gameObject.AddComponent<OpenSkillChoiceDelegate>().uiRoot = learnt.gameObject;
+
+            UIKingSkillItemController item = BattleTests.Panel<UIKingSkillItemController>("KingSkillItem");
+            LaunchScene.Child(item.gameObject, "Choose").AddComponent<ChooseKingSkillDelegate>().uiRoot = item.gameObject;
+            UIKingSkillChoiceController choice = BattleTests.Panel<UIKingSkillChoiceController>("UIKingSkillchoice", p => p.skillItem = item.gameObject);
+            choice.gridTrans.gameObject.AddComponent<UIGrid>();
+
+            UIKingRankThreeItemController row = BattleTests.Panel<UIKingRankThreeItemController>("KingRankItem");
+            LaunchScene.Child(row.gameObject, "Heroes").AddComponent<OpenDungeonRankHeroListDelegate>().itemCtrl = row;
+            BattleTests.Panel<UIKingRankingController>("UIKingtop", p => p.uikingRinkItem1 = row.gameObject).rinkGridTransform.gameObject.AddComponent<UIGrid>();
         }
 
         /// <summary>The KingScene prefab: KingSceneController with its cameras and carriage, the actions its
