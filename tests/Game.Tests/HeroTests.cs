@@ -734,14 +734,7 @@ namespace Game.Tests
                 LaunchScene.Child(synthetic.gameObject, "Compose").AddComponent<ComposeChipDelegate>().rootCtrl = synthetic.gameObject;
                 UIEquipChipSuccessController success = Host.Prefab<UIEquipChipSuccessController>("UIEquipChipSuccess");
                 Stars(success.starTransform);
-                UIEquipChipIconController row = new GameObject("row").AddComponent<UIEquipChipIconController>();
-                row.equipData = (Vars["EquipChipList"] as List<DChip>)[0];
-                GameObject chips = new GameObject("UIEquipChip");
-                chips.SetActive(false);
-                row.uiRoot = chips.AddComponent<UIEquipChipController>();
-                ChooseChipDelegate choose = LaunchScene.Child(row.gameObject, "Button").AddComponent<ChooseChipDelegate>();
-                choose.uiRoot = row.gameObject;
-                choose.onClick(choose.gameObject);
+                ChooseChip((Vars["EquipChipList"] as List<DChip>)[0]);
                 Assert.True(h.RunUntil(() => Host.Top<UIEquipChipSyntheticController>() != null), Errors());
                 synthetic = Host.Top<UIEquipChipSyntheticController>();
                 h.RunUntil(() => false, 2);
@@ -1299,6 +1292,19 @@ namespace Game.Tests
         static void RoleRoot()
         {
             LaunchScene.Child(Host.Prefab<UIHeroController>("UIRoleRoot").gameObject, "cameraAnchor");
+        }
+
+        /// <summary>Taps a chip's row of the equipment chip list (UIEquipChip), which opens its synthetic panel.</summary>
+        internal static void ChooseChip(DChip chip)
+        {
+            UIEquipChipIconController row = new GameObject("row").AddComponent<UIEquipChipIconController>();
+            row.equipData = chip;
+            GameObject chips = new GameObject("UIEquipChip");
+            chips.SetActive(false);
+            row.uiRoot = chips.AddComponent<UIEquipChipController>();
+            ChooseChipDelegate choose = LaunchScene.Child(row.gameObject, "Button").AddComponent<ChooseChipDelegate>();
+            choose.uiRoot = row.gameObject;
+            choose.onClick(choose.gameObject);
         }
 
         static void Stars(Transform root)

@@ -675,6 +675,96 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheKingsLookIsPickedOfTheTwoAndNamedAfter()
+        {
+            using (Host h = AtHome())
+            {
+                UIKingSelectController select = BattleTests.Panel<UIKingSelectController>("UIKingSelect", p => p.avator1 = (GameObject)Resources.Load("UIKingdomRoot"));
+                LaunchScene.Child(select.gameObject, "Confirm").AddComponent<OpenKingdomNameDelegate>().uiRoot = select.gameObject;
+                Host.Prefab<UIKingNameController>("UIKingName");
+                // As the newbie step that shows it.
+                FennoDex.Event.GameEvent open = LuaUtil.createGameEvent("Game.PopUI");
+                open.Param.Add("uiName", "UIKingSelect");
+                open.Param.Add("bundleName", "Home");
+                EventManager.Instance.pushEvent(open, FennoDexApplication.Instance.gameObject);
+                Until(h, () => Host.Top<UIKingSelectController>() != null);
+                select = Host.Top<UIKingSelectController>();
+                Assert.False(select.contentButton.isEnabled);
+                Assert.NotNull(select.avatorTrans1.GetComponentInChildren<UIKingdomController>());
+                Assert.NotNull(select.avatorTrans2.GetComponentInChildren<UIKingdomController>());
+
+                select.girlSelect();
+                Assert.True(select.contentButton.isEnabled);
+                Assert.False(select.light1.gameObject.activeSelf);
+                Assert.True(select.light2.gameObject.activeSelf);
+                select.boySelect();
+                Assert.True(select.light1.gameObject.activeSelf);
+                Assert.False(select.light2.gameObject.activeSelf);
+                select.GetComponentInChildren<OpenKingdomNameDelegate>().onClick(null);
+                Until(h, () => Host.Top<UIKingNameController>() != null);
+                h.RunUntil(() => false, 2);
+                Assert.Equal(1, Host.Top<UIKingNameController>().chooseSex);
+                Assert.Equal("ui.chooseSex.name.1", Host.Top<UIKingNameController>().contentLabel.text);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void ComposingChipsWarnsOfTooFewChipsThenOfTooLittleGold()
+        {
+            using (Host h = AtHome(e => e.EquipChipList = new List<DChip> { new DChip { Id_I = "ec5", RefId = "equip-5", ChipNum = 3 } }))
+            {
+                UIEquipChipSyntheticController synthetic = Host.Prefab<UIEquipChipSyntheticController>("UIEquipChipSynthetic");
+                foreach (Transform stars in new[] { synthetic.starTrans1, synthetic.starTrans2, synthetic.starTrans3 })
+                    for (int i = 1; i <= 5; i++) LaunchScene.Child(stars.gameObject, i.ToString());
+                LaunchScene.Child(synthetic.gameObject, "Compose").AddComponent<ComposeFieldDelegate>().uiRoot = synthetic.gameObject;
+                synthetic.gameObject.AddComponent<ActionProcessor>().actionList = new ActionCollection();
+                foreach (string key in new[] { "Game.NumNotEnough", "Game.BuyField" })
+                    LaunchScene.AddAction<BuyFieldAction>(synthetic.gameObject, synthetic.gameObject, key);
+                HeroTests.ChooseChip(((List<DChip>)Var("EquipChipList"))[0]);
+                Until(h, () => Host.Top<UIEquipChipSyntheticController>() != null);
+                h.RunUntil(() => false, 2);
+                synthetic = Host.Top<UIEquipChipSyntheticController>();
+
+                GameObject compose = synthetic.transform.Find("Compose").gameObject;
+                compose.GetComponent<ComposeFieldDelegate>().onClick(compose);
+                Assert.Equal("ui.have.no.enough.chip", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onConfirm();
+                Assert.Same(synthetic, Host.Top<UIEquipChipSyntheticController>());
+
+                synthetic.chipData.ChipNum = 4;
+                ((DPlayerProfile)Var("DPlayerProfile")).CurRes[0] = 40;
+                compose.GetComponent<ComposeFieldDelegate>().onClick(compose);
+                Assert.Equal("ui.buy.equip.no.enough.money", Host.Dialog());
+                Host.Top<ConfirmDialogue>().onCancel();
+                Assert.Same(synthetic, Host.Top<UIEquipChipSyntheticController>());
+
+                ((DPlayerProfile)Var("DPlayerProfile")).CurRes[0] = 50;
+                compose.GetComponent<ComposeFieldDelegate>().onClick(compose);
+                Assert.Same(synthetic, Host.Top<UIEquipChipSyntheticController>());
+                Assert.Empty(h.Server.Received);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void ChoosingTheAttackTimeShowsTheFloorInfosBottom()
+        {
+            using (Host h = DungeonTests.AtDungeons(e => e.DungeonList.Add(DungeonTests.Floor("d1", 1, 4, "h1"))))
+            {
+                UIUndergroundInfoController prefab = DungeonTests.InfoPanel();
+                LaunchScene.Child(prefab.gameObject, "AttackTime").AddComponent<SelectAttackTimeDelegate>().uiRoot = prefab.gameObject;
+                HomeTests.City().underTable[1].onClick();
+                UIUndergroundInfoController info = (UIUndergroundInfoController)HomeTests.Opened(h);
+                h.RunUntil(() => false, 1);
+                Assert.False(info.uibottom.activeSelf);
+                info.GetComponentInChildren<SelectAttackTimeDelegate>().onClick(null);
+                Assert.True(info.uibottom.activeSelf);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
         public void TheKingBattleIsLostWhenTheTimeRunsOut()
         {
             using (Host h = InKing(null, Rivals()))
