@@ -8,10 +8,8 @@ using com.model.thrift.game;
 using FennoDex.Action;
 using FennoDex.Application;
 using FennoDex.Event;
-using FennoDex.Scene;
 using FennoDex.UI;
 using FennoDex.Util;
-using Thrift.Protocol;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -420,7 +418,7 @@ namespace Game.Tests
             {
                 e.Kingdom.DungeonRanking = 4;
                 e.Kingdom.SkillList = new List<string> { "skill-a1", "null" };
-                e.Kingdom.EquipList = new List<DEquip> { new DEquip { Id_I = "e2", RefId = "equip-2" }, new DEquip { Id_I = "ek", RefId = "equip-king" } };
+                e.Kingdom.EquipList = new List<DEquip> { new DEquip { Id_I = "ek1", RefId = "equip-k1" }, new DEquip { Id_I = "eki", RefId = "equip-king" } };
             }))
             {
                 h.Server.Responder = m =>
@@ -443,7 +441,7 @@ namespace Game.Tests
                 Assert.Equal(0.25f, detail.kingExpBar.value);
                 Assert.Equal(new[] { "0", "1", "3", "hero1", "0", "5", "2", "10" },
                     new[] { detail.dungeonNum.text, detail.buildingNum.text, detail.lvMax.text, detail.playerId.text, detail.bagHeroNum.text, detail.heroNum.text, detail.myRank.text, detail.fightHero.text });
-                Assert.Equal("e2", detail.headEquipAnchor.GetComponentInChildren<UIKingEquipItemController>().uiEquipicon.spriteName);
+                Assert.Equal("k1", detail.headEquipAnchor.GetComponentInChildren<UIKingEquipItemController>().uiEquipicon.spriteName);
                 Assert.Equal("e-king", detail.secondHandEquipAnchor.GetComponentInChildren<UIKingEquipItemController>().uiEquipicon.spriteName);
                 Assert.Equal(0, detail.firstHandEquipAnchor.childCount);
                 Assert.Equal(new[] { "150", "20", "2300", "0" }, detail.battlePropretyLabels.Select(l => l.text));
@@ -451,6 +449,8 @@ namespace Game.Tests
                 Assert.Equal(new[] { "skill-p1-icon", "skill-p3-icon", "skill-a1-icon" }, skills.Take(3).Select(x => x.uiSkillIcon.spriteName));
                 Assert.True(skills[3].enemy.activeSelf);
                 Assert.Equal("k1", detail.avatorTrans1.GetComponentInChildren<UIKingdomController>().data.Id_I);
+                h.RunUntil(() => false, 2);
+                Assert.NotNull(detail.avatorTrans1.GetComponentInChildren<RoleAvatorController>());
                 Assert.False(detail.giftAnchor.GetChild(0).gameObject.activeSelf);
                 NoExceptions();
 
