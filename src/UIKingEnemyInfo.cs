@@ -157,7 +157,7 @@ public class UIKingEnemyInfo : UIController
     {
         // The first two entries come from the kingdom spec and every later slot is taken from the
         // enemy's skill list. With 5 entries, enemy skills 0 to 2 fill slots 2 to 4.
-        string[] arr = kingSpec.SkillIdList;
+        string[] arr = kingSpec.SkillIdList == null ? null : (string[])kingSpec.SkillIdList.Clone();
         if (arr == null)
         {
             return;

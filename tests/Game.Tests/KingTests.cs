@@ -163,6 +163,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARivalsSkillsStayItsOwnAndTheKingsProfileShowsOnlyTheKingsOfTheSameKind()
+        {
+            using (Host h = InKing(null, Rivals()))
+            {
+                Inspect(h, 1);
+                UIManager.Instance.popUI();
+                UIKingDetailSkillIconController[] skills = Profile(h).skillGrid.GetComponentsInChildren<UIKingDetailSkillIconController>();
+                Assert.Equal(new[] { true, true, false, false }, skills.Select(x => x.have.activeSelf));
+                Assert.Equal(new[] { "skill-p1", "skill-p3", "null", "null" }, FennoDexApplication.getSpecItem<com.model.bean.game.spec.IKingdom>("kingdom-7").SkillIdList);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
         public void ARivalIsFoughtOnlyWithAttemptsLeftAndThePrepareShowsTheKingTeamAndPicksOne()
         {
             using (Host h = InKing(e =>
