@@ -57,6 +57,7 @@ public static class LaunchScene
         notice.tween = notice.noticeObj.AddComponent<TweenPosition>();
         ui.SetActive(true);
 
+        // Where CacheManager keeps unused objects and head textures are rendered.
         new GameObject("Cache").AddComponent<FennoDex.Cache.CacheManager>();
 
         // The Launch prefab: Launcher with its fields, and Frame/Camera/Panel for the Login window.
@@ -65,9 +66,6 @@ public static class LaunchScene
         launcher.currentScene = launch;
         launcher.remoteObj = Child(launch, "Remote");
         Child(Child(Child(Child(launch, "Frame"), "Camera"), "Panel"), "Texture");
-
-        // Where CacheManager keeps unused objects and head textures are rendered.
-        new GameObject("Cache");
 
         GameObject scene = new GameObject("Scene");
         scene.SetActive(false);
