@@ -1289,7 +1289,7 @@ namespace Game.Tests
         }
 
         /// <summary>The role prefab that hero head textures are drawn from (UIRoleRoot).</summary>
-        static void RoleRoot()
+        internal static void RoleRoot()
         {
             LaunchScene.Child(Host.Prefab<UIHeroController>("UIRoleRoot").gameObject, "cameraAnchor");
         }

@@ -728,7 +728,7 @@ namespace Game.Tests
                 popup.itemObj = award.gameObject;
                 LaunchScene.Child(popup.gameObject, "Collect").AddComponent<CollectAwardDelegate>().ctrl = popup;
                 Player.Asset("UIHeroChipCompound").AddComponent<FrameworkTests.RecordingPanel>().backgroundName = "";
-                LaunchScene.Child(Host.Prefab<UIHeroController>("UIRoleRoot").gameObject, "cameraAnchor");
+                HeroTests.RoleRoot();
                 Player.Asset("firework").AddComponent<fireworkEffectController>();
 
                 FennoDex.Util.LuaUtil.collectAward(new[] { "hero-1X1", "r0X100" });
@@ -760,7 +760,7 @@ namespace Game.Tests
             {
                 // The star-up panel (as HeroTests opens it) with its slots: four chip slots and the stone slot 5di,
                 // each button two levels below its slot; and the requirement popup UIBackpackDetail-5.
-                LaunchScene.Child(Host.Prefab<UIHeroController>("UIRoleRoot").gameObject, "cameraAnchor");
+                HeroTests.RoleRoot();
                 UIHeroStarUpController starUp = Host.Prefab<UIHeroStarUpController>("UIHeroStarUp-1");
                 starUp.avatorRole = Host.Prefab<UIHeroController>("StarUpRole").gameObject;
                 for (int i = 1; i <= 5; i++) LaunchScene.Child(starUp.starRoot.gameObject, i.ToString());
