@@ -12,8 +12,8 @@ using NHttp = FennoDex.Network.Http;
 
 public class DeleteMemberDelegate : UIDelegate{
 	
-	private UIGuildMembersController uiRootCtrl;
-	private DGuildMember member;
+	public UIGuildMembersController uiRootCtrl;
+	public DGuildMember member;
 	
 	public void onClick(GameObject obj){
 		DPlayerProfile profile = FennoDexApplication.Instance.Variables["DPlayerProfile"] as DPlayerProfile;

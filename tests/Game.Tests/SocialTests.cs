@@ -877,10 +877,15 @@ namespace Game.Tests
             applicants.itemPrefab = applicant.gameObject;
             applicants.gridTrans.gameObject.AddComponent<UIGrid>();
             UIGuildMembersController members = Host.Prefab<UIGuildMembersController>("UIGuildMembers");
-            members.itemPrefab = Host.Prefab<UIGuildMemberItemController>("GuildMemberRow").gameObject;
+            UIGuildMemberItemController row = Host.Prefab<UIGuildMemberItemController>("GuildMemberRow");
+            row.gameObject.AddComponent<ShowGuildMemberInfoDelegate>().uiRootCtrl = row;
+            members.itemPrefab = row.gameObject;
             members.gridTrans.gameObject.AddComponent<UIGrid>();
             LaunchScene.Child(members.gameObject, "Quit").AddComponent<QuitGuildDelegate>().uiRootCtrl = members;
-            Host.Prefab<UIGuildMemberInfoController>("UIGuildMemberInfo");
+            UIGuildMemberInfoController info = Host.Prefab<UIGuildMemberInfoController>("UIGuildMemberInfo");
+            info.raiseRank.AddComponent<RaiseRankDelegate>();
+            info.reduceRank.AddComponent<ReduceRankDelegate>();
+            info.deleteMember.AddComponent<DeleteMemberDelegate>();
         }
 
         static DGuildMember Member(string id, int rank)
@@ -946,10 +951,12 @@ namespace Game.Tests
                 Assert.Equal("ui.guild.rank.1", members.gridTrans.GetChild(1).GetComponent<UIGuildMemberItemController>().rank.text);
                 Assert.Equal("p1", (Vars["DGuildMember"] as DGuildMember).Id_I);
 
-                // What the boss may do with a deputy, an ordinary member, and himself.
-                foreach (DGuildMember member in members.memberList.ToArray())
+                // What the boss may do with himself, a deputy and an ordinary member, whose row opens his info.
+                for (int i = 0; i < 3; i++)
                 {
-                    UIGuildMemberInfoController info = Open<UIGuildMemberInfoController>(h, "Home", "UIGuildMemberInfo", member);
+                    DGuildMember member = members.memberList[i];
+                    In<ShowGuildMemberInfoDelegate>(members.gridTrans.GetChild(i)).onClick(null);
+                    UIGuildMemberInfoController info = Host.Top<UIGuildMemberInfoController>();
                     Assert.Equal(member.NickName, info.memberName.text);
                     Assert.Equal(member.Rank == 1, info.reduceRank.activeSelf);
                     Assert.Equal(member.Rank == 2, info.raiseRank.activeSelf);
@@ -967,6 +974,53 @@ namespace Game.Tests
             }
         }
     
+        [Fact]
+        public void TheBossPromotesDemotesAndRemovesMembersFromTheirInfo()
+        {
+            using (Host h = Home(e => e.PlayerProfile.GuildId = "g1"))
+            {
+                GuildAdminPanels();
+                List<DGuildMember> guild = new List<DGuildMember> { Member("p1", 0), Member("m1", 1), Member("m2", 2) };
+                Answer(h, m =>
+                {
+                    MGuildOperation o = (MGuildOperation)m;
+                    if (o.OpType == MGuildOperationConstants.CHANGE_RANK) guild.Find(g => g.Id_I == o.MemberId).Rank = o.Rank;
+                    if (o.OpType == MGuildOperationConstants.DELETE_MEMBER) guild.RemoveAll(g => g.Id_I == o.MemberId);
+                    o.MemberList = guild.Select(g => Member(g.Id_I, g.Rank)).ToList();
+                    return o;
+                });
+                UIGuildMembersController members = Open<UIGuildMembersController>(h, "Home", "UIGuildMembers", Guild("g1"));
+                Func<int, UIGuildMemberItemController> row = i => members.gridTrans.GetChild(i).GetComponent<UIGuildMemberItemController>();
+                Action<int, Func<UIGuildMemberInfoController, GameObject>> act = (i, button) =>
+                {
+                    In<ShowGuildMemberInfoDelegate>(row(i)).onClick(null);
+                    GameObject b = button(Host.Top<UIGuildMemberInfoController>());
+                    Assert.True(b.activeSelf);
+                    b.GetComponent<FennoDex.Delegate.UIDelegate>().SendMessage("onClick", b);
+                    Assert.True(h.RunUntil(() => !UIManager.waiting.isShow));
+                    UIManager.Instance.popUI();
+                };
+
+                act(2, info => info.raiseRank);
+                MGuildOperation sent = h.Sent<MGuildOperation>();
+                Assert.Equal(MGuildOperationConstants.CHANGE_RANK, sent.OpType);
+                Assert.Equal(new[] { "p1", "m2", "g1" }, new[] { sent.PlayerId, sent.MemberId, sent.GuildId });
+                Assert.Equal(1, sent.Rank);
+                Assert.Equal(new[] { "ui.guild.rank.0", "ui.guild.rank.1", "ui.guild.rank.1" }, new[] { 0, 1, 2 }.Select(i => row(i).rank.text));
+
+                act(1, info => info.reduceRank);
+                Assert.Equal(2, h.Sent<MGuildOperation>().Rank);
+                Assert.Equal("m1", h.Sent<MGuildOperation>().MemberId);
+                Assert.Equal(new[] { "n-p1", "n-m2", "n-m1" }, new[] { 0, 1, 2 }.Select(i => row(i).name.text));
+
+                act(2, info => info.deleteMember);
+                Assert.Equal(MGuildOperationConstants.DELETE_MEMBER, h.Sent<MGuildOperation>().OpType);
+                Assert.Equal("m1", h.Sent<MGuildOperation>().MemberId);
+                Assert.Equal(2, members.gridTrans.childCount);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
         /// <summary>The World bundle's friend marker and the panel that lists the friends of a level.</summary>
         static void FriendProgress()
         {
