@@ -1,7 +1,6 @@
 using UnityEngine;
 using FennoDex.UI;
 using FennoDex.Delegate;
-using com.model.thrift.game;
 
 public class ShowGuildMemberInfoDelegate : UIDelegate{
 	
