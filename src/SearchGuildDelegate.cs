@@ -46,8 +46,8 @@ public class SearchGuildDelegate : UIDelegate{
 			GameEvent ge = LuaUtil.createGameEvent("Game.PopUI");
 			ge.Param.Add("uiName", "UIGuild");
 			ge.Param.Add("bundleName", "Home");
-			// The found guild is passed to the UIGuild screen under the key "guild".
-			ge.Param.Add("guild", guildOperationResponse.Guild);
+			// The found guild is passed to the UIGuild screen as its param.
+			ge.Param.Add("param", guildOperationResponse.Guild);
 			EventManager.Instance.pushEvent(ge, FennoDexApplication.Instance.gameObject);
 		}
 		// Hidden on both paths so the overlay never stays up after a reply.

@@ -25,8 +25,14 @@ public class UIGuildNotCreatedController : UIController {
 	
 	public override void init(object param)
 	{
-		// Asks the server for a random set of guilds to show before the player has joined or
-		// created one.
+		// A searched guild is shown as the one row; without one, asks the server for a random
+		// set of guilds to show before the player has joined or created one.
+		DGuild guild = param as DGuild;
+		if (guild != null) {
+			addItem(guild);
+			gridTrans.GetComponent<UIGrid>().Reposition();
+			return;
+		}
 		HttpRequest http = HttpRequest.createInstance( typeof(MGuildOperation) );
 		http.HandleMessage = new RequestCallback( handleMessage );
 		MGuildOperation mGuildRequest = http.RequestData as MGuildOperation;
@@ -44,19 +50,24 @@ public class UIGuildNotCreatedController : UIController {
 		if (itemTable.Count == 0 && guildOperationResponse.GuildList != null) {
 			foreach ( DGuild guild in guildOperationResponse.GuildList )
 			{
-				GameObject itemPrefabInstance = Instantiate(itemPrefab) as GameObject;
-				itemPrefabInstance.initGameObject(gridTrans);
-				UIItemController uIItemController = itemPrefabInstance.GetComponent<UIItemController>();
-				// Guild names key the table, so two guilds with the same name in one response
-				// would make Add throw.
-				itemTable.Add(guild.Name_K, uIItemController);
-				uIItemController.InitItem(guild);
+				addItem(guild);
 			}
 			// Reposition runs once after all items are parented so the grid lays them out
 			// together.
 			gridTrans.GetComponent<UIGrid>().Reposition();
 		}
 		UIManager.waiting.hide();
+	}
+	
+	void addItem(DGuild guild)
+	{
+		GameObject itemPrefabInstance = Instantiate(itemPrefab) as GameObject;
+		itemPrefabInstance.initGameObject(gridTrans);
+		UIItemController uIItemController = itemPrefabInstance.GetComponent<UIItemController>();
+		// Guild names key the table, so two guilds with the same name in one response
+		// would make Add throw.
+		itemTable.Add(guild.Name_K, uIItemController);
+		uIItemController.InitItem(guild);
 	}
 	
 }

@@ -100,11 +100,10 @@ public class UIMyFriendListItemController : UIFriendListItemController {
 			getButton.isEnabled = false;
 	}
 
-	// 添加已赠送魔力的好友ID
+	// 移除可赠送魔力的好友ID
 	public void addGiveDiamondList(string friendId)
 	{
-			// Add does not check for duplicates, so calling this twice adds the id twice.
-			uiRootCtrl.giveDiamondFriendIdList.Add(friendId);
+			uiRootCtrl.giveDiamondFriendIdList.Remove(friendId);
 			giveButton.isEnabled = false;
 	}
 }

@@ -528,21 +528,33 @@ namespace Game.Tests
                 Assert.True(panel.giveandgetButton.isEnabled);
                 Host.Top<ConfirmDialogue>().onConfirm();
 
-                // All at once: the server hands back the friends given to.
-                Answer(h, m => { MSocialOperation s = (MSocialOperation)m; s.FriendList = new List<DFriend> { Friend("f3", 1, 0) }; s.PlayerProfile = Profile(3, 25); return s; });
-                In<QuickGetAndGiveDiamondDelegate>(panel).onClick(panel.gameObject);
-                Assert.True(h.RunUntil(() => Host.Dialog() != null));
-                Assert.Equal(MSocialOperationConstants.GET_GIVE_DIAMOND, h.Sent<MSocialOperation>().OpType);
-                Assert.Equal("ui.friend.getGifts", Host.Dialog());
-                Assert.False(panel.myfriendListItme["f3"].giveButton.isEnabled);
+                // Given to the last friend one by one, the quick button goes off and sends nothing.
+                UIMyFriendListItemController f3 = panel.myfriendListItme["f3"];
+                Answer(h, m => { ((MSocialOperation)m).Friend = new DFriend { Id_I = "f3", Mark = 3 }; return m; });
+                In<GiveDiamondToFriendDelegate>(f3).onClick(f3.gameObject);
+                Assert.True(h.RunUntil(() => !f3.giveButton.isEnabled));
                 Assert.False(panel.giveandgetButton.isEnabled);
-                Host.Top<ConfirmDialogue>().onConfirm();
-
-                // With nothing to give or collect nothing is sent.
                 Answer(h, m => m);
                 In<QuickGetAndGiveDiamondDelegate>(panel).onClick(panel.gameObject);
                 h.RunUntil(() => false, 5);
                 Assert.Empty(h.Server.Received);
+                Assert.Empty(Player.Exceptions);
+            }
+
+            // All at once: the server collects from f1 and hands back the friends given to.
+            using (Host h = Home(Friends))
+            {
+                UIFriendListController panel = OpenFriends(h, s => s.FriendList.Add(Friend("f3", 1, 0)));
+                Answer(h, m => { MSocialOperation s = (MSocialOperation)m; s.FriendList = new List<DFriend> { Friend("f1", 5, 20), Friend("f3", 1, 0) }; s.PlayerProfile = Profile(3, 25); return s; });
+                In<QuickGetAndGiveDiamondDelegate>(panel).onClick(panel.gameObject);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                Assert.Equal(MSocialOperationConstants.GET_GIVE_DIAMOND, h.Sent<MSocialOperation>().OpType);
+                Assert.Equal(new List<string> { "f1" }, h.Sent<MSocialOperation>().FriendIdList);
+                Assert.Equal("ui.friend.getGifts", Host.Dialog());
+                Assert.False(panel.myfriendListItme["f1"].getButton.isEnabled);
+                Assert.False(panel.myfriendListItme["f1"].giveButton.isEnabled);
+                Assert.False(panel.myfriendListItme["f3"].giveButton.isEnabled);
+                Assert.False(panel.giveandgetButton.isEnabled);
                 Assert.Empty(Player.Exceptions);
             }
         }
@@ -814,6 +826,11 @@ namespace Game.Tests
                 Answer(h, m => { MGuildOperation o = (MGuildOperation)m; if (o.OpType == MGuildOperationConstants.FIND_GUILD) o.Guild = Guild("g9"); return o; });
                 search.onClick(null);
                 Assert.True(h.RunUntil(() => Host.Top<UIGuildNotCreatedController>() != panel && Host.Top<UIGuildNotCreatedController>() != null && !UIManager.waiting.isShow));
+                UIGuildNotCreatedController found = Host.Top<UIGuildNotCreatedController>();
+                Assert.Equal(1, found.gridTrans.childCount);
+                Assert.Equal("name-g9", found.gridTrans.GetChild(0).GetComponent<UIGuildItemController>().guildName.text);
+                h.RunUntil(() => false, 5);
+                lock (h.Server.Received) Assert.Equal(new[] { MGuildOperationConstants.FIND_GUILD }, h.Server.Received.OfType<MGuildOperation>().Select(o => o.OpType));
                 Assert.Empty(Player.Exceptions);
             }
 
