@@ -784,7 +784,7 @@ namespace Game.Tests
                     ((MTaskOperation)m).Award = new AwardWrapper
                     {
                         PropList = new List<DProp> { new DProp { Id_I = "pr1", RefId = "prop-fw", PropNum = 2 } },
-                        PlayerProfile = new DPlayerProfile { Id_I = "p1", Mark = 1, Level = 4, CurRes = new List<long> { 600, 20 }, TaskList = new List<DTask>() }
+                        PlayerProfile = new DPlayerProfile { Id_I = "p1", Mark = 1, Level = 5, CurRes = new List<long> { 600, 20 }, TaskList = new List<DTask>() }
                     };
                     return m;
                 };
@@ -796,11 +796,11 @@ namespace Game.Tests
                 Assert.Equal(MTaskOperationConstants.COLLECT, sent.OpType);
                 Assert.Equal(new[] { "c1", "t1", "bag" }, new[] { sent.CityId, sent.TaskId, sent.BagId });
                 Assert.Equal("prop-fw", (Variables["PropList"] as List<DProp>)[0].RefId);
-                Assert.Equal(4, (Variables["DPlayerProfile"] as DPlayerProfile).Level);
+                Assert.Equal(5, (Variables["DPlayerProfile"] as DPlayerProfile).Level);
                 Assert.Equal("600", UIMainController.Instance.goldLabel.text);
                 Assert.False(UIMainController.Instance.taskNumIcon.activeSelf);
                 UICombatLevelUpController levelUp = UIManager.Instance.uiAttach.Find("UICombatLevelUp").GetComponent<UICombatLevelUpController>();
-                Assert.Equal(new[] { "3", "4", "7" }, new[] { levelUp.preKingLevel.text, levelUp.curKingLevel.text, levelUp.powerUpValue.text });
+                Assert.Equal(new[] { "3", "5", "8" }, new[] { levelUp.preKingLevel.text, levelUp.curKingLevel.text, levelUp.powerUpValue.text });
                 UICommonHuoDe1Controller popup = Host.Top<UICommonHuoDe1Controller>();
                 Assert.Equal(2, popup.itemAhcor.childCount);
                 Assert.Equal("X500", popup.itemAhcor.GetChild(0).GetComponent<UIAwardItemController>().resItemNum.text);
@@ -813,7 +813,7 @@ namespace Game.Tests
                 button.uiRoot = button.transform.parent.gameObject;
                 h.Server.Responder = m =>
                 {
-                    ((MTaskOperation)m).PlayerProfile = new DPlayerProfile { Id_I = "p1", Mark = 2, Level = 4, CurRes = new List<long> { 700, 20 }, TaskList = new List<DTask>() };
+                    ((MTaskOperation)m).PlayerProfile = new DPlayerProfile { Id_I = "p1", Mark = 2, Level = 5, CurRes = new List<long> { 700, 20 }, TaskList = new List<DTask>() };
                     return m;
                 };
                 button.onClick(button.gameObject);

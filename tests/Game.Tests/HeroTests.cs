@@ -622,7 +622,7 @@ namespace Game.Tests
                 BeginDevourDelegate begin = devour.GetComponentInChildren<BeginDevourDelegate>();
                 begin.onClick(null);
                 Assert.Equal("ui.confirm.error.can.not.more.than.playerLevel", Closed(h));
-                Profile().Level = 4;
+                Profile().Level = 7;
                 begin.onClick(null);
                 Assert.Equal("ui.buy.equip.no.enough.money", Closed(h));
                 Assert.Empty(h.Server.Received);
@@ -631,8 +631,8 @@ namespace Game.Tests
                 h.Server.Responder = m =>
                 {
                     MDevourHeroOperation o = (MDevourHeroOperation)m;
-                    o.ResHero = Hero("h2", "hero-2", 3);
-                    o.ResHero.CurExp = 750;
+                    o.ResHero = Hero("h2", "hero-2", 6);
+                    o.ResHero.CurExp = 1800;
                     o.ResHero.Mark = 1;
                     o.ResHeroList = new List<DHero> { o.ResHero };
                     o.ResBuilding = HomeTests.Building("b1", 0, "building-1");
@@ -648,10 +648,11 @@ namespace Game.Tests
                 MDevourHeroOperation sent = h.Sent<MDevourHeroOperation>();
                 Assert.Equal(new object[] { MDevourHeroOperationConstants.DEVOUR_HERO_REGIST, "h2", "h1", 0, "c1" }, new object[] { sent.OpType, sent.HeroId_1, sent.HeroId_2, sent.Pos, sent.CityId });
                 Assert.DoesNotContain(Vars["HeroList"] as List<DHero>, x => x.Id_I == "h1");
-                Assert.Equal(750, (Vars["HeroList"] as List<DHero>).Find(x => x.Id_I == "h2").CurExp);
+                Assert.Equal(1800, (Vars["HeroList"] as List<DHero>).Find(x => x.Id_I == "h2").CurExp);
                 Assert.Equal("1025", UIMainController.Instance.goldLabel.text);
                 h.RunUntil(() => false, 2);
-                Assert.Equal("3", Host.Top<DevourSucceedController>().dengji.text);
+                // Level 6 with 1800 exp: 300 of its 600 still to go.
+                Assert.Equal(new[] { "6", "50%" }, new[] { Host.Top<DevourSucceedController>().dengji.text, Host.Top<DevourSucceedController>().expPresent.text });
                 Assert.True(Player.Exceptions.Count == 0, Errors());
             }
         }
@@ -840,7 +841,7 @@ namespace Game.Tests
         {
             using (Host h = Home(e =>
             {
-                e.HeroList = new List<DHero> { Hero("h1", "hero-1", 5), Hero("h2", "hero-1", 8) };
+                e.HeroList = new List<DHero> { Hero("h1", "hero-1", 5), Hero("h2", "hero-2", 8) };
                 e.HeroList[1].Materials = new Dictionary<string, int> { { "gold", 1000 } };
             }))
             {
@@ -858,17 +859,17 @@ namespace Game.Tests
                 list.gridTrans.Find("0").GetComponentInChildren<UIHeroCommonListDelegate>().onClick(null);
                 Assert.True(h.RunUntil(() => Host.Top<UIRebrithHeroController>() == rebirth));
                 Assert.Equal("h2", rebirth.heroData.Id_I);
-                Assert.Equal(new[] { "8", "800", "50", "zhanshi1" }, new[] { rebirth.level.text, rebirth.gold.text, rebirth.rebirthDiamond.text, rebirth.starRoot.Find("sijiao").GetComponent<UISprite>().spriteName });
+                Assert.Equal(new[] { "8", "800", "75", "fashi1" }, new[] { rebirth.level.text, rebirth.gold.text, rebirth.rebirthDiamond.text, rebirth.starRoot.Find("sijiao").GetComponent<UISprite>().spriteName });
                 Assert.Equal("X800", rebirth.girdTrans.GetComponentInChildren<UIAwardItemController>().resItemNum.text);
 
                 reborn.onClick(null);
                 Assert.Equal("ui.confirm.error.diamondNotEnough", Closed(h));
                 Assert.Empty(h.Server.Received);
-                Profile().CurRes[1] = 60;
+                Profile().CurRes[1] = 80;
                 h.Server.Responder = m =>
                 {
                     MHeroOperation o = (MHeroOperation)m;
-                    o.ResHero = Hero("h2", "hero-1", 1);
+                    o.ResHero = Hero("h2", "hero-2", 1);
                     o.ResHero.Mark = 1;
                     o.ResPlayerProfile = Reply(900, 10);
                     return m;

@@ -76,14 +76,14 @@ namespace Game.Tests
         [Fact]
         public void TheShopBuildingAndTheSmelterOpenTheShopsWithTheirItemsPricesAndBalance()
         {
-            using (Host h = Home())
+            using (Host h = Home(e => e.VipData.VipLevel = 0))
             {
-                // The shop building: the normal shop, its prices with the VIP discount floored, a sold-out and an
+                // The shop building: the normal shop, its prices at VIP 0's rate (the full price), a sold-out and an
                 // unknown slot, the price of the ninth refresh (the last of the table), gold short of a diamond summon.
                 UIShopController shop = OpenShop(h);
                 Assert.Equal("normal", Vars["shopType"]);
                 Assert.True(shop.toggle[0].value);
-                Assert.Equal("127", Slot(shop, 1).price.text);
+                Assert.Equal("150", Slot(shop, 1).price.text);
                 Assert.Equal("X500", Slot(shop, 1).resItemNum.text);
                 Assert.True(Slot(shop, 2).slotOut.activeSelf);
                 Assert.True(Slot(shop, 3).slotOut.activeSelf);
@@ -292,11 +292,11 @@ namespace Game.Tests
                 vip = Host.Top<UIVipController>();
                 Assert.True(vip.vipPrivilege.activeSelf);
                 Assert.Equal("VIP 1", vip.vipLevel.text);
-                Assert.Equal("ui.vip.privilege.soulbox1\n", vip.vipPrivilegeDiscription.text);
+                Assert.Equal("ui.vip.privilege.discount%\nui.vip.privilege.canResetSkill\nui.vip.privilege.areneBuyTimes\nui.vip.privilege.goldBuyTimes\nui.vip.privilege.soulbox1\n", vip.vipPrivilegeDiscription.text);
                 vip.onRightClick();
                 Assert.Equal("VIP 2", vip.vipLevel.text);
                 Assert.Equal("3000 in all", vip.needAllDiamond.text);
-                Assert.Equal("ui.vip.privilege.discount%\nui.vip.privilege.recruit\nui.vip.privilege.canResetSkill\nui.vip.privilege.soulbox1\nui.vip.privilege.soulbox2\n", vip.vipPrivilegeDiscription.text);
+                Assert.Equal("ui.vip.privilege.discount%\nui.vip.privilege.recruit\nui.vip.privilege.canResetSkill\nui.vip.privilege.areneBuyTimes\nui.vip.privilege.goldBuyTimes\nui.vip.privilege.kingBuyTimes\nui.vip.privilege.soulbox1\nui.vip.privilege.soulbox2\n", vip.vipPrivilegeDiscription.text);
                 Assert.True(vip.vipLevelParent.Find("2").gameObject.activeSelf);
 
                 // Buy the 6-yuan pack: after the confirm the order goes to the game server; its VIP data and profile are applied.
