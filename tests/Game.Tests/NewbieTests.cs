@@ -693,12 +693,12 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>A new player logged in with the tutorial on (NewbRecord 10): its step in Battle-Newb has
-        /// started the tutorial battle.</summary>
+        /// <summary>A player who quit in the tutorial battle logs in with the tutorial on (NewbRecord 11): the tutorial
+        /// walks back to its step 10 in Battle-Newb, which has started the tutorial battle.</summary>
         internal static Host InTutorialBattle()
         {
             Host h = new Host(true, true);
-            h.Server.Responder = m => h.LoginReply(m, e => e.PlayerProfile.NewbRecord = 10);
+            h.Server.Responder = m => h.LoginReply(m, e => e.PlayerProfile.NewbRecord = 11);
             Host.RoleAvatorPrefab();
             Host.RoleAvatorPrefab("m-1");
             Player.Asset("MA-1-1").AddComponent<tk2dSpriteCollectionData>();
