@@ -490,7 +490,7 @@ namespace Game.Tests
                 e.PlayerProfile.PvpRes = 70;
                 e.HeroList = Heroes("h", 5);
                 e.VipData = new DVip { VipLevel = 1, ArenaBuyTimes = 1 };
-                e.Kingdom = new DKingdom { Id_I = "k1", KingdomImage = 1 };
+                e.Kingdom = new DKingdom { Id_I = "k1", KingdomImage = 1, EquipList = new List<DEquip>() };
                 if (state != null) state(e);
             }, home => LaunchScene.AddAction<OpenPvpAction>(home, home, "Game.Pvp"));
             GameObject mainUI = Player.Asset("MainUI");

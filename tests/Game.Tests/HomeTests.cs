@@ -536,7 +536,7 @@ namespace Game.Tests
             using (Host h = AtHome(e =>
             {
                 e.GlobalProfile.KingTable = 5;
-                e.Kingdom = new DKingdom { Id_I = "k0", KingdomImage = 1 };
+                e.Kingdom = new DKingdom { Id_I = "k0", KingdomImage = 1, EquipList = new List<DEquip>() };
             }, SocialTests.KingHead))
             {
                 h.Server.Responder = m =>

@@ -88,6 +88,7 @@ namespace Game.Tests
             Host h = new Host(true, true);
             h.Server.Responder = m => h.LoginReply(m, state);
             RoleAvatorPrefab();
+            RoleAvatorPrefab("KINGMan");
             LoginDelegate login = h.BootToLogin("hero1", home);
             login.onClick(login.gameObject);
             Assert.True(h.RunUntil(() => "Home".Equals(FennoDexApplication.Instance.Variables["current_scene"]) && !ReplaceSceneAction.isSwitching), string.Join("\n", Player.Exceptions));

@@ -704,8 +704,9 @@ namespace Game.Tests
                 Until(h, () => Host.Top<UIKingSelectController>() != null);
                 select = Host.Top<UIKingSelectController>();
                 Assert.False(select.contentButton.isEnabled);
-                Assert.NotNull(select.avatorTrans1.GetComponentInChildren<UIKingdomController>());
-                Assert.NotNull(select.avatorTrans2.GetComponentInChildren<UIKingdomController>());
+                h.RunUntil(() => false, 2);
+                Assert.NotNull(select.avatorTrans1.GetComponentInChildren<RoleAvatorController>());
+                Assert.NotNull(select.avatorTrans2.GetComponentInChildren<RoleAvatorController>());
 
                 select.girlSelect();
                 Assert.True(select.contentButton.isEnabled);

@@ -292,7 +292,7 @@ namespace Game.Tests
                 else if (op != null && op.ResName != "Taken")
                 {
                     op.PlayerProfile = new DPlayerProfile { Id_I = "p1", NickName_K = op.ResName, Mark = 1, CurRes = new List<long> { 100, 20 }, TaskList = new List<DTask>() };
-                    op.PlayerKingdom = new DKingdom { Id_I = "k1", Name = op.ResName, KingdomImage = 2 };
+                    op.PlayerKingdom = new DKingdom { Id_I = "k1", Name = op.ResName, KingdomImage = 2, EquipList = new List<DEquip>() };
                 }
                 else if (op != null) op.ResName = "";
                 return m;
@@ -657,7 +657,7 @@ namespace Game.Tests
             {
                 e.PlayerProfile.NewbRecord = 1;
                 e.PlayerProfile.TaskList.Add(new DTask { Id_I = "t2", RefId = "task-2", State = 2 });
-                e.Kingdom = new DKingdom { Id_I = "k1", Name = "Camelot", KingdomImage = 1 };
+                e.Kingdom = new DKingdom { Id_I = "k1", Name = "Camelot", KingdomImage = 1, EquipList = new List<DEquip>() };
             }, TutorialHome))
             {
                 Assert.True(h.RunUntil(() => Masked("UIxinshouyindao") != null), string.Join("\n", Player.Exceptions));
@@ -734,7 +734,7 @@ namespace Game.Tests
             Host h = HomeTests.AtHome(e =>
             {
                 e.PlayerProfile.NewbRecord = newbRecord;
-                e.Kingdom = new DKingdom { Id_I = "k1", Name = "Camelot", KingdomImage = 1 };
+                e.Kingdom = new DKingdom { Id_I = "k1", Name = "Camelot", KingdomImage = 1, EquipList = new List<DEquip>() };
             }, TutorialHome);
             h.Server.Responder = m =>
             {

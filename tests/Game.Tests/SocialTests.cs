@@ -28,7 +28,7 @@ namespace Game.Tests
 
         static DFriend Friend(string id, int level, long login)
         {
-            return new DFriend { Id_I = id, NickName_K = "n-" + id, Level = level, VipLv = 12, LastLoginTime = login, Kingdom = new DKingdom { KingdomImage = 1 }, RequestFriendList = new List<string>(), PlayerList = new List<string>() };
+            return new DFriend { Id_I = id, NickName_K = "n-" + id, Level = level, VipLv = 12, LastLoginTime = login, Kingdom = new DKingdom { KingdomImage = 1, EquipList = new List<DEquip>() }, RequestFriendList = new List<string>(), PlayerList = new List<string>() };
         }
 
         /// <summary>The player's own friend record: gifts already given to f2, one to collect from f1, a chest at f1.</summary>
@@ -134,7 +134,7 @@ namespace Game.Tests
         [Fact]
         public void FindPlayerShowsTheFoundPlayerAndSendsTheRequestMail()
         {
-            using (Host h = Home(e => { Friends(e); e.Kingdom = new DKingdom { Id_I = "k1", KingdomImage = 2 }; }, KingHead))
+            using (Host h = Home(e => { Friends(e); e.Kingdom = new DKingdom { Id_I = "k1", KingdomImage = 2, EquipList = new List<DEquip>() }; }, KingHead))
             {
                 UIFriendListController panel = OpenFriends(h);
                 DFriend found = Friend("x1", 7, 0);
@@ -196,7 +196,7 @@ namespace Game.Tests
         [Fact]
         public void FriendRequestAndGiftMailsAreSent()
         {
-            using (Host h = Home(e => { Friends(e); e.Kingdom = new DKingdom { Id_I = "k1", KingdomImage = 2 }; }, KingHead))
+            using (Host h = Home(e => { Friends(e); e.Kingdom = new DKingdom { Id_I = "k1", KingdomImage = 2, EquipList = new List<DEquip>() }; }, KingHead))
             {
                 UIFriendListController panel = OpenFriends(h, s =>
                 {
@@ -565,7 +565,7 @@ namespace Game.Tests
                 MCityOperation c = (MCityOperation)m;
                 c.ResCity = new DCity { Id_I = "fc1", SlotType = 3 };
                 c.ResPlayerProfile = new DPlayerProfile { Id_I = "f1", NickName_K = "n-f1", Level = 3, CurRes = new List<long> { 7, 8 }, TaskList = new List<DTask>() };
-                c.ResKingdom = new DKingdom { Id_I = "fk1", KingdomImage = 1 };
+                c.ResKingdom = new DKingdom { Id_I = "fk1", KingdomImage = 1, EquipList = new List<DEquip>() };
                 c.ResBuildingList = new List<DBuilding> { HomeTests.Building("fb1", 0, "building-1"), HomeTests.Building("fb2", 1, "building-1") };
                 c.ResDungeonList = new List<DDungeon>();
                 c.ResHeroList = new List<DHero>();
@@ -660,7 +660,7 @@ namespace Game.Tests
         [Fact]
         public void WorldChatOpensFromItsLevelAndAppendsTheNewLines()
         {
-            using (Host h = Home(e => e.Kingdom = new DKingdom { Id_I = "k1", KingdomImage = 2 }, Chat))
+            using (Host h = Home(e => e.Kingdom = new DKingdom { Id_I = "k1", KingdomImage = 2, EquipList = new List<DEquip>() }, Chat))
             {
                 OpenAndCloseChatDelegate open = UIMainController.Instance.GetComponentInChildren<OpenAndCloseChatDelegate>();
                 open.onClick(open.zhangkaiTrans.gameObject);
