@@ -270,53 +270,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ShopItemDetailOpensThePanelOfItsKindAndRefusesAnOwnedEquipment()
-        {
-            using (Host h = HomeTests.AtHome(e =>
-            {
-                e.GemList = new List<DGem>();
-                e.EquipList = new List<DEquip> { new DEquip { Id_I = "e1", RefId = "equip-fw" } };
-            }))
-            {
-                UIKingEquipDetailInfoController equipPanel = Host.Prefab<UIKingEquipDetailInfoController>("UIKingDetailInfo-1");
-                equipPanel.type = new GameObject[4];
-                for (int i = 0; i < 4; i++) equipPanel.type[i] = LaunchScene.Child(equipPanel.gameObject, "type" + i);
-                LaunchScene.Child(equipPanel.type[3], "queding").AddComponent<UIButton>();
-                Host.Prefab<UIGemDetailController>("UIBackpackDetail-1").buy.AddComponent<UIButton>();
-                Variables["shopType"] = "pvp";
-                UIShopItemController item = Host.Wire(new GameObject("ShopItem").AddComponent<UIShopItemController>());
-                for (int i = 1; i <= 5; i++) LaunchScene.Child(item.starsTrans.gameObject, i.ToString());
-                OpenShopEquipDetailDelegate open = LaunchScene.Child(item.gameObject, "Detail").AddComponent<OpenShopEquipDetailDelegate>();
-                open.shopCtrl = item;
-
-                item.InitItem(new Dictionary<string, object> { { "itemName", "equip-kingX1" }, { "shopItemId", "pvpshop-fw" } });
-                open.onClick(open.gameObject);
-                Assert.True(h.RunUntil(() => Host.Top<UIKingEquipDetailInfoController>() != null));
-                UIKingEquipDetailInfoController equip = Host.Top<UIKingEquipDetailInfoController>();
-                Assert.Equal("buy", equip.openType);
-                Assert.Equal("e-king", equip.equipIconSprite.spriteName);
-                Assert.True(equip.type[3].activeSelf);
-                Assert.False(equip.type[3].transform.Find("queding").GetComponent<UIButton>().isEnabled);
-                UIManager.Instance.popAllUI();
-
-                item.InitItem(new Dictionary<string, object> { { "itemName", "gem-fwX1" }, { "shopItemId", "pvpshop-fw" } });
-                open.onClick(open.gameObject);
-                Assert.True(h.RunUntil(() => Host.Top<UIGemDetailController>() != null && Host.Top<UIGemDetailController>().gemSpec != null));
-                UIGemDetailController gem = Host.Top<UIGemDetailController>();
-                Assert.Equal(new[] { "g-fw", "3", "40" }, new[] { gem.gemIcon.spriteName, gem.gemNum.text, gem.gemPrice.text });
-                Assert.True(gem.buy.activeSelf);
-                UIManager.Instance.popAllUI();
-
-                item.InitItem(new Dictionary<string, object> { { "itemName", "equip-fwX1" }, { "shopItemId", "pvpshop-fw" } });
-                open.onClick(open.gameObject);
-                Assert.True(h.RunUntil(() => Host.Dialog() != null));
-                Assert.Equal("ui.King.buySame", Host.Dialog());
-                Assert.Equal("pvpshop-fw", Variables["selectShopItem"]);
-                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
-            }
-        }
-
-        [Fact]
         public void PaymentIsUnpaidFromTheGameAndAppliedWhenReportedAsMade()
         {
             using (Host h = HomeTests.AtHome(e => e.VipData = new DVip { VipExp = 50 }))

@@ -55,6 +55,7 @@ namespace Game.Tests
         {
             UIShopItemController item = Host.Prefab<UIShopItemController>("ShopItem");
             LaunchScene.Child(item.gameObject, "1");
+            for (int i = 1; i <= 5; i++) LaunchScene.Child(item.starsTrans.gameObject, i.ToString());
             item.textureNames = new StringCollection();
             item.textureNames.keys.Add("gold");
             item.textureNames.values.Add("ui-icon-jinbi");
@@ -132,12 +133,18 @@ namespace Game.Tests
             LaunchScene.AddAction<BuyFieldAction>(detail.gameObject, detail.gameObject, "Game.BuyField");
         }
 
-        /// <summary>Taps the shop's slot 4 (gem-7) as its OpenShopEquipDetailDelegate does: the gem detail opens.</summary>
+        /// <summary>Taps the shop's slot i as its OpenShopEquipDetailDelegate does.</summary>
+        static void Tap(UIShopController shop, int i)
+        {
+            OpenShopEquipDetailDelegate open = Slot(shop, i).GetComponentInChildren<OpenShopEquipDetailDelegate>() ?? LaunchScene.Child(Slot(shop, i).gameObject, "Open").AddComponent<OpenShopEquipDetailDelegate>();
+            open.shopCtrl = Slot(shop, i);
+            open.onClick(open.gameObject);
+        }
+
+        /// <summary>Taps the shop's slot 4 (gem-7): the gem detail opens.</summary>
         static UIGemDetailController OpenGemDetail(Host h, UIShopController shop)
         {
-            OpenShopEquipDetailDelegate open = Slot(shop, 4).GetComponentInChildren<OpenShopEquipDetailDelegate>() ?? LaunchScene.Child(Slot(shop, 4).gameObject, "Open").AddComponent<OpenShopEquipDetailDelegate>();
-            open.shopCtrl = Slot(shop, 4);
-            open.onClick(open.gameObject);
+            Tap(shop, 4);
             Assert.True(h.RunUntil(() => Host.Top<UIGemDetailController>() != null && Host.Top<UIGemDetailController>().gemSpec != null));
             return Host.Top<UIGemDetailController>();
         }
@@ -224,6 +231,46 @@ namespace Game.Tests
                 Assert.Equal(count, h.Server.Received.Count);
                 Assert.Empty(Player.Exceptions);
             }
+        }
+
+        [Fact]
+        public void AShopEquipmentOpensTheKingEquipmentDetailAndAnOwnedOneIsRefused()
+        {
+            foreach (bool owned in new[] { false, true })
+                using (Host h = Home(e =>
+                {
+                    e.ResShop.GeneralAwardIdList[2] = "s3";
+                    if (owned) e.EquipList.Add(new DEquip { Id_I = "e1", RefId = "equip-k1" });
+                }))
+                {
+                    UIKingEquipDetailInfoController panel = Host.Prefab<UIKingEquipDetailInfoController>("UIKingDetailInfo-1");
+                    panel.type = new GameObject[4];
+                    for (int i = 0; i < 4; i++) panel.type[i] = LaunchScene.Child(panel.gameObject, "type" + i);
+                    LaunchScene.Child(panel.type[3], "queding").AddComponent<UIButton>();
+                    UIShopController shop = OpenShop(h);
+                    Assert.Equal(new[] { "k1", "X1", "85" }, new[] { Slot(shop, 3).equipIconSprite.spriteName, Slot(shop, 3).ItemNum.text, Slot(shop, 3).price.text });
+                    Tap(shop, 3);
+                    Assert.Equal("s3", Vars["selectShopItem"]);
+                    if (owned)
+                    {
+                        // An equipment the player has already: the warning, and no detail.
+                        Assert.True(h.RunUntil(() => Host.Dialog() != null));
+                        Assert.Equal("ui.King.buySame", Host.Dialog());
+                        Host.Top<ConfirmDialogue>().onConfirm();
+                        h.RunUntil(() => false, 3);
+                        Assert.Same(shop, Host.Top<UIShopController>());
+                    }
+                    else
+                    {
+                        Assert.True(h.RunUntil(() => Host.Top<UIKingEquipDetailInfoController>() != null));
+                        UIKingEquipDetailInfoController equip = Host.Top<UIKingEquipDetailInfoController>();
+                        Assert.Equal("buy", equip.openType);
+                        Assert.Equal(new[] { "k1", "ui.common.buwei.head", "300" }, new[] { equip.equipIconSprite.spriteName, equip.buwei.text, equip.battlePropertyLabel.text });
+                        Assert.True(equip.type[3].activeSelf);
+                        Assert.True(equip.type[3].transform.Find("queding").GetComponent<UIButton>().isEnabled);
+                    }
+                    Assert.Empty(Player.Exceptions);
+                }
         }
 
         /// <summary>The UIVipLevel-1 prefab: UIVipController with its level rows and labels (their texts the templates),
