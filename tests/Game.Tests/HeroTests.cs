@@ -448,8 +448,10 @@ namespace Game.Tests
             using (Host h = Home(e =>
             {
                 e.HeroList = new List<DHero> { Hero("h1", "hero-1", 5), Hero("h2", "hero-2", 3) };
+                e.HeroList[0].Star = 3;
                 e.HeroList[1].Star = 5;
-                e.PropList.Add(new DProp { Id_I = "pr2", RefId = "prop-2", PropNum = 12 });
+                e.PropList.Add(new DProp { Id_I = "pr2", RefId = "prop-2", PropNum = 32 });
+                e.PlayerProfile.CurRes = new List<long> { 500, 20 };
                 e.CityProfile.BagId = "bag";
             }))
             {
@@ -482,15 +484,15 @@ namespace Game.Tests
                 shengxing.GetComponent<OpenHeroOperationDelegate>().onClick(shengxing);
                 Assert.True(h.RunUntil(() => Host.Top<UIHeroStarUpController>() != null), Errors());
                 starUp = Host.Top<UIHeroStarUpController>();
-                Assert.Equal(new[] { "5", "10", "12", "100", "144", "+20" }, new[] { starUp.heroLevel.text, starUp.stoneNum.text, starUp.stoneNumAll.text, starUp.goldCostOn.text, starUp.battleAttribute[0].text, starUp.battleAttribute[1].text });
+                Assert.Equal(new[] { "5", "30", "32", "300", "174", "+20" }, new[] { starUp.heroLevel.text, starUp.stoneNum.text, starUp.stoneNumAll.text, starUp.goldCostOn.text, starUp.battleAttribute[0].text, starUp.battleAttribute[1].text });
                 Assert.True(starUp.goldOn.activeSelf);
-                Assert.True(starUp.starConversionRoot.Find("zhuangtai1").gameObject.activeSelf);
+                Assert.True(starUp.starConversionRoot.Find("zhuangtai3").gameObject.activeSelf);
 
                 h.Server.Responder = m =>
                 {
                     MHeroOperation o = (MHeroOperation)m;
                     o.ResHero = Hero("h1", "hero-1", 5);
-                    o.ResHero.Star = 2;
+                    o.ResHero.Star = 4;
                     o.ResHero.Mark = 1;
                     o.ResPlayerProfile = Reply(0, 20);
                     o.ResPropList = new List<DProp> { new DProp { Id_I = "pr2", RefId = "prop-2", PropNum = 2, Mark = 1 } };
@@ -501,13 +503,13 @@ namespace Game.Tests
                 Assert.True(h.RunUntil(() => Host.Top<UIHeroStarUpSuccessController>() != null, 200), Errors());
                 MHeroOperation sent = h.Sent<MHeroOperation>();
                 Assert.Equal(new object[] { MHeroOperationConstants.HERO_STAR_UP_DONE, "h1", "bag" }, new object[] { sent.OpType, sent.HeroId, sent.BagId });
-                Assert.Equal(2, (Vars["HeroList"] as List<DHero>).Find(x => x.Id_I == "h1").Star);
+                Assert.Equal(4, (Vars["HeroList"] as List<DHero>).Find(x => x.Id_I == "h1").Star);
                 Assert.Equal(2, (Vars["PropList"] as List<DProp>).Find(x => x.Id_I == "pr2").PropNum);
                 result = Host.Top<UIHeroStarUpSuccessController>();
-                Assert.False(result.starRoot.Find("2").gameObject.activeSelf);
+                Assert.False(result.starRoot.Find("4").gameObject.activeSelf);
                 h.RunUntil(() => false, 15);
-                Assert.True(result.starRoot.Find("2").gameObject.activeSelf);
-                Assert.Equal(new[] { "164", "20" }, new[] { result.attributeLabel[0].text, result.attributeLabel[6].text });
+                Assert.True(result.starRoot.Find("4").gameObject.activeSelf);
+                Assert.Equal(new[] { "194", "20" }, new[] { result.attributeLabel[0].text, result.attributeLabel[6].text });
                 Assert.True(Player.Exceptions.Count == 0, Errors());
             }
         }
@@ -565,6 +567,7 @@ namespace Game.Tests
                 {
                     MHeroOperation o = (MHeroOperation)m;
                     o.ResHero = Hero("h1", "hero-1", 10);
+                    o.ResHero.Star = 5;
                     o.ResHero.QhLevel = 1;
                     o.ResHero.Mark = 1;
                     o.ResChipList = new List<DChip> { new DChip { Id_I = "ch1", RefId = "hero-1", ChipNum = 0, Mark = 1 } };
@@ -579,7 +582,7 @@ namespace Game.Tests
                 Assert.Empty(Vars["HeroChipList"] as List<DChip>);
                 Assert.Equal("200", UIMainController.Instance.goldLabel.text);
                 done = Host.Top<UIHeroUpSuccessedController>();
-                Assert.Equal("+0", done.qhLevel.text);
+                Assert.Equal(new[] { "+0", "319", "20" }, new[] { done.qhLevel.text, done.attributeLabel[0].text, done.attributeLabel[6].text });
                 Assert.True(h.RunUntil(() => done.detailAttribute.activeSelf, 200));
                 Assert.Equal("+1", done.qhLevel.text);
                 Assert.Equal(1, UIManager.Instance.uiHeroUpAnchor.childCount);
