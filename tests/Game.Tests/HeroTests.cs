@@ -332,7 +332,7 @@ namespace Game.Tests
         {
             using (Host h = Home(e =>
             {
-                e.HeroList = new List<DHero> { Hero("h1", "hero-1", 5), Hero("h2", "hero-2", 3), Hero("h3", "hero-1", 9) };
+                e.HeroList = new List<DHero> { Hero("h1", "hero-5", 5), Hero("h2", "hero-2", 3), Hero("h3", "hero-1", 9) };
                 e.HeroList[2].CurExp = 3800;
                 e.HeroList[2].QhLevel = 1;
             }))
@@ -356,7 +356,7 @@ namespace Game.Tests
                 h.RunUntil(() => false, 2);
                 right.onClick(null);
                 Assert.Equal("h1", info.heroData.Id_I);
-                Assert.Equal("5", info.curLvUp.text);
+                Assert.Equal(new[] { "5", "144", "1" }, new[] { info.curLvUp.text, info.attributeRoot.transform.Find("ShuZhi1").GetComponent<UILabel>().text, info.elementRoot.transform.Find("1/shuzidi/shuzi").GetComponent<UILabel>().text });
                 Assert.False(right.rightButton.activeSelf);
                 info.GetComponentInChildren<HeroInfoLeftDelegate>().onClick(null);
                 Assert.Equal("h3", info.heroData.Id_I);
