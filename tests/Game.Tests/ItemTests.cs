@@ -417,7 +417,8 @@ namespace Game.Tests
                 UIEquipRefineController refine = Open<UIEquipRefineController>(h);
                 refine.propButton.GetComponent<OpenPropDetailFromHeroInfoDelegate>().onClick(null);
                 UIPropDetailController rune = Open<UIPropDetailController>(h);
-                Assert.Equal(new[] { "p9", "1" }, new[] { rune.propIcon.spriteName, rune.propNum.text });
+                Assert.Equal(new[] { "p9", "1", "10", "ui.prop.description.prop-9" }, new[] { rune.propIcon.spriteName, rune.propNum.text, rune.propPrice.text, rune.propDetailInfo.text });
+                Assert.True(rune.slot.activeSelf && !rune.use.activeSelf && !rune.buy.activeSelf && !rune.sure.activeSelf);
                 rune.confirm();
                 List<string> errors = new List<string>();
                 foreach (Action fault in new Action[] { () => ((DPlayerProfile)V["DPlayerProfile"]).CurRes[0] = 10, () => refine.prop.PropNum = 0 })
@@ -430,6 +431,7 @@ namespace Game.Tests
                 }
                 Assert.Equal(new[] { "ui.have.no.enough.refine.gold", "ui.have.no.enough.this.prop" }, errors.ToArray());
                 Assert.Null(h.Sent<MEquipOperation>());
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
 
