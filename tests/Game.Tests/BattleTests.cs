@@ -238,7 +238,7 @@ namespace Game.Tests
                 e.VipData = new DVip { VipLevel = 1 };
                 e.SkyLevelList = new List<DSkyland>
                 {
-                    new DSkyland { Id_I = "s1", RefId = "sky-1", LockState = 2, Level = 1, Exp = 50 },
+                    new DSkyland { Id_I = "s1", RefId = "sky-1", LockState = 2, Level = 2, Exp = 250 },
                     new DSkyland { Id_I = "s2", RefId = "sky-2", LockState = 1 },
                 };
                 e.PropList = new List<DProp> { new DProp { Id_I = "pr3", RefId = "prop-3", PropNum = 5 } };
@@ -264,8 +264,8 @@ namespace Game.Tests
                 Transform page = Scene<SkylandController>().levelAnchor.Find("0");
                 SkyLevelItemController summoned = page.Find("1").GetComponentInChildren<SkyLevelItemController>();
                 SkyLevelItemController open = page.Find("2").GetComponentInChildren<SkyLevelItemController>();
-                Assert.Equal("LV1", summoned.monsterLevel.text);
-                Assert.Equal("50%", summoned.expText.text);
+                Assert.Equal("LV2", summoned.monsterLevel.text);
+                Assert.Equal("75%", summoned.expText.text);
                 Assert.Equal("5", open.ownMagicStoneNum.text);
 
                 h.Server.Responder = m =>
@@ -287,8 +287,8 @@ namespace Game.Tests
 
                 summoned.onClick();
                 UISkyDetailController detail = Host.Top<UISkyDetailController>();
-                Assert.Equal("1", detail.monsterLevel.text);
-                Assert.Equal(0.5f, detail.expBar.value);
+                Assert.Equal("2", detail.monsterLevel.text);
+                Assert.Equal(0.75f, detail.expBar.value);
                 Assert.Equal("skill-icon-1", detail.skillSprites[0].spriteName);
                 detail.GetComponentInChildren<ToCombatPrepareDelegate>().SendMessage("onClick", null);
                 Assert.Equal("ui.confirmDlg.error.skyLevel challengeTimes is not enough", HomeTests.Confirm(h));

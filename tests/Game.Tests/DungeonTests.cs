@@ -592,7 +592,7 @@ namespace Game.Tests
             {
                 e.CityProfile.ChallenageState = 1;
                 e.DungeonList.Add(Floor("d1", 1, 4));
-                e.DungeonList[0].ChallenageState = 1;
+                e.DungeonList[0].ChallenageState = 3;
             }))
             {
                 UIBottomDropController prefab = Host.Prefab<UIBottomDropController>("UIBottomDrop-1");
@@ -602,7 +602,7 @@ namespace Game.Tests
                 treasure.onClick();
                 UIBottomDropController drop = (UIBottomDropController)HomeTests.Opened(h);
                 Assert.Equal("ui.dungeon.drop5", ((Dictionary<string, object>)drop.transData)["itemName"]);
-                Assert.Equal(new[] { "ui.dungeon.droptip2", "ui.dungeon.droptip1" }, new[] { drop.tip.text, drop.description[0].text });
+                Assert.Equal(new[] { "ui.dungeon.droptip2", "Drops 90 ui.dungeon.drop5." }, new[] { drop.tip.text, drop.description[0].text });
                 UIManager.Instance.popAllUI();
                 Assert.True(h.RunUntil(() => HomeTests.Var("battleDunData") == null));
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));

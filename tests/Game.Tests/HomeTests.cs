@@ -309,7 +309,8 @@ namespace Game.Tests
             {
                 Rich(e);
                 e.CityProfile.SlotType = 1;
-                e.CityProfile.BuildingList = new List<string> { "b1" };
+                e.CityProfile.BuildingList = new List<string> { "b1", "b2" };
+                e.BuildingList.Add(Building("b2", 1, "building-2"));
             }))
             {
                 HomeController city = City();
@@ -318,12 +319,12 @@ namespace Game.Tests
                 h.Server.Responder = m =>
                 {
                     MCityOperation op = (MCityOperation)m;
-                    op.ResCity = new DCity { Id_I = "c1", Mark = 1, SlotType = 3, BuildingList = new List<string> { "b1" } };
+                    op.ResCity = new DCity { Id_I = "c1", Mark = 1, SlotType = 3, BuildingList = new List<string> { "b1", "b2" } };
                     op.PlayerProfile = Profile(4500, 20);
                     return op;
                 };
                 city.buildMark.onClick();
-                Assert.Equal("ui.building.slot.price500", Confirm(h));
+                Assert.Equal("ui.building.slot.price1000", Confirm(h));
 
                 Assert.True(h.RunUntil(() => city.data.SlotType == 3 && city.buildMark.textMesh.text == "ready"), string.Join("\n", Player.Exceptions));
                 MCityOperation sent = h.Sent<MCityOperation>();
