@@ -64,6 +64,7 @@ public class DungeonStateAction : DungeonTimingAction
             city = K0Util.instance.updatePlayerData(city) as DCity;
             cityCtrl.setData(city);
             UIMainController mainUIController = cityCtrl.mainUIObject.GetComponent<UIMainController>();
+            K0Util.instance.updatePlayerData(resData.ResPlayerProfile);
             mainUIController.updateCoinLabel(resData.ResPlayerProfile);
         }
 

@@ -74,6 +74,7 @@ public class ShunOpenAction : ConfirmAction
             city = K0Util.instance.updatePlayerData(city) as DCity;
             cityCtrl.setData(city);
             UIMainController mainCtrl = cityCtrl.mainUIObject.GetComponent<UIMainController>();
+            K0Util.instance.updatePlayerData(resMessage.ResPlayerProfile);
             mainCtrl.updateCoinLabel(resMessage.ResPlayerProfile);
         }
 

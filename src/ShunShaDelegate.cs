@@ -59,6 +59,7 @@ public class ShunShaDelegate : UIDelegate {
 		{
 			dung=K0Util.instance.updatePlayerData("DungeonList", dung) as DDungeon;
 			UIMainController mainUI=homeCtrl.mainUIObject.GetComponent<UIMainController>() ;
+			K0Util.instance.updatePlayerData(mdungeon.ResPlayerProfile);
 			mainUI.updateCoinLabel(mdungeon.ResPlayerProfile);
 			homeCtrl.underTable[dung.Layer].setData(dung);
 			

@@ -49,7 +49,7 @@ namespace Game.Tests
                 Assert.Equal("0", UIMainController.Instance.goldLabel.text);
 
                 // While it counts down, diamonds open it at once.
-                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 3), 0);
+                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 3), 0, 18);
                 first.onClick();
                 Assert.Equal("ui.do.you.use.diamond", HomeTests.Confirm(h));
                 Assert.True(h.RunUntil(() => first.data.State == 3 && !UIManager.waiting.isShow), string.Join("\n", Player.Exceptions));
@@ -57,6 +57,8 @@ namespace Game.Tests
                 Assert.Equal(new object[] { MDungeonOperationConstants.GET_DUMGEON_INFO, "c1", "d1", true }, new object[] { sent.OpType, sent.CityId, sent.DungeonId, sent.UseDiamond });
                 Assert.True(first.uiOpen.activeSelf);
                 Assert.Equal(3, ((List<DDungeon>)HomeTests.Var("DungeonList"))[0].State);
+                Assert.Equal("18", UIMainController.Instance.diamondLabel.text);
+                Assert.Equal(18, ((DPlayerProfile)HomeTests.Var("DPlayerProfile")).CurRes[1]);
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
@@ -138,7 +140,7 @@ namespace Game.Tests
             {
                 DungeonController floor = HomeTests.City().underTable[1];
                 DungeonStateAction countdown = floor.GetComponent<DungeonStateAction>();
-                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 3), 100);
+                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 3), 100, 19);
                 floor.transform.Find("ShunOpen").GetComponent<ShunOpenDelegate>().onClick(null);
                 Assert.True(h.RunUntil(() => countdown.text.text != null));
                 Assert.Matches("^00:00:0[0-2]$", countdown.text.text);
@@ -148,6 +150,8 @@ namespace Game.Tests
                 MDungeonOperation sent = h.Sent<MDungeonOperation>();
                 Assert.Equal(new object[] { MDungeonOperationConstants.GET_DUMGEON_INFO, "c1", "d1", true }, new object[] { sent.OpType, sent.CityId, sent.DungeonId, sent.UseDiamond });
                 Assert.True(floor.uiOpen.activeSelf);
+                Assert.Equal("19", UIMainController.Instance.diamondLabel.text);
+                Assert.Equal(19, ((DPlayerProfile)HomeTests.Var("DPlayerProfile")).CurRes[1]);
                 Assert.Single(h.Server.Received);
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
@@ -416,7 +420,7 @@ namespace Game.Tests
                 Assert.Equal(2, floor.roleTable.Count);
                 Assert.Equal("ATTACK", floor.roleTable[1].getCurState().name);
                 UIUndergroundInfoController ui = OpenInfo(h, 1);
-                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 4, "h1", "h3"), 100);
+                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 4, "h1", "h3"), 100, 15);
                 ui.mIconRoot.Find("1/shunsha").GetComponent<ShunShaDelegate>().onClick(null);
                 Assert.True(h.RunUntil(() => Host.Top<UIController>() == null), string.Join("\n", Player.Exceptions));
                 MDungeonOperation sent = h.Sent<MDungeonOperation>();
@@ -424,6 +428,8 @@ namespace Game.Tests
                 Assert.Empty(floor.roleTable);
                 Assert.Equal(0, floor.data.FightState);
                 Assert.Equal("MOVE_REPEAT", floor.monsterTable[1].getCurState().name);
+                Assert.Equal("15", UIMainController.Instance.diamondLabel.text);
+                Assert.Equal(15, ((DPlayerProfile)HomeTests.Var("DPlayerProfile")).CurRes[1]);
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
@@ -666,13 +672,13 @@ namespace Game.Tests
         }
 
         /// <summary>The server's answer to a dungeon operation: the floor, the city holding the player's floors,
-        /// and the profile with the gold left (diamonds 20).</summary>
-        static MDungeonOperation Reply(MDungeonOperation op, DDungeon floor, long gold)
+        /// and the profile with the gold and the diamonds left (20 unless given).</summary>
+        static MDungeonOperation Reply(MDungeonOperation op, DDungeon floor, long gold, long diamonds = 20)
         {
             floor.Mark = ++mark;
             op.ResDungeon = floor;
             op.ResCity = new DCity { Id_I = "c1", Mark = mark, SlotType = 3, DungeonList = new List<string> { floor.Id_I }, FightDungeon = new List<string>() };
-            op.ResPlayerProfile = HomeTests.Profile(gold, 20);
+            op.ResPlayerProfile = HomeTests.Profile(gold, diamonds);
             op.ResPlayerProfile.Mark = mark;
             return op;
         }
