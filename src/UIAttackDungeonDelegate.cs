@@ -152,6 +152,10 @@ public class UIAttackDungeonDelegate : UIDelegate
         UISlider progressBar = iconTrans.FindChild("Progress Bar").gameObject.GetComponent<UISlider>();
         K0Util.instance.checkMessageExtension(responseData);
 		GameEvent gameEvent5 = LuaUtil.createGameEvent ("Game.DungeonBattle");
+		gameEvent5.Param.Add ("action", action);
+		gameEvent5.Param.Add ("shijian", shijian);
+		gameEvent5.Param.Add ("xuetiao", progressBar);
+		gameEvent5.Param.Add ("iconTrans", iconTrans);
 		FennoDex.Event.EventManager.Instance.pushEvent(gameEvent5, this.root.gameObject);
         ctrl.updateContent();
         UIMainController mainCtrl = root.mainUIObject.GetComponent<UIMainController>();

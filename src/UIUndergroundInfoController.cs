@@ -399,6 +399,10 @@ public class UIUndergroundInfoController: UIController
 					anchor.gameObject.SetActive(false);
 					
 					GameEvent gameEvent = LuaUtil.createGameEvent("Game.DungeonBattle");
+					gameEvent.Param.Add("action", action.GetComponent<DungeonBattleStateAction>());
+					gameEvent.Param.Add("shijian", wenzi.FindChild("shijian").GetComponent<UILabel>());
+					gameEvent.Param.Add("xuetiao", anchor.GetComponent<UISlider>());
+					gameEvent.Param.Add("iconTrans", monsterTrans);
 					EventManager.Instance.pushEvent(gameEvent,this.gameObject);
 				}
 				//过关

@@ -236,9 +236,10 @@ namespace Game.Tests
                 Assert.True(h.RunUntil(() => floor.emitTable.Count == 0), string.Join("\n", Player.Exceptions));
                 Assert.Equal("MOVE", monster.getCurState().name);
 
-                // The panel of a floor that fights shows the time the fight has run.
+                // The panel of a floor that fights shows the time the fight has run, and so does its monster's timer.
                 ui = OpenInfo(h, 1);
                 Assert.True(h.RunUntil(() => ui.gTime.text == "00:01:05" || ui.gTime.text == "00:01:06"), ui.gTime.text);
+                Assert.Matches("^00:01:0[5-7]$", ui.mIconRoot.Find("1/shijiandi/shijian").GetComponent<UILabel>().text);
                 Assert.True(ui.stop.activeSelf && ui.mIconRoot.Find("1/zhegai/1").gameObject.activeSelf);
                 Assert.EndsWith("ui.dungeon.fightState.1", ui.dungeonname.text);
                 UIManager.Instance.popAllUI();
@@ -820,6 +821,9 @@ namespace Game.Tests
             DungeonBattleStateAction timer = LaunchScene.AddAction<DungeonBattleStateAction>(ui.gameObject, ui.action, "Game.DungeonBattle");
             timer.text = ui.gTime;
             timer.dungeonObject = ui.gameObject;
+            DungeonBattleAction fight = LaunchScene.AddAction<DungeonBattleAction>(ui.gameObject, ui.gameObject, "Game.DungeonBattle");
+            fight.text = ui.gTime;
+            fight.dungeonObject = ui.gameObject;
             GameObject monster = LaunchScene.Child(ui.mIconRoot.gameObject, "1");
             GameObject cover = LaunchScene.Child(monster, "zhegai");
             foreach (string part in new[] { "1", "2", "3" }) LaunchScene.Child(cover, part);
