@@ -165,6 +165,7 @@ public class DungeonBuffAction : TimingAction
 
         DungeonController ctrl = underGroundTrans.FindChild(layer + "").GetComponent<DungeonController>();
         int rand = UnityEngine.Random.Range(0, 10);
+        ctrl.showBuff();
 
         base.handleInvoke();
     }

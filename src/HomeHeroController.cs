@@ -321,12 +321,12 @@ using FennoDex.Event;
 				}
 				public void showBuffIcon ()
 				{
-			
+						canSetBuff = true;
 				}
 		
 				public void hideBuffIcon ()
 				{
-			
+						canSetBuff = false;
 				}
 
 				protected override void loadEquip ()

@@ -436,6 +436,51 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheDungeonBuffLetsATapOnAFightingHeroShortenTheFight()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 4, "h1"));
+                e.DungeonList[0].FightState = 1;
+                e.HeroList[0].DungeonId = "d1";
+            }, home =>
+            {
+                HomeController city = home.GetComponent<HomeController>();
+                GameObject underground = city.undergroundRoot.gameObject;
+                underground.AddComponent<UndergroundController>().homeCtrl = city;
+                LaunchScene.AddAction<DungeonBuffAction>(underground, underground, "Game.DungeonBuff").underGroundTrans = city.undergroundRoot;
+                SkillEffectController effect = Player.Asset("DungeonBuffEffect").AddComponent<SkillEffectController>();
+                effect.psList = new List<ParticleSystem>();
+                effect.tkList = new List<tk2dSpriteAnimator>();
+                HomeHeroController role = city.roleRoot.GetComponent<HomeHeroController>();
+                role.distanceX = role.distanceY = role.cacheX = role.cacheY = 100000;
+                role.dungeonBuffEffect = effect.gameObject;
+            }))
+            {
+                DungeonController floor = HomeTests.City().underTable[1];
+                HomeHeroController hero = (HomeHeroController)floor.roleTable[1];
+
+                // Once the buff has picked the floor in view, a tap on its hero asks to shorten the fight.
+                LaunchScene.Child(UIMainController.Instance.gameObject, "Bottom").AddComponent<BottomDungeonDelegate>().onClick(null);
+                long start = FennoDexApplication.Instance.getGlobalTime() - 600000;
+                h.Server.Responder = m =>
+                {
+                    DDungeon shortened = Floor("d1", 1, 4, "h1");
+                    shortened.FightState = 1;
+                    shortened.StartFight = start;
+                    return Reply((MDungeonOperation)m, shortened, 100);
+                };
+                Assert.True(h.RunUntil(() => { hero.onClick(); return hero.isInDungeonBuff; }, 400), string.Join("\n", Player.Exceptions));
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(new object[] { MDungeonOperationConstants.SKILL_SHORTEN_TIME, "d1", "h1", 0 }, new object[] { sent.OpType, sent.DungeonId, sent.HeroId, sent.MonsterIdx });
+                Assert.Single(h.Server.Received);
+                Assert.Equal(start, floor.data.StartFight);
+                Assert.NotNull(hero.avatorCtrl.getComponent("ae-3").transform.Find("DungeonBuffEffect(Clone)"));
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
         public void TappingAFloorWhoseFightIsWonTurnsItBackToNormal()
         {
             using (Host h = AtDungeons(e =>
