@@ -49,7 +49,7 @@ namespace Game.Tests
                 Assert.Equal("0", UIMainController.Instance.goldLabel.text);
 
                 // While it counts down, diamonds open it at once.
-                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 3), 0);
+                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 3), 0, 18);
                 first.onClick();
                 Assert.Equal("ui.do.you.use.diamond", HomeTests.Confirm(h));
                 Assert.True(h.RunUntil(() => first.data.State == 3 && !UIManager.waiting.isShow), string.Join("\n", Player.Exceptions));
@@ -57,6 +57,8 @@ namespace Game.Tests
                 Assert.Equal(new object[] { MDungeonOperationConstants.GET_DUMGEON_INFO, "c1", "d1", true }, new object[] { sent.OpType, sent.CityId, sent.DungeonId, sent.UseDiamond });
                 Assert.True(first.uiOpen.activeSelf);
                 Assert.Equal(3, ((List<DDungeon>)HomeTests.Var("DungeonList"))[0].State);
+                Assert.Equal("18", UIMainController.Instance.diamondLabel.text);
+                Assert.Equal(18, ((DPlayerProfile)HomeTests.Var("DPlayerProfile")).CurRes[1]);
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
@@ -138,7 +140,7 @@ namespace Game.Tests
             {
                 DungeonController floor = HomeTests.City().underTable[1];
                 DungeonStateAction countdown = floor.GetComponent<DungeonStateAction>();
-                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 3), 100);
+                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 3), 100, 19);
                 floor.transform.Find("ShunOpen").GetComponent<ShunOpenDelegate>().onClick(null);
                 Assert.True(h.RunUntil(() => countdown.text.text != null));
                 Assert.Matches("^00:00:0[0-2]$", countdown.text.text);
@@ -148,6 +150,8 @@ namespace Game.Tests
                 MDungeonOperation sent = h.Sent<MDungeonOperation>();
                 Assert.Equal(new object[] { MDungeonOperationConstants.GET_DUMGEON_INFO, "c1", "d1", true }, new object[] { sent.OpType, sent.CityId, sent.DungeonId, sent.UseDiamond });
                 Assert.True(floor.uiOpen.activeSelf);
+                Assert.Equal("19", UIMainController.Instance.diamondLabel.text);
+                Assert.Equal(19, ((DPlayerProfile)HomeTests.Var("DPlayerProfile")).CurRes[1]);
                 Assert.Single(h.Server.Received);
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
@@ -232,9 +236,10 @@ namespace Game.Tests
                 Assert.True(h.RunUntil(() => floor.emitTable.Count == 0), string.Join("\n", Player.Exceptions));
                 Assert.Equal("MOVE", monster.getCurState().name);
 
-                // The panel of a floor that fights shows the time the fight has run.
+                // The panel of a floor that fights shows the time the fight has run, and so does its monster's timer.
                 ui = OpenInfo(h, 1);
                 Assert.True(h.RunUntil(() => ui.gTime.text == "00:01:05" || ui.gTime.text == "00:01:06"), ui.gTime.text);
+                Assert.Matches("^00:01:0[5-7]$", ui.mIconRoot.Find("1/shijiandi/shijian").GetComponent<UILabel>().text);
                 Assert.True(ui.stop.activeSelf && ui.mIconRoot.Find("1/zhegai/1").gameObject.activeSelf);
                 Assert.EndsWith("ui.dungeon.fightState.1", ui.dungeonname.text);
                 UIManager.Instance.popAllUI();
@@ -416,7 +421,7 @@ namespace Game.Tests
                 Assert.Equal(2, floor.roleTable.Count);
                 Assert.Equal("ATTACK", floor.roleTable[1].getCurState().name);
                 UIUndergroundInfoController ui = OpenInfo(h, 1);
-                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 4, "h1", "h3"), 100);
+                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 4, "h1", "h3"), 100, 15);
                 ui.mIconRoot.Find("1/shunsha").GetComponent<ShunShaDelegate>().onClick(null);
                 Assert.True(h.RunUntil(() => Host.Top<UIController>() == null), string.Join("\n", Player.Exceptions));
                 MDungeonOperation sent = h.Sent<MDungeonOperation>();
@@ -424,6 +429,53 @@ namespace Game.Tests
                 Assert.Empty(floor.roleTable);
                 Assert.Equal(0, floor.data.FightState);
                 Assert.Equal("MOVE_REPEAT", floor.monsterTable[1].getCurState().name);
+                Assert.Equal("15", UIMainController.Instance.diamondLabel.text);
+                Assert.Equal(15, ((DPlayerProfile)HomeTests.Var("DPlayerProfile")).CurRes[1]);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void TheDungeonBuffLetsATapOnAFightingHeroShortenTheFight()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 4, "h1"));
+                e.DungeonList[0].FightState = 1;
+                e.HeroList[0].DungeonId = "d1";
+            }, home =>
+            {
+                HomeController city = home.GetComponent<HomeController>();
+                GameObject underground = city.undergroundRoot.gameObject;
+                underground.AddComponent<UndergroundController>().homeCtrl = city;
+                LaunchScene.AddAction<DungeonBuffAction>(underground, underground, "Game.DungeonBuff").underGroundTrans = city.undergroundRoot;
+                SkillEffectController effect = Player.Asset("DungeonBuffEffect").AddComponent<SkillEffectController>();
+                effect.psList = new List<ParticleSystem>();
+                effect.tkList = new List<tk2dSpriteAnimator>();
+                HomeHeroController role = city.roleRoot.GetComponent<HomeHeroController>();
+                role.distanceX = role.distanceY = role.cacheX = role.cacheY = 100000;
+                role.dungeonBuffEffect = effect.gameObject;
+            }))
+            {
+                DungeonController floor = HomeTests.City().underTable[1];
+                HomeHeroController hero = (HomeHeroController)floor.roleTable[1];
+
+                // Once the buff has picked the floor in view, a tap on its hero asks to shorten the fight.
+                LaunchScene.Child(UIMainController.Instance.gameObject, "Bottom").AddComponent<BottomDungeonDelegate>().onClick(null);
+                long start = FennoDexApplication.Instance.getGlobalTime() - 600000;
+                h.Server.Responder = m =>
+                {
+                    DDungeon shortened = Floor("d1", 1, 4, "h1");
+                    shortened.FightState = 1;
+                    shortened.StartFight = start;
+                    return Reply((MDungeonOperation)m, shortened, 100);
+                };
+                Assert.True(h.RunUntil(() => { hero.onClick(); return hero.isInDungeonBuff; }, 400), string.Join("\n", Player.Exceptions));
+                MDungeonOperation sent = h.Sent<MDungeonOperation>();
+                Assert.Equal(new object[] { MDungeonOperationConstants.SKILL_SHORTEN_TIME, "d1", "h1", 0 }, new object[] { sent.OpType, sent.DungeonId, sent.HeroId, sent.MonsterIdx });
+                Assert.Single(h.Server.Received);
+                Assert.Equal(start, floor.data.StartFight);
+                Assert.NotNull(hero.avatorCtrl.getComponent("ae-3").transform.Find("DungeonBuffEffect(Clone)"));
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
@@ -666,13 +718,13 @@ namespace Game.Tests
         }
 
         /// <summary>The server's answer to a dungeon operation: the floor, the city holding the player's floors,
-        /// and the profile with the gold left (diamonds 20).</summary>
-        static MDungeonOperation Reply(MDungeonOperation op, DDungeon floor, long gold)
+        /// and the profile with the gold and the diamonds left (20 unless given).</summary>
+        static MDungeonOperation Reply(MDungeonOperation op, DDungeon floor, long gold, long diamonds = 20)
         {
             floor.Mark = ++mark;
             op.ResDungeon = floor;
             op.ResCity = new DCity { Id_I = "c1", Mark = mark, SlotType = 3, DungeonList = new List<string> { floor.Id_I }, FightDungeon = new List<string>() };
-            op.ResPlayerProfile = HomeTests.Profile(gold, 20);
+            op.ResPlayerProfile = HomeTests.Profile(gold, diamonds);
             op.ResPlayerProfile.Mark = mark;
             return op;
         }
@@ -814,6 +866,9 @@ namespace Game.Tests
             DungeonBattleStateAction timer = LaunchScene.AddAction<DungeonBattleStateAction>(ui.gameObject, ui.action, "Game.DungeonBattle");
             timer.text = ui.gTime;
             timer.dungeonObject = ui.gameObject;
+            DungeonBattleAction fight = LaunchScene.AddAction<DungeonBattleAction>(ui.gameObject, ui.gameObject, "Game.DungeonBattle");
+            fight.text = ui.gTime;
+            fight.dungeonObject = ui.gameObject;
             GameObject monster = LaunchScene.Child(ui.mIconRoot.gameObject, "1");
             GameObject cover = LaunchScene.Child(monster, "zhegai");
             foreach (string part in new[] { "1", "2", "3" }) LaunchScene.Child(cover, part);
