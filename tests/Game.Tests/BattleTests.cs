@@ -401,6 +401,17 @@ namespace Game.Tests
                 Assert.Contains(boss.getCurStateName(), new[] { "CHASE", "ATTACK_WAIT", "ATTACK", "SKILL" });
                 Assert.Equal("skill-icon-1", battle.battleUIScript.skillRootAnchor1.Find("skillICON").GetComponent<UISprite>().spriteName);
 
+                // One attack of the first hero, its animation's events raised as the engine does: the hit, then its end.
+                BattleHeroController attacker = battle.teamList[0];
+                Assert.True(h.RunUntil(() => attacker.getCurStateName() == "ATTACK"));
+                float hp = boss.curBattle[2];
+                attacker.avatorCtrl.avatorObj.SendMessage("handleAnimationEvent", "attack-continued");
+                Assert.True(boss.curBattle[2] < hp);
+                Assert.NotNull(boss.avatorCtrl.getComponent("ae-2").transform.Find("beat-phy"));
+                attacker.avatorCtrl.avatorObj.SendMessage("handleAnimationEvent", "attack-over");
+                Assert.Equal("ATTACK_WAIT", attacker.getCurStateName());
+                NoExceptions();
+
                 h.Server.Responder = m =>
                 {
                     MFinishBattle reply = (MFinishBattle)m;

@@ -52,7 +52,7 @@ namespace Game.Tests
 
         static Dictionary<FieldInfo, object> initial;
 
-        /// <summary>The game's static state as in a new process: values as first set, collections emptied,
+        /// <summary>The game's static state as in a new process: values as first set (null where first null), collections emptied,
         /// singletons and references to scene objects cleared.</summary>
         static void ResetStatics()
         {
@@ -68,7 +68,7 @@ namespace Game.Tests
             {
                 initial = new Dictionary<FieldInfo, object>();
                 foreach (FieldInfo f in fields)
-                    if (!f.IsInitOnly && (f.FieldType.IsValueType || f.FieldType == typeof(string))) initial[f] = f.GetValue(null);
+                    if (!f.IsInitOnly && (f.FieldType.IsValueType || f.FieldType == typeof(string) || f.GetValue(null) == null)) initial[f] = f.GetValue(null);
             }
             foreach (FieldInfo f in fields)
             {
@@ -98,10 +98,19 @@ namespace Game.Tests
         }
 
         /// <summary>The role avatar prefab "RA" that entering a scene preloads (or a king's, a monster type's):
-        /// its body "shenti", its animated bodies "A-MO" and "A-MO-1" among its parts, and the effect anchors "ae-0" to "ae-15".</summary>
+        /// its body "shenti", its animated bodies "A-MO" and "A-MO-1" among its parts, and the effect anchors "ae-0" to "ae-15".
+        /// The heroes' "RA" is a HeroAvatorController, pooling the Global bundle's attack effects (the hit "beat-phy" among them) under its "CacheAnchor".</summary>
         public static RoleAvatorController RoleAvatorPrefab(string name = "RA")
         {
-            RoleAvatorController avator = Player.Asset(name).AddComponent<RoleAvatorController>();
+            GameObject prefab = Player.Asset(name);
+            RoleAvatorController avator = name == "RA" ? prefab.AddComponent<HeroAvatorController>() : prefab.AddComponent<RoleAvatorController>();
+            if (avator is HeroAvatorController)
+            {
+                ((HeroAvatorController)avator).cacheAnchor = LaunchScene.Child(prefab, "CacheAnchor").transform;
+                SkillEffectController hit = Player.Asset("beat-phy").AddComponent<SkillEffectController>();
+                hit.psList = new List<ParticleSystem>();
+                hit.tkList = new List<tk2dSpriteAnimator>();
+            }
             avator.avatorObj = LaunchScene.Child(avator.gameObject, "Avator");
             avator.avatorObj.AddComponent<Animator>();
             avator.avatorObj.AddComponent<AnimationEventListener>();
