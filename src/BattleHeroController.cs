@@ -164,9 +164,11 @@ public class BattleHeroController : HeroController
 		{
 			return;
 		}
-		GameObject go = Instantiate(ResourceManager.Instance.loadFromBundle(effect, effect + ".prefab")) as GameObject;
-		go.initGameObject(avatorCtrl.getComponent(anchor).transform, effect);
-		go.GetComponent<SkillEffectController>().play(false);
+		ResourceManager.Instance.loadBundle(effect, delegate(string ab) {
+			GameObject go = Instantiate(ResourceManager.Instance.loadFromBundle(effect, effect + ".prefab")) as GameObject;
+			go.initGameObject(avatorCtrl.getComponent(anchor).transform, effect);
+			go.GetComponent<SkillEffectController>().play(false);
+		});
 	}
 
 	/// <summary>

@@ -770,9 +770,8 @@ namespace Game.Tests
                 V["current_level"] = ((List<DLevel>)V["WorldLevelList"])[1];
                 V["team"] = new Dictionary<string, string> { { "0", "h1" }, { "1", "h3" } };
                 V["chestNum"] = 2;
-                // The potion's effect bundle, which the client reads and never loads itself (the player's build has it).
+                // The potion's effect, as its bundle holds it.
                 BattleTests.Panel<SkillEffectController>("Medicine-huixue");
-                FennoDex.Resource.ResourceManager.Instance.loadBundle("Medicine-huixue", delegate { });
                 BattleTests.SwitchScene(h, "Battle-World");
                 BattlePVEWorldController battle = BattleTests.Scene<BattlePVEWorldController>();
                 UIBattleController ui = battle.battleUIScript;
@@ -792,6 +791,7 @@ namespace Game.Tests
                 use.onClick(use.gameObject);
                 Assert.Equal(new[] { 150f, 150f }, battle.teamList.ConvertAll(x => x.curBattle[2]).ToArray());
                 Assert.True(h.RunUntil(() => ui.medicaData1 == null));
+                Assert.All(battle.teamList, x => Assert.NotNull(x.avatorCtrl.getComponent("ae-2").transform.Find("Medicine-huixue")));
                 MMedicaOperation sent = h.Sent<MMedicaOperation>();
                 Assert.Equal(MMedicaOperationConstants.USE_MEDICA, sent.OpType);
                 Assert.Equal(new[] { "m1", "b1" }, new[] { sent.MedicaId, sent.BagId });
