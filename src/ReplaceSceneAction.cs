@@ -423,6 +423,7 @@ public class ReplaceSceneAction : FrameAction
                     insertSpecialBundles(monsterObj.SkillList);
                     insertSpecialBundles(monsterObj.NewSkillList);
                     extraList.Add(monsterObj.Type);
+                    extraList.Add("MA-" + monsterObj.Type.Substring(monsterObj.Type.IndexOf("-") + 1));
                 }
             }
             else if(bundleId.StartsWith("skill-"))

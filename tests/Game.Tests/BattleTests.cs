@@ -249,7 +249,6 @@ namespace Game.Tests
                 monster.AddComponent<UIMonsterController>();
                 Host.RoleAvatorPrefab("m-1");
                 Player.Asset("MA-1-1").AddComponent<tk2dSpriteCollectionData>();
-                ResourceManager.Instance.loadBundle("MA-1", delegate { });
                 ((GameObject)Resources.Load("SkyLevelItem")).GetComponent<SkyLevelItemController>().monsterPrefab = monster;
                 UISkyDetailController detailPrefab = Panel<UISkyDetailController>("UISkyDetail", p => p.monsterPrefab = monster);
                 foreach (GameObject toggle in detailPrefab.toggles)
@@ -770,8 +769,6 @@ namespace Game.Tests
             });
             WorldScene();
             UIMainController.createMainUI();
-            // The monsters' art bundle, which the client reads and never loads itself (the player's build had it).
-            ResourceManager.Instance.loadBundle("MA-1", delegate { });
             FennoDexApplication.Instance.Variables["CurDungeonId"] = "d1";
             if (before != null) before();
             SwitchScene(h, "World");

@@ -683,8 +683,7 @@ namespace Game.Tests
 
         /// <summary>The player at home (HomeTests.AtHome) with five free heroes (two warriors, a mage, two priests)
         /// and the floors that state puts in the enter-game reply's DungeonList; the dungeon layer's prefab holds
-        /// what a fighting floor needs. The floors' monsters show art of the bundle MA-1, which the client reads
-        /// and never loads itself: it is loaded, and the player comes home again to find the floors.</summary>
+        /// what a fighting floor needs. The player comes home again to find the floors.</summary>
         internal static Host AtDungeons(Action<MEnterGame> state = null, Action<GameObject> home = null)
         {
             List<DDungeon> floors = null;
@@ -707,7 +706,6 @@ namespace Game.Tests
                 FloorPrefab(prefab.GetComponent<HomeController>());
                 if (home != null) home(prefab);
             });
-            FennoDex.Resource.ResourceManager.Instance.loadBundle("MA-1", delegate { });
             FennoDexApplication.Instance.Variables["DungeonList"] = floors;
             HomeController before = HomeTests.City();
             FennoDex.Event.GameEvent e1 = FennoDex.Util.LuaUtil.createGameEvent("Game.SwitchScene");
