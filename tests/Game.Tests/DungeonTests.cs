@@ -138,7 +138,7 @@ namespace Game.Tests
             {
                 DungeonController floor = HomeTests.City().underTable[1];
                 DungeonStateAction countdown = floor.GetComponent<DungeonStateAction>();
-                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 3), 100);
+                h.Server.Responder = m => m is MDungeonOperation ? Reply((MDungeonOperation)m, Floor("d1", 1, 3), 100) : m;
                 floor.transform.Find("ShunOpen").GetComponent<ShunOpenDelegate>().onClick(null);
                 Assert.True(h.RunUntil(() => countdown.text.text != null));
                 Assert.Matches("^00:00:0[0-2]$", countdown.text.text);
@@ -148,7 +148,7 @@ namespace Game.Tests
                 MDungeonOperation sent = h.Sent<MDungeonOperation>();
                 Assert.Equal(new object[] { MDungeonOperationConstants.GET_DUMGEON_INFO, "c1", "d1", true }, new object[] { sent.OpType, sent.CityId, sent.DungeonId, sent.UseDiamond });
                 Assert.True(floor.uiOpen.activeSelf);
-                Assert.Single(h.Server.Received);
+                Assert.Single(h.Server.Received, m => m is MDungeonOperation);
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
@@ -243,7 +243,7 @@ namespace Game.Tests
                 attack = ui.mIconRoot.Find("1/gongji").gameObject;
                 attack.GetComponent<UIAttackDungeonDelegate>().onClick(attack);
                 Assert.Equal("ui.dungeon.OverDungeonFight", HomeTests.Confirm(h));
-                Assert.Single(h.Server.Received);
+                Assert.Single(h.Server.Received, m => m is MDungeonOperation);
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
@@ -492,7 +492,7 @@ namespace Game.Tests
                 Assert.True(h.RunUntil(() => !box.gameObject.activeSelf), string.Join("\n", Player.Exceptions));
                 Assert.Null(box.collectAwardIdList);
                 Assert.Equal(0, ((List<DDungeon>)HomeTests.Var("DungeonList"))[0].CollectTime);
-                Assert.Single(h.Server.Received);
+                Assert.Single(h.Server.Received, m => m is MDungeonOperation);
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }

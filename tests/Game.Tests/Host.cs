@@ -82,12 +82,14 @@ namespace Game.Tests
         /// <summary>The player in the game as the program puts them there: boots, logs in through LoginDelegate,
         /// the enter-game reply (the defaults of LoginReply, then what state sets) goes through the game's own
         /// handler and K0Util, and the Home scene is placed. home adds to the Home scene's prefab what the
-        /// job's scene holds. The messages of the login are then forgotten.</summary>
+        /// job's scene holds; the Global bundle holds the "TimingCallBackAction" of timed calls (the notice poll).
+        /// The messages of the login are then forgotten.</summary>
         public static Host InGame(Action<MEnterGame> state = null, Action<GameObject> home = null)
         {
             Host h = new Host(true, true);
             h.Server.Responder = m => h.LoginReply(m, state);
             RoleAvatorPrefab();
+            Player.Asset("TimingCallBackAction").AddComponent<TimingCallBackAction>();
             LoginDelegate login = h.BootToLogin("hero1", home);
             login.onClick(login.gameObject);
             Assert.True(h.RunUntil(() => "Home".Equals(FennoDexApplication.Instance.Variables["current_scene"]) && !ReplaceSceneAction.isSwitching), string.Join("\n", Player.Exceptions));

@@ -447,7 +447,7 @@ namespace Game.Tests
         [Fact]
         public void NoticesArePolledAndTickOneAfterAnother()
         {
-            using (Host h = Home(null, home => Player.Asset("TimingCallBackAction").AddComponent<FennoDex.Action.TimingCallBackAction>()))
+            using (Host h = Home())
             {
                 List<DNotice> notices = new List<DNotice> { new DNotice { Id_I = "n2", Content = "Second", TimeStamp = 20 }, new DNotice { Id_I = "n1", Content = "First", TimeStamp = 10 } };
                 Answer(h, m => { if (m is MNotice) { ((MNotice)m).ResNoticeList = notices; notices = null; } return m; });
