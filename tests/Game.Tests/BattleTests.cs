@@ -249,7 +249,6 @@ namespace Game.Tests
                 monster.AddComponent<UIMonsterController>();
                 Host.RoleAvatorPrefab("m-1");
                 Player.Asset("MA-1-1").AddComponent<tk2dSpriteCollectionData>();
-                ResourceManager.Instance.loadBundle("MA-1", delegate { });
                 ((GameObject)Resources.Load("SkyLevelItem")).GetComponent<SkyLevelItemController>().monsterPrefab = monster;
                 UISkyDetailController detailPrefab = Panel<UISkyDetailController>("UISkyDetail", p => p.monsterPrefab = monster);
                 foreach (GameObject toggle in detailPrefab.toggles)
@@ -400,6 +399,17 @@ namespace Game.Tests
                 Assert.Equal(battle.teamList[0].curTargetCtrl, boss);
                 Assert.Contains(boss.getCurStateName(), new[] { "CHASE", "ATTACK_WAIT", "ATTACK", "SKILL" });
                 Assert.Equal("skill-icon-1", battle.battleUIScript.skillRootAnchor1.Find("skillICON").GetComponent<UISprite>().spriteName);
+
+                // One attack of the first hero, its animation's events raised as the engine does: the hit, then its end.
+                BattleHeroController attacker = battle.teamList[0];
+                Assert.True(h.RunUntil(() => attacker.getCurStateName() == "ATTACK"));
+                float hp = boss.curBattle[2];
+                attacker.avatorCtrl.avatorObj.SendMessage("handleAnimationEvent", "attack-continued");
+                Assert.True(boss.curBattle[2] < hp);
+                Assert.NotNull(boss.avatorCtrl.getComponent("ae-2").transform.Find("beat-phy"));
+                attacker.avatorCtrl.avatorObj.SendMessage("handleAnimationEvent", "attack-over");
+                Assert.Equal("ATTACK_WAIT", attacker.getCurStateName());
+                NoExceptions();
 
                 h.Server.Responder = m =>
                 {
@@ -759,8 +769,6 @@ namespace Game.Tests
             });
             WorldScene();
             UIMainController.createMainUI();
-            // The monsters' art bundle, which the client reads and never loads itself (the player's build had it).
-            ResourceManager.Instance.loadBundle("MA-1", delegate { });
             FennoDexApplication.Instance.Variables["CurDungeonId"] = "d1";
             if (before != null) before();
             SwitchScene(h, "World");

@@ -140,7 +140,7 @@ namespace Game.Tests
             {
                 DungeonController floor = HomeTests.City().underTable[1];
                 DungeonStateAction countdown = floor.GetComponent<DungeonStateAction>();
-                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 3), 100, 19);
+                h.Server.Responder = m => m is MDungeonOperation ? Reply((MDungeonOperation)m, Floor("d1", 1, 3), 100, 19) : m;
                 floor.transform.Find("ShunOpen").GetComponent<ShunOpenDelegate>().onClick(null);
                 Assert.True(h.RunUntil(() => countdown.text.text != null));
                 Assert.Matches("^00:00:0[0-2]$", countdown.text.text);
@@ -152,7 +152,7 @@ namespace Game.Tests
                 Assert.True(floor.uiOpen.activeSelf);
                 Assert.Equal("19", UIMainController.Instance.diamondLabel.text);
                 Assert.Equal(19, ((DPlayerProfile)HomeTests.Var("DPlayerProfile")).CurRes[1]);
-                Assert.Single(h.Server.Received);
+                Assert.Single(h.Server.Received, m => m is MDungeonOperation);
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
@@ -248,7 +248,7 @@ namespace Game.Tests
                 attack = ui.mIconRoot.Find("1/gongji").gameObject;
                 attack.GetComponent<UIAttackDungeonDelegate>().onClick(attack);
                 Assert.Equal("ui.dungeon.OverDungeonFight", HomeTests.Confirm(h));
-                Assert.Single(h.Server.Received);
+                Assert.Single(h.Server.Received, m => m is MDungeonOperation);
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
@@ -465,6 +465,7 @@ namespace Game.Tests
                 long start = FennoDexApplication.Instance.getGlobalTime() - 600000;
                 h.Server.Responder = m =>
                 {
+                    if (!(m is MDungeonOperation)) return m;
                     DDungeon shortened = Floor("d1", 1, 4, "h1");
                     shortened.FightState = 1;
                     shortened.StartFight = start;
@@ -473,7 +474,7 @@ namespace Game.Tests
                 Assert.True(h.RunUntil(() => { hero.onClick(); return hero.isInDungeonBuff; }, 400), string.Join("\n", Player.Exceptions));
                 MDungeonOperation sent = h.Sent<MDungeonOperation>();
                 Assert.Equal(new object[] { MDungeonOperationConstants.SKILL_SHORTEN_TIME, "d1", "h1", 0 }, new object[] { sent.OpType, sent.DungeonId, sent.HeroId, sent.MonsterIdx });
-                Assert.Single(h.Server.Received);
+                Assert.Single(h.Server.Received, m => m is MDungeonOperation);
                 Assert.Equal(start, floor.data.StartFight);
                 Assert.NotNull(hero.avatorCtrl.getComponent("ae-3").transform.Find("DungeonBuffEffect(Clone)"));
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
@@ -544,7 +545,7 @@ namespace Game.Tests
                 Assert.True(h.RunUntil(() => !box.gameObject.activeSelf), string.Join("\n", Player.Exceptions));
                 Assert.Null(box.collectAwardIdList);
                 Assert.Equal(0, ((List<DDungeon>)HomeTests.Var("DungeonList"))[0].CollectTime);
-                Assert.Single(h.Server.Received);
+                Assert.Single(h.Server.Received, m => m is MDungeonOperation);
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
@@ -735,8 +736,7 @@ namespace Game.Tests
 
         /// <summary>The player at home (HomeTests.AtHome) with five free heroes (two warriors, a mage, two priests)
         /// and the floors that state puts in the enter-game reply's DungeonList; the dungeon layer's prefab holds
-        /// what a fighting floor needs. The floors' monsters show art of the bundle MA-1, which the client reads
-        /// and never loads itself: it is loaded, and the player comes home again to find the floors.</summary>
+        /// what a fighting floor needs. The player comes home again to find the floors.</summary>
         internal static Host AtDungeons(Action<MEnterGame> state = null, Action<GameObject> home = null)
         {
             List<DDungeon> floors = null;
@@ -759,7 +759,6 @@ namespace Game.Tests
                 FloorPrefab(prefab.GetComponent<HomeController>());
                 if (home != null) home(prefab);
             });
-            FennoDex.Resource.ResourceManager.Instance.loadBundle("MA-1", delegate { });
             FennoDexApplication.Instance.Variables["DungeonList"] = floors;
             HomeController before = HomeTests.City();
             FennoDex.Event.GameEvent e1 = FennoDex.Util.LuaUtil.createGameEvent("Game.SwitchScene");
