@@ -708,7 +708,6 @@ namespace Game.Tests
             UIToggle newb = new GameObject("Newb").AddComponent<UIToggle>();
             newb.value = true;
             login.loginCtrl.excuteNewb(newb);
-            ResourceManager.Instance.loadBundle("MA-1", delegate { });
             login.onClick(login.gameObject);
             Assert.True(h.RunUntil(() => BattleTests.Scene<BattlePVENewbController>() != null && !ReplaceSceneAction.isSwitching), string.Join("\n", Player.Exceptions));
             h.RunUntil(() => false, 3);
