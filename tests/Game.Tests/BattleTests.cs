@@ -313,12 +313,12 @@ namespace Game.Tests
         [Fact]
         public void ALockedSkyLevelGuidesBackHomeToWhatOpensIt()
         {
-            using (Host h = HomeTests.AtHome(e => e.SkyLevelList = new List<DSkyland> { new DSkyland { Id_I = "s1", RefId = "sky-1", LockState = 1 } }))
+            using (Host h = HomeTests.AtHome(e => e.SkyLevelList = new List<DSkyland>()))
             {
                 Host.Prefab<UIController>("UICreateBuilding");
                 HomeTests.SkyScene();
                 SwitchScene(h, "Sky");
-                Scene<SkylandController>().levelAnchor.Find("0/2").GetComponentInChildren<SkyLevelItemController>().onClick();
+                Scene<SkylandController>().levelAnchor.Find("0/1").GetComponentInChildren<SkyLevelItemController>().onClick();
                 Assert.True(h.RunUntil(() => UIManager.Instance.getCurUI() != null), string.Join("\n", Player.Exceptions));
                 Assert.Equal("Home", FennoDexApplication.Instance.Variables["current_scene"]);
                 Assert.Equal("UICreateBuilding", UIManager.Instance.getCurUI().name);
@@ -708,21 +708,41 @@ namespace Game.Tests
         {
             using (Host h = InBattle())
             {
-                GameObject home = (GameObject)Resources.Load("Home");
-                LaunchScene.AddAction<PopUIAction>(home, home, "Game.PopUI");
-                Player.Asset("UIPubHeroExtraction").AddComponent<FrameworkTests.RecordingPanel>().backgroundName = "";
-                BattlePVEWorldController battle = Scene<BattlePVEWorldController>();
-                battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
-                h.RunUntil(() => false, 30);
-                foreach (BattleHeroController hero in battle.teamList)
-                    hero.beHit(battle.monsterCtrl, -100000, false, AttackType.NORMAL_ATTACK);
-                Assert.True(h.RunUntil(() => Host.Top<UICombatLoseController>() != null));
-
-                Host.Top<UICombatLoseController>().goToSummonHero();
+                Lose(h, "UIPubHeroExtraction").goToSummonHero();
                 Assert.True(h.RunUntil(() => "Home".Equals(FennoDexApplication.Instance.Variables["current_scene"]) && Host.Top<FrameworkTests.RecordingPanel>() != null), string.Join("\n", Player.Exceptions));
                 Assert.Equal("UIPubHeroExtraction", Host.Top<FrameworkTests.RecordingPanel>().name);
                 Assert.False((bool)FennoDexApplication.Instance.Variables["isTime"]);
             }
+        }
+
+        [Fact]
+        public void TheLosePanelsHeroBagButtonLeadsHomeToTheHeroBag()
+        {
+            using (Host h = InBattle())
+            {
+                (FennoDexApplication.Instance.Variables["DBag"] as DBag).NewHero = 3;
+                Lose(h, "UIBagHeroList").goToHeroBag();
+                Assert.True(h.RunUntil(() => "Home".Equals(FennoDexApplication.Instance.Variables["current_scene"]) && Host.Top<FrameworkTests.RecordingPanel>() != null), string.Join("\n", Player.Exceptions));
+                Assert.Equal("UIBagHeroList", Host.Top<FrameworkTests.RecordingPanel>().name);
+                Assert.Equal("MainBagHero", FennoDexApplication.Instance.Variables["heroList_click_type"]);
+                Assert.Equal(3, PlayerPrefs.GetInt("ui-hero-mark"));
+                NoExceptions();
+            }
+        }
+
+        /// <summary>The world battle lost, its lose panel on top; the Home bundle pops the panel named (a recording panel).</summary>
+        static UICombatLoseController Lose(Host h, string panel)
+        {
+            GameObject home = (GameObject)Resources.Load("Home");
+            LaunchScene.AddAction<PopUIAction>(home, home, "Game.PopUI");
+            Player.Asset(panel).AddComponent<FrameworkTests.RecordingPanel>().backgroundName = "";
+            BattlePVEWorldController battle = Scene<BattlePVEWorldController>();
+            battle.battleUIScript.GetComponentInChildren<StartBattleDelegate>().onClick(null);
+            h.RunUntil(() => false, 30);
+            foreach (BattleHeroController hero in battle.teamList)
+                hero.beHit(battle.monsterCtrl, -100000, false, AttackType.NORMAL_ATTACK);
+            Assert.True(h.RunUntil(() => Host.Top<UICombatLoseController>() != null));
+            return Host.Top<UICombatLoseController>();
         }
 
         /// <summary>Two heroes in the player's battle team, a warrior (h1) and a priest (h3); hx is gone.</summary>

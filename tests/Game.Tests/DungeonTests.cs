@@ -19,44 +19,48 @@ namespace Game.Tests
         [Fact]
         public void FloorsOpenUnlockWithGoldAndOpenAtOnceWithDiamonds()
         {
-            using (Host h = AtDungeons())
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 3));
+                e.DungeonList[0].ChallenageState = 1;
+            }))
             {
                 HomeController city = HomeTests.City();
-                DungeonController first = city.underMark;
-                Assert.Equal(1, first.layer);
-                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 1), 100);
-                first.onClick();
-                Assert.True(h.RunUntil(() => first.data != null && !UIManager.waiting.isShow), string.Join("\n", Player.Exceptions));
+                DungeonController second = city.underMark;
+                Assert.Equal(2, second.layer);
+                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d2", 2, 1), 200);
+                second.onClick();
+                Assert.True(h.RunUntil(() => second.data != null && !UIManager.waiting.isShow), string.Join("\n", Player.Exceptions));
                 MDungeonOperation sent = h.Sent<MDungeonOperation>();
-                Assert.Equal(new object[] { MDungeonOperationConstants.OPEN_NEW_DUMGEON, "c1", 0, null }, new object[] { sent.OpType, sent.CityId, sent.Pos, sent.DungeonId });
-                Assert.True(first.uiYes.activeSelf);
-                Assert.Equal("100", first.openDungeonGold.text);
-                Assert.Equal(2, city.underMark.layer);
+                Assert.Equal(new object[] { MDungeonOperationConstants.OPEN_NEW_DUMGEON, "c1", 1, null }, new object[] { sent.OpType, sent.CityId, sent.Pos, sent.DungeonId });
+                Assert.True(second.uiYes.activeSelf);
+                Assert.Equal("200", second.openDungeonGold.text);
+                Assert.Equal(3, city.underMark.layer);
                 Assert.Null(city.underMark.data);
 
                 // The locked floor is paid for with its gold and starts its countdown.
                 h.Server.Responder = m =>
                 {
-                    DDungeon opening = Floor("d1", 1, 2);
+                    DDungeon opening = Floor("d2", 2, 2);
                     opening.Opentime = FennoDexApplication.Instance.getGlobalTime() + 600000;
                     return Reply((MDungeonOperation)m, opening, 0);
                 };
-                first.onClick();
-                Assert.True(h.RunUntil(() => first.data.State == 2 && !UIManager.waiting.isShow), string.Join("\n", Player.Exceptions));
+                second.onClick();
+                Assert.True(h.RunUntil(() => second.data.State == 2 && !UIManager.waiting.isShow), string.Join("\n", Player.Exceptions));
                 sent = h.Sent<MDungeonOperation>();
-                Assert.Equal(new object[] { MDungeonOperationConstants.OPEN_NEW_DUMGEON, "c1", "d1" }, new object[] { sent.OpType, sent.CityId, sent.DungeonId });
-                Assert.False(first.uiYes.activeSelf);
+                Assert.Equal(new object[] { MDungeonOperationConstants.OPEN_NEW_DUMGEON, "c1", "d2" }, new object[] { sent.OpType, sent.CityId, sent.DungeonId });
+                Assert.False(second.uiYes.activeSelf);
                 Assert.Equal("0", UIMainController.Instance.goldLabel.text);
 
                 // While it counts down, diamonds open it at once.
-                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d1", 1, 3), 0, 18);
-                first.onClick();
+                h.Server.Responder = m => Reply((MDungeonOperation)m, Floor("d2", 2, 3), 0, 18);
+                second.onClick();
                 Assert.Equal("ui.do.you.use.diamond", HomeTests.Confirm(h));
-                Assert.True(h.RunUntil(() => first.data.State == 3 && !UIManager.waiting.isShow), string.Join("\n", Player.Exceptions));
+                Assert.True(h.RunUntil(() => second.data.State == 3 && !UIManager.waiting.isShow), string.Join("\n", Player.Exceptions));
                 sent = h.Sent<MDungeonOperation>();
-                Assert.Equal(new object[] { MDungeonOperationConstants.GET_DUMGEON_INFO, "c1", "d1", true }, new object[] { sent.OpType, sent.CityId, sent.DungeonId, sent.UseDiamond });
-                Assert.True(first.uiOpen.activeSelf);
-                Assert.Equal(3, ((List<DDungeon>)HomeTests.Var("DungeonList"))[0].State);
+                Assert.Equal(new object[] { MDungeonOperationConstants.GET_DUMGEON_INFO, "c1", "d2", true }, new object[] { sent.OpType, sent.CityId, sent.DungeonId, sent.UseDiamond });
+                Assert.True(second.uiOpen.activeSelf);
+                Assert.Equal(3, ((List<DDungeon>)HomeTests.Var("DungeonList"))[1].State);
                 Assert.Equal("18", UIMainController.Instance.diamondLabel.text);
                 Assert.Equal(18, ((DPlayerProfile)HomeTests.Var("DPlayerProfile")).CurRes[1]);
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));

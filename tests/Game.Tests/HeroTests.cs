@@ -371,30 +371,32 @@ namespace Game.Tests
             using (Host h = Home(e =>
             {
                 e.HeroList = new List<DHero> { Hero("h1", "hero-1", 5) };
+                e.HeroList[0].ActiveSkillLv = 3;
                 e.PlayerProfile.CurSkillPoint = 5;
             }))
             {
                 UIHeroInfoController info = OpenDetails(h, "0");
                 UISkillController active = info.girdTrans.Find("0").GetComponent<UISkillController>();
+                Assert.Equal(new[] { "3", "300" }, new[] { active.skillLevel.text, active.goldL.text });
                 Assert.True(active.skillUpgradeFlag.activeSelf);
                 Assert.True(active.button.isEnabled);
                 h.Server.Responder = m =>
                 {
                     MHeroOperation o = (MHeroOperation)m;
                     o.ResHero = Hero("h1", "hero-1", 5);
-                    o.ResHero.ActiveSkillLv = 2;
+                    o.ResHero.ActiveSkillLv = 4;
                     o.ResHero.Mark = 1;
                     o.ResPlayerProfile = Reply(100, 20, 4);
                     return m;
                 };
                 active.button.GetComponent<HeroSkillUpgradeDelegate>().onClick(active.button.gameObject);
-                Assert.True(h.RunUntil(() => active.skillLevel.text == "2"), Errors());
+                Assert.True(h.RunUntil(() => active.skillLevel.text == "4"), Errors());
                 MHeroOperation sent = h.Sent<MHeroOperation>();
                 Assert.Equal(new object[] { MHeroOperationConstants.HEROSKILLUPGRADE, "c1", "h1", "skill-1", -1, true },
                     new object[] { sent.OpType, sent.CityId, sent.HeroId, sent.SkillId, sent.AwakeSkillNum, sent.IsActiveSkill });
-                Assert.Equal("200", active.goldL.text);
+                Assert.Equal("400", active.goldL.text);
                 Assert.Equal("4", info.curSkillPoint.text);
-                Assert.Equal(2, (Vars["HeroList"] as List<DHero>)[0].ActiveSkillLv);
+                Assert.Equal(4, (Vars["HeroList"] as List<DHero>)[0].ActiveSkillLv);
                 Assert.True(active.skillUpEffect.activeSelf);
                 Assert.True(Player.Exceptions.Count == 0, Errors());
             }
@@ -519,9 +521,9 @@ namespace Game.Tests
         {
             using (Host h = Home(e =>
             {
-                e.HeroList = new List<DHero> { Hero("h1", "hero-1", 10), Hero("h2", "hero-2", 3) };
+                e.HeroList = new List<DHero> { Hero("h1", "hero-2", 10), Hero("h2", "hero-1", 3) };
                 e.HeroList[0].Star = 5;
-                e.HeroChipList = new List<DChip> { new DChip { Id_I = "ch1", RefId = "hero-1", ChipNum = 12 } };
+                e.HeroChipList = new List<DChip> { new DChip { Id_I = "ch1", RefId = "hero-2", ChipNum = 12 } };
                 e.PropList.Add(new DProp { Id_I = "pr3", RefId = "prop-3", PropNum = 6 });
                 e.PlayerProfile.CurRes = new List<long> { 500, 20 };
             }, p =>
@@ -546,13 +548,13 @@ namespace Game.Tests
                 done.attributeLabel = Labels(done.gameObject, 26);
                 done.detailAttribute.SetActive(false);
 
-                UIHeroInfoController info = OpenDetails(h, "0");
+                UIHeroInfoController info = OpenDetails(h, "1");
                 GameObject tupo = info.normalRoot.Find("tupo").gameObject;
                 tupo.GetComponent<OpenHeroOperationDelegate>().onClick(tupo);
                 Assert.True(h.RunUntil(() => Host.Dialog() != null));
                 Assert.Equal("ui.hero.star.is.not.hightest", Host.Dialog());
                 Host.Top<ConfirmDialogue>().onConfirm();
-                info.GetComponentInChildren<HeroInfoRightDelegate>().onClick(null);
+                info.GetComponentInChildren<HeroInfoLeftDelegate>().onClick(null);
                 Assert.Equal("h1", info.heroData.Id_I);
                 Assert.True(tupo.activeSelf && tupo.GetComponent<UIButton>().isEnabled);
                 Assert.True(info.breakIcon.activeSelf);
@@ -562,15 +564,16 @@ namespace Game.Tests
                 up = Host.Top<UIHeroUpController>();
                 Assert.Equal(new[] { "+0", "+1", "10", "12", "5", "6", "300" }, new[] { up.curQhLevel.text, up.nextQhLevel.text, up.chipNum.text, up.chipNumAll.text, up.stoneNum.text, up.stoneNumAll.text, up.goldCostOn.text });
                 Assert.True(up.goldOn.activeSelf);
+                Assert.Equal("(+" + 0.08f.ToString("P1") + ")", up.addExtendAttribue[0].text);
 
                 h.Server.Responder = m =>
                 {
                     MHeroOperation o = (MHeroOperation)m;
-                    o.ResHero = Hero("h1", "hero-1", 10);
+                    o.ResHero = Hero("h1", "hero-2", 10);
                     o.ResHero.Star = 5;
                     o.ResHero.QhLevel = 1;
                     o.ResHero.Mark = 1;
-                    o.ResChipList = new List<DChip> { new DChip { Id_I = "ch1", RefId = "hero-1", ChipNum = 0, Mark = 1 } };
+                    o.ResChipList = new List<DChip> { new DChip { Id_I = "ch1", RefId = "hero-2", ChipNum = 0, Mark = 1 } };
                     o.ResPlayerProfile = Reply(200, 20);
                     return m;
                 };
@@ -729,7 +732,7 @@ namespace Game.Tests
         {
             using (Host h = Home(e =>
             {
-                e.EquipChipList = new List<DChip> { new DChip { Id_I = "ec5", RefId = "equip-5", ChipNum = 4 } };
+                e.EquipChipList = new List<DChip> { new DChip { Id_I = "ec5", RefId = "equip-k1", ChipNum = 4 } };
                 e.EquipList = new List<DEquip>();
             }))
             {
@@ -738,6 +741,12 @@ namespace Game.Tests
                 LaunchScene.Child(synthetic.gameObject, "Compose").AddComponent<ComposeChipDelegate>().rootCtrl = synthetic.gameObject;
                 UIEquipChipSuccessController success = Host.Prefab<UIEquipChipSuccessController>("UIEquipChipSuccess");
                 Stars(success.starTransform);
+                foreach (Transform piece in new[] { success.suit1, success.suit2, success.suit3 }) LaunchScene.Child(piece.gameObject, "mingzi").AddComponent<UILabel>();
+                for (int i = 1; i <= 3; i++)
+                {
+                    GameObject pieceStars = LaunchScene.Child(success.starRoot.gameObject, "xingdengji-" + i);
+                    for (int star = 1; star <= 5; star++) LaunchScene.Child(pieceStars, "xing-" + star);
+                }
                 ChooseChip((Vars["EquipChipList"] as List<DChip>)[0]);
                 Assert.True(h.RunUntil(() => Host.Top<UIEquipChipSyntheticController>() != null), Errors());
                 synthetic = Host.Top<UIEquipChipSyntheticController>();
@@ -753,8 +762,8 @@ namespace Game.Tests
                 h.Server.Responder = m =>
                 {
                     MChipOperation o = (MChipOperation)m;
-                    o.ResChip = new DChip { Id_I = "ec5", RefId = "equip-5", ChipNum = 0, Mark = 1 };
-                    o.ResEquip = new DEquip { Id_I = "e9", RefId = "equip-5", Level = 1 };
+                    o.ResChip = new DChip { Id_I = "ec5", RefId = "equip-k1", ChipNum = 0, Mark = 1 };
+                    o.ResEquip = new DEquip { Id_I = "e9", RefId = "equip-k1", Level = 1 };
                     o.ResPlayerProfile = Reply(50, 20);
                     return m;
                 };
@@ -765,7 +774,9 @@ namespace Game.Tests
                 Assert.Empty(Vars["EquipChipList"] as List<DChip>);
                 Assert.Equal("50", UIMainController.Instance.goldLabel.text);
                 h.RunUntil(() => false, 2);
-                Assert.Equal("e5", Host.Top<UIEquipChipSuccessController>().equipIcon.spriteName);
+                success = Host.Top<UIEquipChipSuccessController>();
+                Assert.Equal(new[] { "k1", "ui.equip.name.equip-k3", "ui.equip.suit.property-3100" },
+                    new[] { success.equipIcon.spriteName, success.suit3.Find("mingzi").GetComponent<UILabel>().text, success.taozhuang3.text });
                 Assert.True(Player.Exceptions.Count == 0, Errors());
             }
         }
@@ -775,8 +786,8 @@ namespace Game.Tests
         {
             using (Host h = Home(e =>
             {
-                e.HeroList = new List<DHero> { Hero("h1", "hero-1", 1), Hero("h2", "hero-2", 3) };
-                e.HeroChipList = new List<DChip> { new DChip { Id_I = "c1", RefId = "hero-1", ChipNum = 6 } };
+                e.HeroList = new List<DHero> { Hero("h1", "hero-4", 1), Hero("h2", "hero-2", 3) };
+                e.HeroChipList = new List<DChip> { new DChip { Id_I = "c1", RefId = "hero-4", ChipNum = 6 } };
             }))
             {
                 UIRebrithHeroController rebirth = RebirthPanel(h);
@@ -810,28 +821,28 @@ namespace Game.Tests
                 Assert.Equal("ui.fusion.fusionnum", list.selectState.text);
                 list.GetComponentInChildren<ConfirmSelectSmeltHeroListDelegate>().onClick(null);
                 Assert.True(h.RunUntil(() => Host.Top<UIRebrithHeroController>() == rebirth));
-                Assert.Equal(new[] { "hero-1X1", "c-hero-1X5" }, rebirth.smeltHeroList.ToArray());
-                Assert.Equal("hero-1", rebirth.itemList[0].refId);
+                Assert.Equal(new[] { "hero-4X1", "c-hero-4X5" }, rebirth.smeltHeroList.ToArray());
+                Assert.Equal("hero-4", rebirth.itemList[0].refId);
                 Assert.True(rebirth.itemList[1].isChip);
-                Assert.Equal("X15", rebirth.girdTrans.GetComponentInChildren<UIAwardItemController>().resItemNum.text);
+                Assert.Equal("X10", rebirth.girdTrans.GetComponentInChildren<UIAwardItemController>().resItemNum.text);
 
                 rebirth.itemList[0].GetComponentInChildren<CancelSmeltHeroListDelegate>().onClick(null);
-                Assert.Equal(new[] { "c-hero-1X5" }, rebirth.smeltHeroList.ToArray());
+                Assert.Equal(new[] { "c-hero-4X5" }, rebirth.smeltHeroList.ToArray());
                 rebirth.GetComponentInChildren<AutoSmeltHeroChipDelegate>().onClick(null);
-                Assert.Equal(new[] { "c-hero-1X6" }, rebirth.smeltHeroList.ToArray());
+                Assert.Equal(new[] { "c-hero-4X6" }, rebirth.smeltHeroList.ToArray());
                 Assert.Equal(2, rebirth.openType);
 
                 h.Server.Responder = m =>
                 {
                     MHeroOperation o = (MHeroOperation)m;
-                    o.DeletChipList = new List<DChip> { new DChip { Id_I = "c1", RefId = "hero-1" } };
+                    o.DeletChipList = new List<DChip> { new DChip { Id_I = "c1", RefId = "hero-4" } };
                     o.ResPlayerProfile = Reply(100, 20);
                     return m;
                 };
                 rebirth.GetComponentInChildren<SmeltHeroDelegate>().onClick(null);
                 Assert.True(h.RunUntil(() => rebirth.back.activeSelf), Errors());
                 MHeroOperation sent = h.Sent<MHeroOperation>();
-                Assert.Equal(new object[] { MHeroOperationConstants.HERO_SMELT, "bag", "c-hero-1X6" }, new object[] { sent.OpType, sent.BagId, sent.SmeltList[0] });
+                Assert.Equal(new object[] { MHeroOperationConstants.HERO_SMELT, "bag", "c-hero-4X6" }, new object[] { sent.OpType, sent.BagId, sent.SmeltList[0] });
                 Assert.Empty(Vars["HeroChipList"] as List<DChip>);
                 Assert.Equal("X6", rebirth.backGirdTrans.GetComponentInChildren<UIAwardItemController>().resItemNum.text);
                 h.RunUntil(() => false, 2);

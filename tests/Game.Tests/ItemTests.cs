@@ -266,15 +266,16 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EquipmentDetailFromTheHerosIconShowsTheWeaponAndWhatCanBeDone()
+        public void EquipmentDetailFromTheHerosIconShowsTheHelmetAndWhatCanBeDone()
         {
-            using (Host h = Armed())
+            using (Host h = Armed(e => e.HeroList[0].Equip[0].RefId = "equip-2"))
             {
                 UIEquipDetailController detail = OpenEquipDetail(h);
-                Assert.Equal(new[] { "ui.common.buwei.odd", "ui.common.job.1", "200", "110", "55" },
+                Assert.Equal(new[] { "ui.common.buwei.head", "ui.common.job.3", "80", "0", "9" },
                     new[] { detail.buweiLabel.text, detail.zhiyeLabel.text, detail.sellLabel.text, detail.attribute_lvOne[0].text, detail.attribute_lvOne[1].text });
-                Assert.EndsWith("]ui.equip.name.equip-5", detail.nameLabel.text);
-                Assert.Equal("1%", detail.twoAttributeNum[0].text);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+                Assert.EndsWith("]ui.equip.name.equip-2", detail.nameLabel.text);
+                Assert.Equal(new[] { "ui.attributeTwo.index.2", "1%", "4%" }, new[] { detail.twoAttributeName[0].text, detail.twoAttributeNum[0].text, detail.twoAttributeNum[3].text });
                 Assert.Same(Hero(), V["HeroInfoData"]);
                 Assert.True(detail.qh.activeSelf && detail.operationRemind1.activeSelf);
                 Assert.False(detail.jinglian.activeSelf || detail.slot.activeSelf || detail.operationRemind2.activeSelf);
@@ -293,20 +294,21 @@ namespace Game.Tests
         [Fact]
         public void StrengtheningTheWeaponSpendsGemsAndGoldAndRaisesItsLevel()
         {
-            using (Host h = Armed())
+            using (Host h = Armed(e => { e.HeroList[0].Equip[0].Quality = 1; e.PlayerProfile.Level = 5; }))
             {
-                h.Server.Responder = m => Upgraded((MEquipOperation)m, 2, 0);
+                // The weapon +1 at quality 1 stands at level 3 of the two-level steps: its strengthening reads row 4.
+                h.Server.Responder = m => Upgraded((MEquipOperation)m, 2, 1);
                 OpenEquipDetail(h).qh.GetComponent<ToEquipUpDelegate>().onClick(null);
                 UIEquipUpController up = Open<UIEquipUpController>(h);
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
-                Assert.Equal(new[] { "2", "5", "50", "100", "110", "+10", "55", "+5" },
+                Assert.Equal(new[] { "2", "5", "70", "100", "230", "+10", "115", "+5" },
                     new[] { up.gemNeedNum.text, up.gemNumAll.text, up.goldNum.text, up.goldNumAll.text, up.equipAttribute[0].text, up.equipAttribute[1].text, up.equipAttribute[2].text, up.equipAttribute[3].text });
                 Assert.Equal(2, up.closeDlg.popUINumber);
 
                 // Its weapon icon opens the weapon's detail with nothing to do there, and the gem's detail.
                 up.equipAnchor1.GetChild(0).GetComponent<OpenEquipDetailOnQhDelegate>().onClick(null);
                 UIEquipDetailController detail = Open<UIEquipDetailController>(h);
-                Assert.Equal("110", detail.attribute_lvOne[0].text);
+                Assert.Equal("230", detail.attribute_lvOne[0].text);
                 Assert.False(detail.qh.activeSelf || detail.slot.activeSelf || detail.jinglian.activeSelf);
                 detail.confirm();
                 Assert.Same(up, Host.Top<UIEquipUpController>());

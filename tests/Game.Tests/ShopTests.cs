@@ -301,10 +301,10 @@ namespace Game.Tests
             return vip.grid.Find(price).GetComponent<UIShopDiamondItemController>();
         }
 
-        /// <summary>VIP level 1 with 150 exp, diamond_2 bought before.</summary>
+        /// <summary>VIP level 7 with 3000 exp, diamond_2 bought before.</summary>
         static void Vip(MEnterGame e)
         {
-            e.VipData = new DVip { VipLevel = 1, VipExp = 150, PurchasedProducts = new List<string> { "diamond_2" } };
+            e.VipData = new DVip { VipLevel = 7, VipExp = 3000, PurchasedProducts = new List<string> { "diamond_2" } };
         }
 
         [Fact]
@@ -317,13 +317,13 @@ namespace Game.Tests
                 open.onClick(open.gameObject);
                 Assert.True(h.RunUntil(() => Host.Top<UIVipController>() != null), string.Join("\n", Player.Exceptions));
                 UIVipController vip = Host.Top<UIVipController>();
-                // The shop view: a quarter of the way from level 1 (100) to 2 (300), 150 exp short, ten diamonds an exp.
+                // The shop view: a quarter of the way from level 7 (2800) to 8 (3600), 600 exp short, ten diamonds an exp.
                 Assert.True(vip.vipShop.activeSelf);
                 Assert.False(vip.vipPrivilege.activeSelf);
                 Assert.Equal(0.25f, vip.vipProgress.value);
-                Assert.Equal("1500 more", vip.needDiamond.text);
+                Assert.Equal("6000 more", vip.needDiamond.text);
                 Assert.Equal("300", vip.curDiamondNum1.text);
-                Assert.True(vip.vipProgressLevelParent.Find("1").gameObject.activeSelf);
+                Assert.True(vip.vipProgressLevelParent.Find("7").gameObject.activeSelf);
                 Assert.False(vip.vipProgressLevelParent.Find("0").gameObject.activeSelf);
                 // The packs by type, then price; prices in yuan from hundredths.
                 Assert.Equal(new[] { "600", "3000" }, new[] { vip.grid.GetChild(0).name, vip.grid.GetChild(1).name });
@@ -338,19 +338,26 @@ namespace Game.Tests
                 Assert.True(h.RunUntil(() => Host.Top<UIVipController>() != null));
                 vip = Host.Top<UIVipController>();
                 Assert.True(vip.vipPrivilege.activeSelf);
-                Assert.Equal("VIP 1", vip.vipLevel.text);
-                Assert.Equal("ui.vip.privilege.discount%\nui.vip.privilege.canResetSkill\nui.vip.privilege.areneBuyTimes\nui.vip.privilege.goldBuyTimes\nui.vip.privilege.soulbox1\n", vip.vipPrivilegeDiscription.text);
+                Assert.Equal("VIP 7", vip.vipLevel.text);
                 vip.onRightClick();
-                Assert.Equal("VIP 2", vip.vipLevel.text);
-                Assert.Equal("3000 in all", vip.needAllDiamond.text);
-                Assert.Equal("ui.vip.privilege.discount%\nui.vip.privilege.recruit\nui.vip.privilege.canResetSkill\nui.vip.privilege.areneBuyTimes\nui.vip.privilege.goldBuyTimes\nui.vip.privilege.kingBuyTimes\nui.vip.privilege.soulbox1\nui.vip.privilege.soulbox2\n", vip.vipPrivilegeDiscription.text);
-                Assert.True(vip.vipLevelParent.Find("2").gameObject.activeSelf);
+                Assert.Equal("VIP 8", vip.vipLevel.text);
+                Assert.Equal("36000 in all", vip.needAllDiamond.text);
+                Assert.Equal("ui.vip.privilege.discount%\nui.vip.privilege.recruit\nui.vip.privilege.canResetSkill\nui.vip.privilege.areneBuyTimes\nui.vip.privilege.goldBuyTimes\nui.vip.privilege.kingBuyTimes\nui.vip.privilege.soulbox1\nui.vip.privilege.soulbox2\nui.vip.privilege.growplan\n", vip.vipPrivilegeDiscription.text);
+                Assert.True(vip.vipLevelParent.Find("8").gameObject.activeSelf);
+                // Up to VIP 15, where the right arrow stops.
+                for (int level = 9; level <= 16; level++)
+                {
+                    h.RunUntil(() => false, 5);
+                    vip.onRightClick();
+                }
+                Assert.Equal(new[] { "VIP 15", "120000 in all" }, new[] { vip.vipLevel.text, vip.needAllDiamond.text });
+                Assert.True(vip.vipLevelParent.Find("15").gameObject.activeSelf);
 
                 // Buy the 6-yuan pack: after the confirm the order goes to the game server; its VIP data and profile are applied.
                 h.Server.Responder = m =>
                 {
                     MVipOperation v = (MVipOperation)m;
-                    v.ResVipData = new DVip { VipLevel = 2, VipExp = 350, Mark = 5 };
+                    v.ResVipData = new DVip { VipLevel = 8, VipExp = 3700, Mark = 5 };
                     v.ResPlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, CurRes = new List<long> { 5000, 360 }, Mark = 5 };
                     return v;
                 };
@@ -363,12 +370,12 @@ namespace Game.Tests
                 Assert.Equal(MVipOperationConstants.BUY_DIAMOND, sent.OpType);
                 Assert.Equal("diamond-60", sent.DiamondId);
                 Assert.Equal("c1", sent.CityId);
-                Assert.Equal(2, (Vars["DVip"] as DVip).VipLevel);
+                Assert.Equal(8, (Vars["DVip"] as DVip).VipLevel);
                 Assert.Equal("360", vip.curDiamondNum1.text);
-                Assert.Equal(0.5f / 3, vip.vipProgress.value, 3);
+                Assert.Equal(1f / 9, vip.vipProgress.value, 3);
                 UIMainController main = UIMainController.Instance;
                 Assert.Equal("360", main.diamondLabel.text);
-                Assert.True(main.vipLevelParent.Find("2").gameObject.activeSelf);
+                Assert.True(main.vipLevelParent.Find("8").gameObject.activeSelf);
                 Assert.Empty(Player.Exceptions);
             }
         }
@@ -631,7 +638,7 @@ namespace Game.Tests
         {
             using (Host h = Home(e =>
             {
-                e.PlayerProfile.SignInList = new List<int> { 1, 0, 0 };
+                e.PlayerProfile.SignInList = new List<int>(new int[30]) { [0] = 1 };
                 e.PlayerProfile.SignInNum = 1;
             }))
             {
@@ -641,12 +648,12 @@ namespace Game.Tests
                     MEveryDaySignInOperation s = (MEveryDaySignInOperation)m;
                     if (s.OpType == MEveryDaySignInOperationConstants.MAX_DAY)
                     {
-                        s.MaxDay = 3;
+                        s.MaxDay = 30;
                         s.SignInDay = 1;
                         s.SignInMonth = 12;
                         return s;
                     }
-                    s.PlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, CurRes = new List<long> { 5000, 310 }, SignInList = new List<int> { 1, 1, 0 }, SignInNum = 2, HaveSignIn = 1, TaskList = new List<DTask>(), Mark = 5 };
+                    s.PlayerProfile = new DPlayerProfile { Id_I = "p1", Level = 3, CurRes = new List<long> { 5000, 310 }, SignInList = new List<int>(new int[30]) { [0] = 1, [1] = 1 }, SignInNum = 2, HaveSignIn = 1, TaskList = new List<DTask>(), Mark = 5 };
                     s.Award = new com.fennodex.framework.message.common.AwardWrapper { PlayerProfile = s.PlayerProfile };
                     return s;
                 };
@@ -654,14 +661,14 @@ namespace Game.Tests
                 Assert.True(h.RunUntil(() => Host.Top<UIEveryDaySignInController>() != null), string.Join("\n", Player.Exceptions));
                 Assert.Equal(MEveryDaySignInOperationConstants.MAX_DAY, h.Sent<MEveryDaySignInOperation>().OpType);
                 UIEveryDaySignInController calendar = Host.Top<UIEveryDaySignInController>();
-                // Three days: the first signed, the second (a VIP 2 double) the next to sign, the third not yet;
-                // the reset at 26 o'clock reads 02:00.
-                Assert.Equal(3, calendar.gridTrans.childCount);
+                // Thirty days: the first signed, the second (a VIP 2 double) the next to sign, the rest not yet.
+                Assert.Equal(30, calendar.gridTrans.childCount);
                 Assert.True(Cell(calendar, 0).haveSiginGameObj.activeSelf);
                 Assert.True(Cell(calendar, 1).box.isEnabled);
                 Assert.True(Cell(calendar, 1).vipDouble.activeSelf);
                 Assert.False(Cell(calendar, 2).box.isEnabled);
                 Assert.Equal("X100", Cell(calendar, 0).itemTrans.GetChild(0).GetComponent<UIShopItemController>().resItemNum.text);
+                Assert.Equal(new[] { "30", "X3000" }, new[] { Cell(calendar, 29).dayName.text, Cell(calendar, 29).itemTrans.GetChild(0).GetComponent<UIShopItemController>().resItemNum.text });
 
                 GainEveryDaySingInDelegate sign = Cell(calendar, 1).box.GetComponent<GainEveryDaySingInDelegate>();
                 sign.onClick(sign.gameObject);
