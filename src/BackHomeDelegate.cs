@@ -29,8 +29,9 @@ public class BackHomeDelegate : UIDelegate {
 	private void handleMessage(IRequest req) {
 		MCityOperation message = MessageUtil.getResponseData(req) as MCityOperation;
 
-		// If no city comes back, nothing changes and the waiting overlay stays on screen.
+		// If no city comes back, nothing changes and the waiting overlay is hidden.
 		if(message.ResCity == null){
+			UIManager.waiting.hide();
 			return;
 		}
 		UIManager.Instance.popAllUI();
