@@ -229,13 +229,12 @@ public class BattleHeroAttackState : HeroState
 		{
 			fsm.ctrl.turnLeft();
 		}
-		fsm.ctrl.attackTimes++;
 		//执行动画
 		if(fsm.ctrl.spec.Job == 1)//近战
 		{
 			// Every third attack uses the alternate animation. Melee speed is 2.0/1.5, about 1.33;
 			// ranged is 2.0/2.0 = 1.0.
-			if(fsm.ctrl.attackTimes % 3 == 0)
+			if((fsm.ctrl.attackTimes + 1) % 3 == 0)
 			{
 				fsm.ctrl.setBaseAnimation(meleeAnim[2],animRate/ratefix);
 			}
@@ -246,7 +245,7 @@ public class BattleHeroAttackState : HeroState
 		}
 		else if(fsm.ctrl.spec.Job == 2)//协助
 		{
-			if(fsm.ctrl.attackTimes % 3 == 0)
+			if((fsm.ctrl.attackTimes + 1) % 3 == 0)
 			{
 				fsm.ctrl.setBaseAnimation(longRangeAnim[1],animRate/fsratefix);
 			}
