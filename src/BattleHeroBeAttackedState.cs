@@ -26,6 +26,7 @@ public class BattleHeroBeAttackedState : HeroState
 
 	public override void onEnter ()
 	{
+		timer = 0f;
 		roleTrans = fsm.ctrl.transform;
 		battleCtrl = fsm.ctrl.ctrlRoot as BattlePVEController;
 		limitRect = battleCtrl.heroMoveRect;
