@@ -155,11 +155,12 @@ public class BattleHeroCycleSkillState : HeroState
 			
 			if (effect == null) {
 				Logger.e ("BattleHeroCycleSkillState : Can not find this effect prefab which name is " + effectName + ", and the skill id is " + skillInfo.Id);
+			} else {
+				GameObject effGo = GameObject.Instantiate (effect) as GameObject;
+				LuaUtil.initGameObject (effGo, fsm.ctrl.avatorCtrl.getComponent (effectPoint).transform, effectName);
+				SkillEffectController effectCtrl = effGo.GetComponent<SkillEffectController> ();
+				effectCtrl.play (fsm.ctrl.isRight);
 			}
-			GameObject effGo = GameObject.Instantiate (effect) as GameObject;
-			LuaUtil.initGameObject (effGo, fsm.ctrl.avatorCtrl.getComponent (effectPoint).transform, effectName);
-			SkillEffectController effectCtrl = effGo.GetComponent<SkillEffectController> ();
-			effectCtrl.play (fsm.ctrl.isRight);
 		}
 
 		// The caster faces its target only when there is a single target; with several it keeps
@@ -197,11 +198,12 @@ public class BattleHeroCycleSkillState : HeroState
                 Object effect = FennoDex.Resource.ResourceManager.Instance.loadFromBundle(effectName, effectName + ".prefab");
 				if (effect == null) {
 					Logger.e ("BattleHeroCycleSkillState : Can not find this effect prefab which name is " + effectName + ", and the skill id is " + skillInfo.Id);
+				} else {
+					GameObject effGo = GameObject.Instantiate (effect) as GameObject;
+					LuaUtil.initGameObject (effGo, targetCtrl.avatorCtrl.getComponent (effectPoint).transform, effectName);
+					SkillEffectController effectCtrl = effGo.GetComponent<SkillEffectController> ();
+					effectCtrl.play (false);
 				}
-				GameObject effGo = GameObject.Instantiate (effect) as GameObject;
-				LuaUtil.initGameObject (effGo, targetCtrl.avatorCtrl.getComponent (effectPoint).transform, effectName);
-				SkillEffectController effectCtrl = effGo.GetComponent<SkillEffectController> ();
-				effectCtrl.play (false);
 			}
 		}
 	}
