@@ -462,7 +462,7 @@ public class BattlePVEController : BattleWithSkillBubbleController
                 monsterSkillIdx = 0;
             }
             updateMonsterSkillIdx();
-        }else if(skillInterval- skillTimer >= 0 && skillInterval - skillTimer < 3)
+        }else if(startSkillTimer >= hitTime && skillInterval- skillTimer >= 0 && skillInterval - skillTimer < 3)
         {
             battleUIScript.interruptSkill = true;
             skillTimer = 0;
