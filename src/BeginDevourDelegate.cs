@@ -54,12 +54,8 @@ public class BeginDevourDelegate : UIDelegate
             GameEvent devourEvent = LuaUtil.createGameEvent("Game.DevourHero");
             devourEvent.Param.Add("param", param);
             LuaUtil.setValueWithStringKeyToDictionary(param, "heroData1", devourHero);
-            // The dictionary is reused across clicks, so heroData2 keeps its first value once it
-            // is set.
-            if (!param.ContainsKey("heroData2"))
-            {
-                param.Add("heroData2", heroChipHero);
-            }
+            // The dictionary is reused across clicks, so heroData2 is set again on each click.
+            param["heroData2"] = heroChipHero;
 
             
             EventManager.Instance.pushEventAndExcute(devourEvent, OpenHomeRoot);
