@@ -33,8 +33,11 @@ public class BuffAvoidDamageController : BuffController
             HeroController ctrl = attacker as HeroController;
             if (jobType == 0)
             {
-                avoid = true;
-                affectValue = 0;
+                if (this.attackType == 0 || this.attackType == (int)attackType)
+                {
+                    avoid = true;
+                    affectValue = 0;
+                }
             }
             else if (jobType == 1)
             {
