@@ -7,6 +7,7 @@ using FennoDex.Resource;
 public class BuffWithAliveController : BuffController
 {
     private BattleController bc;
+    private float appliedValue;
 
     // Use this for initialization
     void Start()
@@ -21,6 +22,7 @@ public class BuffWithAliveController : BuffController
         int proType = (int)buffSpec.Param2;
         proType--;
         float value = param[2] * num;
+        appliedValue = value;
         if(cType == 1)
         {
             targetCtrl.fixedBattle[proType] += value;
@@ -51,12 +53,12 @@ public class BuffWithAliveController : BuffController
         {
             float cType = buffSpec.Param1;
             int proType = (int)buffSpec.Param2;
-            // The count is read again here. If teamList changed size since Start, the amount
-            // removed differs from the amount added. For example, 3 members times 10 adds 30, but
-            // 2 members removes only 20.
+            // The amount added in Start is removed here, so a change in teamList size since
+            // Start does not alter it. For example, 3 members times 10 adds 30, and 30 is
+            // removed even if only 2 members remain.
             int num = bc.teamList.Count;
             proType--;
-            float value = param[2] * num;
+            float value = appliedValue;
             if (cType == 1)
             {
                 targetCtrl.fixedBattle[proType] -= value;
