@@ -532,7 +532,8 @@ public class BuildingController : ReloadableController, IInteractional
             DBuilding preBuilding = LuaUtil.getValueWithIdFromList(buildingList,"Id_I", selectHeroData.HomeId) as DBuilding;   
             BuildingController preBuildingCtrl =  controllerRoot.buildingTable[preBuilding.Position];
             preBuildingCtrl.setData(preBuilding);
-            HomeHeroController preHeroRole = preBuildingCtrl.stragglerAnchor.FindChild(preBuildingCtrl.num.ToString()).GetComponent<HomeHeroController>();
+            Transform preHeroTrans = preBuildingCtrl.stragglerAnchor.FindChild(preBuildingCtrl.num.ToString());
+            HomeHeroController preHeroRole = preHeroTrans != null ? preHeroTrans.GetComponent<HomeHeroController>() : null;
             if (preHeroRole != null)
             {
                 if (selectHeroData.Id_I == preHeroRole.data.Id_I)
@@ -679,6 +680,10 @@ public class BuildingController : ReloadableController, IInteractional
                             continue;
                         }
                         heroData = LuaUtil.getValueWithIdFromList(heroList, "Id_I", id) as DHero;
+                        if (heroData == null)
+                        {
+                            continue;
+                        }
                         string dungeonId = heroData.DungeonId;
                         DDungeon dungeonData = LuaUtil.getValueWithIdFromList(dungeonList, "Id_I", dungeonId) as DDungeon;
                         if (appera)
