@@ -143,8 +143,8 @@ public class BuyDiamondDelegate : UIDelegate
         float productPrice = uiRootCtrl.productPrice;
         string productPriceUnit = uiRootCtrl.productPriceUnit;
         int productQuantity = diamondItemInfo.Diamond;
-        // Unlike onClick, this cast assumes "ChannelId" exists and throws if it is missing.
-        string paymentType = (string)FennoDexApplication.Instance.Variables["ChannelId"];
+        // As in onClick, a missing "ChannelId" falls back to the empty id.
+        string paymentType = FennoDexApplication.Instance.Variables.ContainsKey("ChannelId") ? (string)FennoDexApplication.Instance.Variables["ChannelId"] : string.Empty;
         LuaUtil.setValueWithStringKeyToDictionary(FennoDexApplication.Instance.Variables, "OrderId", orderId);
         GameDataStatistics.onChargeRequest(orderId, productId, productPrice, productPriceUnit, productQuantity, paymentType);
         UIManager.waiting.show();
