@@ -34,10 +34,16 @@ public class CameraFriendBoxState : CameraState {
 			return;
 		}
 		List<int> haveBoxDungeonLayer = FennoDexApplication.Instance.Variables["haveBoxDungeonLayer"] as List<int>;
+		if (haveBoxDungeonLayer.Count == 0) {
+			return;
+		}
 		// sum carries across entries, so each entry moves on to the next box layer in sorted
 		// order.
 		if (FennoDexApplication.Instance.Variables.ContainsKey("friendBoxLayer")) {
 			sum = (int)FennoDexApplication.Instance.Variables["friendBoxLayer"];
+			if (sum >= haveBoxDungeonLayer.Count) {
+				sum = 0;
+			}
 		}
 		// The layer list is sorted in place, so the stored cursor sum keeps indexing layers in
 		// ascending order.
