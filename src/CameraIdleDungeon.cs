@@ -41,7 +41,7 @@ public class CameraIdleDungeon :CameraState
 		bool isBreak = false;
 		// Layers are scanned in ascending order from 1. The first layer holding a dungeon with
 		// FightState 0 and at least one hero becomes the target.
-		for (int indexLayer = 1; indexLayer < dungeonList.Count; indexLayer++) {
+		for (int indexLayer = 1; indexLayer <= dungeonList.Count; indexLayer++) {
 			if (isBreak) {
 				break;
 			}
