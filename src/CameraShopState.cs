@@ -34,8 +34,9 @@ public class CameraShopState : CameraState {
 	public override void onEnter() {
 		hScroll = false;
 		DCity city = (FennoDexApplication.Instance.Variables["DCity"] as DCity);
-		// Setup runs only while zongY is still 0, meaning once per instance. Re-entering after a
-		// completed pan leaves hScroll false, so run pops the state right away.
+		// Setup runs while zongY is 0; it is cleared here so that every entry pans to the
+		// shop again.
+		zongY = 0;
 		if (zongY == 0) {
 			Vector3 pos3 = ctrl.shop.transform.position;
 			newpos = pos3;
