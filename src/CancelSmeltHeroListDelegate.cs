@@ -30,16 +30,16 @@ public class CancelSmeltHeroListDelegate : UIDelegate
 
             foreach (string heroId in heroList)
             {
-                // Fragment entries carry a "c-" prefix; a substring match removes only the first
-                // entry found.
-                if (rootCtrl.isChip && heroId.Contains("c-" + rootCtrl.refId))
+                // Entries are "idXcount" and fragment ids carry a "c-" prefix; the id part is
+                // compared whole, and only the first entry found is removed.
+                if (rootCtrl.isChip && heroId.Split('X')[0] == "c-" + rootCtrl.refId)
                 {
                     heroList.Remove(heroId);
                     // The break is needed: removing from a list while iterating over it throws on
                     // the next step.
                     break;
                 }
-                if (!rootCtrl.isChip && heroId.Contains(rootCtrl.refId))
+                if (!rootCtrl.isChip && heroId.Split('X')[0] == rootCtrl.refId)
                 {
                     heroList.Remove(heroId);
                     break;
