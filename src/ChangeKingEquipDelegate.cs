@@ -28,6 +28,7 @@ public class ChangeKingEquipDelegate : UIDelegate
 
         List<DEquip> equipList = FennoDexApplication.Instance.Variables["EquipList"] as List<DEquip>;
 
+        equipData = null;
         foreach (DEquip data in equipList)
         {
             // Matches on the spec id; the first owned item with that spec is used.
@@ -36,6 +37,11 @@ public class ChangeKingEquipDelegate : UIDelegate
                 equipData = data;
                 break;
             }
+        }
+
+        if (equipData == null)
+        {
+            return;
         }
 
         DBag bagData = FennoDexApplication.Instance.Variables["DBag"] as DBag;
@@ -49,8 +55,7 @@ public class ChangeKingEquipDelegate : UIDelegate
         mKingdom.OpType = MKingdomOperationConstants.CHANGE_EQUIP;
         mKingdom.BagId = bagData.Id_I;
         mKingdom.PlayerId = playerData.Id_I;
-        // equipData is a field kept across taps, so if nothing matches, a previous tap's item or
-        // null is sent.
+        // equipData is cleared on each tap, and nothing is sent when no owned item matches.
         mKingdom.EquipId = equipData.Id_I;
         HttpTransport.Instance.post(httpRequest);
         UIManager.waiting.show();
