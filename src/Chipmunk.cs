@@ -459,8 +459,8 @@ public class PingPongScaleController : MonoBehaviour
     private float timer;
     private bool running;
     /// <summary>
-    /// Calling start while running does nothing. phrase is never set back to 1, so a later call
-    /// resumes from the last phase.
+    /// Calling start while running does nothing. phrase goes back to 1 when the animation finishes,
+    /// so a later call plays it from the start.
     /// </summary>
     public void start()
     {
@@ -504,6 +504,7 @@ public class PingPongScaleController : MonoBehaviour
                 if(timer>=duration/4){
                     base.gameObject.GetComponent<tk2dSprite>().scale=Vector3.one;
                     running=false;
+                    phrase=1;
                     timer=0;
                 }
             }
