@@ -15,7 +15,7 @@ public class CollectAwardDelegate : FennoDex.Delegate.UIDelegate
 	public UICommonHuoDeController ctrl;
 	public int popUINumber = 1;
 	/// <summary>
-	/// The list is never cleared here, so it is shared by every click on this component.
+	/// The list is replaced on each click, so a click never carries heroes from an earlier one.
 	/// </summary>
 	private List<DHero> heroList = new List<DHero>();
 
@@ -23,6 +23,7 @@ public class CollectAwardDelegate : FennoDex.Delegate.UIDelegate
 	{
 		if(ctrl.refIdList.Count>0)
 		{
+			heroList = new List<DHero>();
 			DBag bag = FennoDexApplication.Instance.Variables["DBag"] as DBag;
 			List<DHero> bagHeroList = FennoDexApplication.Instance.Variables["HeroBagList"] as List<DHero>;
 			List<DHero> inTeamHeroList = FennoDexApplication.Instance.Variables["HeroList"] as List<DHero>;
