@@ -257,7 +257,7 @@ public class CombatSuccessedAction : TimingAction
 		}
 		if (msg.ResEnemyKings != null) {
 			List<DKingdom> resKings = msg.ResEnemyKings;
-			// Sorts by KingFighting ascending; equal values return -1 rather than 0.
+			// Sorts by KingFighting ascending; equal values return 0.
 			resKings.Sort(this.ListCompare);
 			LuaUtil.setValueWithStringKeyToDictionary (FennoDexApplication.Instance.Variables, "RandEnemyKings", resKings);
 			// The VIP list is stored only when the enemy king list is present.
@@ -276,9 +276,10 @@ public class CombatSuccessedAction : TimingAction
 	protected int ListCompare(DKingdom left, DKingdom right){
 		if (left.KingFighting > right.KingFighting) {
 			return 1;
-		}else {
+		}else if (left.KingFighting < right.KingFighting) {
 			return -1;
 		}
+		return 0;
 	}
 
 }
