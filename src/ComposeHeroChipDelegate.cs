@@ -16,14 +16,14 @@ using FennoDex.UI;
 public class ComposeHeroChipDelegate : UIDelegate {
 	public GameObject rootCtrl;
 	/// <summary>
-	/// Never reset to false, so after one match on this component every later click is treated as a
-	/// duplicate.
+	/// Reset to false at the start of each click, then set when a matching hero is found.
 	/// </summary>
 	private bool isHaveSameHero = false;
 	private DHero resHero;
 
 	public void onClick(GameObject obj)
 	{
+		isHaveSameHero = false;
 		UIHeroChipSyntheticController ctrl = rootCtrl.GetComponent<UIHeroChipSyntheticController>();
 		//获取武将合成书的数据
 		string heroRefId = ctrl.chipData.RefId;
