@@ -27,6 +27,10 @@ public class ConfirmSelectSmeltHeroListDelegate : UIDelegate {
 			//同一个key value覆盖
 			LuaUtil.setValueWithStringKeyToDictionary(FennoDexApplication.Instance.Variables, "smeltHeroList", selected);
 		}
+		else
+		{
+			LuaUtil.setValueWithStringKeyToDictionary(FennoDexApplication.Instance.Variables, "smeltHeroList", new List<string>());
+		}
 		UIManager.Instance.popUI();
 	}
 }
