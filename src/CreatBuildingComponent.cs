@@ -31,7 +31,7 @@ using FennoDex.Application;
 				if (building_temp.RefId.Equals ("building-2"))
 				{
 					finished = true;
-					break;
+					return;
 				}
 				if (building_temp.State == 2 || city.SlotType == 4)
 				{
