@@ -17,8 +17,8 @@ public class CreateBuildingDelegate : UIDelegate {
 
     public GameObject myRoot;
     /// <summary>
-    /// Set on rebuild and never cleared, so after one rebuild this component handles every later
-    /// reply as a rebuild.
+    /// Set on rebuild and cleared on create, so each reply is handled according to the last
+    /// request sent.
     /// </summary>
     bool isRebuild = false;
     private GameObject root;
@@ -56,6 +56,7 @@ public class CreateBuildingDelegate : UIDelegate {
         }
         else
         {
+            isRebuild = false;
 
             UICreateBuildingController uiCtrl = ctrl.transData as UICreateBuildingController;
             string szRefBuilding = uiCtrl.objClick.name;
