@@ -232,15 +232,21 @@ public class DropObjectController : FennoDex.Controller.FrameController
 			if(timer >= 2.5f){
 				if(this is BattleChestController){
 					onClick();
-				}else{
+				}else if(battleCtrl != null){
 					battleCtrl.destroyDropObject(this);	
+				}else{
+					dungeonCtrl.destroyDropObject(this);
 				}
 			}
 		}
 		else if(this.motionType == MotionType.NULL){
 			timer += Time.deltaTime;
 			if(timer >= this.psTime){
-				battleCtrl.destroyDropObject(this);
+				if(battleCtrl != null){
+					battleCtrl.destroyDropObject(this);
+				}else{
+					dungeonCtrl.destroyDropObject(this);
+				}
 			}
 		}
 	}
