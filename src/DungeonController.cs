@@ -206,8 +206,9 @@ public class DungeonController : ReloadableController, IInteractional
 	
 
 		// Insertion sort by Job into heroSpecTable, so the icons come out in rising job order. For
-		// example, jobs 3,1,2 become 1,2,3. The keys match the list indices only while no hero is
-		// skipped for missing data.
+		// example, jobs 3,1,2 become 1,2,3. Heroes skipped for missing data leave no gap in the
+		// keys.
+		int n = 0;
 		for(int i=0;i<heroList.Count;i++)
 		{
 			DDungeonHero item = heroList[i];
@@ -224,20 +225,21 @@ public class DungeonController : ReloadableController, IInteractional
 
 			IHero heroSpec = FennoDexApplication.getSpecItem<IHero>(heroData.RefId);
 			int job = heroSpec.Job;
-			heroSpecTable[i] = heroSpec;
-			int j =  i - 1;
-			// The inner loop reads heroSpecTable[j] for j < i. Those keys have already been
-			// written in this pass or in earlier calls.
+			heroSpecTable[n] = heroSpec;
+			int j =  n - 1;
+			// The inner loop reads heroSpecTable[j] for j < n. Those keys have already been
+			// written in this pass.
 			for(; j >= 0 && (heroSpec.Job  < heroSpecTable[j].Job); j--)
 			{
 				heroSpecTable[j + 1] = heroSpecTable[j];
 			}
 			heroSpecTable[j + 1] = heroSpec;
+			n++;
 		}
 
 		// Slot k+1 shows the k-th hero after sorting. This assumes there are at most 5 heroes,
 		// because only 5 icon nodes exist.
-		for(int k =0;k<heroList.Count;k++)
+		for(int k =0;k<n;k++)
 		{
 			
 			Transform jobRootTrans = jobRoot.FindChild("ZhiYeTuBiao-"+(k+1));
@@ -484,8 +486,8 @@ public class DungeonController : ReloadableController, IInteractional
 			{
 				DDungeonHero item = items[i]; 
 				HomeHeroController heroCtrl = null;
-				// find is a field and is never reset here. After one hero is matched, the heroes
-				// after it are also skipped for creation.
+				// find is a field and is reset for each hero before the match is looked up.
+				find = false;
 				for(int j = 1 ; j <= roleTable.Count; j++)
 				{
 					if(roleTable[j].data.Id_I.Equals(item.Id_I))
