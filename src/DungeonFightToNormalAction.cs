@@ -71,7 +71,11 @@ public class DungeonFightToNormalAction : NormalAction
         {
             DDungeon result = newDunList[i];
             result = (DDungeon)K0Util.instance.updatePlayerData("DungeonList", result);
-            // Heroes are cleared once for each returned dungeon, and every monster then gets that
+            if (newDunList[i].Id_I != dungeonCtrl.data.Id_I)
+            {
+                continue;
+            }
+            // Heroes are cleared for this controller's dungeon, and every monster then gets that
             // dungeon's updated data.
             dungeonCtrl.clearHero();
             for (int j = 0; j < dungeonCtrl.monsterTable.Count; j++)
