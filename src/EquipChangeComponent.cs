@@ -33,7 +33,12 @@ using FennoDex.Application;
 			{
 				MHeroOperation operation = new MHeroOperation();
 				operation.OpType = MHeroOperationConstants.EXCHANGE_EQUIP;
-				// An empty equip list gives index -1 and throws when indexed.
+				// An empty equip list has nothing to change, so the component finishes.
+				if (equipList.Count == 0)
+				{
+					finished = true;
+					return;
+				}
 				int pos = (int)Mathf.RoundToInt(equipList.Count - 1);//装备最后一件
 				equip = equipList[pos];
 				IEquip ie = FennoDexApplication.getSpecItem<IEquip>(equip.RefId);
