@@ -92,5 +92,6 @@ public class ExchangeEquipAction : ConfirmAction
             LuaUtil.setGameEventParam(g, "param", dic);
             EventManager.Instance.pushEvent(g, root);
         }
+        finish();
     }
 }
