@@ -101,7 +101,7 @@ namespace FennoDex.Cache{
 				//RoleAvator特殊处理
 				if(asset.Equals("RA") ){
 					//查看cache是否空闲
-					if( !cachRole.First.Value.inUse ){
+					if( cachRole.First != null && !cachRole.First.Value.inUse ){
 						CacheObject co = cachRole.First.Value;
 						co.obj.transform.parent = null;
 						co.obj.SetActive(true);
