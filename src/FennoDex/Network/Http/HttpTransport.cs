@@ -75,7 +75,7 @@ namespace FennoDex.Network.Http
                 if (item.www != null)
                 {
                     item.timer += Time.fixedDeltaTime;
-                    if (item.timer >= 200000f && !item.www.isDone)
+                    if (item.timer * 1000f >= 200000f && !item.www.isDone)
                     {
                         StopCoroutine(item.coroutine.ToString());
                         item.www.Dispose();
