@@ -106,6 +106,13 @@ namespace FennoDex.Network.Tcp
 			}
 
 			if(IsRunning == false) {
+                // A worker left from a connection that was closed on its side is stopped before
+                // a new socket is set, so two workers never share one socket and buffer.
+                if (thread != null) {
+                    thread.Interrupt();
+                    thread.Join();
+                    thread = null;
+                }
                 this.ip = ip;
                 this.port = port;
                 IPAddress ipAddress = IPAddress.Parse(this.ip);
@@ -188,7 +195,7 @@ namespace FennoDex.Network.Tcp
         }
         private void sendData()
         {
-            while (sendQueue.Count != 0) {
+            while (sendQueue.Count != 0 && IsRunning) {
                 object item = sendQueue.Peek();
                 if (IsRunning) {
                     byte[] bytes = (byte[])item;
@@ -257,22 +264,30 @@ namespace FennoDex.Network.Tcp
                                 msgBuffer = new MemoryStream();
                                 if (remainBuff!=null && remains>0)
                                     msgBuffer.Write(remainBuff,0,(int)remains);
+                                if (msgBuffer.Length >= 4)
+                                    msgBuffer.Seek(0, SeekOrigin.Begin);
                             } else {
                                 msgBuffer.Seek(0, SeekOrigin.End);
                                 break;
                             }
                         }
+                    } else {
+                        close();
                     }
                 }
-            }catch(Exception) {
+            }catch(Exception e) {
+                Logger.e(e.Message);
+                msgBuffer.Dispose();
+                msgBuffer = new MemoryStream();
+                close();
             }
         }
 
         #endregion
         private void close()
         {
-            // Acts only while still connected, so the event is pushed at most once per connection.
-            if (socket != null && socket.Connected) {
+            // Acts only while a socket is held, so the event is pushed at most once per connection.
+            if (socket != null) {
                 try {
                     socket.Shutdown(SocketShutdown.Both);
                 } catch {
