@@ -240,7 +240,7 @@ namespace FennoDex.Resource
 					// Entry is added before loading so later calls for the same bundle join the
 					// pending callback instead of loading twice.
 					bundleDict.Add (bundle, item);
-					impl.loadFromStreamingAssets (bundle, handleFinished);
+					impl.loadFromStreamingAssets (bundle, (loaded) => handleFinished (bundle, loaded));
 				} else {
 					bundleDict.Add (bundle,item);
 					
@@ -252,7 +252,7 @@ namespace FennoDex.Resource
 						// load that never starts.
 						throw new Exception(bundle + " assetbundle is null");
 					}
-					impl.loadAssetBundle(bundle, buffer, handleFinished);
+					impl.loadAssetBundle(bundle, buffer, (loaded) => handleFinished (bundle, loaded));
 				}
 			}
 		}	
@@ -401,8 +401,8 @@ namespace FennoDex.Resource
 		}
 
 		/// <summary>
-		/// A failed download leaves the name at the head of the queue, so the next step requests it
-		/// again without limit.
+		/// A failed download drops the name from the queue; its stored version is not updated, so a
+		/// later check queues it again.
 		/// </summary>
 		private void handleDownload (IRequest req)
 		{
@@ -438,6 +438,8 @@ namespace FennoDex.Resource
 				}
 			} else {
 				Logger.e ("resource content is empty.");
+				Dictionary<String, String> failed = req.RequestData as Dictionary<String, String>;
+				downloadList.Remove (failed ["resName"]);
 			}
 			
 			if (downloadList.Count == 0) {
@@ -453,6 +455,26 @@ namespace FennoDex.Resource
 			
 		}
 		
+		/// <summary>
+		/// Resolves the pending entry by the requested file name when the load yields no bundle.
+		/// </summary>
+		private void handleFinished (String bundle, AssetBundle ab)
+		{
+			if (ab == null) {
+				Logger.e (bundle + " resource load failed.");
+				BundleItem failed;
+				if (bundleDict.TryGetValue (bundle, out failed)) {
+					bundleDict.Remove (bundle);
+					if (failed.callback != null) {
+						failed.callback (String.Empty);
+						failed.callback = null;
+					}
+				}
+				return;
+			}
+			handleFinished (ab);
+		}
+
 		/// <summary>
 		/// Bundles are keyed by the name set by ResourceManagerImpl, which is the file name with
 		/// .unity3d.
