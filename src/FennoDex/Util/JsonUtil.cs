@@ -6,7 +6,7 @@ namespace FennoDex.Util{
         public JsonUtil (){}
 
         /// <summary>
-        /// Only reports whether the lookup of the key threw; the stored value is never read.
+        /// Returns the stored boolean; false if the data is null, the key is missing or the value isn't a boolean.
         /// </summary>
         public static  bool  getBool(JsonData data , string key){
             JsonData myData = null ;
@@ -15,7 +15,7 @@ namespace FennoDex.Util{
                     myData = data [key] ;
 
                 }
-                return true;
+                return myData != null && (bool)myData;
             }catch(System.Exception){
                 return false;
             }
