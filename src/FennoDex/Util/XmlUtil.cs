@@ -3,6 +3,7 @@ using System.Xml.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Globalization;
 using FennoDex.Log;
 using FennoDex.Event;
 using FennoDex.Application;
@@ -108,7 +109,7 @@ namespace FennoDex.Util
 					string[] strs = value.Split (',');
 					float[] props = new float[strs.Length];
 					for (int i = 0; i < strs.Length; i ++) {
-						props [i] = float.Parse (strs [i]);
+						props [i] = float.Parse (strs [i], CultureInfo.InvariantCulture);
 					}
 					p.SetValue (obj, props, null);
 				} else if (p.PropertyType == typeof(float[,])) {
@@ -119,19 +120,19 @@ namespace FennoDex.Util
 					for (int i = 0; i < tempStrs.Length; i ++) {
 						strs = tempStrs [i].Split (',');
 						for (int j = 0; j < strs.Length; j ++){
-							props [i, j] = float.Parse (strs [j]);
+							props [i, j] = float.Parse (strs [j], CultureInfo.InvariantCulture);
 						}
 					}
 					p.SetValue (obj, props, null);
 				} else if (p.PropertyType == typeof(float) ){
 					string value = ele.Attribute (name).Value;
-					p.SetValue (obj, float.Parse (value), null);
+					p.SetValue (obj, float.Parse (value, CultureInfo.InvariantCulture), null);
 				} else if	(p.PropertyType == typeof (double[]) ) {
 					string value = ele.Attribute (name).Value;
 					string[] strs = value.Split (',');
 					double[] props = new double[strs.Length];
 					for (int i = 0; i < strs.Length; i ++) {
-						props [i] = double.Parse (strs [i]);
+						props [i] = double.Parse (strs [i], CultureInfo.InvariantCulture);
 					}
 					p.SetValue (obj, props, null);
 				} else if (p.PropertyType == typeof(double[,])){
@@ -142,13 +143,13 @@ namespace FennoDex.Util
 					for (int i = 0; i < tempStrs.Length; i ++) {
 						strs = tempStrs [i].Split (',');
 						for (int j = 0; j < strs.Length; j ++) {
-							props [i, j] = double.Parse (strs [j]);
+							props [i, j] = double.Parse (strs [j], CultureInfo.InvariantCulture);
 						}
 					}
 					p.SetValue (obj, props, null);
 				} else if (p.PropertyType == typeof(double)) {
 					string value = ele.Attribute (name).Value;
-					p.SetValue (obj, double.Parse (value), null);
+					p.SetValue (obj, double.Parse (value, CultureInfo.InvariantCulture), null);
 				} else if (p.PropertyType == typeof(string[])) {
 					string value = ele.Attribute (name).Value;
 					string[] strs = value.Split (',');
@@ -202,7 +203,7 @@ namespace FennoDex.Util
 							if (tempStrs[0].Equals("null")) {
 								continue;
 							}
-							dic.Add(tempStrs[0], float.Parse(tempStrs[1]));
+							dic.Add(tempStrs[0], float.Parse(tempStrs[1], CultureInfo.InvariantCulture));
 						}
 						p.SetValue(obj, dic, null);
 					} else if (p.PropertyType.GetGenericArguments()[1] == typeof(double)) {
@@ -212,7 +213,7 @@ namespace FennoDex.Util
 							if (tempStrs[0].Equals("null")) {
 								continue;
 							}
-							dic.Add(tempStrs[0], double.Parse(tempStrs[1]));
+							dic.Add(tempStrs[0], double.Parse(tempStrs[1], CultureInfo.InvariantCulture));
 						}
 						p.SetValue(obj, dic, null);
 					} else if (p.PropertyType.GetGenericArguments()[1] == typeof(string)) {
