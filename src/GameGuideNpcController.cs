@@ -104,9 +104,11 @@ public class GameGuideNpcController : UIRoleController {
             }
         }
 
-        // GT_ACTIVITY is never assigned here, so with this method the activity bubble never
-        // appears.
-        curGuideType = GuideType.GT_NONE;
+        // With no waiting hero or daily task, the activity bubble shows while isShowActivity is set
+        // and the global profile lists an activity building.
+        DGlobalProfile global = FennoDexApplication.Instance.Variables["DGlobalProfile"] as DGlobalProfile;
+        bool hasActivity = global.ActivityBuilding != null && global.ActivityBuilding.Count != 0;
+        curGuideType = isShowActivity && hasActivity ? GuideType.GT_ACTIVITY : GuideType.GT_NONE;
         showGuideContent();
     }
     private void showGuideContent() {
@@ -306,12 +308,14 @@ public class GameGuideNpcController : UIRoleController {
             buildingCtrl.setData(resp.ResBuilding);
             AudioManager.instance.playSound("recSuc-1", waitHeroCtrl.avatorCtrl.gameObject);
 
-            // Reads ResHero without a null check, unlike the update just below.
-            IHero spec = FennoDexApplication.getSpecItem<IHero>(resp.ResHero.RefId);
-            Dictionary<string, object> val = new Dictionary<string, object>();
-            val.Add("heroId", spec.Id);
-            val.Add("hero_quality", spec.Quality.ToString());
-            K0.Native.GameDataStatistics.onEvent(K0.Native.GameDataStatistics.EVENTID_GAIN_HERO, val);
+            // Reads ResHero only when present, like the update just above.
+            if (resp.ResHero != null) {
+                IHero spec = FennoDexApplication.getSpecItem<IHero>(resp.ResHero.RefId);
+                Dictionary<string, object> val = new Dictionary<string, object>();
+                val.Add("heroId", spec.Id);
+                val.Add("hero_quality", spec.Quality.ToString());
+                K0.Native.GameDataStatistics.onEvent(K0.Native.GameDataStatistics.EVENTID_GAIN_HERO, val);
+            }
 
         }
         else {
@@ -356,7 +360,8 @@ public class GameGuideNpcController : UIRoleController {
                 waitHeroCtrl.text.text = resp.ResDungeon.Layer.ToString();
                 waitHeroCtrl.data.DungeonId = resp.ResDungeon.Id_I;
             }
-            // The hero walks to the dungeon only when the server returned one.
+            // The hero walks to the door; it enters the dungeon only when it has a dungeon id,
+            // otherwise it is removed there (HomeHeroActionListener).
             waitHeroCtrl.pushState("GO_DUNGEON");
         }
 
