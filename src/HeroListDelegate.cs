@@ -83,9 +83,8 @@ public class HeroListDelegate : UIDelegate
                 newParam.Add("reason", "dungeonTeam");
                 newParam.Add("dungeonClick", "true");
                 newParam.Add("showList", showList);
-                // This index counts dungeon slots, so it matches showList only when every dungeon
-                // hero is found in HeroList.
-                newParam.Add("index", num - 1);
+                // This index is the clicked hero's position in showList.
+                newParam.Add("index", showList.IndexOf(heroData));
                 LuaUtil.setGameEventParam(evt, "param", newParam);
                 EventManager.Instance.pushEvent(evt, homeRoot);
 
