@@ -545,7 +545,7 @@ public class HomeController : SceneController
 	{
 		float nextX = 0;
 
-		for (int i = 0; i < buildingNum - startPos; i++)
+		for (int i = 0; i < buildingNum; i++)
 		{
 			BuildingController bc = buildingTable[i];
 			if (i >= startPos)
