@@ -78,6 +78,7 @@ public class RebuildButtonDelegate:UIDelegate
 						createBuildingCtrl.buildButton.gameObject.GetComponent<UIButton>().isEnabled =true;
 						string refId=createBuildingCtrl.objClick.name;
 						operation.BuildingRefId=refId;
+						isRebuild=false;
 						operation.OpType=MBuildingOperationConstants.CREATE;
 						operation.CityId=cityData.Id_I;
 					}else{
