@@ -101,14 +101,14 @@ public class LoginController : FrameController
         int head = int.Parse(verTemp[0]);
         int mid = int.Parse(verTemp[1]);
         int tail = int.Parse(verTemp[2]);
-        // Each part is weighted by 100/10/1, so 1.2.3 becomes 123; a middle or last part of 10 or
-        // more overlaps the next digit (1.10.0 equals 2.0.0).
-        long server = config.VersionHead * 100 + config.VersionMid * 10 + config.VersionTail;
-        long value = head * 100 + mid * 10 + tail;
+        // Parts are compared in order (head, then mid, then tail), so 1.10.0 is newer than 1.9.0.
+        bool tooLow = head != config.VersionHead ? head < config.VersionHead
+            : mid != config.VersionMid ? mid < config.VersionMid
+            : tail < config.VersionTail;
 
         // A client older than the configured version only gets a quit dialog; the server list is
         // never fetched.
-        if (value < server) {
+        if (tooLow) {
             UIManager.Instance.popConfirmDlg(
                 "ui.confirmDlg.error.version is too low",
                 () => {Application.Quit(); },
