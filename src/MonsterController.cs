@@ -33,6 +33,7 @@ public class MonsterController : RoleController {
 	// 禁用技能
 	public bool isScilence{ get; set; }
 	public bool isRevBlood{ get; set; }
+	private int nextBuffId;
 	protected MonsterFSM _fsm;
 
 	protected MonsterFSM fsm {
@@ -429,9 +430,9 @@ public class MonsterController : RoleController {
         tempBuffController.buffSpec = buffSpec;
         tempBuffController.targetCtrl = this;
         tempBuffController.origCtrl = origCtrl;
-        // The id is the table size at attach time, and onRemoveBuff matches on it; after removals
-        // two buffs can share an id.
-        tempBuffController.id = buffTable.Count;
+        // The id comes from a counter that only grows, and onRemoveBuff matches on it; ids stay
+        // distinct after removals.
+        tempBuffController.id = nextBuffId++;
         tempBuffController.consumeBubbleNum = consumeBubbleNum;
         buffTable.Add(tempBuffController);
 	}
