@@ -45,9 +45,9 @@ public class NewbDestroyRaAndMonster : NewbStep {
             processImpl();
         }
 
-        // prefabObj stays null until something is destroyed, so the step advances only if nothing
-        // was destroyed yet.
-        if (prefabObj == null) {
+        // prefabObj stays null until something is destroyed; for trigger type 0 the step advances
+        // once prefabObj is null, for other types only after the triggered destroy has taken effect.
+        if (prefabObj == null && (triggerType == 0 || !ReferenceEquals(prefabObj, null))) {
             fsm.executeNextStep(true);
         }
     }
