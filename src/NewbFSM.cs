@@ -318,12 +318,13 @@ public class NewbFSM : FSM
             // callback is cleared before finishing, so it fires only once.
             newbSteps.Clear();
             newbStates.Clear();
-            if (newbStepFinishCallBack != null)
-            {
-                newbStepFinishCallBack();
-                newbStepFinishCallBack = null;
-            }
+            CallBack finishCallBack = newbStepFinishCallBack;
+            newbStepFinishCallBack = null;
             isNewB = false;
+            if (finishCallBack != null)
+            {
+                finishCallBack();
+            }
         }
     }
 
