@@ -51,9 +51,9 @@ public class NewbStepCameraFollow : NewbStep
         }
         if (sw)
         {
-             Transform go = targetParent.FindChild(targetName);
-            // Identity is checked by name under the old parent plus instance id, so a new object
-            // with the same name still ends the step.
+             Transform go = targetParent != null ? targetParent.FindChild(targetName) : target;
+            // Identity is checked by name under the old parent (or the target itself when it has
+            // none) plus instance id, so a new object with the same name still ends the step.
             if (go == null || go.gameObject.GetInstanceID() != targetId)
             {
                 fsm.executeNextStep(true);
@@ -92,7 +92,7 @@ public class NewbStepCameraFollow : NewbStep
         if (!sw)
         {
             // sw is set even when the target is missing. In that case targetParent stays null and
-            // the next frame throws.
+            // the next frame ends the step.
             sw = true;
             string curScene = FennoDexApplication.Instance.Variables["current_scene"] as string;
             GameObject curScenceRoot = FennoDexApplication.Instance.Variables[curScene + "Root"] as GameObject;
