@@ -52,10 +52,18 @@ public class NewbStepCameraMoved : NewbStep
         {
 
 
+            // A target that was not found when the step started ends the step, as in
+            // NewbStepCameraFollow.
+            if (target == null)
+            {
+                fsm.executeNextStep(true);
+                return;
+            }
+            pos = cameraTransform.parent.InverseTransformPoint(target.position);
             if (followDirection.Equals("x"))
             {
-                // pos starts at zero and is only set after the first lerp, so the first frame can
-                // end the step early if the camera is already near the origin.
+                // pos is set from the target before this check, so the step ends only once the
+                // camera is near the target.
                 if (cameraTransform.localPosition.x > pos.x - 1 && cameraTransform.localPosition.x < pos.x + 1)
                 {
                     fsm.executeNextStep(true);
