@@ -76,7 +76,7 @@ public class NewbStepInteraction : NewbStep
 				// On release, a hidden prompt means processSlide accepted the swipe direction; the
 				// total axis offset must also pass 2 vertically or 3 horizontally to finish, or
 				// the prompt is shown again and tracking restarts.
-				if (!obj.activeSelf)
+				if (obj != null && !obj.activeSelf)
 				{
 					obj.SetActive(true);
 					UIManager.interactionMask.gameObject.SetActive(true);
@@ -166,14 +166,16 @@ public class NewbStepInteraction : NewbStep
 	/// </summary>
 	private void processSlide(float x, float y)
 	{
-		this.curPos.x = x;
-		this.curPos.y = y;
+		this.curPos.x += x;
+		this.curPos.y += y;
+		x = this.curPos.x;
+		y = this.curPos.y;
 		if (this.cachePos == Vector3.zero)
 		{
 			this.cachePos.x = x;
 			this.cachePos.y = y;
 		} else {
-			if (!obj.activeSelf) return;
+			if (obj == null || !obj.activeSelf) return;
 			// Names ending "up" accept a falling axis value and "dw" a rising one, with vertical
 			// movement larger than horizontal.
 			if (interactionType.EndsWith("up")) {
