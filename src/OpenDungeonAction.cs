@@ -119,6 +119,7 @@ public class OpenDungeonAction : FennoDex.Action.FrameAction
 						//遮罩淡出结束
 						running = false;
 						tempMark = false;
+						hasReceiveMsg = false;
 						switchMask.SetActive(false);
 						if(dungeonCtrl != null)
 						{
