@@ -58,17 +58,17 @@ public class OpenHeroOperationDelegate : UIDelegate
 			UIHeroInfoController ctl = uiRoot.GetComponent<UIHeroInfoController>();
 			string scene = FennoDexApplication.Instance.Variables["current_scene"] as String;
 			UnityEngine.GameObject gameObj = FennoDexApplication.Instance.Variables[scene + "Root"] as UnityEngine.GameObject;
-			// Breakthrough needs five stars and a QhLevel other than 8, which is the hardcoded
-			// cap.
-			if(ctl.HeroData.QhLevel!=8&&ctl.HeroData.Star==5){
+			// Breakthrough needs five stars and a QhLevel other than heroSpec.BreakLvLimit, which
+			// is the cap.
+			if(ctl.HeroData.QhLevel!=ctl.heroSpec.BreakLvLimit&&ctl.HeroData.Star==5){
 				GameEvent evt = LuaUtil.createGameEvent("Game.PopUI");
 				evt.Param.Add("uiName", "UIHeroUp-1");
 				evt.Param.Add("bundleName", "Home");
 				evt.Param.Add("param", ctl.HeroData);
 				EventManager.Instance.pushEvent(evt, gameObj);
 				}else{
-					// The error dialogs use heroSpec.BreakLvLimit, not 8, so when the limit
-					// differs from 8 a capped hero can get no message.
+					// The error dialogs use heroSpec.BreakLvLimit, the same cap as the check
+					// above.
 					if(ctl.HeroData.QhLevel == ctl.heroSpec.BreakLvLimit){
 						UIManager.Instance.popErrorDlg("ui.hero.qhLevel.is.highest");
 					}else if (ctl.HeroData.Star != 5){
