@@ -52,6 +52,12 @@ public class OpenSlotAction : FennoDex.Action.ConfirmAction
 			// Only the first price entry is shown and compared against gold.
 			goldNum = item.Price[0].ToString();
 		}
+		else
+		{
+			// No price entry for this building count, so there is no slot to offer.
+			finish();
+			return;
+		}
 		
 		string info = JsonUtil.getString(strJson, "ui.building.slot.price");
 		show(info + goldNum);
