@@ -26,6 +26,9 @@ public class PopConfirmDlgAction : ConfirmAction
 	{
 		base.execute (e);
 		
+		confirmDelegate = null;
+		cancelDelegate = null;
+		
 		if(e.Param.ContainsKey("dlgName"))
 		{
 			dlgName = (string)e.Param["dlgName"];
