@@ -35,10 +35,9 @@ public class PvpRandEnemyComponent :RobotComponent
 		if (msg != null) {
 			KLog.d ("PvpRandEnemy success.");
 			com.message.thrift.city.MArenaOperation message = msg as com.message.thrift.city.MArenaOperation;
-			if(message.ReArenaList != null){
-				// Always takes the last entry of the list; RoundToInt on a whole number leaves it
-				// unchanged, so an empty list gives index -1.
-				int ran = Mathf.RoundToInt (message.ReArenaList.Count - 1);
+			if(message.ReArenaList != null && message.ReArenaList.Count > 0){
+				// Takes a random entry of the list.
+				int ran = UnityEngine.Random.Range (0, message.ReArenaList.Count);
 				com.model.thrift.game.DArena enemyArena = message.ReArenaList[ran];
 				// Sorts the top list with the highest Ranking_K first; the sorted list is not
 				// stored.
