@@ -234,8 +234,8 @@ public class RoleAvatorController : UpdateAvatorController
         }
         else if (baseAnimation.EndsWith("_L"))
         {
-            // The name is cut at the first underscore, so a clip like "run_fast_L" becomes "run".
-            baseAnimation = baseAnimation.Substring(0, baseAnimation.IndexOf('_'));
+            // The "_L" suffix is removed, so a clip like "run_fast_L" becomes "run_fast".
+            baseAnimation = baseAnimation.Substring(0, baseAnimation.Length - 2);
         }
         animator.speed = rate;
         animator.Play(baseAnimation);
