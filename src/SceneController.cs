@@ -62,9 +62,6 @@ public class SceneController : FrameController
                         {
                             inClickCheck = true;
                             mouseDownPosition = Input.mousePosition;
-                            // This assigns the component's own tag, not a local, and throws if the
-                            // hit object has no parent.
-                            tag = outInfo.transform.parent.gameObject.tag;
                             checkObj = outInfo.transform.gameObject;
                             checkTag = checkObj.tag;
                         }
