@@ -78,9 +78,9 @@ public class ScrollBackgroundController : FrameController
         // Index of the tile the camera is over in local space; with distance 10 and camera x = 25
         // it is 2, so that tile is centred at 25 and the others at 15 and 35.
         int idx = (int)Mathf.Floor(trans.x / distance);
-        // The absolute value keeps negative indices in 0..2; for idx -1, -1 % 3 is -1, so tile 1
+        // Wrapping keeps negative indices in 0..2; for idx -1 the result is 2, so tile 2
         // is picked.
-        int itemIdx = Mathf.Abs(idx % 3);
+        int itemIdx = ((idx % 3) + 3) % 3;
         Transform tempTrans = itemArray[itemIdx];
         // The camera's tile is always centred at idx * distance + distance / 2; the cases below
         // place the other two on its left and right.
