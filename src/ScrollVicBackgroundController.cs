@@ -77,8 +77,8 @@ public class ScrollVicBackgroundController : FrameController
         // With distance 10 and camera local y = -5, idx is -1, so that tile is centred at -5 and
         // the others at -15 and 5.
         int idx = (int)Mathf.Floor(trans.y / distance);
-        // Mathf.Abs keeps the array index in 0..2 when idx is negative.
-        int itemIdx = Mathf.Abs(idx % 3);
+        // Wrapping keeps the array index in 0..2 when idx is negative; idx -1 gives 2.
+        int itemIdx = ((idx % 3) + 3) % 3;
         Transform tempTrans = itemArray[itemIdx];
         Vector3 pos = new Vector3(tempTrans.localPosition.x, idx * distance + distance / 2, tempTrans.localPosition.z);
         tempTrans.localPosition = pos;
@@ -142,16 +142,8 @@ public class ScrollVicBackgroundController : FrameController
         {
             return;
         }
-        // The offset is rounded away from zero every frame to whole units, so any nonzero speed
-        // moves at least one unit per frame, whatever the frame time.
-        if (speed <= 0)
-        {
-            offset = Mathf.Floor(offset + speed * Time.deltaTime);
-        }
-        else
-        {
-            offset = Mathf.Ceil(offset + speed * Time.deltaTime);
-        }
+        // Scrolls at speed units per second on top of following the camera.
+        offset += speed * Time.deltaTime;
         // Wraps by a whole number of tiles to keep the float bounded.
         if (Mathf.Abs(offset) > distance * 2000)
         {
