@@ -46,6 +46,10 @@ public class ShowBillBoardAction : TimingAction
             req.HandleMessage = handleHttpMessage;
             HttpTransport.Instance.post(req);
         }
+        else
+        {
+            UIManager.waiting.hide();
+        }
 
         base.handleInvoke();     
     }
