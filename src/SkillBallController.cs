@@ -55,7 +55,8 @@ public class SkillBallController : SkillEffectController
         }
 
         // Home-city heroes use their own damage formula built from quality, star, level, equipment
-        // and elements. This branch computes hurt but does not call beHit.
+        // and elements. This branch computes hurt as a positive amount and applies it to beHit as
+        // a negative HP change, as battleHurtFormula returns it.
         if (origCtrl is HomeHeroController)
         {
             homeHeroCtrl = origCtrl as HomeHeroController;
@@ -120,6 +121,7 @@ public class SkillBallController : SkillEffectController
                 isCritical = true;
                 hurt = hurt * 2;
             }
+            targetCtrl.beHit(heroCtrl, -hurt, isCritical, AttackType.NORMAL_ATTACK);
 
         }
         else {
