@@ -15,6 +15,15 @@ public class SkillEffectBubbleController : SkillEffectController
     public int skillLv { get; set; }
     public RoleController buffTarget { get; set; }
 
+    /// <summary>
+    /// Clears the finished flag as well, so a bubble reused from the cache attaches its buff again.
+    /// </summary>
+    public override void reset()
+    {
+        base.reset();
+        finished = false;
+    }
+
     protected override void handleEffectFinished()
     {
         // The flag makes sure the buff is attached only once, even if the finish callback fires
