@@ -248,6 +248,7 @@ public class SkillEffectController : FrameController
             {
                 Vector3 preDirection = endPos - myTrans.localPosition;
                 myTrans.localPosition = prePos + new Vector3(direction.x * moveSpeed * Time.unscaledDeltaTime, direction.y * moveSpeed * Time.unscaledDeltaTime, 0);
+                prePos = myTrans.localPosition;
                 Vector3 curDirection = endPos - myTrans.localPosition;
                 // The point is passed once the vector to it flips sign, so a fast step still ends
                 // at the overshoot position.
