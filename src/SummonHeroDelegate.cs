@@ -223,11 +223,12 @@ public class SummonHeroDelegate : UIDelegate
         {
             K0Util.instance.updatePlayerData(dBag);
         }
+        this.isChip = false;
         if (newData != null)
         {
             K0Util.instance.updatePlayerDataList("HeroChipList", resData.HeroChipList);
-            // isChip is never cleared here, so once a response carries chips, later single summons
-            // skip adding summonHero to HeroBagList.
+            // isChip is reset for each response, so only a response that carries chips skips
+            // adding summonHero to HeroBagList.
             this.isChip = true;
         }
         if (resData.ResPlayerProfile != null)
