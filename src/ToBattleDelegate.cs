@@ -79,9 +79,12 @@ public class ToBattleDelegate : UIDelegate
         {
             K0Util.instance.updatePlayerData(responseData.ResPlayerProfile);
         }
-        // ResLevel is read here even when the null check above skipped it, so the world reply is
-        // expected to carry a level.
-        GameDataStatistics.onBegin(responseData.ResLevel.RefId);
+        // ResLevel may be absent from the world reply, so the statistics begin is recorded only
+        // when a level is present.
+        if (responseData.ResLevel != null)
+        {
+            GameDataStatistics.onBegin(responseData.ResLevel.RefId);
+        }
         GameEvent switchEvent = LuaUtil.createGameEvent("Game.SwitchScene");
         switchEvent.Param.Add("sceneName", "Battle-World");
         EventManager.Instance.pushEvent(switchEvent, FennoDexApplication.Instance.gameObject);
