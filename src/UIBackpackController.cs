@@ -275,10 +275,11 @@ public class UIBackpackController : UIController {
         // How many chip slots became empty since the last fill, e.g. 10 chips before and 8 now
         // gives 2; never below zero.
         int tempChipNum = chipNum - chipList.Count > 0 ? chipNum - chipList.Count : 0;
+        chipNum = chipList.Count;
         int needSetZeroChipNum = 0;
-        // Loops over the previous chip count, not the new one, so freed slots at the tail get
-        // cleared.
-        for (int i = 1; i <= chipNum; i++)
+        // Loops over every existing chip slot, so freed slots at the tail get cleared and new
+        // chips fill empty slots.
+        for (int i = 1; i <= chipGridTransform.childCount; i++)
         {
             if (i <= chipList.Count)
             {
@@ -286,6 +287,7 @@ public class UIBackpackController : UIController {
                 Dictionary<string, System.Object> tempData = new Dictionary<string, System.Object>();
                 tempData.Add("itemData", tempChip);
                 chipGridTransform.FindChild(i.ToString()).GetComponent<UIItemController>().InitItem(tempData);
+                chipGridTransform.FindChild(i.ToString()).FindChild("diban").FindChild("property").gameObject.SetActive(true);
             }
             else
             {
