@@ -182,6 +182,7 @@ public class UIBuildingInfoItemController : UIController
                 if (close)
                 {
                     heroData = null;
+                    hasHero = false;
                     return;
                 }
                 else if (hasHero)
