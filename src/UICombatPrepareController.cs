@@ -163,8 +163,13 @@ public class UICombatPrepareController : UIController
 			if(team != null && team.ContainsKey(index.ToString())){
 				string heroId = team[index.ToString()];
 				DHero heroData = LuaUtil.getValueWithIdFromList(heroList, "Id_I", heroId) as DHero;
-				// setHero ignores a null hero, so heroSpec can then still hold an older value or
-				// be null.
+				// An id no longer in "HeroList" leaves its slot empty and is taken out of the team,
+				// as init does, since setHero ignores a null hero.
+				if(heroData == null) {
+					team.Remove(index.ToString());
+					itemCtrl.clearHero();
+					continue;
+				}
 				itemCtrl.setHero(heroData);
 				IHero heroSpec = itemCtrl.heroSpec;
 				if(heroSpec.Job == 1){
