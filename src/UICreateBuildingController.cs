@@ -53,9 +53,9 @@ public class UICreateBuildingController : UIController {
                 // templates 16 and up, and a non-numeric part throws.
                 string[] str = building.Id.Split('-');
                 int tr = int.Parse(str[1]);
-                // The condition depends only on the existing building being level 1, so
-                // attribute-6 templates of every level are listed then.
-                if (iBuilding.Level == 1 && building.BuildAttribute == 6) {
+                // Attribute-6 templates are listed only when their level matches the existing
+                // building.
+                if (building.Level == iBuilding.Level && building.BuildAttribute == 6) {
                     GameObject item = Instantiate(itemPrefab) as GameObject;
                     LuaUtil.initGameObject(item, tableTransform, building.Id);
 
@@ -177,9 +177,8 @@ public class UICreateBuildingController : UIController {
         }
         itemList.Clear();
 
-        // Loops over NeedAwardList's length but reads RebuildNeedAwardList, so both are expected
-        // to be equally long.
-        for (int i = 0; i < buildIB.NeedAwardList.Length; i++) {
+        // Loops over every entry of RebuildNeedAwardList.
+        for (int i = 0; i < buildIB.RebuildNeedAwardList.Length; i++) {
             if (buildIB.RebuildNeedAwardList[i] != null && !buildIB.RebuildNeedAwardList[i].Equals("null")) {
 
                 // Each entry is "itemIdXcount"; the count must parse as an int.
