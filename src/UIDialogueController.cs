@@ -71,6 +71,11 @@ public class UIDialogueController : UIController
             GameObject.Destroy(headTex_l.mainTexture);
             headTex_l.mainTexture = null;
         }
+        if (headTex_Hero_r.mainTexture != null)
+        {
+            GameObject.Destroy(headTex_Hero_r.mainTexture);
+            headTex_Hero_r.mainTexture = null;
+        }
         // King portraits always go to the left texture regardless of side, and the name is
         // overwritten with the kingdom name.
         if (heroName.StartsWith("king"))
@@ -122,8 +127,13 @@ public class UIDialogueController : UIController
     private void setMonsterTex(string monsterName)
     {
         FennoDex.Log.Logger.i("monster head icon : " + monsterName);
-        // Only headTex_r is released here, though the left monster portrait uses
-        // headTex_Monster_l.
+        // Both headTex_r and the left monster portrait headTex_Monster_l are released here.
+        if (headTex_Monster_l.mainTexture != null)
+        {
+            GameObject.Destroy(headTex_Monster_l.mainTexture);
+            headTex_Monster_l.mainTexture = null;
+        }
+        headTex_Monster_l.gameObject.SetActive(false);
         if (headTex_r.mainTexture != null)
         {
             GameObject.Destroy(headTex_r.mainTexture);
@@ -167,6 +177,16 @@ public class UIDialogueController : UIController
     /// </summary>
     void OnDestroy()
     {
+        if (headTex_Hero_r.mainTexture != null)
+        {
+            GameObject.Destroy(headTex_Hero_r.mainTexture);
+            headTex_Hero_r.mainTexture = null;
+        }
+        if (headTex_Monster_l.mainTexture != null)
+        {
+            GameObject.Destroy(headTex_Monster_l.mainTexture);
+            headTex_Monster_l.mainTexture = null;
+        }
         if (headTex_l.mainTexture != null)
         {
             GameObject.Destroy(headTex_l.mainTexture);
