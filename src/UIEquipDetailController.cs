@@ -94,6 +94,8 @@ public class UIEquipDetailController : UIController {
 			// The hero is looked up again by Id_I because the list in Variables may hold a newer
 			// object than the one kept here; the equip is then matched by Id_I so the panel shows
 			// the updated copy rather than the stale reference.
+			if(heroData!=null)
+			{
 			heroData=LuaUtil.getValueWithIdFromList(heroList,"Id_I",heroData.Id_I) as DHero;
 			for(int i=0;i<heroData.Equip.Count;i++)
 			{
@@ -102,6 +104,7 @@ public class UIEquipDetailController : UIController {
 					equipData=heroData.Equip[i];
 					break;
 				}
+			}
 			}
 			showAttribute();
 			refreshIconLv();
