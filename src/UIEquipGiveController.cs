@@ -72,9 +72,8 @@ public class UIEquipGiveController : UIController {
 		}
 		else
 		{
-			// When both slots are set, the two keys are joined into one lookup key rather than
-			// looked up separately.
-			giftLabel.text = JsonUtil.getString(stringPool,"ui.dungeon.name." + equipSpec.GiftList[0] + " ui.hero.name."  +  equipSpec.GiftList[1], new object[0]);
+			// When both slots are set, the two names are looked up separately and shown together.
+			giftLabel.text = JsonUtil.getString(stringPool,"ui.dungeon.name." + equipSpec.GiftList[1], new object[0]) + " " + JsonUtil.getString(stringPool,"ui.hero.name." + equipSpec.GiftList[0], new object[0]);
 		}
 		
 		// getBattleProperty returns at least four values in the order strength, speed,
@@ -192,7 +191,7 @@ public class UIEquipGiveController : UIController {
 						while(node != null)
 						{
 							UIEquipGiveItemController tempItem = node.Value;
-							float[] tempInfo = tempItem.heroSpec.BattleProperty;
+							float[] tempInfo = LuaUtil.getBattleAttribute(tempItem.data,string.Empty);
 							if(tempInfo[0] < tempAttribute[0])
 							{
 								sortTable.AddBefore(node,currentItem);
@@ -272,7 +271,7 @@ public class UIEquipGiveController : UIController {
 						while(node != null)
 						{
 							UIEquipGiveItemController tempItem = node.Value;
-							float[] tempInfo = tempItem.heroSpec.BattleProperty;
+							float[] tempInfo = LuaUtil.getBattleAttribute(tempItem.data,string.Empty);
 							if(tempInfo[0] < tempAttribute[0])
 							{
 								sortTable.AddBefore(node,currentItem);
@@ -348,14 +347,15 @@ public class UIEquipGiveController : UIController {
 		}
 		
 		LinkedList<UIEquipGiveItemController> sortTable1 = new LinkedList<UIEquipGiveItemController>() ;
+		LinkedListNode<UIEquipGiveItemController> lastGiftNode = null;
 		
 		// Moves the hero named in GiftList[0] to the front while keeping the rest in order. If
-		// several rows match, the last one ends up first.
+		// several rows match, they keep their sorted order.
 		foreach(UIEquipGiveItemController uheroGridItem in sortTable)
 		{
 			if(uheroGridItem.heroSpec.Id.Equals(ie.GiftList[0]))
 			{
-				sortTable1.AddFirst(uheroGridItem);
+				lastGiftNode = lastGiftNode == null ? sortTable1.AddFirst(uheroGridItem) : sortTable1.AddAfter(lastGiftNode,uheroGridItem);
 			}
 			else
 				sortTable1.AddLast(uheroGridItem);
