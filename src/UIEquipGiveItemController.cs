@@ -158,6 +158,10 @@ public class UIEquipGiveItemController : UIController {
 			int dstamina = dataArr[3];;
 			
 			isHaveEquip = false;
+			liliangSub = 0;
+			fangyuSub = 0;
+			shengmingSub = 0;
+			moliSub = 0;
 			
 			for(int i=0;i<quipment.Count;i++)
 			{
@@ -254,8 +258,8 @@ public class UIEquipGiveItemController : UIController {
 					
 					//英雄原有属性强化值叠加
 					isHaveEquip = true;
-					// These sums are fields and are never reset here, so they keep growing if
-					// setData runs again on the same row.
+					// These sums are fields and are reset before the equipment loop on each
+					// setData call.
 					liliangSub += strength;
 					fangyuSub += speed;
 					shengmingSub += intellgent;
@@ -366,6 +370,7 @@ public class UIEquipGiveItemController : UIController {
 			{
 				UIHeroController uic = avator.GetComponent<UIHeroController>();
 				uic.resetAvator();
+				uic.setData(data);
 			}
 			else
 			{
