@@ -288,6 +288,10 @@ public void judgeGiveandGet()
             // Items built here get the DFriend directly, not the parameter dictionary used by
             // myFriends and recommendFriends.
             UIItemController itemCtrl = item.GetComponent<UIItemController>();
+            if (friendListType == FriendListType.FLT_OWN)
+            {
+                myfriendListItme[f.Id_I] = item.GetComponent<UIMyFriendListItemController>();
+            }
             itemCtrl.InitItem(f);
         }
 
