@@ -87,7 +87,7 @@ public class UIGuildMembersController : UIController
     /// </summary>
     void OnEnable() {
         // Before the first reply the rows come from handleMessage instead.
-        if (!isInited) return;
+        if (!isInited || memberList == null) return;
 
         // DestroyImmediate removes each child at once, so childCount drops and the loop ends.
         while (gridTrans.childCount != 0) {
