@@ -347,6 +347,7 @@ public class UIHeroInfoController : UIController
 		// OnEnable removes the key.
 		if (FennoDexApplication.Instance.Variables.TryGetValue ("EquipType", out obj)) {
 			isInit = true;
+			tempData = heroData;
 			OnEnable ();
 		}
 		// In a friend's home the normal actions are hidden whatever the reason was.
