@@ -199,6 +199,10 @@ public class UIHeroUpController : UIController
                 goldOff.SetActive(true);
             }
             //role
+            if (roleRoot != null)
+            {
+                UnityEngine.Object.DestroyImmediate(roleRoot);
+            }
             roleRoot = UnityEngine.Object.Instantiate(avatorRole) as UnityEngine.GameObject;
 			LuaUtil.initGameObject(roleRoot, avatorAnchor);
 
@@ -252,17 +256,20 @@ public class UIHeroUpController : UIController
                     break;
                 }
             }
-            // When the player owns none of the prop, stoneNumAll keeps its previous text and only
-            // turns red.
+            // When the player owns none of the prop, stoneNumAll shows zero and turns red.
             if (!isIn)
             {
                 stoneNum.text = "X" + prop;
+                stoneNumber = 0;
+                stoneNumAll.text = stoneNumber.ToString();
                 stoneNumAll.color = UnityEngine.Color.red;
             }
         }
         else
         {
             stoneNum.text = "X0";
+            stoneNumber = 0;
+            stoneNumAll.text = stoneNumber.ToString();
             stoneNumAll.color = UnityEngine.Color.green;
         }
     }
@@ -302,6 +309,7 @@ public class UIHeroUpController : UIController
         {
             chipNumAll.color = UnityEngine.Color.red;
             chipNumber = 0;
+            chipNumAll.text = chipNumber.ToString();
         }
         // Having no chips forces the disabled gold state, which overrides the affordability result
         // from initDetail because this runs after it.
