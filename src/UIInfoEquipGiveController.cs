@@ -413,16 +413,17 @@ public class UIInfoEquipGiveController : UIController
         }
 
 
-        // Items whose first GiftList entry is this hero move to the front. AddFirst reverses their
-        // order, so the best of them ends up last in that group.
+        // Items whose first GiftList entry is this hero move to the front, keeping their sorted
+        // order, so the best of them comes first in that group.
         LinkedList<UIInfoEquipGiveItemController> heroSortResultList = new LinkedList<UIInfoEquipGiveItemController>();
+        LinkedListNode<UIInfoEquipGiveItemController> lastHeroNode = null;
 
         foreach (UIInfoEquipGiveItemController item in sortResultList)
         {
             string[] ids = item.equipSpecInfo.GiftList;
             if (ids[0].Equals(hero.Id))
             {
-                heroSortResultList.AddFirst(item);
+                lastHeroNode = lastHeroNode == null ? heroSortResultList.AddFirst(item) : heroSortResultList.AddAfter(lastHeroNode, item);
             }
             else
             {
