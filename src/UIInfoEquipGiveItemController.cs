@@ -66,9 +66,9 @@ public class UIInfoEquipGiveItemController : UIController
 
 
         nameL.text = JsonUtil.getString(strTable, "ui.equip.name." + equipSpec.Id);
-        // GiftList holds two entries, with "null" for unused ones. The first index is shown as a
-        // dungeon name and the second as a hero name, even though the combined branch looks them
-        // up the other way.
+        // GiftList holds two entries, with "null" for unused ones. The first is a hero id, shown as
+        // a hero name, and the second a dungeon id, shown as a dungeon name; the combined branch
+        // looks them up the same way.
         if (equipSpec.GiftList[0].Equals("null"))
         {
             giftLabel.text = JsonUtil.getString(strTable, "ui.dungeon.name." + equipSpec.GiftList[1]);
@@ -80,8 +80,8 @@ public class UIInfoEquipGiveItemController : UIController
         }
         else
         {
-            // Both are joined into one lookup key rather than two separate lookups.
-            giftLabel.text = JsonUtil.getString(strTable, "ui.dungeon.name." + equipSpec.GiftList[0] + " ui.hero.name." + equipSpec.GiftList[1]);
+            // Both are looked up separately and the two names are joined with a space.
+            giftLabel.text = JsonUtil.getString(strTable, "ui.dungeon.name." + equipSpec.GiftList[1]) + " " + JsonUtil.getString(strTable, "ui.hero.name." + equipSpec.GiftList[0]);
         }
 
         int[] changedAttris = Reinforcement.Instance.getBattleProperty(equipInfo);
