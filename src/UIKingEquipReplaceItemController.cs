@@ -128,14 +128,14 @@ public class UIKingEquipReplaceItemController : UIController
             // Only the first three stats are compared. A difference of 0 shows as an increase.
             for (int i = 0; i < 3; i++)
             {
-                if (yuanbattleProperty[i] - xinbattleProperty[i] >= 0)
+                if (xinbattleProperty[i] - yuanbattleProperty[i] >= 0)
                 {
                     attributeChangeDown[i].gameObject.SetActive(false);
                     attributeChangeUp[i].gameObject.SetActive(true);
                     plus[i].gameObject.SetActive(true);
                     minus[i].gameObject.SetActive(false);
 
-                    attributeChangeUp[i].text = Mathf.Abs(yuanbattleProperty[i] - xinbattleProperty[i]).ToString();
+                    attributeChangeUp[i].text = Mathf.Abs(xinbattleProperty[i] - yuanbattleProperty[i]).ToString();
                     
                 }
                 else
@@ -146,7 +146,7 @@ public class UIKingEquipReplaceItemController : UIController
                     minus[i].gameObject.SetActive(true);
                     // The negative difference keeps its minus sign, while the increase side uses
                     // Abs.
-                    attributeChangeDown[i].text = (yuanbattleProperty[i] - xinbattleProperty[i]).ToString();
+                    attributeChangeDown[i].text = (xinbattleProperty[i] - yuanbattleProperty[i]).ToString();
                 }
             }
         }

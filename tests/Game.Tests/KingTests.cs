@@ -598,8 +598,8 @@ namespace Game.Tests
                 Assert.Equal("UIKingEquipReplaceItem3", compare.name);
                 Assert.False(compare.suitHaveOrNoHave.gameObject.activeSelf);
                 Assert.Equal(new[] { "15", "10", "400" }, new[] { compare.liliang.text, compare.fangyu.text, compare.shengming.text });
-                Assert.Equal(new[] { false, true, false }, compare.attributeChangeUp.Select(l => l.gameObject.activeSelf));
-                Assert.Equal(new[] { "-3", "12", "-80" }, new[] { compare.attributeChangeDown[0].text, compare.attributeChangeUp[1].text, compare.attributeChangeDown[2].text });
+                Assert.Equal(new[] { true, false, true }, compare.attributeChangeUp.Select(l => l.gameObject.activeSelf));
+                Assert.Equal(new[] { "3", "-12", "80" }, new[] { compare.attributeChangeUp[0].text, compare.attributeChangeDown[1].text, compare.attributeChangeUp[2].text });
                 NoExceptions();
             }
         }
