@@ -102,6 +102,7 @@ public class UIKingSceneController : UIController
     {
         // A slot that already has an item reuses it, otherwise a new one is created. diff follows
         // slot order: "1", "2", "3".
+        uiEnemyList.Clear();
         for (int i = 0; i < 3; i++)
         {
             GameObject emenyItem;
