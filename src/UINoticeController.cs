@@ -24,6 +24,7 @@ public class UINoticeController : MonoBehaviour {
   private ActionProcessor processor;
   private Transform actionAnchor;
   private AbstractAction getNoticeAction = null;
+  private int pollGeneration = 0;
 
   private static UINoticeController _instance;
   public static UINoticeController instance {
@@ -57,7 +58,8 @@ public class UINoticeController : MonoBehaviour {
    * 强制隐藏公告
    */
   public void stopNotice() {
-    // Only takes effect once a poll has been scheduled; before the first response it does nothing.
+    // A response still in flight is discarded; the ticker is hidden once a poll has been scheduled.
+    pollGeneration++;
     if (getNoticeAction != null) {
       getNoticeAction.reset();
       hide();
@@ -73,8 +75,18 @@ public class UINoticeController : MonoBehaviour {
       getNoticeAction.reset();
       hide();
     }
+    pollGeneration++;
+    postNoticeRequest();
+  }
+
+  private void postNoticeRequest() {
+    int generation = pollGeneration;
     HttpRequest request = HttpRequest.createInstance(typeof(MNotice));
-    request.HandleMessage = handleMessage;
+    request.HandleMessage = delegate(IRequest req) {
+      if (generation == pollGeneration) {
+        handleMessage(req);
+      }
+    };
     HttpTransport.Instance.post(request);
   }
 
@@ -102,9 +114,7 @@ public class UINoticeController : MonoBehaviour {
     getNoticeAction = LuaUtil.timingCallBack(processor, actionAnchor, 
                         5f, "Game.getNoticeList",
                         delegate() {
-        HttpRequest request = HttpRequest.createInstance(typeof(MNotice));
-        request.HandleMessage = handleMessage;
-        HttpTransport.Instance.post(request);
+        postNoticeRequest();
       });
   }
   
