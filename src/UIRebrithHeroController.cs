@@ -81,6 +81,8 @@ public class UIRebrithHeroController : UIController
     {
         initHero();
         initSmeltHero();
+        if (rebirthToggle.value)
+            initWillBackMatals();
         back.SetActive(false);
         inited = true;
     }
@@ -132,7 +134,7 @@ public class UIRebrithHeroController : UIController
             JsonData jd = FennoDexApplication.Instance.Config["string"] as JsonData;
 
             IHero item = FennoDexApplication.getSpecItem<IHero>(heroData.RefId);
-            if (heroData.Materials.ContainsKey("gold"))
+            if (heroData.Materials != null && heroData.Materials.ContainsKey("gold"))
                 gold.text = Mathf.Floor((float)(heroData.Materials["gold"] * percent)).ToString();
             IRebirthHeroDiamond idiamond =FennoDexApplication.getSpecItem<IRebirthHeroDiamond>(item.Quality.ToString());
             rebirthDiamond.text = idiamond.Num.ToString();
@@ -176,8 +178,13 @@ public class UIRebrithHeroController : UIController
             }
             IDungeon idungeon = FennoDexApplication.getSpecItem<IDungeon>(item.Gift);
             giftIcon.spriteName = "ui-icon-buff-" + item.ElementMain;
-            // A new avatar is created on every call, and destroyItem leaves the old one in place
-            // while the rebirth toggle is on.
+            // A new avatar is created on every call, and any previous one is removed first.
+            Transform oldHero = avatorAnchor.FindChild("hero");
+            if (oldHero != null)
+            {
+                oldHero.parent = null;
+                Destroy(oldHero.gameObject);
+            }
             GameObject obj = Instantiate(roleRoot) as GameObject;
             LuaUtil.initGameObject(obj, avatorAnchor, "hero");
             UIHeroController hc = obj.GetComponent<UIHeroController>();
