@@ -108,9 +108,8 @@ public abstract class UIRoleController : ReloadableController
         cameraCom.nearClipPlane = -10.0f;
         cameraCom.farClipPlane = 10.0f;
         
-        // Screen.width/Screen.height is integer division, so the height is 1 when width is at
-        // least height and less than 1 width.
-        cameraCom.rect = new Rect(0,0,1.0f,Screen.width/Screen.height);
+        // The viewport height is the screen's width-to-height ratio, at most 1.
+        cameraCom.rect = new Rect(0,0,1.0f,Mathf.Clamp01((float)Screen.width/Screen.height));
         cameraCom.targetTexture = rt;
 
         refCameraTrans = cameraObject.transform;
