@@ -80,12 +80,12 @@ public class UIShopDiamondItemController : UIItemController
                 string info = productInfo[diamondItemInfo.Id];
                 // A store entry has the form "UNIT_AMOUNT", for example "USD_0.99". Entries that
                 // do not split into exactly two parts keep the CNY spec price. float.Parse uses
-                // the current culture.
+                // the invariant culture.
                 string[] infoArray = info.Split('_');
                 if (infoArray.Length == 2)
                 {
                     productPriceUnit = infoArray[0];
-                    productPrice = float.Parse(infoArray[1]);
+                    productPrice = float.Parse(infoArray[1], System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
         }
