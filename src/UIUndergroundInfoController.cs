@@ -461,6 +461,8 @@ public class UIUndergroundInfoController: UIController
 
 	void Update()
 	{
+		if(data==null)
+			return;
 		// Unscaled time keeps the refresh going while the game time scale is 0.
 		timer = timer+Time.unscaledDeltaTime;
 		if(timer>5)
