@@ -37,13 +37,17 @@ public class UnloadKingEquipDelegate : UIDelegate {
 		// Finds the owned equipment instance whose RefId matches the spec id; the first match
 		// wins.
 		List<DEquip> equipList = FennoDexApplication.Instance.Variables["EquipList"] as List<DEquip>;
+		this.equipData = null;
 		foreach(DEquip mData in equipList){
 			if(mData.RefId == ctrl.equipInfo.Id){
-				// The match is stored on the field, so when nothing matches, the instance from an
-				// earlier click is used.
+				// The match is stored on the field; it is cleared before each search, so nothing
+				// is sent when there is no match.
 				this.equipData = mData;
 				break;
 			}
+		}
+		if(this.equipData == null){
+			return ;
 		}
 
 
