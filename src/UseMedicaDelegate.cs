@@ -155,7 +155,8 @@ public class UseMedicaDelegate : UIDelegate
         // Effects are already applied locally before the request is sent; the request only spends
         // the item.
         HttpRequest request = HttpRequest.createInstance(typeof(MMedicaOperation));
-        request.HandleMessage = handleHttpMessage;
+        string slotName = name;
+        request.HandleMessage = (IRequest r) => { name = slotName; handleHttpMessage(r); };
         MMedicaOperation messageRequest = request.RequestData as MMedicaOperation;
 
         messageRequest.OpType = MMedicaOperationConstants.USE_MEDICA;
