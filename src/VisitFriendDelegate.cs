@@ -35,9 +35,10 @@ public class VisitFriendDelegate : UIDelegate {
 	void handleMessage (IRequest req)
 	{
 		MCityOperation rev = MessageUtil.getResponseData (req) as MCityOperation;
-        // Without a city in the reply nothing changes, and the waiting indicator stays shown.
+        // Without a city in the reply nothing changes, and the waiting indicator is hidden.
         if (rev.ResCity == null)
         {
+            UIManager.waiting.hide ();
             return;
         }
 		FennoDexApplication.Instance.Variables["isFriendHome"] = true;
