@@ -288,6 +288,8 @@ public class WorldController : SceneController
 	{
 		initCurLayerLevelList();
 		initCamera();
+		if(kingTrans == null)
+			return;
 		kingCtrl.setBaseAnimation("idle", 1f);
 		Vector3 pos = kingTrans.position;
 		pos.x = getPosByLevelIdx(curUnlockedLevelIdx);
@@ -315,6 +317,8 @@ public class WorldController : SceneController
 				curUnlockedLevelIdx = idx;
 		}
 		
+		if(kingTrans == null)
+			return;
 		Vector3 pos = kingTrans.position;
 		pos.x = getPosByLevelIdx(curUnlockedLevelIdx) + kingPosOffset.x;
 		kingTrans.position = pos;
