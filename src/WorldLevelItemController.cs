@@ -92,7 +92,7 @@ public class WorldLevelItemController : LevelItemController
 
     private void initLevelState()
     {
-        bigLevelFinishedState.SetActive(true);
+        bigLevelFinishedState.SetActive(false);
 
 
         string id = levelSpec.Id;
@@ -124,6 +124,10 @@ public class WorldLevelItemController : LevelItemController
                 if (levelData.FinishTimes == 0)
                 {
                     smallLevelUnlockedState.SetActive(true);
+                }
+                else
+                {
+                    smallLevelFinishedState.SetActive(true);
                 }
             }
             else
