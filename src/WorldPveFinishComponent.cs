@@ -33,8 +33,8 @@ public class WorldPveFinishComponent : RobotComponent
 		
 				Dictionary<string,double> teamHpmap = new Dictionary<string, double>();
 				Dictionary<string,double> mpMap = new Dictionary<string, double>();
-				// teamList is a field and is never cleared here, so on later rounds it already
-				// holds five ids and the HP and MP maps can end up empty.
+				// teamList is a field, so it is cleared here before each round fills it again.
+				teamList.Clear();
 				foreach(DHero dHero in heroList)
 				{
 						if(teamList.Count < 5)
