@@ -7,6 +7,7 @@ using FennoDex.Log;
 using FennoDex.Util;
 using System.Xml;
 using System.IO;
+using System.Globalization;
 
 public class XmlLoader : BaseLoader
 {
@@ -230,7 +231,7 @@ public class XmlLoader : BaseLoader
 				float[] arrayFloat = new float[array.Length];
 				for (int i = 0; i < array.Length; i++)
 				{
-					arrayFloat[i] = float.Parse(array[i]);
+					arrayFloat[i] = float.Parse(array[i], CultureInfo.InvariantCulture);
 				}
 				prop.SetValue(spec, arrayFloat, null);
 			}
@@ -246,7 +247,7 @@ public class XmlLoader : BaseLoader
 					array = array1[i].Split(',');
 					for (int j = 0; j < array.Length; j++)
 					{
-						arrayFloat[i, j] = float.Parse(array[j]);
+						arrayFloat[i, j] = float.Parse(array[j], CultureInfo.InvariantCulture);
 					}
 				}
 				prop.SetValue(spec, arrayFloat, null);
@@ -254,7 +255,7 @@ public class XmlLoader : BaseLoader
 			else if (prop.PropertyType == typeof(float))
 			{
 				var fieldValue = reader.Value;
-				prop.SetValue(spec, float.Parse(fieldValue), null);
+				prop.SetValue(spec, float.Parse(fieldValue, CultureInfo.InvariantCulture), null);
 			}
 			else if (prop.PropertyType == typeof(double[]))
 			{
@@ -263,7 +264,7 @@ public class XmlLoader : BaseLoader
 				double[] arrayDouble = new double[array.Length];
 				for (int i = 0; i < array.Length; i++)
 				{
-					arrayDouble[i] = double.Parse(array[i]);
+					arrayDouble[i] = double.Parse(array[i], CultureInfo.InvariantCulture);
 				}
 				prop.SetValue(spec, arrayDouble, null);
 			}
@@ -279,7 +280,7 @@ public class XmlLoader : BaseLoader
 					array = array1[i].Split(',');
 					for (int j = 0; j < array.Length; j++)
 					{
-						arrayDouble[i, j] = double.Parse(array[j]);
+						arrayDouble[i, j] = double.Parse(array[j], CultureInfo.InvariantCulture);
 					}
 				}
 				prop.SetValue(spec, arrayDouble, null);
@@ -287,7 +288,7 @@ public class XmlLoader : BaseLoader
 			else if (prop.PropertyType == typeof(double))
 			{
 				var fieldValue = reader.Value;
-				prop.SetValue(spec, double.Parse(fieldValue), null);
+				prop.SetValue(spec, double.Parse(fieldValue, CultureInfo.InvariantCulture), null);
 			}
 			else if (prop.PropertyType == typeof(string[]))
 			{
@@ -347,7 +348,7 @@ public class XmlLoader : BaseLoader
 					foreach (var item in items)
 					{
 						string[] result = item.Split(':');
-						LuaUtil.setValueWithStringKeyToDictionary(dic, result[0], float.Parse(result[1]));
+						LuaUtil.setValueWithStringKeyToDictionary(dic, result[0], float.Parse(result[1], CultureInfo.InvariantCulture));
 					}
 					prop.SetValue(spec, dic, null);
 				}
@@ -357,7 +358,7 @@ public class XmlLoader : BaseLoader
 					foreach (var item in items)
 					{
 						string[] result = item.Split(':');
-						LuaUtil.setValueWithStringKeyToDictionary(dic, result[0], double.Parse(result[1]));
+						LuaUtil.setValueWithStringKeyToDictionary(dic, result[0], double.Parse(result[1], CultureInfo.InvariantCulture));
 					}
 					prop.SetValue(spec, dic, null);
 				}
