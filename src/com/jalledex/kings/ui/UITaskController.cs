@@ -239,7 +239,7 @@ namespace com.jalledex.kings.ui
 				{
 					DTask current = enumerator.Current;
 					ITask specItem = FennoDexApplication.getSpecItem<ITask>(current.RefId);
-					if (!flag && current.State == (short)3 && specItem.Type == 1)
+					if (!flag && current.State == (short)3 && (specItem.Type == 1 || specItem.Type == 2))
 					{
 						flag = true;
 					}
