@@ -74,7 +74,7 @@ public class BuffController : FennoDex.Controller.FrameController {
 		string[] strArr = this.buffSpec.AnimEffect;
 		string name = strArr[0];
 		// AnimEffect is [prefab name, bone name]; "null" means no effect. A missing prefab is
-		// logged, but Instantiate still runs.
+		// logged and no effect is shown.
 		if(!name.Equals("null"))
 		{
 			string bone = strArr[1];
@@ -83,11 +83,14 @@ public class BuffController : FennoDex.Controller.FrameController {
 			{
 				Debug.LogError("Buff "+this.buffSpec.Id+"'s animeffect " + name + " is null");
 			}
-			GameObject child = (GameObject)GameObject.Instantiate(effectPrefab);
-			LuaUtil.initGameObject(child,targetCtrl.avatorCtrl.getComponent(bone).transform,name);
-			SkillEffectController sec = child.GetComponent<SkillEffectController>();
-			sec.play(this.targetCtrl.isRight);
-			this.obj = child;
+			else
+			{
+				GameObject child = (GameObject)GameObject.Instantiate(effectPrefab);
+				LuaUtil.initGameObject(child,targetCtrl.avatorCtrl.getComponent(bone).transform,name);
+				SkillEffectController sec = child.GetComponent<SkillEffectController>();
+				sec.play(this.targetCtrl.isRight);
+				this.obj = child;
+			}
 		}
 		
 		
