@@ -661,17 +661,23 @@ public class BattleHeroSkillState : HeroState
 			// 有自身的动作特效, 在" "嘴部挂载
 			var attachJoint = effectArray[Constant.STF_ANIM_EFFECT_SELF_JOINT];
 			var effObj = ResourceManager.Instance.loadFromBundle(effect, effect+".prefab");
-			var effectGo = GameObject.Instantiate(effObj) as GameObject;
-			if(!attachJoint.Equals("null"))
-			{
-				effectGo.initGameObject
-					(fsm.ctrl.avatorCtrl.getComponent(attachJoint).transform, effect);
+			if (effObj == null) {
+				Logger.e("BattleHeroSkillState : Can not find this effect prefab which name is "
+				         +effect+", and the skill id is " + skillSpec.Id);
 			}
-			var skillEffCtrl = effectGo.GetComponent<SkillEffectController>();
-			if (skillSpec.Sound1 != string.Empty && skillSpec.Sound1 != "null") {
-				fsm.ctrl.playSound(skillSpec.Sound1, false);
+			else {
+				var effectGo = GameObject.Instantiate(effObj) as GameObject;
+				if(!attachJoint.Equals("null"))
+				{
+					effectGo.initGameObject
+						(fsm.ctrl.avatorCtrl.getComponent(attachJoint).transform, effect);
+				}
+				var skillEffCtrl = effectGo.GetComponent<SkillEffectController>();
+				if (skillSpec.Sound1 != string.Empty && skillSpec.Sound1 != "null") {
+					fsm.ctrl.playSound(skillSpec.Sound1, false);
+				}
+				skillEffCtrl.play(fsm.ctrl.isRight);
 			}
-			skillEffCtrl.play(fsm.ctrl.isRight);
 		}
 		
 		// 调整英雄朝向
