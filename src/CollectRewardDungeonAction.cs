@@ -132,11 +132,14 @@ public class CollectRewardDungeonAction : NormalAction
         // The coin label gets the top-level profile even when it is null.
         UIMainController.Instance.updateCoinLabel (res.ResPlayerProfile);
 
-        // Each returned dungeon is merged into "DungeonList" and the merged object, not the raw
-        // reply, is given to the controllers.
+        // Each returned dungeon is merged into "DungeonList"; only this controller's dungeon, as
+        // merged, is given to it.
         for (int i = 0; i <= dungeonListRes.Count - 1; i++) {
             DDungeon dungeonData = dungeonListRes [i];
             dungeonData =(DDungeon)K0Util.instance.updatePlayerData ("DungeonList", dungeonData);
+            if (dungeonData.Id_I != dungeonCtrl.data.Id_I) {
+                continue;
+            }
 
             // AwardList is indexed in step with the dungeon list, so it must hold at least as many
             // entries as dungeons.
