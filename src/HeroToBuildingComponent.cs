@@ -18,7 +18,7 @@ using com.message.thrift.city;
 		}
 		
 		/// <summary>
-		/// Always sends the first hero in the bag, so an empty bag list throws here.
+		/// Always sends the first hero in the bag; an empty bag list ends the step without a request.
 		/// </summary>
 		public override void sendMessage ()
 		{
@@ -26,6 +26,11 @@ using com.message.thrift.city;
 			List<DBuilding> buildingList = myRobot.variables["BuildingList"] as List<DBuilding>;
 			List<DHero> heroBagList = myRobot.variables["HeroBagList"] as List<DHero>;
 			DPlayerProfile profile = myRobot.variables["DPlayerProfile"] as DPlayerProfile;
+			if (heroBagList.Count == 0)
+			{
+				finished = true;
+				return;
+			}
 			hero = heroBagList[0];
 			if (null != city)
 			{
