@@ -410,7 +410,11 @@ namespace FennoDex.Network.Tcp
                             break;
                         }
                     }
-                }				
+                } else {
+                    // A zero-byte receive means the server closed the connection.
+                    close();
+                    return;
+                }
 
                 socket.BeginReceive(byteBuffer, 0, byteBuffer.Length, 0, recvData, null);
             }
