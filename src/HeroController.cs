@@ -335,6 +335,10 @@ public class HeroController : RoleController
 			// A hero in the DIE state gets no avatar on reload.
 			if (curState == null || ! curState.name.Equals("DIE") ) {
 				avator = CacheManager.loadGameObject( "Global", "RA" );
+				// With no free role figure, Loaded stays false and the next reload tries again.
+				if (avator == null) {
+					return;
+				}
 				avatorCtrl = avator.GetComponent<RoleAvatorController>();
 				avatorCtrl.baseAnimation = baseAnimation;
 				avatorCtrl.rate = rate;				
