@@ -43,7 +43,9 @@ namespace FennoDex.Resource
 			if (string.IsNullOrEmpty (www.error)) {
 				// The bundle's name is set to the file name so ResourceManager can find its entry
 				// by it.
-				www.assetBundle.name = fileName;
+				// A load that yields no bundle is passed on as null for ResourceManager to resolve.
+				if (www.assetBundle != null)
+					www.assetBundle.name = fileName;
 				handleFinished (www.assetBundle);
 			} else {
 				Logger.i(filePath);
@@ -60,7 +62,8 @@ namespace FennoDex.Resource
 			Logger.d("loadAssetBundleImpl finished.");
 			if (handleFinished != null) {
 				Logger.d("loadAssetBundleImpl assetbundle : " + name);
-				request.assetBundle.name = name;
+				if (request.assetBundle != null)
+					request.assetBundle.name = name;
 				handleFinished (request.assetBundle);
 			}
 		}
