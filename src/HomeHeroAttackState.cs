@@ -124,13 +124,14 @@ public class HomeHeroAttackState : HeroState
 				}
 
 				// A dungeon buff or assist doubles the damage and marks it critical. hurtVal is
-				// computed here but not passed on from this branch.
+				// applied to the target as a negative HP change.
 				homeHeroCtrl = fsm.ctrl as HomeHeroController;
 
 				if(homeHeroCtrl.isInDungeonBuff || homeHeroCtrl.isAssist){
 					isCritical = true;
 					hurtVal = 2 * hurtVal;
 				}
+				targetCtrl.beHit(fsm.ctrl, -hurtVal, isCritical, AttackType.NORMAL_ATTACK);
 
       			fsm.ctrl.playSound("phy-beat",false);
 			}
