@@ -544,7 +544,7 @@ public class HomeCameraController : SceneCamera
             }
             else if (viewRect.xMax > sceneSize.x)
             {
-                myTrans.Translate(Mathf.CeilToInt(sceneSize.x - viewRect.xMax), 0, 0);
+                myTrans.Translate(Mathf.CeilToInt(Mathf.Max(sceneSize.x - viewRect.xMax, -viewRect.xMin)), 0, 0);
             }
             // The underground layer follows only the final, clamped x, never the vertical scroll.
             homeCtrl.undergroundRoot.localPosition = new Vector3(myTrans.localPosition.x, homeCtrl.undergroundRoot.localPosition.y, homeCtrl.undergroundRoot.localPosition.z);
