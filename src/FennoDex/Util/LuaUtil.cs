@@ -556,10 +556,10 @@ namespace FennoDex.Util
             // The hour part comes from only the first decimal digit of the fractional day. For
             // 1.55 days this gives day 1 and ceil(0.5 * 24) = 12 hours.
             float day = dif / (1000f * 60 * 60 * 24);
-            string[] dayParts = day.ToString().Split('.');
+            string[] dayParts = day.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
             string dHour = "0." + (dayParts.Length > 1 ? dayParts[1].Substring(0, 1) : "0");
             day_hour[0] = dif / (1000 * 60 * 60 * 24);
-            day_hour[1] = (long)Math.Ceiling(float.Parse(dHour) * 24);
+            day_hour[1] = (long)Math.Ceiling(float.Parse(dHour, System.Globalization.CultureInfo.InvariantCulture) * 24);
             return day_hour;
         }
 
