@@ -32,7 +32,7 @@ public class NewbStepTiming : NewbStep
 	{
 		// Param[0] is the wait in seconds; the other params use the literal string "null" when
 		// unused.
-		time = float.Parse((string)s.Param[0]);
+		time = float.Parse((string)s.Param[0], System.Globalization.CultureInfo.InvariantCulture);
 		specParam1 = (string)s.Param[1];
 		specParam2 = (string)s.Param[2];
 		specParam3 = (string)s.Param[3];
