@@ -32,6 +32,7 @@ public class BattleHeroController : HeroController
 	public bool isOnWall { get; set; }
 	public bool isCycleSkillReady { get; set; }
 	public bool isCD { get; set; }
+	private int nextBuffId;
 
 	/// <summary>
 	/// The part of the skill cooldown still to run, from 1 down to 0.
@@ -291,7 +292,7 @@ public class BattleHeroController : HeroController
 		buff.buffSpec = buffSpec;
 		buff.targetCtrl = this;
 		buff.origCtrl = origCtrl;
-		buff.id = buffTable.Count;
+		buff.id = nextBuffId++;
 		buff.consumeBubbleNum = consumeBubbleNum;
 		buffTable.Add(buff);
 	}
