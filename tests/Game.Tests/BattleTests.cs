@@ -72,6 +72,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnlyAFinishedLevelShowsItsFinishedState()
+        {
+            using (Host h = InWorld(e => e.WorldLevelList[0].FinishTimes = 1))
+            {
+                WorldController world = Scene<WorldController>();
+                Assert.True(LevelItem(world, 1).smallLevelFinishedState.activeSelf);
+                Assert.False(LevelItem(world, 1).smallLevelUnlockedState.activeSelf);
+                Assert.False(LevelItem(world, 2).bigLevelFinishedState.activeSelf);
+                Assert.False(LevelItem(world, 3).bigLevelFinishedState.activeSelf);
+                NoExceptions();
+            }
+        }
+
+        [Fact]
         public void ChapterListSwitchesToAnOpenChapterAndRefusesALockedOne()
         {
             using (Host h = InWorld())
@@ -379,6 +393,22 @@ namespace Game.Tests
                 Assert.Equal(24, (FennoDexApplication.Instance.Variables["DPlayerProfile"] as DPlayerProfile).CurPower);
                 Assert.Null(UIManager.Instance.getCurUI());
                 NoExceptions();
+            }
+        }
+
+        [Fact]
+        public void AWorldReplyWithoutALevelStillEntersTheBattle()
+        {
+            using (Host h = InWorld(Team))
+            {
+                LevelItem(Scene<WorldController>(), 2).onClick();
+                Assert.True(h.RunUntil(() => Host.Top<UICombatLevelsController>() != null));
+                Host.Top<UICombatLevelsController>().GetComponentInChildren<ShowCombatPrepareDelegate>().SendMessage("onClick", null);
+                Assert.True(h.RunUntil(() => Host.Top<UICombatPrepareController>() != null));
+                h.Server.Responder = m => m;
+                Host.Top<UICombatPrepareController>().GetComponentInChildren<ToBattleDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Scene<BattleController>() != null && !ReplaceSceneAction.isSwitching), string.Join("\n", Player.Exceptions));
+                Assert.False(UIManager.waiting.isShow);
             }
         }
 

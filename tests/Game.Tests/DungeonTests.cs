@@ -201,6 +201,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AHeroOfTheTeamOpensItsInfoAtItsPlaceAmongTheHeroesFound()
+        {
+            using (Host h = AtDungeons(e => e.DungeonList.Add(Floor("d1", 1, 4, "h9", "h3"))))
+            {
+                UIUndergroundInfoController ui = OpenInfo(h, 1);
+                GameObject slot = ui.iconRoot.Find("2").gameObject;
+                if (slot.transform.Find("anchor").childCount == 0) LaunchScene.Child(slot.transform.Find("anchor").gameObject, "hero");
+                HeroListDelegate click = slot.AddComponent<HeroListDelegate>();
+                click.uiRoot = ui.gameObject;
+                Host.Prefab<UIController>("UIHeroInfo_now");
+                click.onClick(slot);
+                Assert.True(h.RunUntil(() => Host.Top<UIController>().name == "UIHeroInfo_now"), string.Join("\n", Player.Exceptions));
+                // h9 is not among the player's heroes, so h3 is the first of the list shown.
+                Dictionary<string, object> info = (Dictionary<string, object>)Host.Top<UIController>().transData;
+                Assert.Equal("h3", ((DHero)info["heroData"]).Id_I);
+                Assert.Equal(new[] { "h3" }, ((List<DHero>)info["showList"]).ConvertAll(x => x.Id_I));
+                Assert.Equal(0, info["index"]);
+            }
+        }
+
+        [Fact]
         public void AttackingFromThePanelSendsTheTeamDownAndTimesTheFightUpToTheLimitOfFights()
         {
             using (Host h = AtDungeons(e =>
@@ -440,6 +461,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFightingFloorPlacesEveryHeroOfItsTeamWhenOneIsAlreadyThere()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 4, "h1"));
+                e.DungeonList[0].FightState = 1;
+                e.HeroList[0].DungeonId = e.HeroList[2].DungeonId = "d1";
+            }))
+            {
+                DungeonController floor = HomeTests.City().underTable[1];
+                Assert.Equal(1, floor.roleTable.Count);
+                // A reply's team of h1, already at the monster, and h3.
+                DDungeon team = Floor("d1", 1, 4, "h1", "h3");
+                team.FightState = 1;
+                floor.setData(team);
+                Assert.Equal(2, floor.roleTable.Count);
+                Assert.Equal("h3", floor.roleTable[2].data.Id_I);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
         public void TheDungeonBuffLetsATapOnAFightingHeroShortenTheFight()
         {
             using (Host h = AtDungeons(e =>
@@ -612,6 +655,25 @@ namespace Game.Tests
                 BottomDungeonDelegate bottom = LaunchScene.Child(UIMainController.Instance.gameObject, "Bottom").AddComponent<BottomDungeonDelegate>();
                 bottom.onClick(bottom.gameObject);
                 Assert.Equal("BOTTOM", city.cameraInst.fsm.getCurState().name);
+                Assert.True(h.RunUntil(() => second.isDungeonVisible(second.transform)), string.Join("\n", Player.Exceptions));
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void TheCameraPansToAnIdleTeamOnTheTopFloor()
+        {
+            using (Host h = AtDungeons(e =>
+            {
+                e.DungeonList.Add(Floor("d1", 1, 4));
+                e.DungeonList.Add(Floor("d2", 2, 4, "h1"));
+                e.HeroList[0].DungeonId = "d2";
+            }))
+            {
+                DungeonController second = HomeTests.City().underTable[2];
+                Assert.False(second.isDungeonVisible(second.transform));
+                IdleDungeonDelegate idle = LaunchScene.Child(UIMainController.Instance.gameObject, "Idle").AddComponent<IdleDungeonDelegate>();
+                idle.onClick(idle.gameObject);
                 Assert.True(h.RunUntil(() => second.isDungeonVisible(second.transform)), string.Join("\n", Player.Exceptions));
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }

@@ -266,6 +266,7 @@ namespace Game.Tests
                 Assert.True(NewbFSM.instance.isRunning);
                 h.RunUntil(() => false, 40);
                 Assert.DoesNotContain(h.Server.Received, m => m is MAnnouncementList);
+                Assert.False(UIManager.waiting.isShow);
             }
         }
 

@@ -185,6 +185,43 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASingleSummonAfterAChipDrawStoresTheSummonedHero()
+        {
+            using (Host h = Home(e => e.PlayerProfile.CurRes = new List<long> { 100, 60 }))
+            {
+                Extraction();
+                UIPubHeroSummonController tavern = Tavern(h, false);
+                tavern.gridAnchor.Find("5").GetComponentInChildren<K0.PubHeroSummonInDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIPubHeroExtractionController>() != null), Errors());
+                UIPubHeroExtractionController panel = Host.Top<UIPubHeroExtractionController>();
+                SummonHeroDelegate summon = panel.GetComponentInChildren<SummonHeroDelegate>();
+                h.Server.Responder = m =>
+                {
+                    ((MHotelOperation)m).ResHero = new DHero { Id_I = "h9", RefId = "hero-1" };
+                    ((MHotelOperation)m).HeroChipList = new List<DChip> { new DChip { Id_I = "c1", RefId = "hero-1", ChipNum = 10 } };
+                    return m;
+                };
+                summon.onClick(summon.summonSpecButton.gameObject);
+                Confirm(h);
+                Assert.True(h.RunUntil(() => summon.isChip), Errors());
+                panel.transform.Find("Gain").GetComponent<GainHeroDelegate>().onClick(null);
+                Confirm(h);
+
+                h.Server.Responder = m =>
+                {
+                    ((MHotelOperation)m).ResHero = new DHero { Id_I = "h2", RefId = "hero-2" };
+                    ((MHotelOperation)m).ResPlayerProfile = Reply(100, 10);
+                    return m;
+                };
+                summon.onClick(summon.summonOneButton.gameObject);
+                Confirm(h);
+                Assert.True(h.RunUntil(() => summon.summonHero != null && summon.summonHero.Id_I == "h2"), Errors());
+                Assert.False(summon.isChip);
+                Assert.Contains(Vars["HeroBagList"] as List<DHero>, x => x.Id_I == "h2");
+            }
+        }
+
+        [Fact]
         public void PreviewShowsThePoolInBarsByQuality()
         {
             using (Host h = Home(e => { e.BagProfile.DheroList = new Dictionary<string, string> { { "hero-1", "h1" } }; e.BagProfile.HeroList = new Dictionary<string, string>(); }))
@@ -513,6 +550,24 @@ namespace Game.Tests
                 Assert.True(result.starRoot.Find("4").gameObject.activeSelf);
                 Assert.Equal(new[] { "194", "20" }, new[] { result.attributeLabel[0].text, result.attributeLabel[6].text });
                 Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void BreakThroughOfAHeroAtItsSpecsCapIsRefusedWithTheHighestLevelMessage()
+        {
+            using (Host h = Home(e =>
+            {
+                e.HeroList = new List<DHero> { Hero("h1", "hero-2", 10) };
+                e.HeroList[0].Star = 5;
+                e.HeroList[0].QhLevel = 1;
+            }))
+            {
+                FennoDexApplication.getSpecItem<com.model.bean.game.spec.IHero>("hero-2").BreakLvLimit = 1;
+                GameObject tupo = OpenDetails(h, "0").normalRoot.Find("tupo").gameObject;
+                tupo.GetComponent<OpenHeroOperationDelegate>().onClick(tupo);
+                Assert.True(h.RunUntil(() => Host.Dialog() != null), Errors());
+                Assert.Equal("ui.hero.qhLevel.is.highest", Host.Dialog());
             }
         }
 
@@ -846,6 +901,63 @@ namespace Game.Tests
                 Assert.Empty(Vars["HeroChipList"] as List<DChip>);
                 Assert.Equal("X6", rebirth.backGirdTrans.GetComponentInChildren<UIAwardItemController>().resItemNum.text);
                 h.RunUntil(() => false, 2);
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void ClearingTheSmeltSelectionAndConfirmingLeavesNothingToSmelt()
+        {
+            using (Host h = Home(e => e.HeroList = new List<DHero> { Hero("h1", "hero-4", 1) }))
+            {
+                UIRebrithHeroController rebirth = RebirthPanel(h);
+                UISmeltHeroListController list = Host.Prefab<UISmeltHeroListController>("UIHeroSmeltList");
+                UIHeroListItemWithSmeltController heroRow = Host.Prefab<UIHeroListItemWithSmeltController>("SmeltHeroRow");
+                heroRow.roleRoot = Host.Prefab<UIHeroController>("SmeltRole").gameObject;
+                heroRow.markObj.AddComponent<UIToggle>();
+                heroRow.battlePropretyLabels = Labels(heroRow.gameObject, 4);
+                for (int i = 1; i <= 5; i++) LaunchScene.Child(heroRow.starRoot.gameObject, "xing-" + i);
+                LaunchScene.Child(heroRow.gameObject, "Select").AddComponent<SelectSmeltHeroDelegate>().rootCtrl = heroRow;
+                list.heroItemPrefab = heroRow.gameObject;
+                LaunchScene.Child(list.gameObject, "Confirm").AddComponent<ConfirmSelectSmeltHeroListDelegate>().rootCtrl = list;
+                rebirth.smeltToggle.value = true;
+                rebirth.rebirthToggle.value = false;
+
+                // The hero is picked and confirmed, then unpicked and confirmed.
+                for (int pass = 0; pass < 2; pass++)
+                {
+                    rebirth.itemList[0].GetComponentInChildren<OpenHeroSmeltListDelegate>().onClick(null);
+                    Assert.True(h.RunUntil(() => Host.Top<UISmeltHeroListController>() != null), Errors());
+                    list = Host.Top<UISmeltHeroListController>();
+                    list.heroGird.Find("0").GetComponentInChildren<SelectSmeltHeroDelegate>().onClick(null);
+                    list.GetComponentInChildren<ConfirmSelectSmeltHeroListDelegate>().onClick(null);
+                    Assert.True(h.RunUntil(() => Host.Top<UIRebrithHeroController>() == rebirth), Errors());
+                    Assert.Equal(pass == 0 ? new[] { "hero-4X1" } : new string[0], rebirth.smeltHeroList.ToArray());
+                }
+                rebirth.GetComponentInChildren<SmeltHeroDelegate>().onClick(null);
+                h.RunUntil(() => false, 2);
+                Assert.Null(h.Sent<MHeroOperation>());
+                Assert.True(Player.Exceptions.Count == 0, Errors());
+            }
+        }
+
+        [Fact]
+        public void CancellingASmeltHeroRemovesItAndNotTheChipsOfTheSameHero()
+        {
+            using (Host h = Home(e =>
+            {
+                e.HeroList = new List<DHero> { Hero("h1", "hero-4", 1) };
+                e.HeroChipList = new List<DChip> { new DChip { Id_I = "c1", RefId = "hero-4", ChipNum = 6 } };
+            }))
+            {
+                UIRebrithHeroController rebirth = RebirthPanel(h);
+                rebirth.smeltToggle.value = true;
+                rebirth.rebirthToggle.value = false;
+                Vars["smeltHeroList"] = rebirth.smeltHeroList = new List<string> { "c-hero-4X5", "hero-4X1" };
+                rebirth.initSmeltHero();
+                Assert.False(rebirth.itemList[1].isChip);
+                rebirth.itemList[1].GetComponentInChildren<CancelSmeltHeroListDelegate>().onClick(null);
+                Assert.Equal(new[] { "c-hero-4X5" }, rebirth.smeltHeroList.ToArray());
                 Assert.True(Player.Exceptions.Count == 0, Errors());
             }
         }

@@ -532,6 +532,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BackHomeWithoutACityInTheReplyHidesTheWaiting()
+        {
+            using (Host h = AtHome(SocialTests.Friends, SocialTests.Guide))
+            {
+                SocialTests.Visit(h, c => c.HaveBoxDungeonLayer = new List<int>());
+                h.Server.Responder = m => m;
+                BackHomeDelegate back = LaunchScene.Child(UIMainController.Instance.back, "Home").AddComponent<BackHomeDelegate>();
+                back.onClick(back.gameObject);
+                Assert.True(UIManager.waiting.isShow);
+                Assert.True(h.RunUntil(() => !UIManager.waiting.isShow), "the waiting mask stays");
+                Assert.True((bool)Var("isFriendHome"));
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
         public void CarriageMatchesRivalsOnceAndOpensTheKingSceneAboveItsLevel()
         {
             using (Host h = AtHome(e =>

@@ -707,6 +707,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheGivePanelNamesTheGiftDungeonAndTheGiftHeroOfAnEquipThatHasBoth()
+        {
+            using (Host h = HeroTests.Home(e =>
+            {
+                Bag(e);
+                e.GlobalProfile.EquipQualityLimit = 2;
+                e.EquipList.RemoveAt(0);
+                e.HeroList = new List<DHero> { HeroTests.Hero("h2", "hero-1", 5) };
+                e.HeroList[0].Equip.Add(new DEquip { Id_I = "e1", RefId = "equip-1", HeroId = "h2", Level = 1 });
+            }))
+            {
+                FennoDexApplication.getSpecItem<com.model.bean.game.spec.IEquip>("equip-1").GiftList = new[] { "hero-1", "dungeon-1" };
+                EquipmentPanels();
+                UIHeroInfoController info = HeroTests.Details();
+                info.equipIconPrefab = Resources.Load("EquipIcon");
+                info.uptexiao = Player.Asset("uptexiao");
+                HeroTests.HeroListPanel();
+                new GameObject().AddComponent<OpenHeroBagListDelegate>().onClick(null);
+                Open<UIHeroListController>(h).gridTrans.GetComponentInChildren<UIHeroCommonListDelegate>().onClick(null);
+                info = Open<UIHeroInfoController>(h);
+                HeroInfoIcon(info.heroData).GetComponent<OpenInfoEquipDetailDelegate>().onClick(null);
+                Open<UIEquipDetailController>(h).zb.GetComponent<OpenEquipGiveDelegate>().onClick(null);
+                Assert.Equal("ui.dungeon.name.dungeon-1 ui.hero.name.hero-1", Open<UIEquipGiveController>(h).giftLabel.text);
+            }
+        }
+
+        [Fact]
         public void HoldingAnExpPotionFeedsTheHeroEveryHalfSecondUntilReleasedOrDownToTheLast()
         {
             using (Host h = HeroTests.Home(e =>

@@ -79,6 +79,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void VersionPartsAreComparedInOrderSoATwoDigitPartNeitherRefusesANewerClientNorPassesAnOlderOne()
+        {
+            foreach (string[] c in new[] { new[] { "1.1.0", "1", "0", "11", "" }, new[] { "1.10.0", "2", "0", "0", "ui.confirmDlg.error.version is too low" } })
+                using (Host h = new Host(true, true))
+                {
+                    PlayerPrefs.SetString("VersionName", c[0]);
+                    Host.LoginPrefab();
+                    Assert.True(h.RunUntil(() => FennoDexApplication.Instance.Config.ContainsKey("DRootConfig")));
+                    DRootConfig root = (DRootConfig)FennoDexApplication.Instance.Config["DRootConfig"];
+                    root.VersionHead = int.Parse(c[1]);
+                    root.VersionMid = int.Parse(c[2]);
+                    root.VersionTail = int.Parse(c[3]);
+                    h.RunUntil(() => Host.Dialog() != null || h.Server.Received.Exists(m => m is MGetSeverList));
+                    Assert.Equal(c[4], Host.Dialog() ?? "");
+                    Assert.Equal(c[4] == "", h.Server.Received.Exists(m => m is MGetSeverList));
+                }
+        }
+
+        [Fact]
         public void ServerListIsBuiltOnceAndPickingAWorldSavesItAndGoesBackToStart()
         {
             using (Host h = WithWorlds(null, World("w2", "World 2", 9, 1, 0), World("w1", "World 1", 3, 2, 1), World("w3", "World 3", 8, 2, 2)))
@@ -507,6 +526,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFinishedSideTaskLightsTheMainTabsBadge()
+        {
+            using (Host h = WithTasks())
+            {
+                ((DPlayerProfile)FennoDexApplication.Instance.Variables["DPlayerProfile"]).TaskList[2].State = 3;
+                UIManager.Instance.pushUI("Global", "UITask");
+                UITaskController list = UIManager.Instance.getCurUI().GetComponent<UITaskController>();
+                Assert.True(list.mainTaskRedIcon.activeSelf);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
+
+        [Fact]
         public void GoingToATaskTargetOpensItsPanelOrTellsTheConditionIsUnmet()
         {
             using (Host h = WithTasks())
@@ -589,6 +621,56 @@ namespace Game.Tests
                 Assert.Equal("1", hero.text.text);
                 Assert.True(hero.title.activeSelf);
                 Assert.False(npc.iconSprite.activeSelf);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void GuideNpcSummonsAHeroIntoABuildingWhenTheReplyHasNoHero()
+        {
+            DHero waiting = new DHero { Id_I = "h2", RefId = "hero-1", Level = 1, Equip = new List<DEquip>() };
+            using (Host h = HomeTests.AtHome(e => { e.CityProfile.WaitHero = waiting; e.CityProfile.WaitHeroType = 1; }, home =>
+            {
+                GuideNpc(home);
+                HomeHeroController near = home.GetComponent<HomeController>().roleRoot.GetComponent<HomeHeroController>();
+                near.distanceX = near.distanceY = near.cacheX = near.cacheY = 100000;
+            }))
+            {
+                GameGuideNpcController npc = Npc();
+                HomeHeroController hero = npc.heroAnchor.Find("waitHero").GetComponent<HomeHeroController>();
+                Assert.True(h.RunUntil(() => hero.avatorCtrl != null));
+                h.Server.Responder = m =>
+                {
+                    MCityWaitHero op = (MCityWaitHero)m;
+                    op.ResCity = new DCity { Id_I = "c1", Mark = 1, SlotType = 3 };
+                    op.ResBuilding = HomeTests.Building("b1", 0, "building-1", "h1", "h2");
+                    op.ResBuilding.Mark = 1;
+                    op.Pos = 0;
+                    return m;
+                };
+                npc.SendMessage("onClick");
+                Assert.True(h.RunUntil(() => !UIManager.waiting.isShow && h.Server.Received.Count > 0), string.Join("\n", Player.Exceptions));
+                Assert.Equal("h2", HomeTests.City().buildingTable[0].data.StayHero[1]);
+                Assert.Equal("1", hero.text.text);
+                Assert.False(npc.iconSprite.activeSelf);
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void GuideNpcShowsTheActivityInTurnWhenThereIsNothingElse()
+        {
+            using (Host h = HomeTests.AtHome(e => e.GlobalProfile.ActivityBuilding = new List<string> { "act-1" }, GuideNpc))
+            {
+                GameGuideNpcController npc = Npc();
+                Assert.False(npc.dialogeText.activeSelf);
+                Assert.True(h.RunUntil(() => npc.dialogeText.activeSelf, 600));
+                Assert.Equal("ui.activity.description.act-1", npc.text.text);
+                Assert.False(npc.iconSprite.activeSelf);
+                // Without an activity building the turn shows nothing.
+                ((DGlobalProfile)Variables["DGlobalProfile"]).ActivityBuilding = null;
+                npc.updateGuideContent();
+                Assert.False(npc.dialogeText.activeSelf);
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
@@ -780,6 +862,27 @@ namespace Game.Tests
                 Assert.True(called);
                 Assert.True(h.RunUntil(() => Masked("UIxinshouyindao") == null));
                 Assert.Empty(h.Server.Received.OfType<MPlayerProfileOperation>());
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
+            }
+        }
+
+        [Fact]
+        public void ADialogueChainStartedByTheFinishCallbackKeepsItsOwnCallback()
+        {
+            using (Host h = NamedKingAtHome(-3))
+            {
+                bool second = false;
+                NewbFSM.instance.init(new[] { "newb-d-1" }, () =>
+                {
+                    NewbFSM.instance.init(new[] { "newb-d-2" }, () => second = true);
+                    NewbFSM.instance.executeNextStep(true);
+                });
+                NewbFSM.instance.executeNextStep(true);
+                Assert.Equal("talk-d1", Spoken(h));
+                UIManager.interactionMask.onClick();
+                Assert.Equal("talk-d2", Spoken(h));
+                UIManager.interactionMask.onClick();
+                Assert.True(second);
                 Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }

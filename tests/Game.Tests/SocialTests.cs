@@ -609,6 +609,22 @@ namespace Game.Tests
                 Assert.False(UIManager.waiting.isShow);
             }
         }
+
+        [Fact]
+        public void AVisitReplyWithoutACityHidesTheWait()
+        {
+            using (Host h = Home(Friends, Guide))
+            {
+                UIMyFriendListItemController f1 = OpenFriends(h).myfriendListItme["f1"];
+                In<ShowFriendInfoDelegate>(f1).onClick(f1.gameObject);
+                Assert.True(h.RunUntil(() => Host.Top<UIFriendInfoController>() != null));
+                Answer(h, m => m);
+                In<VisitFriendDelegate>(Host.Top<UIFriendInfoController>()).onClick(null);
+                Assert.True(h.RunUntil(() => !UIManager.waiting.isShow));
+                Assert.NotNull(Host.Top<UIFriendInfoController>());
+                Assert.False(Vars.ContainsKey("isFriendHome") && (bool)Vars["isFriendHome"]);
+            }
+        }
     
         [Fact]
         public void AFriendIsAskedToOpenABedOrTheDialogSaysThereIsNone()
@@ -990,6 +1006,31 @@ namespace Game.Tests
                 Assert.Empty(Player.Exceptions);
             }
         }
+
+        [Fact]
+        public void AMemberListReplyWithoutMembersLeavesTheMembersPanelEmptyWhenShownAgain()
+        {
+            using (Host h = Home(e => e.PlayerProfile.GuildId = "g1"))
+            {
+                GuildAdminPanels();
+                Answer(h, m =>
+                {
+                    MGuildOperation o = (MGuildOperation)m;
+                    if (o.OpType == 0) o.Guild = Guild("g1");
+                    return o;
+                });
+                UIGuildCreatedController guild = Open<UIGuildCreatedController>(h, "Home", "UIGuildCreated", null);
+                In<ShowGuildMembersDelegate>(guild).onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIGuildMembersController>() != null && !UIManager.waiting.isShow));
+                UIGuildMembersController members = Host.Top<UIGuildMembersController>();
+                Assert.Null(members.memberList);
+                members.gameObject.SetActive(false);
+                members.gameObject.SetActive(true);
+                h.RunUntil(() => false, 1);
+                Assert.Equal(0, members.gridTrans.childCount);
+                Assert.Empty(Player.Exceptions);
+            }
+        }
     
         [Fact]
         public void TheBossPromotesDemotesAndRemovesMembersFromTheirInfo()
@@ -1208,6 +1249,44 @@ namespace Game.Tests
                 Assert.Empty(Vars["haveBoxDungeonLayer"] as List<int>);
                 Assert.False(UIMainController.Instance.friendRightBottom.GetComponent<UIButton>().isEnabled);
                 Assert.Equal("kaibaoxiang4", UIMainController.Instance.friendRightBottom.GetComponent<UIButton>().normalSprite);
+            }
+        }
+
+        [Fact]
+        public void FindingTheNextFriendChestAfterOneIsCollectedPansToTheOneLeft()
+        {
+            using (Host h = DungeonTests.AtDungeons(e => { Friends(e); e.DungeonList = new List<DDungeon>(); }, FriendBox))
+            {
+                Visit(h, c =>
+                {
+                    c.ResHeroList.Add(HeroTests.Hero("fh1", "hero-1", 1));
+                    foreach (int layer in new[] { 1, 2 })
+                    {
+                        DDungeon floor = DungeonTests.Floor("fd" + layer, layer, 4, "fh1");
+                        floor.Heros[0].RefId = "hero-1";
+                        floor.FightState = 2;
+                        c.ResDungeonList.Add(floor);
+                    }
+                    c.HaveBoxDungeonLayer = new List<int> { 1, 2 };
+                });
+                FriendBoxDungeonDelegate find = new GameObject("FriendBox").AddComponent<FriendBoxDungeonDelegate>();
+                find.onClick(find.gameObject);
+                Assert.True(h.RunUntil(() => HomeTests.City().cameraInst.fsm.getCurState() == null), string.Join("\n", Player.Exceptions));
+
+                Answer(h, m =>
+                {
+                    MDungeonOperation d = (MDungeonOperation)m;
+                    d.Award = new AwardWrapper { PropList = new List<DProp>() };
+                    return d;
+                });
+                HomeTests.City().underTable[2].friendBoxTrans.GetComponentInChildren<DungeonBoxController>().onClick();
+                Assert.True(h.RunUntil(() => h.Sent<MDungeonOperation>() != null && !UIManager.waiting.isShow), string.Join("\n", Player.Exceptions));
+                Assert.Equal(new List<int> { 1 }, Vars["haveBoxDungeonLayer"]);
+
+                find.onClick(find.gameObject);
+                DungeonController first = HomeTests.City().underTable[1];
+                Assert.True(h.RunUntil(() => HomeTests.City().cameraInst.fsm.getCurState() == null && first.isDungeonVisible(first.transform)), string.Join("\n", Player.Exceptions));
+                Assert.True(Player.Exceptions.Count == 0, string.Join("\n", Player.Exceptions));
             }
         }
 
