@@ -17,18 +17,6 @@ using LitJson;
 using com.jalledex.kings.ui;
 
 /// <summary>
-/// Closes the equipment upgrade result by destroying its root immediately.
-/// </summary>
-public class CompleteEquipUpDelegate : UIDelegate
-{
-	public GameObject uiRoot;
-	public void onClick(GameObject obj) 
-	{
-		DestroyImmediate(uiRoot);
-	}
-}
-
-/// <summary>
 /// Task icon click: sends accept, update or collect according to the task state (1, 2 or 3) and
 /// applies the reply.
 /// </summary>
