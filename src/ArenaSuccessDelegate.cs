@@ -16,13 +16,13 @@ public class ArenaSuccessDelegate : FennoDex.Delegate.UIDelegate
     /// </summary>
     public void onClick(GameObject obj)
     {
-        var httpQuiz = HttpRequest.createInstance(typeof(MArenaOperation));
-        httpQuiz.HandleMessage = this.handleHttpMessage;
-        var request = httpQuiz.RequestData as MArenaOperation;
+        var httpRequest = HttpRequest.createInstance(typeof(MArenaOperation));
+        httpRequest.HandleMessage = this.handleHttpMessage;
+        var request = httpRequest.RequestData as MArenaOperation;
         request.OpType = MArenaOperationConstants.SUCCESS;
         DArena enemy = FennoDexApplication.Instance.Variables["enemyArena"] as DArena;
         request.ReArena = enemy;
-        HttpTransport.Instance.post(httpQuiz);
+        HttpTransport.Instance.post(httpRequest);
         UIManager.waiting.show();
     }
 

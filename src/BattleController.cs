@@ -105,8 +105,8 @@ public abstract class BattleController : SceneController
     /// </summary>
     public int getHeroLiveNum(int jobType) {
         int liveNum = 0;
-        foreach (BattleHeroController beroCtrl in this.teamTable[jobType]) {
-            if (beroCtrl.curBattle [2] > 0 && !beroCtrl.getCurStateName ().Equals ("DIE")) {
+        foreach (BattleHeroController heroCtrl in this.teamTable[jobType]) {
+            if (heroCtrl.curBattle [2] > 0 && !heroCtrl.getCurStateName ().Equals ("DIE")) {
                 liveNum++;
             }
         }
@@ -143,11 +143,11 @@ public abstract class BattleController : SceneController
 
         // make order list
         allRoleList = new List<RoleController>();
-        foreach (BattleHeroController beroCtrl in teamList) {
-            allRoleList.Add(beroCtrl);
+        foreach (BattleHeroController heroCtrl in teamList) {
+            allRoleList.Add(heroCtrl);
         }
-        foreach (RoleController eroCtrl in enemyList) {
-            allRoleList.Add(eroCtrl);
+        foreach (RoleController enemyCtrl in enemyList) {
+            allRoleList.Add(enemyCtrl);
         }
 
         // The hero move area spans viewport x 0.1 to 0.9 and y 0.2 to 0.5.
@@ -215,14 +215,14 @@ public abstract class BattleController : SceneController
         }
         
         //清除未处理的队员状态
-        foreach (BattleHeroController beroCtrl in teamList) {
+        foreach (BattleHeroController heroCtrl in teamList) {
             // Only living heroes get a Victory or NORMAL state; dead heroes stay as they are.
-            if (beroCtrl.curBattle[2] > 0 && !beroCtrl.getCurStateName().Equals("DIE")){
-                beroCtrl.clearState();
+            if (heroCtrl.curBattle[2] > 0 && !heroCtrl.getCurStateName().Equals("DIE")){
+                heroCtrl.clearState();
                 if (isSuccess) {
-                    beroCtrl.pushState("Victory", null, true);
+                    heroCtrl.pushState("Victory", null, true);
                 } else {
-                    beroCtrl.pushState("NORMAL", null, true);
+                    heroCtrl.pushState("NORMAL", null, true);
                 }
             }
         }

@@ -42,17 +42,17 @@ public class BattleHeroCycleSkillState : HeroState
 		if (splitIndex < 0) {
 			return;
 		}
-		string city = eve.Substring (0, splitIndex);
-		string minithor = eve.Substring (splitIndex + 1);
+		string head = eve.Substring (0, splitIndex);
+		string action = eve.Substring (splitIndex + 1);
 
-		if (city.StartsWith ("skill") || city.StartsWith ("attack")) {
-			if (minithor.Equals ("effect")) {
+		if (head.StartsWith ("skill") || head.StartsWith ("attack")) {
+			if (action.Equals ("effect")) {
 				startSkill ();
-			} else if (minithor.Equals ("process")) {
+			} else if (action.Equals ("process")) {
 				processSkill ();
-			} else if (minithor.Equals ("continued")) {
+			} else if (action.Equals ("continued")) {
 				processBuff ();
-			} else if (minithor.Equals ("over")) {
+			} else if (action.Equals ("over")) {
 				// The ready flag is cleared only on "over", so the skill can be picked again only
 				// after it is set once more elsewhere.
 				heroCtrl.isCycleSkillReady = false;

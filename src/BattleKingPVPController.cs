@@ -23,8 +23,8 @@ public class BattleKingPVPController : BattlePVEController
 		// input.
 		isAuto = true;
 		
-		UnityEngine.Object temple = ResourceManager.Instance.loadFromBundle("b-king", "b-king.prefab");
-		GameObject obj = GameObject.Instantiate(temple) as GameObject;
+		UnityEngine.Object kingPrefab = ResourceManager.Instance.loadFromBundle("b-king", "b-king.prefab");
+		GameObject obj = GameObject.Instantiate(kingPrefab) as GameObject;
 		LuaUtil.initGameObject(obj, transform, "b-king");
 	
 		IConstant temp = FennoDexApplication.getSpecItem<IConstant>("constant-13");

@@ -215,9 +215,9 @@ public class BattlePVEController : BattleWithSkillBubbleController
         monsterCtrl.curTargetCtrl = curEnemyTarget;
         curEnemyTarget.chaseTargetTrans = null;
         // Job-3 heroes always follow the boss's current target.
-        foreach (BattleHeroController thiefCtrl in teamTable[3])
+        foreach (BattleHeroController heroCtrl in teamTable[3])
         {
-            thiefCtrl.curTargetCtrl = curEnemyTarget;
+            heroCtrl.curTargetCtrl = curEnemyTarget;
         }
     }
     protected override void teamBeHit(RoleController who, RoleController hiter)
@@ -283,8 +283,8 @@ public class BattlePVEController : BattleWithSkillBubbleController
                 bubbleCtrl.onClick();
             }else if(layerTag.Equals("chest"))
             {
-                BattleChestController bubbleCtrl = clickGo.GetComponent<BattleChestController>();
-                bubbleCtrl.onClick();
+                BattleChestController chestCtrl = clickGo.GetComponent<BattleChestController>();
+                chestCtrl.onClick();
             }
         }
         if(!isStarted)

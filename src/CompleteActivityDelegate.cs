@@ -54,7 +54,7 @@ public class CompleteActivityDelegate : UIDelegate {
 		MTaskOperation _requestData = req.RequestData as MTaskOperation;
 
 		// Only state 3 can be collected; any other state shows an error and sends nothing.
-		if(taskData.State == 3)
+		if(taskData.State == (int)TaskState.COMPELETED)
 		{
 			_requestData.OpType=MTaskOperationConstants.COLLECT;
 		}
@@ -79,7 +79,7 @@ public class CompleteActivityDelegate : UIDelegate {
 		DTask taskData=resp.Task;
 		// State 4 in the reply marks the reward as collected; only then are the award lists merged
 		// into player data.
-		if(taskData.State == 4)
+		if(taskData.State == (int)TaskState.AWARDED)
 		{
 			//领取奖励成功
 			K0Util.instance.updatePlayerDataList("HeroBagList",resp.Award.BagHeroList);
@@ -124,7 +124,7 @@ public class CompleteActivityDelegate : UIDelegate {
 		mainCtrl.updateRes();
 		// Reward animation is driven by the task spec's award list, not by what the server
 		// returned.
-		ITask taskCof=FennoDexApplication.getSpecItem<ITask>(taskData.RefId);
+		ITask taskSpec=FennoDexApplication.getSpecItem<ITask>(taskData.RefId);
 
 		if(taskVertical!=null)
 		{
@@ -141,7 +141,7 @@ public class CompleteActivityDelegate : UIDelegate {
 		//领取成功 返回奖励
 
 		//播放动画
-		LuaUtil.collectAward(taskCof.AwardList,1);
+		LuaUtil.collectAward(taskSpec.AwardList,1);
 		
 		// 检查属性是否发生变化
 		K0Util.instance.checkMessageExtension(resp);

@@ -83,7 +83,7 @@ public class CreateBuildingDelegate : UIDelegate {
 
 
         GameObject homeRoot = FennoDexApplication.Instance.Variables["HomeRoot"] as GameObject;
-        HomeController babylonResidentCtrl = homeRoot.GetComponent<HomeController>();
+        HomeController homeCtrl = homeRoot.GetComponent<HomeController>();
 
         DBuilding bd = (DBuilding)K0Util.instance.updatePlayerData("BuildingList", bdInfo);
        
@@ -101,21 +101,21 @@ public class CreateBuildingDelegate : UIDelegate {
         if (isRebuild)
         {
 
-            babylonResidentCtrl.updateBuilding(bd);
+            homeCtrl.updateBuilding(bd);
 
-            babylonResidentCtrl.adjustBuilding(0);
+            homeCtrl.adjustBuilding(0);
         
 
         }
         else
         {
-            babylonResidentCtrl.createBuilding(bd);
-            babylonResidentCtrl.adjustBuilding(0);
+            homeCtrl.createBuilding(bd);
+            homeCtrl.adjustBuilding(0);
         }
 
      
 
-        babylonResidentCtrl.setData(city);
+        homeCtrl.setData(city);
 	
         K0Util.instance.checkMessageExtension(resp);
 

@@ -64,14 +64,14 @@ public class LocalTransHeroRunState : HeroState
 			roleTrans.localPosition = new Vector3(targetPos.x,targetPos.y,roleTrans.localPosition.z);
 
 			if(fsm.ctrl is HomeHeroController){
-				HomeHeroController homeHQtrl = fsm.ctrl as HomeHeroController;
+				HomeHeroController homeHeroCtrl = fsm.ctrl as HomeHeroController;
 				// An assisting hero whose dungeon fight state is not 1 drops all states and heads
 				// home instead of popping.
-				if(homeHQtrl.isAssist && homeHQtrl.curDungeonData.FightState != 1){
-					homeHQtrl.clearState();
+				if(homeHeroCtrl.isAssist && homeHeroCtrl.curDungeonData.FightState != 1){
+					homeHeroCtrl.clearState();
 					Dictionary<string,object> go_param = State.createParam();
-					go_param.Add("position", homeHQtrl.transform.parent.position);
-					homeHQtrl.pushState("GO_HOME", go_param, true);
+					go_param.Add("position", homeHeroCtrl.transform.parent.position);
+					homeHeroCtrl.pushState("GO_HOME", go_param, true);
 					return ;
 				}
 			}

@@ -19,10 +19,10 @@ public class RebuildBuildingComponent : RobotComponent
 	public override void sendMessage(){
 		com.model.thrift.game.DCity city = myRobot.variables ["DCity"] as com.model.thrift.game.DCity;
 		com.model.thrift.game.DPlayerProfile profile = myRobot.variables ["DPlayerProfile"] as com.model.thrift.game.DPlayerProfile;
-		com.model.bean.game.spec.IBuilding benefit = FennoDex.Application.FennoDexApplication.getSpecItem<com.model.bean.game.spec.IBuilding>("building-1");
+		com.model.bean.game.spec.IBuilding building = FennoDex.Application.FennoDexApplication.getSpecItem<com.model.bean.game.spec.IBuilding>("building-1");
 		// Compares only the first resource slot with the first price entry; too little ends the
 		// step without a request.
-		if (profile.CurRes [0] < benefit.BuildPrice [0]) {
+		if (profile.CurRes [0] < building.BuildPrice [0]) {
 			finished = true;
 			return;
 		}
@@ -33,7 +33,7 @@ public class RebuildBuildingComponent : RobotComponent
 			message.CityId = city.Id_I;
 			// Range with whole numbers excludes the upper bound, so the choice is a valid index
 			// into BuffList; for 3 buffs it is 0, 1 or 2.
-			int i = UnityEngine.Random.Range(0,benefit.BuffList.Length);
+			int i = UnityEngine.Random.Range(0,building.BuffList.Length);
 			message.Choice = i;
 			myRobot.post (message, new HttpUtils.HandleMessage (handleMessage));
 		} 

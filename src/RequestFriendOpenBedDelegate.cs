@@ -33,16 +33,16 @@ public class RequestFriendOpenBedDelegate : UIDelegate
         UIBuildingInfoItemController bedCtrl = obj.transform.parent.parent.gameObject.GetComponent<UIBuildingInfoItemController>();
         DPlayerProfile player = FennoDexApplication.Instance.Variables["DPlayerProfile"] as DPlayerProfile;
 
-        List<DFriend> flsit = FennoDexApplication.Instance.Variables["FriendList"] as List<DFriend>;
-        if (flsit.Count == 0)
+        List<DFriend> friendList = FennoDexApplication.Instance.Variables["FriendList"] as List<DFriend>;
+        if (friendList.Count == 0)
         {
            GameEvent ge = LuaUtil.createGameEvent("Game.FriendBed");
            EventManager.Instance.pushEventAndExcute(ge, uiRoot);
            return;
         }
 
-        int index = UnityEngine.Random.Range(0, flsit.Count);
-        friendId = flsit[index].Id_I;
+        int index = UnityEngine.Random.Range(0, friendList.Count);
+        friendId = friendList[index].Id_I;
         IPlayer pspec = FennoDexApplication.getSpecItem<IPlayer>(player.Level.ToString());
 
         HttpRequest req = HttpRequest.createInstance(typeof(MMail));

@@ -26,9 +26,9 @@ public class RightBuildingInfoDelegate : UIDelegate
         }
         bool bl = (bool)FennoDexApplication.Instance.Variables["isFriendHome"];
         List<DBuilding> blist = HomeController.getBuildingList(bl);
-        int talmark = ctrl.posMark + 1;
-        string position = talmark.ToString();
-        if (talmark >= bc.homeRoot.buildingTable.Count)
+        int nextPosMark = ctrl.posMark + 1;
+        string position = nextPosMark.ToString();
+        if (nextPosMark >= bc.homeRoot.buildingTable.Count)
         {
             position = string.Empty;
         }

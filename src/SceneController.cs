@@ -26,9 +26,9 @@ public class SceneController : FrameController
     /// Returns true only on the release that ends a tap: press and release on a tagged object
     /// within 60 pixels, and within 1 second on touch or 10 seconds with the mouse.
     /// </summary>
-    public bool checkClick(Camera camera, out GameObject sthObj)
+    public bool checkClick(Camera camera, out GameObject clickedObj)
     {
-        sthObj = null;
+        clickedObj = null;
         if (uiCamera == null)
         {
             // Looked up lazily on first call; throws if "UIRoot/Camera" does not exist or has no
@@ -73,7 +73,7 @@ public class SceneController : FrameController
                     // counts as a tap and 61 does not.
                     if (inClickCheck && LuaUtil.getSqrMagnitude(Input.mousePosition, mouseDownPosition) < 60.0f * 60.0f && timer <= 1.0f && !checkTag.Equals(string.Empty))
                     {
-                        sthObj = checkObj;
+                        clickedObj = checkObj;
                         reset();
                         return true;
                     }
@@ -105,7 +105,7 @@ public class SceneController : FrameController
             {
                 if (inClickCheck && LuaUtil.getSqrMagnitude(Input.mousePosition, mouseDownPosition) < 60.0f * 60.0f && timer <= 10.0f && !checkTag.Equals(string.Empty))
                 {
-                    sthObj = checkObj;
+                    clickedObj = checkObj;
                     reset();
                     return true;
                 }
@@ -128,9 +128,9 @@ public class SceneController : FrameController
     /// Reports the tagged object under the pointer for every frame the single touch or mouse is
     /// over it, not only the first frame of the press.
     /// </summary>
-    public bool checkMouseDown(Camera camera, out GameObject sthObj)
+    public bool checkMouseDown(Camera camera, out GameObject clickedObj)
     {
-        sthObj = null;
+        clickedObj = null;
         if (uiCamera == null)
         {
             uiCamera = GameObject.Find("UIRoot/Camera").GetComponent<Camera>();
@@ -146,7 +146,7 @@ public class SceneController : FrameController
                 {
                     if (!outInfo.transform.gameObject.tag.Equals("Untagged"))
                     {
-                        sthObj = outInfo.transform.gameObject;
+                        clickedObj = outInfo.transform.gameObject;
                         return true;
                     }
                 }
@@ -160,7 +160,7 @@ public class SceneController : FrameController
             {
                 if (!outInfo.transform.gameObject.tag.Equals("Untagged"))
                 {
-                    sthObj = outInfo.transform.gameObject;
+                    clickedObj = outInfo.transform.gameObject;
                     return true;
                 }
             }

@@ -15,18 +15,18 @@ public class SelectMaxSmeltHeroChipDelegate : UIDelegate {
 	public  void onClick (GameObject obj)
 	{
 		Dictionary<string,int>  selectTable = rootCtrl.uiRootCtrl.selectTable ;
-		com.model.thrift.game.DChip healthHero = rootCtrl.heroChipData;
+		com.model.thrift.game.DChip heroChip = rootCtrl.heroChipData;
 		int currentNum =int.Parse(rootCtrl.seletChipNum.text) ;
 		// Nothing changes when the shown count already equals or exceeds the owned count.
-		if(currentNum>=healthHero.ChipNum){
+		if(currentNum>=heroChip.ChipNum){
 			return ;	
 		}
 		// Keys are "c-" followed by the chip RefId and hold the chosen count.
-		if(selectTable.ContainsKey("c-"+healthHero.RefId)){
-			selectTable["c-"+healthHero.RefId]=healthHero.ChipNum ;
+		if(selectTable.ContainsKey("c-"+heroChip.RefId)){
+			selectTable["c-"+heroChip.RefId]=heroChip.ChipNum ;
 		}else{
-			selectTable.Add("c-"+healthHero.RefId,healthHero.ChipNum) ;
+			selectTable.Add("c-"+heroChip.RefId,heroChip.ChipNum) ;
 		}
-		rootCtrl.seletChipNum.text=healthHero.ChipNum.ToString() ;
+		rootCtrl.seletChipNum.text=heroChip.ChipNum.ToString() ;
 	}
 }

@@ -326,10 +326,10 @@ public class UIBattleController : UIController
         {
             GameObject halo = skillRoot[job].transform.FindChild("halo").gameObject;
             halo.SetActive(true);
-            Animator ator = halo.GetComponent<Animator>();
+            Animator haloAnimator = halo.GetComponent<Animator>();
             // Halo spin speed grows with bubble count, e.g. 4 bubbles give speed 2.
-            ator.speed = bubbleNum * 0.5f;
-            ator.Play("haloRotation");
+            haloAnimator.speed = bubbleNum * 0.5f;
+            haloAnimator.Play("haloRotation");
         }
     }
 

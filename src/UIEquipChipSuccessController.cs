@@ -43,12 +43,12 @@ public class UIEquipChipSuccessController : UIController {
 			this.xilie.text = JsonUtil.getString(stringConfig,"ui.equip.suit.name."+suit);
 			IEquip kkEquip = FennoDexApplication.getSpecItem<IEquip>(suitSpec.SuitFormula[0]);
 			//获取套装关卡id
-			string study = kkEquip.GiftList[1];
+			string giftDungeonId = kkEquip.GiftList[1];
 
-			if (!study.Equals("null"))
+			if (!giftDungeonId.Equals("null"))
 			{
-				IDungeon stydungeon = FennoDexApplication.getSpecItem<IDungeon>(study);
-				int attribute = stydungeon.Attribute;
+				IDungeon giftDungeon = FennoDexApplication.getSpecItem<IDungeon>(giftDungeonId);
+				int attribute = giftDungeon.Attribute;
 				// Attributes 1 to 4 map to red, blue, green and near-black; any other value shows
 				// white.
 				if (attribute == 1 )

@@ -258,10 +258,10 @@ public class UIHeroInfoController : UIController
 		IDungeon dungeonSpec = FennoDexApplication.getSpecItem<IDungeon>(heroSpec.Gift);
 		fitS.spriteName = "ui-icon-buff-" + heroSpec.ElementMain.ToString();
 		//elementRoot
-		Transform eleRant = elementRoot.transform;
+		Transform elementRootTrans = elementRoot.transform;
 		List<int> levels = heroData.ElementBuff;
 		for(int i=1;i<=5;i++){
-			Transform eleNum = eleRant.FindChild(i.ToString());
+			Transform eleNum = elementRootTrans.FindChild(i.ToString());
 			Transform text = eleNum.FindChild("wenzi");
 			text.gameObject.GetComponent<UILabel>().text = JsonUtil.getString(str,"ui.common.element."+i.ToString());
 			Transform shuzidi = eleNum.FindChild("shuzidi");
@@ -1043,8 +1043,8 @@ public class UIHeroInfoController : UIController
 			UISkillController skillController = skillItem.GetComponent<UISkillController>();
 			skillController.setData(skillSpec,heroData,i,this);
 		}
-		UIGrid girdall = girdTrans.GetComponent<UIGrid> ();
-		girdall.Reposition ();
+		UIGrid skillGrid = girdTrans.GetComponent<UIGrid> ();
+		skillGrid.Reposition ();
 	}
     /// <summary>
     /// Returns the fraction of the current level already earned: exp counts in total, so the

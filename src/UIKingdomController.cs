@@ -84,12 +84,12 @@ public class UIKingdomController : UIRoleController
             //设置装备
             if (data != null)
             {
-                foreach (DEquip junk in data.EquipList)
+                foreach (DEquip equip in data.EquipList)
                 {
-                    IEquip eSpec = FennoDexApplication.getSpecItem<IEquip>(junk.RefId);
+                    IEquip eSpec = FennoDexApplication.getSpecItem<IEquip>(equip.RefId);
                     if (eSpec != null)
                     {
-                        LuaUtil.setValueWithKeyToDictionary(equipElementDic, eSpec.Type, junk.RefId);
+                        LuaUtil.setValueWithKeyToDictionary(equipElementDic, eSpec.Type, equip.RefId);
                     }
                 }
             }

@@ -58,11 +58,11 @@ public class UIMedicaDetailController : UIController
 	{
 		JsonData strs = FennoDexApplication.Instance.Config["string"] as JsonData;
 		List<DMedica> medica = FennoDexApplication.Instance.Variables["MedicaList"] as List<DMedica>;
-		foreach (DMedica chipSpec in medica)
+		foreach (DMedica medicaItem in medica)
 		{
-			if (chipSpec.RefId == medicaSpec.Id)
+			if (medicaItem.RefId == medicaSpec.Id)
 			{
-				this.medicaData = chipSpec;
+				this.medicaData = medicaItem;
 				break;
 			}
 		}

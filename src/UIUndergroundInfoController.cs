@@ -203,9 +203,9 @@ public class UIUndergroundInfoController: UIController
 			{
 				shadow[i].SetActive(false);
 				com.model.thrift.game.DDungeonHero heroInDungeon = heroInDungeonList[i];
-				string ify = heroInDungeon.Id_I;
+				string heroId = heroInDungeon.Id_I;
 				
-				com.model.thrift.game.DHero playerHero = LuaUtil.getValueWithIdFromList(heroList,"Id_I",ify) as com.model.thrift.game.DHero;
+				com.model.thrift.game.DHero playerHero = LuaUtil.getValueWithIdFromList(heroList,"Id_I",heroId) as com.model.thrift.game.DHero;
 				// A hero missing from HeroList stops the whole refresh, leaving later slots and
 				// the monster part as they were.
 				if(playerHero==null) return;

@@ -84,9 +84,9 @@ public class VisitFriendDelegate : UIDelegate {
 		UIMainController.Instance.playerProfileData = rev.ResPlayerProfile;
 		UIMainController.Instance.updateRes ();
         GameObject homeRoot = FennoDexApplication.Instance.Variables["HomeRoot"] as GameObject;
-        ActionProcessor aini = homeRoot.GetComponent<ActionProcessor>();
+        ActionProcessor actionProcessor = homeRoot.GetComponent<ActionProcessor>();
         // The home action processor is paused before the scene switch is executed.
-        aini.pause();
+        actionProcessor.pause();
 
         GameEvent loadSceneEvent = LuaUtil.createGameEvent("Game.SwitchScene");
 

@@ -97,13 +97,13 @@ public class WorldController : SceneController
 	{
         NewbFSM.instance.run();
 
-        GameObject needTountObj;
-        if(checkClick(cameraInst.unityCamera, out needTountObj) == true)
+        GameObject clickedObj;
+        if(checkClick(cameraInst.unityCamera, out clickedObj) == true)
         {
-            string tag = needTountObj.tag;
+            string tag = clickedObj.tag;
             if(tag.Equals("level") == true)
             {
-                needTountObj.GetComponent<WorldLevelItemController>().onClick();
+                clickedObj.GetComponent<WorldLevelItemController>().onClick();
             }
         }
 
