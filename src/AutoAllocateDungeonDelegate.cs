@@ -82,7 +82,7 @@ public class AutoAllocateDungeonDelegate:UIDelegate
 
         foreach (DHero hero in heroList)
         {
-            IHero newHero = (IHero)FennoDexApplication.getSpecItem<IHero>(hero.RefId);
+            IHero newHero = FennoDexApplication.getSpecItem<IHero>(hero.RefId);
 
             switch (newHero.Job)
             {
@@ -424,7 +424,7 @@ public class AutoAllocateDungeonDelegate:UIDelegate
 
         foreach (DHero hero in heroList)
         {
-            IHero newHero = (IHero)FennoDexApplication.getSpecItem<IHero>(hero.RefId);
+            IHero newHero = FennoDexApplication.getSpecItem<IHero>(hero.RefId);
 
             switch (newHero.Job)
             {

@@ -23,8 +23,8 @@ public class BattleMonsterController : MonsterController
 	
 	public GameObject kuangBao {
 	get {
-			GameObject temple = ResourceManager.Instance.loadFromBundle("me-5", "me-5.prefab") as GameObject;
-			return (temple as GameObject);
+			GameObject monsterPrefab = ResourceManager.Instance.loadFromBundle("me-5", "me-5.prefab") as GameObject;
+			return monsterPrefab;
 		}
 	}
 	

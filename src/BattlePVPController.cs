@@ -62,7 +62,7 @@ public class BattlePVPController : BattleWithSkillBubbleController
 
             GameObject heroObj = GameObject.Instantiate(roleRoot) as GameObject;
 
-            BattleHeroController heroCtrl = heroObj.GetComponent<BattleHeroController>() as BattleHeroController;
+            BattleHeroController heroCtrl = heroObj.GetComponent<BattleHeroController>();
             heroCtrl.isEnemy = false;
             heroCtrl.refCameraTrans = this.cameraTrans;
             heroCtrl.ctrlRoot = this;
@@ -124,7 +124,7 @@ public class BattlePVPController : BattleWithSkillBubbleController
             com.model.bean.game.spec.IHero heroSpec = FennoDexApplication.getSpecItem<com.model.bean.game.spec.IHero>(heroItem.RefId);
             GameObject heroObj = GameObject.Instantiate(roleRoot) as GameObject;
 
-            BattleHeroController heroCtrl = heroObj.GetComponent<BattleHeroController>() as BattleHeroController;
+            BattleHeroController heroCtrl = heroObj.GetComponent<BattleHeroController>();
             heroCtrl.isEnemy = true;
             heroCtrl.refCameraTrans = this.cameraTrans;
             heroCtrl.ctrlRoot = this;

@@ -10,7 +10,6 @@ using com.message.thrift.city;
 using com.model.thrift.game;
 using com.model.bean.game.spec;
 
-using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 /// <summary>
 /// Handles a tap on a build-slot purchase button: checks premium currency against the slot price,
 /// then asks the server to unlock the slot.
@@ -45,7 +44,7 @@ public class BuyDelegate : UIDelegate
         // negative difference opens the buy-currency prompt instead of sending a request.
         if (playerData.CurRes[1] - buildCtrl.buildingSpec.SlotPriceList[id, 1] >= 0)
         {
-            CreateInstance httpRequest = CreateInstance.createInstance(typeof(MBuildingOperation));
+            HttpRequest httpRequest = HttpRequest.createInstance(typeof(MBuildingOperation));
             httpRequest.HandleMessage = handleHttpMessage;
 
             MBuildingOperation mBuildOperator = httpRequest.RequestData as MBuildingOperation;

@@ -15,7 +15,6 @@ using com.model.thrift.game;
 using com.model.bean.game.spec;
 using K0.Native;
 
-using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 /// <summary>
 /// Handles a tap on a premium-currency pack: either a direct server order or a payment kit
 /// checkout, chosen by a saved preference.
@@ -65,7 +64,7 @@ public class BuyDiamondDelegate : UIDelegate
     {
         DCity homeData = FennoDexApplication.Instance.Variables["DCity"] as DCity;
 
-        CreateInstance httpRequest = CreateInstance.createInstance(typeof(MVipOperation));
+        HttpRequest httpRequest = HttpRequest.createInstance(typeof(MVipOperation));
         httpRequest.HandleMessage = handleMessage;
         MVipOperation vipOperator = httpRequest.RequestData as MVipOperation;
         vipOperator.OpType = MVipOperationConstants.BUY_DIAMOND;

@@ -11,7 +11,6 @@ using FennoDex.UI;
 using com.message.thrift.city;
 
 
-using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 
 /// <summary>
 /// Handles a tap on an equipment buy button; the purchase itself is left to the "Game.BuyEquip"

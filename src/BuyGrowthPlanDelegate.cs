@@ -12,7 +12,6 @@ using com.model.thrift.game;
 using com.model.bean.game.spec;
 
 
-using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 using Object = System.Object;
 /// <summary>
 /// Handles a tap on the growth plan purchase, after checking in order that it is not owned, the VIP
@@ -54,7 +53,7 @@ public class BuyGrowthPlanDelegate : UIDelegate
             }
         }
 
-        CreateInstance httpRequest = CreateInstance.createInstance(typeof(MActivityOperation));
+        HttpRequest httpRequest = HttpRequest.createInstance(typeof(MActivityOperation));
         httpRequest.HandleMessage = handleHttpMessage;
 
         MActivityOperation mActivity = httpRequest.RequestData as MActivityOperation;

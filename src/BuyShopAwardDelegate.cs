@@ -10,7 +10,6 @@ using FennoDex.Event;
 using FennoDex.UI;
 using com.message.thrift.city;
 
-using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 
 
 /// <summary>

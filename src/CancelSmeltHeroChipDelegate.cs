@@ -9,7 +9,6 @@ using FennoDex.UI;
 using com.message.thrift.city;
 using com.model.thrift.game;
 
-using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 using com.model.bean.game.spec;
 
 

@@ -11,7 +11,6 @@ using FennoDex.UI;
 using com.message.thrift.city;
 using com.model.thrift.game;
 
-using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 
 /// <summary>
 /// Removes one hero or fragment from the shared melt list and rebuilds the soul return preview.

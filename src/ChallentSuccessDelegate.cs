@@ -8,7 +8,6 @@ using FennoDex.Event;
 using FennoDex.UI;
 using com.message.thrift.city;
 
-using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 
 /// <summary>
 /// Sends a challenge success for a fixed enemy id and then reloads the kingdom list.
@@ -17,7 +16,7 @@ public class ChallentSuccessDelegate : UIDelegate
 {
     public void onClick(GameObject obj)
     {
-        CreateInstance httpRequest = CreateInstance.createInstance(typeof(MKingdomOperation));
+        HttpRequest httpRequest = HttpRequest.createInstance(typeof(MKingdomOperation));
         httpRequest.HandleMessage = handleHttpMessage;
 
         MKingdomOperation mKingdom = httpRequest.RequestData as MKingdomOperation;

@@ -10,7 +10,6 @@ using FennoDex.UI;
 using com.message.thrift.city;
 using com.model.thrift.game;
 
-using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 
 /// <summary>
 /// Equips the selected gear on the ruler by looking up the player's owned equipment matching the
@@ -48,7 +47,7 @@ public class ChangeKingEquipDelegate : UIDelegate
 
         DPlayerProfile playerData = FennoDexApplication.Instance.Variables["DPlayerProfile"] as DPlayerProfile;
 
-        CreateInstance httpRequest = CreateInstance.createInstance(typeof(MKingdomOperation));
+        HttpRequest httpRequest = HttpRequest.createInstance(typeof(MKingdomOperation));
         httpRequest.HandleMessage = handleHttpMessage;
 
         MKingdomOperation mKingdom = httpRequest.RequestData as MKingdomOperation;

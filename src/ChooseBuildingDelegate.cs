@@ -10,7 +10,6 @@ using com.message.thrift.city;
 using com.model.thrift.game;
 using com.model.bean.game.spec;
 
-using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 
 /// <summary>
 /// Handles a tap on a building choice in the build menu: shows its info and highlights the choice.

@@ -9,7 +9,6 @@ using FennoDex.Event;
 using FennoDex.UI;
 using FennoDex.Application;
  
-using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 /// <summary>
 /// Opens the fragment synthesis popup for the tapped fragment.
 /// </summary>

@@ -6,7 +6,7 @@ public class CloseGoHomeHeroDelegate : FennoDex.Delegate.UIDelegate
 	public void onClick(GameObject obj)
 	{
 		GameObject HomeRoot = FennoDexApplication.Instance.Variables["HomeRoot"] as GameObject;
-		HomeController homeCtrl = HomeRoot.GetComponent<HomeController>() as HomeController;
+		HomeController homeCtrl = HomeRoot.GetComponent<HomeController>();
 
 		// Gives camera and click control back to the home scene before the main UI comes back.
 		homeCtrl.cameraInst.isMoveHero = false;

@@ -57,7 +57,7 @@ public class CollectRewardAllDungeonDelegate : FennoDex.Delegate.UIDelegate {
 			K0Util.instance.updatePlayerData(msg.ResCity);
 		}
 		GameObject HomeRoot = FennoDexApplication.Instance.Variables["HomeRoot"] as GameObject;
-		HomeController homeCtrl = HomeRoot.GetComponent<HomeController>() as HomeController;
+		HomeController homeCtrl = HomeRoot.GetComponent<HomeController>();
 		UIMainController mainCtrl = homeCtrl.mainUIObject.GetComponent<UIMainController>();
 
 

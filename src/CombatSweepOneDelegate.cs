@@ -84,7 +84,7 @@ public class CombatSweepOneDelegate : FennoDex.Delegate.UIDelegate
 		if(data.PlayerProfile!=null) {
 			K0Util.instance.updatePlayerData(data.PlayerProfile);
 			GameObject WorldRoot = FennoDexApplication.Instance.Variables["WorldRoot"] as GameObject;
-			WorldController worldCtrl = WorldRoot.GetComponent<WorldController>() as WorldController;
+			WorldController worldCtrl = WorldRoot.GetComponent<WorldController>();
 			worldCtrl.uiWorldController.setPower();
 		}
 		if(data.ResLevel!=null) {

@@ -54,7 +54,7 @@ public class CompleteTask : UIDelegate
 		{
 			content.OpType = MTaskOperationConstants.UPDATE;
 		}
-		else if(taskData.State == 3)
+		else if(taskData.State == (int)TaskState.COMPELETED)
 		{
 			content.OpType = MTaskOperationConstants.COLLECT;
 		}
@@ -73,7 +73,7 @@ public class CompleteTask : UIDelegate
 		MTaskOperation serResp = MessageUtil.getResponseData(req) as MTaskOperation;
 		// Only collect replies refresh the bag lists; this expects Award to be set, though the
 		// branch below allows it to be null.
-		if(taskIconCtrl.taskData.State == 3)
+		if(taskIconCtrl.taskData.State == (int)TaskState.COMPELETED)
 		{
 			//更新英雄列表
 			K0Util.instance.updatePlayerDataList("HeroBagList",serResp.Award.BagHeroList);

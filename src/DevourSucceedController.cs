@@ -44,7 +44,7 @@ public class DevourSucceedController : UIController {
         IHeroExp heroExp = FennoDexApplication.getSpecItem<IHeroExp>(heroData2.Level.ToString());        
 		avatorRole = GameObject.Instantiate(this.avatorPrefab) as GameObject;
 		LuaUtil.initGameObject(this.avatorRole, this.avatorAnchor, null);
-		UIHeroController heroCtrl = avatorRole.GetComponent<UIHeroController>() as UIHeroController;
+		UIHeroController heroCtrl = avatorRole.GetComponent<UIHeroController>();
 		heroCtrl.refCameraTrans = this.viewCamera.transform;
 		heroCtrl.setData(heroData1);
 		heroCtrl.setBaseAnimation("idle",1);

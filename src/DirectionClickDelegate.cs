@@ -12,7 +12,7 @@ public class DirectionClickDelegate : UIDelegate
 	private int animKey;
 	public void onClick(GameObject obj)
 	{
-		directionAnimator=clickObject.GetComponent<Animator>() as Animator;
+		directionAnimator=clickObject.GetComponent<Animator>();
 		animKey=directionAnimator.GetInteger("clickSwitch");
 		// Any value other than 2, including the default 0, becomes 2; only 2 becomes 1.
 		if(animKey!=2)

@@ -39,7 +39,7 @@ using FennoDex.Application;
 					finished = true;
 					return;
 				}
-				int pos = (int)Mathf.RoundToInt(equipList.Count - 1);//装备最后一件
+				int pos = Mathf.RoundToInt(equipList.Count - 1);//装备最后一件
 				equip = equipList[pos];
 				IEquip ie = FennoDexApplication.getSpecItem<IEquip>(equip.RefId);
 				//找职业匹配英雄

@@ -1,7 +1,6 @@
 using UnityEngine;
 using FennoDex.Delegate;
-using Str = com.message.thrift.city.MHeroOperation;
-using Res = com.message.thrift.city.MHeroOperationConstants;
+using com.message.thrift.city;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using FennoDex.Event;
@@ -50,10 +49,10 @@ public class HeroSkillUpgradeDelegate : UIDelegate
         
         button = obj.GetComponent<UIButton>();
 
-        HttpRequest req = HttpRequest.createInstance(typeof(Str));
+        HttpRequest req = HttpRequest.createInstance(typeof(MHeroOperation));
         req.HandleMessage = new RequestCallback(handleMessage);
-        Str rd = req.RequestData as Str;
-        rd.OpType = Res.HEROSKILLUPGRADE;
+        MHeroOperation rd = req.RequestData as MHeroOperation;
+        rd.OpType = MHeroOperationConstants.HEROSKILLUPGRADE;
         DCity city = FennoDexApplication.Instance.Variables["DCity"] as DCity;
         rd.CityId = city.Id_I;
         rd.HeroId = heroId;
@@ -68,7 +67,7 @@ public class HeroSkillUpgradeDelegate : UIDelegate
 
     void handleMessage(IRequest req)
     {
-        Str rb = MessageUtil.getResponseData(req) as Str;
+        MHeroOperation rb = MessageUtil.getResponseData(req) as MHeroOperation;
         DHero data = rb.ResHero;
         // The player profile is updated before the hero, and the hero is saved to HeroList only
         // when the response holds one.

@@ -7,8 +7,7 @@ using FennoDex.Application;
 using FennoDex.Network.Http;
 using FennoDex.Network.Http.Request;
 using FennoDex.UI;
-using RC = com.message.thrift.city.MHotelOperation;
-using RT = com.message.thrift.city.MHotelOperationConstants;
+using com.message.thrift.city;
 using com.model.thrift.game;
 
 /// <summary>
@@ -25,17 +24,17 @@ public class HeroSummonPreviewDelegate : UIDelegate
         // needs to know which screen asked.
         rootName = uiRoot.name;
 
-        HttpRequest req = HttpRequest.createInstance(typeof(RC));
+        HttpRequest req = HttpRequest.createInstance(typeof(MHotelOperation));
         req.HandleMessage = new RequestCallback(handleMessage);
-        RC rd = req.RequestData as RC;
+        MHotelOperation rd = req.RequestData as MHotelOperation;
         // Only the operation type is sent; the server replies with the hero list to preview.
-        rd.OpType = RT.PREVIEW_HEROLIST;
+        rd.OpType = MHotelOperationConstants.PREVIEW_HEROLIST;
         HttpTransport.Instance.post(req);
     }
 
     void handleMessage(IRequest req)
     {
-        RC rb = MessageUtil.getResponseData(req) as RC;
+        MHotelOperation rb = MessageUtil.getResponseData(req) as MHotelOperation;
         GameObject homeRoot = FennoDexApplication.Instance.Variables["HomeRoot"] as GameObject;
         GameEvent evt = LuaUtil.createGameEvent("Game.PopUI");
         evt.Param.Add("uiName", "UIPubHeroSummonPreview");

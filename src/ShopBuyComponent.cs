@@ -2,7 +2,6 @@ using HttpUtils = FennoDex.Network.Http.HttpUtils;
 using KLog = FennoDex.Log.Logger;
 using LuaUtil = FennoDex.Util.LuaUtil;
 using UnityEngine;
-using Common=FennoDex.Application.FennoDexApplication;
 
 /// <summary>
 /// Robot step that draws one equipment item from the normal shop with gold.

@@ -26,7 +26,7 @@ public class UIActivityHorizontalItemControllercs : UIController
 	public void setData(DTask task,String str)
 	{
 		taskData = task;
-		taskSpec = (ITask)FennoDexApplication.getSpecItem<ITask>(task.RefId);
+		taskSpec = FennoDexApplication.getSpecItem<ITask>(task.RefId);
 		String[] awardlist = taskSpec.AwardList;
 		for(int i = 0 ; i < awardlist.Length ; i ++)
 		{

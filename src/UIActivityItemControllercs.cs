@@ -26,7 +26,7 @@ public class UIActivityItemControllercs : UIController {
 		List<DTask> taskList = profile.TaskList;
 		foreach(DTask task in taskList)
 		{
-			ITask taskSpec = (ITask)FennoDexApplication.getSpecItem<ITask>(task.RefId);
+			ITask taskSpec = FennoDexApplication.getSpecItem<ITask>(task.RefId);
 			if(taskSpec.Type == (int)TaskType.GUIDE)//引导
 			{
 				switch(int.Parse(taskSpec.ConditionParam[0]))

@@ -28,7 +28,7 @@ public class UIActivityVerticaltemControllercs : UIController
 	{
 		taskData = task;
 		descriptionStr = str;
-		taskSpec = (ITask)FennoDexApplication.getSpecItem<ITask>(task.RefId);
+		taskSpec = FennoDexApplication.getSpecItem<ITask>(task.RefId);
 		string[] awardlist = taskSpec.AwardList;
 		for(int i = 0 ; i < awardlist.Length ; i ++)
 		{

@@ -10,7 +10,6 @@ using FennoDex.Network.Http.Request;
 using FennoDex.Application;
 using LitJson;
 using ICSharpCode.SharpZipLib.Zip;
-using Gameobject = UnityEngine;
 using com.model.bean.game.spec;
 using com.message.thrift.city;
 using com.model.thrift.game;

@@ -121,10 +121,10 @@ public class UIMailBoxController : UIController
 		}
 	
 
-	    (gridTrans1.GetComponent<UIGrid>() as UIGrid).enabled = true;
+	    gridTrans1.GetComponent<UIGrid>().enabled = true;
 		gridTrans1.GetComponent<UIGrid>().Reposition();
 		gridTrans2.GetComponent<UIGrid>().Reposition();
-	    (gridTrans2.GetComponent<UIGrid>() as UIGrid).enabled = true;
+	    gridTrans2.GetComponent<UIGrid>().enabled = true;
 
 		if(index1>0)
 		{

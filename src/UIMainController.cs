@@ -509,11 +509,11 @@ public class UIMainController : UIController
 		{
 			ITask taskInfo = FennoDexApplication.getSpecItem<ITask>(task.RefId);
 
-			if (haveTaskReward == false && task.State == 3 && taskInfo.Type != 5 && taskInfo.Type != 4 && taskInfo.Type != 6)
+			if (haveTaskReward == false && task.State == (int)TaskState.COMPELETED && taskInfo.Type != 5 && taskInfo.Type != 4 && taskInfo.Type != 6)
 			{
 				haveTaskReward = true;
 			}
-			if (haveActivityReward == false && task.State == 3)
+			if (haveActivityReward == false && task.State == (int)TaskState.COMPELETED)
             {
 				if (taskInfo.Type == 4 || taskInfo.Type == 5)
                 {

@@ -41,7 +41,7 @@ public class UseMedicaDelegate : UIDelegate
                 if (im.Type == 1)
                 {
                     item.medicaEffect("Medicine-huixue","ae-2");
-                    item.modifyBattleProperty(3, (float)im.Vault, false);
+                    item.modifyBattleProperty((int)GameConstant.BattleProperty.CURRENT_HP, (float)im.Vault, false);
 
                 }
                 else if (im.Type == 2)
@@ -103,7 +103,7 @@ public class UseMedicaDelegate : UIDelegate
                 if (im.Type == 1)
                 {
                     item.medicaEffect("Medicine-huixue", "ae-3");
-                    item.modifyBattleProperty(3, (float)im.Vault, false);
+                    item.modifyBattleProperty((int)GameConstant.BattleProperty.CURRENT_HP, (float)im.Vault, false);
                 }
                 else if (im.Type == 2)
                 {

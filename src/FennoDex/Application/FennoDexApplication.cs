@@ -273,8 +273,7 @@ namespace FennoDex.Application
 		/// <returns>毫秒时间</returns>
 		public long getLocalTime()
 		{
-            long seconds= (long)(DateTime.Now - new DateTime(1970, 1, 1)).TotalMilliseconds;
-			return seconds;
+			return (long)(DateTime.Now - new DateTime(1970, 1, 1)).TotalMilliseconds;
 		}
 		
 		/// <summary>

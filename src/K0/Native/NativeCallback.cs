@@ -211,7 +211,7 @@ namespace K0.Native
             }
             if (quitDlg != null)
             {
-                ConfirmDialogue confirmDlg = quitDlg.GetComponent<ConfirmDialogue>() as ConfirmDialogue;
+                ConfirmDialogue confirmDlg = quitDlg.GetComponent<ConfirmDialogue>();
                 if (confirmDlg != null)
                 {
                     JsonData data = FennoDexApplication.Instance.Config["string"] as JsonData;

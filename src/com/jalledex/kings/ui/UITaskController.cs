@@ -59,13 +59,13 @@ namespace com.jalledex.kings.ui
 			{
 				for (int j = 0; j < count; j++)
 				{
-					if (i == 0 && taskList[j].State == (short)3)
+					if (i == 0 && taskList[j].State == (int)TaskState.COMPELETED)
 					{
 						list.Add(taskList[j]);
 					}
 					else
 					{
-						if (i == 1 && taskList[j].State != (short)3)
+						if (i == 1 && taskList[j].State != (int)TaskState.COMPELETED)
 						{
 							list.Add(taskList[j]);
 						}
@@ -239,11 +239,11 @@ namespace com.jalledex.kings.ui
 				{
 					DTask current = enumerator.Current;
 					ITask specItem = FennoDexApplication.getSpecItem<ITask>(current.RefId);
-					if (!flag && current.State == (short)3 && (specItem.Type == 1 || specItem.Type == 2))
+					if (!flag && current.State == (int)TaskState.COMPELETED && (specItem.Type == 1 || specItem.Type == 2))
 					{
 						flag = true;
 					}
-					if (!flag2 && current.State == (short)3 && specItem.Type == 3)
+					if (!flag2 && current.State == (int)TaskState.COMPELETED && specItem.Type == 3)
 					{
 						flag2 = true;
 					}

@@ -86,7 +86,7 @@ namespace com.jalledex.kings.ui
 			}
 			else
 			{
-				if (this.taskData.State == 3)
+				if (this.taskData.State == (int)TaskState.COMPELETED)
 				{
 					this.acceptMission.gameObject.SetActive(false);
 					this.confirmMission.gameObject.SetActive(false);

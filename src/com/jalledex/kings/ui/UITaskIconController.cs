@@ -97,7 +97,7 @@ namespace com.jalledex.kings.ui
 				}
 				else
 				{
-					if (this.taskData.State == 3)
+					if (this.taskData.State == (int)TaskState.COMPELETED)
 					{
 						this.buttonGo.SetActive(false);
 						this.buttonComplete.SetActive(true);
