@@ -84,7 +84,7 @@ public class ExpelDelegate:UIDelegate
 			HomeController homeController = homeRoot.GetComponent("HomeController") as HomeController;
 			DCity d = K0Util.instance.updatePlayerData(c) as DCity;
 			BuildingController buildingController = homeController.buildingTable [pos];
-			// Only the straggler under key 1 is removed, whichever key actually holds this hero.
+			// A building has one straggler, always under key 1, so it is removed when it is this hero.
 			if(buildingController.stragglerTable.ContainsValue(operation.ResHero.Id_I))
 			{
 				

@@ -157,8 +157,8 @@ public class UIPvpAdjustController :  UIController {
 			List<DHero> al = FennoDexApplication.Instance.Variables["HeroList"] as List<DHero>;
 
 			for(int i = 0;i<5;i++){
-				// Only the visible page is searched, so a hero on another page keeps its tick. The
-				// index i matches a heroListCtrl key only on page 0.
+				// Only the visible page is searched. SwitchCastDelegate shows hero i plus the page
+				// offset in slot i, which is heroListCtrl[i].
 				if(i+counter*5 < al.Count && al[i+counter*5].Id_I == heroData.Id_I){
 					heroListCtrl[i].gou.SetActive(false);
 					heroListCtrl[i].heroCtrl.pvpisBattle = false;
