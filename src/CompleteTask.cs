@@ -32,7 +32,7 @@ public class CompleteTask : UIDelegate
 		//主城界面
 		GameObject homeObject = FennoDexApplication.Instance.Variables["HomeRoot"] as GameObject;
 		HomeController home = homeObject.GetComponent<HomeController>();
-		mainCtrl = (home.mainUIObject as GameObject).GetComponent<UIMainController>();
+		mainCtrl = home.mainUIObject.GetComponent<UIMainController>();
 
 		DCity city = FennoDexApplication.Instance.Variables["DCity"]  as DCity;
 		DPlayerProfile playerProfile = FennoDexApplication.Instance.Variables["DPlayerProfile"]  as DPlayerProfile;

@@ -73,8 +73,8 @@ public class ExpelDelegate:UIDelegate
 		private void handleHttpMessage (IRequest req)
 		{
 				MHeroOperation operation = MessageUtil.getResponseData (req) as MHeroOperation;
-				DBuilding b = operation.ResBuilding as DBuilding;
-				DCity c = operation.ResCity as DCity;
+				DBuilding b = operation.ResBuilding;
+				DCity c = operation.ResCity;
 			 // Without a building in the response, the home scene is left untouched and only the
 			 // UI is closed.
 			 if (b != null){

@@ -367,7 +367,7 @@ public class NewbFSM : FSM
     public void reset()
     {
         clearState();
-        Transform prefab = UIManager.maskRoot.transform.FindChild("UIxinshouyindao") as Transform;
+        Transform prefab = UIManager.maskRoot.transform.FindChild("UIxinshouyindao");
         if (prefab != null)
         {
             UnityEngine.Object.Destroy(prefab.gameObject);

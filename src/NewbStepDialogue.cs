@@ -33,12 +33,12 @@ public class NewbStepDialogue : NewbStep
 	{
 		// Param order is role id, talk id, head name, then isLeft, isDelete and isPause as integer
 		// strings; a non-numeric value makes int.Parse throw here.
-		roleId = (string)s.Param[0];
-		talkId = (string)s.Param[1];
-		headName = (string)s.Param[2];
-		isLeft = int.Parse((string)s.Param[3]);
-		isDelete = int.Parse((string)s.Param[4]);
-		isPause = int.Parse((string)s.Param[5]);
+		roleId = s.Param[0];
+		talkId = s.Param[1];
+		headName = s.Param[2];
+		isLeft = int.Parse(s.Param[3]);
+		isDelete = int.Parse(s.Param[4]);
+		isPause = int.Parse(s.Param[5]);
 	}
 	
 	public override void onEnter()
@@ -55,7 +55,7 @@ public class NewbStepDialogue : NewbStep
 		if (triggerType == TRIGGER_TYPE_0_AFTER_RUN) {
 			processImpl();
 		}
-		if (triggerType == TRIGGER_TYPE_3_CUSTOM && ((string)spec.TriggerParam[0]).Equals("Waiting") && !UIManager.waiting.isShow) {
+		if (triggerType == TRIGGER_TYPE_3_CUSTOM && spec.TriggerParam[0].Equals("Waiting") && !UIManager.waiting.isShow) {
 			processImpl();
 		}
 		// A role id starting with "m-" defers the pause until the bubble's monster avatar exists,

@@ -28,7 +28,7 @@ public class NewbStepIkon : NewbStep
 	{
 		// Param[0] is the prefab name loaded from the Global bundle; Param[1] is the key looked up
 		// in the "string" config.
-		ikonName = (string)s.Param[0];
+		ikonName = s.Param[0];
 	}
 
 	public virtual void onEnter()
@@ -45,7 +45,7 @@ public class NewbStepIkon : NewbStep
 		if (triggerType == TRIGGER_TYPE_0_AFTER_RUN) {
 			processImpl();
 		}
-		if (triggerType == TRIGGER_TYPE_3_CUSTOM && ((string)spec.TriggerParam[0]).Equals("Waiting") && !UIManager.waiting.isShow) {
+		if (triggerType == TRIGGER_TYPE_3_CUSTOM && spec.TriggerParam[0].Equals("Waiting") && !UIManager.waiting.isShow) {
 			processImpl();
 		}
 	}

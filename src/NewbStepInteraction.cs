@@ -33,9 +33,9 @@ public class NewbStepInteraction : NewbStep
 	{
 		// Param order is interaction type (click-rt/rb/lb/lt or slide-up/dw/r/l), target path for
 		// placing the prompt, and event path for forwarding the click.
-		interactionType = (string)s.Param[0];
-		targetPath = (string)s.Param[1];
-		eventPath = (string)s.Param[2];
+		interactionType = s.Param[0];
+		targetPath = s.Param[1];
+		eventPath = s.Param[2];
 	}
 	
 	public virtual void onEnter()
@@ -54,7 +54,7 @@ public class NewbStepInteraction : NewbStep
 		if (triggerType == TRIGGER_TYPE_0_AFTER_RUN) {
 			processImpl();
 		}
-		if (triggerType == TRIGGER_TYPE_3_CUSTOM && ((string)spec.TriggerParam[0]).Equals("Waiting") && !UIManager.waiting.isShow) {
+		if (triggerType == TRIGGER_TYPE_3_CUSTOM && spec.TriggerParam[0].Equals("Waiting") && !UIManager.waiting.isShow) {
 			processImpl();
 		}
 		// Slide handling runs every frame, even before processImpl has created obj.
@@ -125,7 +125,7 @@ public class NewbStepInteraction : NewbStep
 				}
 			} else if (triggerType == 2 || triggerType == TRIGGER_TYPE_3_CUSTOM) {
 				GameObject eveObj = eve.param[0] as GameObject;
-				if (eveObj != null && eveObj.name.Equals((string)spec.TriggerParam[0])) {
+				if (eveObj != null && eveObj.name.Equals(spec.TriggerParam[0])) {
 					processImpl();
 				}
 			}

@@ -32,10 +32,10 @@ public class NewbStepTiming : NewbStep
 	{
 		// Param[0] is the wait in seconds; the other params use the literal string "null" when
 		// unused.
-		time = float.Parse((string)s.Param[0], System.Globalization.CultureInfo.InvariantCulture);
-		specParam1 = (string)s.Param[1];
-		specParam2 = (string)s.Param[2];
-		specParam3 = (string)s.Param[3];
+		time = float.Parse(s.Param[0], System.Globalization.CultureInfo.InvariantCulture);
+		specParam1 = s.Param[1];
+		specParam2 = s.Param[2];
+		specParam3 = s.Param[3];
 	}
 	
 	public override void onEnter()
@@ -66,7 +66,7 @@ public class NewbStepTiming : NewbStep
 		if (!canBeRun) {
 			return;
 		}
-		if ((triggerType == TRIGGER_TYPE_3_CUSTOM && ((string)spec.TriggerParam[0]).Equals("Waiting") && !UIManager.waiting.isShow) || triggerType == TRIGGER_TYPE_0_AFTER_RUN) {
+		if ((triggerType == TRIGGER_TYPE_3_CUSTOM && spec.TriggerParam[0].Equals("Waiting") && !UIManager.waiting.isShow) || triggerType == TRIGGER_TYPE_0_AFTER_RUN) {
 			// The timer only advances for after-run triggers, or for Waiting triggers while the
 			// waiting indicator is hidden.
 			timer += Time.deltaTime;

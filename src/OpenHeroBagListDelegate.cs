@@ -40,7 +40,7 @@ public class OpenHeroBagListDelegate : UIDelegate
 			DBag bag = FennoDexApplication.Instance.Variables["DBag"] as DBag;
 			// Stores bag.NewHero under "ui-hero-mark" so the hero icon can compare against it;
 			// updateHeroIcon runs after the value is saved.
-			UnityEngine.PlayerPrefs.SetInt("ui-hero-mark",(int)bag.NewHero);
+			UnityEngine.PlayerPrefs.SetInt("ui-hero-mark",bag.NewHero);
 			UIMainController.Instance.updateHeroIcon();
 		}
 	}

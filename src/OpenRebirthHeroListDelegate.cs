@@ -37,7 +37,7 @@ public class OpenRebirthHeroListDelegate : UIDelegate
 
 						// Saves the bag's NewHero count under "ui-hero-mark", then refreshes the
 						// main hero icon's red dot.
-						PlayerPrefs.SetInt("ui-hero-mark",(int)bag.NewHero);
+						PlayerPrefs.SetInt("ui-hero-mark",bag.NewHero);
 
 						UIMainController.Instance.updateHeroIcon();
 				}

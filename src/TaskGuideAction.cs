@@ -144,7 +144,7 @@ public class TaskGuideAction : NormalAction
            
             // Stores the bag's NewHero count so that updateHeroIcon shows the hero icon marker
             // correctly.
-            PlayerPrefs.SetInt("ui-hero-mark", (int)dBag.NewHero);//解决 英雄头像 小红点的问题
+            PlayerPrefs.SetInt("ui-hero-mark", dBag.NewHero);//解决 英雄头像 小红点的问题
             UIMainController.Instance.updateHeroIcon();
         }
         else if (type.Equals("8"))

@@ -230,7 +230,7 @@ public class UIBackpackController : UIController {
         var bag = FennoDexApplication.Instance.Variables["DBag"] as DBag;
         // Stores the bag's NewBag value so the main screen badge reflects that the bag has been
         // viewed.
-        PlayerPrefs.SetInt("ui-bag-mark", (int)bag.NewBag);
+        PlayerPrefs.SetInt("ui-bag-mark", bag.NewBag);
         UIMainController.Instance.updateBagIcon();
 
 

@@ -338,8 +338,7 @@ public class UIBattleController : UIController
         // Converts the chest label's UI position to screen space and then into the given world
         // camera, so effects can fly to the counter.
         Vector3 position = UINode.uiCamera.WorldToScreenPoint(chestNum.transform.position);
-        Vector3 targetPosition = worldCamera.ScreenToWorldPoint(position);
-        return targetPosition;
+        return worldCamera.ScreenToWorldPoint(position);
     }
 
     void OnDestroy()

@@ -168,7 +168,6 @@ public class UICreateBuildingController : UIController {
     /// </summary>
     public void needMateral(IBuilding build) {
         int lessCount = 0;       //是否可重建
-        IBuilding buildIB = build as IBuilding;
         if (itemList.Count != 0) {
             for (int i = 0; i < itemList.Count; i++) {
                 // DestroyImmediate removes old rows at once so the grid repositions without them.
@@ -178,11 +177,11 @@ public class UICreateBuildingController : UIController {
         itemList.Clear();
 
         // Loops over every entry of RebuildNeedAwardList.
-        for (int i = 0; i < buildIB.RebuildNeedAwardList.Length; i++) {
-            if (buildIB.RebuildNeedAwardList[i] != null && !buildIB.RebuildNeedAwardList[i].Equals("null")) {
+        for (int i = 0; i < build.RebuildNeedAwardList.Length; i++) {
+            if (build.RebuildNeedAwardList[i] != null && !build.RebuildNeedAwardList[i].Equals("null")) {
 
                 // Each entry is "itemIdXcount"; the count must parse as an int.
-                string[] need = buildIB.RebuildNeedAwardList[i].Split('X');
+                string[] need = build.RebuildNeedAwardList[i].Split('X');
                 GameObject go = Instantiate(material) as GameObject;
 
                 LuaUtil.initGameObject(go, gridAnchor, i.ToString());

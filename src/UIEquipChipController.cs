@@ -86,7 +86,7 @@ public class UIEquipChipController :UIController
 		DBag dbag = FennoDex.Application.FennoDexApplication.Instance.Variables["DBag"] as DBag;
 		// Records the current new-fragment marker before the main screen refreshes its fragment
 		// icon, so the icon reads the stored value.
-		PlayerPrefs.SetInt("ui-chip-mark",(int)dbag.NewChip);
+		PlayerPrefs.SetInt("ui-chip-mark",dbag.NewChip);
 
 		UIMainController.Instance.updateChipIcon();
 

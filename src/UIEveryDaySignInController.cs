@@ -103,7 +103,7 @@ public class UIEveryDaySignInController : UIController
 		{
 			tempi = (int)constantInfo.Value;
 		}
-		if((int)tempi > 9)
+		if(tempi > 9)
 		{
 			refreshTimeStr = tempi.ToString() + ":00";
 		}

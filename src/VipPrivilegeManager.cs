@@ -62,29 +62,25 @@ public class VipPrivilegeManager
 	//获得VIP副本收集翻倍
 	public float getVipDungeonCollectUp()
 	{
-		float times = vipInfo.DungeonAward;
-		return times;
+		return vipInfo.DungeonAward;
 	}
 	
 	//vip能购买技能点次数
 	public int getVipBuySkillPointNum()
 	{
-		int num = vipInfo.SkillPointBuyTimes;
-		return num;
+		return vipInfo.SkillPointBuyTimes;
 	}
 	
 	//vip商店购买折扣
 	public float getVipGoldShopDiscount()
 	{
-		float num = vipInfo.GoldShop;
-		return num;
+		return vipInfo.GoldShop;
 	}
 
 	//vip世界召唤次数
 	public int getVipWolrdSummonHeroTime()
 	{
-		int num = vipInfo.WorldRecruitTime;
-		return num;
+		return vipInfo.WorldRecruitTime;
 	}
 
 	//vip自动战斗
@@ -101,8 +97,7 @@ public class VipPrivilegeManager
 	//获取vip等级补签天数
 	public int getVipSignRemedyDays()
 	{
-		int days = vipInfo.SignRemedyDays;
-		return days;
+		return vipInfo.SignRemedyDays;
 	}
 	
 	//获取vip权限进行半价召唤

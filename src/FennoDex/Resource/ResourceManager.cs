@@ -314,8 +314,7 @@ namespace FennoDex.Resource
 				return null;
 			}
 			Logger.d("this.bundleDict [bundle].ab.Load : " + asset);
-			UnityEngine.Object obj = bundleDict [bundle].ab.Load (asset);
-			return obj;
+			return bundleDict [bundle].ab.Load (asset);
 		}
 		
 		public UnityEngine.Object loadFromDefault (String asset)

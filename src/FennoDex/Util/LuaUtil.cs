@@ -371,15 +371,13 @@ namespace FennoDex.Util
 
         public static GameEvent createGameEvent(string eveName)
         {
-            GameEvent gameEvent = new GameEvent(eveName);
-            return gameEvent;
+            return new GameEvent(eveName);
 
         }
 
         public static FrameworkEvent createFrameworkEvent(string eveName)
         {
-            FrameworkEvent gameEvent = new FrameworkEvent(eveName);
-            return gameEvent;
+            return new FrameworkEvent(eveName);
         }
 
         public static void setGameEventParam(GameEvent e, string key, object value)
