@@ -42,17 +42,17 @@ public class BattleHeroCycleSkillState : HeroState
 		if (splitIndex < 0) {
 			return;
 		}
-		string city = eve.Substring (0, splitIndex);
-		string minithor = eve.Substring (splitIndex + 1);
+		string head = eve.Substring (0, splitIndex);
+		string action = eve.Substring (splitIndex + 1);
 
-		if (city.StartsWith ("skill") || city.StartsWith ("attack")) {
-			if (minithor.Equals ("effect")) {
+		if (head.StartsWith ("skill") || head.StartsWith ("attack")) {
+			if (action.Equals ("effect")) {
 				startSkill ();
-			} else if (minithor.Equals ("process")) {
+			} else if (action.Equals ("process")) {
 				processSkill ();
-			} else if (minithor.Equals ("continued")) {
+			} else if (action.Equals ("continued")) {
 				processBuff ();
-			} else if (minithor.Equals ("over")) {
+			} else if (action.Equals ("over")) {
 				// The ready flag is cleared only on "over", so the skill can be picked again only
 				// after it is set once more elsewhere.
 				heroCtrl.isCycleSkillReady = false;
@@ -155,11 +155,12 @@ public class BattleHeroCycleSkillState : HeroState
 			
 			if (effect == null) {
 				Logger.e ("BattleHeroCycleSkillState : Can not find this effect prefab which name is " + effectName + ", and the skill id is " + skillInfo.Id);
+			} else {
+				GameObject effGo = GameObject.Instantiate (effect) as GameObject;
+				LuaUtil.initGameObject (effGo, fsm.ctrl.avatorCtrl.getComponent (effectPoint).transform, effectName);
+				SkillEffectController effectCtrl = effGo.GetComponent<SkillEffectController> ();
+				effectCtrl.play (fsm.ctrl.isRight);
 			}
-			GameObject effGo = GameObject.Instantiate (effect) as GameObject;
-			LuaUtil.initGameObject (effGo, fsm.ctrl.avatorCtrl.getComponent (effectPoint).transform, effectName);
-			SkillEffectController effectCtrl = effGo.GetComponent<SkillEffectController> ();
-			effectCtrl.play (fsm.ctrl.isRight);
 		}
 
 		// The caster faces its target only when there is a single target; with several it keeps
@@ -197,11 +198,12 @@ public class BattleHeroCycleSkillState : HeroState
                 Object effect = FennoDex.Resource.ResourceManager.Instance.loadFromBundle(effectName, effectName + ".prefab");
 				if (effect == null) {
 					Logger.e ("BattleHeroCycleSkillState : Can not find this effect prefab which name is " + effectName + ", and the skill id is " + skillInfo.Id);
+				} else {
+					GameObject effGo = GameObject.Instantiate (effect) as GameObject;
+					LuaUtil.initGameObject (effGo, targetCtrl.avatorCtrl.getComponent (effectPoint).transform, effectName);
+					SkillEffectController effectCtrl = effGo.GetComponent<SkillEffectController> ();
+					effectCtrl.play (false);
 				}
-				GameObject effGo = GameObject.Instantiate (effect) as GameObject;
-				LuaUtil.initGameObject (effGo, targetCtrl.avatorCtrl.getComponent (effectPoint).transform, effectName);
-				SkillEffectController effectCtrl = effGo.GetComponent<SkillEffectController> ();
-				effectCtrl.play (false);
 			}
 		}
 	}

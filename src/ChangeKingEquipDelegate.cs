@@ -10,7 +10,6 @@ using FennoDex.UI;
 using com.message.thrift.city;
 using com.model.thrift.game;
 
-using CreateInstance = FennoDex.Network.Http.Request.HttpRequest;
 
 /// <summary>
 /// Equips the selected gear on the ruler by looking up the player's owned equipment matching the
@@ -28,6 +27,7 @@ public class ChangeKingEquipDelegate : UIDelegate
 
         List<DEquip> equipList = FennoDexApplication.Instance.Variables["EquipList"] as List<DEquip>;
 
+        equipData = null;
         foreach (DEquip data in equipList)
         {
             // Matches on the spec id; the first owned item with that spec is used.
@@ -38,19 +38,23 @@ public class ChangeKingEquipDelegate : UIDelegate
             }
         }
 
+        if (equipData == null)
+        {
+            return;
+        }
+
         DBag bagData = FennoDexApplication.Instance.Variables["DBag"] as DBag;
 
         DPlayerProfile playerData = FennoDexApplication.Instance.Variables["DPlayerProfile"] as DPlayerProfile;
 
-        CreateInstance httpRequest = CreateInstance.createInstance(typeof(MKingdomOperation));
+        HttpRequest httpRequest = HttpRequest.createInstance(typeof(MKingdomOperation));
         httpRequest.HandleMessage = handleHttpMessage;
 
         MKingdomOperation mKingdom = httpRequest.RequestData as MKingdomOperation;
         mKingdom.OpType = MKingdomOperationConstants.CHANGE_EQUIP;
         mKingdom.BagId = bagData.Id_I;
         mKingdom.PlayerId = playerData.Id_I;
-        // equipData is a field kept across taps, so if nothing matches, a previous tap's item or
-        // null is sent.
+        // equipData is cleared on each tap, and nothing is sent when no owned item matches.
         mKingdom.EquipId = equipData.Id_I;
         HttpTransport.Instance.post(httpRequest);
         UIManager.waiting.show();

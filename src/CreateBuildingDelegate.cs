@@ -17,8 +17,8 @@ public class CreateBuildingDelegate : UIDelegate {
 
     public GameObject myRoot;
     /// <summary>
-    /// Set on rebuild and never cleared, so after one rebuild this component handles every later
-    /// reply as a rebuild.
+    /// Set on rebuild and cleared on create, so each reply is handled according to the last
+    /// request sent.
     /// </summary>
     bool isRebuild = false;
     private GameObject root;
@@ -56,6 +56,7 @@ public class CreateBuildingDelegate : UIDelegate {
         }
         else
         {
+            isRebuild = false;
 
             UICreateBuildingController uiCtrl = ctrl.transData as UICreateBuildingController;
             string szRefBuilding = uiCtrl.objClick.name;
@@ -82,7 +83,7 @@ public class CreateBuildingDelegate : UIDelegate {
 
 
         GameObject homeRoot = FennoDexApplication.Instance.Variables["HomeRoot"] as GameObject;
-        HomeController babylonResidentCtrl = homeRoot.GetComponent<HomeController>();
+        HomeController homeCtrl = homeRoot.GetComponent<HomeController>();
 
         DBuilding bd = (DBuilding)K0Util.instance.updatePlayerData("BuildingList", bdInfo);
        
@@ -100,21 +101,21 @@ public class CreateBuildingDelegate : UIDelegate {
         if (isRebuild)
         {
 
-            babylonResidentCtrl.updateBuilding(bd);
+            homeCtrl.updateBuilding(bd);
 
-            babylonResidentCtrl.adjustBuilding(0);
+            homeCtrl.adjustBuilding(0);
         
 
         }
         else
         {
-            babylonResidentCtrl.createBuilding(bd);
-            babylonResidentCtrl.adjustBuilding(0);
+            homeCtrl.createBuilding(bd);
+            homeCtrl.adjustBuilding(0);
         }
 
      
 
-        babylonResidentCtrl.setData(city);
+        homeCtrl.setData(city);
 	
         K0Util.instance.checkMessageExtension(resp);
 

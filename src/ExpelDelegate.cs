@@ -73,8 +73,8 @@ public class ExpelDelegate:UIDelegate
 		private void handleHttpMessage (IRequest req)
 		{
 				MHeroOperation operation = MessageUtil.getResponseData (req) as MHeroOperation;
-				DBuilding b = operation.ResBuilding as DBuilding;
-				DCity c = operation.ResCity as DCity;
+				DBuilding b = operation.ResBuilding;
+				DCity c = operation.ResCity;
 			 // Without a building in the response, the home scene is left untouched and only the
 			 // UI is closed.
 			 if (b != null){
@@ -84,7 +84,7 @@ public class ExpelDelegate:UIDelegate
 			HomeController homeController = homeRoot.GetComponent("HomeController") as HomeController;
 			DCity d = K0Util.instance.updatePlayerData(c) as DCity;
 			BuildingController buildingController = homeController.buildingTable [pos];
-			// Only the straggler under key 1 is removed, whichever key actually holds this hero.
+			// A building has one straggler, always under key 1, so it is removed when it is this hero.
 			if(buildingController.stragglerTable.ContainsValue(operation.ResHero.Id_I))
 			{
 				

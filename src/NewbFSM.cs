@@ -318,12 +318,13 @@ public class NewbFSM : FSM
             // callback is cleared before finishing, so it fires only once.
             newbSteps.Clear();
             newbStates.Clear();
-            if (newbStepFinishCallBack != null)
-            {
-                newbStepFinishCallBack();
-                newbStepFinishCallBack = null;
-            }
+            CallBack finishCallBack = newbStepFinishCallBack;
+            newbStepFinishCallBack = null;
             isNewB = false;
+            if (finishCallBack != null)
+            {
+                finishCallBack();
+            }
         }
     }
 
@@ -366,7 +367,7 @@ public class NewbFSM : FSM
     public void reset()
     {
         clearState();
-        Transform prefab = UIManager.maskRoot.transform.FindChild("UIxinshouyindao") as Transform;
+        Transform prefab = UIManager.maskRoot.transform.FindChild("UIxinshouyindao");
         if (prefab != null)
         {
             UnityEngine.Object.Destroy(prefab.gameObject);

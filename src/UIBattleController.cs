@@ -326,10 +326,10 @@ public class UIBattleController : UIController
         {
             GameObject halo = skillRoot[job].transform.FindChild("halo").gameObject;
             halo.SetActive(true);
-            Animator ator = halo.GetComponent<Animator>();
+            Animator haloAnimator = halo.GetComponent<Animator>();
             // Halo spin speed grows with bubble count, e.g. 4 bubbles give speed 2.
-            ator.speed = bubbleNum * 0.5f;
-            ator.Play("haloRotation");
+            haloAnimator.speed = bubbleNum * 0.5f;
+            haloAnimator.Play("haloRotation");
         }
     }
 
@@ -338,8 +338,7 @@ public class UIBattleController : UIController
         // Converts the chest label's UI position to screen space and then into the given world
         // camera, so effects can fly to the counter.
         Vector3 position = UINode.uiCamera.WorldToScreenPoint(chestNum.transform.position);
-        Vector3 targetPosition = worldCamera.ScreenToWorldPoint(position);
-        return targetPosition;
+        return worldCamera.ScreenToWorldPoint(position);
     }
 
     void OnDestroy()

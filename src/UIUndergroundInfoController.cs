@@ -203,9 +203,9 @@ public class UIUndergroundInfoController: UIController
 			{
 				shadow[i].SetActive(false);
 				com.model.thrift.game.DDungeonHero heroInDungeon = heroInDungeonList[i];
-				string ify = heroInDungeon.Id_I;
+				string heroId = heroInDungeon.Id_I;
 				
-				com.model.thrift.game.DHero playerHero = LuaUtil.getValueWithIdFromList(heroList,"Id_I",ify) as com.model.thrift.game.DHero;
+				com.model.thrift.game.DHero playerHero = LuaUtil.getValueWithIdFromList(heroList,"Id_I",heroId) as com.model.thrift.game.DHero;
 				// A hero missing from HeroList stops the whole refresh, leaving later slots and
 				// the monster part as they were.
 				if(playerHero==null) return;
@@ -461,6 +461,8 @@ public class UIUndergroundInfoController: UIController
 
 	void Update()
 	{
+		if(data==null)
+			return;
 		// Unscaled time keeps the refresh going while the game time scale is 0.
 		timer = timer+Time.unscaledDeltaTime;
 		if(timer>5)

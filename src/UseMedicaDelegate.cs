@@ -41,7 +41,7 @@ public class UseMedicaDelegate : UIDelegate
                 if (im.Type == 1)
                 {
                     item.medicaEffect("Medicine-huixue","ae-2");
-                    item.modifyBattleProperty(3, (float)im.Vault, false);
+                    item.modifyBattleProperty((int)GameConstant.BattleProperty.CURRENT_HP, (float)im.Vault, false);
 
                 }
                 else if (im.Type == 2)
@@ -103,7 +103,7 @@ public class UseMedicaDelegate : UIDelegate
                 if (im.Type == 1)
                 {
                     item.medicaEffect("Medicine-huixue", "ae-3");
-                    item.modifyBattleProperty(3, (float)im.Vault, false);
+                    item.modifyBattleProperty((int)GameConstant.BattleProperty.CURRENT_HP, (float)im.Vault, false);
                 }
                 else if (im.Type == 2)
                 {
@@ -155,7 +155,8 @@ public class UseMedicaDelegate : UIDelegate
         // Effects are already applied locally before the request is sent; the request only spends
         // the item.
         HttpRequest request = HttpRequest.createInstance(typeof(MMedicaOperation));
-        request.HandleMessage = handleHttpMessage;
+        string slotName = name;
+        request.HandleMessage = (IRequest r) => { name = slotName; handleHttpMessage(r); };
         MMedicaOperation messageRequest = request.RequestData as MMedicaOperation;
 
         messageRequest.OpType = MMedicaOperationConstants.USE_MEDICA;

@@ -35,9 +35,10 @@ public class VisitFriendDelegate : UIDelegate {
 	void handleMessage (IRequest req)
 	{
 		MCityOperation rev = MessageUtil.getResponseData (req) as MCityOperation;
-        // Without a city in the reply nothing changes, and the waiting indicator stays shown.
+        // Without a city in the reply nothing changes, and the waiting indicator is hidden.
         if (rev.ResCity == null)
         {
+            UIManager.waiting.hide ();
             return;
         }
 		FennoDexApplication.Instance.Variables["isFriendHome"] = true;
@@ -83,9 +84,9 @@ public class VisitFriendDelegate : UIDelegate {
 		UIMainController.Instance.playerProfileData = rev.ResPlayerProfile;
 		UIMainController.Instance.updateRes ();
         GameObject homeRoot = FennoDexApplication.Instance.Variables["HomeRoot"] as GameObject;
-        ActionProcessor aini = homeRoot.GetComponent<ActionProcessor>();
+        ActionProcessor actionProcessor = homeRoot.GetComponent<ActionProcessor>();
         // The home action processor is paused before the scene switch is executed.
-        aini.pause();
+        actionProcessor.pause();
 
         GameEvent loadSceneEvent = LuaUtil.createGameEvent("Game.SwitchScene");
 

@@ -97,13 +97,13 @@ public class WorldController : SceneController
 	{
         NewbFSM.instance.run();
 
-        GameObject needTountObj;
-        if(checkClick(cameraInst.unityCamera, out needTountObj) == true)
+        GameObject clickedObj;
+        if(checkClick(cameraInst.unityCamera, out clickedObj) == true)
         {
-            string tag = needTountObj.tag;
+            string tag = clickedObj.tag;
             if(tag.Equals("level") == true)
             {
-                needTountObj.GetComponent<WorldLevelItemController>().onClick();
+                clickedObj.GetComponent<WorldLevelItemController>().onClick();
             }
         }
 
@@ -288,6 +288,8 @@ public class WorldController : SceneController
 	{
 		initCurLayerLevelList();
 		initCamera();
+		if(kingTrans == null)
+			return;
 		kingCtrl.setBaseAnimation("idle", 1f);
 		Vector3 pos = kingTrans.position;
 		pos.x = getPosByLevelIdx(curUnlockedLevelIdx);
@@ -315,6 +317,8 @@ public class WorldController : SceneController
 				curUnlockedLevelIdx = idx;
 		}
 		
+		if(kingTrans == null)
+			return;
 		Vector3 pos = kingTrans.position;
 		pos.x = getPosByLevelIdx(curUnlockedLevelIdx) + kingPosOffset.x;
 		kingTrans.position = pos;

@@ -17,18 +17,6 @@ using LitJson;
 using com.jalledex.kings.ui;
 
 /// <summary>
-/// Closes the equipment upgrade result by destroying its root immediately.
-/// </summary>
-public class CompleteEquipUpDelegate : UIDelegate
-{
-	public GameObject uiRoot;
-	public void onClick(GameObject obj) 
-	{
-		DestroyImmediate(uiRoot);
-	}
-}
-
-/// <summary>
 /// Task icon click: sends accept, update or collect according to the task state (1, 2 or 3) and
 /// applies the reply.
 /// </summary>
@@ -44,7 +32,7 @@ public class CompleteTask : UIDelegate
 		//主城界面
 		GameObject homeObject = FennoDexApplication.Instance.Variables["HomeRoot"] as GameObject;
 		HomeController home = homeObject.GetComponent<HomeController>();
-		mainCtrl = (home.mainUIObject as GameObject).GetComponent<UIMainController>();
+		mainCtrl = home.mainUIObject.GetComponent<UIMainController>();
 
 		DCity city = FennoDexApplication.Instance.Variables["DCity"]  as DCity;
 		DPlayerProfile playerProfile = FennoDexApplication.Instance.Variables["DPlayerProfile"]  as DPlayerProfile;
@@ -66,7 +54,7 @@ public class CompleteTask : UIDelegate
 		{
 			content.OpType = MTaskOperationConstants.UPDATE;
 		}
-		else if(taskData.State == 3)
+		else if(taskData.State == (int)TaskState.COMPELETED)
 		{
 			content.OpType = MTaskOperationConstants.COLLECT;
 		}
@@ -85,7 +73,7 @@ public class CompleteTask : UIDelegate
 		MTaskOperation serResp = MessageUtil.getResponseData(req) as MTaskOperation;
 		// Only collect replies refresh the bag lists; this expects Award to be set, though the
 		// branch below allows it to be null.
-		if(taskIconCtrl.taskData.State == 3)
+		if(taskIconCtrl.taskData.State == (int)TaskState.COMPELETED)
 		{
 			//更新英雄列表
 			K0Util.instance.updatePlayerDataList("HeroBagList",serResp.Award.BagHeroList);
