@@ -56,7 +56,6 @@ public class BuffWithAliveController : BuffController
             // The amount added in Start is removed here, so a change in teamList size since
             // Start does not alter it. For example, 3 members times 10 adds 30, and 30 is
             // removed even if only 2 members remain.
-            int num = bc.teamList.Count;
             proType--;
             float value = appliedValue;
             if (cType == 1)
