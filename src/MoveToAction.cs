@@ -58,14 +58,12 @@ public class MoveToAction : FrameAction
             maxSpeed = speed;
         }
         targetPos = (Vector3)e.Param["targetPos"];
-        // initMove runs before roleObject is defaulted from roleCtrl, so roleObject must already
-        // be set, or initMove throws when roleCtrl is not null.
-        initMove();
-
         if (roleObject == null)
         {
             roleObject = roleCtrl.gameObject;
         }
+        initMove();
+
         Vector3 pos = roleObject.transform.localPosition;
         // Each axis is clamped separately so a role already at or past the target snaps onto it.
         if (direction.y >= 0 && pos.y >= targetPos.y)

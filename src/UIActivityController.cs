@@ -228,6 +228,8 @@ public class UIActivityController : UIController
             UIButton iconBtn = iconItem.icon.gameObject.GetComponent<UIButton>();
             iconBtn.normalSprite = "huodongicon" + type.ToString();
         }
+        // The icons' getTaskList calls leave curType on the last icon; no category is open yet.
+        curType = 0;
     }
     /// <summary>
     /// Refreshes only the icon of the open category. curType must be one of the ids added to

@@ -504,12 +504,11 @@ namespace Game.Tests
                 Transform camera = new GameObject("Camera").transform;
                 camera.position = new Vector3(0, 5000, 0);
 
-                // A hero jumps, walks off to its building and is gone.
+                // A hero jumps, walks off to its building and is gone; its move action takes the role it is handed.
                 HeroController hero = Role<HeroController>("Hero", camera);
                 GameObject heroObj = hero.gameObject;
                 MoveToAction walk = LaunchScene.AddAction<MoveToAction>(heroObj, heroObj, "Game.MoveTo");
                 walk.speed = 100;
-                walk.roleObject = heroObj;
                 MoveDisappearAction disappear = LaunchScene.AddAction<MoveDisappearAction>(heroObj, heroObj, "Game.MoveDisappear");
                 disappear.roleObject = heroObj;
                 disappear.moveAction = walk;
@@ -532,7 +531,6 @@ namespace Game.Tests
                 UIMonsterController monster = Role<UIMonsterController>("Monster", camera);
                 UIMoveToAction uiWalk = LaunchScene.AddAction<UIMoveToAction>(monster.gameObject, monster.gameObject, "Game.MoveTo");
                 uiWalk.speed = 200;
-                uiWalk.roleObject = monster.gameObject;
                 GameEvent move = LuaUtil.createGameEvent("Game.MoveTo");
                 move.Param.Add("roleCtrl", monster);
                 move.Param.Add("targetPos", new Vector3(30, 20, 0));

@@ -516,6 +516,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheActivitiesOfOneCategoryOpenOnItsBoard()
+        {
+            using (Host h = Home(e => e.PlayerProfile.TaskList = new List<DTask> { Task("t2", 3, "1"), Task("t1", 1, "0") }))
+            {
+                ActivityPanel();
+                new GameObject("Activity").AddComponent<OpenUIActivityDelegate>().onClick(null);
+                Assert.True(h.RunUntil(() => Host.Top<UIActivityController>() != null), string.Join("\n", Player.Exceptions));
+                UIActivityController panel = Host.Top<UIActivityController>();
+                Assert.Equal(new List<string> { "NewWalfe" }, Rows(panel.typeGridTrans));
+                Assert.True(panel.baseboard[1].activeSelf);
+                Assert.Equal(new List<string> { "act-2", "act-1" }, Rows(panel.baseGridTran[1]));
+            }
+        }
+
+        [Fact]
         public void AClaimableActivityTaskIsCollectedWithItsAwardAndAnotherIsRefused()
         {
             using (Host h = Home(Activities))

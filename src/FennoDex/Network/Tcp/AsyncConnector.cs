@@ -251,8 +251,18 @@ namespace FennoDex.Network.Tcp
             lock (sendLocker)
             {
                 // EndSend reports the bytes written by this call only, which can be fewer than
-                // requested.
-                int bits = socket.EndSend(iar);
+                // requested. A send that was in flight when the socket closed, or that failed, ends
+                // here and closes the socket as a failing BeginSend does.
+                int bits;
+                try
+                {
+                    bits = socket.EndSend(iar);
+                }
+                catch
+                {
+                    reconnect();
+                    return;
+                }
 
                 /// <summary>
                 /// 发起发送请求时，采用了队列数据结构，
